@@ -1,0 +1,11 @@
+namespace EvteTo.VimAutomation.Types
+{
+   /// <summary>
+   /// Short Label plus longer Summary text.
+   /// </summary>
+   public interface Description
+   {
+      string Label { get; }
+      string Summary { get; }
+   }
+}

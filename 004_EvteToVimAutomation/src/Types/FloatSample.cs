@@ -1,0 +1,10 @@
+namespace EvteTo.VimAutomation.Types
+{
+   /// <summary>
+   /// Sample value held as a float.
+   /// </summary>
+   public interface FloatSample
+   {
+      float Value { get; }
+   }
+}

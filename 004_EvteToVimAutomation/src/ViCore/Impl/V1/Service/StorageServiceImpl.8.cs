@@ -1,0 +1,314 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Management.Automation;
+using Vim25Api = EvteTo.Vim;
+using VI = EvteTo.VimAutomation.ViCore.Types.V1;
+using SdkTypes = EvteTo.VimAutomation.Sdk.Types.V1;
+using Sdk = EvteTo.VimAutomation.Sdk;
+using EvteTo.VimAutomation.Sdk.Util10;
+using EvteTo.VimAutomation.Sdk.Util10Ps;
+using EvteTo.VimAutomation.ViCore.Interop.V1;
+using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
+using EvteTo.VimAutomation.ViCore.Util10;
+using EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement;
+
+namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
+{
+    public partial class StorageServiceImpl : EvteTo.VimAutomation.ViCore.Interop.V1.Service.StorageService
+    {
+        #region Other public members
+        #region ListProvider
+        #region Datastore
+
+        /// <summary>
+        /// Streams datastores found under the given root objects. Null or empty rootIdTypeList
+        /// yields nothing. uniqueDatastoreList is read and filled, so ids already listed by an
+        /// earlier call are skipped.
+        /// </summary>
+        public IEnumerable<DatastoreInterop> GetDatastore(
+    System.Collections.Generic.Dictionary<string, string> rootIdTypeList,
+    System.Collections.Generic.Dictionary<string, EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop> datacenterList,
+    System.Collections.Generic.Dictionary<string, DatastoreInterop> uniqueDatastoreList
+    )
+        {
+            EvteTo.Vim.PropertyFilterSpec filter = null;
+
+            // Create the filter
+            if (rootIdTypeList != null && rootIdTypeList.Count > 0)
+            {
+                filter = CreateDatastorePropertyFilterSpec(rootIdTypeList);
+            }
+
+            IEnumerable<EvteTo.Vim.ObjectContent> objectContents = null;
+
+            if (filter != null)
+            {
+                // Get the object contents
+                objectContents = _client.QueryService.RetrievePropertiesStream(new EvteTo.Vim.PropertyFilterSpec[] { filter });
+            }
+
+
+            if (objectContents != null)
+            {
+                Dictionary<string, EvteTo.Vim.ManagedObjectReference> addedPaths = new Dictionary<string, EvteTo.Vim.ManagedObjectReference>();
+
+                // When the hint path type is registered, every matching datastore is held back and
+                // built in batches with its extension data, never one at a time.
+                bool canComputeDatastorePaths = CustomizationMetadataHelper.GetHintPathForType(DatastoreImpl.ClassInfo.Type) != null;
+
+                // Convert them to DatastoreInterops
+                List<EvteTo.Vim.ObjectContent> realDatastoreMoRefs = new List<EvteTo.Vim.ObjectContent>();
+                foreach (EvteTo.Vim.ObjectContent objectContent in objectContents)
+                {
+                    // The id is computed before the type check so the same string serves both the
+                    // type filter and the duplicate check.
+                    String idTemp = InteropHelper.ConvertToStringId(objectContent.Obj);
+
+                    // ignore hosts, vms and templates
+                    if (objectContent.Obj.Type != DatastoreImpl.ClassInfo.TypeName || uniqueDatastoreList.ContainsKey(idTemp))
+                    {
+                        continue;
+                    }
+
+                    // Create these paths - if that provider could support it.
+                    if (canComputeDatastorePaths) {
+                        realDatastoreMoRefs.Add(objectContent);
+                        continue;
+                    }
+
+                    // No need for data store paths
+                    DatastoreInterop datastore = CreateDatastoreFromContent(
+                        objectContent,
+                        datacenterList,
+                        null);
+
+                    uniqueDatastoreList.Add(datastore.Id, datastore);
+
+                    yield return datastore;
+
+                    // Process the collected data stores once a chunk is full
+                    if (realDatastoreMoRefs.Count > _client.QueryService.ObjectOutputChunkSize) {
+                        // Any datastore still waiting here would also be yielded by the final
+                        // batch below; the shared uniqueDatastoreList would then reject the second
+                        // Add and throw.
+                        Dictionary<string, object> chunkPaths =
+                               ExtensionDataHelper.GetExtensionDataByObjectContent(_client, realDatastoreMoRefs.ToArray());
+
+                        foreach (EvteTo.Vim.ObjectContent chunkContent in realDatastoreMoRefs)
+                        {
+                            // The cast assumes the extension data result holds an entry for every
+                            // id in the chunk; a missing key throws KeyNotFoundException.
+                            EvteTo.Vim.Datastore chunkPath = (EvteTo.Vim.Datastore) chunkPaths[InteropHelper.ConvertToStringId(chunkContent.Obj)];
+
+                            DatastoreInterop chunkDatastore = CreateDatastoreFromContent(
+                                chunkContent,
+                                datacenterList,
+                                chunkPath);
+
+                            uniqueDatastoreList.Add(chunkDatastore.Id, chunkDatastore);
+
+                            yield return chunkDatastore;
+                        }
+
+                        // Cleared only after the loop over the same list, since clearing it inside
+                        // would break the enumeration.
+                        realDatastoreMoRefs.Clear();
+                    }
+                }
+
+                // Get the data store paths
+                if (realDatastoreMoRefs.Count > 0) {
+                    Dictionary<string, object> datastorePaths = 
+                           ExtensionDataHelper.GetExtensionDataByObjectContent(_client, realDatastoreMoRefs.ToArray());
+
+                    foreach (EvteTo.Vim.ObjectContent objectContent in realDatastoreMoRefs)
+                    {
+                        // Get the computed path
+                        EvteTo.Vim.Datastore computedPath = (EvteTo.Vim.Datastore) datastorePaths[InteropHelper.ConvertToStringId(objectContent.Obj)];
+
+                        DatastoreInterop datastore = CreateDatastoreFromContent(
+                            objectContent,
+                            datacenterList,
+                            computedPath);
+
+                        // Add throws if the same id was already added, so these ids must not have
+                        // been yielded earlier in this call.
+                        uniqueDatastoreList.Add(datastore.Id, datastore);
+
+                        yield return datastore;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Same contract as GetDatastore, but it reads all properties in one call and fetches the
+        /// extension data for every returned object at once, so nothing is yielded until both calls
+        /// return.
+        /// </summary>
+        public IEnumerable<DatastoreInterop> GetDatastoreBatch(
+    System.Collections.Generic.Dictionary<string, EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop> datacenterList,
+    System.Collections.Generic.Dictionary<string, string> rootIdTypeList,
+    System.Collections.Generic.Dictionary<string, DatastoreInterop> uniqueDatastoreList
+    )
+        {
+            EvteTo.Vim.PropertyFilterSpec filter = null;
+
+            // Create the filter
+            if (rootIdTypeList != null && rootIdTypeList.Count > 0)
+            {
+                filter = CreateDatastorePropertyFilterSpec(rootIdTypeList);
+            }
+
+            EvteTo.Vim.ObjectContent[] objectContents = null;
+
+            if (filter != null)
+            {
+                // Get the object contents
+                objectContents = _client.QueryService.RetrieveProperties(new EvteTo.Vim.PropertyFilterSpec[] { filter });
+            }
+
+            if (objectContents != null)
+            {
+                // This covers every returned object, including any that are skipped below as
+                // already listed.
+                Dictionary<string, object> dataStorePaths =
+                            ExtensionDataHelper.GetExtensionDataByObjectContent(_client, objectContents);
+
+                foreach (EvteTo.Vim.ObjectContent objectContent in objectContents)
+                {
+                    String idTemp = InteropHelper.ConvertToStringId(objectContent.Obj);
+                    if (uniqueDatastoreList.ContainsKey(idTemp))
+                    {
+                        continue;
+                    }
+                    VIObjectInterop dc;
+                    // The data center is looked up by the datastore's own id. If none is found dc
+                    // stays null and dc.Id throws NullReferenceException.
+                    datacenterList.TryGetValue(idTemp, out dc);
+                    DatastoreInterop datastore = StorageServiceImpl.CreateDatastore(
+                        objectContent.Obj,
+                        dc.Id,
+                        objectContent.PropSet,
+                        _client,
+                        (EvteTo.Vim.Datastore)dataStorePaths[InteropHelper.ConvertToStringId(objectContent.Obj)]);
+                    uniqueDatastoreList.Add(idTemp, datastore);
+
+                    yield return datastore;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Ids are handled first and yielded at once. Containers, VMs and templates are then
+        /// searched as roots. A cluster reached both ways is yielded twice, because nothing here
+        /// removes duplicates.
+        /// </summary>
+        public IEnumerable<EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement.DatastoreClusterInterop> GetDatastoreClusterStream(
+    string[] idFilter,
+    string[] nameFilter,
+    VI.Inventory.VIContainer[] containerFilter,
+    VI.Inventory.VirtualMachine[] vmFilter,
+    VI.Inventory.Template[] templateFilter)
+        {
+            if (!EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(idFilter))
+            {
+                foreach (EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement.DatastoreClusterInterop dsClusterId in
+                    GetDatastoreClusterStream(idFilter, nameFilter))
+                {
+                    yield return dsClusterId;
+                }
+            }
+
+            // If no id filter and no container, VM or template filter is given, execution goes on
+            // to the root search with an empty list, which yields nothing.
+            if (EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(containerFilter) &&
+                EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(vmFilter) &&
+                EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(templateFilter) &&
+                !EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(idFilter))
+            {
+                // Only the id filter was given and it has already been processed
+                yield break;
+            }
+
+            List<VIObjectInterop> idList = new List<VIObjectInterop>();
+            // Add the containers in the list
+            if (containerFilter != null)
+            {
+                foreach (VI.Inventory.VIContainer vic in containerFilter)
+                {
+                    idList.Add((VIObjectInterop)vic);
+                }
+
+                // This sits inside the containerFilter check and is not null-guarded: a null
+                // vmFilter or templateFilter throws here when containers are given. VM and
+                // template filters alone, without containers, are ignored.
+                foreach (VI.Inventory.VirtualMachine vm in vmFilter)
+                {
+                    idList.Add((VIObjectInterop)vm);
+                }
+
+                foreach (VI.Inventory.Template t in templateFilter)
+                {
+                    idList.Add((VIObjectInterop)t);
+                }
+            }
+
+            // This overload takes the filter objects cast to VIObjectInterop, not the string ids
+            // handled by the one below.
+            foreach (EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement.DatastoreClusterInterop dsClusterId in
+                GetDatastoreClusterStream(idList.ToArray(), nameFilter))
+            {
+                yield return dsClusterId;
+            }
+        }
+        #endregion
+        #endregion
+
+        #region QueryServiceProvider
+
+        /// <summary>
+        /// Resolves each id to a cluster and keeps it when nameFilter is empty or one of its
+        /// wildcards matches the name. A null idList yields nothing.
+        /// </summary>
+        public IEnumerable<EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement.DatastoreClusterInterop> GetDatastoreClusterStream(
+            string[] idList,
+            string[] nameFilter)
+        {
+            // Checks that the server supports API version 5.0 before any lookup is made.
+            _client.ConnectivityService.TryValidateApiVersionSupported(5, 0);
+
+            if (idList != null)
+            {
+                List<System.Management.Automation.WildcardPattern> matchers = EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil.CreateMatcher(nameFilter);
+
+                foreach (String id in idList)
+                {
+                    DatastoreClusterInterop dc = null;
+                    // A missing object or a malformed id is reported and skipped, so one bad id
+                    // does not end the listing. Any other exception still propagates.
+                    try
+                    {
+                        dc = _client.MoService.GetMoById<DatastoreClusterInterop>(id);
+                    }
+                    catch (VI.ErrorHandling.ManagedObjectNotFound moNotFound)
+                    {
+                        Sdk.Interop.V1.CoreServiceFactory.CoreService.ErrorService.ProcessError(moNotFound);
+                    }
+                    catch (VI.ErrorHandling.InvalidIdFormatException idFormatException)
+                    {
+                        Sdk.Interop.V1.CoreServiceFactory.CoreService.ErrorService.ProcessError(idFormatException);
+                    }
+                    if (dc != null &&
+                        (EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(matchers) || EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil.MatchAny(matchers, dc.Name)))
+                    {
+                        yield return dc;
+                    }
+                }
+            }
+        }
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+namespace InternalVimApi_51 {
+   
+   
+   
+   [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:internalvim25")]
+   [Serializable()]
+   [DebuggerStepThroughAttribute()]
+   [GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+   [DesignerCategoryAttribute("code")]
+   public partial class ConflictingDatastoreFound : RuntimeFault {
+      
+      private string nameField;
+
+      private string urlField;
+
+      public string name {
+         get {
+            return this.nameField;
+         }
+         set {
+            this.nameField = value;
+         }
+      }
+
+      public string url {
+         get {
+            return this.urlField;
+         }
+         set {
+            this.urlField = value;
+         }
+      }
+   }
+}

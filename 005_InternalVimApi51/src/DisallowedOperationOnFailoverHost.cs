@@ -1,0 +1,39 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+namespace InternalVimApi_51 {
+   
+   
+   
+   [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:internalvim25")]
+   [Serializable()]
+   [DebuggerStepThroughAttribute()]
+   [GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+   [DesignerCategoryAttribute("code")]
+   public partial class DisallowedOperationOnFailoverHost : RuntimeFault {
+      
+      private ManagedObjectReference hostField;
+
+      private string hostnameField;
+
+      public ManagedObjectReference host {
+         get {
+            return this.hostField;
+         }
+         set {
+            this.hostField = value;
+         }
+      }
+
+      public string hostname {
+         get {
+            return this.hostnameField;
+         }
+         set {
+            this.hostnameField = value;
+         }
+      }
+   }
+}

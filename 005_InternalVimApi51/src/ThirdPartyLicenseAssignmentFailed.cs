@@ -1,0 +1,50 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+namespace InternalVimApi_51 {
+   
+   
+   
+   [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:internalvim25")]
+   [Serializable()]
+   [DebuggerStepThroughAttribute()]
+   [GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+   [DesignerCategoryAttribute("code")]
+   public partial class ThirdPartyLicenseAssignmentFailed : RuntimeFault {
+      
+      private ManagedObjectReference hostField;
+
+      private string moduleField;
+
+      private string reasonField;
+
+      public ManagedObjectReference host {
+         get {
+            return this.hostField;
+         }
+         set {
+            this.hostField = value;
+         }
+      }
+
+      public string module {
+         get {
+            return this.moduleField;
+         }
+         set {
+            this.moduleField = value;
+         }
+      }
+
+      public string reason {
+         get {
+            return this.reasonField;
+         }
+         set {
+            this.reasonField = value;
+         }
+      }
+   }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Xml.Serialization;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+
+namespace InternalVimApi_51 {
+	
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+	[Serializable()]
+	[XmlType(Namespace="urn:internalvim25")]
+	[DesignerCategory("code")]
+	public class UpdateNetworkConfigRequestType {
+		
+		private ManagedObjectReference _thisField;
+		
+		private HostNetworkConfig configField;
+		
+		private string changeModeField;
+		
+		public ManagedObjectReference _this {
+			get {
+				return this._thisField;
+			}
+			set {
+				this._thisField = value;
+			}
+		}
+		
+		public HostNetworkConfig config {
+			get {
+				return this.configField;
+			}
+			set {
+				this.configField = value;
+			}
+		}
+		
+		public string changeMode {
+			get {
+				return this.changeModeField;
+			}
+			set {
+				this.changeModeField = value;
+			}
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Xml.Serialization;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+
+namespace InternalVimApi_51 {
+	
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+	[Serializable()]
+	[XmlType(Namespace="urn:internalvim25")]
+	[DesignerCategory("code")]
+	public class UpdateServiceConsoleVirtualNicRequestType {
+		
+		private ManagedObjectReference _thisField;
+		
+		private string deviceField;
+		
+		private HostVirtualNicSpec nicField;
+		
+		public ManagedObjectReference _this {
+			get {
+				return this._thisField;
+			}
+			set {
+				this._thisField = value;
+			}
+		}
+		
+		public string device {
+			get {
+				return this.deviceField;
+			}
+			set {
+				this.deviceField = value;
+			}
+		}
+		
+		public HostVirtualNicSpec nic {
+			get {
+				return this.nicField;
+			}
+			set {
+				this.nicField = value;
+			}
+		}
+	}
+}

@@ -1,0 +1,29 @@
+namespace InternalVimApi_49 {
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using System;
+    using System.Web.Services.Protocols;
+    using System.ComponentModel;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:internalvim25")]
+    public partial class NasDatastoreInfo : DatastoreInfo {
+        
+        private HostNasVolume nasField;
+        
+        /// <remarks/>
+        public HostNasVolume nas {
+            get {
+                return this.nasField;
+            }
+            set {
+                this.nasField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+namespace InternalVimApi_49 {
+    using System.Xml.Serialization;
+    
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:internalvim25")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+    public partial class StorageDrsStorageMigrationEvent : StoragePodEvent {
+        
+        private StorageMigrationAction actionField;
+        
+        /// <remarks/>
+        public StorageMigrationAction action {
+            get {
+                return this.actionField;
+            }
+            set {
+                this.actionField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace EvteTo.VimAutomation.Cloud.Schema {
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.evteto.com/vcloud/v1.5")]
+    [System.Xml.Serialization.XmlRootAttribute("MediaInsertOrEjectParams", Namespace="http://www.evteto.com/vcloud/v1.5", IsNullable=false)]
+    public partial class MediaInsertOrEjectParamsType : VCloudExtensibleType {
+        
+        private ReferenceType mediaField;
+        
+        /// <remarks/>
+        public ReferenceType Media {
+            get {
+                return this.mediaField;
+            }
+            set {
+                this.mediaField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace EvteTo.VimAutomation.Cloud.Schema
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.evteto.com/vcloud/extension/v1.5")]
+    [System.Xml.Serialization.XmlRootAttribute("NotificationsSettings", Namespace="http://www.evteto.com/vcloud/extension/v1.5", IsNullable=false)]
+    public class NotificationsSettingsType : ResourceType {
+        private bool enableNotificationsField;
+
+        /// <remarks/>
+        public bool EnableNotifications {
+            get {
+                return this.enableNotificationsField;
+            }
+            set {
+                this.enableNotificationsField = value;
+            }
+        }
+    }
+}

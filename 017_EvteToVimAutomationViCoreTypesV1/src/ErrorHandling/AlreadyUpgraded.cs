@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+   /// <summary>
+   /// Fault for an upgrade asked of something already upgraded; it carries only the common fault
+   /// data.
+   /// </summary>
+   public class AlreadyUpgraded : VimFault
+   {
+      public AlreadyUpgraded(string errorId, ErrorCategory errorCategory, string message,
+                             VimExceptionSeverity severity, object targetObject, System.Exception innerException,
+                             string recommendedAction, string connectionId, string dynamicType,
+                             List<object> dynamicPropertyInternal, MethodFault faultCause,
+                             List<LocalizableMessage> faultMessage) :
+         base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId,
+              dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
+      {
+      }
+   }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling {
+    /// <summary>
+    /// Config fault raised when snapshots cannot be disabled for a virtual machine. It adds nothing
+    /// to VmConfigFault, so callers match on the type.
+    /// </summary>
+    public class CannotDisableSnapshot : VmConfigFault {
+        public CannotDisableSnapshot (string errorId, VimException.ErrorCategory errorCategory, string message,
+            VimException.VimExceptionSeverity severity, object targetObject, Exception innerException,
+            string recommendedAction, string connectionId, string dynamicType,
+            List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage)
+            : base (errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType,
+            dynamicPropertyInternal, faultCause, faultMessage) {
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+    /// <summary>
+    /// Fault for an object changed concurrently by another operation. It has no fields, so a caller
+    /// may retry on this type alone.
+    /// </summary>
+    public class ConcurrentAccess : VimFault
+    {
+        public ConcurrentAccess(string errorId, VimException.ErrorCategory errorCategory, string message,
+            VimException.VimExceptionSeverity severity, object targetObject, Exception innerException, 
+            string recommendedAction, string connectionId, string dynamicType,
+            List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage)
+            : base(errorId, errorCategory, message, severity, targetObject,
+                innerException,
+                recommendedAction, connectionId, dynamicType, dynamicPropertyInternal,
+                faultCause, faultMessage)
+        { 
+        
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+   /// <summary>
+   /// Base for faults raised while changing host configuration; it adds no state of its own.
+   /// </summary>
+   public class HostConfigFault : VimFault
+   {
+      public HostConfigFault(string errorId, ErrorCategory errorCategory, string message, VimExceptionSeverity severity,
+                             object targetObject, System.Exception innerException, string recommendedAction,
+                             string connectionId, string dynamicType, List<object> dynamicPropertyInternal,
+                             MethodFault faultCause, List<LocalizableMessage> faultMessage) :
+         base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId,
+              dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
+      {
+      }
+   }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+   /// <summary>
+   /// Base for faults raised while connecting to a host, so one catch covers every connect failure.
+   /// </summary>
+   public class HostConnectFault : VimFault
+   {
+      public HostConnectFault(string errorId, ErrorCategory errorCategory, string message,
+                              VimExceptionSeverity severity, object targetObject, System.Exception innerException,
+                              string recommendedAction, string connectionId, string dynamicType,
+                              List<object> dynamicPropertyInternal, MethodFault faultCause,
+                              List<LocalizableMessage> faultMessage) :
+         base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId,
+              dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
+      {
+      }
+   }
+}

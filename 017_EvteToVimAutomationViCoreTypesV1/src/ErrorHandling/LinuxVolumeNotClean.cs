@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+   /// <summary>
+   /// CustomizationFault subtype with no extra fields; the type itself identifies the condition.
+   /// </summary>
+   public class LinuxVolumeNotClean : CustomizationFault
+   {
+      /// <summary>
+      /// Passes every argument straight to the base and adds no state.
+      /// </summary>
+      public LinuxVolumeNotClean(string errorId, VimException.ErrorCategory errorCategory, string message, VimException.VimExceptionSeverity severity, object targetObject, Exception innerException, string recommendedAction, string connectionId, string dynamicType, List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage) : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
+      {
+      }
+   }
+}

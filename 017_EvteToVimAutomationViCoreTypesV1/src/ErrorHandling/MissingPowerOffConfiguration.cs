@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+   /// <summary>
+   /// VAppConfigFault subtype, so handlers catching VAppConfigFault also receive it.
+   /// </summary>
+   public class MissingPowerOffConfiguration : VAppConfigFault
+   {
+      /// <summary>
+      /// Adds no state; pass-through only.
+      /// </summary>
+      public MissingPowerOffConfiguration(string errorId, VimException.ErrorCategory errorCategory, string message, VimException.VimExceptionSeverity severity, object targetObject, Exception innerException, string recommendedAction, string connectionId, string dynamicType, List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage) : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
+      {
+      }
+   }
+}

@@ -1,0 +1,42 @@
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+	using System;
+	using System.Collections.Generic;
+
+	using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+	/// <summary>
+	/// VimFault with no extra fields. It is told apart from other faults only by its type.
+	/// </summary>
+	public class NoClientCertificate : VimFault
+    {
+		/// <summary>
+		/// All twelve arguments are forwarded to VimFault unchanged and in order.
+		/// </summary>
+		public NoClientCertificate (
+			string errorId, 
+			VimException.ErrorCategory errorCategory, 
+			string message, 
+			VimException.VimExceptionSeverity severity, 
+			Object targetObject, 
+			Exception innerException, 
+			string recommendedAction, 
+			string connectionId, 
+			string dynamicType, 
+			List<Object> dynamicPropertyInternal,
+			VimException.MethodFault faultCause, 
+			List<VimException.LocalizableMessage> faultMessage) : base(errorId, 
+				errorCategory, 
+				message, 
+				severity, 
+				targetObject,
+				innerException,
+				recommendedAction, 
+				connectionId,
+				dynamicType,
+				dynamicPropertyInternal,
+				faultCause,
+				faultMessage)
+        {}
+    }
+}

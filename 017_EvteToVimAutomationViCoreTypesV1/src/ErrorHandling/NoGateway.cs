@@ -1,0 +1,42 @@
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+	using System;
+	using System.Collections.Generic;
+
+	using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+	/// <summary>
+	/// Host configuration fault with no extra fields. Only its type distinguishes it.
+	/// </summary>
+	public class NoGateway : HostConfigFault
+    {
+		/// <summary>
+		/// Forwards the twelve shared arguments in order.
+		/// </summary>
+		public NoGateway (
+			string errorId, 
+			VimException.ErrorCategory errorCategory, 
+			string message, 
+			VimException.VimExceptionSeverity severity, 
+			Object targetObject, 
+			Exception innerException, 
+			string recommendedAction, 
+			string connectionId, 
+			string dynamicType, 
+			List<Object> dynamicPropertyInternal,
+			VimException.MethodFault faultCause, 
+			List<VimException.LocalizableMessage> faultMessage) : base(errorId, 
+				errorCategory, 
+				message, 
+				severity, 
+				targetObject,
+				innerException,
+				recommendedAction, 
+				connectionId,
+				dynamicType,
+				dynamicPropertyInternal,
+				faultCause,
+				faultMessage)
+        {}
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+	/// <summary>
+	/// vApp configuration fault for a vApp without a VM. It adds no fields.
+	/// </summary>
+	public class NoVmInVApp :
+		VAppConfigFault
+	{ 
+		/// <summary>
+		/// Forwards the common fault arguments to the vApp config fault base unchanged.
+		/// </summary>
+		public NoVmInVApp(
+			String errorId, 
+			VimException.ErrorCategory errorCategory, 
+			String message, 
+			VimException.VimExceptionSeverity severity, 
+			Object targetObject, 
+			Exception innerException, 
+			String recommendedAction, 
+			String connectionId, 
+			String dynamicType, 
+			List<Object> dynamicPropertyInternal, 
+			VimException.MethodFault faultCause, 
+			List<VimException.LocalizableMessage> faultMessage) : 
+		base(
+			errorId, 
+			errorCategory, 
+			message,
+			severity, 
+			targetObject, 
+			innerException, 
+			recommendedAction, 
+			connectionId, 
+			dynamicType, 
+			dynamicPropertyInternal, 
+			faultCause, 
+			faultMessage)
+		{
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+	/// <summary>
+	/// General not-found fault. It adds no fields, so what was missing has to come from the message
+	/// or targetObject.
+	/// </summary>
+	public class NotFound :
+		VimFault
+	{ 
+		/// <summary>
+		/// Forwards the common fault arguments to the base fault unchanged.
+		/// </summary>
+		public NotFound(
+			String errorId, 
+			VimException.ErrorCategory errorCategory, 
+			String message, 
+			VimException.VimExceptionSeverity severity, 
+			Object targetObject, 
+			Exception innerException, 
+			String recommendedAction, 
+			String connectionId, 
+			String dynamicType, 
+			List<Object> dynamicPropertyInternal, 
+			VimException.MethodFault faultCause, 
+			List<VimException.LocalizableMessage> faultMessage) : 
+		base(
+			errorId, 
+			errorCategory, 
+			message,
+			severity, 
+			targetObject, 
+			innerException, 
+			recommendedAction, 
+			connectionId, 
+			dynamicType, 
+			dynamicPropertyInternal, 
+			faultCause, 
+			faultMessage)
+		{
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+    /// <summary>
+    /// An import fault with no fields; its type marks that the CPU check could not be run at all.
+    /// </summary>
+    public class OvfCpuCompatibilityCheckNotSupported : OvfImport {
+    public OvfCpuCompatibilityCheckNotSupported(
+        string errorId,
+        VimException.ErrorCategory errorCategory,
+        string message,
+        VimException.VimExceptionSeverity severity,
+        object targetObject,
+        System.Exception innerException,
+        string recommendedAction,
+        string connectionId,
+        string dynamicType,
+        List<object> dynamicPropertyInternal,
+        VimException.MethodFault faultCause,
+        List<VimException.LocalizableMessage> faultMessage
+            ) : base(errorId, errorCategory, message, severity, targetObject, innerException, 
+                recommendedAction,
+                connectionId,
+                dynamicType, 
+                dynamicPropertyInternal,
+                faultCause, 
+                faultMessage) {
+    }
+}
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling {
+    /// <summary>
+    /// Base for OVF export faults such as ConnectedIso. It sits between those faults and OvfFault.
+    /// </summary>
+    public class OvfExport : OvfFault {
+        public OvfExport (string errorId, VimException.ErrorCategory errorCategory, string message,
+            VimException.VimExceptionSeverity severity, object targetObject, Exception innerException,
+            string recommendedAction, string connectionId, string dynamicType,
+            List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage)
+            : base (errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType,
+            dynamicPropertyInternal, faultCause, faultMessage) {
+        }
+    }
+}

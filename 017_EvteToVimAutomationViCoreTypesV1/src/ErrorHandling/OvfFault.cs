@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling {
+    /// <summary>
+    /// Base for OVF faults. Catching it also catches the export faults.
+    /// </summary>
+    public class OvfFault : VimFault {
+        public OvfFault (string errorId, VimException.ErrorCategory errorCategory, string message,
+            VimException.VimExceptionSeverity severity, object targetObject, Exception innerException,
+            string recommendedAction, string connectionId, string dynamicType,
+            List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage)
+            : base (errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType,
+            dynamicPropertyInternal, faultCause, faultMessage) {
+        }
+    }
+}

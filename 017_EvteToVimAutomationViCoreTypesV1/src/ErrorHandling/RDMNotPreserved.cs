@@ -1,0 +1,50 @@
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+    using System;
+    using System.Collections.Generic;
+    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+
+    /// <summary>
+    /// Migration fault for an RDM that would not be preserved, naming the affected device.
+    /// </summary>
+    public class RDMNotPreserved : MigrationFault
+    {
+        private string _device;
+
+        /// <summary>
+        /// The first twelve arguments go to MigrationFault, and the device string is kept as given.
+        /// </summary>
+        public RDMNotPreserved(
+            string errorId,
+            VimException.ErrorCategory errorCategory,
+            string message,
+            VimException.VimExceptionSeverity severity,
+            object targetObject,
+            Exception innerException,
+            string recommendedAction,
+            string connectionId,
+            string dynamicType,
+            List<object> dynamicPropertyInternal,
+            VimException.MethodFault faultCause,
+            List<VimException.LocalizableMessage> faultMessage,
+            string device
+        )
+            : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
+        {
+            _device = device;
+        }
+
+        public string Device
+        {
+            get
+            {
+                return _device;
+            }
+
+            set
+            {
+                _device = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+    /// <summary>
+    /// Adds no fields; all common fault data passes unchanged to VimFault, so it is caught by any
+    /// VimFault handler that comes before a more specific one.
+    /// </summary>
+    public class StorageDrsDisabledOnVm : EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.VimFault
+    {
+        #region Constructors
+        // Create a new StorageDrsDisabledOnVm exception with the specified
+        // properties
+        public StorageDrsDisabledOnVm(string errorId,
+                                      EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory errorCategory,
+                                      string message,
+                                      EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity severity,
+                                      object targetObject,
+                                      System.Exception innerException,
+                                      string recommendedAction,
+                                      string connectionId,
+                                      string dynamicType,
+                                      System.Collections.Generic.List<object> dynamicPropertyInternal,
+                                      EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.MethodFault faultCause,
+                                      System.Collections.Generic.List<EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.LocalizableMessage> faultMessage)
+            : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage) {}
+
+        #endregion
+    }
+}

@@ -1,0 +1,28 @@
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+    /// <summary>
+    /// Adds no state. Catch it before MigrationFault if suspended machines need distinct handling,
+    /// since a MigrationFault catch placed first would take it.
+    /// </summary>
+    public class SuspendedRelocateNotSupported : EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.MigrationFault
+    {
+        #region Constructors
+        // Create a new SuspendedRelocateNotSupported exception with the specified
+        // properties
+        public SuspendedRelocateNotSupported(string errorId,
+                                             EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory errorCategory,
+                                             string message,
+                                             EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity severity,
+                                             object targetObject,
+                                             System.Exception innerException,
+                                             string recommendedAction,
+                                             string connectionId,
+                                             string dynamicType,
+                                             System.Collections.Generic.List<object> dynamicPropertyInternal,
+                                             EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.MethodFault faultCause,
+                                             System.Collections.Generic.List<EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.LocalizableMessage> faultMessage)
+            : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage) {}
+
+        #endregion
+    }
+}

@@ -1,0 +1,27 @@
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+    /// <summary>
+    /// Adds nothing to HostConnectFault, so any HostConnectFault handler catches it.
+    /// </summary>
+    public class TooManyHosts : EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.HostConnectFault
+    {
+        #region Constructors
+        // Create a new TooManyHosts exception with the specified
+        // properties
+        public TooManyHosts(string errorId,
+                            EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory errorCategory,
+                            string message,
+                            EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity severity,
+                            object targetObject,
+                            System.Exception innerException,
+                            string recommendedAction,
+                            string connectionId,
+                            string dynamicType,
+                            System.Collections.Generic.List<object> dynamicPropertyInternal,
+                            EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.MethodFault faultCause,
+                            System.Collections.Generic.List<EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.LocalizableMessage> faultMessage)
+            : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage) {}
+
+        #endregion
+    }
+}

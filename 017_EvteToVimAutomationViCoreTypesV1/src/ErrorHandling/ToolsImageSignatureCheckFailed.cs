@@ -1,0 +1,28 @@
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+    /// <summary>
+    /// Adds no state; all data passes unchanged to VmToolsUpgradeFault, so distinct handling needs
+    /// a catch for this exact type placed before the base one.
+    /// </summary>
+    public class ToolsImageSignatureCheckFailed : EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.VmToolsUpgradeFault
+    {
+        #region Constructors
+        // Create a new ToolsImageSignatureCheckFailed exception with the specified
+        // properties
+        public ToolsImageSignatureCheckFailed(string errorId,
+                                              EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory errorCategory,
+                                              string message,
+                                              EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity severity,
+                                              object targetObject,
+                                              System.Exception innerException,
+                                              string recommendedAction,
+                                              string connectionId,
+                                              string dynamicType,
+                                              System.Collections.Generic.List<object> dynamicPropertyInternal,
+                                              EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.MethodFault faultCause,
+                                              System.Collections.Generic.List<EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.LocalizableMessage> faultMessage)
+            : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage) {}
+
+        #endregion
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+
+using EvteTo.VimAutomation.ViCore.Util20Ext;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+               /// <summary>
+               /// Fault raised when VM power-on is disabled. It extends InvalidState and adds no
+               /// members.
+               /// </summary>
+               public class VmPowerOnDisabled : InvalidState
+   {
+      /// <summary>
+      /// Pure pass-through to InvalidState.
+      /// </summary>
+      public VmPowerOnDisabled(string errorId, VimException.ErrorCategory errorCategory, string message, VimException.VimExceptionSeverity severity, object targetObject, Exception innerException, string recommendedAction, string connectionId, string dynamicType, List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage) : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
+      {
+      }
+
+
+
+   }
+}

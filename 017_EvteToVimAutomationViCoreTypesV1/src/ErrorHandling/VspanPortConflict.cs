@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+
+using EvteTo.VimAutomation.ViCore.Util20Ext;
+
+namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
+{
+               /// <summary>
+               /// Fault raised when vSPAN sessions conflict over a port. Its shape matches
+               /// VspanDestPortConflict, but it is a separate DvsFault type.
+               /// </summary>
+               public class VspanPortConflict : DvsFault
+   {
+      /// <summary>
+      /// The session keys and the port key are stored as given. The two session keys are not
+      /// checked to be distinct.
+      /// </summary>
+      public VspanPortConflict(string errorId, VimException.ErrorCategory errorCategory, string message, VimException.VimExceptionSeverity severity, object targetObject, Exception innerException, string recommendedAction, string connectionId, string dynamicType, List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage, string vspanSessionKey1, string vspanSessionKey2, string portKey) : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
+      {
+        _vspanSessionKey1 = vspanSessionKey1;
+        _vspanSessionKey2 = vspanSessionKey2;
+        _portKey = portKey;
+      }
+
+
+
+      #region Members
+
+      private string _vspanSessionKey1;
+      /// <summary>
+      /// The two session keys are symmetric. Neither is treated as primary.
+      /// </summary>
+      public string VspanSessionKey1
+      {
+        get { return _vspanSessionKey1; }
+        set { _vspanSessionKey1 = value; }
+      }
+
+      private string _vspanSessionKey2;
+      public string VspanSessionKey2
+      {
+        get { return _vspanSessionKey2; }
+        set { _vspanSessionKey2 = value; }
+      }
+
+      private string _portKey;
+      /// <summary>
+      /// The conflicting port key. It is not validated, and it may be null.
+      /// </summary>
+      public string PortKey
+      {
+        get { return _portKey; }
+        set { _portKey = value; }
+      }
+
+      #endregion
+
+   }
+}
