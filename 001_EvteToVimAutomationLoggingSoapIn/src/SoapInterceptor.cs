@@ -5,6 +5,7 @@ using System;
 using System.Text;
 using System.IO;
 using System.Web.Services.Protocols;
+using System.Web.Services.Configuration;
 using System.Collections.Generic;
 
 namespace EvteTo.VimAutomation.Logging.SoapInterceptor {
@@ -56,6 +57,11 @@ namespace EvteTo.VimAutomation.Logging.SoapInterceptor {
       private static SoapMessageEventHandler s_SoapMessageEventHandler;
 
       #endregion
+
+      static SoapInterceptor() {
+         // Stands for the soapExtensionTypes entry of the application's config file, which .NET 10 does not read.
+         WebServicesSection.Current.SoapExtensionTypes.Add(new SoapExtensionTypeElement(typeof(SoapInterceptor), 1, PriorityGroup.High));
+      }
 
       /// <summary>
       ///    When overridden by a derived class, this method allows a SOAP

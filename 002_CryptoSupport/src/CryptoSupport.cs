@@ -1,5 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
 
 namespace CryptoSupport
 {
@@ -17,6 +21,14 @@ namespace CryptoSupport
         /// </summary>
         public CryptException(string msg, uint err) : base(AppendErrLookup(msg, err))
         {;}
+
+        /// <summary>
+        /// The message followed by the error code and the system's text for it.
+        /// </summary>
+        private static string AppendErrLookup(string msg, uint err)
+        {
+            return msg + " (error 0x" + err.ToString("X8") + ": " + new Win32Exception(unchecked((int)err)).Message + ")";
+        }
     };
 
 
@@ -26,6 +38,60 @@ namespace CryptoSupport
         {
 
         }
+
+        /// <summary>
+        /// Encrypts text with the RSA public key of the certificate given as DER bytes (the server's
+        /// customization encryption key), PKCS #1 v1.5 padded. The cipher text is returned in Base64,
+        /// least significant byte first as CryptoAPI's CryptEncrypt gives it.
+        /// </summary>
+        public static string Encrypt(byte[] key, string text)
+        {
+            try
+            {
+                using (X509Certificate2 certificate = X509CertificateLoader.LoadCertificate(key))
+                using (RSA rsa = certificate.GetRSAPublicKey())
+                {
+                    if (rsa == null)
+                    {
+                        throw new CryptException("The encryption key holds no RSA public key", 0x80090005);
+                    }
+                    byte[] cipher = rsa.Encrypt(Encoding.UTF8.GetBytes(text), RSAEncryptionPadding.Pkcs1);
+                    Array.Reverse(cipher);
+                    return Convert.ToBase64String(cipher);
+                }
+            }
+            catch (CryptographicException ex)
+            {
+                throw new CryptException("Encryption with the given key failed: " + ex.Message, unchecked((uint)ex.HResult));
+            }
+        }
+    }
+
+    /// <summary>
+    /// CERT_CONTEXT of wincrypt.h.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    unsafe struct _CERT_CONTEXT
+    {
+        public uint dwCertEncodingType;
+        public byte* pbCertEncoded;
+        public uint cbCertEncoded;
+        public void* pCertInfo;
+        public void* hCertStore;
+    }
+
+    /// <summary>
+    /// CERT_PUBLIC_KEY_INFO of wincrypt.h: the algorithm (object id and parameters) and the key bits.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    unsafe struct _CERT_PUBLIC_KEY_INFO
+    {
+        public sbyte* AlgorithmObjId;
+        public uint AlgorithmParametersLength;
+        public byte* AlgorithmParameters;
+        public uint PublicKeyLength;
+        public byte* PublicKey;
+        public uint PublicKeyUnusedBits;
     }
 
     /// <summary>

@@ -1,7 +1,9 @@
 using System;
 
+namespace EvteTo.VimAutomation.Types
+{
 /// <summary>
-/// Declared outside any namespace. DatastoreImpl extends it and declares the same members again.
+/// DatastoreImpl extends it and declares the same members again.
 /// </summary>
 public interface Datastore
    : EvteTo.VimAutomation.Types.VIObject
@@ -34,4 +36,5 @@ public interface Datastore
    /// Gets the datastore type.
    /// </summary>
    string Type { get; }
+}
 }

@@ -27,9 +27,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    /// Cluster placement and load-balancing service bound to one client connection; rule VM lists
    /// from another connection are reported, never mixed in.
    /// </summary>
-   public class ComputeResourceServiceImpl : ComputeResourceService
+   public partial class ComputeResourceServiceImpl : ComputeResourceService
    {
-      private readonly VimClient _client;
 
       /// <summary>
       /// Get the instance of the cluster host group by name.

@@ -255,79 +255,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
       }
 
-      internal IEnumerable<Inventory.VMHost> GetHAPrimaryVMHostStream(Interop.V1.Inventory.ClusterInterop cluster)
-      {
-         if (cluster == null) yield break;
-         if (_client.ConnectivityService.IsApiVersionSupported(VimVersion.VIM_V35)) // if the server supports HA primary nodes
-         {
-            bool isHAEnabled = false;
-            if (isHAEnabled)
-            {
-               string[] names;
-               if (cluster.DasConfig != null)
-               {
-                  names = cluster.DasConfig.PrimaryHosts;
-               }
-               // retrieve the primary nodes from the server
-               else
-               {
-                  Vim.ClusterComputeResource view = InventoryUtil.GetView(_client, cluster);
-                  if (view.Configuration.DasConfig != null)
-                  {
-                     names = view.Configuration.DasConfig.PrimaryHosts;
-                  }
-                  else
-                  {
-                     yield break;
-                  }
-               }
-               if (names != null)
-               {
-                  IEnumerable<Inventory.VMHost> stream = GetInventory<Inventory.VMHost>(names, null, cluster);
-                  if (stream == null) yield break;
-                  foreach (Inventory.VMHost host in stream)
-                  {
-                     yield return host;
-                  }
-               }
-            }
-         }
-         yield break;
-      }
-
       public Inventory.VMHost[] GetHAPrimaryVMHost(Inventory.Cluster cluster)
       {
          // The cast throws InvalidCastException if cluster is not a ClusterInterop.
          return CommonUtil.CollectStreamToArray(GetHAPrimaryVMHostStream((Interop.V1.Inventory.ClusterInterop)cluster));
-      }
-
-      /// <summary>
-      /// Inventory.GetInventory
-      /// </summary>
-      /// <param name="idList">guid list</param>
-      /// <param name="nameList">name list</param>
-      /// <param name="containerList">container list</param>
-      /// <param name="recurse">A value signalling if we need to do a recursive search.</param>
-      /// <typeparam name="T">The type of inventory item.</typeparam>
-      /// <returns>A list of items from some container.</returns>
-      private IEnumerable<T> GetInventory<T>(string[] idList, string[] nameList,
-                                             List<VIContainerInterop> containerList, bool recurse)
-         where T : class, ViCore.Interop.V1.VIObjectInterop
-      {
-         IEnumerable<VIObjectInterop> inventory =
-            GetInventory(new[] { typeof(T) }, idList, nameList, containerList, recurse);
-
-         if (inventory == null)
-         {
-            yield break;
-         }
-
-         foreach (var item in inventory)
-         {
-            // Each item is cast to T. An item of another type throws InvalidCastException during
-            // enumeration.
-            yield return (T)item;
-         }
       }
 
       internal IEnumerable<TemplateInterop> GetTemplateStream(IEnumerable<TemplateInterop> templateStream,

@@ -18,7 +18,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// non-empty network name. Because this is an iterator, nothing runs until the result is
       /// enumerated.
       /// </summary>
-      protected override System.Collections.Generic.IEnumerable<Interop.V1.Host.Networking.VirtualSwitchInterop> GetVirtualSwitchImpl(
+      protected System.Collections.Generic.IEnumerable<Interop.V1.Host.Networking.VirtualSwitchInterop> GetVirtualSwitchImpl(
          string hostId, System.Collections.Generic.IEnumerable<Interop.V1.VirtualDevice.NetworkAdapterInterop> networkAdapterStream)
       {
 

@@ -347,21 +347,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             GetHostPortGroupList(vmHost.Id));
       }
 
-      private IEnumerable<VirtualPortGroupInterop> GetVirtualPortGroup(DatacenterInterop datacenter)
-      {
-         // Hosts that cannot be resolved by id come back as null and are skipped.
-         foreach (var vmHost in datacenter.VMHost.Select(GetVMHostInteropById))
-         {
-            if (vmHost != null)
-            {
-               foreach (var pg in GetVirtualPortGroup(vmHost))
-               {
-                  yield return pg;
-               }
-            }
-         }
-      }
-
       public IEnumerable<VirtualPortGroupInterop> GetVirtualPortGroup(VirtualSwitchInterop virtualSwitch, string name)
       {
          return GetVirtualPortGroup(

@@ -10,10 +10,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
    using EvteTo.VimAutomation.ViCore.Util10;
 
-   public class VmGuestServiceImpl : CoreInterop.Service.VmGuestService
+   public partial class VmGuestServiceImpl : CoreInterop.Service.VmGuestService
    {
       #region Private fields
-      private readonly VimClient _client;
       #endregion
 
       #region Helper methods

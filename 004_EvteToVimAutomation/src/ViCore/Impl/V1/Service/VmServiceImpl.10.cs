@@ -395,7 +395,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// Hard-kills the VM process through the host CLI handler, then waits until the VM is no
       /// longer powered on.
       /// </summary>
-      public override VirtualMachineInterop KillVM(VirtualMachineInterop vm)
+      public VirtualMachineInterop KillVM(VirtualMachineInterop vm)
       {
          try
          {
