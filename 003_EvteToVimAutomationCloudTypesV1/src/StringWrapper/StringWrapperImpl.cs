@@ -8,7 +8,7 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1.StringWrapper
     /// Class that represents the object returned by a cloud GET request.
     /// It is a string wrapper class containing the raw xml data for the request.
     /// </summary>
-    public class StringWrapperImpl : Sdk.StringWrapper, EvteTo.VimAutomation.Sdk.Interop.VersionedObjectInterop
+    public class StringWrapperImpl : Sdk.Interop.V1.StringWrapper, EvteTo.VimAutomation.Sdk.Interop.VersionedObjectInterop
     {
         
         #region Public methods

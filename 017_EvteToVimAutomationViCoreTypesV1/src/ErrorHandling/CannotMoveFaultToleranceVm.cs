@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling {
     /// <summary>
     /// Fault raised when a fault tolerant virtual machine cannot be moved. MoveType is a free

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
 {

@@ -3,7 +3,7 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
 	using System;
 	using System.Collections.Generic;
 
-	using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+	using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 	/// <summary>
 	/// Customization fault that reports how many NICs the spec lists against how many the VM has.

@@ -3,7 +3,7 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
 	using System;
 	using System.Collections.Generic;
 
-	using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+	using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 	/// <summary>
 	/// vApp property fault that adds the network on which no IP was available.

@@ -3,7 +3,7 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
 	using System;
 	using System.Collections.Generic;
 
-	using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+	using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 	using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 
 	/// <summary>

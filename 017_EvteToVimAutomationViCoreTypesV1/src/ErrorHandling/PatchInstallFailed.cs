@@ -2,7 +2,7 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
 {
     using System;
     using System.Collections.Generic;
-    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+    using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
     /// <summary>
     /// Install failure that carries a rollback flag on top of the text kept by PlatformConfigFault.

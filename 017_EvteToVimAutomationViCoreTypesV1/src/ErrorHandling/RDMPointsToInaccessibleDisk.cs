@@ -2,7 +2,7 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
 {
     using System;
     using System.Collections.Generic;
-    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+    using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
     /// <summary>
     /// Disk access fault for an RDM that points to an inaccessible disk. Device, backing,

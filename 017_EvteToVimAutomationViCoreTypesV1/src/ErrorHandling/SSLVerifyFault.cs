@@ -1,4 +1,4 @@
-using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling; 
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling 
 { 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
-using EvteTo.VimAutomation.ViCore.Util20Ext;
 
 namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
 {

@@ -1,0 +1,25 @@
+using EvteTo.VimAutomation.Sdk.Types.V1;
+
+namespace EvteTo.VimAutomation.Cloud.Types.V1
+{
+    /// <summary>
+    /// A connection to a cloud server.
+    /// </summary>
+    public interface CIServer : VIConnection
+    {
+    }
+
+    /// <summary>
+    /// A cloud organization.
+    /// </summary>
+    public interface Org : VIObject
+    {
+    }
+
+    /// <summary>
+    /// A network of the cloud provider that organizations connect to.
+    /// </summary>
+    public interface ExternalNetwork : VIObject
+    {
+    }
+}

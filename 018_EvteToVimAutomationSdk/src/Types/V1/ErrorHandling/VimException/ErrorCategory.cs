@@ -1,0 +1,57 @@
+namespace EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException
+{
+   /// <summary>
+   /// Category of a VimException (the project's own list, not PowerShell's).
+   /// </summary>
+   public enum ErrorCategory
+   {
+      NotSpecified,
+      Unspecified,
+      Undefined,
+      None,
+      Unknown,
+      Other,
+      InvalidArgument,
+      InvalidOperation,
+      InvalidData,
+      InvalidState,
+      InvalidResult,
+      InvalidModification,
+      ObjectNotFound,
+      NotFound,
+      FileOrDirectoryNotFound,
+      ResourceUnavailable,
+      ResourceExists,
+      ResourceInUse,
+      ResourceBusy,
+      ResourceUpdate,
+      NotSupported,
+      NotImplemented,
+      NotConnected,
+      ConnectionFailed,
+      AuthenticationError,
+      PermissionDenied,
+      PermissionError,
+      OperationCanceled,
+      OperationStopped,
+      OperationFailed,
+      OperationTimeout,
+      Timeout,
+      ClientOtherIssue,
+      Client,
+      Server,
+      ServiceError,
+      Fault,
+      Internal,
+      UserError,
+      UserInput,
+      Configuration,
+      GuestOperation,
+      IntegrationException,
+      WriteError,
+      DeserializationError,
+      Recoverable,
+      Safe,
+      Fatal
+   }
+}

@@ -1,0 +1,374 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Management.Automation;
+using System.Reflection;
+using EvteTo.VimAutomation.Sdk.Interop.V1;
+using EvteTo.VimAutomation.Sdk.Interop.V1.ErrorHandling;
+using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
+using EvteTo.VimAutomation.Sdk.Types.V1;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+using EvteTo.VimAutomation.Sdk.Util10;
+using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
+using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
+
+namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
+{
+   /// <summary>
+   /// Base of the cmdlets that work on server objects. For each pipeline record it resolves the
+   /// names given for object parameters, splits the input objects by connection (or takes the
+   /// -Server / default connections), runs DoWork (or the worker of a ParallelConnectionExecutor)
+   /// per connection, and waits for the tasks returned unless the cmdlet runs async, writing the
+   /// tasks' results. Parameter values are restored after each record.
+   /// </summary>
+   public abstract class BaseCmdlet : ErrorCallbackCmdletBase
+   {
+      /// <summary>
+      /// Writes an error that does not stop the cmdlet.
+      /// </summary>
+      public delegate void WriteNonTerminatingErrorDelegate(VimException ex);
+
+      protected ObnSelector _obnSelector;
+      protected ConnectionDispatchHelper _uidDispatchHelper;
+
+      protected BaseCmdlet()
+      {
+         _obnSelector = new ObnSelector(this);
+      }
+
+      /// <summary>
+      /// The cmdlet's work on one connection (null when the cmdlet needs none) with the input
+      /// objects on it (null when the cmdlet gave none); returns the tasks to wait for.
+      /// </summary>
+      protected abstract List<TaskInterop> DoWork(VIConnection connection, List<VIObjectCoreInterop> moList);
+
+      /// <summary>
+      /// The input objects to split by connection and the name of their parameter. With
+      /// isServerParameterObnOnly the -Server parameter only serves to find objects by name and
+      /// does not limit the connections worked on.
+      /// </summary>
+      protected virtual void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName,
+         out bool isServerParameterObnOnly)
+      {
+         moList = null;
+         parameterName = null;
+         isServerParameterObnOnly = false;
+      }
+
+      /// <summary>
+      /// The connections given with the "Server" parameter; null when none were given.
+      /// </summary>
+      public virtual List<VIConnection> ConnectionListFromParameter
+      {
+         get
+         {
+            PropertyInfo property = GetType().GetProperty("Server", BindingFlags.Public | BindingFlags.Instance);
+            return property != null ? GetConnectionListFromParameter(property.GetValue(this, null) as IEnumerable) : null;
+         }
+      }
+
+      /// <summary>
+      /// The connections to work on when no input object and no server was given.
+      /// </summary>
+      protected virtual List<VIConnection> TryGetDefaultConnectionList()
+      {
+         return CoreServiceFactory.CoreService.ConnectionService.ConnectionList;
+      }
+
+      internal List<VIConnection> GetDefaultConnectionList()
+      {
+         return TryGetDefaultConnectionList();
+      }
+
+      /// <summary>
+      /// Whether the cmdlet returns its tasks without waiting for them.
+      /// </summary>
+      protected virtual bool ShouldRunAsync
+      {
+         get { return false; }
+      }
+
+      protected virtual void TryValidateParameterList_OnBeginProcessing()
+      {
+      }
+
+      /// <summary>
+      /// Checks the parameters of a record; false skips the record.
+      /// </summary>
+      protected virtual bool TryValidateParameterListEx_OnProcessRecord()
+      {
+         return true;
+      }
+
+      protected virtual ConnectionDispatchHelper CreateConnectionDispatchHelper(WriteNonTerminatingErrorDelegate writeNonTerminatingErrorDelegate)
+      {
+         return new ConnectionDispatchHelper(writeNonTerminatingErrorDelegate, true);
+      }
+
+      /// <summary>
+      /// Called before the work on each connection.
+      /// </summary>
+      protected virtual void BeforeDoWork(VIConnection connection, List<VIObjectCoreInterop> moList)
+      {
+      }
+
+      protected static List<VIConnection> GetConnectionListFromParameter(IEnumerable servers)
+      {
+         if (servers == null)
+         {
+            return null;
+         }
+         return servers.OfType<VIConnection>().ToList();
+      }
+
+      protected override void BeginProcessing()
+      {
+         RunErrorHandled(() =>
+         {
+            TryValidateParameterList_OnBeginProcessing();
+            BeginProcessingErrorHandled();
+         });
+      }
+
+      protected override void ProcessRecordErrorHandled()
+      {
+         _parameterBackupHelper.SaveProperties();
+         try
+         {
+            _obnSelector.ResolveParameters();
+            CheckViParameters();
+            if (!TryValidateParameterListEx_OnProcessRecord())
+            {
+               return;
+            }
+            DispatchWork();
+         }
+         finally
+         {
+            _parameterBackupHelper.RestoreProperties();
+         }
+      }
+
+      private void DispatchWork()
+      {
+         IList<VIObjectCoreInterop> moList;
+         string parameterName;
+         bool isServerParameterObnOnly;
+         GetMoListFromCmdletParameter(out moList, out parameterName, out isServerParameterObnOnly);
+
+         if (_uidDispatchHelper == null)
+         {
+            _uidDispatchHelper = CreateConnectionDispatchHelper(_messageHelper.WriteNonTerminatingError);
+         }
+         List<VIConnection> connectionList = isServerParameterObnOnly ? null : ConnectionListFromParameter;
+         List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work =
+            _uidDispatchHelper.Dispatch(moList, connectionList, TryGetDefaultConnectionList);
+
+         ErrorService errorService = CoreServiceFactory.CoreService.ErrorService;
+         bool frontEndThrow;
+         errorService.TakeDistributedTerminatingError(out frontEndThrow);
+         ParallelConnectionExecutor executor = this as ParallelConnectionExecutor;
+         if (executor != null)
+         {
+            RunWorkers(executor, work);
+            return;
+         }
+         foreach (KeyValuePair<VIConnection, List<VIObjectCoreInterop>> item in work)
+         {
+            if (Stopping)
+            {
+               break;
+            }
+            VimException distributed = errorService.TakeDistributedTerminatingError(out frontEndThrow);
+            if (distributed != null)
+            {
+               throw distributed;
+            }
+            BeforeDoWork(item.Key, item.Value);
+            HandleTasks(DoWork(item.Key, item.Value));
+         }
+      }
+
+      /// <summary>
+      /// Runs one worker per connection, each on its own thread, while this (the pipeline) thread
+      /// writes what they output, shows the errors and messages they report and answers their
+      /// credential requests. The first terminating error of a worker stops the cmdlet once all
+      /// workers have ended; then the tasks they returned are waited for.
+      /// </summary>
+      private void RunWorkers(ParallelConnectionExecutor executor, List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work)
+      {
+         ErrorService errorService = CoreServiceFactory.CoreService.ErrorService;
+         ThreadSafeList outputSink = new ThreadSafeList();
+         ErrorCallback[] callbacks = errorService.GetCallbacks()
+            .Select(callback => callback == _bottomErrorCallback ? new WorkerErrorCallback(outputSink) : callback).ToArray();
+         List<WorkerRun> runs = new List<WorkerRun>();
+         foreach (KeyValuePair<VIConnection, List<VIObjectCoreInterop>> item in work)
+         {
+            BeforeDoWork(item.Key, item.Value);
+            WorkerRun run = new WorkerRun(executor.CreateWorker(outputSink, item.Key != null ? item.Key.Id : null, item.Value));
+            runs.Add(run);
+            run.Start(callbacks, new WorkerMessageSink(outputSink));
+         }
+         while (true)
+         {
+            bool done = runs.All(run => run.IsDone);
+            foreach (object output in outputSink.TakeAll())
+            {
+               WriteWorkerOutput(executor, output);
+            }
+            if (done && outputSink.Count == 0)
+            {
+               break;
+            }
+            System.Threading.Thread.Sleep(10);
+         }
+         bool frontEndThrow;
+         VimException distributed = errorService.TakeDistributedTerminatingError(out frontEndThrow);
+         foreach (WorkerRun run in runs)
+         {
+            if (run.Failure != null)
+            {
+               System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(run.Failure).Throw();
+            }
+         }
+         if (distributed != null)
+         {
+            throw distributed;
+         }
+         foreach (WorkerRun run in runs)
+         {
+            HandleTasks(run.Tasks);
+         }
+      }
+
+      private void WriteWorkerOutput(ParallelConnectionExecutor executor, object output)
+      {
+         WorkerError error = output as WorkerError;
+         WorkerMessage message = output as WorkerMessage;
+         CredentialPromptRequest request = output as CredentialPromptRequest;
+         if (error != null)
+         {
+            WriteNonTerminatingEventToUi(error.Error);
+         }
+         else if (message != null)
+         {
+            switch (message.Kind)
+            {
+               case WorkerMessageKind.Verbose:
+                  WriteVerbose(message.Text);
+                  break;
+               case WorkerMessageKind.Debug:
+                  WriteDebug(message.Text);
+                  break;
+               default:
+                  _messageHelper.WriteWarningMessage(message.Text);
+                  break;
+            }
+         }
+         else if (request != null)
+         {
+            try
+            {
+               UserPrompt prompt = this as UserPrompt;
+               if (prompt != null)
+               {
+                  string user = request.User;
+                  System.Security.SecureString password = request.Password;
+                  prompt.PromptForCredential(request.ConnectionId, request.CredentialType, ref user, ref password);
+                  request.User = user;
+                  request.Password = password;
+               }
+            }
+            finally
+            {
+               request.PromptCompleted.Set();
+            }
+         }
+         else
+         {
+            executor.WriteOutput(output);
+         }
+      }
+
+      private void HandleTasks(List<TaskInterop> tasks)
+      {
+         if (tasks == null)
+         {
+            return;
+         }
+         tasks = tasks.Where(task => task != null).ToList();
+         if (tasks.Count == 0)
+         {
+            return;
+         }
+         if (ShouldRunAsync)
+         {
+            foreach (TaskInterop task in tasks)
+            {
+               WriteObject(task);
+            }
+            return;
+         }
+         CoreServiceFactory.CoreService.TaskService.WaitForTask(tasks, ProgressCallback);
+      }
+
+      /// <summary>
+      /// Shows the progress of the tasks waited for and writes each task's result (or reports its
+      /// error) when it completes.
+      /// </summary>
+      protected void ProgressCallback(TaskInterop task, object result, bool writeResultToScreen)
+      {
+         int activityId = (task.Uid ?? string.Empty).GetHashCode() & 0x7fffffff;
+         string activity = string.IsNullOrEmpty(task.Name) ? (task.Id ?? "Task") : task.Name;
+         ProgressRecord progress = new ProgressRecord(activityId, activity, "Percent complete: " + (int)task.PercentComplete);
+         progress.PercentComplete = Math.Min(100, Math.Max(0, (int)task.PercentComplete));
+         if (writeResultToScreen || task.State == TaskState.Success || task.State == TaskState.Error)
+         {
+            progress.PercentComplete = 100;
+            progress.RecordType = ProgressRecordType.Completed;
+         }
+         WriteProgress(progress);
+         if (!writeResultToScreen || result == null)
+         {
+            return;
+         }
+         VimException error = result as VimException;
+         if (error != null)
+         {
+            CoreServiceFactory.CoreService.ErrorService.ProcessError(error);
+         }
+         else
+         {
+            WriteObject(result, result is IEnumerable && !(result is string));
+         }
+      }
+
+      /// <summary>
+      /// A ViParameter (Mandatory or Critical) that was given but resolved to no object stops the
+      /// cmdlet.
+      /// </summary>
+      private void CheckViParameters()
+      {
+         foreach (PropertyInfo property in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+         {
+            foreach (ViParameterAttribute attribute in property.GetCustomAttributes(typeof(ViParameterAttribute), true))
+            {
+               if (!(attribute.Mandatory || attribute.Critical) ||
+                   (attribute.ParameterSetName != null && attribute.ParameterSetName != ParameterSetName) ||
+                   !MyInvocation.BoundParameters.ContainsKey(property.Name))
+               {
+                  continue;
+               }
+               object value = property.GetValue(this, null);
+               if (CommonUtil.IsEmpty(value))
+               {
+                  throw new VimException("Core_BaseCmdlet_ViParameterEmpty", ErrorCategory.InvalidArgument,
+                     string.Format("No objects were found for the parameter '{0}'.", property.Name),
+                     VimExceptionSeverity.Terminating, property.Name);
+               }
+            }
+         }
+      }
+   }
+}
