@@ -48,13 +48,16 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1
       Unknown = 100
    }
 
+   /// <summary>
+   /// Allocation model of an organization VDC. The server calls pay-as-you-go "AllocationVApp".
+   /// </summary>
    public enum OrgVdcAllocationModel
    {
       Unrecognized,
       AllocationPool,
-      AllocationVApp,
+      PayAsYouGo,
       ReservationPool,
-      PayAsYouGo = AllocationVApp
+      AllocationVApp = PayAsYouGo
    }
 
    public enum OrgVdcStatus
@@ -84,7 +87,9 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1
    }
 
    /// <summary>
-   /// How a network adapter gets its IP address; parsed from the server text ignoring case.
+   /// How a network adapter gets its IP address. Text is parsed ignoring case, and parsing finds
+   /// the first match, so "POOL" and "MANUAL" give Pool and Manual; the upper-case names are not
+   /// accepted as settings.
    /// </summary>
    public enum IPAddressAllocationMode
    {
@@ -94,8 +99,8 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1
       Manual,
       Set,
       Unrecognized,
-      POOL = Pool,
-      MANUAL = Manual
+      POOL,
+      MANUAL
    }
 
    public enum OrgNetworkType
@@ -139,6 +144,13 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1
       string Href { get; }
 
       string Description { get; }
+   }
+
+   /// <summary>
+   /// An organization is a cloud object: callers read the Href of an object's Org.
+   /// </summary>
+   public partial interface Org : CIObject
+   {
    }
 
    /// <summary>

@@ -5,21 +5,21 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1
     /// <summary>
     /// A connection to a cloud server.
     /// </summary>
-    public interface CIServer : VIConnection
+    public partial interface CIServer : VIConnection
     {
     }
 
     /// <summary>
     /// A cloud organization.
     /// </summary>
-    public interface Org : VIObject
+    public partial interface Org : VIObject
     {
     }
 
     /// <summary>
     /// A network of the cloud provider that organizations connect to.
     /// </summary>
-    public interface ExternalNetwork : VIObject
+    public partial interface ExternalNetwork : VIObject
     {
     }
 }

@@ -22,6 +22,8 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1.StringWrapper
         string VIObjectCore.Uid { get { return null; } }
         string NamedObject.Name { get { return String; } }
         string VIObject.Id { get { return null; } }
+        string CIObject.Href { get { return null; } }
+        string CIObject.Description { get { return null; } }
     }
 
     public partial class StringWrapperExternalNetwork

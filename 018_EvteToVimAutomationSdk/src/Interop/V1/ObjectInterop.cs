@@ -1,23 +1,21 @@
 using EvteTo.VimAutomation.Sdk.Interop;
+using EvteTo.VimAutomation.Sdk.Types.V1;
 
 namespace EvteTo.VimAutomation.Sdk.Interop.V1
 {
    /// <summary>
    /// Interop side of every object: the cmdlet layer groups objects by the connection in their Uid.
    /// </summary>
-   public interface VIObjectCoreInterop : VersionedObjectInterop
+   public interface VIObjectCoreInterop : VIObjectCore, VersionedObjectInterop
    {
-      string Uid { get; }
    }
 
-   public interface NamedObjectInterop : VIObjectCoreInterop
+   public interface NamedObjectInterop : VIObjectCoreInterop, NamedObject
    {
-      string Name { get; }
    }
 
-   public interface VIObjectInterop : NamedObjectInterop
+   public interface VIObjectInterop : NamedObjectInterop, VIObject
    {
-      string Id { get; }
    }
 
    /// <summary>

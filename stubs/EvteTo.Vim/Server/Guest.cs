@@ -1,0 +1,200 @@
+// Stand-in for the Vim server (in-process): guest operations, OVF descriptors and NFC leases, written from the callers in this project.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace EvteTo.Vim.Server
+{
+   internal sealed partial class VimServer
+   {
+      // ---- guest operations: they need the guest tools running in a powered on VM ----
+
+      private VirtualMachine GuestVm(ManagedObjectReference vm, GuestAuthentication auth)
+      {
+         var v = Get<VirtualMachine>(vm);
+         CheckTools(v);
+         if (auth == null) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "auth"), "Guest credentials are required.");
+         return v;
+      }
+
+      internal GuestAuthentication GuestAuthManager_AcquireCredentialsInGuest(GuestAuthManager m, ManagedObjectReference vm, GuestAuthentication requestedAuth, long? sessionID) { GuestVm(vm, requestedAuth); return requestedAuth; }
+      internal void GuestAuthManager_ReleaseCredentialsInGuest(GuestAuthManager m, ManagedObjectReference vm, GuestAuthentication auth) { GuestVm(vm, auth); }
+      internal GuestListFileInfo GuestFileManager_ListFilesInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string filePath, int? index, int? maxResults, string matchPattern) { GuestVm(vm, auth); return new GuestListFileInfo(); }
+      internal void GuestFileManager_MakeDirectoryInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string directoryPath, bool createParentDirectories) { GuestVm(vm, auth); }
+      internal string GuestFileManager_CreateTemporaryFileInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string prefix, string suffix, string directoryPath) { GuestVm(vm, auth); return (directoryPath ?? "/tmp") + "/" + prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + suffix; }
+      internal void GuestFileManager_DeleteFileInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string filePath) { GuestVm(vm, auth); }
+      internal FileTransferInformation GuestFileManager_InitiateFileTransferFromGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string guestFilePath) { GuestVm(vm, auth); return new FileTransferInformation(); }
+      internal string GuestFileManager_InitiateFileTransferToGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string guestFilePath, GuestFileAttributes fileAttributes, long fileSize, bool overwrite) { GuestVm(vm, auth); return null; }
+      internal long GuestProcessManager_StartProgramInGuest(GuestProcessManager m, ManagedObjectReference vm, GuestAuthentication auth, GuestProgramSpec spec) { GuestVm(vm, auth); return 0; }
+      internal GuestProcessInfo[] GuestProcessManager_ListProcessesInGuest(GuestProcessManager m, ManagedObjectReference vm, GuestAuthentication auth, long[] pids) { GuestVm(vm, auth); return new GuestProcessInfo[0]; }
+
+      // ---- OVF ----
+
+      private static readonly XNamespace Ovf = "http://schemas.dmtf.org/ovf/envelope/1";
+      private static readonly XNamespace Rasd = "http://schemas.dmtf.org/wbem/wscim/1/cim-schema/2/CIM_ResourceAllocationSettingData";
+
+      private XElement VirtualSystem(VirtualMachine vm)
+      {
+         var devices = (Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0];
+         var items = new List<XElement>
+         {
+            new XElement(Ovf + "Item", new XElement(Rasd + "ElementName", Num(vm.Config, "hardware.numCPU") + " virtual CPU(s)"), new XElement(Rasd + "ResourceType", 3), new XElement(Rasd + "VirtualQuantity", Num(vm.Config, "hardware.numCPU"))),
+            new XElement(Ovf + "Item", new XElement(Rasd + "ElementName", Num(vm.Config, "hardware.memoryMB") + "MB of memory"), new XElement(Rasd + "ResourceType", 4), new XElement(Rasd + "VirtualQuantity", Num(vm.Config, "hardware.memoryMB")))
+         };
+         foreach (var disk in devices.OfType<VirtualDisk>())
+         {
+            items.Add(new XElement(Ovf + "Item", new XElement(Rasd + "ElementName", Val(disk, "deviceInfo.label") ?? "Hard disk"), new XElement(Rasd + "ResourceType", 17), new XElement(Rasd + "VirtualQuantity", Convert.ToInt64(Val(disk, "capacityInKB") ?? 0L))));
+         }
+         foreach (var nic in devices.OfType<VirtualEthernetCard>())
+         {
+            items.Add(new XElement(Ovf + "Item", new XElement(Rasd + "ElementName", Val(nic, "deviceInfo.label") ?? "Network adapter"), new XElement(Rasd + "ResourceType", 10), new XElement(Rasd + "Connection", Val(nic, "backing.deviceName") ?? "")));
+         }
+         return new XElement(Ovf + "VirtualSystem", new XAttribute(Ovf + "id", vm.Name), new XElement(Ovf + "Name", vm.Name),
+            new XElement(Ovf + "OperatingSystemSection", new XAttribute(Ovf + "id", 1), new XElement(Ovf + "Description", Val(vm.Config, "guestId") ?? "otherGuest")),
+            new XElement(Ovf + "VirtualHardwareSection", items));
+      }
+
+      internal OvfCreateDescriptorResult OvfManager_CreateDescriptor(OvfManager m, ManagedObjectReference obj, OvfCreateDescriptorParams cdp)
+      {
+         var entity = Get(obj);
+         var vms = entity is VirtualMachine ? new[] { (VirtualMachine)entity } : entity is VirtualApp ? VAppVms((VirtualApp)entity).ToArray() : new VirtualMachine[0];
+         if (vms.Length == 0) throw Faults.Raise(new NotSupported(), "Only virtual machines and vApps can be exported.");
+         object content = entity is VirtualApp
+            ? new XElement(Ovf + "VirtualSystemCollection", new XAttribute(Ovf + "id", ((VirtualApp)entity).Name), vms.Select(VirtualSystem))
+            : VirtualSystem(vms[0]);
+         var networks = vms.SelectMany(v => ((Val(v.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0]).OfType<VirtualEthernetCard>().Select(n => Val(n, "backing.deviceName") as string)).Where(n => n != null).Distinct();
+         var doc = new XElement(Ovf + "Envelope", new XAttribute(XNamespace.Xmlns + "ovf", Ovf), new XAttribute(XNamespace.Xmlns + "rasd", Rasd),
+            new XElement(Ovf + "NetworkSection", networks.Select(n => new XElement(Ovf + "Network", new XAttribute(Ovf + "name", n)))), content);
+         return Make<OvfCreateDescriptorResult>("ovfDescriptor", doc.ToString(), "includeImageFiles", false);
+      }
+
+      private static XElement ParseOvf(string ovfDescriptor)
+      {
+         try { return XElement.Parse(ovfDescriptor); }
+         catch (System.Xml.XmlException e) { throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "ovfDescriptor"), "The OVF descriptor is not valid XML: " + e.Message); }
+      }
+
+      internal OvfParseDescriptorResult OvfManager_ParseDescriptor(OvfManager m, string ovfDescriptor, OvfParseDescriptorParams pdp)
+      {
+         var doc = ParseOvf(ovfDescriptor);
+         var systems = doc.Descendants(Ovf + "VirtualSystem").ToList();
+         var top = doc.Elements().FirstOrDefault(e => e.Name == Ovf + "VirtualSystem" || e.Name == Ovf + "VirtualSystemCollection");
+         return Make<OvfParseDescriptorResult>("defaultEntityName", top == null ? null : (string)top.Attribute(Ovf + "id"), "virtualApp", top != null && top.Name == Ovf + "VirtualSystemCollection",
+            "error", new LocalizedMethodFault[0], "approximateFlatDeploymentSize", systems.SelectMany(s => s.Descendants(Ovf + "Item")).Where(i => (int?)i.Element(Rasd + "ResourceType") == 17).Sum(i => ((long?)i.Element(Rasd + "VirtualQuantity") ?? 0) * 1024));
+      }
+
+      internal OvfValidateHostResult OvfManager_ValidateHost(OvfManager m, string ovfDescriptor, ManagedObjectReference host, OvfValidateHostParams vhp)
+      {
+         ParseOvf(ovfDescriptor);
+         var h = Get<HostSystem>(host);
+         if (h.Runtime.ConnectionState != HostSystemConnectionState.connected) throw Faults.Raise(new InvalidState(), "The host " + h.Name + " is not connected.");
+         return new OvfValidateHostResult();
+      }
+
+      private VirtualMachineConfigSpec ImportConfig(XElement system, string dsName)
+      {
+         var items = system.Descendants(Ovf + "Item").ToList();
+         Func<int, IEnumerable<XElement>> of = t => items.Where(i => (int?)i.Element(Rasd + "ResourceType") == t);
+         var name = (string)system.Element(Ovf + "Name") ?? (string)system.Attribute(Ovf + "id");
+         var changes = new List<VirtualDeviceConfigSpec> { Make<VirtualDeviceConfigSpec>("operation", VirtualDeviceConfigSpecOperation.add, "device", Make<VirtualLsiLogicController>("key", -100, "busNumber", 0)) };
+         int unit = 0, key = -101;
+         foreach (var d in of(17))
+         {
+            changes.Add(Make<VirtualDeviceConfigSpec>("operation", VirtualDeviceConfigSpecOperation.add, "fileOperation", VirtualDeviceConfigSpecFileOperation.create,
+               "device", Make<VirtualDisk>("key", key--, "controllerKey", -100, "unitNumber", unit++, "capacityInKB", (long?)d.Element(Rasd + "VirtualQuantity") ?? 0L, "backing", Make<VirtualDiskFlatVer2BackingInfo>("fileName", "[" + dsName + "]", "diskMode", "persistent"))));
+         }
+         foreach (var n in of(10))
+         {
+            changes.Add(Make<VirtualDeviceConfigSpec>("operation", VirtualDeviceConfigSpecOperation.add,
+               "device", Make<VirtualE1000>("key", key--, "backing", Make<VirtualEthernetCardNetworkBackingInfo>("deviceName", (string)n.Element(Rasd + "Connection")))));
+         }
+         var spec = Make<VirtualMachineConfigSpec>("name", name, "guestId", (string)system.Descendants(Ovf + "Description").FirstOrDefault() ?? "otherGuest",
+            "numCPUs", (int?)of(3).Select(i => i.Element(Rasd + "VirtualQuantity")).FirstOrDefault() ?? 1, "memoryMB", (long?)of(4).Select(i => i.Element(Rasd + "VirtualQuantity")).FirstOrDefault() ?? 256L,
+            "files", Make<VirtualMachineFileInfo>("vmPathName", "[" + dsName + "]"), "deviceChange", changes.ToArray());
+         return spec;
+      }
+
+      internal OvfCreateImportSpecResult OvfManager_CreateImportSpec(OvfManager m, string ovfDescriptor, ManagedObjectReference resourcePool, ManagedObjectReference datastore, OvfCreateImportSpecParams cisp)
+      {
+         var doc = ParseOvf(ovfDescriptor);
+         Get<ResourcePool>(resourcePool);
+         var dsName = Get<Datastore>(datastore).Name;
+         var entityName = Val(cisp, "entityName") as string;
+         var collection = doc.Element(Ovf + "VirtualSystemCollection");
+         ImportSpec spec;
+         if (collection != null)
+         {
+            var app = Make<VirtualAppImportSpec>("name", entityName ?? (string)collection.Attribute(Ovf + "id"), "resourcePoolSpec", DefaultResourceConfig(),
+               "child", collection.Elements(Ovf + "VirtualSystem").Select(s => (ImportSpec)Make<VirtualMachineImportSpec>("configSpec", ImportConfig(s, dsName))).ToArray());
+            spec = app;
+         }
+         else
+         {
+            var system = doc.Element(Ovf + "VirtualSystem");
+            if (system == null) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "ovfDescriptor"), "The OVF descriptor has no virtual system.");
+            var config = ImportConfig(system, dsName);
+            if (entityName != null) config.Name = entityName;
+            spec = Make<VirtualMachineImportSpec>("configSpec", config);
+         }
+         return Make<OvfCreateImportSpecResult>("importSpec", spec, "fileItem", new OvfFileItem[0]);
+      }
+
+      // ---- NFC leases: the entities are made (or read) at once; the lease is ready ----
+
+      private HttpNfcLease NewLease(ManagedObjectReference entity)
+      {
+         var lease = Add(new HttpNfcLease { State = HttpNfcLeaseState.ready, InitializeProgress = 100 }, "session[" + _callerKey + "]");
+         lease.Info = Make<HttpNfcLeaseInfo>("lease", lease.MoRef, "entity", entity, "deviceUrl", new HttpNfcLeaseDeviceUrl[0], "leaseTimeout", 300);
+         return lease;
+      }
+
+      private ManagedObjectReference Import(ImportSpec spec, ResourcePool pool, ManagedObjectReference folder, ManagedObjectReference host)
+      {
+         var vmSpec = spec as VirtualMachineImportSpec;
+         if (vmSpec != null)
+         {
+            var f = folder != null ? Get<Folder>(folder) : pool is VirtualApp && ((VirtualApp)pool).ParentFolder != null ? Get<Folder>(((VirtualApp)pool).ParentFolder) : null;
+            return NewVm(f, (VirtualMachineConfigSpec)Val(vmSpec, "configSpec"), pool, host).MoRef;
+         }
+         var appRef = ResourcePool_CreateVApp(pool, (string)Val(spec, "name"), (ResourceConfigSpec)Val(spec, "resourcePoolSpec"), (VAppConfigSpec)Val(spec, "vAppConfigSpec"), folder);
+         var app = Get<VirtualApp>(appRef);
+         foreach (var child in (Val(spec, "child") as ImportSpec[]) ?? new ImportSpec[0])
+         {
+            var vm = Import(child, app, folder, host);
+            Set(Get(vm), "parentVApp", appRef);
+         }
+         return appRef;
+      }
+
+      internal ManagedObjectReference ResourcePool_ImportVApp(ResourcePool pool, ImportSpec spec, ManagedObjectReference folder, ManagedObjectReference host)
+      {
+         return NewLease(Import(spec, pool, folder, host)).MoRef;
+      }
+
+      internal ManagedObjectReference VirtualMachine_ExportVm(VirtualMachine vm)
+      {
+         if (vm.Runtime.PowerState != VirtualMachinePowerState.poweredOff) throw PowerFault(vm, VirtualMachinePowerState.poweredOff);
+         return NewLease(vm.MoRef).MoRef;
+      }
+
+      internal ManagedObjectReference VirtualApp_ExportVApp(VirtualApp app)
+      {
+         if (VAppVms(app).Any(v => v.Runtime.PowerState != VirtualMachinePowerState.poweredOff)) throw Faults.Raise(new InvalidState(), "The vApp has powered on virtual machines.");
+         return NewLease(app.MoRef).MoRef;
+      }
+
+      private static void LeaseOpen(HttpNfcLease lease)
+      {
+         if (lease.State != HttpNfcLeaseState.ready) throw Faults.Raise(new InvalidState(), "The lease is " + lease.State + ".");
+      }
+
+      internal void HttpNfcLease_HttpNfcLeaseProgress(HttpNfcLease lease, int percent) { LeaseOpen(lease); Set(lease, "info.totalDiskCapacityInKB", Val(lease.Info, "totalDiskCapacityInKB")); }
+
+      internal void HttpNfcLease_HttpNfcLeaseComplete(HttpNfcLease lease) { LeaseOpen(lease); lease.State = HttpNfcLeaseState.done; }
+
+      internal void HttpNfcLease_HttpNfcLeaseAbort(HttpNfcLease lease, LocalizedMethodFault fault) { LeaseOpen(lease); lease.State = HttpNfcLeaseState.error; lease.Error = fault; }
+
+      internal HttpNfcLeaseManifestEntry[] HttpNfcLease_HttpNfcLeaseGetManifest(HttpNfcLease lease) { LeaseOpen(lease); return new HttpNfcLeaseManifestEntry[0]; }
+   }
+}

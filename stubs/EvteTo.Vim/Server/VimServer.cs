@@ -1,0 +1,342 @@
+// Stand-in for the Vim server (in-process), written from the callers in this project: one per server name, holding its inventory in memory.
+//
+// Rules of this stand-in:
+// - VimClient.Connect binds to the server named by the host of the service URL; the first connect to a name creates it
+//   with only the root folder and the managers (with the system roles, four alarm definitions and four statistics intervals).
+//   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
+// - Login: the user name must not be empty. A user the server does not know yet becomes known with the password it logs
+//   in with (or the one given when a host account of that name is created); a known user must give that same password.
+//   Anything else is an InvalidLogin fault. Each login makes a new session; its key comes back as the session cookie.
+// - Every call but Login, LoginBySSPI, RetrieveServiceContent and reading the SessionManager needs a live session
+//   (NotAuthenticated fault otherwise). Logout ends the caller's session.
+// - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
+//   operations and guest operations need them).
+// - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+
+namespace EvteTo.Vim.Server
+{
+   /// <summary>The in-process Vim server: inventory, sessions, tasks and the property collector.</summary>
+   internal sealed partial class VimServer
+   {
+      private static readonly Dictionary<string, VimServer> s_servers = new Dictionary<string, VimServer>(StringComparer.OrdinalIgnoreCase);
+
+      private readonly object _lock = new object();
+      private readonly Dictionary<ManagedObjectReference, ViewBase> _objects = new Dictionary<ManagedObjectReference, ViewBase>();
+      private readonly Dictionary<string, UserSession> _sessions = new Dictionary<string, UserSession>();
+      private readonly Dictionary<string, string> _users = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+      private int _nextId = 1;
+      private readonly Dictionary<Type, ViewBase> _managers = new Dictionary<Type, ViewBase>();
+      private readonly ServiceContent _content;
+      private readonly Folder _rootFolder;
+
+      public string Name { get; private set; }
+
+      /// <summary>The server of this name; made on first use.</summary>
+      public static VimServer Get(string name)
+      {
+         lock (s_servers)
+         {
+            VimServer server;
+            if (!s_servers.TryGetValue(name, out server))
+            {
+               server = new VimServer(name);
+               s_servers.Add(name, server);
+            }
+            return server;
+         }
+      }
+
+      private VimServer(string name)
+      {
+         Name = name;
+         var si = AddFixed(new ServiceInstance(), "ServiceInstance");
+         _rootFolder = AddFixed(new Folder { Name = "Datacenters", ChildType = new[] { "Folder", "Datacenter" }, ChildEntity = new ManagedObjectReference[0] }, "group-d1");
+         _content = Make<ServiceContent>("rootFolder", _rootFolder.MoRef, "about", Make<AboutInfo>("name", "Vim server stand-in", "fullName", "Vim server stand-in 5.1.0 build-1", "vendor", "EvteTo", "version", "5.1.0", "build", "1", "localeVersion", "INTL", "localeBuild", "000", "osType", "linux-x64", "productLineId", "vimServer", "apiType", "VirtualCenter", "apiVersion", "5.1", "instanceUuid", Guid.NewGuid().ToString(), "licenseProductName", "Vim server stand-in", "licenseProductVersion", "5.0"), "propertyCollector", AddFixed(new PropertyCollector(), "propertyCollector").MoRef, "sessionManager", AddFixed(new SessionManager(), "SessionManager").MoRef, "taskManager", AddFixed(new TaskManager { RecentTask = new ManagedObjectReference[0] }, "TaskManager").MoRef, "searchIndex", AddFixed(new SearchIndex(), "SearchIndex").MoRef, "userDirectory", AddFixed(new UserDirectory { DomainList = new string[0] }, "UserDirectory").MoRef, "setting", AddFixed(new OptionManager(), "VpxSettings").MoRef, "authorizationManager", AddFixed(new AuthorizationManager(), "AuthorizationManager").MoRef, "perfManager", AddFixed(new PerformanceManager(), "PerfMgr").MoRef, "alarmManager", AddFixed(new AlarmManager(), "AlarmManager").MoRef, "eventManager", AddFixed(new EventManager(), "EventManager").MoRef, "extensionManager", AddFixed(new ExtensionManager(), "ExtensionManager").MoRef, "customFieldsManager", AddFixed(new CustomFieldsManager(), "CustomFieldsManager").MoRef, "customizationSpecManager", AddFixed(new CustomizationSpecManager(), "CustomizationSpecManager").MoRef, "fileManager", AddFixed(new FileManager(), "FileManager").MoRef, "virtualDiskManager", AddFixed(new VirtualDiskManager(), "virtualDiskManager").MoRef, "ovfManager", AddFixed(new OvfManager(), "OvfManager").MoRef, "dvSwitchManager", AddFixed(new DistributedVirtualSwitchManager(), "DVSManager").MoRef, "hostProfileManager", AddFixed(new HostProfileManager(), "HostProfileManager").MoRef, "complianceManager", AddFixed(new ProfileComplianceManager(), "MoComplianceManager").MoRef, "storageResourceManager", AddFixed(new StorageResourceManager(), "StorageResourceManager").MoRef, "diagnosticManager", new ManagedObjectReference("DiagnosticManager", "DiagMgr"));
+         var gom = AddFixed(new GuestOperationsManager(), "guestOperationsManager");
+         gom.AuthManager = AddFixed(new GuestAuthManager(), "guestOperationsAuthManager").MoRef;
+         gom.FileManager = AddFixed(new GuestFileManager(), "guestOperationsFileManager").MoRef;
+         gom.ProcessManager = AddFixed(new GuestProcessManager(), "guestOperationsProcessManager").MoRef;
+         _content.GuestOperationsManager = gom.MoRef;
+         si.Content = _content;
+         foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
+         InitManagers();
+      }
+
+      partial void InitManagers();
+
+      // ---- objects ----
+
+      private T AddFixed<T>(T obj, string value) where T : ViewBase
+      {
+         var entity = obj as ManagedEntity;
+         if (entity != null)
+         {
+            entity.CustomValue = entity.CustomValue ?? new CustomFieldValue[0];
+            entity.Value = entity.Value ?? new CustomFieldValue[0];
+            entity.AvailableField = entity.AvailableField ?? new CustomFieldDef[0];
+            entity.DeclaredAlarmState = entity.DeclaredAlarmState ?? new AlarmState[0];
+            entity.ConfigIssue = entity.ConfigIssue ?? new ConfigIssue[0];
+            entity.RecentTask = entity.RecentTask ?? new ManagedObjectReference[0];
+         }
+         obj.MoRef = new ManagedObjectReference(typeof(T).Name, value);
+         _objects[obj.MoRef] = obj;
+         return obj;
+      }
+
+      /// <summary>Adds a new object with a fresh id ("prefix-N").</summary>
+      internal T Add<T>(T obj, string prefix) where T : ViewBase
+      {
+         // "group-v" + N gives "group-v7"; plain prefixes take a dash ("vm-8").
+         var dash = prefix.LastIndexOf('-');
+         return AddFixed(obj, prefix + (dash > 0 && prefix.Length - dash <= 3 ? "" : "-") + Interlocked.Increment(ref _nextId));
+      }
+
+      internal void Remove(ManagedObjectReference moRef)
+      {
+         _objects.Remove(moRef);
+      }
+
+      internal bool Exists(ManagedObjectReference moRef)
+      {
+         return moRef != null && _objects.ContainsKey(moRef);
+      }
+
+      /// <summary>The object a reference names; ManagedObjectNotFound when there is none.</summary>
+      internal ViewBase Get(ManagedObjectReference moRef)
+      {
+         ViewBase obj;
+         if (moRef == null || !_objects.TryGetValue(new ManagedObjectReference(moRef.Type, moRef.Value), out obj))
+         {
+            // A reference may carry a base type name (e.g. ManagedEntity): look it up by value.
+            obj = moRef == null ? null : _objects.Values.FirstOrDefault(o => o.MoRef.Value == moRef.Value && IsA(o, moRef.Type));
+            if (obj == null) throw Faults.Raise(Faults.With(new ManagedObjectNotFound(), "obj", moRef), "The object has already been deleted or has not been completely created");
+         }
+         return obj;
+      }
+
+      internal T Get<T>(ManagedObjectReference moRef) where T : ViewBase
+      {
+         var obj = Get(moRef) as T;
+         if (obj == null) throw Faults.Raise(Faults.With(new ManagedObjectNotFound(), "obj", moRef), "The object is not a " + typeof(T).Name);
+         return obj;
+      }
+
+      /// <summary>The one service-level manager of a type.</summary>
+      internal T Mgr<T>() where T : ViewBase
+      {
+         return (T)_managers[typeof(T)];
+      }
+
+      internal IEnumerable<T> All<T>() where T : ViewBase
+      {
+         return _objects.Values.OfType<T>().ToList();
+      }
+
+      /// <summary>True when the object's view type is, or derives from, the named type.</summary>
+      internal static bool IsA(ViewBase obj, string typeName)
+      {
+         if (string.IsNullOrEmpty(typeName)) return true;
+         for (var t = obj.GetType(); t != null && t != typeof(object); t = t.BaseType)
+         {
+            if (t.Name.Equals(typeName, StringComparison.OrdinalIgnoreCase)) return true;
+         }
+         return false;
+      }
+
+      // ---- calls ----
+
+      private static readonly HashSet<string> s_openMethods = new HashSet<string> { "Login", "LoginBySSPI", "RetrieveServiceContent" };
+
+      internal ServiceContent RetrieveServiceContent()
+      {
+         lock (_lock) return (ServiceContent)PropertyPath.Clone(_content);
+      }
+
+      private UserSession CheckSession(string sessionKey)
+      {
+         UserSession session;
+         if (sessionKey == null || !_sessions.TryGetValue(sessionKey, out session))
+         {
+            throw Faults.Raise(new NotAuthenticated(), "The session is not authenticated.");
+         }
+         session.LastActiveTime = DateTime.UtcNow;
+         return session;
+      }
+
+      /// <summary>Runs a method of an object: the handler "Type_Method" of the object's type or one of its bases.</summary>
+      internal object Invoke(string sessionKey, ManagedObjectReference moRef, string method, object[] args)
+      {
+         lock (_lock)
+         {
+            _caller = s_openMethods.Contains(method) ? null : CheckSession(sessionKey);
+            _callerKey = sessionKey;
+            var obj = Get(moRef);
+            var result = Dispatch(obj, method, args);
+            Monitor.PulseAll(_lock);
+            return PropertyPath.Clone(result);
+         }
+      }
+
+      private UserSession _caller;
+      private string _callerKey;
+
+      private object Dispatch(ViewBase obj, string method, object[] args)
+      {
+         for (var t = obj.GetType(); t != typeof(object); t = t.BaseType)
+         {
+            var handler = GetType().GetMethod(t.Name + "_" + method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (handler == null) continue;
+            var all = new object[args.Length + 1];
+            all[0] = obj;
+            for (int i = 0; i < args.Length; i++) all[i + 1] = PropertyPath.Clone(args[i]);
+            try
+            {
+               return handler.Invoke(this, all);
+            }
+            catch (TargetInvocationException e)
+            {
+               System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+         }
+         throw Faults.Raise(new MethodNotFound { Receiver = obj.MoRef, Method = method }, "The method " + method + " is not supported on " + obj.MoRef.Type + ".");
+      }
+
+      /// <summary>Runs a method as a task that completes before this returns; the task reference comes back.</summary>
+      internal ManagedObjectReference InvokeTask(string sessionKey, ManagedObjectReference moRef, string method, object[] args)
+      {
+         lock (_lock)
+         {
+            _caller = CheckSession(sessionKey);
+            _callerKey = sessionKey;
+            var obj = Get(moRef);
+            var task = NewTask(obj, method);
+            try
+            {
+               var result = Dispatch(obj, method, args);
+               task.Info.State = TaskInfoState.success;
+               task.Info.Result = result;
+            }
+            catch (VimException e)
+            {
+               task.Info.State = TaskInfoState.error;
+               task.Info.Error = new LocalizedMethodFault { Fault = e.MethodFault, LocalizedMessage = e.Message };
+            }
+            catch (Exception e)
+            {
+               task.Info.State = TaskInfoState.error;
+               task.Info.Error = new LocalizedMethodFault { Fault = new SystemError { Reason = e.Message }, LocalizedMessage = e.Message };
+            }
+            AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef);
+            PropertyPath.SetValue(task.Info, "progress", 100);
+            PropertyPath.SetValue(task.Info, "completeTime", DateTime.UtcNow);
+            Monitor.PulseAll(_lock);
+            return task.MoRef;
+         }
+      }
+
+      /// <summary>Runs a method as a task and hands back its result, or throws its fault.</summary>
+      internal object InvokeAndWait(string sessionKey, ManagedObjectReference moRef, string method, object[] args)
+      {
+         var taskRef = InvokeTask(sessionKey, moRef, method, args);
+         lock (_lock)
+         {
+            var info = ((Task)Get(taskRef)).Info;
+            if (info.State == TaskInfoState.error) throw Faults.Raise(info.Error.Fault, info.Error.LocalizedMessage);
+            return PropertyPath.Clone(info.Result);
+         }
+      }
+
+      private Task NewTask(ViewBase obj, string method)
+      {
+         var task = Add(new Task(), "task");
+         var info = new TaskInfo { Entity = obj.MoRef, State = TaskInfoState.running };
+         PropertyPath.SetValue(info, "key", task.MoRef.Value);
+         PropertyPath.SetValue(info, "task", task.MoRef);
+         PropertyPath.SetValue(info, "name", method + (method.EndsWith("_Task") ? "" : "_Task"));
+         PropertyPath.SetValue(info, "descriptionId", obj.MoRef.Type + "." + method);
+         PropertyPath.SetValue(info, "entityName", obj is ManagedEntity ? ((ManagedEntity)obj).Name : null);
+         PropertyPath.SetValue(info, "cancelable", false);
+         PropertyPath.SetValue(info, "cancelled", false);
+         PropertyPath.SetValue(info, "queueTime", DateTime.UtcNow);
+         PropertyPath.SetValue(info, "startTime", DateTime.UtcNow);
+         task.Info = info;
+         var tm = Mgr<TaskManager>();
+         tm.RecentTask = (tm.RecentTask ?? new ManagedObjectReference[0]).Concat(new[] { task.MoRef }).ToArray();
+         return task;
+      }
+
+      // ---- sessions ----
+
+      internal UserSession SessionManager_Login(SessionManager sm, string userName, string password, string locale)
+      {
+         string known;
+         if (string.IsNullOrEmpty(userName) || (_users.TryGetValue(userName, out known) && known != (password ?? "")))
+         {
+            throw Faults.Raise(new InvalidLogin(), "Cannot complete login due to an incorrect user name or password.");
+         }
+         if (known == null) _users[userName] = password ?? "";
+         return NewSession(userName, locale);
+      }
+
+      internal UserSession SessionManager_LoginBySSPI(SessionManager sm, string base64Token, string locale)
+      {
+         if (string.IsNullOrEmpty(base64Token)) throw Faults.Raise(new InvalidLogin(), "No SSPI token.");
+         return NewSession(Environment.UserName, locale);
+      }
+
+      private UserSession NewSession(string userName, string locale)
+      {
+         var now = DateTime.UtcNow;
+         var session = new UserSession
+         {
+            Key = Guid.NewGuid().ToString(), UserName = userName, FullName = userName, LoginTime = now, LastActiveTime = now,
+            Locale = locale ?? "en", MessageLocale = locale ?? "en"
+         };
+         _sessions[session.Key] = session;
+         return session;
+      }
+
+      internal void SessionManager_Logout(SessionManager sm)
+      {
+         _sessions.Remove(_callerKey);
+      }
+
+      internal string SessionManager_AcquireCloneTicket(SessionManager sm)
+      {
+         var ticket = "cst-" + Guid.NewGuid();
+         _sessions[ticket] = _caller;
+         return ticket;
+      }
+
+      internal DateTime ServiceInstance_CurrentTime(ServiceInstance si)
+      {
+         return DateTime.UtcNow;
+      }
+
+
+      /// <summary>Values that depend on the caller are filled in before an object is read.</summary>
+      private void PrepareRead(ViewBase obj, string sessionKey)
+      {
+         var sm = obj as SessionManager;
+         if (sm != null)
+         {
+            UserSession s = null;
+            if (sessionKey != null) _sessions.TryGetValue(sessionKey, out s);
+            sm.CurrentSession = s;
+            sm.SessionList = _sessions.Values.Distinct().ToArray();
+         }
+         var si = obj as ServiceInstance;
+         if (si != null) si.ServerClock = DateTime.UtcNow;
+      }
+
+      internal void CheckRead(string sessionKey, ViewBase obj)
+      {
+         if (!(obj is SessionManager)) CheckSession(sessionKey);
+      }
+   }
+}
