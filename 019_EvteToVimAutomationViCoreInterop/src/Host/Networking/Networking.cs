@@ -1,0 +1,50 @@
+using EvteTo.VimAutomation.ViCore.Types.V1;
+using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
+
+namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking
+{
+   public interface DistributedPortGroupInterop : DistributedPortGroup, VIObjectInterop, ExtensionData
+   {
+   }
+
+   public interface DistributedSwitchInterop : DistributedSwitch, VIObjectInterop, VirtualSwitchBaseInterop
+   {
+   }
+
+   public interface NicTeamingPolicyInterop : NicTeamingPolicy, VIObjectCoreInterop
+   {
+   }
+
+   public interface NicTeamingVirtualPortGroupPolicyInterop : NicTeamingVirtualPortGroupPolicy, NicTeamingPolicyInterop
+   {
+   }
+
+   public interface NicTeamingVirtualSwitchPolicyInterop : NicTeamingVirtualSwitchPolicy, NicTeamingPolicyInterop
+   {
+   }
+
+   public interface PortGroupPortInterop : PortGroupPort
+   {
+   }
+
+   public interface VirtualPortGroupInterop : VirtualPortGroup, ExtensionData, VIObjectCoreInterop
+   {
+   }
+
+   public interface VirtualSwitchInterop : VirtualSwitch, VIObjectCoreInterop, VirtualSwitchBaseInterop
+   {
+      string Id { get; }
+   }
+
+   public interface VMHostNetworkInfoInterop : VMHostNetworkInfo, ExtensionData, VIObjectCoreInterop
+   {
+   }
+
+   public interface VirtualPortGroupBaseInterop : VirtualPortGroupBase
+   {
+   }
+
+   public interface VirtualSwitchBaseInterop : VirtualSwitchBase
+   {
+   }
+}

@@ -1,0 +1,12 @@
+using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
+
+namespace EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization
+{
+   public interface OSCustomizationNicMappingInterop : OSCustomizationNicMapping
+   {
+   }
+
+   public interface OSCustomizationSpecInterop : OSCustomizationSpec, VIObjectCoreInterop
+   {
+   }
+}

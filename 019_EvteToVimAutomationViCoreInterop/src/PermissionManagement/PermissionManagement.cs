@@ -1,0 +1,38 @@
+using EvteTo.VimAutomation.ViCore.Types.V1;
+using EvteTo.VimAutomation.ViCore.Types.V1.Host.Account;
+using EvteTo.VimAutomation.ViCore.Types.V1.PermissionManagement;
+
+namespace EvteTo.VimAutomation.ViCore.Interop.V1.PermissionManagement
+{
+   public interface PermissionInterop : Permission, ExtensionData, VIObjectCoreInterop
+   {
+   }
+
+   public interface PrivilegeGroupInterop : PrivilegeGroup, PrivilegeInterop
+   {
+   }
+
+   public interface PrivilegeInterop : Privilege, ExtensionData, VIObjectCoreInterop
+   {
+   }
+
+   public interface PrivilegeItemInterop : PrivilegeItem, PrivilegeInterop
+   {
+   }
+
+   public interface RoleInterop : Role, ExtensionData, VIObjectCoreInterop
+   {
+   }
+
+   public interface VIAccountInterop : VIAccount, VIObjectCoreInterop
+   {
+   }
+
+   public interface VIGroupAccountInterop : VIAccountInterop
+   {
+   }
+
+   public interface VIUserAccountInterop : VIUserAccount, VIAccountInterop
+   {
+   }
+}
