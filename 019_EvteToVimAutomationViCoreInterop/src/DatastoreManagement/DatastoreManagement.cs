@@ -11,7 +11,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement
    {
    }
 
-   public interface DatastoreFolderInterop : DatastoreItemInterop
+   public interface DatastoreFolderInterop : DatastoreItemInterop, DatastoreFolder
    {
    }
 

@@ -28,7 +28,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.PermissionManagement
    {
    }
 
-   public interface VIGroupAccountInterop : VIAccountInterop
+   public interface VIGroupAccountInterop : VIAccountInterop, VIGroupAccount
    {
    }
 

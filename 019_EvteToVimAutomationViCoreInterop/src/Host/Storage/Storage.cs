@@ -23,7 +23,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage
    {
    }
 
-   public interface IScsiHbaSendTargetInterop : IScsiHbaTargetInterop
+   public interface IScsiHbaSendTargetInterop : IScsiHbaTargetInterop, IScsiHbaSendTarget
    {
    }
 
