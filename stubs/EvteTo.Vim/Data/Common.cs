@@ -185,6 +185,7 @@ namespace EvteTo.Vim
       public ManagedObjectReference AccountManager { get; set; }
       public ManagedObjectReference AlarmManager { get; set; }
       public ManagedObjectReference AuthorizationManager { get; set; }
+      public ManagedObjectReference ComplianceManager { get; set; }
       public ManagedObjectReference CustomFieldsManager { get; set; }
       public ManagedObjectReference CustomizationSpecManager { get; set; }
       public ManagedObjectReference DiagnosticManager { get; set; }
@@ -193,6 +194,8 @@ namespace EvteTo.Vim
       public ManagedObjectReference ExtensionManager { get; set; }
       public ManagedObjectReference FileManager { get; set; }
       public ManagedObjectReference GuestOperationsManager { get; set; }
+      public ManagedObjectReference HostProfileManager { get; set; }
+      public ManagedObjectReference OvfManager { get; set; }
       public ManagedObjectReference PerfManager { get; set; }
       public ManagedObjectReference PropertyCollector { get; set; }
       public ManagedObjectReference RootFolder { get; set; }

@@ -17,7 +17,10 @@ namespace EvteTo.Vim
       public MethodFault Fault { get; set; }
       public string LocalizedMessage { get; set; }
    }
-   public class ManagedObjectNotFound : RuntimeFault { }
+   public class ManagedObjectNotFound : RuntimeFault
+   {
+      public ManagedObjectReference Obj { get; set; }
+   }
    public class MethodFault : DynamicData { }
    public class NotAuthenticated : VimFault { }
    public class NotFound : VimFault { }

@@ -226,6 +226,7 @@ namespace EvteTo.Vim
       public HostSystemConnectionState ConnectionState { get; set; }
       public ClusterDasFdmHostState DasHostState { get; set; }
       public bool InMaintenanceMode { get; set; }
+      public HostSystemPowerState PowerState { get; set; }
    }
    public class PerfCounterInfo : DynamicData
    {

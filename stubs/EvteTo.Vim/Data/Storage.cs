@@ -299,7 +299,7 @@ namespace EvteTo.Vim
       public int MajorVersion { get; set; }
       public string VolumeName { get; set; }
    }
-   public class HostVmfsVolume : DynamicData
+   public class HostVmfsVolume : HostFileSystemVolume
    {
       public HostScsiDiskPartition[] Extent { get; set; }
       public string Version { get; set; }
