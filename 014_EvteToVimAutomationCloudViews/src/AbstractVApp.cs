@@ -3,7 +3,6 @@ using System;
 using EvteTo.VimAutomation.Cloud.Schema;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Cloud.Views.Util;
-using EvteTo.VimAutomation.Cloud.Schema.Service;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

@@ -5,7 +5,6 @@ using SchemaExtensions=EvteTo.VimAutomation.Cloud.Schema;
 using System.Xml.Serialization;
 
 using CommonUtils=EvteTo.VimAutomation.Cloud.Views.Util.CommonUtils;
-using VimTypeInterop = EvteTo.VimAutomation.Cloud.InteropProxy.Types.Interop;
 using VimType=EvteTo.Vim;
 using Spring.Rest.Client;
 using Spring.Rest.Client.Support;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Text;
 using Spring.Http;
+using MediaType = Spring.Http.MediaType;
 using Spring.Http.Client.Interceptor;
 using Spring.Http.Converters;
 using Spring.Rest.Client;

@@ -125,7 +125,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
         /// <exception cref="CloudException">
         /// Unexpected error.
         /// </exception>
-        object ViewBaseMirroredObject.GetVIView(params string[] properties)
+        object ViewBaseMirroredObject.GetVIView(string[] properties)
         {
             // Stays null when no vim object reference is set, so callers must handle a null result
             // rather than expect a fetched view.

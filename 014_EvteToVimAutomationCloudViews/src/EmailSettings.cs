@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EvteTo.VimAutomation.Cloud.Interop.Utils;
 using Spring.Rest.Client;
 using Spring.Rest.Client.Support;
 using Spring.Http;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EvteTo.VimAutomation.Cloud.Interop.Utils;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

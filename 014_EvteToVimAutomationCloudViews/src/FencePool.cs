@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using EvteTo.VimAutomation.Cloud.Views.Util;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using Originals = EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.ViCore.Types.V1.ComputeResource;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using EvteTo.VimAutomation.Cloud.Interop.Utils;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

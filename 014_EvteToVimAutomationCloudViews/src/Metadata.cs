@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using VimType = EvteTo.Vim;
-using VimTypeInterop = EvteTo.VimAutomation.Cloud.InteropProxy.Types.Interop;
 using SchemaExtensions = EvteTo.VimAutomation.Cloud.Schema;
 using Extensions = EvteTo.VimAutomation.Cloud.Views;
 using CommonUtils = EvteTo.VimAutomation.Cloud.Views.Util.CommonUtils;

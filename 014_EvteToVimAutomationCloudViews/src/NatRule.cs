@@ -2,7 +2,6 @@ namespace EvteTo.VimAutomation.Cloud.Views
 {
     using System.Xml.Serialization;
 
-    using EvteTo.VimAutomation.ViCore.Interop.V1.Namespace;
     using EvteTo.VimAutomation.Cloud.Schema;
 
     //

@@ -5,7 +5,6 @@ namespace EvteTo.VimAutomation.Cloud.Views {
     using Spring.Rest.Client;
     using Spring.Rest.Client.Support;
     using EvteTo.VimAutomation.Cloud.Schema;
-    using EvteTo.VimAutomation.ViCore.Interop.V1.Namespace;
 
     // <summary>
     // Specifies network configuration for a vApp.

@@ -2,7 +2,6 @@ namespace EvteTo.VimAutomation.Cloud.Views {
     using System;
     using System.Xml.Serialization;
     using EvteTo.VimAutomation.Cloud.Schema;
-    using EvteTo.VimAutomation.ViCore.Interop.V1.Namespace;
 
     // <summary>
     // Describes the network configuration for an Org network.

@@ -85,7 +85,7 @@ AfterUpdateFromServer();
       /// </summary>
       public override void UpdateViewData()
       {
-         System.Uri uri = this.GetHref();
+         System.Uri uri = new System.Uri(this.GetHref());
          EvteTo.VimAutomation.Cloud.Schema.OrgLeaseSettingsType loaded;
          try
          {

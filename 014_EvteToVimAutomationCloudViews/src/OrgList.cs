@@ -64,7 +64,7 @@ return schemaObject;
       /// </summary>
       public override void UpdateViewData()
       {
-         System.Uri uri = this.GetHref();
+         System.Uri uri = new System.Uri(this.GetHref());
          EvteTo.VimAutomation.Cloud.Schema.OrgListType loaded;
          try
          {

@@ -69,7 +69,7 @@ return schemaObject;
 
       public override void UpdateViewData()
       {
-         System.Uri uri = this.GetHref();
+         System.Uri uri = new System.Uri(this.GetHref());
          EvteTo.VimAutomation.Cloud.Schema.OrgNetworkType loaded;
          try
          {

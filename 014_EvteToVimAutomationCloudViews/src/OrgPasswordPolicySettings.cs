@@ -80,7 +80,7 @@ return schemaObject;
       /// </summary>
       public override void UpdateViewData()
       {
-         System.Uri uri = this.GetHref();
+         System.Uri uri = new System.Uri(this.GetHref());
          EvteTo.VimAutomation.Cloud.Schema.OrgPasswordPolicySettingsType loaded;
          try
          {

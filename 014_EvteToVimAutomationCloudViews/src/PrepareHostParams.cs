@@ -3,8 +3,6 @@ using System.Xml;
 
 using System.Runtime.CompilerServices;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Util;
-using CL=EvteTo.VimAutomation.Cloud.Views.VcdClient;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

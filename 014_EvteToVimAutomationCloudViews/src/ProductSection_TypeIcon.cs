@@ -3,7 +3,6 @@ using System;
 using System.Xml;
 using System.Runtime.CompilerServices;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Util;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

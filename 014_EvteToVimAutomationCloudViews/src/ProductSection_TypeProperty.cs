@@ -4,7 +4,6 @@ using System.Xml;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Util;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Util;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

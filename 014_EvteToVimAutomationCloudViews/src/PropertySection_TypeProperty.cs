@@ -2,8 +2,6 @@ using System;
 using System.Xml;
 using System.Runtime.CompilerServices;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Util;
-using CL = EvteTo.VimAutomation.Cloud.Views.VcdClient;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

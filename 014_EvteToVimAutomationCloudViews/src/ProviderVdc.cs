@@ -5,10 +5,8 @@ using System.Xml;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Util;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Cloud.Views.Util;
-using CL = EvteTo.VimAutomation.Cloud.Views.VcdClient;
 
 namespace EvteTo.VimAutomation.Cloud.Views
 {

@@ -1,6 +1,5 @@
 using System;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Views.Utilities;
 using System.Xml;
 using Schema=EvteTo.VimAutomation.Cloud.Schema;
 

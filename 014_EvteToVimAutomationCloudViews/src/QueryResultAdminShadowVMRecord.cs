@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using Spring.Rest.Client;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Views.Utilities;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 
 

@@ -1,7 +1,6 @@
 namespace EvteTo.VimAutomation.Cloud.Views {
     using System.Xml.Serialization;
     using EvteTo.VimAutomation.Cloud.Schema;
-    using EvteTo.VimAutomation.Types.Interop.V1;
     using System.Xml;
     using Spring.Rest.Client;
     

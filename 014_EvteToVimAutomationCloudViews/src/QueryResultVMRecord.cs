@@ -1,6 +1,5 @@
 using System;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Views.Common;
 
 namespace EvteTo.VimAutomation.Cloud.Views {
     /// <summary>

@@ -2,7 +2,6 @@ using Spring.Rest.Client.Support;
 using System;
 using System.Xml.Serialization;
 using EvteTo.VimAutomation.Cloud.Schema;
-using EvteTo.VimAutomation.Cloud.Views.Common;
 // Disabling warning due to specific comment format expected.
 #pragma warning disable 1591
 

@@ -2,7 +2,6 @@ using System;
 using Error = EvteTo.VimAutomation.Cloud.Views.Error;
 using LinkCollection = EvteTo.VimAutomation.Cloud.Views.LinkCollection;
 using Task = EvteTo.VimAutomation.Cloud.Views.Task;
-using VCloudExceptions = EvteTo.VimAutomation.Cloud.Views.VCloudExceptions;
 using SchemaBase=EvteTo.VimAutomation.Cloud.Schema;
 using SpringRestClient=Spring.Rest.Client;
 using SpringSupport=Spring.Rest.Client.Support;

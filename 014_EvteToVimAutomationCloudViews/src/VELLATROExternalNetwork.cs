@@ -2,7 +2,6 @@ using EvteTo.VimAutomation.Cloud.Schema;
 using EvteTo.VimAutomation.Cloud.Views.Util;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Types.V1.Proxy;
 using vim = EvteTo.Vim;
 
 namespace EvteTo.VimAutomation.Cloud.Views

@@ -26,7 +26,7 @@ namespace EvteTo.VimAutomation.Cloud.Views.Exceptions
       /// <param name="id"></param>
       /// <param name="viewLevel"></param>
       /// <param name="inner"></param>
-      public EntityLinksNotFoundException(string id, CIViewLevel viewLevel, CloudException inner)
+      public EntityLinksNotFoundException(string id, CIViewLevel viewLevel, CloudException inner = null)
          : base(string.Format(Strings.Views_EntityLinksNotFoundException_Msg, id, viewLevel), inner != null ? inner.Error : null, inner)
       {
          // The Error of the inner exception is reused when one is given, so callers can still read
@@ -57,7 +57,7 @@ namespace EvteTo.VimAutomation.Cloud.Views.Exceptions
       /// <param name="id"></param>
       /// <param name="viewLevel"></param>
       /// <param name="inner"></param>
-      public ViewLevelNotFoundException(string id, CIViewLevel viewLevel, CloudException inner)
+      public ViewLevelNotFoundException(string id, CIViewLevel viewLevel, CloudException inner = null)
          : base(string.Format(Strings.Views_ViewLevelNotFoundException_Msg, id, viewLevel), inner != null ? inner.Error : null, inner)
       {
          // As with the links case, a null inner yields a null Error while Id and ViewLevel are

@@ -1,0 +1,15 @@
+using EvteTo.VimAutomation.ViCore.Types.V1;
+
+namespace EvteTo.VimAutomation.ViCore.Util10.Settings.Common
+{
+   /// <summary>
+   /// Tests the flags of a configuration scope.
+   /// </summary>
+   public static class SettingsScope
+   {
+      public static bool IsFlagSpecified(ConfigurationScope scope, ConfigurationScope flag)
+      {
+         return (scope & flag) == flag;
+      }
+   }
+}

@@ -1,0 +1,185 @@
+using System;
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Management.Automation;
+using System.Reflection;
+using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
+using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
+using VMHost = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VMHost;
+
+namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
+{
+   /// <summary>
+   /// Binds the object parameters the user did not give (those still holding a default value): a
+   /// ProviderContext parameter takes the object at the current inventory provider location, a
+   /// VmHostContextParameter the host above that location; the others become null, which is an
+   /// error for a mandatory ViParameter.
+   /// </summary>
+   public class ParameterBinder
+   {
+      private readonly ParameterHelper _parameterHelper;
+
+      public ParameterBinder(ParameterHelper parameterHelper)
+      {
+         _parameterHelper = parameterHelper;
+      }
+
+      /// <summary>
+      /// The cmdlet whose parameters are bound.
+      /// </summary>
+      public PSCmdlet Cmdlet { get; set; }
+
+      protected ParameterHelper ParameterHelper
+      {
+         get { return _parameterHelper; }
+      }
+
+      /// <summary>
+      /// Whether the VmHostContextParameter parameters are bound from the location.
+      /// </summary>
+      protected virtual bool ShouldBindHostContextParameter()
+      {
+         return true;
+      }
+
+      /// <summary>
+      /// The marker interface of the default values of parameters.
+      /// </summary>
+      private const string DefaultValueInterface = "EvteTo.VimAutomation.Sdk.Util10.Surrogate.DefaultValue";
+
+      /// <summary>
+      /// Whether the value is a default value (or an array of them).
+      /// </summary>
+      public static bool IsDefaultValue(object value)
+      {
+         if (IsDefaultValueItem(value))
+         {
+            return true;
+         }
+         IEnumerable items = value as IEnumerable;
+         if (items == null || value is string)
+         {
+            return false;
+         }
+         object[] list = items.Cast<object>().ToArray();
+         return list.Length > 0 && list.All(IsDefaultValueItem);
+      }
+
+      private static bool IsDefaultValueItem(object value)
+      {
+         return value != null && value.GetType().GetInterface(DefaultValueInterface) != null;
+      }
+
+      public void BindParameters()
+      {
+         foreach (PropertyInfo property in Cmdlet.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+         {
+            if (!property.IsDefined(typeof(ParameterAttribute), true) || !property.CanRead || !property.CanWrite ||
+                property.GetIndexParameters().Length > 0 ||
+                !IsDefaultValue(property.GetValue(Cmdlet, null)))
+            {
+               continue;
+            }
+            object contextObject = null;
+            ProviderContextAttribute context = property.GetCustomAttributes(typeof(ProviderContextAttribute), true)
+               .OfType<ProviderContextAttribute>().FirstOrDefault();
+            if (context != null)
+            {
+               contextObject = GetLocationObject(context.AcceptableType ?? GetElementType(property.PropertyType), context.SearchUp);
+            }
+            if (contextObject == null && property.IsDefined(typeof(VmHostContextParameterAttribute), true) &&
+                ShouldBindHostContextParameter())
+            {
+               contextObject = GetLocationObject(typeof(VMHost), true);
+            }
+            object value = ToParameterValue(contextObject, property.PropertyType);
+            if (value == null && IsMandatory(property))
+            {
+               throw new VimException("Core_ParameterBinder_BindParameters_MandatoryParameterMissing", ErrorCategory.InvalidArgument,
+                  string.Format("Value cannot be found for the mandatory parameter {0}.", property.Name),
+                  VimExceptionSeverity.Terminating, property.Name);
+            }
+            property.SetValue(Cmdlet, value, null);
+         }
+      }
+
+      /// <summary>
+      /// Whether the ViParameter attribute of the current parameter set makes the parameter mandatory.
+      /// </summary>
+      private bool IsMandatory(PropertyInfo property)
+      {
+         return property.GetCustomAttributes(typeof(ViParameterAttribute), true).OfType<ViParameterAttribute>()
+            .Any(attribute => attribute.Mandatory &&
+                              (attribute.ParameterSetName == null || attribute.ParameterSetName == Cmdlet.ParameterSetName));
+      }
+
+      private static object ToParameterValue(object value, Type propertyType)
+      {
+         if (value == null || !propertyType.IsArray)
+         {
+            return value != null && propertyType.IsInstanceOfType(value) ? value : null;
+         }
+         Type elementType = propertyType.GetElementType();
+         if (!elementType.IsInstanceOfType(value))
+         {
+            return null;
+         }
+         Array array = Array.CreateInstance(elementType, 1);
+         array.SetValue(value, 0);
+         return array;
+      }
+
+      private static Type GetElementType(Type type)
+      {
+         return type.IsArray ? type.GetElementType() : type;
+      }
+
+      /// <summary>
+      /// The object of the type at the current location of the inventory provider (searchUp: at it
+      /// or above it); null elsewhere.
+      /// </summary>
+      private object GetLocationObject(Type type, bool searchUp)
+      {
+         PathInfo location = Cmdlet.SessionState.Path.CurrentLocation;
+         Type providerType = location.Provider.ImplementingType;
+         if (providerType == null || providerType.Namespace == null ||
+             !providerType.Namespace.StartsWith("EvteTo.VimAutomation.ViCore", StringComparison.Ordinal))
+         {
+            return null;
+         }
+         string path = location.Path;
+         while (!string.IsNullOrEmpty(path))
+         {
+            Collection<PSObject> items;
+            try
+            {
+               items = Cmdlet.InvokeProvider.Item.Get(path);
+            }
+            catch (Exception ex) when (ex is ProviderInvocationException || ex is ItemNotFoundException || ex is PSNotSupportedException)
+            {
+               return null;
+            }
+            object item = items.Select(i => i.BaseObject).FirstOrDefault();
+            if (item != null && type.IsInstanceOfType(item))
+            {
+               return item;
+            }
+            if (!searchUp)
+            {
+               return null;
+            }
+            string parent = Cmdlet.SessionState.Path.ParseParent(path, null);
+            if (string.IsNullOrEmpty(parent) || string.Equals(parent, path, StringComparison.OrdinalIgnoreCase) ||
+                InventoryViewPath.Tokenize(parent).Length == InventoryViewPath.Tokenize(path).Length)
+            {
+               return null;
+            }
+            path = parent;
+         }
+         return null;
+      }
+   }
+}
