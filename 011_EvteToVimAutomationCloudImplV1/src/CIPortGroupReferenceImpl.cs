@@ -3,6 +3,7 @@ using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Sdk.Util10;
+using ExternalNetwork = EvteTo.VimAutomation.Cloud.Types.V1.ExternalNetwork;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1
 {

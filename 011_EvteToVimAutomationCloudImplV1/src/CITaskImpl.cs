@@ -5,6 +5,7 @@ using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
+using Task = EvteTo.VimAutomation.Cloud.Views.Task;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1 {
    /// <summary>
@@ -55,6 +56,16 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1 {
          // Only state, start and finish are known, so Href, Result, IsCancelable and the view
          // trigger a fetch.
          IsInitialized = false;
+      }
+
+      /// <summary>
+      /// A task built from its view: every field is read from the view.
+      /// </summary>
+      public CITaskImpl(Task view, CIClientImpl client)
+         : this(view.Id, view.OperationName, view.Description, view.Href, client,
+                EnumConvertionUtil.ConvertToTaskStatus(view.Status),
+                LinkUtil.GetLinkByRelation(view.Link, "task:cancel") != null,
+                view.Progress ?? 0, view.StartTime ?? DateTime.Now, view.EndTime, null, view) {
       }
 
       public override string Href {

@@ -2,14 +2,13 @@ using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Spring.Rest;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Api;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Service;
-using EvteTo.VimAutomation.Cloud.Impl.Util;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
+using Org = EvteTo.VimAutomation.Cloud.Types.V1.Org;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1
 {

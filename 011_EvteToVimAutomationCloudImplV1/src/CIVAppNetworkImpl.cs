@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Net;
-using EvteTo.VimAutomation.Cloud.Impl.Util;
 using EvteTo.VimAutomation.Cloud.Impl.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
@@ -8,6 +7,7 @@ using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Sdk.Interop.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
+using OrgNetwork = EvteTo.VimAutomation.Cloud.Types.V1.OrgNetwork;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1 {
    /// <summary>

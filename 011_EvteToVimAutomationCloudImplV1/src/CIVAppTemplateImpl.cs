@@ -1,12 +1,11 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Api;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Service;
-using EvteTo.VimAutomation.Cloud.Impl.Util;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
 using ResourceEntity = EvteTo.VimAutomation.Cloud.Views.ResourceEntity;
+using Catalog = EvteTo.VimAutomation.Cloud.Types.V1.Catalog;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1
 {

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics;
 using Spring.Rest;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Api;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Service;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Types.V1;

@@ -194,11 +194,11 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
 
       /// <summary>
       /// Only the four listed hardware versions are known. Null and any other value give
-      /// Unsupported.
+      /// Unknown.
       /// </summary>
       internal static VMVersion ConvertToVMVersion(string vmVersionString)
       {
-         var vmVersion = VMVersion.Unsupported;
+         var vmVersion = VMVersion.Unknown;
 
          switch (vmVersionString)
          {
@@ -283,7 +283,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
       /// <returns>VM version enum</returns>
       internal static VMVersion ConvertVMVersionFromQueryResult(int? vmVersion)
       {
-         var version = VMVersion.Unsupported;
+         var version = VMVersion.Unknown;
          if (vmVersion.HasValue)
          {
             var formattedVersionString = "v" + vmVersion.Value;
@@ -304,12 +304,12 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
     
    
       /// <summary>
-      /// Same mapping as ConvertToVMVersion. The explicit null check only makes the Unsupported
+      /// Same mapping as ConvertToVMVersion. The explicit null check only makes the Unknown
       /// result plain to see.
       /// </summary>
       internal static VMVersion ConvertVMVersionFromView(string systemType)
       {
-         var version = VMVersion.Unsupported;
+         var version = VMVersion.Unknown;
          if(systemType != null)
          {
             switch(systemType)
@@ -327,7 +327,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
                   version = VMVersion.v9;
                   break;
                default:
-                  version = VMVersion.Unsupported;
+                  version = VMVersion.Unknown;
                   break;
 
             }

@@ -8,6 +8,9 @@ using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Cloud.Views.Util;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 using EvteTo.VimAutomation.Sdk.Util10;
+using Org = EvteTo.VimAutomation.Cloud.Types.V1.Org;
+using ExternalNetwork = EvteTo.VimAutomation.Cloud.Types.V1.ExternalNetwork;
+using NetworkPool = EvteTo.VimAutomation.Cloud.Types.V1.NetworkPool;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1
 {
@@ -33,7 +36,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
       /// lookup by id.
       /// </summary>
       public OrgNetworkImpl(string id, string name, CIClient client)
-         : base(id, name, CAPIType: null, Type: "OrgNetwork", href: null, type: null, client: client)
+         : base(id, name, description: null, distinguishedNameKey: "OrgNetwork", href: null, type: null, client: client)
       {
          IsInitialized = false;
          _isPartiallyInitialized = false;
@@ -47,7 +50,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
       public OrgNetworkImpl(string id, string name, string href, string type, IPAddress gateway,
           IPAddress primaryDns, IPAddress secondaryDns, string netMask, OrgImpl organization,
           ExternalNetworkImpl externalNetwork, NetworkPoolImpl networkPool, OrgNetworkType networkType, CIClient client)
-         : base(id, name, CAPIType: null, Type: "OrgNetwork", href: href, type: type, client: client)
+         : base(id, name, description: null, distinguishedNameKey: "OrgNetwork", href: href, type: type, client: client)
       {
          _networkPool = networkPool;
          _externalNetwork = externalNetwork;
@@ -69,7 +72,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
          IPAddress primaryDns, IPAddress secondaryDns, string netMask, string dnsSuffix, OrgImpl organization,
          ExternalNetworkImpl externalNetwork, CIClient client, NetworkPoolImpl networkPool, OrgNetworkType networkType,
          IPRangeList staticIPPool, Views.OrgNetwork extensionData)
-         : base(id, name, description, Type: "OrgNetwork", href: href, type: type, client: client)
+         : base(id, name, description, distinguishedNameKey: "OrgNetwork", href: href, type: type, client: client)
       {
          this._networkPool = networkPool;
          this._extensionData = extensionData;

@@ -4,6 +4,9 @@ using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
+using Org = EvteTo.VimAutomation.Cloud.Types.V1.Org;
+using ProviderVdc = EvteTo.VimAutomation.Cloud.Types.V1.ProviderVdc;
+using NetworkPool = EvteTo.VimAutomation.Cloud.Types.V1.NetworkPool;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1
 {
@@ -21,7 +24,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
       /// Id-only form. Every getter, including Href and Type, triggers a lookup by id.
       /// </summary>
       public OrgVdcImpl(string id, string name, CIClient client)
-         : base(id, name, CAPIType: null, Type: "OrgVdc", href: null, type: null, client: client)
+         : base(id, name, description: null, distinguishedNameKey: "OrgVdc", href: null, type: null, client: client)
       {
          IsInitialized = false;
       }
@@ -31,18 +34,18 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
       /// Initialize(OrgVdcImpl) requires of its source.
       /// </summary>
       public OrgVdcImpl(string id, string name, string description, string href, string type, CIClient client,
-         OrgVdcAllocationModel allocationModel, bool? enabled, ProviderVdc providerVdc, Org organization, double? cpuUsedGhz,
+         OrgVdcAllocationModel allocationModel, bool? isEnabled, ProviderVdc providerVdc, Org org, double? cpuUsedGhz,
          double? cpuLimitGhz, double? cpuAllocationGhz, double? cpuOverheadGhz, decimal? memoryUsedGB, decimal? memoryLimitGB,
          decimal? memoryAllocationGB, decimal? memoryOverheadGB, decimal? storageUsedGB, decimal? storageLimitGB,
-         decimal? storageAllocationGB, decimal? storageOverheadGB, int? vAppCount, OrgVdcStatus? status, Vdc extensionData,
-         NetworkPool networkPool, int? networkMaxCount, int? vmMaxCount, int? nicMaxCount, int? vmMemoryGuaranteedPercent,
-         int? vmCpuGuaranteedPercent, long? vmCpuCoreMHz, bool? thinProvisioned, bool? useFastProvisioning)
-         : base(id, name, description, Type: "OrgVdc", href: href, type: type, client: client)
+         decimal? storageAllocationGB, decimal? storageOverheadGB, int? vAppCount, OrgVdcStatus? status, Vdc view,
+         NetworkPool networkPool, int? networkMaxCount, int? vmMaxCount, int? nicMaxCount, int? resourceGuaranteedMemory = null,
+         int? resourceGuaranteedCpu = null, long? vmCpuCoreMhz = null, bool? thinProvisioned = null, bool? useFastProvisioning = null)
+         : base(id, name, description, distinguishedNameKey: "OrgVdc", href: href, type: type, client: client)
       {
          _allocationModel = allocationModel;
-         _enabled = enabled;
+         _enabled = isEnabled;
          _providerVdc = providerVdc;
-         _org = organization;
+         _org = org;
          _cpuUsedGhz = cpuUsedGhz;
          _cpuLimitGhz = cpuLimitGhz;
          _cpuAllocationGhz = cpuAllocationGhz;
@@ -57,14 +60,14 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
          _storageOverheadGB = storageOverheadGB;
          _vAppCount = vAppCount;
          _status = status;
-         _extensionData = extensionData;
+         _extensionData = view;
          _networkPool = networkPool;
          _networkMaxCount = networkMaxCount;
          _vmMaxCount = vmMaxCount;
          _nicMaxCount = nicMaxCount;
-         _vmMemoryGuaranteedPercent = vmMemoryGuaranteedPercent;
-         _vmCpuGuaranteedPercent = vmCpuGuaranteedPercent;
-         _vmCpuCoreMHz = vmCpuCoreMHz;
+         _vmMemoryGuaranteedPercent = resourceGuaranteedMemory;
+         _vmCpuGuaranteedPercent = resourceGuaranteedCpu;
+         _vmCpuCoreMHz = vmCpuCoreMhz;
          _thinProvisioned = thinProvisioned;
          _useFastProvisioning = useFastProvisioning;
          IsInitialized = true;

@@ -24,13 +24,13 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions
       /// The id goes into both the formatted message and the target object.
       /// </summary>
       public CIEntityNotFoundException(string id)
-          : base("Core_CloudImpl_EntityNotFound", ErrorCategory.ObjectNotFound, string.Format(Impl.Resources.Strings.Core_CloudImpl_EntityNotFound, id), VimExceptionSeverity.Terminating, id)
+          : base("Core_CloudImpl_EntityNotFound", ErrorCategory.ObjectNotFound, string.Format(Impl.Resources.Strings.Core_CloudImpl_EntityNotFound, id), VimExceptionSeverity.Terminating, id, null, null, null)
       {
          _id = id;
       }
 
       public CIEntityNotFoundException(string id, System.Exception innerException)
-          : base("Core_CloudImpl_EntityNotFound", ErrorCategory.ObjectNotFound, string.Format(Impl.Resources.Strings.Core_CloudImpl_EntityNotFound, id), VimExceptionSeverity.Terminating, id, innerException)
+          : base("Core_CloudImpl_EntityNotFound", ErrorCategory.ObjectNotFound, string.Format(Impl.Resources.Strings.Core_CloudImpl_EntityNotFound, id), VimExceptionSeverity.Terminating, id, innerException, null, null)
       {
          _id = id;
       }    
@@ -38,7 +38,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions
       /// This overload never sets _id, so Id returns null.
       /// </summary>
       public CIEntityNotFoundException(string errorId, string message)
-          : base(errorId,ErrorCategory.ObjectNotFound, message, VimExceptionSeverity.Terminating)       
+          : base(errorId,ErrorCategory.ObjectNotFound, message, VimExceptionSeverity.Terminating, null, null, null, null)       
       {
       }
 

@@ -13,6 +13,8 @@ using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+using CIAccessControlRuleAlreadyExistsException = EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions.CIAccessControlRuleAlreadyExistsException;
+using CIAccessControlRuleNotFoundException = EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions.CIAccessControlRuleNotFoundException;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 {
@@ -296,7 +298,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                 catalogStream = Client.CatalogService.GetCloudCatalog(null, null, true); // only return the user visible entities
             }
 
-            IEnumerable<CIVAppInterop> vAppStream = Client.VAppService.GetCloudVApp(null, orgFilter.Count == 0 ? null : orgFilter.ToArray());
+            IEnumerable<CIVAppInterop> vAppStream = Client.VAppService.GetCloudVApp(null, orgFilter.Count == 0 ? null : orgFilter.ToArray(), null, null, null, null);
             return EvteTo.VimAutomation.Cloud.Util10.CommonUtil.ConcatenateIterators(
                 catalogStream.UpcastStream<CatalogInterop, AccessControlledEntityInterop>(),
                 vAppStream.UpcastStream<CIVAppInterop, AccessControlledEntityInterop>());

@@ -448,7 +448,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             }
             else if (typeof(CIVAppNetwork).IsAssignableFrom(interfaceType))
             {
-                resultObjects.AddRange(CommonUtil.UpcastList<CIVAppNetworkInterop, NamedObjectInterop>(client.VAppNetworkService.GetVAppNetwork(null, nameFilter, null)));
+                resultObjects.AddRange(CommonUtil.UpcastList<CIVAppNetworkInterop, NamedObjectInterop>(client.VAppNetworkService.GetVAppNetwork((CIVAppInterop[])null, nameFilter, null)));
             }
             return resultObjects;
         }

@@ -20,6 +20,7 @@ using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimExcepti
 
 using EvteTo.VimAutomation.Cloud.Impl.Resources;
 using EvteTo.VimAutomation.Sdk.Util10;
+using Org = EvteTo.VimAutomation.Cloud.Views.Org;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 {
@@ -151,7 +152,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                "Cloud_ConnectivityServiceImpl_ConnectCloudServer_AlreadyConnected",
                ErrorCategory.InvalidOperation,
                "Already connected.",
-               _connectionId: _client.ConnectionId);
+               EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId, null, null, null, null);
          }
          // Cleared before the attempt so a failed connect leaves no user name from a previous
          // session.
@@ -193,7 +194,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
          catch (Exception exc)
          {
             _isConnected = false;
-            throw ExceptionUtil.ConvertException(exc, "Cloud_ConnectivityServiceImpl_ConnectCloudServer_ConnectError");
+            throw ExceptionUtil.ConvertException(exc, "Cloud_ConnectivityServiceImpl_ConnectCloudServer_ConnectError", _client.ConnectionId);
          }
 
          // The organization id lookup runs after the connection is established, so failing to find
@@ -225,7 +226,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                "Cloud_ConnectivityServiceImpl_ConnectCloudServer_AlreadyConnected",
                ErrorCategory.InvalidOperation,
                "Already connected.",
-               _connectionId: _client.ConnectionId);
+               EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId, null, null, null, null);
          }
          _loggedInUser = null;
          _isConnected = false;
@@ -262,9 +263,9 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                throw new CIServerConnectionException(
                   "Cloud_ConnectivityServiceImpl_ConnectCloudServer_BySessionId_ConnectError", ErrorCategory.PermissionDenied,
                   String.Format(Resources.Strings.Cloud_ConnectivityServiceImpl_ConnectCloudServer_BySessionId_ConnectError, _serviceUri),
-                  _innerException: exc);
+                  EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity.Error, null, exc, null, _client.ConnectionId);
             }
-            throw ExceptionUtil.ConvertException(exc, "Cloud_ConnectivityServiceImpl_ConnectCloudServer_BySessionId_ConnectError");
+            throw ExceptionUtil.ConvertException(exc, "Cloud_ConnectivityServiceImpl_ConnectCloudServer_BySessionId_ConnectError", _client.ConnectionId);
          }
       }
 
@@ -388,7 +389,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             throw new CIServerConnectionException("Cloud_ConnectivityServiceImpl_AssertIsConnected_NotConnected",
                ErrorCategory.InvalidOperation,
                string.Format(Resources.Strings.Cloud_ConnectivityServiceImpl_AssertIsConnected_NotConnected, _serverName),
-               _connectionId: _client.ConnectionId);
+               EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
          }
       }
 
@@ -400,7 +401,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
          if (!IsSysAdmin())
          {
             CIInvalidSystemOperationException exception =
-               new CIInvalidSystemOperationException(operationName, "Core_CloudImpl_SystemOperationUnavailable", _connectionId: _client.ConnectionId);
+               new CIInvalidSystemOperationException(operationName, "Core_CloudImpl_SystemOperationUnavailable", null, null, _client.ConnectionId);
             throw exception;
          }
       }

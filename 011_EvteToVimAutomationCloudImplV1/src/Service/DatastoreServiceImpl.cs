@@ -16,6 +16,7 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
 using Strings = EvteTo.VimAutomation.Cloud.Impl.Resources.Strings;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 {

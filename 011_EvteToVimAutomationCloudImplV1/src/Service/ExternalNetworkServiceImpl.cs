@@ -6,9 +6,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
     using System.Net;
 
     using EvteTo.VimAutomation.Cloud.Impl.Resources;
-    using EvteTo.VimAutomation.Cloud.Impl.Util;
     using EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions;
-    using EvteTo.VimAutomation.Cloud.Impl.V1.Util;
     using EvteTo.VimAutomation.Cloud.Interop.V1;
     using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
     using EvteTo.VimAutomation.Cloud.Types.V1;
@@ -336,7 +334,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             
             // Attributes not named here are ignored; a repeated attribute takes the value of its
             // last occurrence.
-            foreach (var attr in record.AnyAttr)
+            foreach (System.Xml.XmlAttribute attr in record.AnyAttr)
             {
                 switch (attr.Name)
                 {

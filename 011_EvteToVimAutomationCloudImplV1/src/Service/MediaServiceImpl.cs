@@ -2,16 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using EvteTo.VimAutomation.Cloud.Impl;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Entity;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Util;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
-using EvteTo.VimAutomation.Sdk.Reporting;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+using Catalog = EvteTo.VimAutomation.Cloud.Types.V1.Catalog;
+using Media = EvteTo.VimAutomation.Cloud.Views.Media;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 {

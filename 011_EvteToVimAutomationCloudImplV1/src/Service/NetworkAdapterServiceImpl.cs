@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions;
-using EvteTo.VimAutomation.Cloud.Impl.V1.UpdateContexts;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Cloud.Interop.V1;

@@ -17,6 +17,8 @@ using EvteTo.VimAutomation.Cloud.Impl.Resources;
 using EvteTo.VimAutomation.Cloud.Util10;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+using CIEntityNotFoundException = EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions.CIEntityNotFoundException;
 
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
@@ -1029,7 +1031,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             // can yield nothing if the network was never created.
             if ((serverSideTask.State == TaskState.Error))
             {
-               Error error = ((CITaskImpl)serverSideTask).ExtensionData.Error;
+               Error error = ((CITaskImpl)serverSideTask).ViewData.Error;
                CIException exception =
                   ExceptionUtil.CreateCiException("CloudImpl_OrganizationNetworkServiceImpl_CreateOrgNetwork_ServerSideTaskError", Client.ConnectionId, error, null);
                CoreServiceFactory.CoreService.ErrorService.ProcessError(exception);

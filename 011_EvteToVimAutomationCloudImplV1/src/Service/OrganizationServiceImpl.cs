@@ -14,6 +14,8 @@ using EvteTo.VimAutomation.Cloud.Impl.Resources;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
+using Org = EvteTo.VimAutomation.Cloud.Views.Org;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 {
@@ -505,7 +507,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                org,
                null,
                Strings.CloudImpl_OrganizationServiceImpl_ValidateAdminOrgAccess_TryMorePrivilegedUser,
-               Client.ConnectionId);
+               Client.ConnectionId, null, null, null, null, null, null);
          }
       }
 

@@ -13,6 +13,7 @@ using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
 using Task = EvteTo.VimAutomation.Sdk.Interop.V1.Task.TaskInterop;
 using Util10Ps = EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 {
@@ -294,7 +295,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             // Get any users org object
             var connectedOrg = Client.OrganizationService.GetOrganization(
                 orgId: Client.ConnectivityService.ConnectedOrgId,
-                orgName: Client.ConnectivityService.Org);
+                name: Client.ConnectivityService.Org);
 
             try
             {

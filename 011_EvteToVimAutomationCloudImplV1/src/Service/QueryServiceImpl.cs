@@ -124,7 +124,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             // A null id is rejected before any request is sent.
             if (id == null) throw new System.ArgumentNullException("id");
             Entity entity = Client.QueryService.GetEntityById(id);
-            Link result = EntityUtils.ResolveLinkByCloudApiType(entity);
+            Link result = EntityUtils.ResolveLinkByCloudApiType(entity, null);
             // An entity whose cloud API type gives no link is treated as not found.
             if (result == null)
             {

@@ -5,7 +5,6 @@ using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Util;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;

@@ -1,10 +1,7 @@
-using EvteTo.VimAutomation.Cloud.Impl.V1.Views;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
-using EvteTo.VimAutomation.Cloud.Interop.V1.Utilities;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Util;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 {

@@ -13,6 +13,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service {
    using EvteTo.VimAutomation.Sdk.Util10Ps;
    using EvteTo.VimAutomation.Cloud.Util10;
    using SdkCommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+   using CommonUtil = EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil;
 
    /// <summary>
    /// Implementation for User service.
@@ -466,7 +467,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service {
       /// <param name="name">The name.</param>
       /// <param name="parentOrganization">The parent organization.</param>
       /// <returns>Return lazy CIUser object using user id and name</returns>
-      public CIUserImpl GetLazyUserById(string id, string name, Org parentOrganization) {
+      public CIUserImpl GetLazyUserById(string id, string name = null, Org parentOrganization = null) {
          return new CIUserImpl(id, name, parentOrganization, Client);
       }
 

@@ -6,12 +6,12 @@ using EvteTo.VimAutomation.Cloud.Impl.Resources;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Tasks;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
-using EvteTo.VimAutomation.Cloud.Interop.V1.Services.Service;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Types.V1.Exceptions;
 using EvteTo.VimAutomation.Cloud.Views;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
+using CIEntityNotFoundException = EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions.CIEntityNotFoundException;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 {
@@ -244,7 +244,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                throw new DuplicateNameException(
                   "CloudImpl_VAppNetworkCreationHelper_CreateFirewallConfigurationView_NameAlreadyExists",
                   newNetworkName,
-                  typeof(CIVAppNetwork).Name);
+                  typeof(CIVAppNetwork).Name,
+                  null);
             }
          }
 

@@ -502,7 +502,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 
                 try
                 {
-                    vappNetworkView = (VAppNetwork)Client.ConnectivityService.ViewClient.GetView(adminRecord.Id, null);
+                    vappNetworkView = (VAppNetwork)Client.ConnectivityService.ViewClient.GetView(adminRecord.Id, (CIViewLevel?)null);
                 }
                 catch (System.Exception ex)
                 {
@@ -538,7 +538,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                 {
                     // Same steps as the admin version, applied to non-admin records. The error id
                     // reported is the admin one.
-                    vappNetworkView = (VAppNetwork)Client.ConnectivityService.ViewClient.GetView(record.Id, null);
+                    vappNetworkView = (VAppNetwork)Client.ConnectivityService.ViewClient.GetView(record.Id, (CIViewLevel?)null);
                 }
                 catch (System.Exception ex)
                 {

@@ -16,6 +16,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
     using Sdk.Util10;
     using Sdk.Util10.Task;
     using Views = Cloud.Views;
+    using CommonUtil = Cloud.Util10.CommonUtil;
 
     internal partial class VAppNetworkUpdateHelper
     {

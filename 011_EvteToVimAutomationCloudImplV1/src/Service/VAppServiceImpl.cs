@@ -5,7 +5,6 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
     using System.Linq;
 
     using EvteTo.VimAutomation.Cloud.Impl.Resources;
-    using EvteTo.VimAutomation.Cloud.Impl.V1.Entity;
     using EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions;
     using EvteTo.VimAutomation.Cloud.Impl.V1.Service.Retrieval;
     using EvteTo.VimAutomation.Cloud.Interop.V1;
@@ -26,6 +25,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
 
     using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
     using CloudCommonUtil = EvteTo.VimAutomation.Cloud.Util10.CommonUtil;
+    using Org = EvteTo.VimAutomation.Cloud.Types.V1.Org;
+    using Task = EvteTo.VimAutomation.Cloud.Views.Task;
 
 
     internal class VAppServiceImpl : BaseServiceImpl, VAppService

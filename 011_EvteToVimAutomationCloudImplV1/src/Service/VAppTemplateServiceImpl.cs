@@ -984,7 +984,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                 throw new ArgumentNullException("viewData");
             }
 
-           return GetSection<T>(viewData.Section);
+           return FindSection<T>(viewData.Section);
         }
 
         internal static bool IsCustomizeOnInstantiate(VAppTemplate viewData)

@@ -358,8 +358,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
          var type = record.Type;
          var connection = Client;
          var org = record.Org;
-         // Admin records supply the organization object, so no organization href is passed.
-         string orgHref = null;
+         // Admin records give the organization href; the organization object is resolved from it.
+         EvteTo.VimAutomation.Cloud.Types.V1.Org orgObject = null;
          var orgVdc = record.Vdc;
          var vAppHref = record.Container;
          var hwVersion = EnumConvertionUtil.ConvertVMVersionFromQueryResult(record.HardwareVersion);
@@ -371,7 +371,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
          var numOfCpus = record.NumberOfCpus.HasValue ? record.NumberOfCpus.Value : -1;
          var memMb = record.MemoryMB.HasValue ? record.MemoryMB.Value : -1;
 
-         return new CIVMImpl(id, name, href, type, connection, org, orgHref, orgVdc, vAppHref, hwVersion, status, isDeleted,
+         return new CIVMImpl(id, name, href, type, connection, org, orgObject, orgVdc, vAppHref, hwVersion, status, isDeleted,
             guestOs, numOfCpus, memMb);
       }
 

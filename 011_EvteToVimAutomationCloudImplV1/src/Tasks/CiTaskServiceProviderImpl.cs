@@ -5,11 +5,8 @@ using System.Collections;
 using System.Text.RegularExpressions;
 using System.Threading;
 using EvteTo.VimAutomation.Cloud.Impl.Resources;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Client;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Commands;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Service;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Service.Retrieval;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Services;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Task;
 using EvteTo.VimAutomation.Cloud.Types.V1;
@@ -20,9 +17,9 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Cloud.Util10;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Types.V1;
-using EvteTo.VimAutomation.Cloud.Impl.Runtime.Data;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
+using Task = EvteTo.VimAutomation.Cloud.Views.Task;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Tasks
 {

@@ -33,7 +33,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Tasks
                 // The exception is handed back as the result, not thrown; callers decide whether
                 // to raise it.
                 convertedResult = ExceptionUtil.CreateCiException("CloudImpl_TaskResultConverter_TryConvert_ErrorResult", client.ConnectionId,
-                    taskInfo.Error);
+                    taskInfo.Error, null);
                 return true;
             }
 

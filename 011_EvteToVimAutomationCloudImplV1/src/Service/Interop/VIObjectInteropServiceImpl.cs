@@ -4,7 +4,6 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service.Interop
    using System.Collections.Generic;
    using System.Linq;
 
-   using EvteTo.VimAutomation.Cloud.Impl.V1.Util;
    using EvteTo.VimAutomation.Cloud.Views;
    using EvteTo.VimAutomation.Cloud.Views.Util;
    using EvteTo.VimAutomation.Sdk.Interop.V1;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EvteTo.VimAutomation.Cloud.Impl.V1.Exceptions;
 using EvteTo.VimAutomation.Cloud.Views;
-using EvteTo.VimAutomation.Cloud.Impl.V1.Util;
 
 namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service.Retrieval
 {
@@ -65,14 +64,14 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service.Retrieval
             try
             {
                viewObject = _client.ConnectivityService.ViewClient.GetView<TView>(href);
-               // The self link is built from the requested href and the fetched view's XsiType, so
-               // no extra request is needed.
-               viewLink = new Link(
-                  null,
-                  viewObject.XsiType,
-                  "self",
-                  null,
-                  href);
+               // The self link is built from the requested href and the fetched view's media type,
+               // so no extra request is needed.
+               viewLink = new Link
+               {
+                  Type = viewObject.Type,
+                  Rel = "self",
+                  Href = href
+               };
             }
             catch (Exception ex)
             {
