@@ -16,7 +16,7 @@ namespace EvteTo.VimAutomation.Cloud.Util10
     /// Static helpers shared by the cloud cmdlets for property-name casing, lazy iteration, empty
     /// checks, lease rounding, parse-error reporting and retrying tasks on busy entities.
     /// </summary>
-    public class CommonUtil
+    public static class CommonUtil
     {
         /// <summary>
         /// Only the first character is lowered, so "NsxCluster" becomes "nsxCluster". An empty
@@ -186,7 +186,7 @@ namespace EvteTo.VimAutomation.Cloud.Util10
         /// <param name="filter">the filter predicate</param>
         /// <returns>All objects which match the predicate.</returns>
         public static IEnumerable<T> FilterIterator<T>(
-            IEnumerable<T> iterator, 
+            this IEnumerable<T> iterator, 
             Predicate<T> filter)
         {
             foreach (var item in iterator)
@@ -202,7 +202,7 @@ namespace EvteTo.VimAutomation.Cloud.Util10
         /// <summary>
         /// Returns the first element in the enumerable.
         /// </summary>
-        public static T First<T>(IEnumerable<T> enumerable)
+        public static T First<T>(this IEnumerable<T> enumerable)
         {
             // On an empty sequence MoveNext returns false and Current is left undefined, which for
             // generic enumerators is usually default(T). The enumerator is never disposed.

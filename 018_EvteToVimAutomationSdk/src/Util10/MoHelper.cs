@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
+using System;
 using EvteTo.VimAutomation.Sdk.Interop;
+using EvteTo.VimAutomation.Sdk.Types.V1;
 
 namespace EvteTo.VimAutomation.Sdk.Util10
 {
@@ -41,6 +43,31 @@ namespace EvteTo.VimAutomation.Sdk.Util10
             result.Add(ConvertToVersion<T>(obj));
          }
          return result;
+      }
+
+      /// <summary>
+      /// Splits an object id of the form "Type-Value" at its first dash.
+      /// </summary>
+      public static void GetTypeAndValueById(string id, out string type, out string value)
+      {
+         int dash = id == null ? -1 : id.IndexOf('-');
+         if (dash <= 0 || dash == id.Length - 1)
+         {
+            throw new ArgumentException(String.Format("'{0}' is not an object id of the form Type-Value.", id), "id");
+         }
+         type = id.Substring(0, dash);
+         value = id.Substring(dash + 1);
+      }
+
+      /// <summary>
+      /// Whether two objects come from the same connection (the connection part of their Uids).
+      /// </summary>
+      public static bool ClientEquals(object first, object second)
+      {
+         VIObjectCore a = first as VIObjectCore;
+         VIObjectCore b = second as VIObjectCore;
+         return a != null && b != null
+            && String.Equals(DistinguishedName.GetConnectionDn(a.Uid), DistinguishedName.GetConnectionDn(b.Uid), StringComparison.OrdinalIgnoreCase);
       }
    }
 }
