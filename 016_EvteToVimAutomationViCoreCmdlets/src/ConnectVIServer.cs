@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Text;
 using System.Threading;
-using System.Web.Services.Protocols;
 
 using SDKTypes = EvteTo.VimAutomation.Sdk.Types.V1;
 using Sdk = EvteTo.VimAutomation.Sdk;
@@ -30,10 +29,12 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+using SharedParameterHelper = EvteTo.VimAutomation.ViCore.Util10.SharedParameterHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {
-   [Cmdlet(VerbsCommon.Connect, "VIServer", DefaultParameterSetName = DefaultParameterSetName, ConfirmImpact = ConfirmImpact.None)]
+   [Cmdlet("Connect", "VIServer", DefaultParameterSetName = DefaultParameterSetName, ConfirmImpact = ConfirmImpact.None)]
    public sealed class ConnectVIServer : ErrorCallbackCmdletBase
    {
       #region Parameters

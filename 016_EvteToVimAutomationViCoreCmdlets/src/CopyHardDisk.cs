@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Management.Automation;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Base;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Interop.V1;

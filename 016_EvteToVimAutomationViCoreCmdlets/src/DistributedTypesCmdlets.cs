@@ -6,7 +6,6 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
-using EvteTo.VimAutomation.ViCore.Util10Ps.Utils;
 
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 using ParallelConnectionExecutor = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.ParallelConnectionExecutor;

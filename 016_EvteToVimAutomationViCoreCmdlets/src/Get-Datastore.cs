@@ -4,7 +4,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    using System.Collections.Generic;
    using System.Management.Automation;
    using EvteTo.VimAutomation.ViCore.Interop.V1;
-   using EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCore;
    using EvteTo.VimAutomation.ViCore.Types.V1.RelatedObject;
    using EvteTo.VimAutomation.Sdk.Types.V1;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;

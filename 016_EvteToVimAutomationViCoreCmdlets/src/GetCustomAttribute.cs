@@ -16,6 +16,7 @@ using Task = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 using CmdletWorker = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.CmdletWorker;
 using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 using EvteTo.VimAutomation.Sdk.Interop;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 #endregion
 

@@ -21,6 +21,8 @@ using ErrorCategory = System.Management.Automation.ErrorCategory;
 using Task = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 using CmdletWorker = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.CmdletWorker;
 using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 #endregion
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
@@ -188,7 +190,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                      "Core_GetDatastoreCluster_TryValidateParameterList_OnProcessRecord_InvalidLocation",
                      Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory.InvalidArgument,  
                      Resources.Strings.Core_GetDatastoreCluster_TryValidateParameterList_OnProcessRecord_InvalidLocation,
-                     target: item);
+                     targetObject: item);
 
                   _messageHelper.WriteNonTerminatingError(error);
                } else

@@ -31,7 +31,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          // With no clusters passed in, every cluster on this connection is queried instead.
          IList<ClusterInterop> clusterList = moList != null && moList.Count > 0
             ? moList.DowncastList<VIObjectCoreInterop, ClusterInterop>()
-            : Client.InventoryService.GetCluster();
+            : Client.InventoryService.GetCluster(null, null, null, true, null, null);
 
          foreach (ClusterInterop cluster in clusterList)
          {

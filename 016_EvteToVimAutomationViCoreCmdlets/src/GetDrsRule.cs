@@ -11,7 +11,6 @@ using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Util10;
 using I=EvteTo.VimAutomation.ViCore.Interop.V1.Cluster;
-using EvteTo.VimAutomation.Sdk.Util10.ProxyV1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Cluster;
 using EvteTo.VimAutomation.ViCore.Interop;
 using EvteTo.VimAutomation.ViCore.Types;

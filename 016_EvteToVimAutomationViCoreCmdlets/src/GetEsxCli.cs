@@ -25,6 +25,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -14,12 +14,13 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Account;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1.EsxTop;
-using EvteTo.VimAutomation.ViCore.Types.V1.SimpleTypes;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 
 using SdkInterop = EvteTo.VimAutomation.Sdk.Interop.V1;
 using CmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using DynamicData = EvteTo.Vim.DynamicData;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -20,6 +20,7 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 
 using SdkInterop = EvteTo.VimAutomation.Sdk.Interop.V1;
 using CmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

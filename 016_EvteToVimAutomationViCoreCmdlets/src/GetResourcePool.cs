@@ -7,7 +7,6 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Types.V1.RelatedObject;
-using EvteTo.VimAutomation.ViCore.Util;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;

@@ -17,6 +17,7 @@ using VIObjectCoreInterop = EvteTo.VimAutomation.Sdk.Interop.V1.VIObjectCoreInte
 using CmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using VIConnection = EvteTo.VimAutomation.Sdk.Types.V1.VIConnection;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

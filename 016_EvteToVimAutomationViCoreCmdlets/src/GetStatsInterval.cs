@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.Management.Automation;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Utilities;
 using EvteTo.VimAutomation.ViCore.Impl.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Impl.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VersionAgnostics.History;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VersionAgnostics.Performance.Helpers;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VersionAgnostics.Performance.StatInterval;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Server;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Types.V1.Performance;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using CmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -17,6 +17,7 @@ using System.Linq;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using VIObjectCoreInterop = EvteTo.VimAutomation.Sdk.Interop.V1.VIObjectCoreInterop;
 using CmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

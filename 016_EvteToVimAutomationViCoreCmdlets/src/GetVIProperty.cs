@@ -13,6 +13,7 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -2,7 +2,6 @@ using System.Management.Automation;
 
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Infrastructure;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -9,23 +9,14 @@ using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Helpers;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Types.V1.Cis;
 using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
-using EvteTo.VimAutomation.ViCore.Types.V1.AutomationEnvironment;
-using EvteTo.VimAutomation.ViCore.Util10Ps.ConfirmHandling;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using VI = EvteTo.VimAutomation.ViCore.Commands.VIObject;
-using EvteTo.VimAutomation.Sdk.Types.V1.Service;
-using EvteTo.VimAutomation.ViCore.Types.V1.Cis.Authorization;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Interop.V1.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Util10Ps.ConfirmHandling;
-using EvteTo.VimAutomation.ViCore.Types.V1.Cis.Consumption;
 using EvteTo.VimAutomation.Sdk.Types.V1;
-using EvteTo.VimAutomation.ViCore.Commands;
 
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
@@ -286,7 +277,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       public GetVMHost()
          : base()
       {
-         _opName = EvteTo.VimAutomation.ViCore.Cmdlets.Commands.ResourceHelper.ResourceService.GetString("Core_GetVmHost_Ctor_OperationName");
+         _opName = EvteTo.VimAutomation.ViCore.Cmdlets.ResourceHelper.ResourceService.GetString("Core_GetVmHost_Ctor_OperationName");
       }
 
       /// <summary>

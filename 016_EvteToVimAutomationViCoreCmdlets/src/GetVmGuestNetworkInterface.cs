@@ -14,6 +14,7 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.VM.Guest;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using PSCredential = System.Management.Automation.PSCredential;
 using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -14,22 +14,21 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 
    using EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement;
    using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-   using EvteTo.VimAutomation.ViCore.Impl.V1.VM.Template;
    using EvteTo.VimAutomation.ViCore.Interop.V1;
-   using EvteTo.VimAutomation.ViCore.Interop.V1.FolderNT;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
    using EvteTo.VimAutomation.ViCore.Types.V1;
    using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
    using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
    using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
-   using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory.VApp;
    using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
    using EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice;
    using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
    using EvteTo.VimAutomation.ViCore.Util10;
    using EvteTo.VimAutomation.ViCore.Impl.V1.Host;
    using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+   using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
    [Cmdlet(VerbsData.Import, "VApp", ConfirmImpact = ConfirmImpact.Low, SupportsShouldProcess=true)]
    public class ImportVApp : EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet
@@ -181,10 +180,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          // lives on a different server from the target host; a parameter that was not given is
          // never compared.
          if (this._destination != null
-            && !EvteTo.VimAutomation.ViCore.Util10.MoHelper.ClientEquals(this._destination, this.VMHost)
+            && !EvteTo.VimAutomation.Sdk.Util10.MoHelper.ClientEquals(this._destination, this.VMHost)
             ||
             this._datastore != null
-            && !EvteTo.VimAutomation.ViCore.Util10.MoHelper.ClientEquals(this._datastore, this.VMHost))
+            && !EvteTo.VimAutomation.Sdk.Util10.MoHelper.ClientEquals(this._datastore, this.VMHost))
          {
             throw new InvalidArgument(
                "Core_ImportVApp_TryValidateParameterList_OnProcessRecord_DifferentServer",
@@ -201,7 +200,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          return true;
       }
 
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          // There is always exactly one host, because the VMHost parameter takes a single object
          // and is mandatory.
@@ -308,7 +307,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                formatDescription,
                string.Join(", ", supportedStorageFormats.ToArray())),
             innerException: ovfUnsupportedDiskProvisioning,
-            serverConnectionId: connectionId);
+            connectionId: connectionId);
 
          return unsupportedDiskProvisioningException;
       }

@@ -18,7 +18,6 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
-using ResourceHelper = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.ResourceHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -13,7 +13,6 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
-using ResourceHelper = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.ResourceHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

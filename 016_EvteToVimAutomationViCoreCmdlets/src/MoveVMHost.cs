@@ -90,7 +90,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       /// The default array stands in when VMHost is not bound. With ProviderContext SearchUp, the
       /// hosts can be taken from the current provider location.
       /// </summary>
-      private VMHost[] _hosts = DefaultValue.DefaultVmHostValue.ArrayInstance;
+      private VMHost[] _hosts = Framework.DefaultValue.DefaultVmHostValue.ArrayInstance;
 
       public override List<VIConnection> ConnectionListFromParameter
       {

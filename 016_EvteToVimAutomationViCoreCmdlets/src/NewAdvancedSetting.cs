@@ -12,6 +12,8 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 
 using ResourceStrings = EvteTo.VimAutomation.ViCore.Cmdlets.Resources.Strings;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
@@ -136,11 +138,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       /// The third out flag is set false here, so the input is not treated as scalar.
       /// </summary>
       protected override void GetMoListFromCmdletParameter(
-          out IList<VIObjectCoreInterop> moList,
+          out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList,
           out string parameterName,
           out bool isScalarCmdlet)
       {
-         moList = _entity.ConvertToVersion<VIObjectCoreInterop>();
+         moList = _entity.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>();
          parameterName = "Entity";
          isScalarCmdlet = false;
       }

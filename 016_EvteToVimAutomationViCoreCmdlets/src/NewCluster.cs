@@ -7,7 +7,6 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling ;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException ;
 using EvteTo.VimAutomation.Sdk.Util10 ;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet ;
-using EvteTo.VimAutomation.Util10Ps.Commands ;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources ;
 using EvteTo.VimAutomation.ViCore.Interop.V1 ;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory ;
@@ -20,6 +19,7 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet ;
 using EvteTo.VimAutomation.ViCore.Util10 ;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider ;
 using Cluster = EvteTo.VimAutomation.ViCore.Types.V1.Cluster ;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -162,7 +162,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 
       public NewCustomizationSpec() : base()
       {
-         _opName = EvteTo.VimAutomation.ViCore.Util10.ResourceHelper.ResourceService.GetString("Core_NewCustomizationSpec_Ctor_OperationName");
+         _opName = EvteTo.VimAutomation.ViCore.Cmdlets.ResourceHelper.ResourceService.GetString("Core_NewCustomizationSpec_Ctor_OperationName");
       }
 
       #endregion

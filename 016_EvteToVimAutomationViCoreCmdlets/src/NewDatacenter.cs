@@ -3,7 +3,6 @@ using System.Management.Automation ;
 using EvteTo.VimAutomation.Sdk.Interop.V1 ;
 using EvteTo.VimAutomation.Sdk.Util10 ;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet ;
-using EvteTo.VimAutomation.Util10Ps.Commands ;
 using EvteTo.VimAutomation.ViCore.Interop.V1 ;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory ;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service ;
@@ -15,6 +14,8 @@ using EvteTo.VimAutomation.ViCore.Util10 ;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider ;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Helpers;
 using System.Collections.Generic ;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using VIConnection = EvteTo.VimAutomation.Sdk.Types.V1.VIConnection;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -15,6 +15,7 @@ using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework.DefaultValue;
 using vSphere_Out = EvteTo.VimAutomation.Sdk.Interop.V1;
 using vSphere = EvteTo.VimAutomation.Sdk.Types.V1;
 using Inventory = EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Management.Automation;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Base;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1;
@@ -15,10 +14,11 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Types.V1.VimServerManagement;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {
@@ -55,7 +55,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             {
                RegisterObsoleteWarning(
                   string.Format(Strings.Core_PassingMultipleValues_Obsolete, "Cluster", "New-DrsRule"),
-                  isErrorMessage: true);
+                  true);
             }
 
             _cluster = value;
@@ -143,10 +143,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       /// Only the clusters drive the per-object loop in DoWork. Because isServerParameterObnOnly is
       /// true, -Server is used only to resolve the cluster names.
       /// </summary>
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          parameterName = "Cluster";
-         moList = _cluster.ConvertToVersion<VIObjectCoreInterop>().ToList();
+         moList = _cluster.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>().ToList();
          isServerParameterObnOnly = true;
       }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management.Automation;
 using System.Text.RegularExpressions;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Base;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Util10;
@@ -16,8 +15,8 @@ using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
-using EvteTo.VimAutomation.ViCore.Types.V1.VimServerManagement;
 using EvteTo.VimAutomation.ViCore.Util10;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {
@@ -81,7 +80,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                RegisterObsoleteWarning(
                   string.Format(Strings.Core_PassingMultipleValues_Obsolete, "OSCustomizationSpec",
                      "New-OSCustomizationNicMapping"),
-                  isErrorMessage: true);
+                  true);
             }
 
             _spec = value;
@@ -131,7 +130,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       #endregion Parameter Properties
 
       #region Overriden Methods
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          // Each spec becomes one element of moList. Extra specs are processed even though the
          // property setter flags them as obsolete.

@@ -20,6 +20,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
     using EvteTo.VimAutomation.ViCore.Util10;
     using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
     using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
+    using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
     /// <summary>
     /// The New-Template cmdlet creates a new template from either an existing virtual machine

@@ -23,6 +23,8 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using SharedParameterHelper = EvteTo.VimAutomation.ViCore.Util10.SharedParameterHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -15,6 +15,7 @@ using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

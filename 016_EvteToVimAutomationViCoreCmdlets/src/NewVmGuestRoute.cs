@@ -4,8 +4,6 @@ using System.Management.Automation;
 using System.Net;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Impl;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Impl.Vix;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VM.Guest;

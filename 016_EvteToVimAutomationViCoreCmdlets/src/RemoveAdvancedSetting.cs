@@ -6,12 +6,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    using System.Management.Automation;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
    using EvteTo.VimAutomation.Sdk.Util10;
-   using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Base;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
    using EvteTo.VimAutomation.ViCore.Interop.V1;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
    using EvteTo.VimAutomation.ViCore.Types.V1;
-   using EvteTo.VimAutomation.ViCore.Util10.ErrorHandling;
    using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
    using SdkInterop = EvteTo.VimAutomation.Sdk.Interop.V1;
 

@@ -9,7 +9,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
    using EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization;
    using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
-   using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization.WinOptions;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
    using System.Linq;
    using EvteTo.VimAutomation.Sdk.Util10;

@@ -8,14 +8,12 @@ using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Util10.ErrorHandling;
 
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
-   using EvteTo.VimAutomation.ViCore.Types.V1.Task;
    using InventoryInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 
    /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Management.Automation;
 using System.Text;
 using EvteTo.VimAutomation.ViCore.Impl.V1;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Utils;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
@@ -15,7 +14,8 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Properties;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {
@@ -45,13 +45,13 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       /// <param name="parameterName">Name of the parameter which was transformed into MO.</param>
       /// <param name="isServerParameterObnOnly">Specifies whether only OBNs, relying on the -Server parameter, cannot be transformed into MO.</param>
       protected override void GetMoListFromCmdletParameter(
-         out IList<VIObjectCoreInterop> moList,
+         out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList,
          out string parameterName,
          out bool isServerParameterObnOnly)
       {
          // Every port group given in the parameter becomes one entry. The order is kept, and
          // DoWork removes them in that order.
-         moList = MoHelper.ConvertToVersion<VIObjectCoreInterop>(VirtualPortGroup);
+         moList = MoHelper.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>(VirtualPortGroup);
          parameterName = "VirtualPortGroup";
          // False means port group names may also be resolved without relying on the -Server
          // parameter.

@@ -18,7 +18,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       /// Starts as the default host array so that, when no host is bound, the base cmdlet can fall
       /// back to the host taken from the current context or provider location.
       /// </summary>
-      private VMHost[] _host = DefaultValue.DefaultVmHostValue.ArrayInstance;
+      private VMHost[] _host = Framework.DefaultValue.DefaultVmHostValue.ArrayInstance;
       private bool _force;
       private bool _evacuate;
       private VIServer[] _server;

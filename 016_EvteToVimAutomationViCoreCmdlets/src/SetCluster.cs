@@ -10,7 +10,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Profile;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
-   using EvteTo.VimAutomation.ViCore.Interop.V1.Service.Automation;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
    using EvteTo.VimAutomation.ViCore.Types.V1;
    using EvteTo.VimAutomation.ViCore.Types.V1.Cluster;
@@ -26,11 +25,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    using EvteTo.VimAutomation.Sdk.Util10;
    using EvteTo.VimAutomation.Sdk.Util10Ps;
    using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-   using EvteTo.VimAutomation.Sdk.Util10.Processing;
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
    using EvteTo.VimAutomation.ViCore.Util10;
    using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
    using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
+   using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
    /// <summary>
    /// <para type="synopsis">Configures a cluster.</para>
@@ -272,12 +271,12 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       {
          get
          {
-            return _DRSAutomationLevel;
+            return Sdk.Util10.CommonUtil.ConvertEnumNameBased<DrsMode>(_DRSAutomationLevel);
          }
          set
          {
             this.RegisterObsoleteWarning(Strings.Core_SetCluster_DrsMode_Obsolete, true);
-            _DRSAutomationLevel = value;
+            _DRSAutomationLevel = Sdk.Util10.CommonUtil.ConvertEnumNameBased<DrsAutomationLevel>(value);
             _drsAutomationLevelSpecified = true;
          }
       }

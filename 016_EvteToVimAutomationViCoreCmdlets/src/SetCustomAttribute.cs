@@ -9,7 +9,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands {
    using Types.V1;
    using Types.V1.AnnotationManagement;
    using Types.V1.ErrorHandling;
-   using Util;
+   using ObnArgumentTransformationAttribute = Sdk.Util10Ps.BaseCmdlet.ObnArgumentTransformationAttribute;
+   using ViParameterAttribute = Sdk.Util10Ps.BaseCmdlet.ViParameterAttribute;
    using Resources;
    using ViCore.Interop.V1.AnnotationManagement;
    using ViCore.Interop.V1.Task;

@@ -15,18 +15,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    using EvteTo.VimAutomation.Sdk.Interop.V1;
    using EvteTo.VimAutomation.Sdk.Types.V1;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
-   using EvteTo.VimAutomation.Sdk.Types.V1.Logging;
    using EvteTo.VimAutomation.Sdk.Util10;
    using EvteTo.VimAutomation.Sdk.Util10Ps;
-   using EvteTo.VimAutomation.Sdk.Util10.Processing;
-   using EvteTo.VimAutomation.Sdk.Util10.ObjectFormatter;
-   using EvteTo.VimAutomation.Sdk.Util10.ObjectFormatter.PowerCliObjectFormatter;
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
    using EvteTo.VimAutomation.ViCore.Util10;
-   using EvteTo.VimAutomation.ViCore.Util10.CommonUtils;
    using EvteTo.VimAutomation.ViCore.Util10.Utils;
    using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
    using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
+   using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 
    /// <summary>

@@ -16,6 +16,8 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using SharedParameterHelper = EvteTo.VimAutomation.ViCore.Util10.SharedParameterHelper;
 
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands

@@ -13,7 +13,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands {
    using Types.V1.Cluster;
    using Types.V1.DatastoreManagement;
    using Types.V1.ErrorHandling;
-   using Util;
+   using Util10Ps.BaseCmdlet;
+   using ObnArgumentTransformationAttribute = Sdk.Util10Ps.BaseCmdlet.ObnArgumentTransformationAttribute;
+   using ViParameterAttribute = Sdk.Util10Ps.BaseCmdlet.ViParameterAttribute;
    using Resources;
    using ViCore.Interop.V1.Cluster;
    using ViCore.Interop.V1.DatastoreManagement;

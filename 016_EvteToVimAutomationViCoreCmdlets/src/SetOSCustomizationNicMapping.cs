@@ -6,22 +6,17 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    using System.Linq;
    using System.Management.Automation;
 
-   using EvteTo.Impl.V1.Helpers;
-   using EvteTo.VimAutomation.Sdk.Interop.V1.Helpers;
    using EvteTo.VimAutomation.Sdk.Interop.V1.ErrorHandling;
    using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-   using EvteTo.VimAutomation.Sdk.Util10.Formatters;
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
    using EvteTo.VimAutomation.ViCore.Interop.V1;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
-   using EvteTo.VimAutomation.ViCore.Interop.V1.VimAutomation;
    using EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization;
    using EvteTo.VimAutomation.ViCore.Types.V1;
    using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
    using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
-   using EvteTo.VimAutomation.ViCore.Types.V1.VimAutomation;
 
    using EvteTo.VimAutomation.Sdk.Types.V1;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;

@@ -13,10 +13,10 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Stat;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
-using VerbsCommon = EvteTo.VimAutomation.Commands.Common.VerbsCommon;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using ObnArgumentTransformationAttribute = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.ObnArgumentTransformationAttribute;
 using ViParameterAttribute = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.ViParameterAttribute;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {
@@ -171,7 +171,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                   // values the server stored.
                   StatInterval[] intervals = client.RuntimeDataService.GetStatsInterval(
                      new[] { intervalInterop.Name },
-                     null);
+                     null).ToArray();
                   // The array is enumerated so each interval goes to the pipeline as a separate
                   // object.
                   WriteObject(intervals, true);

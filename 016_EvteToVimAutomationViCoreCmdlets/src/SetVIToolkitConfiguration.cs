@@ -6,7 +6,6 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Util10.Settings.Common;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
-using EvteTo.VimAutomation.ViCore.Util10Ps.Common;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -29,6 +29,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
+   using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+   using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 
    /// <summary>

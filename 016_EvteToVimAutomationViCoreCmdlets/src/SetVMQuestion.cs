@@ -11,6 +11,7 @@ using Strings = EvteTo.VimAutomation.ViCore.Cmdlets.Resources.Strings;
 using VimSdkHelper = EvteTo.VimAutomation.Sdk.Util10.MoHelper;
 using VimSdkHelperPS = EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil;
 using VimInteropHelper = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -19,7 +19,6 @@ using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.Sdk.Util10;
-using EvteTo.VimAutomation.ViCore.Types.V1.Common;
 
 #endregion
 

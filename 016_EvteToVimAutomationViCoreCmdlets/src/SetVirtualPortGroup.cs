@@ -6,14 +6,12 @@ using System.Management.Automation;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
-using EvteTo.VimAutomation.ViCore.Util10.Templates.Commands;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VIObjects.BaseInterfaces;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {
@@ -80,7 +78,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                 throw new InvalidArgument(
                     "Core_SetVirtualPortGroup_TryValidateParameterList_OnBeginProcessing_InvalidArgument",
                     message: Strings.Core_SetVirtualPortGroup_TryValidateParameterList_OnBeginProcessing_InvalidArgument,
-                    parameterName: "Name"
+                    invalidProperty: "Name"
                 );
             }
         }

@@ -12,7 +12,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands {
    using Types.V1;
    using Types.V1.ErrorHandling;
    using Types.V1.VM.Guest;
-   using Util;
    using Resources;
    using ViCore.Interop.V1;
    using ViCore.Interop.V1.Task;

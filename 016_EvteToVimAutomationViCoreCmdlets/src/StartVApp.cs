@@ -6,16 +6,9 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
-using EvteTo.VimAutomation.Sdk.Types.V1.View;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Interop.V1.View;
 using EvteTo.VimAutomation.Sdk.Util10;
-using EvteTo.VimAutomation.Sdk.Util10.TypeHelpers;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Impl.V1.View;
-using EvteTo.VimAutomation.Sdk.Util10.ExecutionResultWriter;
-using EvteTo.VimAutomation.Sdk.Interop.V1.SafeInvocation;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Authorization;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

@@ -12,7 +12,6 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Interfaces;
 
 #endregion
 

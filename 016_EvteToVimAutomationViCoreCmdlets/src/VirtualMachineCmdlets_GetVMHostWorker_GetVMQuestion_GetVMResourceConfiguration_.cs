@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Management.Automation;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework.ProviderContext;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
@@ -16,7 +15,6 @@ using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Types.V1.Utils;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
@@ -94,7 +92,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 				// stream, so valid ids still produce output when others are not found.
 				using (new ErrorCallbackScope(new StandardErrorCallback().SetCollectedType(typeof(ManagedObjectNotFound))))
 				{
-					foreach (var hostObject in Client.InventoryService.GetVMHostStream(_id, null, null, true, null, null, null, null))
+					foreach (var hostObject in Client.InventoryService.GetVMHostStream(_id, null, null, true, (IList<DatastoreInterop>)null, null, null, null))
 					{
 						WriteOutput(hostObject);
 					}
