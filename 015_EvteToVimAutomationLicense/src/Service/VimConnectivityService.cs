@@ -1,8 +1,8 @@
 using System;
 using System.Net;
-using InternalVimApi_50;
-using ServiceContent = InternalVimApi_50.ServiceContent;
-using ManagedObjectReference = InternalVimApi_50.ManagedObjectReference;
+using InternalVimApi_51;
+using ServiceContent = InternalVimApi_51.ServiceContent;
+using ManagedObjectReference = InternalVimApi_51.ManagedObjectReference;
 
 namespace EvteTo.VimAutomation.License.Service
 {

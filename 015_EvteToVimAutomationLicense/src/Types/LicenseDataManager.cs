@@ -2,7 +2,7 @@ using System;
 using System.Web.Services.Protocols;
 using EvteTo.Vim;
 
-using InternalVimApi = InternalVimApi_50;
+using InternalVimApi = InternalVimApi_51;
 using EvteTo.VimAutomation.License.Service;
 using EvteTo.VimAutomation.License.Utils;
 

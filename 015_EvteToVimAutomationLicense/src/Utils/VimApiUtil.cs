@@ -11,6 +11,8 @@ namespace EvteTo.VimAutomation.License.Utils
 
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
    using EvteTo.Vim;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+   using MethodFault = EvteTo.Vim.MethodFault;
 
    public class VimApiUtil
    {
@@ -20,7 +22,7 @@ namespace EvteTo.VimAutomation.License.Utils
       /// </summary>
       private readonly static TraceSource s_trace = new TraceSource(VIM_API_NAMESPACE);
       private const string VIM_TNS = "urn:internalvim25";
-      private const string VIM_API_NAMESPACE = "InternalVimApi_50";
+      private const string VIM_API_NAMESPACE = "InternalVimApi_51";
 
       public static TraceSource Trace
       {
@@ -126,8 +128,8 @@ namespace EvteTo.VimAutomation.License.Utils
       private static Type GetVimType(string typeName)
       {
          // Fault types are looked up in the assembly holding ManagedObjectReference, e.g.
-         // "InternalVimApi_50.InvalidLogin".
-         Assembly assembly = typeof(global::InternalVimApi_50.ManagedObjectReference).Assembly;
+         // "InternalVimApi_51.InvalidLogin".
+         Assembly assembly = typeof(global::InternalVimApi_51.ManagedObjectReference).Assembly;
          typeName = VimApiUtil.VIM_API_NAMESPACE + "." + typeName;
 
          return assembly.GetType(typeName, false);
