@@ -9,6 +9,7 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using SdkExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
+using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
 
 namespace EvteTo.VimAutomation.ViCore.Util10
 {
@@ -41,13 +42,16 @@ namespace EvteTo.VimAutomation.ViCore.Util10
       }
 
       /// <summary>
-      /// An invalid-argument error for the parameter paramName (its target object).
+      /// An InvalidArgument error for the parameter paramName (its target object and invalid property).
       /// </summary>
       [MethodImpl(MethodImplOptions.NoInlining)]
-      public static VimException NewInvalidArgument(string errorId, string paramName, params object[] args)
+      public static InvalidArgument NewInvalidArgument(string errorId, string paramName, params object[] args)
       {
-         return SdkExceptionHelper.CreateClientSideException(errorId, ErrorCategory.InvalidArgument, paramName, null,
-            typeof(VimException), GetResourceService(Assembly.GetCallingAssembly()), null, args);
+         InvalidArgument error = (InvalidArgument)SdkExceptionHelper.CreateClientSideException(errorId,
+            ErrorCategory.InvalidArgument, paramName, null, typeof(InvalidArgument),
+            GetResourceService(Assembly.GetCallingAssembly()), null, args);
+         error.InvalidProperty = paramName;
+         return error;
       }
 
       public static T MakeDistributedTerminatingError<T>(T error) where T : VimException

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Management.Automation;
 using System.Net;
 using System.Net.Sockets;
+using EvteTo.Security.CredentialStore;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using SdkCommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
@@ -116,6 +117,29 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps
       public static string BuildServerUrl(string server)
       {
          return "https://" + UrlHost(server);
+      }
+
+      /// <summary>
+      /// The password of the user of the host kept in the user's credential store.
+      /// </summary>
+      public static string GetPasswordFromCredentialStore(string host, string user)
+      {
+         ICredentialStore store = CredentialStoreFactory.CreateCredentialStore(true);
+         try
+         {
+            char[] password = store.GetPassword(host, user);
+            if (password == null)
+            {
+               throw new VimException("Core_CommonUtil_GetPasswordFromCredentialStore_NotFound", ErrorCategory.ObjectNotFound,
+                  string.Format("No password of the user '{0}' for '{1}' was found in the credential store.", user, host),
+                  VimExceptionSeverity.Error, host);
+            }
+            return new string(password);
+         }
+         finally
+         {
+            store.Close();
+         }
       }
 
       /// <summary>

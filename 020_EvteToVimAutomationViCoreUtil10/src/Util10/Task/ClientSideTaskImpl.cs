@@ -5,6 +5,7 @@ using EvteTo.VimAutomation.ViCore.Interop.V1;
 using SdkClientSideTaskImpl = EvteTo.VimAutomation.Sdk.Util10.Task.ClientSideTaskImpl;
 using SdkTaskInterop = EvteTo.VimAutomation.Sdk.Interop.V1.Task.TaskInterop;
 using ViCoreTaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+using ClientSideTaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.ClientSideTaskInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Util10.Task
 {
@@ -14,7 +15,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Task
    /// the inner task's result; the callback's return value is the task's result. Derived tasks may
    /// be cancelable.
    /// </summary>
-   public class ClientSideTaskImpl : SdkClientSideTaskImpl, ViCoreTaskInterop, SdkTaskInterop
+   public class ClientSideTaskImpl : SdkClientSideTaskImpl, ClientSideTaskInterop, SdkTaskInterop
    {
       private readonly SdkTaskInterop _innerTask;
       private readonly double _innerTaskShare;
@@ -70,7 +71,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Task
       /// <summary>
       /// Starts a task that runs the callback (with a null result).
       /// </summary>
-      public static ClientSideTaskImpl Run(string name = null, string description = null, TaskCompletedCallback callback = null)
+      public static ViCoreTaskInterop Run(string name = null, string description = null, TaskCompletedCallback callback = null)
       {
          ClientSideTaskImpl task = new ClientSideTaskImpl(name, description, callback);
          task.Run();
@@ -82,7 +83,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Task
       /// innerTaskShare (0..1, all when null) of the task's, and then runs the callback with the
       /// inner task's result.
       /// </summary>
-      public static ClientSideTaskImpl Run(string name, SdkTaskInterop innerTask, double? innerTaskShare, TaskCompletedCallback callback)
+      public static ViCoreTaskInterop Run(string name, SdkTaskInterop innerTask, double? innerTaskShare, TaskCompletedCallback callback)
       {
          ClientSideTaskImpl task = new ClientSideTaskImpl(name, innerTask != null ? innerTask.Name : name, innerTask, innerTaskShare, callback);
          task.Run();

@@ -1,5 +1,7 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Management.Automation;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using SdkCmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
@@ -34,6 +36,23 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
                _client = ViCoreServiceFactory.ViCoreService.ClientManager.GetClientByConnectionId(ConnectionId);
             }
             return _client;
+         }
+      }
+
+      /// <summary>
+      /// Outputs the object, or with enumerateCollection each item of a collection.
+      /// </summary>
+      protected void WriteOutput(object obj, bool enumerateCollection)
+      {
+         IEnumerator items = enumerateCollection ? LanguagePrimitives.GetEnumerator(obj) : null;
+         if (items == null)
+         {
+            WriteOutput(obj);
+            return;
+         }
+         while (items.MoveNext())
+         {
+            WriteOutput(items.Current);
          }
       }
 

@@ -7,9 +7,12 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Settings.Common
    /// </summary>
    public static class SettingsScope
    {
-      public static bool IsFlagSpecified(ConfigurationScope scope, ConfigurationScope flag)
+      /// <summary>
+      /// Whether the scope holds the flag; no scope holds none.
+      /// </summary>
+      public static bool IsFlagSpecified(ConfigurationScope? scope, ConfigurationScope flag)
       {
-         return (scope & flag) == flag;
+         return scope.HasValue && (scope.Value & flag) == flag;
       }
    }
 }
