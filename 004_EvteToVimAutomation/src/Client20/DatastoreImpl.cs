@@ -8,7 +8,7 @@ namespace EvteTo.VimAutomation.Client20
    /// can give them separately.
    /// </summary>
    public interface DatastoreImpl
-      : Datastore
+      : Types.Datastore
    {
       string DatacenterId { get; }
 

@@ -1,7 +1,5 @@
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Statistics;
-using EvteTo.VimAutomation.Sdk.Types.V1.Authorization;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 namespace EvteTo.VimAutomation.Client20
 {

@@ -2,15 +2,10 @@ using System.Collections.Generic;
 using EvteTo.VimAutomation.Sdk.Interop.V1.ComponentManagement;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Service;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VM.Datastore;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VM.Disk;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VM.Nic;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Task;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VM.Snapshot;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Services.Fault;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Util;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 

@@ -4,16 +4,18 @@ using System.Collections.Generic;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
+using InternalVimApi_50 = InternalVimApi_51;
+using MoHelper = EvteTo.VimAutomation.Sdk.Util10.MoHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1
 {
     /// <summary>
     /// Converts between string object IDs of the form "type-value" and server references.
     /// </summary>
-    class InteropHelper
+    static class InteropHelper
     {
         #region Public Static Methods
-        public static ManagedObjectReference ConvertToMoRef(string id)
+        public static ManagedObjectReference ConvertToMoRef(this string id)
         {
             string type;
             string value;
@@ -50,7 +52,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
             return ConvertToMoRef(DistinguishedName.GetRdnValue(uid));
         }
 
-        public static string ConvertToStringId(ManagedObjectReference moRef)
+        public static string ConvertToStringId(this ManagedObjectReference moRef)
         {
             // A null reference maps to the empty string, not null, so callers need not null-check.
             return (moRef == null ? "" : GetIdByTypeAndValue(moRef.Type, moRef.Value));

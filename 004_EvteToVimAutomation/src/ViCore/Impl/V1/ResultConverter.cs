@@ -21,6 +21,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Types.V1.VM;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1
 {
@@ -130,7 +131,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
                                                      e.Message,
                                                      severity: VimExceptionSeverity.Error,
                                                      innerException: e,
-                                                     connectionDn: DistinguishedName.GetConnectionDn(task.Uid));
+                                                     connectionId: DistinguishedName.GetConnectionDn(task.Uid));
 
                   CoreServiceFactory.CoreService.ErrorService.ProcessError(vimException);
                   convertedResult = null;
@@ -384,7 +385,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
                                                      ((ManagedObjectReference)taskInfo.Result).ConvertToStringId());
          var snapList = task.Client.VmService.GetSnapshot(
             parentVmInterop,
-            new string[] { snapDn });
+            new string[] { snapDn }, null, null);
 
          // The snapshot is looked up under its parent VM by its distinguished name; an empty list
          // throws rather than returning null.
@@ -408,7 +409,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
             
             var devices = ((VirtualDeviceServiceImpl)task.Client.VirtualDeviceService).GetVirtualDeviceOfType(
                deviceCreatorTaskInfo.VirtualDeviceType,
-               new List<string> { parentVmInterop.Uid });
+               new List<string> { parentVmInterop.Uid }, null, null);
 
             foreach (VirtualDeviceInterop virtualDevice in devices)
             {
@@ -429,7 +430,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
             var devices = ((VirtualDeviceServiceImpl) task.Client.VirtualDeviceService).GetVirtualDeviceOfType(
                deviceSetterTaskInfo.VirtualDeviceType,
                new List<string> { parentVmInterop.Uid }, null, 
-               new List<string> { deviceSetterTaskInfo.AssociatedDeviceId });
+               new[] { deviceSetterTaskInfo.AssociatedDeviceId });
 
             // The setter targets one known device id, so exactly one match is expected; an empty
             // list throws here.

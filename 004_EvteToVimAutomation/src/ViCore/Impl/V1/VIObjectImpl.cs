@@ -8,11 +8,9 @@ using EvteTo.VimAutomation.Types;
 using EvteTo.VimAutomation.Sdk.Interop;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Util10;
-using EvteTo.VimAutomation.Sdk.Util10.ProgressReporter;
 
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Util10.CmdletLogging;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1
 {

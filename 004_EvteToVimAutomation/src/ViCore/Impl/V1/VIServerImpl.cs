@@ -2,7 +2,6 @@ using System;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Utils;
 using EvteTo.VimAutomation.ViCore.Util10;
 using View = EvteTo.Vim.ServiceInstance;
 
@@ -252,7 +251,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
 
       private object UpdateExtensionData()
       {
-         VimClient vimNetClient = ((Service.ConnectivityServiceImpl)_client.ConnectivityService).ViNetClient;
+         EvteTo.Vim.VimClient vimNetClient = ((Service.ConnectivityServiceImpl)_client.ConnectivityService).ViNetClient;
 
          // Type and Value are both "ServiceInstance", the fixed reference to the root service
          // object.

@@ -1,6 +1,4 @@
 using System;
-using EvteTo.VimAutomation.Sdk.Types.V1.Errorhandling;
-using EvteTo.VimAutomation.Sdk.Util10.Proxy;
 using EvteTo.VimAutomation.ViCore.Impl.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VM.Guest;
@@ -81,7 +79,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
       {
          // Takes the first result and assumes the inventory returns at least one VM for this id;
          // an empty result throws instead of giving null.
-         _vm = _client.InventoryService.GetVM(new string[] { _vmId })[0];
+         _vm = _client.InventoryService.GetVM(new string[] { _vmId }, null, null, null, false, null)[0];
       }
 
       /// <summary>
@@ -109,7 +107,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
       private void InitializeNetworkAdapter()
       {
          // get the list of network adapters
-         var virtualNetworkAdapters = _client.VirtualDeviceService.GetVirtualNetworkAdapter(new[] {VM.Uid});
+         var virtualNetworkAdapters = _client.VirtualDeviceService.GetVirtualNetworkAdapter(new[] {VM.Uid}, null, null, null);
 
          // select the one that matches the criteria
          foreach (NetworkAdapter networkAdapter in virtualNetworkAdapters)

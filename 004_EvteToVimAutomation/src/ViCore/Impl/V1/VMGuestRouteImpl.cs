@@ -1,5 +1,4 @@
 using System;
-using EvteTo.VimAutomation.Sdk.Util10.Proxy;
 using EvteTo.VimAutomation.ViCore.Impl.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VM.Guest;
@@ -131,7 +130,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
       private void InitializeVM()
       {
          // Indexing element 0 assumes the lookup found the VM; an empty result throws.
-         _vm = _client.InventoryService.GetVM(new string[] { _vmId })[0];
+         _vm = _client.InventoryService.GetVM(new string[] { _vmId }, null, null, null, false, null)[0];
       }
 
       /// <summary>

@@ -9,6 +9,7 @@ using EvteTo.VimAutomation.ViCore.Impl.V1.Security;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+using NotAuthenticated = EvteTo.Vim.NotAuthenticated;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1
 {

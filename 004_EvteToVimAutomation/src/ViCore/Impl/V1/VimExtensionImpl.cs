@@ -10,6 +10,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
       }
    }
 
+   public delegate void ConnectionEventHandler(object sender, ConnectionEventArgs e);
+
    /// <summary>
    /// A version and at least one server entry are required; an empty array is rejected just like
    /// null.

@@ -145,7 +145,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
       /// <param name="alarmDefinition">The alarm definition for this action</param>
       /// <param name="trigger">The trigger(s) for this action</param>
       internal EmailActionImpl(String uid, AlarmDefinition alarmDefinition, AlarmActionTrigger[] trigger, string body, string[] cc, string[] to, string subject)
-         : base(uid, ActionType.Email, alarmDefinition, trigger)
+         : base(uid, ActionType.SendEmail, alarmDefinition, trigger)
       {
          // The arrays are stored as given, so changes the caller makes to them later show through
          // Cc and To.
@@ -160,7 +160,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
       /// <param name="alarmDefinitionUid">The Uid of the alarm definition for this action</param>
       /// <param name="trigger">The trigger(s) for this action</param>
       internal EmailActionImpl(String uid, String alarmDefinitionUid, AlarmActionTrigger[] trigger, string body, string[] cc, string[] to, string subject)
-         : base(uid, ActionType.Email, alarmDefinitionUid, trigger)
+         : base(uid, ActionType.SendEmail, alarmDefinitionUid, trigger)
       {
          _body = body;
          _cc = cc;
@@ -220,7 +220,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
       /// <param name="trigger">The trigger(s) for this action</param>
       /// <param name="scriptFilePath">The path to the script file</param>
       internal ScriptActionImpl(String uid, String alarmDefinitionUid, AlarmActionTrigger[] trigger, String scriptFilePath)
-         : base(uid, ActionType.Script, alarmDefinitionUid, trigger)
+         : base(uid, ActionType.ExecuteScript, alarmDefinitionUid, trigger)
       {
          _scriptFilePath = scriptFilePath;
       }
@@ -232,7 +232,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
       /// <param name="trigger">The trigger(s) for this action</param>
       /// <param name="scriptFilePath">The path to the script file</param>
       internal ScriptActionImpl(String uid, AlarmDefinition alarmDefinition, AlarmActionTrigger[] trigger, String scriptFilePath)
-         : base(uid, ActionType.Script, alarmDefinition, trigger)
+         : base(uid, ActionType.ExecuteScript, alarmDefinition, trigger)
       {
          _scriptFilePath = scriptFilePath;
       }
@@ -271,7 +271,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
       /// <param name="alarmDefinition">The alarm definition for this action</param>
       /// <param name="trigger">The trigger(s) for this action</param>
       internal SnmpActionImpl(String uid, AlarmDefinition alarmDefinition, AlarmActionTrigger[] trigger)
-         : base(uid, ActionType.Snmp, alarmDefinition, trigger)
+         : base(uid, ActionType.SendSNMP, alarmDefinition, trigger)
       {
       }
 
@@ -280,7 +280,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
       /// the triggers.
       /// </summary>
       internal SnmpActionImpl(String uid, String alarmDefinitionUid, AlarmActionTrigger[] trigger)
-         : base(uid, ActionType.Snmp, alarmDefinitionUid, trigger)
+         : base(uid, ActionType.SendSNMP, alarmDefinitionUid, trigger)
       {
       }
 

@@ -7,8 +7,6 @@ using EvteTo.Vim;
 
 using EvteTo.VimAutomation.ViCore.Impl.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Util10.CmdletLogging;
-using EvteTo.VimAutomation.ViCore.Types.V1.Error;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement;
 using EvteTo.VimAutomation.Sdk.Interop.V1;

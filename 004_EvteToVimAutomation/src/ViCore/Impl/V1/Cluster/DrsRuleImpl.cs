@@ -10,6 +10,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Cluster
    using EvteTo.VimAutomation.Sdk.Types.V1;
    using EvteTo.VimAutomation.Sdk.Util10Ps;
    using System;
+   using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
    /// <summary>
    /// Base for cluster placement rules. Every field is set once in the constructor and never
@@ -204,7 +205,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Cluster
          string clusterId,
          string[] vmIds)
          : base(key, name, enabled, mandatory, clusterId, uid,
-                ResourceSchedulingRuleType.VmAntiAffinity, extensionData, client, "DrsVMAntiAffinityRule")
+                ResourceSchedulingRuleType.VMAntiAffinity, extensionData, client, "DrsVMAntiAffinityRule")
       {
          _vmIds = vmIds;
       }
@@ -245,7 +246,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Cluster
          string[] affineHostIds,
          string[] antiAffineHostIds)
          : base(key, name, enabled, mandatory, clusterId, uid,
-                ResourceSchedulingRuleType.VmHostAffinity, extensionData, client, "DrsVMHostAffinityRule")
+                ResourceSchedulingRuleType.VMHostAffinity, extensionData, client, "DrsVMHostAffinityRule")
       {
          _vmIds = vmIds;
          _affineHostIds = affineHostIds;

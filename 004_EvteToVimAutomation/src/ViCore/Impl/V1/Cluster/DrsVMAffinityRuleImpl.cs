@@ -11,6 +11,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Cluster
     using EvteTo.VimAutomation.ViCore.Impl.Resources;
 
     using VimClient = EvteTo.VimAutomation.ViCore.Impl.V1.VimClient;
+    using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
     /// <summary>
     /// VM affinity rule. The base type is always passed Together, whatever keepTogether says. The
@@ -47,7 +48,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Cluster
 
         internal DrsVMAffinityRuleImpl(VimClient client, int key, String name, bool enabled, bool mandatory,
             String clusterID, String clusterUid, bool keepTogether, String[] vmIdList, ClusterRuleInfo extensionData)
-            :base(key, name, enabled, mandatory, clusterID, clusterUid, ResourceSchedulingRuleType.Together, 
+            :base(key, name, enabled, mandatory, clusterID, clusterUid, ResourceSchedulingRuleType.VMAffinity, 
             extensionData, client, "DrsVMAffinityRule")
         {
              _vmIdList = vmIdList;

@@ -161,9 +161,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement
          // -1 marks sizes missing when the server returns no "summary" property.
          long capacityBytes = -1;
          long freeSpaceBytes = -1;
-         // If "podStorageDrsEntry" is absent, the cluster reports automation Off, IO balancing
+         // If "podStorageDrsEntry" is absent, the cluster reports automation Disabled, IO balancing
          // disabled and null thresholds.
-         DrsAutomationLevel automationLevel = DrsAutomationLevel.Off;
+         DrsAutomationLevel automationLevel = DrsAutomationLevel.Disabled;
 
          bool ioLoadBalanceEnabled = false;
          int? ioLatencyThresholdMillisecond = null;

@@ -15,6 +15,7 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
+using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement
 {
@@ -22,7 +23,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement
    /// Implementation of a Datastore managed object
    /// </summary>
    [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "VimClient has a large number of dependencies")]
-   public class DatastoreImpl : StorageResourceImpl, DatastoreInterop
+   public class DatastoreImpl : StorageResourceImpl, DatastoreInterop, Client20.DatastoreImpl
    {
       /// <summary>
       /// False only for objects built from a Uid; every getter calls Initialize first, so the first
@@ -168,12 +169,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement
       /// Explicit interface members round the decimal MB value up, so 1.2 MB reports as 2 and a
       /// partly used megabyte is never reported as zero.
       /// </summary>
-      long Datastore.FreeSpaceMB
+      long EvteTo.VimAutomation.Types.Datastore.FreeSpaceMB
       {
          get { return (long) Math.Ceiling(FreeSpaceMB); }
       }
 
-      long Datastore.CapacityMB
+      long EvteTo.VimAutomation.Types.Datastore.CapacityMB
       {
          get { return (long) Math.Ceiling(CapacityMB); }
       }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using InternalVimApi_41;
+using InternalVimApi_49;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
@@ -10,7 +10,6 @@ using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.EsxTop;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.EsxTop;
-using TypesStrings = EvteTo.VimAutomation.ViCore.Types.Resources.Strings;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.EsxTop

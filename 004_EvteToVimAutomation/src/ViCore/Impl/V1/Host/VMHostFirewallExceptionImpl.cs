@@ -1,34 +1,23 @@
 using System.Diagnostics;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Service;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Utils;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Host.AdvancedSettings;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VM;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VM.Device;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Host.AdvancedSettings;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Storage;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.V1.CmdletHelper;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking;
-using EvteTo.VimAutomation.ViCore.Impl.V1.InventoryProviders;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory.Folder;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory.InventoryProviders;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 using System;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VM.Device;
 using EvteTo.VimAutomation.ViCore.Impl.V1.VM;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.Vim;
-using PortGroup = EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking.PortGroup;
 
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host

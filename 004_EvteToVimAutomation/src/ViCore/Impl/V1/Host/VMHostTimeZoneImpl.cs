@@ -3,8 +3,8 @@ using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Nodes;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
+using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host
@@ -14,7 +14,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host
 	/// construction.
 	/// </summary>
 	public class VMHostTimeZoneImpl :
-		VersionedObjectImpl, VMHostTimeZoneInterop
+		VersionedObjectImpl, VMHostTimeZoneInterop, EvteTo.VimAutomation.Types.VIObjectCore
 	{
 		#region Private Members
 

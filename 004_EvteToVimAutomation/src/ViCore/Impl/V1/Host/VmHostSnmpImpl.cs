@@ -2,20 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Service;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Utils;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Host.AdvancedSettings;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VM;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VM.Device;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Host.AdvancedSettings;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Storage;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.ViCore.Util10;
@@ -187,7 +182,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host
       {
          // Assumes the client's connectivity service is a ConnectivityServiceImpl; any other type
          // makes this cast throw.
-         VimClient svc = ((ConnectivityServiceImpl) ((VIObjectCoreInterop) this).Client.ConnectivityService).ViNetClient;
+         EvteTo.Vim.VimClient svc = ((ConnectivityServiceImpl) ((VIObjectCoreInterop) this).Client.ConnectivityService).ViNetClient;
          HostSnmpSystem snmpSystem = new HostSnmpSystem(svc, _hostSnmpSystemMoRef);
          try
          {

@@ -7,6 +7,8 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using ViTypes = EvteTo.VimAutomation.ViCore.Types.V1.Cluster; // use alias to avoid conflict with Client20 Cluster
+using Folder = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Folder;
+using ApiVersion = EvteTo.VimAutomation.ViCore.Interop.V1.ApiVersion;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
 {                        

@@ -294,7 +294,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
             if (this._childTypeList.Contains(FOLDER_CHILD_TYPE_VIRTUAL_MACHINE))
                folderType = FolderType.VM;
             else if (this._childTypeList.Contains(FOLDER_CHILD_TYPE_COMPUTE_RESOURCE))
-               folderType = FolderType.Host;
+               folderType = FolderType.HostAndCluster;
             else if (this._childTypeList.Contains(FOLDER_CHILD_TYPE_DATASTORE))
                folderType = FolderType.Datastore;
             else if (this._childTypeList.Contains(FOLDER_CHILD_TYPE_DATACENTER))
@@ -302,7 +302,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
             else if (this._childTypeList.Contains(FOLDER_CHILD_TYPE_NETWORK))
                folderType = FolderType.Network;
             else
-               folderType = FolderType.Unknown;
+               folderType = default(FolderType);
             return folderType;
          }
       }

@@ -27,6 +27,7 @@ using EvteTo.VimAutomation.ViCore.Util10.Common;
 using EvteTo.Vim;
 
 using InteropApiVersion = EvteTo.VimAutomation.ViCore.Interop.V1.ApiVersion;
+using Datastore = EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.Datastore;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
 {
@@ -35,7 +36,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
    /// alone and filled on first access by Initialize. Heavier related objects are fetched
    /// separately on first use.
    /// </summary>
-   public class VMHostImpl : InventoryItemImpl, VMHostInterop
+   public class VMHostImpl : InventoryItemImpl, VMHostInterop, Client20.VMHostImpl
    {
       #region Constants
 
@@ -544,8 +545,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
          // state StorageInfo stays null and is not retried.
          if ((ConnectionState == VMHostState.Connected) || (ConnectionState == VMHostState.Maintenance))
          {
-            _storageInfo = VimClient.StorageService.GetHostStorage(this, showLocalOnly: false, showLocalHba: false,
-               showSan: false);
+            _storageInfo = VimClient.StorageService.GetHostStorage(this, false, false,
+               false);
          }
       }
 
@@ -588,7 +589,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
          if ((ConnectionState == VMHostState.Connected) || (ConnectionState == VMHostState.Maintenance))
          {
             VMHostDiagnosticPartitionInterop[] partitions =
-               VimClient.StorageService.GetVmHostDiagnosticPartition(this, activeOnly: true);
+               VimClient.StorageService.GetVmHostDiagnosticPartition(this, false);
             // Only a single active partition is taken. Zero or several leave the property null.
             if (partitions.Length == 1)
             {

@@ -633,7 +633,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
       {
          var id = InteropHelper.ConvertToStringId(moRef);
          string name = null;
-         EvteTo.VimAutomation.ViCore.Types.V1.Inventory.PowerState powerState = PowerState.PoweredOff;
+         EvteTo.VimAutomation.ViCore.Types.V1.Inventory.PowerState powerState = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.PowerState.PoweredOff;
          bool isTemplate = false;
          string description = null;
          int numCPU = 0;
@@ -720,16 +720,16 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
                      switch ((string)propertyValue)
                      {
                         case "vmx-04":
-                           version = EvteTo.VimAutomation.ViCore.Types.V1.VM.VMVersion.V1;
+                           version = EvteTo.VimAutomation.ViCore.Types.V1.VM.VMVersion.v4;
                            break;
                         case "vmx-07":
-                           version = EvteTo.VimAutomation.ViCore.Types.V1.VM.VMVersion.V2;
+                           version = EvteTo.VimAutomation.ViCore.Types.V1.VM.VMVersion.v7;
                            break;
                         case "vmx-08":
-                           version = EvteTo.VimAutomation.ViCore.Types.V1.VM.VMVersion.V3;
+                           version = EvteTo.VimAutomation.ViCore.Types.V1.VM.VMVersion.v8;
                            break;
                         case "vmx-09":
-                           version = EvteTo.VimAutomation.ViCore.Types.V1.VM.VMVersion.V4;
+                           version = EvteTo.VimAutomation.ViCore.Types.V1.VM.VMVersion.v9;
                            break;
                      }
                   }
@@ -842,6 +842,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
       }
       
       #endregion
+
+      /// <summary>
+      /// Datastore path of the machine's configuration (.vmx) file, read from the server view.
+      /// </summary>
+      public string ConfigurationFile
+      {
+         get { return ((VimApi.VirtualMachine)ExtensionData).Config.Files.VmPathName; }
+      }
 
       /// <summary>
       /// Refreshes the raw server view for this machine. Any server error is rethrown as the

@@ -35,7 +35,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.InventoryWrapper
             item.CongestionThresholdMillisecond,
             item.State,
             (VimClient)((VIObjectCoreInterop)item).Client,
-            (EvteTo.Vim.Datastore)((VIObjectCoreInterop)item).ExtensionData,
+            (EvteTo.Vim.Datastore)((Types.V1.ExtensionData)item).ExtensionData,
             item.RemoteHost,
             item.RemotePath,
             item.UserName)

@@ -23,7 +23,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.InventoryWrapper
             item.VMHostId,
             item.FolderId,
             item.ResourcePoolId,            
-            (EvteTo.Vim.VimClient)((VIObjectCoreInterop)item).Client,
+            (VimClient)((VIObjectCoreInterop)item).Client,
             item.DatastoreIdList,
             (Dictionary<string, string>)((Util.ReadOnlyDictionary<string, string>)item.CustomFields).SourceDictionary,
             item.HARestartPriority,

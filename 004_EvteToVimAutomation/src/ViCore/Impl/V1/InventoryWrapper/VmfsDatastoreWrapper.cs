@@ -34,7 +34,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.InventoryWrapper
             item.CongestionThresholdMillisecond,
             item.State,
             (VimClient)((VIObjectCoreInterop)item).Client,
-            (EvteTo.Vim.Datastore)((VIObjectCoreInterop)item).ExtensionData,
+            (EvteTo.Vim.Datastore)((Types.V1.ExtensionData)item).ExtensionData,
             item.FileSystemVersion)
       {
          // AsDefaultFormat returns this original, typed instance with no cast.

@@ -189,7 +189,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.PermissionManagement
       public override String ToString()
       {
          // Shows only the value of the last uid part, which is the role-principal-kind text.
-         return _uid.GetRdnValue();
+         return DistinguishedName.GetRdnValue(_uid);
       }
 
       #region ExtensionData

@@ -22,6 +22,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using Alarm = EvteTo.Vim.Alarm;
    using AlarmAction = EvteTo.Vim.AlarmAction;
    using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+   using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
+   using NotSupported = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.NotSupported;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
    public class AlarmServiceImpl : AlarmService
    {

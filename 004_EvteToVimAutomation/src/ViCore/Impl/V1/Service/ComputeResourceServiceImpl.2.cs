@@ -24,6 +24,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
     using VMHost = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VMHost;
     using VMHostState = EvteTo.VimAutomation.ViCore.Types.V1.Host.VMHostState;
     using VMHostTimeZoneInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Host.VMHostTimeZoneInterop;
+    using Datacenter = EvteTo.Vim.Datacenter;
+    using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
     public partial class ComputeResourceServiceImpl : ComputeResourceService
     {

@@ -22,6 +22,10 @@ using VMSwapfilePolicy = EvteTo.VimAutomation.ViCore.Types.V1.VMSwapfilePolicy;
 using DrsAutomationLevel = EvteTo.VimAutomation.ViCore.Types.V1.Cluster.DrsAutomationLevel;
 using HARestartPriority = EvteTo.VimAutomation.ViCore.Types.V1.Cluster.HARestartPriority;
 using HAIsolationResponse = EvteTo.VimAutomation.ViCore.Types.V1.Cluster.HAIsolationResponse;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service

@@ -5,30 +5,27 @@ using System.Collections.Generic;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Vim;
-using EvteTo.VimAutomation.Sdk.Public.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Cluster;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Datastore;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Utilities;
 using EvteTo.VimAutomation.ViCore.Types.V1.Cluster;
-using EvteTo.VimAutomation.ViCore.Types.V1.DrsCluster;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
-using EvteTo.VimAutomation.ViCore.Util10.Messages;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
-using EvteTo.VimAutomation.ViCore.Types.V1.StorageDrs;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using SharedParameterHelper = EvteTo.VimAutomation.ViCore.Util10.SharedParameterHelper;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 #endregion
 
@@ -137,7 +134,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                          int? haFailoverLevel,
                                          HARestartPriority? haRestartPriority,
                                          HAIsolationResponse? haIsolationResponse,
-                                        VMSwapfilePolicy? vmSwapfilePolicy,
+                                        Types.V1.VMSwapfilePolicy? vmSwapfilePolicy,
                                          bool? drsEnabled,
                                          DrsAutomationLevel? drsAutomationLevel,
                                          bool isRequestedAsync)
@@ -438,15 +435,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
             ContainerGetter<FolderInterop> containerGetter = new ContainerGetter<FolderInterop>();
             // A datacenter cannot hold a cluster directly, so it is swapped for its host folder.
-            // ignoreContainerNotFound is false, so a missing folder fails here instead of making
-            // [0] go out of range.
             destination = EvteTo.VimAutomation.Sdk.Util10.CommonUtil.CollectStreamToList(containerGetter.Get(
                this._client,
                new List<VIObjectInterop>(new VIObjectInterop[] { destination }),
-               ignoreContainerNotFound: false,
-               fromContainer: null,
-               moProperties: new string[] { "host" },
-               containerClassInfo: containerClassInfo))[0];
+               false,
+               null,
+               new string[] { "host" },
+               containerClassInfo))[0];
          }
          // The move is only allowed inside one datacenter, and this runs after the datacenter has
          // become its folder.

@@ -4,11 +4,9 @@ using System.Text.RegularExpressions;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Cluster;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Host.HostSystem;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
-using EvteTo.VimAutomation.ViCore.Service.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Cluster;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
@@ -17,6 +15,10 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Cluster;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
 using SdkExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -48,7 +50,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 // A non-null vmList fully replaces the rule's VMs; it is not merged with them. The
                 // count check uses the rule's current type to choose the limit.
                 vmMoList = TryGetDrsRuleVMMoRefListByRule(rule, vmList);
-                TryValidateDrsRuleVMCount(vmMoList, rule.Type == ResourceSchedulingRuleType.Affinity);
+                TryValidateDrsRuleVMCount(vmMoList, rule.Type == ResourceSchedulingRuleType.VMAffinity);
             }
 
             // When the name or the VM list has to come from the server, the rule is reloaded by
@@ -59,7 +61,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 rule = UpdateDrsRuleData(rule);
             }
 
-            if (rule.Type == ResourceSchedulingRuleType.Affinity)
+            if (rule.Type == ResourceSchedulingRuleType.VMAffinity)
             {
                 var drsVmAffinityRule = (DrsVMAffinityRuleInterop) rule;
                 // A non-empty new list wins. Otherwise the rule's current VMs are sent again, so
@@ -67,7 +69,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 var vmIds = vmMoList.Count > 0 ? vmMoList.ToArray() : InteropHelper.ConvertToMoRef(drsVmAffinityRule.VMIds);
                 configChange.Info = new ClusterAffinityRuleSpec { Vm = vmIds };
             }
-            else if (rule.Type == ResourceSchedulingRuleType.Antiaffinity)
+            else if (rule.Type == ResourceSchedulingRuleType.VMAntiAffinity)
             {
                 var drsVmAntiAffinityRule = (DrsVMAntiAffinityRuleInterop) rule;
                 var vmIds = vmMoList.Count > 0 ? vmMoList.ToArray() : InteropHelper.ConvertToMoRef(drsVmAntiAffinityRule.VMIds);
@@ -287,12 +289,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             rule = UpdateDrsRuleData(rule);
 
             // The reloaded VM list and name travel with the remove spec, alongside the key.
-            if(rule.Type == ResourceSchedulingRuleType.Affinity)
+            if(rule.Type == ResourceSchedulingRuleType.VMAffinity)
             {
                 var drsVmAffinityRule = (DrsVMAffinityRuleInterop)rule;
                 configChange.Info = new ClusterAffinityRuleSpec { Vm = InteropHelper.ConvertToMoRef(drsVmAffinityRule.VMIds) };
             }
-            else if(rule.Type == ResourceSchedulingRuleType.Antiaffinity)
+            else if(rule.Type == ResourceSchedulingRuleType.VMAntiAffinity)
             {
                 var drsVmAntiAffinityRule = (DrsVMAntiAffinityRuleInterop)rule;
                 configChange.Info = new ClusterAntiAffinityRuleSpec { Vm = InteropHelper.ConvertToMoRef(drsVmAntiAffinityRule.VMIds) };

@@ -20,6 +20,7 @@ using EvteTo.VimAutomation.ViCore.Util10.Task;
 
 using DrsRecommendationImpl = EvteTo.VimAutomation.ViCore.Impl.V1.Cluster.DrsRecommendationImpl;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -180,13 +181,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                // A type without a case leaves isMatched false, so it never matches any rule.
                switch (type)
                {
-               case ResourceSchedulingRuleType.AFFINITY:
+               case ResourceSchedulingRuleType.VMAffinity:
                   isMatched = ruleInfo is ClusterAffinityRuleSpec;
                   break;
-               case ResourceSchedulingRuleType.ANTI_AFFINITY:
+               case ResourceSchedulingRuleType.VMAntiAffinity:
                   isMatched = ruleInfo is ClusterAntiAffinityRuleSpec;
                   break;
-               case ResourceSchedulingRuleType.VM_HOST:
+               case ResourceSchedulingRuleType.VMHostAffinity:
                   isMatched = ruleInfo is ClusterVmHostRuleInfo;
                   break;
                }
@@ -231,7 +232,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
                      // Any type other than AFFINITY is cast as an anti-affinity rule, so a VM-host
                      // rule here would fail the cast.
-                     if (rule.Type == ResourceSchedulingRuleType.AFFINITY)
+                     if (rule.Type == ResourceSchedulingRuleType.VMAffinity)
                      {
                         hasConflict = CheckAffinityDrsRuleForConflict((DrsVMAffinityRule)rule, vmList);
                      }
@@ -249,7 +250,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
                      // A new affinity rule is passed to the anti-affinity check; a new
                      // anti-affinity rule never conflicts with an existing anti-affinity rule.
-                     if (rule.Type == ResourceSchedulingRuleType.AFFINITY)
+                     if (rule.Type == ResourceSchedulingRuleType.VMAffinity)
                      {
                         hasConflict = CheckAntiAffinityDrsRuleForConflict((DrsVMAntiAffinityRule)rule, vmList);
                      }

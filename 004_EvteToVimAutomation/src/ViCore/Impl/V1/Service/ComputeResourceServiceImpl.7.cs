@@ -21,6 +21,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using Util10         = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
    using EvteTo.Vim;
+   using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+   using SystemError = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.SystemError;
 
    ///  All methods expect after connections are verified
    public partial class ComputeResourceServiceImpl : ComputeResourceService
@@ -56,7 +58,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (destination is VMHostInterop)
          {
             var fakePropertyName = new Dictionary<string, ApiVersion>();
-            fakePropertyName.Add("host", InteropUtil.ApiVersion);
+            fakePropertyName.Add("host", ApiVersion.All);
 
             // Only the "host" property is fetched for every cluster, so each result's property set
             // holds just the member host references.
@@ -225,21 +227,21 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // Requests only "config", so PropSet[0] below is that property.
          var fakePropertyName = new Dictionary<string, ApiVersion>();
-         fakePropertyName.Add("config", InteropUtil.ApiVersion);
+         fakePropertyName.Add("config", ApiVersion.All);
 
          // Reads the config of every resource pool, then scans for the target.
          var content = _client.QueryService.RetrieveContent("ResourcePool", fakePropertyName, null);
 
          ResourceConfigSpec spec = null;
          var targetMoRef = InteropHelper.ConvertToMoRef(target.Id).Value;
-         foreach (var resourcePool in content)
+         foreach (var poolContent in content)
          {
             // Compares only the reference value, not its type.
-            if (resourcePool.Obj.Value == targetMoRef)
+            if (poolContent.Obj.Value == targetMoRef)
             {
                // Edits the config the server returned, so the spec sent back keeps every field
                // that is not overridden.
-               spec = (ResourceConfigSpec)resourcePool.PropSet[0].Val;
+               spec = (ResourceConfigSpec)poolContent.PropSet[0].Val;
                break;
             }
          }

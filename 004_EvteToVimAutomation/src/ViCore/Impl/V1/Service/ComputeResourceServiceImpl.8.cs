@@ -22,6 +22,10 @@ using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    {
@@ -276,7 +280,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       public static VMHostInterop[] GetComputeResourceHostList(ComputeResourceImpl computeResource)
          {
          VMHostInterop[] result;
-         VIClientCoreInterop client = computeResource.Client;
+         var client = computeResource.Client;
 
          // Call retrieveProperties on the ComputeResource to collect the hosts
          ObjectContent[] propertyValues = ((MoServiceImpl)client.MoService).GetMoPropertyList(computeResource.MoRef, ComputeResourceImpl.ClassInfo.TypeName,
@@ -327,9 +331,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (haFailoverLevel < 1 || haFailoverLevel > maxFailoverLevel)
             {
             throw ViCore.Util10.ExceptionHelper.NewInvalidArgument(
-               eTextId: "Client20_ComputeResourceServiceImpl_SetCluster_InvalidArgument_HAFailoverLevel",
+               errorId: "Client20_ComputeResourceServiceImpl_SetCluster_InvalidArgument_HAFailoverLevel",
                paramName: "HAFailoverLevel",
-               messageParams: new[]
+               args: new[]
                   {
                   haFailoverLevel.ToString(), 
                   _client.ConnectivityService.ApiVersion,
@@ -398,7 +402,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                {
                // Portgroup names are decoded before comparing, so the caller passes the plain
                // name.
-               if (dvPortgroupInfo.PortgroupName.DecodeViName() == portgroupName)
+               if (MoServiceImpl.DecodeViName(dvPortgroupInfo.PortgroupName) == portgroupName)
                   {
                   result = dvPortgroupInfo;
                   break;

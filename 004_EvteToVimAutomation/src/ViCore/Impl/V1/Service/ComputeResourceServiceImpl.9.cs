@@ -89,7 +89,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          string retVal = null;
          switch (response)
          {
-            case ViCoreTypes.V1.Cluster.HAIsolationResponse.Default:
+            case ViCoreTypes.V1.Cluster.HAIsolationResponse.AsSpecifiedByCluster:
                retVal = "clusterIsolationResponse";
                break;
             case ViCoreTypes.V1.Cluster.HAIsolationResponse.DoNothing:
@@ -115,7 +115,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          bool? retVal = null;
          switch (response)
          {
-            case ViCoreTypes.V1.Cluster.HAIsolationResponse.Default:
+            case ViCoreTypes.V1.Cluster.HAIsolationResponse.AsSpecifiedByCluster:
                retVal = null;
                break;
             case ViCoreTypes.V1.Cluster.HAIsolationResponse.DoNothing:
@@ -135,7 +135,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          ViCoreTypes.V1.Cluster.HAIsolationResponse retVal = ViCoreTypes.V1.Cluster.HAIsolationResponse.DoNothing;
          if (response == "clusterIsolationResponse")
          {
-            retVal = ViCoreTypes.V1.Cluster.HAIsolationResponse.Default;
+            retVal = ViCoreTypes.V1.Cluster.HAIsolationResponse.AsSpecifiedByCluster;
          }
          else if (response == "none")
          {
@@ -156,7 +156,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
          // A null flag means Default; true maps to PowerOff and false maps to DoNothing, the
          // reverse of HAIsolationResponseToApiType20.
-         ViCoreTypes.V1.Cluster.HAIsolationResponse retVal = ViCoreTypes.V1.Cluster.HAIsolationResponse.Default;
+         ViCoreTypes.V1.Cluster.HAIsolationResponse retVal = ViCoreTypes.V1.Cluster.HAIsolationResponse.AsSpecifiedByCluster;
          if (response.HasValue)
          {
             retVal = ((bool)response) ? ViCoreTypes.V1.Cluster.HAIsolationResponse.PowerOff : ViCoreTypes.V1.Cluster.HAIsolationResponse.DoNothing;

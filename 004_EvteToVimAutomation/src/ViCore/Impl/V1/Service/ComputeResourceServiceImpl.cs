@@ -15,9 +15,13 @@ using EvteTo.VimAutomation.ViCore.Util10.Task;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
+   using Cluster = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Cluster;
    public partial class ComputeResourceServiceImpl : EvteTo.VimAutomation.ViCore.Interop.V1.Service.ComputeResourceService
    {
       private const int DRSRULE_MIN_VM_COUNT = 2;
@@ -89,7 +93,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             // A missing minor is reported as 0 in the error message.
             throw ExceptionHelper.CreateClientSideException("Client20_ComputeResourceServiceImpl_TryValidateVMHostVersionSupported_OldVersion",
-               VimException.ErrorCategory.InvalidOperation, hostId, null, typeof(VimException),
+               ErrorCategory.InvalidOperation, hostId, null, typeof(VimException),
                ResourceHelper.ResourceService, _client != null ? _client.ConnectionId : "", major, minor ?? 0);
          }
       }
@@ -102,8 +106,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (location == null)
          {
             throw new VimException("Client20_VmHostServiceImpl_AddVmHost_LocationRequired",
-                VimException.ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_LocationRequired,
-                VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
+                ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_LocationRequired,
+                VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
          }
 
          // Only these four container kinds can receive a host; other containers, such as VM
@@ -111,8 +115,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (!(location is DatacenterInterop || location is FolderInterop || location is ClusterInterop || location is ResourcePoolInterop))
          {
             throw new VimException("Client20_VmHostServiceImpl_AddVmHost_InvalidDestination",
-                VimException.ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_InvalidDestination,
-                VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
+                ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_InvalidDestination,
+                VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
          }
 
          // A host can be added to a resource pool only through its owning cluster, so a pool
@@ -125,8 +129,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             if (cluster == null)
             {
                throw new InvalidArgument("Client20_VmHostServiceImpl_MoveVmHost_RPNotPartOfCluster",
-                   VimException.ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_RPNotPartOfCluster,
-                   VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId, null);
+                   ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_RPNotPartOfCluster,
+                   VimExceptionSeverity.Error, null, null, null, _client.ConnectionId, null);
             }
          }
 
@@ -135,15 +139,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (hostName == null)
          {
             throw new VimException("Client20_VmHostServiceImpl_AddVmHost_HostnameRequired",
-                VimException.ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_AddVmHost_HostnameRequired,
-                VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
+                ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_AddVmHost_HostnameRequired,
+                VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
          }
 
          if (userName == null)
          {
             throw new VimException("Client20_VmHostServiceImpl_AddVmHost_UsernameRequired",
-                VimException.ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_AddVmHost_UsernameRequired,
-                VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
+                ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_AddVmHost_UsernameRequired,
+                VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
          }
 
          EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Datacenter datacenter;
@@ -272,8 +276,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (destination == null)
          {
             throw new VimException("Client20_VmHostServiceImpl_MoveVmHost_DestinationRequired",
-                VimException.ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_DestinationRequired,
-                VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
+                ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_DestinationRequired,
+                VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
          }
 
          // Both objects must come from the same server connection, because the move is issued as a
@@ -281,15 +285,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (!((VIObjectCoreInterop)destination).Client.Equals(((VIObjectCoreInterop)hostToMove).Client))
          {
             throw ExceptionHelper.CreateClientSideException(
-               "Client20_VmHostServiceImpl_MoveVmHost_SameServerRequired", VimException.ErrorCategory.InvalidArgument,
+               "Client20_VmHostServiceImpl_MoveVmHost_SameServerRequired", ErrorCategory.InvalidArgument,
                null, null, typeof(VimException), ResourceHelper.ResourceService, _client.ConnectionId);
          }
 
          if (!(destination is DatacenterInterop || destination is FolderInterop || destination is ClusterInterop || destination is ResourcePoolInterop))
          {
             throw new VimException("Client20_VmHostServiceImpl_MoveVmHost_InvalidDestination",
-                VimException.ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_InvalidDestination,
-                VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
+                ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_InvalidDestination,
+                VimExceptionSeverity.Error, null, null, null, _client.ConnectionId);
          }
 
          if (destination is ResourcePoolInterop)
@@ -300,8 +304,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             if (cluster == null)
             {
                throw new InvalidArgument("Client20_VmHostServiceImpl_MoveVmHost_RPNotPartOfCluster",
-                   VimException.ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_RPNotPartOfCluster,
-                   VimException.VimExceptionSeverity.Error, null, null, null, _client.ConnectionId, null);
+                   ErrorCategory.InvalidArgument, Strings.Client20_VmHostServiceImpl_MoveVmHost_RPNotPartOfCluster,
+                   VimExceptionSeverity.Error, null, null, null, _client.ConnectionId, null);
             }
          }
 

@@ -11,9 +11,8 @@ using V1Certificate = EvteTo.VimAutomation.ViCore.Interop.V1.Certificate;
 using InteropApiVersion = EvteTo.VimAutomation.ViCore.Interop.V1.ApiVersion;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
-using InternalVimApi_41 = EvteTo.VimAutomation.ViCore.InternalVimApi_41;
-using InternalVimApi_49 = EvteTo.VimAutomation.ViCore.InternalVimApi_49;
-using InternalVimApi_50 = EvteTo.VimAutomation.ViCore.InternalVimApi_50;
+using InternalVimApi_41 = InternalVimApi_49;
+using InternalVimApi_50 = InternalVimApi_51;
 using System.Web.Services.Protocols;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.ViCore.Types.V1;
@@ -22,9 +21,10 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Util10;
-using EvteTo.VimAutomation.Sdk.Properties;
 using System.Net.Sockets;
 using System.Xml;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using UserSession = EvteTo.VimAutomation.ViCore.Interop.V1.UserSession;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -543,6 +543,22 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
       }
 
+      /// <summary>
+      /// True when the server supports one of the API releases flagged in apiVersion.
+      /// </summary>
+      public bool IsApiVersionSupported(InteropApiVersion apiVersion)
+      {
+         return (ApiVersionSupported & apiVersion) != 0;
+      }
+
+      /// <summary>
+      /// True when the host's own API version is at least majorVersion.minorVersion.
+      /// </summary>
+      public bool IsApiVersionSupportedForHost(Interop.V1.Inventory.VMHostInterop host, int majorVersion, int minorVersion)
+      {
+         return IsApiVersionSupported(majorVersion, minorVersion, null, host.ApiVersion);
+      }
+
       public bool IsApiVersionSupported(int majorVersion)
       {
          return IsApiVersionSupported(majorVersion, null, null);
@@ -577,7 +593,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          return isApiVersionSupported;
       }
 
-      internal static bool IsApiVersionSupported(int majorVersion, Int32? minorVersion, Int32? revision, string apiVersion)
+      internal static bool IsApiVersionSupported(int majorVersion, Int32? minorVersion = null, Int32? revision = null, string apiVersion = null)
       {
          return IsApiVersionSupportedCore(majorVersion, minorVersion, revision, apiVersion, false);
       }

@@ -27,6 +27,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
     using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
     using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
     using DiskType = EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice.DiskType;
+    using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+    using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
+    using VimClient = EvteTo.VimAutomation.ViCore.Impl.V1.VimClient;
 
     #endregion
 
@@ -227,7 +230,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             Dictionary<string, DatastoreItemInterop> processedFiles = new Dictionary<string, DatastoreItemInterop>();
             List<HostDatastoreBrowserSearchResults> results = ExecuteDatastoreSearch(
                 DistinguishedName.GetRdnValue(datastoreBrowser), dsPath, recurse,
-                new DatastoreItemType[] { DatastoreItemType.VmDisk }, true);
+                new DatastoreItemType[] { DatastoreItemType.VmDiskFile }, true);
             ProcessSearchResult(processedFiles, results);
 
             string realDatastorePath = datastorePath;
@@ -641,13 +644,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     case DatastoreItemType.Folder:
                         filterList.Add(new FolderFileQuery());
                         break;
-                    case DatastoreItemType.FloppyImage:
+                    case DatastoreItemType.FloppyImageFile:
                         filterList.Add(new FloppyImageFileQuery());
                         break;
-                    case DatastoreItemType.IsoImage:
+                    case DatastoreItemType.IsoImageFile:
                         filterList.Add(new IsoImageFileQuery());
                         break;
-                    case DatastoreItemType.VmDisk:
+                    case DatastoreItemType.VmDiskFile:
                         VmDiskFileQuery vmDiskQuery = new VmDiskFileQuery();
                         // Disk details are requested only when asked for, because they make the
                         // search heavier.
@@ -663,16 +666,16 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         }
                         filterList.Add(vmDiskQuery);
                         break;
-                    case DatastoreItemType.VmSnapshot:
+                    case DatastoreItemType.VmSnapshotFile:
                         filterList.Add(new VmSnapshotFileQuery());
                         break;
-                    case DatastoreItemType.VmNRam:
+                    case DatastoreItemType.VmNvramFile:
                         filterList.Add(new VmNvramFileQuery());
                         break;
-                    case DatastoreItemType.VmLog:
+                    case DatastoreItemType.VmLogFile:
                         filterList.Add(new VmLogFileQuery());
                         break;
-                    case DatastoreItemType.VmConfig:
+                    case DatastoreItemType.VmConfigFile:
                         filterList.Add(new VmConfigFileQuery());
                         break;
                 }
@@ -703,23 +706,23 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         long? size = info.FileSize;
 
                         // Find type of File based on it's class
-                        DatastoreItemType type = DatastoreItemType.Unknown;
+                        DatastoreItemType type = DatastoreItemType.File;
                         if (info is FolderFileInfo)
                             type = DatastoreItemType.Folder;
                         else if (info is FloppyImageFileInfo)
-                            type = DatastoreItemType.FloppyImage;
+                            type = DatastoreItemType.FloppyImageFile;
                         else if (info is IsoImageFileInfo)
-                            type = DatastoreItemType.IsoImage;
+                            type = DatastoreItemType.IsoImageFile;
                         else if (info is VmConfigFileInfo)
-                            type = DatastoreItemType.VmConfig;
+                            type = DatastoreItemType.VmConfigFile;
                         else if (info is VmDiskFileInfo)
-                            type = DatastoreItemType.VmDisk;
+                            type = DatastoreItemType.VmDiskFile;
                         else if (info is VmLogFileInfo)
-                            type = DatastoreItemType.VmLog;
+                            type = DatastoreItemType.VmLogFile;
                         else if (info is VmNvramFileInfo)
-                            type = DatastoreItemType.VmNRam;
+                            type = DatastoreItemType.VmNvramFile;
                         else if (info is VmSnapshotFileInfo)
-                            type = DatastoreItemType.VmSnapshot;
+                            type = DatastoreItemType.VmSnapshotFile;
 
                         //Concat Datastore Path + folder path + "/" + Path to create a full path
                         string fullPath = folderPath.Trim();
@@ -738,7 +741,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         bool swapItem = false;
                         //Check if there is already an item with that path in the list
                         if (result.ContainsKey(fullPath) &&
-                            result[fullPath].ItemType == DatastoreItemType.VmDisk)
+                            result[fullPath].ItemType == DatastoreItemType.VmDiskFile)
                         {
                             //since we have a Vm Virtual Disk item, we should keep the type
                             type = result[fullPath].ItemType;
@@ -757,7 +760,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                modified,
                                InteropHelper.ConvertToStringId(moResult.Datastore));
                         }
-                        else if (type == DatastoreItemType.VmDisk && info is VmDiskFileInfo)
+                        else if (type == DatastoreItemType.VmDiskFile && info is VmDiskFileInfo)
                         {
                             VmDiskFileInfo vmdkInfo = (VmDiskFileInfo)info;
                             bool? thin = vmdkInfo.Thin;
@@ -827,18 +830,18 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         /// <returns>The matching DiskType value.</returns>
         private static DiskType GetVirtualDiskModeFromApiType(string diskMode)
         {
-            DiskType result = DiskType.Undefined;
+            DiskType result = DiskType.Unknown;
             if (diskMode == "VirtualDiskRawDiskVer2BackingInfo")
             {
-                result = DiskType.Raw;
+                result = DiskType.RawVirtual;
             }
             else if (diskMode == "VirtualDiskFlatVer1BackingInfo")
             {
-                result = DiskType.PreAllocated;
+                result = DiskType.Flat;
             }
             else if (diskMode == "VirtualDiskFlatVer2BackingInfo")
             {
-                result = DiskType.PreAllocated;
+                result = DiskType.Flat;
             }
             else if (diskMode == "VirtualDiskRawDiskMappingVer1BackingInfo")
             {

@@ -7,8 +7,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service {
    using EvteTo.VimAutomation.Sdk.Types.V1;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 
-   using InternalVimApi_49 = InternalVimService49;
-   using InternalVimApi_50 = InternalVimService50;
+   using InternalVimApi_50 = InternalVimApi_51;
 
    /// <summary>
    /// Provides access to DTM for a particular connection.

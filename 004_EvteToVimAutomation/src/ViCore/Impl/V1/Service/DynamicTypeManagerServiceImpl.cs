@@ -20,7 +20,8 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1.EsxCli;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.ViCore.Util10;
-using InternalVimApi = InternalVimApi_50;
+using InternalVimApi = InternalVimApi_51;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -70,7 +71,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                0,
                null,
                _client.ConnectivityService.ViNetClient.ServiceContent.About.Version);
-            dtmId = DtmCacheImpl.GetDtmId(connectionMor: null);
+            dtmId = DtmCacheImpl.GetDtmId(null);
          }
          else
          {
@@ -282,7 +283,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          return result;
       }
 
-      public EsxCliObject CreateEmptyEsxCliObject()
+      public Interop.V1.EsxCli.EsxCliObjectInterop CreateEmptyEsxCliObject()
       {
          return new EsxCliObjectImpl();
       }

@@ -15,6 +15,7 @@ using EvteTo.Vim;
 
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using VimErrorHandling = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+using InternalVimApi_50 = InternalVimApi_51;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {

@@ -8,21 +8,20 @@ using System.Diagnostics;
 using System.Linq;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Util;
-using EvteTo.VimAutomation.Sdk.Reflection.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
 using EvteTo.VimAutomation.ViCore.Impl.V1.AnnotationManagement;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Util10.Sdk;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
-using EvteTo.VimAutomation.ViCore.Util10.VersionSystem;
 using System.Collections;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
+using FolderType = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.FolderType;
+using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -266,7 +265,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          propList.Add(ResourcePoolImpl.ClassInfo.Type, ResourcePoolImpl.ClassInfo);
          ContainerGetter<InventoryMO.ResourcePoolInterop> getter = new ContainerGetter<InventoryMO.ResourcePoolInterop>();
 
-         resource = getter.Get(_client, containers.UpcastList<InventoryMO.VIContainerInterop, InventoryMO.VIObjectInterop>(), recurse, id, name, propList);
+         resource = getter.Get(_client, containers.UpcastList<InventoryMO.VIContainerInterop, VIObjectInterop>(), recurse, id, name, propList);
 
          // The VM filter is applied only when a list is passed. An empty, non-null list is still
          // applied as a filter.
@@ -310,7 +309,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          propList.Add(VAppImpl.ClassInfo.Type, VAppImpl.ClassInfo);
 
          ContainerGetter<InventoryMO.VAppInterop> getter = new ContainerGetter<InventoryMO.VAppInterop>();
-         IEnumerable<InventoryMO.VAppInterop> resource = getter.Get(_client, containers.UpcastList<InventoryMO.VIContainerInterop, InventoryMO.VIObjectInterop>(), recurse, id, name, propList);
+         IEnumerable<InventoryMO.VAppInterop> resource = getter.Get(_client, containers.UpcastList<InventoryMO.VIContainerInterop, VIObjectInterop>(), recurse, id, name, propList);
 
          return resource;
       }
@@ -546,7 +545,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          propList.Add(DatacenterImpl.ClassInfo.Type, DatacenterImpl.ClassInfo);
          ContainerGetter<InventoryMO.DatacenterInterop> getter = new ContainerGetter<InventoryMO.DatacenterInterop>();
 
-         dcs = getter.Get(_client, containers.UpcastList<InventoryMO.VIContainerInterop, InventoryMO.VIObjectInterop>(), recurse, id, name, propList);
+         dcs = getter.Get(_client, containers.UpcastList<InventoryMO.VIContainerInterop, VIObjectInterop>(), recurse, id, name, propList);
 
          if (dcs != null)
          {

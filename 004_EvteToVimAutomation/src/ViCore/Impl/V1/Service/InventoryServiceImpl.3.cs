@@ -17,6 +17,9 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
 using EvteTo.Vim;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {

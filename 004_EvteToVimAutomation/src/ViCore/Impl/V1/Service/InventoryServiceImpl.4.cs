@@ -693,45 +693,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         }
 
         /// <summary>
-        /// A user matching several resources is yielded once per match, so duplicates are possible.
-        /// Resources that neither support PathSet nor are pools add nothing.
-        /// </summary>
-        private IEnumerable<DatastoreUser> ApplyDatastoreFilter(IEnumerable<DatastoreUser> objectList, IList<StorageResourceInterop> storageResourcesList)
-        {
-            foreach (StorageResourceInterop resource in storageResourcesList)
-            {
-                ManagedClassInfo info = MoServiceImpl.GetClassInfoForMO(resource);
-                Vim.ManagedObjectReference mor = InteropHelper.ConvertToMoRef(resource.Id);
-                if (VimClient.SupportsPathSet(info.TypeName))
-                {
-                    foreach (DatastoreUser user in objectList)
-                    {
-                        // A user is looked up by the resource's managed object value.
-                        if (user[mor.Value] != null)
-                        {
-                            yield return user;
-                        }
-                    }
-                }
-                else if (info.TypeName == "ResourcePool")
-                {
-                    // Map indirectly since ResourcePools don't have PathSet properties.
-                    IEnumerable<VirtualMachineInterop> vms = _client.VmService.GetVM((DatastoreListFilter)null, resource, true, _client.ConnectivityService.IsVIServer);
-                    foreach (VirtualMachineInterop vm in vms)
-                    {
-                        foreach (DatastoreUser user in objectList)
-                        {
-                            if (user[vm.Id] != null)
-                            {
-                                yield return user;
-                            }
-                        }
-                    }
-                }
-            }
-        }
-
-        /// <summary>
         /// Filter a object list using a VMOM object list.
         /// both of object-list have to have ID field.
         /// </summary>
@@ -794,8 +755,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         {
             foreach (VMHostInterop vmHost in source)
             {
-                // Enum.Parse throws if the host's state string is not a VMHostState name.
-                VMHostState state = (VMHostState)Enum.Parse(typeof(VMHostState), vmHost.State);
+                VMHostState state = vmHost.State;
                 foreach (VMHostState hostState in hostStateList)
                 {
                     if (state == hostState)

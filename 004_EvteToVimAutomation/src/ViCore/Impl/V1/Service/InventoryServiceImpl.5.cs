@@ -18,6 +18,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
    using EvteTo.VimAutomation.ViCore.Types.V1.PermissionManagement;
    using EvteTo.VimAutomation.ViCore.Util10Ps;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+   using VirtualMachine = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VirtualMachine;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
    public partial class InventoryServiceImpl : InventoryService
    {
@@ -71,7 +74,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var hashedClusterMorefList = new List<ManagedObjectReference>(
             hashedClusterList.Values);
 
-         return this.ApplyFilter(hashedClusterMorefList, clusterList);
+         return ApplyFilter(hashedClusterMorefList, clusterList);
       }
 
       /// <summary>
@@ -111,7 +114,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          var hashedDcMorefList = new List<ManagedObjectReference>(hashedDcList.Values);
 
-         return this.ApplyFilter(hashedDcMorefList, dcList);
+         return ApplyFilter(hashedDcMorefList, dcList);
       }
 
       /// <summary>
@@ -152,7 +155,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var hashedHostMorefList = new List<ManagedObjectReference>(
             hashedHostList.Values);
 
-         return this.ApplyFilter(hashedHostMorefList, hostList);
+         return ApplyFilter(hashedHostMorefList, hostList);
       }
 
       /// <summary>
@@ -195,7 +198,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
          }
 
-         return this.ApplyFilter(hashedClusterList, clusterList);
+         return ApplyFilter(hashedClusterList, clusterList);
       }
 
       /// <summary>
@@ -229,7 +232,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
          }
 
-         return this.ApplyFilter(hashedDcList, datacenterList);
+         return ApplyFilter(hashedDcList, datacenterList);
       }
 
       /// <summary>
@@ -261,7 +264,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
          }
 
-         return this.ApplyFilter(hashedDcList, datacenterList);
+         return ApplyFilter(hashedDcList, datacenterList);
       }
 
       /// <summary>
@@ -308,7 +311,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var hashedHostMorefList = new List<ManagedObjectReference>(
             hashedHostList.Values);
 
-         return this.ApplyFilter(hashedHostMorefList, hostList);
+         return ApplyFilter(hashedHostMorefList, hostList);
       }
 
       #region ParentChild helper methods

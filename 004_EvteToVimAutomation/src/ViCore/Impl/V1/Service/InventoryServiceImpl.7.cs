@@ -23,6 +23,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using ErrorHandling = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
    using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
    using Types = EvteTo.Vim;
+   using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
    public partial class InventoryServiceImpl : EvteTo.VimAutomation.ViCore.Interop.V1.Service.InventoryService
    {

@@ -7,28 +7,19 @@ using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Datastore;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Datastore;
 using EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement;
-using EvteTo.VimAutomation.ViCore.Types.V1.Cis;
-using EvteTo.VimAutomation.ViCore.Types.V1.Container;
 using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Types.V1.SpsStorageProvider;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
-using EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement.Interop;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Cis;
-using EvteTo.VimAutomation.ViCore.Util10.VersionedClient;
 using System.Management.Automation;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VCService;
-using EvteTo.VimAutomation.ViCore.Interop.V1.SpsStorageProvider;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -178,7 +169,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       private IEnumerable<VMHost> GetHAPrimaryVMHostStream(ClusterInterop cluster)
       {
-         VimClient viClient = _client.ConnectivityService.ViNetClient;
+         EvteTo.Vim.VimClient viClient = _client.ConnectivityService.ViNetClient;
          ClusterComputeResource clusterView = new ClusterComputeResource(viClient, InteropHelper.ConvertToMoRef(cluster.Id));
 
          // From API 5.0 each host reports its own HA state, which is checked here. Older servers
@@ -230,7 +221,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             List<string> primaryHostList = new List<string>(dasAamInfo.PrimaryHosts);
 
             IEnumerable<VMHostInterop> hosts = GetVMHostStream(null, null,
-               new VIContainerInterop[] { cluster }, true, null, null, null, null);
+               new VIContainerInterop[] { cluster }, true, (IList<StorageResourceInterop>)null, null, null, null);
 
             // Primary hosts are given by host name. Each cluster host's network host name is
             // compared against them, which costs one network lookup per host.

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Util;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Util.QueryService;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
 	using System.Linq;
 
 	using Sdk.Interop.V1.Task;
-	using Sdk.Interop.V1.ValidationRule;
 	using Sdk.Types.V1;
 	using Sdk.Types.V1.ErrorHandling.VimException;
 	using Sdk.Util10.ErrorHandling;
@@ -17,18 +15,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    
 	using V1.Inventory;
 	using V1.InventoryWrapper;
-	using V1.Session;
 	using V1.Task;
 	using Util10;
-	using Util10.Metadata;
 	using Util10Ps;
-	using Util10.ValidationRule;
 
 	using V1.DatastoreManagement;
-	using Interop.V1.Datastore;
 	using Interop.V1.DatastoreManagement;
 	using Interop.V1.Inventory;
-	using Interop.V1.VirtualMachine;
 	using Interop.V1.Host;
 	using Interop.V1.Host.Networking;
 	using Interop.V1.Task;
@@ -36,7 +29,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 	using Types.V1.DatastoreManagement;
 	using Types.V1.Host;
 	using Types.V1.Inventory;
-	using Types.V1.Tagging;
 
 	using EvteTo.VimAutomation.ViCore.Interop.V1;
 	using EvteTo.VimAutomation.ViCore.Types.V1;
@@ -50,6 +42,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
 	using Obsolete = System.ObsoleteAttribute;
 	using IEnumerable = System.Collections.IEnumerable;
+	using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+	using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+	using SharedParameterHelper = EvteTo.VimAutomation.ViCore.Util10.SharedParameterHelper;
 
    /// <summary>
    /// Implements the InventoryService interface using client/server side filtering
@@ -265,7 +260,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 		  {
 			  if (this.TryValidateAtLeastOneItemExists(storageResourcesList))
 			  {
-				  vmHosts = ApplyDatastoreFilter(vmHosts.UpcastStream<VMHostInterop, DatastoreUser>(),
+				  vmHosts = ((InterfaceType)this).GetDatastoreUsersInternal(vmHosts.UpcastStream<VMHostInterop, DatastoreUser>(),
 					  storageResourcesList).DowncastStream<DatastoreUser, VMHostInterop>();
 			  }
 			  else

@@ -50,9 +50,12 @@ using VimErrorHandling = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimExce
 using ManagedObjectNotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.ManagedObjectNotFound;
 using ErrorHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
 using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
+   using InventoryWrapper = EvteTo.VimAutomation.ViCore.Interop.V1.InventoryWrapper;
    public class MoServiceImpl : MoService
    {
       private readonly VimClient _client;
@@ -762,7 +765,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          return null;
       }
 
-      public T GetViNetView<T>(string id, string[] propertyList) where T : ViewBase
+      public T GetViNetView<T>(string id, params string[] propertyList) where T : ViewBase
       {
          try
          {
@@ -1352,6 +1355,18 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
 
             objectIdList = idList;
+         }
+      }
+
+      /// <summary>
+      /// The server's file manager.
+      /// </summary>
+      internal FileManager FileManager
+      {
+         get
+         {
+            var client = _client.ConnectivityService.ViNetClient;
+            return new FileManager(client, client.ServiceContent.FileManager);
          }
       }
    }

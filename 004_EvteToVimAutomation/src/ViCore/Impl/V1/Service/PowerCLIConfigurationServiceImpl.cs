@@ -40,9 +40,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // whatever order the flags were combined in; callers can rely on that order but not on a
          // fixed length, and a scope with none of these flags yields an empty array.
          List<InteropPowerCLIConfiguration> results = new List<InteropPowerCLIConfiguration>();
-         if (SettingsScope.IsFlagSpecified(scope, ConfigurationScope.Effective))
+         if (SettingsScope.IsFlagSpecified(scope, ConfigurationScope.Session))
          {
-            InteropPowerCLIConfiguration effectiveConfig = GetConfigurationForScope(ConfigurationScope.Effective);
+            InteropPowerCLIConfiguration effectiveConfig = GetConfigurationForScope(ConfigurationScope.Session);
             results.Add(effectiveConfig);
          }
 
@@ -52,9 +52,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             results.Add(userConfig);
          }
 
-         if (SettingsScope.IsFlagSpecified(scope, ConfigurationScope.UserPerComputer))
+         if (SettingsScope.IsFlagSpecified(scope, ConfigurationScope.AllUsers))
          {
-            InteropPowerCLIConfiguration userPerComputerConfig = GetConfigurationForScope(ConfigurationScope.UserPerComputer);
+            InteropPowerCLIConfiguration userPerComputerConfig = GetConfigurationForScope(ConfigurationScope.AllUsers);
             results.Add(userPerComputerConfig);
          }
 
@@ -89,7 +89,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
              SettingsManager.DisplayObsoleteWarnings,
              SettingsManager.InvalidCertificateAction,
              SettingsManager.WebOperationTimeoutSeconds,
-             ConfigurationScope.Effective);
+             ConfigurationScope.Session);
 
          return config;
       }
@@ -102,7 +102,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       private InteropPowerCLIConfiguration GetConfigurationForScope(EvteTo.VimAutomation.ViCore.Types.V1.ConfigurationScope configurationScope)
       {
          InteropPowerCLIConfiguration config = null;
-         if (configurationScope == ConfigurationScope.Effective)
+         if (configurationScope == ConfigurationScope.Session)
          {
             config = GetEffectiveSettingsConfiguration();
          }
@@ -111,7 +111,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // User is the default store; only UserPerComputer switches to AllUsersSettings, so any
             // other non-Effective scope value reads the user store.
             Util10.Settings.PowerCLISettings store = SettingsManager.UserSettings;
-            if (configurationScope == ConfigurationScope.UserPerComputer)
+            if (configurationScope == ConfigurationScope.AllUsers)
             {
                store = SettingsManager.AllUsersSettings;
             }
@@ -149,7 +149,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // Starting from Effective and OR-ing each remaining enum value gives the union of all
          // defined flags; for example Effective, User and UserPerComputer combine into one value
          // with all three bits set.
-         ConfigurationScope scopesToReturn = ConfigurationScope.Effective;
+         ConfigurationScope scopesToReturn = ConfigurationScope.Session;
          foreach (EvteTo.VimAutomation.ViCore.Types.V1.ConfigurationScope configurationScopeVal in Enum.GetValues(typeof(ConfigurationScope)))
          {
             // Skipping the value already equal to the accumulator only avoids a redundant OR; the

@@ -387,7 +387,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 Type moType = _client.MoService.GetTypeByMoRef(inventoryItem.Obj, true);
                 // Types with a hint path are held back so their extension data can be fetched in
                 // one call per batch, not one call per object.
-                if (moType.GetHintPathForType() != null)
+                if (CustomizationMetadataHelper.GetHintPathForType(moType) != null)
                 {
                     // The MO needs extension data. To avoid a performance hit, save these MOs
                     // in a batch and retrieve the data for all of them at once.
@@ -1313,7 +1313,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                 // Check the root folder first - a special case for DRS/DAs.
                 if (rootList[i] is FolderInterop && 
-                    ((Folder)rootList[i]).Type == FolderType.Root)
+                    ((Folder)rootList[i]).ParentId == null)
                 {
                     // For root folders' we must search all the Cr and hosts under the vCenter server.
                     objectsSpec = new VimObjectSpec[1];
@@ -1324,7 +1324,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
                 }
                 else if (rootList[i] is DatacenterInterop || (rootList[i] is FolderInterop &&
-                    ((Folder)rootList[i]).Type != FolderType.Root))
+                    ((Folder)rootList[i]).ParentId != null))
                 {
                     // Datacenters and non-root folders are walked recursively so clusters below
                     // them are reached.
@@ -2689,6 +2689,28 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 result.Add(vmToDatastore);
             }
             return result;
+        }
+
+        /// <summary>
+        /// Throws when the server left out a property because the session is not authenticated.
+        /// </summary>
+        private void CheckForNotAuthenticatedException(IEnumerable<VimObjectContent> contentList)
+        {
+            if (contentList == null)
+            {
+                return;
+            }
+            foreach (VimObjectContent content in contentList)
+            {
+                foreach (var missing in content.MissingSet ?? new EvteTo.Vim.MissingProperty[0])
+                {
+                    if (missing.Fault != null && missing.Fault.Fault is EvteTo.Vim.NotAuthenticated)
+                    {
+                        throw _client.ErrorService.ConvertRawServerException("Client20_QueryServiceImpl_RetrieveProperties_ViError",
+                            new EvteTo.Vim.VimException(missing.Fault.LocalizedMessage, missing.Fault.Fault, null));
+                    }
+                }
+            }
         }
     }
 }

@@ -20,7 +20,6 @@ using EvteTo.VimAutomation.ViCore.Util10.Task;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Types.V1.Task;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
@@ -32,9 +31,14 @@ using EvteTo.VimAutomation.ViCore.Types.V1.EsxTop;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VersionedObjects;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using FileInfo = System.IO.FileInfo;
+using SharedParameterHelper = EvteTo.VimAutomation.ViCore.Util10.SharedParameterHelper;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using DiagnosticManager = EvteTo.Vim.DiagnosticManager;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -1358,7 +1362,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             return new TopologyInfoImpl(_client.ConnectionId, topologyName);
         }
 
-        public DynamicData CreateDynamicDataObject()
+        public Interop.V1.EsxTop.DynamicDataInterop CreateDynamicDataObject()
         {
             return new DynamicDataImpl();
         }

@@ -18,6 +18,9 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 using ViError = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ViError;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -613,6 +616,30 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          DatastoreInterop datastore = DatastoreImpl.Create(datastoreView, _client, extensionData, datacenterId);
          return datastore;
+      }
+
+      /// <summary>
+      /// Finds the disk with the given canonical name among the host's disks that can hold a new
+      /// VMFS datastore.
+      /// </summary>
+      private HostScsiDisk GetHostScsiDiskByCanonicalName(HostDatastoreSystem datastoreSystem, string canonicalName)
+      {
+         HostScsiDisk[] disks = datastoreSystem.QueryAvailableDisksForVmfs(null);
+         if (disks != null)
+         {
+            foreach (HostScsiDisk disk in disks)
+            {
+               if (disk.CanonicalName == canonicalName)
+               {
+                  return disk;
+               }
+            }
+         }
+
+         throw ExceptionHelper.CreateClientSideException(
+            "ViCore_StorageServiceImpl_NewVmfsDatastore_CreateOptionNotAvailable",
+            ErrorCategory.ResourceUnavailable, canonicalName, null, typeof(ViError),
+            ResourceHelper.ResourceService, _client.ConnectionId, new object[] { canonicalName });
       }
    }
 }

@@ -33,6 +33,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.Sdk.Types.V1;
    using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
    using EvteTo.VimAutomation.Sdk.Util10Ps;
+   using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+   using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
 
    #endregion
 
@@ -587,18 +589,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
             if (multipathPolicy.HasValue)
             {
-               // FixedAllPathsStandby needs API 4.0 or later. Older servers get InvalidArgument
-               // before anything is written.
-               if (ScsiLunMultipathPolicy.FixedAllPathsStandby
-                   == multipathPolicy && !_client.ConnectivityService.IsApiVersionSupported(4, 0))
-               {
-                  throw ExceptionHelper.CreateClientSideException(
-                     "Client20_StorageServiceImpl_SetScsiLun_UnsuportedMultipathPolicy",
-                     EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory.InvalidArgument,
-                     multipathPolicy, null, typeof(EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument),
-                     ResourceHelper.ResourceService,
-                     _client.ConnectionId);
-               }
                logicalUnitPolicy.Policy =
                   ScsiLunMultipathPolicyToApiMultimathPolicy(multipathPolicy.Value);
             }

@@ -6,12 +6,10 @@ using System.Management.Automation;
 using EvteTo.Vim;
 
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Host.Storage;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-using EvteTo.VimAutomation.Util10Ps.Commands;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage.Scsi;
@@ -23,11 +21,13 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.EsxCli;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage.Scsi;
-using EvteTo.VimAutomation.ViCore.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
+using ScsiLun = EvteTo.Vim.ScsiLun;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
+   using EsxCli = EvteTo.VimAutomation.ViCore.Types.V1.EsxCli.EsxCli;
    public partial class StorageServiceImpl : StorageService
    {
       #region Implementation
@@ -227,7 +227,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             if (!(policy is HostMultipathInfoFixedLogicalUnitPolicy))
             {
                policy = new HostMultipathInfoFixedLogicalUnitPolicy();
-               policy.Policy = PathSelectionPolicyName.Fixed;
+               policy.Policy = ScsiLunMultipathPolicyToApiMultimathPolicy(ScsiLunMultipathPolicy.Fixed);
             }
 
             ((HostMultipathInfoFixedLogicalUnitPolicy)policy).Prefer = preferredPath;
@@ -337,7 +337,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             case ScsiLunMultipathPolicy.Fixed:
                apiPolicy = "fixed";
                break;
-            case ScsiLunMultipathPolicy.Mru:
+            case ScsiLunMultipathPolicy.MostRecentlyUsed:
                apiPolicy = "mru";
                break;
             case ScsiLunMultipathPolicy.RoundRobin:
@@ -371,7 +371,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             case "vellatro_psp_mru":
             case "psp_mru":
             case "mru":
-               policyName = ScsiLunMultipathPolicy.Mru;
+               policyName = ScsiLunMultipathPolicy.MostRecentlyUsed;
                break;
             case "vellatro_psp_unkn":
             case "psp_unkn":

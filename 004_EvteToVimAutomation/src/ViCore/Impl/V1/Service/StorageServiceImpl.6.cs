@@ -13,6 +13,7 @@ using ChapType = EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage.ChapType;
 using HbaType = EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage.HbaType;
 using IScsiHbaTargetType = EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage.IScsiHbaTargetType;
 using EvteTo.Vim;
+using NotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.NotFound;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -59,7 +60,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // The target type decides which list of the target set is filled. The update applies only
          // to the single target named in that list.
-         if (iScsiHbaTarget.Type == IScsiHbaTargetType.SendTarget)
+         if (iScsiHbaTarget.Type == IScsiHbaTargetType.Send)
          {
             hostInternetScsiHbaTargetSet.SendTargets =
                new HostInternetScsiHbaSendTarget[] { ((IScsiHbaSendTargetImpl)iScsiHbaTarget).SendTarget };
@@ -75,7 +76,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          HostInternetScsiHbaAuthenticationProperties properties =
             InitIScsiHbaAuthenticationProperties(inheritChap, chapType, chapName, isChapNameDefault, chapPassword,
                inheritMutualChap, mutualChapEnabled, mutualChapName, isMutualChapNameDefault, mutualChapPassword,
-               iScsiHbaTarget.Type == IScsiHbaTargetType.SendTarget
+               iScsiHbaTarget.Type == IScsiHbaTargetType.Send
                   ? ((IScsiHbaSendTargetImpl)iScsiHbaTarget).SendTarget.AuthenticationProperties
                   : ((IScsiHbaStaticTargetImpl)iScsiHbaTarget).StaticTarget.AuthenticationProperties);
 
@@ -430,7 +431,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                switch (type)
                {
-                  case IScsiHbaTargetType.SendTarget:
+                  case IScsiHbaTargetType.Send:
                      retrieveSendTargets = true;
                      break;
                   case IScsiHbaTargetType.Static:
@@ -454,7 +455,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                // Add iSCSIHBA target into the returned collection.
                iScsiHbaTargetList.Add(new IScsiHbaSendTargetImpl(target.Address, target.Port, scsiHba.Key,
                   InitIScsiHbaAuthenticationProperties(target.AuthenticationProperties),
-                  IScsiHbaTargetType.SendTarget, hostId, hostStorageSystemId, scsiHba.Device, scsiHba.IScsiName,
+                  IScsiHbaTargetType.Send, hostId, hostStorageSystemId, scsiHba.Device, scsiHba.IScsiName,
                   _client, target));
             }
          }
@@ -513,11 +514,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          HbaType hbaType = GetHbaType(busAdapter);
          // iSCSI and Fibre Channel adapters get their specific types. Every other type falls back
          // to the generic adapter built by the overload below.
-         if (hbaType == HbaType.Iscsi)
+         if (hbaType == HbaType.IScsi)
          {
             hbaImpl = InitIScsiHba(hostId, storageSystemId, busAdapter);
          }
-         else if (hbaType == HbaType.Fc)
+         else if (hbaType == HbaType.FibreChannel)
          {
             hbaImpl = InitFibreChannelHba(hostId, storageSystemId, busAdapter);
          }

@@ -25,6 +25,9 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -139,10 +142,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// </summary>
       private static HbaType GetHbaType(HostHostBusAdapter busAdapter)
       {
-         HbaType hbaType = HbaType.BlockAdapter;
+         HbaType hbaType = HbaType.Block;
          if (busAdapter is HostBlockHba)
          {
-            hbaType = HbaType.BlockAdapter;
+            hbaType = HbaType.Block;
          }
          else if (busAdapter is HostFibreChannelHba)
          {
@@ -390,7 +393,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             throw ExceptionHelper.CreateClientSideException(
                "Client20_StorageServiceImpl_UploadFile_UploadFailed",
                ErrorCategory.Unspecified,
-               default(IVIObject),
+               null,
                ex,
                typeof(VimException),
                ResourceHelper.ResourceService, _client.ConnectionId,
@@ -425,7 +428,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             throw ExceptionHelper.CreateClientSideException(
                "Client20_StorageServiceImpl_UploadFile_UploadFailed",
                ErrorCategory.Unspecified,
-               default(IVIObject),
+               null,
                ex,
                typeof(VimException),
                ResourceHelper.ResourceService, _client.ConnectionId,
@@ -568,7 +571,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                                     throw ExceptionHelper.CreateClientSideException(
                                                        "Client20_StorageServiceImpl_DownloadFile_DownloadFailed",
                                                        ErrorCategory.Unspecified,
-                                                       default(IVIObject),
+                                                       null,
                                                        operationError,
                                                        typeof(VimException),
                                                        ResourceHelper.ResourceService, _client.ConnectionId,

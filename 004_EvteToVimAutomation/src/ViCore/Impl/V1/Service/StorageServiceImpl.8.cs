@@ -255,10 +255,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 }
             }
 
-            // This overload takes the filter objects cast to VIObjectInterop, not the string ids
-            // handled by the one below.
+            // The clusters related to the filter objects are looked up by their ids.
             foreach (EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement.DatastoreClusterInterop dsClusterId in
-                GetDatastoreClusterStream(idList.ToArray(), nameFilter))
+                GetDatastoreClusterStream(new List<string>(GetDatastoreClusterIds(nameFilter, idList.ToArray())).ToArray(), nameFilter))
             {
                 yield return dsClusterId;
             }
@@ -307,6 +306,89 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Builds a filter that reaches the datastores of each root (id to type name): a folder
+        /// through its children, a datastore cluster through its members, any other root through
+        /// its "datastore" property.
+        /// </summary>
+        internal Vim25Api.PropertyFilterSpec CreateDatastorePropertyFilterSpec(Dictionary<string, string> rootIdTypeList)
+        {
+            var objectSet = new List<Vim25Api.ObjectSpec>();
+            foreach (var root in rootIdTypeList)
+            {
+                var folderToChild = new Vim25Api.TraversalSpec { Name = "folderToChild", Type = "Folder", Path = "childEntity" };
+                var datacenterToDatastore = new Vim25Api.TraversalSpec { Name = "datacenterToDatastore", Type = "Datacenter", Path = "datastore" };
+                folderToChild.SelectSet = new Vim25Api.SelectionSpec[]
+                {
+                    new Vim25Api.SelectionSpec { Name = "folderToChild" }, new Vim25Api.SelectionSpec { Name = "datacenterToDatastore" }
+                };
+                var rootToDatastore = new Vim25Api.TraversalSpec
+                {
+                    Name = "rootToDatastore", Type = root.Value, Path = root.Value == "StoragePod" ? "childEntity" : "datastore"
+                };
+
+                objectSet.Add(new Vim25Api.ObjectSpec
+                {
+                    Obj = InteropHelper.ConvertToMoRef(root.Key),
+                    Skip = false,
+                    SelectSet = root.Value == "Folder"
+                        ? new Vim25Api.SelectionSpec[] { folderToChild, datacenterToDatastore }
+                        : new Vim25Api.SelectionSpec[] { rootToDatastore }
+                });
+            }
+
+            return new Vim25Api.PropertyFilterSpec
+            {
+                ObjectSet = objectSet.ToArray(),
+                PropSet = new[] { new Vim25Api.PropertySpec { Type = DatastoreImpl.ClassInfo.TypeName, All = true } }
+            };
+        }
+
+        /// <summary>
+        /// Whether the virtual machine (or template) has a datastore that is a member of the pod.
+        /// </summary>
+        internal static bool MatchVM(Vim25Api.StoragePod pod, string vmId)
+        {
+            var vm = new Vim25Api.VirtualMachine(pod.Client, InteropHelper.ConvertToMoRef(vmId));
+            vm.UpdateViewData("datastore");
+            if (vm.Datastore == null || pod.ChildEntity == null)
+            {
+                return false;
+            }
+            return Array.Exists(vm.Datastore, datastore => Array.Exists(pod.ChildEntity, member => member.Value == datastore.Value));
+        }
+
+        /// <summary>
+        /// A LUN is local to the host when it has paths and none of them goes over Fibre Channel
+        /// or iSCSI.
+        /// </summary>
+        internal bool IsScsiLunLocalToHost(Vim25Api.ScsiLun scsiLun, Vim25Api.HostStorageDeviceInfo storageDeviceInfo)
+        {
+            if (storageDeviceInfo == null || storageDeviceInfo.MultipathInfo == null || storageDeviceInfo.MultipathInfo.Lun == null)
+            {
+                return false;
+            }
+            foreach (var lun in storageDeviceInfo.MultipathInfo.Lun)
+            {
+                if (lun.Lun == scsiLun.Key)
+                {
+                    return lun.Path != null && lun.Path.Length > 0 && Array.TrueForAll(lun.Path, path =>
+                        !(path.Transport is Vim25Api.HostFibreChannelTargetTransport) &&
+                        !(path.Transport is Vim25Api.HostInternetScsiTargetTransport));
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The datastores with the given name that the object holds (its id names its managed type).
+        /// </summary>
+        internal List<DatastoreInterop> GetDatastoreOfViObject(string objectId, string typeName, string datacenterId, string datastoreName)
+        {
+            var viObject = (VIObjectCoreInterop)_client.MoService.GetMoById(objectId);
+            return new List<DatastoreInterop>(GetDatastore(new[] { viObject }, new[] { datastoreName }, null, false));
         }
         #endregion
         #endregion

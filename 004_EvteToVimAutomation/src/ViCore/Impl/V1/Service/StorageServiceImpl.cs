@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Host;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Host.Storage;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Inventory;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
@@ -23,16 +20,18 @@ using EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Service;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Simulator;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Simulator.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Util10;
-using EvteTo.VimAutomation.ViCore.Util10.CmdletProgress;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
 using Datastore = EvteTo.Vim.Datastore;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -114,11 +113,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
             if (api40Supported)
             {
-               datastoreStream = GetDatastoreList(rootIdTypeList, datacenterList, uniqueDatastoreList);
+               datastoreStream = GetDatastore(rootIdTypeList, datacenterList, uniqueDatastoreList);
             }
             else
             {
-               datastoreStream= GetDatastoreListFromEntityPre40Only(datacenterList, rootIdTypeList, uniqueDatastoreList);
+               datastoreStream= GetDatastoreBatch(datacenterList, rootIdTypeList, uniqueDatastoreList);
             }
          }
          else
@@ -220,11 +219,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             IEnumerable<DatastoreInterop> datastoreListInternal;
             if (api40Supported)
             {
-               datastoreListInternal = GetDatastoreList(rootIdTypeList, datacenterList, uniqueDatastoreList);
+               datastoreListInternal = GetDatastore(rootIdTypeList, datacenterList, uniqueDatastoreList);
             }
             else
             {
-               datastoreListInternal = GetDatastoreListFromEntityPre40Only(datacenterList, rootIdTypeList, uniqueDatastoreList);
+               datastoreListInternal = GetDatastoreBatch(datacenterList, rootIdTypeList, uniqueDatastoreList);
             }
 
             foreach (var datastore in datastoreListInternal)
@@ -247,71 +246,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
          foreach (var item in datastoreList)
          {
-            var storageInfo = Client20.StoragePerformanceManager.GetStorageInfo(Client20.GetView(item));
-
-            item.CongestionThresholdMillisecond = storageInfo.CongestionThresholdMillisecond;
-            item.StorageIOControlEnabled = storageInfo.StorageIOControlEnabled;
-
-            yield return item;
-         }
-      }
-
-      /// <summary>
-      /// Creates datastore objects using Entity and PropertyCollection. Uses ExtensionData operations for ESX/310.
-      /// </summary>
-      private IEnumerable<DatastoreInterop> GetDatastoreList(
-         Dictionary<String, String> rootIdTypeList,
-         Dictionary<String, VIObjectInterop> datacenterList,
-         Dictionary<String, DatastoreInterop> uniqueDatastoreList)
-      {
-         // One batched call for all roots, asking for the property set that
-         // CreateDatastoreFromContent needs.
-         var entityList = _client.MoServiceV1.GetDatastoreListByEntityMoRef(
-            CommonUtil.ToArrayOfStrings(rootIdTypeList.Keys),
-            CommonUtil.ToArrayOfStrings(rootIdTypeList.Values),
-            ServiceUtil.DatastorePropertiesToRetrieve);
-
-         // A null result means no datastores, and the method ends without yielding anything.
-         if(entityList == null)
-         {
-            yield break;
-         }
-
-         foreach (var anEntity in entityList)
-         {
-            IDictionary datastoreList = null;
-
-            datastoreList = anEntity.Datastore;
-
-            // Entities that expose no datastores are skipped.
-            if (datastoreList == null)
-            {
-               continue;
-            }
-
-            // Each entry pairs a Datastore view (the key) with its ObjectContent (the value). Both
-            // are needed to build the result.
-            foreach (DictionaryEntry de in datastoreList)
-            {
-               var aDatastoreContent = (ObjectContent)de.Value;
-
-               var datastoreUid = InteropHelper.ConvertToStringId(aDatastoreContent.Obj);
-
-               // Already produced for an earlier root or entity, so it is skipped. This keeps the
-               // merged stream free of duplicates.
-               if (uniqueDatastoreList.ContainsKey(datastoreUid))
-               {
-                  continue;
-               }
-
-               var extentionData = (Datastore)de.Key;
-               var newDatastore = CreateDatastoreFromContent(aDatastoreContent, datacenterList, extentionData);
-
-               // store the datastore in the unique list.
-               uniqueDatastoreList[newDatastore.Id] = newDatastore;
-
-               yield return newDatastore;
-            }
+            // A fresh read of the datastore carries the current storage I/O control values.
+            yield return GetDatastore(item.DatacenterId, item.Id);
          }
       }
 
@@ -330,131 +266,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
           var newDatastore = DatastoreImpl.Create(content.Obj, _client, datastorePropDict, extentionData, datacenter.Id);
 
           return newDatastore;
-      }
-
-      /// <summary>
-      /// Two-round path: first collect datastore references from each entity, then fetch all of
-      /// their properties in a single second call. A null property list is passed in the first
-      /// round.
-      /// </summary>
-      private IEnumerable<DatastoreInterop> GetDatastoreListFromEntityPre40Only(
-         Dictionary<String, VIObjectInterop> datacenterList,
-         Dictionary<String, String> rootIdTypeList,
-         Dictionary<String, DatastoreInterop> uniqueDatastoreList)
-      {
-         var rootMor = new List<String>();
-         var rootType = new List<String>();
-
-         // Keys and Values of the same Dictionary enumerate in matching order, so rootMor[i] pairs
-         // with rootType[i].
-         rootMor.AddRange(rootIdTypeList.Keys);
-         rootType.AddRange(rootIdTypeList.Values);
-
-         var entityList = _client.MoServiceV1.GetDatastoreListByEntityMoRef(rootMor.ToArray(),
-            rootType.ToArray(), null);
-         if (entityList == null)
-         {
-            yield break;
-         }
-
-         var datastoreMorefs = new List<String>();
-
-         for (var j = 0; j < entityList.Length; j++)
-         {
-            // The type decides which collection to read. Datastore clusters and folders list their
-            // members through ChildEntity; all other listed types use Datastore. Any other type
-            // leaves the list null, and that entity is skipped.
-            var mo_Type = entityList[j].Mor.Type;
-
-            IDictionary datastoreList = null;
-
-            // Get Managed Entities from Datacenter
-            if (mo_Type.Equals(VIType.Datacenter))
-            {
-               datastoreList = entityList[j].Datastore;
-               // Get Managed Entities from ComputeResource
-            }
-            else if (mo_Type.Equals(VIType.ComputeResource))
-            {
-               datastoreList = entityList[j].Datastore;
-               // Get Managed Entities from Cluster
-            }
-            else if (mo_Type.Equals(VIType.ClusterComputeResource))
-            {
-               datastoreList = entityList[j].Datastore;
-               // Get Managed Entities from DatastoreCluster
-            }
-            else if (mo_Type.Equals(VIType.StoragePod))
-            {
-               datastoreList = entityList[j].ChildEntity;
-               // Get Managed Entities from HostSystem
-            }
-            else if (mo_Type.Equals(VIType.HostSystem))
-            {
-               datastoreList = entityList[j].Datastore;
-               // Get Managed Entities from ResourcePool
-            }
-            else if (mo_Type.Equals(VIType.ResourcePool))
-            {
-               datastoreList = entityList[j].Datastore;
-               // Get Managed Entities from VirtualMachine
-            }
-            else if (mo_Type.Equals(VIType.VirtualMachine))
-            {
-               datastoreList = entityList[j].Datastore;
-               // Get Managed Entities from Folder
-            }
-            else if (mo_Type.Equals(VIType.Folder))
-            {
-               datastoreList = entityList[j].ChildEntity;
-            }
-
-            if (datastoreList == null)
-            {
-               continue;
-            }
-
-            var e = datastoreList.GetEnumerator();
-
-            while (e.MoveNext())
-            {
-               // Only the reference value is kept, so duplicates across entities may pass into the
-               // batch call. They are removed later by the uniqueDatastoreList check.
-               datastoreMorefs.Add(((ManagedObjectReference)e.Key).Value);
-            }
-         }
-
-         // Ends before the second server call when the first round found no datastore references.
-         if (datastoreMorefs.Count == 0)
-         {
-            yield break;
-         }
-
-         var datastoreEntityList = _client.MoServiceV1.GetDatastoreListByMoRef(datastoreMorefs.ToArray(),
-            null);
-
-         foreach (var datastoreContent in datastoreEntityList)
-         {
-            // Here the key comes from Mor.ToString(), not from InteropHelper.ConvertToStringId as
-            // in GetDatastoreList. Skipping a duplicate works only if both produce the same form
-            // as newDatastore.Id.
-            var datastoreUid = datastoreContent.Mor.ToString();
-
-            if (uniqueDatastoreList.ContainsKey(datastoreUid))
-            {
-               continue;
-            }
-
-            VIObjectInterop datacenter;
-            datacenterList.TryGetValue(InteropHelper.ConvertToStringId(datastoreContent.Mor), out datacenter);
-
-            var newDatastore = DatastoreImpl.CreateDatastore(datastoreContent, _client, uniqueDatastoreList, datacenter);
-
-            // store the datastore in the unique list.
-            uniqueDatastoreList[newDatastore.Id] = newDatastore;
-
-            yield return newDatastore;
-         }
       }
 
       /// <summary>
@@ -527,11 +338,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// </summary>
       internal static DatastoreState GetDatastoreState(string maintenanceMode, bool accessible)
       {
-          var state = DatastoreState.Normal;
+          var state = DatastoreState.Available;
 
           if (!accessible)
           {
-              state = DatastoreState.Inaccessible;
+              state = DatastoreState.Unavailable;
               return state;
           }
 
@@ -556,7 +367,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
               case DatastoreSummaryMaintenanceModeState.normal:
               default:
               {
-                  state = DatastoreState.Normal;
+                  state = DatastoreState.Available;
                   break;
               }
           }

@@ -1,7 +1,6 @@
 using EvteTo.Vim;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using ViObject = EvteTo.VimAutomation.Sdk.Interop.V1.Vi.ViObjectCore;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 using ViError = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ViError;
 using ManagedObjectNotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.ManagedObjectNotFound;
@@ -20,10 +19,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
    using EvteTo.VimAutomation.ViCore.Interop.V1;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
-   using ViObjectInterop = EvteTo.VimAutomation.Sdk.Interop.V1.Vi.ViObjectCore;
    using EsxCliExecuterInterop = EvteTo.VimAutomation.ViCore.Interop.V1.EsxCli.EsxCliExecuterInterop;
    using VmHostModuleInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Host.VmHostModuleInterop;
    using VMHostInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Inventory.VMHostInterop;
+   using InvalidName = EvteTo.Vim.InvalidName;
 
    public partial class SystemManagementServiceImpl : SystemManagementService
    {
@@ -64,7 +63,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                // VCenter, and its description comes from static data by key.
                AdvancedSettingImpl setting = new AdvancedSettingImpl(option.Key,
                   _client.StaticDataService.GetVIServerOptionDescription(option.Key),
-                  option.Value, entity.Id, entity.Uid, AdvancedSettingType.VCenter, _client);
+                  option.Value, entity.Id, entity.Uid, AdvancedSettingType.VIServer, _client);
                result.Add(setting);
             }
          }

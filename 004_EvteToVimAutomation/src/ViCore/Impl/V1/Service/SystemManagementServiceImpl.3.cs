@@ -6,10 +6,8 @@ using System.Xml;
 
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-using DotNetExts = EvteTo.VimAutomation.Sdk.Util10.DotNetExtensions;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using VimError = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ViError;
-using VimServiceInteropHelper = EvteTo.VimAutomation.Sdk.Interop.V1.VimServiceInteropHelper;
 using CoreServiceProxyFactory = EvteTo.VimAutomation.Sdk.Interop.V1.CoreServiceFactory;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
@@ -19,6 +17,8 @@ using EvteTo.VimAutomation.Sdk.Util10;
 
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host;
+using InvalidName = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidName;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {

@@ -26,13 +26,13 @@ using ViErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimExcep
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Profile;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
-using EvteTo.VimAutomation.ViCore.Util10.Logging;
-using EvteTo.VimAutomation.Sdk.Util10.Scope;
-using EvteTo.VimAutomation.Sdk.Util10.Scope.WeakReference;
-using EvteTo.VimAutomation.Sdk.Util10.Logging;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
+   using EsxCli = EvteTo.VimAutomation.ViCore.Types.V1.EsxCli.EsxCli;
    public partial class SystemManagementServiceImpl : SystemManagementService
    {
       #region VMHostFirewallExceptionInterop

@@ -19,6 +19,7 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
 using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
+using ErrorHandling = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -68,7 +69,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     inputParameters.Add(new VMHostProfileInputImpl(vmHost.Uid,
                                                                hostProfile.Uid,
                                                                variableKey,
-                                                               types.Host.Profile.VMHostProfileInputType.VMHostApplicable));
+                                                               types.Host.Profile.VMHostProfileInputType.Required));
                 }
             }
 
@@ -81,7 +82,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     inputParameters.Add(new VMHostProfileInputImpl(vmHost.Uid,
                                                                hostProfile.Uid,
                                                                variableKey,
-                                                               types.Host.Profile.VMHostProfileInputType.VMHostInapplicable));
+                                                               types.Host.Profile.VMHostProfileInputType.Inapplicable));
                 }
             }
 
@@ -894,7 +895,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         emodel.Inventory.VMHostInterop hostItem = (emodel.Inventory.VMHostInterop)entity;
                         // Only the first IP address family mismatch issue per host is looked at. A
                         // host yields at most one parent reference.
-                        foreach (vim.ConfigIssue issue in hostItem.ExtensionData.ConfigIssue)
+                        foreach (vim.ConfigIssue issue in ((vim.HostSystem)hostItem.ExtensionData).ConfigIssue)
                         {
                             if (issue is vim.HostIpAddressFamilyMismatch)
                             {
@@ -911,8 +912,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     {
                         // Any entity that is not a host is assumed to be a VM. Other types would
                         // fail this cast.
-                        emodel.Inventory.VMInterop vmItem = (emodel.Inventory.VMInterop)entity;
-                        foreach (vim.ConfigIssue issue in vmItem.ExtensionData.ConfigIssue)
+                        emodel.Inventory.VirtualMachineInterop vmItem = (emodel.Inventory.VirtualMachineInterop)entity;
+                        foreach (vim.ConfigIssue issue in ((vim.VirtualMachine)vmItem.ExtensionData).ConfigIssue)
                         {
                             if (issue is vim.VmIpAddressFamilyMismatch)
                             {
@@ -921,7 +922,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                 {
                                     // For a VM, the reference given is the host it is running on,
                                     // not the parent named in the issue.
-                                    yield return vmItem.ExtensionData.Runtime.Host;
+                                    yield return ((vim.VirtualMachine)vmItem.ExtensionData).Runtime.Host;
                                 }
                                 break;
                             }

@@ -10,7 +10,6 @@ using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-using EvteTo.VimAutomation.Sdk.Util10.Validation;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Profile;
 using EvteTo.VimAutomation.ViCore.Interop;
@@ -22,9 +21,11 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Profile;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
-using EvteTo.VimAutomation.ViCore.Util10.Authentication;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -126,7 +127,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
          // The service-content manager reference is null when the server does not provide host
          // profiles, and a NotFound client error is thrown in that case.
-         VimClient vimClient = _client.ConnectivityService.ViNetClient;
+         EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
 
          // Try to access the host profile manager in client-side
          if (vimClient.ServiceContent.HostProfileManager == null)
@@ -144,7 +145,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       private ProfileComplianceManager TryGetComplianceProfileManager()
       {
-         VimClient vimClient = _client.ConnectivityService.ViNetClient;
+         EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
 
          // Try to access the profile compliance manager in client-side
          if (vimClient.ServiceContent.ComplianceManager == null)
@@ -165,7 +166,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       private IEnumerable<ManagedObjectReference> GetVMHostProfileMoRef(
          VIObjectInterop entity)
       {
-         var hostProfileList = GetVMHostProfile(entity: new[] { entity });
+         var hostProfileList = GetVMHostProfile(null, null, null, new[] { entity }, null);
 
          foreach (var hostProfile in hostProfileList)
          {
@@ -217,7 +218,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // 1) Assume that provided host is added/assigned directly
          var profileList =
-            EvteTo.VimAutomation.Sdk.Util10.CommonUtil.CollectStreamToArray(GetVMHostProfile(entity: new[] { vmHost })
+            EvteTo.VimAutomation.Sdk.Util10.CommonUtil.CollectStreamToArray(GetVMHostProfile(null, null, null, new[] { vmHost }, null)
             );
 
          if (profileList.Length > 0)
@@ -237,7 +238,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             List<EvteTo.VimAutomation.ViCore.Interop.V1.Inventory.ClusterInterop> clusterList;
             try
             {
-                clusterList = _client.InventoryService.GetCluster(hostList: new[] { vmHost });
+                clusterList = _client.InventoryService.GetCluster(null, null, null, true, new[] { vmHost }, null);
             }
             finally
             {
@@ -248,7 +249,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             if (clusterList.Count > 0)
             {
                profileList =
-                  EvteTo.VimAutomation.Sdk.Util10.CommonUtil.CollectStreamToArray(GetVMHostProfile(entity: new[] { clusterList[0] })
+                  EvteTo.VimAutomation.Sdk.Util10.CommonUtil.CollectStreamToArray(GetVMHostProfile(null, null, null, new[] { clusterList[0] }, null)
                   );
                if (profileList.Length > 0)
                {
@@ -266,9 +267,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          CreateProfileByMoRef(ManagedObjectReference profileMoRef)
       {
          // Host profiles require API 4.0 or later; this check runs before any server calls.
-         _client.ConnectivityService.TryValidateApiVersionSupported(roleVersion: 4, detailsVersion: 0);
+         _client.ConnectivityService.TryValidateApiVersionSupported(4, 0);
 
-         VimClient vimClient = _client.ConnectivityService.ViNetClient;
+         EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
          var hostProfile =
             new EvteTo.Vim.HostProfile(vimClient, profileMoRef);
          try
@@ -332,7 +333,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       public Interop.V1.Host.VMHostTimeZoneInterop[] GetVMHostAvailableTimeZone(
                           Interop.V1.Inventory.VMHostInterop host, string[] nameList)
       {
-         VimClient vimClient = _client.ConnectivityService.ViNetClient;
+         EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
          EvteTo.Vim.HostDateTimeSystem hostDateTimeSystem =
             GetVMHostDateTimeSystem(vimClient, host);
 
@@ -383,7 +384,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       public void SetVMHostTimeZone(
                           Interop.V1.Inventory.VMHostInterop host, string timeZoneKey)
       {
-         VimClient vimClient = _client.ConnectivityService.ViNetClient;
+         EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
 
          EvteTo.Vim.HostDateTimeSystem hostDateTimeSystem =
             GetVMHostDateTimeSystem(vimClient, host);
@@ -405,7 +406,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
       }
 
-      private HostDateTimeSystem GetVMHostDateTimeSystem(VimClient vimClient,
+      private HostDateTimeSystem GetVMHostDateTimeSystem(EvteTo.Vim.VimClient vimClient,
                          EvteTo.VimAutomation.ViCore.Interop.V1.Inventory.VMHostInterop host)
       {
          try
@@ -419,17 +420,17 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
             // GetVMHostDateTimeSystem is supported only by API version 2.5 or higher (which is default behavior).
             if (!ConnectivityServiceImpl.IsApiVersionSupported(
-               apiVersion: 2,
-               apiPatch: 5,
-               apiReleaseServerVersionManuallyCheck: null,
-               remoteVersionInString: remoteVersion
+               2,
+               5,
+               null,
+               remoteVersion
                ))
             {
                if (!ConnectivityServiceImpl.IsApiVersionSupported(
-                     apiVersion: 2,
-                     apiPatch: 5,
-                     apiReleaseServerVersionManuallyCheck: null,
-                     remoteVersionInString: hostSystem.Config.Product.Version))
+                     2,
+                     5,
+                     null,
+                     hostSystem.Config.Product.Version))
                {
                   throw ExceptionHelper.CreateClientSideException(
                      "Client20_SystemManagementServiceImpl_GetVMHostDateTimeSystem_EsxVersionNotSupported",
@@ -489,10 +490,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // This task is supported based on the server version only.
          if (!ConnectivityServiceImpl.IsApiVersionSupported(
-               apiVersion: 4,
-               apiPatch: 0,
-               apiReleaseServerVersionManuallyCheck: 0,
-               remoteVersionInString: remoteVersion))
+               4,
+               0,
+               0,
+               remoteVersion))
          {
             throw ExceptionHelper.CreateClientSideException(
                "Client20_SystemManagementServiceImpl_InstallVMHostPatch_UnsupportedEsxVersion",
@@ -529,10 +530,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // Select the approach for the operation based on the server version ( < 4.0 or >= 4.0 ).
          if (ConnectivityServiceImpl.IsApiVersionSupported(
-               apiVersion: 4,
-               apiPatch: 0,
-               apiReleaseServerVersionManuallyCheck: 0,
-               remoteVersionInString: remoteVersion))
+               4,
+               0,
+               0,
+               remoteVersion))
          {
             installPatchTask = isLocationOnUserSystem ? InstallVMHostPatchFromUserSystem40(host, patchLocation, username, password) : InstallVMHostPatch40(host, patchLocation);
          }
@@ -564,7 +565,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                      // Validate in the client-side if the provided path is not empty or contains 
                      // whitespaces only.
                      // Validate also if the path is pointing to an existing location 
-                     TryValidateUpdateLocation40(location);
+                     TryValidateUpdateLocation40(location, false);
 
                      // Archives go into the first argument of InstallHostPatchV2, and binaries
                      // into the third (metadata) argument. A location that is neither is dropped
@@ -782,7 +783,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // trim the location lists by using this message text.
             if (!string.IsNullOrEmpty(errorMessage))
             {
-               throw EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper.CreateClientSideException(
+               throw ExceptionHelper.CreateClientSideException(
                                  "Client20_SystemManagementServiceImpl_InstallVMHostPatch40_InstallError",
                                  VimException.ErrorCategory.InvalidOperation,
                                  resourceHelper: ResourceHelper.ResourceService,
@@ -810,7 +811,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                      // Validate in the client-side if the provided path is not empty or contains 
                      // whitespaces only and, depending on the parameter, if the path
                      // is pointing to an existing location 
-                     TryValidateUpdateLocation40(location, locationOnUserSystem: true);
+                     TryValidateUpdateLocation40(location, isLocalLocation: true);
 
                      var patchFileInfo = new HostPatchFileInfoImpl(location);
                      if (IsPatchLocationPointingToArchive(location))

@@ -28,6 +28,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using ViErrorHandling = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
    using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
    using ClientSideTaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.ClientSideTaskInterop;
+   using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
    /// <summary>
    /// Service which provides access to vSphere system management operations.

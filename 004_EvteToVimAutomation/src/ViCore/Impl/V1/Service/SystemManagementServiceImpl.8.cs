@@ -20,7 +20,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
    using EvteTo.VimAutomation.ViCore.Types.V1.Host;
    using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-   using EvteTo.VimAutomation.ViCore.Types.V1.Namespace;
    using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
    using EvteTo.VimAutomation.Sdk.Types.V1;
    using EvteTo.VimAutomation.Sdk.Util10;
@@ -30,11 +29,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.ViCore.Util10;
    using EvteTo.VimAutomation.ViCore.Impl.V1.Task;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
-   using EvteTo.VimAutomation.ViCore.Impl.V1.Namespace;
    using EvteTo.VimAutomation.ViCore.Util10.Task;
    using EvteTo.VimAutomation.ViCore.Util10Ps;
-   using EvteTo.VimAutomation.ViCore.Types.V1.Host.AdvancedOption;
-   using EvteTo.VimAutomation.ViCore.Impl.V1.Host.AdvancedOption;
+   using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+   using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+   using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+   using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
    /// <summary>
    /// A service class that provides access to specific system management service APIs. This is provided as a convenience.
@@ -512,7 +512,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (entity is Cluster)
          {
             if (!type.HasValue ||
-                (type.Value != AdvancedSettingType.ClusterDrs && type.Value != AdvancedSettingType.ClusterHa))
+                (type.Value != AdvancedSettingType.ClusterDRS && type.Value != AdvancedSettingType.ClusterHA))
             {
                throw ExceptionHelper.CreateClientSideException("Client20_SystemManagementServiceImpl_NewAdvancedSetting_InvalidSettingType",
                   ErrorCategory.InvalidArgument,
@@ -552,7 +552,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          string settingType = null;
          // Management server settings carry an empty type string instead of a converted enum
          // value.
-         if (supposedSettingType == AdvancedSettingType.VCenter)
+         if (supposedSettingType == AdvancedSettingType.VIServer)
          {
             settingType = string.Empty;
          }
@@ -568,7 +568,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// </summary>
       private AdvancedSettingType GetSupposedSettingType(VIObjectInterop entity, AdvancedSettingType? type)
       {
-         AdvancedSettingType supposedSettingType = AdvancedSettingType.VCenter;
+         AdvancedSettingType supposedSettingType = AdvancedSettingType.VIServer;
 
          if (entity is ClusterInterop)
          {
@@ -576,15 +576,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
          else if (entity is VirtualMachineInterop)
          {
-            supposedSettingType = AdvancedSettingType.VirtualMachine;
+            supposedSettingType = AdvancedSettingType.VM;
          }
          else if (entity is DatastoreClusterInterop)
          {
-            supposedSettingType = AdvancedSettingType.DatastoreCluster;
+            supposedSettingType = AdvancedSettingType.DatastoreClusterSDRS;
          }
          else if (entity is VIServerInterop)
          {
-            supposedSettingType = AdvancedSettingType.VCenter;
+            supposedSettingType = AdvancedSettingType.VIServer;
          }
          return supposedSettingType;
       }

@@ -7,7 +7,6 @@ using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
-using EvteTo.VimAutomation.Sdk.Types.V1.Tasks;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
@@ -20,6 +19,10 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
 using VMHostInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Inventory.VMHostInterop;
 using VIObject = EvteTo.VimAutomation.Sdk.Types.V1.VIObject;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using VirtualMachine = EvteTo.Vim.VirtualMachine;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -361,7 +364,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // Host option keys are turned into strings. Values keep whatever type the host
             // returned, which is the type later used for conversion on update.
             var setting = new AdvancedSettingImpl(option.Key.ToString(), null, option.Value, entity.Id,
-               ((VIObject)entity).Uid, AdvancedSettingType.VmHost, _client);
+               ((VIObject)entity).Uid, AdvancedSettingType.VMHost, _client);
             advancedSettings.Add(setting);
          }
 
@@ -408,7 +411,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             AdvancedSettingImpl setting;
             foreach (var option in sdrsConfig.StorageDrsConfig.PodConfig.Option)
             {
-               setting = new AdvancedSettingImpl(option.Key, null, option.Value, ((VIObject)entity).Id, ((VIObject)entity).Uid, AdvancedSettingType.DatastoreCluster, _client);
+               setting = new AdvancedSettingImpl(option.Key, null, option.Value, ((VIObject)entity).Id, ((VIObject)entity).Uid, AdvancedSettingType.DatastoreClusterSDRS, _client);
                advancedSettings.Add(setting);
             }
          }
@@ -570,14 +573,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // false, they are left out even when options exist.
             if (clusterConfig.DasConfig != null && clusterConfig.DasConfig.Option != null && clusterConfig.DasConfig.Enabled != null && clusterConfig.DasConfig.Enabled.Value)
             {
-               advancedSettings.AddRange(ConvertOptionsToAdvancedSettings(entity, clusterConfig.DasConfig.Option, AdvancedSettingType.Cluster));
+               advancedSettings.AddRange(ConvertOptionsToAdvancedSettings(entity, clusterConfig.DasConfig.Option, AdvancedSettingType.ClusterHA));
             }
 
             // DRS options are handled the same way and tagged Drs, so a later refresh or update
             // reads and writes the DRS list and not the HA list.
             if (clusterConfig.DrsConfig != null && clusterConfig.DrsConfig.Option != null && clusterConfig.DrsConfig.Enabled != null && clusterConfig.DrsConfig.Enabled.Value)
             {
-               advancedSettings.AddRange(ConvertOptionsToAdvancedSettings(entity, clusterConfig.DrsConfig.Option, AdvancedSettingType.Drs));
+               advancedSettings.AddRange(ConvertOptionsToAdvancedSettings(entity, clusterConfig.DrsConfig.Option, AdvancedSettingType.ClusterDRS));
             }
          }
 
@@ -685,12 +688,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          OptionValue optionValue = null;
          // Only the Cluster and Drs types are looked up. Any other type returns null, which a
          // refresh treats as no setting.
-         if (settingType == AdvancedSettingType.Cluster)
+         if (settingType == AdvancedSettingType.ClusterHA)
          {
             ClusterDasConfigInfo dasConfig = GetClusterDasConfig(entity);
             optionValue = GetClusterHAAdvancedOptionData(dasConfig, settingName);
          }
-         else if (settingType == AdvancedSettingType.Drs)
+         else if (settingType == AdvancedSettingType.ClusterDRS)
          {
             ClusterDrsConfigInfo drsConfig = GetClusterDrsConfig(entity);
             optionValue = GetClusterDRSAdvancedOptionData(drsConfig, settingName);
@@ -766,12 +769,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // Only the HA or the DRS part of the spec is filled in. With any other type an empty spec
          // is sent.
-         if (type == AdvancedSettingType.Cluster)
+         if (type == AdvancedSettingType.ClusterHA)
          {
             clusterConfigSpec.DasConfig = new ClusterDasConfigInfo();
             clusterConfigSpec.DasConfig.Option = new[] { option };
          }
-         else if (type == AdvancedSettingType.Drs)
+         else if (type == AdvancedSettingType.ClusterDRS)
          {
             clusterConfigSpec.DrsConfig = new ClusterDrsConfigInfo();
             clusterConfigSpec.DrsConfig.Option = new[] { option };

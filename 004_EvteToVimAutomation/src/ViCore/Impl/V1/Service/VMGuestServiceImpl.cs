@@ -19,7 +19,6 @@ using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
 using EvteTo.VimAutomation.ViCore.Types.V1.VM.Guest;
-using EvteTo.VimAutomation.ViCore.Types.V1.VM.Guest.VIX;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
 using EvteTo.VimAutomation.Sdk.Util10;
@@ -32,6 +31,9 @@ using EvteTo.VimAutomation.ViCore.Impl.V1.VirtualDevice;
 using Guid = System.Guid;
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -263,14 +265,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             // Without an explicit script type, Linux guests get Bash and every other or unknown
             // family gets PowerShell.
-            result = osType == OSType.Linux ? ScriptType.Bash : ScriptType.PowerShell;
+            result = osType == OSType.Linux ? ScriptType.Bash : ScriptType.Powershell;
          }
          else
          {
             // An unknown OS family never counts as incompatible, so any explicit script type is
             // accepted for it.
             bool isIncompatible =
-               (osType == OSType.Linux && (scriptType == ScriptType.PowerShell || scriptType == ScriptType.Bat)) ||
+               (osType == OSType.Linux && (scriptType == ScriptType.Powershell || scriptType == ScriptType.Bat)) ||
                (osType == OSType.Windows && scriptType == ScriptType.Bash);
             if (isIncompatible)
             {

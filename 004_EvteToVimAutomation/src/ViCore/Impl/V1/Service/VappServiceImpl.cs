@@ -6,7 +6,6 @@ using System.Web.Services.Protocols;
 using EvteTo.Vim;
 
 using Datacenter = EvteTo.Vim.Datacenter;
-using Task = EvteTo.VimAutomation.ViCore.Types.V1.Task.Task;
 using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
 using EvteTo.VimAutomation.Sdk.Interop.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
@@ -14,10 +13,7 @@ using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-using EvteTo.VimAutomation.Sdk.Util10.PowerCliUtil;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
-using EvteTo.VimAutomation.Sdk.Util10.Utils;
-using EvteTo.VimAutomation.ViCore.Impl.V1.ComponentModel;
 using EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
@@ -35,9 +31,13 @@ using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
-using EvteTo.VimAutomation.ViCore.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
+using NotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.NotFound;
+using NotSupported = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.NotSupported;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -90,7 +90,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          TaskInterop exportVAppTask = null;
          switch (appStorageFormat)
          {
-            case VAppStorageFormat.Folder:
+            case VAppStorageFormat.Ovf:
 
                // A null path means the current working folder.
                var destinationDirectory = new System.IO.DirectoryInfo(path ?? ".");
@@ -114,7 +114,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                exportVAppTask = ExportVAppToOvf(exportLease, destinationDirectory, name, description, force);
 
                break;
-            case VAppStorageFormat.Compressed:
+            case VAppStorageFormat.Ova:
 
                // A path with no extension is treated as a folder, and the archive file name is
                // built from the sanitized name. For path "C:\out" and name "web", the file becomes
@@ -264,7 +264,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          );
       }
 
-      private List<System.IO.FileInfo> ExportLeaseTaskToContainer(EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage.NfcLease lease, ManagedObjectReference nfcLeaseReference, string exportName, VimClient vimClient, string description,
+      private List<System.IO.FileInfo> ExportLeaseTaskToContainer(EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage.NfcLease lease, ManagedObjectReference nfcLeaseReference, string exportName, EvteTo.Vim.VimClient vimClient, string description,
          ManagedObjectReference vappReference, ExportContainer exportContainer, ClientSideTask task)
       {
          // Only the "info" property is read from this result. The first object's property set must
@@ -513,7 +513,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          try
          {
-            VimClient vimClient = _client.ConnectivityService.ViNetClient;
+            EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
             string ovfDescriptorContent = importManager.GetOvfDescription();
             if (String.IsNullOrEmpty(ovfDescriptorContent))
             {
@@ -620,7 +620,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       }
 
       private OvfCreateImportSpecResult GetImportSpecResult(VMHostInterop host,
-                                                  VimClient vimClient,
+                                                  EvteTo.Vim.VimClient vimClient,
                                                   ManagedObjectReference hostRef,
                                                   string importName,
                                                   string ovfDescriptorContent,
@@ -885,7 +885,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   var ds = DatastoreImpl.Create(objectContent.Obj, _client, dataStorePropertyValues, null, null);
                   // Only accessible member datastores can receive VMs. Their free space is stored
                   // in KB to match disk capacities.
-                  if (ds.State == DatastoreState.Accessible)
+                  if (ds.State == DatastoreState.Available)
                      availableDatastores.Add(ds, ds.FreeSpaceMB.ConvertMBToKB());
                }
             }
@@ -910,7 +910,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          return datastore;
       }
 
-      private void ValidateHost(VimClient vimClient, string ovfDescriptorContent, ManagedObjectReference hostRef)
+      private void ValidateHost(EvteTo.Vim.VimClient vimClient, string ovfDescriptorContent, ManagedObjectReference hostRef)
       {
          OvfValidateHostParams validateHostParams = new OvfValidateHostParams();
          validateHostParams.DeploymentOption = "";

@@ -37,6 +37,7 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
 
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 using NamedObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.NamedObjectInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {

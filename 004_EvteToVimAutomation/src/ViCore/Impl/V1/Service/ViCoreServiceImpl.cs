@@ -1,10 +1,8 @@
 using System;
-using EvteTo.VimAutomation.Sdk.Interop.V1CmdletBase;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Certificate;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Types.V1.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization;
 using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
@@ -19,6 +17,8 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Settings.Common;
 using EvteTo.VimAutomation.ViCore.Util10.Certificate;
 using UsageStatisticsManager = EvteTo.VimAutomation.Sdk.Util10.UsageStatisticsManager;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -492,7 +492,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop task;
          // Client-side specs live only in the local registry, so removing one runs no server task
          // and returns null. Callers must accept a null task for this type.
-         if (spec.Type == OSCustomizationSpecType.Client)
+         if (spec.Type == OSCustomizationSpecType.NonPersistent)
          {
             if (ClientSideOSCustomizationSpecRegistry.OSCustomizationSpecList.ContainsKey(spec.Name))
             {
@@ -528,7 +528,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // Client-side specs are read locally. Other specs go through the spec's own client, so
          // spec.Client must be set for them.
          EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization.OSCustomizationNicMapping[] mapping =
-           spec.Type == OSCustomizationSpecType.Client ?
+           spec.Type == OSCustomizationSpecType.NonPersistent ?
            VmGuestServiceImpl.GetOSCustomizationNicMappingFromClienSideSpec(spec) :
            spec.Client.VmGuestService.GetOSCustomizationNicMapping(spec);
          return mapping;

@@ -14,7 +14,6 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VirtualDevice;
-using EvteTo.VimAutomation.ViCore.Service.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
@@ -29,6 +28,8 @@ using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using VirtualMachine = EvteTo.Vim.VirtualMachine;
 using FileNotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.FileNotFound;
 using InvalidDatastorePath = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidDatastorePath;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -189,7 +190,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                "Client20_VmHostServiceImpl_SetVirtualFloppyDrive_InvalidVmPowerState",
                ErrorCategory.InvalidArgument,
                Strings.Client20_VmHostServiceImpl_SetVirtualFloppyDrive_InvalidVmPowerState,
-               contextId: _client.ConnectionId);
+               connectionId: _client.ConnectionId);
          }
          // Initialize the new virtual device spec.
          var deviceConfigSpecs = new VirtualDeviceConfigSpec[1];
@@ -309,7 +310,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             throw new FileNotFound("Client20_VmHostServiceImpl_AssertFileExists_FileNotFound",
                                    ErrorCategory.ObjectNotFound,
                                    string.Format(Strings.Client20_VmHostServiceImpl_AssertFileExists_FileNotFound, datastoreFilePath),
-                                   contextId: _client.ConnectionId);
+                                   connectionId: _client.ConnectionId);
          }
       }
 
@@ -528,19 +529,19 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             VirtualEthernetCard recreatedNicWithNewType;
             switch (type.Value)
             {
-               case VirtualNetworkAdapterType.VMXNET:
+               case VirtualNetworkAdapterType.Vmxnet:
                   recreatedNicWithNewType = new VirtualVmxnet();
                   break;
-               case VirtualNetworkAdapterType.VMXNET2:
+               case VirtualNetworkAdapterType.EnhancedVmxnet:
                   recreatedNicWithNewType = new VirtualVmxnet2();
                   break;
-               case VirtualNetworkAdapterType.VMXNET3:
+               case VirtualNetworkAdapterType.Vmxnet3:
                   recreatedNicWithNewType = new VirtualVmxnet3();
                   break;
-               case VirtualNetworkAdapterType.AMD_PC_NET:
+               case VirtualNetworkAdapterType.Flexible:
                   recreatedNicWithNewType = new VirtualPCNet32();
                   break;
-               case VirtualNetworkAdapterType.INTEL_E1000:
+               case VirtualNetworkAdapterType.e1000:
                   recreatedNicWithNewType = new VirtualE1000();
                   break;
                default:

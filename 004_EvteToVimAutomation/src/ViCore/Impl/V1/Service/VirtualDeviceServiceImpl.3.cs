@@ -13,7 +13,6 @@ using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-using EvteTo.VimAutomation.Sdk.Util10.Processing;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
@@ -27,6 +26,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using VirtualMachine = EvteTo.Vim.VirtualMachine;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -211,7 +212,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             case VirtualNetworkAdapterType.Vmxnet:
                nic = new VirtualVmxnet();
                break;
-            case VirtualNetworkAdapterType.Vmxnet2:
+            case VirtualNetworkAdapterType.EnhancedVmxnet:
                nic = new VirtualVmxnet2();
                break;
             case VirtualNetworkAdapterType.Vmxnet3:
@@ -220,7 +221,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             case VirtualNetworkAdapterType.Flexible:
                nic = new VirtualPCNet32();
                break;
-            case VirtualNetworkAdapterType.E1000:
+            case VirtualNetworkAdapterType.e1000:
                nic = new VirtualE1000();
                break;
             default:
@@ -352,13 +353,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          switch (ethernetCardType)
          {
             case "VirtualE1000":
-               return VirtualNetworkAdapterType.E1000;
+               return VirtualNetworkAdapterType.e1000;
             case "VirtualPCNet32":
                return VirtualNetworkAdapterType.Flexible;
             case "VirtualVmxnet":
                return VirtualNetworkAdapterType.Vmxnet;
             case "VirtualVmxnet2":
-               return VirtualNetworkAdapterType.Vmxnet2;
+               return VirtualNetworkAdapterType.EnhancedVmxnet;
             case "VirtualVmxnet3":
                return VirtualNetworkAdapterType.Vmxnet3;
             default:
@@ -373,7 +374,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // never reported as the plain Vmxnet.
          if (nic is VirtualE1000)
          {
-            adapterType = VirtualNetworkAdapterType.E1000;
+            adapterType = VirtualNetworkAdapterType.e1000;
          }
          else if (nic is VirtualPCNet32)
          {
@@ -385,7 +386,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
          else if (nic is VirtualVmxnet2)
          {
-            adapterType = VirtualNetworkAdapterType.Vmxnet2;
+            adapterType = VirtualNetworkAdapterType.EnhancedVmxnet;
          }
          else if (nic is VirtualVmxnet)
          {
@@ -433,6 +434,17 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          string[] idFilterList, IList<DatastoreInterop> datastore, IList<string> datastorePath, IList<DatastoreItemInterop> datastoreItem,
          IList<DiskType> diskTypeFilterList, string[] nameFilter)
       {
+         // Disks asked for by datastore or datastore item are looked up in the datastores.
+         if (datastore != null || datastoreItem != null)
+         {
+            foreach (var disk in GetVirtualHardDiskFromStorage(parentUidList, dnFilterList, datastore, datastorePath,
+               datastoreItem, diskTypeFilterList, nameFilter, idFilterList))
+            {
+               yield return disk;
+            }
+            yield break;
+         }
+
          foreach (var hardDisk in _client.ServiceDataStore.GetDevicesByParentId<HardDiskInterop>(parentUidList))
          {
             var dnChanged = false;

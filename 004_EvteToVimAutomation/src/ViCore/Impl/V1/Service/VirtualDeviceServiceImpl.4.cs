@@ -25,6 +25,12 @@ using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -59,12 +65,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // Only the first datacenter returned for the VM is used.
             if (dcContent != null && dcContent.Length > 0)
             {
-               DatacenterInterop dc = DatacenterImpl.Create(dcContent[0].Obj, _client, MoGetterHelper.ExtractProperties(dcContent[0].PropSet));
+               DatacenterInterop dc = DatacenterImpl.Create(dcContent[0].Obj, _client, MoGetterHelper.ExtractProperties(dcContent[0].PropSet), null, null);
 
                // The datastore is found by the name parsed from the path, searched only within the
                // VM's datacenter. If several datastores match, the first one is taken.
                string datastoreName = DatastoreServiceImpl.GetDatastoreNameByPath(diskPath);
-               IList<DatastoreInterop> targetDatastores = _client.StorageService.GetDatastore(new VIObjectCoreInterop[] { dc }, new[] { datastoreName });
+               IList<DatastoreInterop> targetDatastores = _client.StorageService.GetDatastore(new VIObjectCoreInterop[] { dc }, new[] { datastoreName }, null, false);
                if (targetDatastores != null && targetDatastores.Count > 0)
                {
                   datastore = targetDatastores[0];
@@ -77,7 +83,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             // call GetVirtualHardDisk to retrieve the new disk object
             List<DatastoreInterop> datastoreObjs = new List<DatastoreInterop>(new DatastoreInterop[] { datastore });
-            List<HardDiskInterop> newDisks = CommonUtil.CollectStreamToList(GetVirtualHardDisk(datastoreObjs, new List<string>(new string[] { diskPath })));
+            List<HardDiskInterop> newDisks = CommonUtil.CollectStreamToList(GetVirtualHardDiskFromDvPath(datastoreObjs, new List<string>(new string[] { diskPath })));
 
             // The disk is attached only when exactly one disk matches the path. Zero matches or
             // more than one are both reported as an unavailable path.
@@ -486,7 +492,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // An existing folder at the destination path also receives the source's file name. Any
             // other path is treated as a file name, and ".vmdk" is appended when the extension
             // differs. This comparison is case-sensitive, so "disk.VMDK" becomes "disk.VMDK.vmdk".
-            if (destinationItem is DatastoreFolder)
+            if (destinationItem is DatastoreFolderInterop)
             {
                destinationPath += "/" + fileName;
             }

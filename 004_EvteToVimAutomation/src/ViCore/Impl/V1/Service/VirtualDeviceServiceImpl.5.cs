@@ -25,6 +25,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using Task = System.Threading.Tasks.Task;
    using VirtualDevice = EvteTo.Vim.VirtualDevice;
    using PowerState = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.PowerState;
+   using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+   using FileNotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.FileNotFound;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
    /// <summary>
    /// Provides SDK equivalent of the VirtualDevice API

@@ -540,11 +540,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          foreach (var device in passThroughDeviceList)
          {
             // Each device is kept only when it is of the type that was asked for.
-            if (type == PassthroughDeviceType.SCSI && device is ScsiPassthroughDeviceInterop)
+            if (type == PassthroughDeviceType.Scsi && device is ScsiPassthroughDeviceInterop)
             {
                filteredDevices.Add(device);
             }
-            else if (type == PassthroughDeviceType.pci && device is PciPassthroughDeviceInterop)
+            else if (type == PassthroughDeviceType.Pci && device is PciPassthroughDeviceInterop)
             {
                filteredDevices.Add(device);
             }

@@ -17,6 +17,7 @@ using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using Vim = EvteTo.Vim;
 using VimApi = EvteTo.Vim;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -131,15 +132,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       private static PciPassthroughDeviceState PciPassthroughDeviceStateFromApiType(Vim.HostPciPassthruInfo info)
       {
          // Active takes precedence over enabled. A device that is enabled but not active is
-         // Pending, and anything else is Inactive.
-         PciPassthroughDeviceState deviceState = PciPassthroughDeviceState.Inactive;
+         // NeedsHostReboot, and anything else is Enabled.
+         PciPassthroughDeviceState deviceState = PciPassthroughDeviceState.Enabled;
          if (info.PassthruActive)
          {
             deviceState = PciPassthroughDeviceState.Active;
          }
          else if (info.PassthruEnabled)
          {
-            deviceState = PciPassthroughDeviceState.Pending;
+            deviceState = PciPassthroughDeviceState.NeedsHostReboot;
          }
 
          return deviceState;
@@ -207,7 +208,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
          // The hardDiskList argument is not used by this method.
          foreach (var deviceInterop in 
-            GetDeviceFromParent<VimApi.VirtualSCSIController, ScsiControllerInterop>(parentUidList, idFilterList, dnFilterList, nameFilter))
+            GetVirtualDevice<ScsiControllerInterop>(parentUidList, dnFilterList, nameFilter, idFilterList))
          {
             yield return deviceInterop;
          }
@@ -294,7 +295,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          VimApi.VirtualSCSISharing? virtSharingMode = ScsiControllerImpl.ConvertScsiBusSharingModeToApi(busSharingMode);
 
-         VimApi.VirtualSCSIController scsiController = type == ScsiControllerType.Automatic ?
+         VimApi.VirtualSCSIController scsiController = type == ScsiControllerType.Default ?
             CreateScsiControllerOfDefaultType(vm, vmGuestId) : CreateScsiControllerOfType(type);
 
          // The negative key marks the controller as a device that does not exist yet. The disk

@@ -20,6 +20,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
     using VirtualDevice;
     using Vim;
     using PowerState = Types.V1.Inventory.PowerState;
+    using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+    using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
     public partial class VirtualDeviceServiceImpl : VirtualDeviceService
     {
@@ -225,19 +227,19 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
             switch (type)
             {
-                case ScsiControllerType.Paravirtual:
+                case ScsiControllerType.ParaVirtual:
                     controller = new ParaVirtualSCSIController();
                     break;
 
-                case ScsiControllerType.BusLogic:
+                case ScsiControllerType.VirtualBusLogic:
                     controller = new VirtualBusLogicController();
                     break;
 
-                case ScsiControllerType.LsiLogic:
+                case ScsiControllerType.VirtualLsiLogic:
                     controller = new VirtualLsiLogicController();
                     break;
 
-                case ScsiControllerType.LsiLogicSAS:
+                case ScsiControllerType.VirtualLsiLogicSAS:
                     controller = new VirtualLsiLogicSASController();
                     break;
 
@@ -337,7 +339,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         /// <param name="diskTypeFilterList">Filter the results by DiskType of the virtual disk.</param>
         /// <param name="nameFilter">Filter the results by the name of the virtual disk.</param>
         /// <param name="idFilterList">Filter the results by the unique identifier of the virtual disk.</param>
-        public IEnumerable<HardDiskInterop> GetVirtualHardDisk(
+        private IEnumerable<HardDiskInterop> GetVirtualHardDiskFromStorage(
             IEnumerable<string> parentUidList,
             IEnumerable<string> dnFilterList,
             IList<DatastoreInterop> datastore,
@@ -352,7 +354,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // nothing runs until the caller iterates.
             if (datastore != null)
             {
-                IEnumerable<HardDiskInterop> diskList = GetVirtualHardDisk(datastore, datastorePath);
+                IEnumerable<HardDiskInterop> diskList = GetVirtualHardDiskFromDvPath(datastore, datastorePath);
                 diskList = FilterVirtualHardDiskList(diskList, diskTypeFilterList, nameFilter, idFilterList);
 
                 foreach (HardDiskInterop disk in diskList)

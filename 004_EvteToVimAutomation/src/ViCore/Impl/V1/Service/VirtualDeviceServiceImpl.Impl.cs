@@ -745,7 +745,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          IList<string> nameFilter, IEnumerable<string> idFilterList)
          where T : VirtualDeviceInterop
       {
-         IEnumerable<T> result = GetVirtualDevice<T>(contentList, dvPortgroupList, dnFilterList, idFilterList);
+         IEnumerable<T> result = GetCorrespondingVirtualDevice<T>(contentList, dvPortgroupList, dnFilterList, idFilterList);
 
          // An empty name filter is treated as no filter here, unlike FilterVirtualHardDiskList.
          if (!CommonUtil.IsEmpty(nameFilter))
@@ -753,72 +753,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             result = result.FilterStream("Name", nameFilter);
          }
          return result;
-      }
-
-      private IEnumerable<T> GetVirtualDevice<T>(IEnumerable<ObjectContent> contentList,
-         Dictionary<string, DistributedPortGroupImpl> dvPortgroupList, IEnumerable<string> dnFilterList,
-         IEnumerable<string> idFilterList)
-         where T : VirtualDeviceInterop
-      {
-         foreach (ObjectContent content in contentList)
-         {
-            VirtualMachine vm = content.Obj;
-
-            // Hack! If Hardware is null it most probably means that the VM does not have access to .vmx file and
-            // the current operation cannot be completed. Hack requested by the CAT tool for ghost VM devices
-            // enumeration. "PR# 508808" will track the project to add "inaccessible" support for VirtualDevices.
-            if (vm.Config == null)
-            {
-               continue;
-            }
-
-            foreach (var device in vm.Config.Hardware.Device)
-            {
-               // Get assignable derived type.
-               if (!typeof(T).IsAssignableFrom(device.GetType()))
-               {
-                  continue;
-               }
-
-               T resultDevice;
-               // The checks go from specific to generic; when T is VirtualDeviceInterop itself,
-               // the first branch is taken for every device.
-               if (typeof(T).IsAssignableFrom(typeof(NetworkAdapterInterop)))
-               {
-                  resultDevice = CreateNetworkAdapterInstance(_client, device, vm, dvPortgroupList);
-               }
-               else if (typeof(T).IsAssignableFrom(typeof(HardDiskInterop)))
-               {
-                  resultDevice = CreateHardDiskInstance(_client, device, vm, dvPortgroupList);
-               }
-               else if (typeof(T).IsAssignableFrom(typeof(VirtualControllerInterop)))
-               {
-                  resultDevice = CreateVirtualControllerInstance(_client, device, vm, dvPortgroupList);
-               }
-               else
-               {
-                  // The device is wrapped in a synthetic ObjectContent that carries a copy of the
-                  // VM reference, so the generic wrapper can resolve its parent.
-                  resultDevice = (T) new VirtualDeviceImpl(_client, new ObjectContent(null,
-                     new DynamicProperty[] { new DynamicProperty("obj", device) },
-                     new ManagedObjectReference(vm.Self.type, vm.Self.Value)), vm, dvPortgroupList);
-               }
-
-               if (!MatchDistinguishedNameFilters(resultDevice, dnFilterList))
-               {
-                  continue;
-               }
-
-               // The id filter runs after the distinguished-name filter and compares against the
-               // raw device, not the wrapper.
-               if (idFilterList != null && !IsDeviceIdInList(
-                  device, vm.Self.Value, idFilterList))
-               {
-                  continue;
-               }
-               yield return resultDevice;
-            }
-         }
       }
    }
 }

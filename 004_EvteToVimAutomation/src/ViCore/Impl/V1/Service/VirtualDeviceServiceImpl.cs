@@ -5,15 +5,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.Sdk.Interop.V1;
    using Interop = EvteTo.VimAutomation.ViCore.Interop.V1;
    using EvteTo.VimAutomation.Sdk.Types.V1;
-   using EvteTo.VimAutomation.Sdk.Types.V1.Client;
    using VI = EvteTo.VimAutomation.ViCore.Types.V1;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
    using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;   
-   using EvteTo.VimAutomation.ViCore.Impl.V1.Service.Advanced;
    using EvteTo.VimAutomation.ViCore.Impl.V1.Util;
    using EvteTo.VimAutomation.ViCore.Interop.V1.VirtualDevice;
    using EvteTo.VimAutomation.ViCore.Interop.V1.VM;
-   using EvteTo.VimAutomation.ViCore.Interop.V1.Security;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
    using EvteTo.VimAutomation.ViCore.Impl.V1.Task;
@@ -25,6 +22,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
    using EvteTo.VimAutomation.Sdk.Util10.Task;
    using EvteTo.VimAutomation.ViCore.Util10;
+   using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
    public partial class VirtualDeviceServiceImpl : Interop.Service.VirtualDeviceService
    {

@@ -2,26 +2,23 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.vApp;
 using EvteTo.VimAutomation.Sdk.Types.V1;
-using EvteTo.VimAutomation.Sdk.Types.V1.CommonParameters;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VApp;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VApp;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VirtualDevice;
-using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Types.V1.VApp;
 using EvteTo.VimAutomation.ViCore.Util10;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -459,7 +456,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
          // Each switch fetches the host "configManager" again; the network system id comes from
          // that per-switch call.
-         foreach (EvteTo.Vim.HostVirtualSwitch hostVirtualSwitch in GetHostVirtualSwitchList(((EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VMHost)host).Uid, host.Name))
+         foreach (EvteTo.Vim.HostVirtualSwitch hostVirtualSwitch in GetHostVirtualSwitchList(host.Id))
          {
             EvteTo.Vim.HostSystem hostSystemView = GetHostSystemProperties(((EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VMHost)host).Uid, "configManager");
             yield return InitVirtualSwitch(hostVirtualSwitch, hostSystemView.ConfigManager.NetworkSystem.ToString(), ((EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VMHost)host).Uid);
@@ -561,43 +558,25 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         }
 
         /// <summary>
-        /// Tags each switch with the host or VM it was reached through, then yields it only if it
-        /// passes the user-supplied filter for that context.
+        /// Tags each switch with the host or VM it was reached through and yields it.
         /// </summary>
         private IEnumerable<VirtualSwitchBaseInterop> ProcessVirtualSwitchStream(VIObjectInterop container, IEnumerable<VirtualSwitchBaseInterop> stream)
         {
             foreach (var virtualSwitch in stream)
             {
-                var contextPropertyName = CommonParameterNames.PropertyNamesFromServer;
                 if (container != null)
                 {
                     if (container is VirtualMachineInterop)
                     {
-                        contextPropertyName = CommonParameterNames.ThroughVirtualMachine;
                         virtualSwitch.ContextObject = container;
                     }
                     else if (container is VMHostInterop)
                     {
-                        contextPropertyName = CommonParameterNames.ThroughVmHost;
                         virtualSwitch.ContextObject = container;
                     }
                 }
 
-                // Set only by the success callback, so switches that fail validation or the filter
-                // are dropped silently here.
-                var passedFilter = false;
-                ValidationHelper.ValidateAndApplyFilter(contextPropertyName,
-                                                    delegate(ArgumentValidator validator, ICustomFilter<VirtualSwitchBaseInterop> filter)
-                                                    {
-                                                        validator.WithContext(virtualSwitch)
-                                                                 .NotNull()
-                                                                 .Validate(filter);
-                                                    },
-                                                    delegate() { passedFilter = true; });
-                if (passedFilter)
-                {
-                    yield return virtualSwitch;
-                }
+                yield return virtualSwitch;
             }
         }
 
@@ -674,7 +653,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       private IEnumerable<DistributedSwitchInterop> GetDistributedSwitchByIdList(string[] idList)
       {
-         var distList = GetDistributedSwitchByIdBatch(idList);
+         var distList = GetDistributedSwitchById(idList);
          foreach (var dist in distList)
          {
             // Null entries from the batch, such as ids that did not resolve, are not yielded.
@@ -824,6 +803,45 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                yield return dist;
             }
          }
+      }
+
+      /// <summary>
+      /// Ids of the hosts of type T in the datacenter.
+      /// </summary>
+      private HashSet<string> GetResourceIdSet<T>(DatacenterInterop datacenter) where T : VMHostInterop
+      {
+         var idSet = new HashSet<string>();
+         foreach (var host in _client.InventoryService.GetVMHost(null, null, new List<VIContainerInterop> { datacenter }, true, null, null, null, null))
+         {
+            if (host is T)
+            {
+               idSet.Add(host.Id);
+            }
+         }
+         return idSet;
+      }
+
+      /// <summary>
+      /// The distributed switches reachable from the container, one entry per switch.
+      /// </summary>
+      private IEnumerable<DistributedSwitchInterop> GetDistributedSwitchBatch(EvteTo.Vim.ManagedObjectReference containerMoRef)
+      {
+         _client.ConnectivityService.TryValidateApiVersionSupported(4, 0);
+
+         var idList = new List<string>();
+         var contents = _client.QueryService.RetrieveProperties(new[] { GetDvNetworkFilterSpec(containerMoRef, false) });
+         if (contents != null)
+         {
+            foreach (EvteTo.Vim.ObjectContent content in contents)
+            {
+               if (content.Obj.Type == DistributedSwitchImpl.ClassInfo.TypeName ||
+                   EvteTo.Vim.ViewBase.GetViewType(content.Obj.Type).IsSubclassOf(typeof(EvteTo.Vim.DistributedVirtualSwitch)))
+               {
+                  idList.Add(content.Obj.ToString());
+               }
+            }
+         }
+         return GetDistributedSwitchById(idList.ToArray());
       }
    }
 }

@@ -8,7 +8,6 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
-using EvteTo.VimAutomation.ViCore.Impl.V1.View;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking.Nic;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
@@ -16,9 +15,11 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking.Nic;
 using Resources = EvteTo.VimAutomation.ViCore.Impl.Resources.Strings;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
  
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
+   using Resources = EvteTo.VimAutomation.ViCore.Impl.Resources.Strings;
    /// <summary>
    /// Implementation of the virtual network service.
    /// </summary>

@@ -15,6 +15,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
    using EvteTo.VimAutomation.ViCore.Types.V1.Host;
    using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
+   using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
 
    public partial class VirtualNetworkServiceImpl : VirtualNetworkService
    {
@@ -338,13 +339,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             switch (balancingPolicy)
             {
-               case LoadBalancingPolicy.IpHash:
+               case LoadBalancingPolicy.LoadBalanceIP:
                   spec.Policy.NicTeaming.Policy = "loadbalance_ip";
                   break;
-               case LoadBalancingPolicy.MacHash:
+               case LoadBalancingPolicy.LoadBalanceSrcMac:
                   spec.Policy.NicTeaming.Policy = "loadbalance_srcmac";
                   break;
-               case LoadBalancingPolicy.Portid:
+               case LoadBalancingPolicy.LoadBalanceSrcId:
                   spec.Policy.NicTeaming.Policy = "loadbalance_srcid";
                   break;
                case LoadBalancingPolicy.ExplicitFailover:
@@ -375,7 +376,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                spec.Policy.NicTeaming.FailureCriteria = new HostNicFailureCriteria();
             }
-            spec.Policy.NicTeaming.FailureCriteria.CheckBeacon = failoverDetectionPolicy == NetworkFailoverDetectionPolicy.BeaconPinging;
+            spec.Policy.NicTeaming.FailureCriteria.CheckBeacon = failoverDetectionPolicy == NetworkFailoverDetectionPolicy.BeaconProbing;
          }
          else if (inheritFailoverDetectionPolicy != null)
          {

@@ -16,7 +16,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       // Private helpers
 
-      private static void ApplyNewSettings(Vim.HostVirtualSwitchSpec spec, string[] bridgeNicList, EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.LoadBalancingPolicy? balancingPolicy, EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.NetworkFailoverDetectionPolicy? failoverDetectionPolicy, int? beaconInterval, bool? notifySwitches, bool? failbackEnabled, IList<ViCore.Host.Networking.Nic.PhysicalNicInterop> makeNicActive, IList<ViCore.Host.Networking.Nic.PhysicalNicInterop> makeNicStandby, IList<ViCore.Host.Networking.Nic.PhysicalNicInterop> makeNicUnused)
+      private static void ApplyNewSettings(Vim.HostVirtualSwitchSpec spec, string[] bridgeNicList, EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.LoadBalancingPolicy? balancingPolicy, EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.NetworkFailoverDetectionPolicy? failoverDetectionPolicy, int? beaconInterval, bool? notifySwitches, bool? failbackEnabled, IList<ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop> makeNicActive, IList<ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop> makeNicStandby, IList<ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop> makeNicUnused)
       {
 
          // BridgeNicList, normalization for Beacon
@@ -90,7 +90,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // dictionary keeps each device name once even if listed twice.
          if (makeNicActive != null)
          {
-            foreach (ViCore.Host.Networking.Nic.PhysicalNicInterop nic in makeNicActive)
+            foreach (ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop nic in makeNicActive)
             {
                 if (!activeNicHashMap.ContainsKey(nic.DeviceName))
                 {
@@ -118,7 +118,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // Removal runs after the merge so a card that was active before but is now asked to be
             // standby leaves the active list. If a card is named both active and standby, standby
             // wins here.
-            foreach (ViCore.Host.Networking.Nic.PhysicalNicInterop unUsed in makeNicStandby)
+            foreach (ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop unUsed in makeNicStandby)
             {
                if (activeNicHashMap.ContainsKey(unUsed.DeviceName))
                {
@@ -131,7 +131,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             // Unused wins over active: a card in both makeNicActive and makeNicUnused ends up in
             // neither list.
-            foreach (ViCore.Host.Networking.Nic.PhysicalNicInterop unUsed in makeNicUnused)
+            foreach (ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop unUsed in makeNicUnused)
             {
                if (activeNicHashMap.ContainsKey(unUsed.DeviceName))
                {
@@ -154,7 +154,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // add makeNicStandby
             if (makeNicStandby != null)
             {
-               foreach (ViCore.Host.Networking.Nic.PhysicalNicInterop nic in makeNicStandby)
+               foreach (ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop nic in makeNicStandby)
                {
                   if (!standbyNicHashMap.ContainsKey(nic.DeviceName))
                   {
@@ -178,7 +178,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                // A card named both active and standby is dropped from standby here and from active
                // above, so it lands in neither list. Callers should not pass overlapping sets.
-               foreach (ViCore.Host.Networking.Nic.PhysicalNicInterop nic in makeNicActive)
+               foreach (ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop nic in makeNicActive)
                {
                   if (standbyNicHashMap.ContainsKey(nic.DeviceName))
                   {
@@ -191,7 +191,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                // A card becomes unused only by being absent from both lists; there is no explicit
                // unused list in the spec.
-               foreach (ViCore.Host.Networking.Nic.PhysicalNicInterop nic in makeNicUnused)
+               foreach (ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop nic in makeNicUnused)
                {
                   if (standbyNicHashMap.ContainsKey(nic.DeviceName))
                   {
@@ -214,7 +214,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// Reads the switch's current teaming settings and wraps them in the interop policy object;
       /// server faults are converted, while VimExceptions raised here pass through unchanged.
       /// </summary>
-      public ViCore.Host.Networking.NicTeamingVirtualSwitchPolicyInterop GetNicTeamingPolicy(ViCore.Host.Networking.VirtualSwitchInterop virtualSwitch)
+      public ViCore.Interop.V1.Host.Networking.NicTeamingVirtualSwitchPolicyInterop GetNicTeamingPolicy(ViCore.Interop.V1.Host.Networking.VirtualSwitchInterop virtualSwitch)
       {
          try {
 
@@ -319,7 +319,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 			}
 
 			// A missing CheckBeacon counts as false, which means link status only.
-			failoverDetectionPolicy = (nicTeamingPolicy.FailureCriteria.CheckBeacon ?? false) ? EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.NetworkFailoverDetectionPolicy.BeaconProbing : EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.NetworkFailoverDetectionPolicy.LinkStatusOnly;
+			failoverDetectionPolicy = (nicTeamingPolicy.FailureCriteria.CheckBeacon ?? false) ? EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.NetworkFailoverDetectionPolicy.BeaconProbing : EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.NetworkFailoverDetectionPolicy.LinkStatus;
 
 			// --- STANDBY NICS AND UNUSED NICS ---
 			List<string> freeNicList = new List<string>();
@@ -398,12 +398,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// optional and map to null when absent, while IpRouteConfig and DnsConfig are read without
       /// checks.
       /// </summary>
-      internal ViCore.Host.Networking.VMHostNetworkInfoInterop CreateVmHostNetworkInfo(string hostId, string hostNetworkSystemId, Vim.HostNetworkInfo hostNetworkInfo, Dictionary<string, HiNetwork.DistributedPortGroupImpl> dvPortgroupList)
+      internal ViCore.Interop.V1.Host.Networking.VMHostNetworkInfoInterop CreateVmHostNetworkInfo(string hostId, string hostNetworkSystemId, Vim.HostNetworkInfo hostNetworkInfo, Dictionary<string, HiNetwork.DistributedPortGroupImpl> dvPortgroupList)
       {
-         List<ViCore.Host.Networking.Nic.PhysicalNicInterop> physicalNicList = GetHostPhysicalNicList(hostId, hostNetworkSystemId, hostNetworkInfo);
-         List<ViCore.Host.Networking.Nic.HostVirtualNicInterop> evteToNicList = GetHostConsoleNicList(hostId, hostNetworkSystemId, hostNetworkInfo, dvPortgroupList);
-         List<ViCore.Host.Networking.Nic.HostVirtualNicInterop> vmKernelNicList = GetHostVmKernelNicList(hostId, hostNetworkSystemId, hostNetworkInfo, dvPortgroupList);
-         List<ViCore.Host.Networking.VirtualSwitchInterop> virtualSwitchList = GetHostVirtualSwitchList(hostId, hostNetworkSystemId, hostNetworkInfo);
+         List<ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop> physicalNicList = GetHostPhysicalNicList(hostId, hostNetworkSystemId, hostNetworkInfo);
+         List<ViCore.Interop.V1.Host.Networking.Nic.HostVirtualNicInterop> evteToNicList = GetHostConsoleNicList(hostId, hostNetworkSystemId, hostNetworkInfo, dvPortgroupList);
+         List<ViCore.Interop.V1.Host.Networking.Nic.HostVirtualNicInterop> vmKernelNicList = GetHostVmKernelNicList(hostId, hostNetworkSystemId, hostNetworkInfo, dvPortgroupList);
+         List<ViCore.Interop.V1.Host.Networking.VirtualSwitchInterop> virtualSwitchList = GetHostVirtualSwitchList(hostId, hostNetworkSystemId, hostNetworkInfo);
 
          return new HiNetwork.VMHostNetworkInfoImpl(
                                                      hostId, EvteTo.VimAutomation.Sdk.Types.V1.DistinguishedName.AppendRdn(_client.ConnectionId, "VMHost", hostId), 
@@ -421,9 +421,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                                   );
       }
 
-      private List<ViCore.Host.Networking.VirtualSwitchInterop> GetHostVirtualSwitchList(String hostId, String networkSystemId, Vim.HostNetworkInfo hostNetworkInfo)
+      private List<ViCore.Interop.V1.Host.Networking.VirtualSwitchInterop> GetHostVirtualSwitchList(String hostId, String networkSystemId, Vim.HostNetworkInfo hostNetworkInfo)
       {
-         List<ViCore.Host.Networking.VirtualSwitchInterop> items = new List<ViCore.Host.Networking.VirtualSwitchInterop>();
+         List<ViCore.Interop.V1.Host.Networking.VirtualSwitchInterop> items = new List<ViCore.Interop.V1.Host.Networking.VirtualSwitchInterop>();
          // A host with no switches, cards or virtual adapters yields an empty list rather than
          // null, so the ToArray calls in CreateVmHostNetworkInfo always get a list.
          if (hostNetworkInfo.Vswitch != null)
@@ -436,9 +436,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          return items;
       }
       
-      private List<ViCore.Host.Networking.Nic.PhysicalNicInterop> GetHostPhysicalNicList(String hostId, String hostNetworkSystemId, Vim.HostNetworkInfo hostNetworkInfo)
+      private List<ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop> GetHostPhysicalNicList(String hostId, String hostNetworkSystemId, Vim.HostNetworkInfo hostNetworkInfo)
       {
-         List<ViCore.Host.Networking.Nic.PhysicalNicInterop> items = new List<ViCore.Host.Networking.Nic.PhysicalNicInterop>();
+         List<ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop> items = new List<ViCore.Interop.V1.Host.Networking.Nic.PhysicalNicInterop>();
          if (hostNetworkInfo.Pnic != null)
          {
             foreach (Vim.PhysicalNic item in hostNetworkInfo.Pnic)
@@ -449,9 +449,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          return items;
       }
       
-      private List<ViCore.Host.Networking.Nic.HostVirtualNicInterop> GetHostConsoleNicList(String hostId, String hostNetworkSystemId, Vim.HostNetworkInfo hostNetworkInfo, Dictionary<string, HiNetwork.DistributedPortGroupImpl> dvPortgroupList)
+      private List<ViCore.Interop.V1.Host.Networking.Nic.HostVirtualNicInterop> GetHostConsoleNicList(String hostId, String hostNetworkSystemId, Vim.HostNetworkInfo hostNetworkInfo, Dictionary<string, HiNetwork.DistributedPortGroupImpl> dvPortgroupList)
       {
-         List<ViCore.Host.Networking.Nic.HostVirtualNicInterop> items = new List<ViCore.Host.Networking.Nic.HostVirtualNicInterop>();
+         List<ViCore.Interop.V1.Host.Networking.Nic.HostVirtualNicInterop> items = new List<ViCore.Interop.V1.Host.Networking.Nic.HostVirtualNicInterop>();
          if (hostNetworkInfo.ConsoleVnic != null)
          {
             foreach (Vim.HostVirtualNic item in hostNetworkInfo.ConsoleVnic)
@@ -462,9 +462,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          return items;
       }
       
-      private List<ViCore.Host.Networking.Nic.HostVirtualNicInterop> GetHostVmKernelNicList(String hostId, String hostNetworkSystemId, Vim.HostNetworkInfo hostNetworkInfo, Dictionary<String, HiNetwork.DistributedPortGroupImpl> dvPortgroupList)
+      private List<ViCore.Interop.V1.Host.Networking.Nic.HostVirtualNicInterop> GetHostVmKernelNicList(String hostId, String hostNetworkSystemId, Vim.HostNetworkInfo hostNetworkInfo, Dictionary<String, HiNetwork.DistributedPortGroupImpl> dvPortgroupList)
       {
-         List<ViCore.Host.Networking.Nic.HostVirtualNicInterop> items = new List<ViCore.Host.Networking.Nic.HostVirtualNicInterop>();
+         List<ViCore.Interop.V1.Host.Networking.Nic.HostVirtualNicInterop> items = new List<ViCore.Interop.V1.Host.Networking.Nic.HostVirtualNicInterop>();
          if (hostNetworkInfo.Vnic != null)
          {
             foreach (Vim.HostVirtualNic item in hostNetworkInfo.Vnic)

@@ -3,7 +3,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using System;
    using System.Collections.Generic;
    using Vim = EvteTo.Vim;
-   using LM = EvteTo.VimAutomation.ViCore.Util.Logging;
    using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
    using EvteTo.VimAutomation.ViCore.Interop.V1;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
@@ -15,6 +14,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.Sdk.Util10;
    using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking;
    using EvteTo.Vim;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+   using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 
    public partial class VirtualNetworkServiceImpl : VirtualNetworkService
    {
@@ -56,7 +57,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             throw ExceptionHelper.CreateClientSideException(
                "Client20_VirtualNetworkServiceImpl_GetVmHostByNetworkSystemRef_HostNotFound",
-               VimException.ErrorCategory.Undefined, null, null, typeof(ViError),
+               ErrorCategory.Undefined, null, null, typeof(ViError),
                ResourceHelper.ResourceService, _client.ConnectionId);
          }
 
@@ -213,7 +214,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
                // SetViewData copies the retrieved properties into the view object. Server-side
                // failures are rethrown through the error service so callers see a converted error.
-               var dvPortGroup = new DistributedPortgroup(viNetClient, vimObject.Obj);
+               var dvPortGroup = new EvteTo.Vim.DistributedVirtualPortgroup(viNetClient, vimObject.Obj);
                try
                {
                   dvPortGroup.SetViewData(vimObject, null);

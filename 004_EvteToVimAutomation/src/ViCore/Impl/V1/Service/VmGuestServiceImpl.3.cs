@@ -9,6 +9,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization;
 
    using EvteTo.VimAutomation.ViCore.Util10;
+   using VimClient = EvteTo.VimAutomation.ViCore.Impl.V1.VimClient;
 
    public partial class VmGuestServiceImpl : CoreInterop.Service.VmGuestService
    {

@@ -6,25 +6,22 @@ using EvteTo.Vim;
 using EvteTo.VimAutomation.Logging;
 using EvteTo.VimAutomation.Sdk.Interop;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Inventory;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Impl.V1;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Metadata;
 using EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Util10Ps.Attributes;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Types.V1.ScriptExecution;
 using EvteTo.VimAutomation.ViCore.Types.V1.VM;
 using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
    using OSCustomization = EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
    public partial class VmGuestServiceImpl : VmGuestService
    {
@@ -219,7 +216,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   }
                
               }
-              if (namingScheme == OSCustomization.NamingScheme.VM)
+              if (namingScheme == OSCustomization.NamingScheme.Vm)
               {
                   namePred = new CustomizationVirtualMachineName();
              }
@@ -385,7 +382,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     // LicenseMode.NONE removes the license data. Any other mode is converted to
                     // the server enum by name, so the enum names must match. The !HasValue test
                     // can never be true inside the outer null check.
-                    if (licenseMode != OSCustomization.LicenseMode.NONE ||
+                    if (licenseMode != OSCustomization.LicenseMode.NotSpecified ||
                         !licenseMode.HasValue)
                     {
                         sysprep.LicenseFilePrintData =
@@ -611,11 +608,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
         private static OSCustomizationIPMode IPModeFromApiType(CustomizationIpGenerator ip)
         {
-           // Any generator type not matched below, or a null generator, maps to UseUnknown.
-           OSCustomizationIPMode ipMode = OSCustomizationIPMode.UseUnknown;
+           // Any generator type not matched below, or a null generator, maps to PromptUser.
+           OSCustomizationIPMode ipMode = OSCustomizationIPMode.PromptUser;
            if (ip is CustomizationCustomIpGenerator)
            {
-              ipMode = OSCustomizationIPMode.VcApplicationArgument;
+              ipMode = OSCustomizationIPMode.UseVCApplication;
            }
            else if (ip is CustomizationDhcpIpGenerator)
            {
@@ -627,7 +624,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
            }
            else if (ip is CustomizationUnknownIpGenerator)
            {
-              ipMode = OSCustomizationIPMode.UseUnknown;
+              ipMode = OSCustomizationIPMode.PromptUser;
            }
            return ipMode;
         }
@@ -639,7 +636,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
            CustomizationIpGenerator ip = null;
            switch (ipMode)
            {
-              case OSCustomizationIPMode.VcApplicationArgument:
+              case OSCustomizationIPMode.UseVCApplication:
                  ip = new CustomizationCustomIpGenerator() { Argument = vcApplicationArgument };
                  break;
 
@@ -651,7 +648,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                  ip = new CustomizationFixedIp() { IpAddress = ipAddress };
                  break;
 
-              case OSCustomizationIPMode.UseUnknown:
+              case OSCustomizationIPMode.PromptUser:
                  ip = new CustomizationUnknownIpGenerator();
                  break;
            }

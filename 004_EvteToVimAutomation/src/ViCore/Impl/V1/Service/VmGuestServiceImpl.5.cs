@@ -7,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text.RegularExpressions;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
-using EvteTo.VimAutomation.Sdk.Types.V1.FileDataStore;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization;
@@ -15,12 +14,10 @@ using EvteTo.VimAutomation.ViCore.Impl.V1.VM.Guest;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Util;
-using EvteTo.VimAutomation.ViCore.Permissions.Impl.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
-using EvteTo.VimAutomation.ViCore.Types.V1.Version;
+using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -72,7 +69,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             throw ExceptionHelper.CreateClientSideException(
                "Client20_VmHostServiceImpl_SetOSCustomizationNicMapping_NoLongerExists",
-               VimException.ErrorCategory.ObjectNotFound, null, null, typeof(ViError), ResourceHelper.ResourceService,
+               ErrorCategory.ObjectNotFound, null, null, typeof(ViError), ResourceHelper.ResourceService,
                ((OSCustomizationNicMappingImpl)mapping).SpecType == OSCustomizationSpecType.Persistent ?
                   ((VIObjectCoreInterop)mapping).Client.ConnectionId : null);
          }
@@ -209,7 +206,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          else
          {
             throw ExceptionHelper.CreateClientSideException(
-               "Client20_VmGuestServiceImpl_RemoveNicMapping_OutOfRange", VimException.ErrorCategory.UserInput, null, null,
+               "Client20_VmGuestServiceImpl_RemoveNicMapping_OutOfRange", ErrorCategory.UserInput, null, null,
                typeof(VimException), ResourceHelper.ResourceService, null, position);
          }
 
@@ -393,7 +390,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                Sdk.Interop.V1.CoreServiceFactory.CoreService.ErrorService.ProcessError(
                      ExceptionHelper.CreateClientSideException("Client20_RunScriptInGuestHelper_RunScriptFileInGuest_ScriptError",
-                  VimException.ErrorCategory.OperationFailed, vm, null, typeof(VimException), ResourceHelper.ResourceService,
+                  ErrorCategory.OperationFailed, vm, null, typeof(VimException), ResourceHelper.ResourceService,
                      _client.ConnectionId, vm.Name, result));
             }
          }
@@ -557,7 +554,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                throw ExceptionHelper.CreateClientSideException(
                   "Client20_VmGuestServiceImpl_CopyFileFromGuestToHost_DestinationDoesNotExist",
-                  VimException.ErrorCategory.UserInput, localPath, null, typeof(VimException),
+                  ErrorCategory.UserInput, localPath, null, typeof(VimException),
                   ResourceHelper.ResourceService, _client.ConnectionId, localPath);
             }
          }
@@ -626,7 +623,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   else
                   {
                      throw ExceptionHelper.CreateClientSideException(
-                        "ViCore_VmGuestServiceImpl_ProcessRoot_CannotCopyFileType", VimException.ErrorCategory.UserInput, source,
+                        "ViCore_VmGuestServiceImpl_ProcessRoot_CannotCopyFileType", ErrorCategory.UserInput, source,
                         null, typeof (ViError), ResourceHelper.ResourceService, _client.ConnectionId,
                         fileInfo.Files[0].Type);
                   }
@@ -652,7 +649,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             if (!WildcardPattern.ContainsWildcardCharacters(pattern))
             {
                throw ExceptionHelper.CreateClientSideException(
-                  "ViCore_VmGuestServiceImpl_ProcessRoot_FileDoesNotExists", VimException.ErrorCategory.UserInput, source, null,
+                  "ViCore_VmGuestServiceImpl_ProcessRoot_FileDoesNotExists", ErrorCategory.UserInput, source, null,
                   typeof (ViError), ResourceHelper.ResourceService, _client.ConnectionId, source);
             }
 

@@ -51,6 +51,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using XmlReader = System.Xml.XmlReader;
    using XmlRootAttribute = System.Xml.Serialization.XmlRootAttribute;
    using XmlSerializer = System.Xml.Serialization.XmlSerializer;
+   using FileInfo = System.IO.FileInfo;
+   using GuestAuthenticationChallenge = EvteTo.Vim.GuestAuthenticationChallenge;
+   using MethodFault = EvteTo.Vim.MethodFault;
 
    public partial class VmGuestServiceImpl : VmGuestService
    {

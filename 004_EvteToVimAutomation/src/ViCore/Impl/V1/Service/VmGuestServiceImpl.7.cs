@@ -27,6 +27,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
    using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
    using ErrorHandling = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
+   using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
    public partial class VmGuestServiceImpl : VmGuestService
    {
@@ -54,7 +56,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // which defaults to Windows.
             if (!osType.HasValue)
             {
-               BaseCmdlet.MessageHelper.WriteWarning(string.Format(Impl.Resources.Strings.ViCore_RunScriptInGuestHelper_UnknownOS, vm.Name));
+               Sdk.Util10Ps.BaseCmdlet.MessageHelper.WriteWarning(string.Format(Impl.Resources.Strings.ViCore_RunScriptInGuestHelper_UnknownOS, vm.Name));
             }
 
             try
@@ -108,7 +110,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             try
             {
                // An unknown guest OS is treated as Windows when running the script.
-               result = RunScriptFileInGuest(vm, scriptFile, scriptParamList, guestUserName, guestPassword, toolsWaitSeconds, osType ?? OSType.windows);
+               result = RunScriptFileInGuest(vm, scriptFile, scriptParamList, guestUserName, guestPassword, toolsWaitSeconds, osType ?? OSType.Windows);
             }
             catch (ErrorHandling.GuestComponentsOutOfDate)
             {
@@ -396,16 +398,16 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// </summary>
       protected ScriptType GetScriptType(string guestFamily)
       {
-         var osType = OSType.windows;
+         var osType = OSType.Windows;
          if (guestFamily != null)
          {
             if (guestFamily.ToLower() == "windowsguest")
-               osType = OSType.windows;
+               osType = OSType.Windows;
             else if (guestFamily.ToLower() == "linuxguest")
-               osType = OSType.linux;
+               osType = OSType.Linux;
          }
 
-         return osType == OSType.windows ? ScriptType.windowsBatchFile : ScriptType.linuxShellScript;
+         return osType == OSType.Windows ? ScriptType.Bat : ScriptType.Bash;
       }
 
       protected string GetScriptPath(string vmUid, string scriptName)
@@ -422,7 +424,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          ScriptType scriptType = GetScriptType(guest.GuestFamily);
 
          string myPath = Path.GetDirectoryName(GetType().Assembly.Location);
-         string extension = scriptType == ScriptType.windowsBatchFile ? ".bat" : "";
+         string extension = scriptType == ScriptType.Bat ? ".bat" : "";
          // A script named for the exact guest id wins over the one for the whole family. For
          // "GetVmGuestRoute" with id X on a Windows guest, it looks for
          // Scripts\GetVmGuestRoute_X.bat first. Linux scripts have no extension.

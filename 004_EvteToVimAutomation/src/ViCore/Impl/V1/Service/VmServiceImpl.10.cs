@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Threading;
 using EvteTo.Vim;
 using EvteTo.VimAutomation;
-using EvteTo.VimAutomation.ViCore.Impl.EsxCli;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.Validation;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VimCls;
-using EvteTo.VimAutomation.ViCore.Impl.VimSpecEX;
-using EvteTo.VimAutomation.ViCore.Impl.VimSpecEX.VirtualDisk;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.DatacenterManagement;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
@@ -30,11 +24,16 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
-using EvteTo.VimAutomation.Sdk.Util10.PropertyAttribute;
 using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
+using DuplicateName = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.DuplicateName;
+using InvalidState = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidState;
+using ResourcePool = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.ResourcePool;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using VirtualMachine = EvteTo.Vim.VirtualMachine;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
+   using Cluster = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Cluster;
    public partial class VmServiceImpl : VmService
    {
 
@@ -144,7 +143,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                // The full path must match exactly and the item must be a flat disk; a file of any
                // other type with the same path is rejected.
                if (item.DatastoreFullPath == diskPath
-                  && item.ItemType == EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.DatastoreItemType.FlatDisk)
+                  && item.ItemType == EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.DatastoreItemType.VmDiskFile)
                {
                   exists = true;
                   break;
@@ -356,11 +355,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
             if (haIsolationResponse == null)
             {
-               haIsolationResponse = HAIsolationResponse.ClusterIsolationResponse;
+               haIsolationResponse = HAIsolationResponse.AsSpecifiedByCluster;
             }
             if (drsAutomationLevel == null)
             {
-               drsAutomationLevel = DrsAutomationLevel.Unknown;
+               drsAutomationLevel = DrsAutomationLevel.AsSpecifiedByCluster;
             }
          }
       }
@@ -418,7 +417,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
             // On API 5.0 and later the handler is addressed per host; older servers use the
             // default type manager.
-            var mo = new DynamicManagedObjectImpl(handlerMOName, _client.ConnectionId,
+            var mo = new EsxCli.DynamicManagedObjectImpl(handlerMOName, _client.ConnectionId,
                      _client.ConnectivityService.IsApiVersionSupported(5, 0) ? DtmCacheImpl.GetDtmId(vm.Host.Uid) : DtmCacheImpl.GetDtmId(null));
             var result = (object[])mo.InvokeOperation("list", null);
             long? worldId = null;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Service.Cis.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Cluster;
@@ -10,7 +9,6 @@ using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Util10.VersionedObjects;
 using VirtualDiskConfigSpec = EvteTo.Vim.VirtualDiskConfigSpec;
 using VmConfigSpec = EvteTo.Vim.VirtualMachineConfigSpec;
 using VmFileLayout = EvteTo.Vim.VirtualMachineFileLayout;
@@ -27,19 +25,19 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Util;
-using EvteTo.VimAutomation.ViCore.Util10.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Util10.TaskManagement;
-using EvteTo.VimAutomation.ViCore.Impl.V1.EntityVersioning;
-using EvteTo.VimAutomation.ViCore.Interop.V1.EntityVersioning;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Task;
-using EvteTo.VimAutomation.ViCore.Impl.V1.VersionedObjects;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using Task = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
-using Utils = EvteTo.VimAutomation.ViCore.Impl.Utils;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using Folder = EvteTo.Vim.Folder;
+using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
+    using Task = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
+    using VirtualDevice = EvteTo.Vim.VirtualDevice;
     public partial class VmServiceImpl : VmService
     {
         #region VmService
@@ -196,21 +194,19 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 foreach (var diskSize in diskSizes)
                 {
                     vmConfigSpecs.Add(VirtualDeviceServiceImpl.CreateDiskSpec(
-                        diskKey: diskKey,
+                        deviceKey: diskKey,
                         controllerKey: diskControllerKey,
                         unitNumber: unitNumber,
                         diskSizeKB: diskSize * 1024,
-                        persistencePolicy: PersistencePolicy.Persistent,
+                        persistence: PersistencePolicy.Persistent,
                         diskType: DiskType.Flat,
-                        volume: datastoreVolumeName,
-                        storageFormat: diskStorageFormat,
-                        reserveSpace: false,
-                        cloneFrom: null,
-                        cloneFromSnapshot: null,
-                        numaNode: null,
-                        sharesLevel: null,
+                        backingFileName: datastoreVolumeName,
+                        diskStorageFormat: diskStorageFormat,
                         writeThrough: false,
-                        appendExtension: false));
+                        deviceName: null, lunId: null, diskShares: null,
+                        sharesLevel: null,
+                        isDiskExisting: false,
+                        isUpdate: false));
                     unitNumber++;
                     diskKey--;
                 }
@@ -228,21 +224,19 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     TryValidateVmDiskPath(datastoreBrowserId, diskPath);
 
                     vmConfigSpecs.Add(VirtualDeviceServiceImpl.CreateDiskSpec(
-                        diskKey: diskKey,
+                        deviceKey: diskKey,
                         controllerKey: diskControllerKey,
                         unitNumber: unitNumber,
                         diskSizeKB: 0,
-                        persistencePolicy: PersistencePolicy.Persistent,
+                        persistence: PersistencePolicy.Persistent,
                         diskType: DiskType.Flat,
-                        volume: diskPath,
-                        storageFormat: diskStorageFormat,
-                        reserveSpace: null,
-                        cloneFrom: null,
-                        cloneFromSnapshot: null,
-                        numaNode: null,
-                        sharesLevel: null,
+                        backingFileName: diskPath,
+                        diskStorageFormat: diskStorageFormat,
                         writeThrough: null,
-                        appendExtension: false));
+                        deviceName: null, lunId: null, diskShares: null,
+                        sharesLevel: null,
+                        isDiskExisting: true,
+                        isUpdate: false));
                     unitNumber++;
                     diskKey--;
                 }
@@ -302,7 +296,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             VMHostInterop host,
             string name,
             VmConfigSpec config,
-            VimClient client,
+            EvteTo.Vim.VimClient client,
             Folder vmFolder,
             string resourcePoolId)
         {
@@ -456,7 +450,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                             VirtualDiskAntiAffinityRuleSpec rule = GetVirtualDiskAntiAffinityRuleSpec(option, ruleName, newDiskIds, appendNewDisksInAffinityRule);
                             podConfig.VmConfig = new StorageDrsVmConfigInfo();
                             podConfig.VmConfig.IntraVmAntiAffinity = rule;
-                            podConfig.VmConfig.Behavior = AgentBehaviorType.automated.ToString();
+                            podConfig.VmConfig.Behavior = "automated";
                             podConfig.VmConfig.Enabled = true;
                             podConfig.VmConfig.IntraVmAffinity = false;
                         }
@@ -485,7 +479,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         forcefulPlacement.StoragePod = storagePodRef;
                         forcefulPlacement.Disk = GetPodDiskLocators(devices, false);
                         forcefulPlacement.VmConfig = new StorageDrsVmConfigInfo();
-                        forcefulPlacement.VmConfig.Behavior = AgentBehaviorType.automated.ToString();
+                        forcefulPlacement.VmConfig.Behavior = "automated";
                         forcefulPlacement.VmConfig.Enabled = true;
                         forcefulPlacement.VmConfig.IntraVmAffinity = intraVmAffinity.Value;
                         result.Add(forcefulPlacement);
@@ -502,7 +496,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                 podConfig.VmConfig = new StorageDrsVmConfigInfo();
                             }
 
-                            podConfig.VmConfig.Behavior = AgentBehaviorType.automated.ToString();
+                            podConfig.VmConfig.Behavior = "automated";
                             podConfig.VmConfig.Enabled = true;
                             podConfig.VmConfig.IntraVmAffinity = intraVmAffinity.Value;
                         }
@@ -539,7 +533,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                             VirtualDiskAntiAffinityRuleSpec rule = GetVirtualDiskAntiAffinityRuleSpec(option, ruleName, null, false);
                             podConfig.VmConfig = new StorageDrsVmConfigInfo();
                             podConfig.VmConfig.IntraVmAntiAffinity = rule;
-                            podConfig.VmConfig.Behavior = AgentBehaviorType.automated.ToString();
+                            podConfig.VmConfig.Behavior = "automated";
                             podConfig.VmConfig.Enabled = true;
                             podConfig.VmConfig.IntraVmAffinity = false;
                         }

@@ -4,16 +4,11 @@ using System;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Vapi;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
-using EvteTo.VimAutomation.Sdk.Util10.Metadata;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Cis;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Cis.View;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization;
 using EvteTo.VimAutomation.ViCore.Impl.V1.VM;
-using EvteTo.VimAutomation.ViCore.Impl.V2.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization;
@@ -35,6 +30,9 @@ using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
 
 using TaskViCore = EvteTo.VimAutomation.ViCore.Interop.V1.Task;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 
 #endregion
 

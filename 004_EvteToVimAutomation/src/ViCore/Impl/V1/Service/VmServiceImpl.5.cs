@@ -25,6 +25,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
    using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
    using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+   using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
 
 
    /// <summary>
@@ -108,7 +109,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             ClusterDrsVmConfigSpec drsVmConfigSpec = new ClusterDrsVmConfigSpec();
             // NotSpecified clears the per-VM override. If no override exists nothing is sent, and
             // with no HA options either, no task runs at all.
-            if (drsAutomationLevel.Value == Types.Cluster.DrsAutomationLevel.NotSpecified)
+            if (drsAutomationLevel.Value == Types.Cluster.DrsAutomationLevel.AsSpecifiedByCluster)
             {
                if (isVmDrsConfigured)
                {
@@ -632,7 +633,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                {
                   // The host's own API version is checked as well, because a vCenter at 5.0 may
                   // still manage an older host.
-                  if (!_client.ConnectivityService.IsApiVersionSupportedForHost(vm.VMHost, 5, 0))
+                  if (!_client.ConnectivityService.IsApiVersionSupportedForHost((VMHostInterop)vm.VMHost, 5, 0))
                   {
                      _client.ConnectivityService.TryValidateEsxConnection();
                   }
@@ -723,6 +724,22 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
 
          return task;
+      }
+
+      /// <summary>
+      /// Removes the virtual machine from the inventory and waits for the server task.
+      /// </summary>
+      private void DestroyVMManagedObject(ManagedObjectReference vmMoRef)
+      {
+         try
+         {
+            var destroyTask = new VirtualMachine(_client.ConnectivityService.ViNetClient, vmMoRef).Destroy_Task();
+            _client.TaskService.WaitForTask(_client.TaskService.GetTaskById(_client.MoService.MoRefToUid(destroyTask, "Task")), null);
+         }
+         catch (SoapException vme)
+         {
+            throw _client.ErrorService.ConvertRawServerException("Client20_VMService_KillVM_DestroyTask_ViError", vme);
+         }
       }
    } // VmServiceImpl
 }

@@ -18,7 +18,6 @@ using EvteTo.VimAutomation.ViCore.Util10.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.VMStartPolicy;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VIObject;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
@@ -34,6 +33,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    using VimAutomation.ViCore.Types.V1;
    using VimAutomation.ViCore.Util10;
    using VM = EvteTo.VimAutomation.ViCore.Interop.V1.VM;
+   using EvteTo.VimAutomation.ViCore.Interop.V1.VM;
 
    public partial class VmServiceImpl : EvteTo.VimAutomation.ViCore.Interop.V1.Service.VmService
    {

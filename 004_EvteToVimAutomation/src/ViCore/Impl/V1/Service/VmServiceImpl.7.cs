@@ -15,9 +15,9 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using VMStartAction = EvteTo.VimAutomation.ViCore.Types.V1.Host.VMStartPolicy.VmStartAction;
 using VMStopAction = EvteTo.VimAutomation.ViCore.Types.V1.Host.VMStartPolicy.VmStopAction;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Host.VMStartPolicy;
-using EvteTo.VimAutomation.Sdk.Impl.V1;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
 using SdkTask = EvteTo.VimAutomation.Sdk.Types.V1.Task;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -138,7 +138,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          var containerList = new List<VIContainerInterop> {vmHost};
          List<VirtualMachineInterop> vmList = _client.InventoryService.GetVM(
-            null, null, null, containerList);
+            null, null, null, containerList, true, null);
 
          if (hostAutoStartManagerConfig != null)
          {
@@ -181,7 +181,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                       true,                          //isStopDelayInherited
                                       defaults.WaitForHeartbeat ?? false,//waitForHeartBeat
                                       true,                          //isWaitForHeartBeatInherited
-                                      _client);                      //client
+                                      _client,                       //client
+                                      null);                         //autoStartPowerInfo
       }
 
       /// <summary>
@@ -411,7 +412,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
 
          var startContainers = new List<VIContainerInterop> { vmHost };
-         var containerVmList = _client.InventoryService.GetVM(null, null, null, startContainers);
+         var containerVmList = _client.InventoryService.GetVM(null, null, null, startContainers, true, null);
 
          var policies = new List<VMStartPolicyInterop>();
 
@@ -485,11 +486,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
          var mor = InteropHelper.ConvertToMoRef(vm.Id);
 
-         var taskInfoProvider = new CmdletTaskInfoProvider(task => new CmdletTaskInfoImpl(Task.CmdletTaskNameListViCore.NEW_SNAPSHOT, isRequestedAsync));
+         var taskInfoProvider = new CmdletTaskInfoProvider(task => new CmdletTaskInfoImpl(Interop.V1.Task.CmdletTaskNameListViCore.NEW_SNAPSHOT, isRequestedAsync));
 
          var virtualMachine = new VirtualMachine(_client.ConnectivityService.ViNetClient, InteropHelper.ConvertToMoRef(vm.Id));
 
-         Task.TaskInterop taskInterop;
+         Interop.V1.Task.TaskInterop taskInterop;
          try
          {
             var moRefTask = virtualMachine.CreateSnapshot_Task(name, description, memory, quiesce);
@@ -511,11 +512,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
          var mor = InteropHelper.ConvertToMoRef(snapshot.Id);
 
-         var taskInfoProvider = new CmdletTaskInfoProvider(task => new CmdletTaskInfoImpl(Task.CmdletTaskNameListViCore.REMOVE_SNAPSHOT, isRequestedAsync));
+         var taskInfoProvider = new CmdletTaskInfoProvider(task => new CmdletTaskInfoImpl(Interop.V1.Task.CmdletTaskNameListViCore.REMOVE_SNAPSHOT, isRequestedAsync));
 
          var virtualMachineSnapshot = new VirtualMachineSnapshot(_client.ConnectivityService.ViNetClient, mor);
 
-         Task.TaskInterop taskInterop;
+         Interop.V1.Task.TaskInterop taskInterop;
          try
          {
             // removeChildren controls whether the snapshots below this one in the tree are removed

@@ -34,6 +34,9 @@ using EvteTo.VimAutomation.ViCore.Util10.Task;
 using FileInfo = EvteTo.Vim.FileInfo;
 using VirtualMachine = EvteTo.Vim.VirtualMachine;
 using ManagedObjectNotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.ManagedObjectNotFound;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
+using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -46,13 +49,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                              .GetMoById(snapshot.VMId) as VirtualMachineInterop;
 
          // Check if the Snapshot exists
-         var snapshots = GetSnapshot(hostVm.Id);
+         var snapshots = GetSnapshot(hostVm.Id, null, null, null);
          var correspondingSnapshot = snapshots.Find(obj => obj.Id == snapshot.Id);
          if (correspondingSnapshot == null)
          {
             const string errorMsg = "Client20_VMServiceImpl_RenameSnapshot_MissingSnapshot";
             throw ExceptionHelper.CreateClientSideException(errorMsg,
-                                                            VimException.ErrorCategory.InvalidArgument,
+                                                            ErrorCategory.InvalidArgument,
                                                             snapshot,
                                                             null,
                                                             typeof(ManagedObjectNotFound),
@@ -467,7 +470,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             var snapshotList = GetSnapshot(snapshot.VMId, new[] 
             {
                DistinguishedName.AppendRdn(client.ConnectionId, "Snapshot", snapshot.Id)
-            });
+            }, null, null);
             
             // The snapshot must have been deleted
             if (snapshotList.Count <= 0)
@@ -531,7 +534,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (datastore is DatastoreCluster && ((DatastoreCluster)datastore).SdrsAutomationLevel == DrsAutomationLevel.Disabled)
          {
             var ex = ExceptionHelper.CreateClientSideException("Client20_VMServiceImpl_NewTemplate_ClusterDRSDisabled",
-                                                               VimException.ErrorCategory.NotSpecified,
+                                                               ErrorCategory.NotSpecified,
                                                                datastore.Id,
                                                                null,
                                                                typeof(VimException),
@@ -642,7 +645,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          _client.ConnectivityService.TryVerifyIsConnected();
          var uiVmRelocation = new VmRelocationHelper(_client);
          // Parameters are checked before any relocation is started.
-         uiVmRelocation.CheckMoveVmParameters(uiDestination, (VmFolderInterop) null, template);
+         uiVmRelocation.CheckMoveVmParameters(uiDestination, (StorageResourceInterop) null, template);
 
          // For any other destination type no branch runs and null is returned.
          TaskInterop task = null;
@@ -650,12 +653,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (uiDestination == null)
          {
             task = uiVmRelocation.RelocateVm(
-               template, null, null, null, null, CmdletTaskNameListViCore.MOVE_TEMPLATE, isRequestedAsync);
+               template, null, null, null, null, CmdletTaskNameListViCore.MOVE_TEMPLATE, isRequestedAsync, null);
          }
          else if (uiDestination is DatacenterInterop || uiDestination is FolderInterop)
          {
             task = uiVmRelocation.MoveVmInDatacenterOrFolder(
-               template, uiDestination, null, null, CmdletTaskNameListViCore.MOVE_TEMPLATE, isRequestedAsync);
+               template, uiDestination, null, null, CmdletTaskNameListViCore.MOVE_TEMPLATE, isRequestedAsync, null);
          }
 
          return task;

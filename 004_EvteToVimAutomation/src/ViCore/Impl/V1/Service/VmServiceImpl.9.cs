@@ -22,6 +22,8 @@ using EvteTo.VimAutomation.Sdk.Util10.Task;
 using Datastore = EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.Datastore;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException;
 using VirtualMachine = EvteTo.VimAutomation.ViCore.Impl.V1.Inventory.VirtualMachineImpl;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
@@ -369,9 +371,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             TryValidateNameIsUnique(name, template);
          }
-         // A minimal host is built from the template's host id only so that its root resource pool
-         // can be looked up.
-         var host = new VMHostImpl(template.HostId, "", VMHostState.Connected, false, VMHostPowerState.On, _client);
+         // The template's host is looked up so that its root resource pool can be found.
+         var host = _client.MoService.GetMoById<VMHostInterop>(template.HostId);
 
          try
          {

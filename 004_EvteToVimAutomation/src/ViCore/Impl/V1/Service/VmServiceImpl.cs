@@ -11,7 +11,6 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10.Task;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
-using EvteTo.VimAutomation.ViCore.Impl.V1.CrossCutting;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Service.Vm;
@@ -27,7 +26,6 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Cluster;
 using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.ViCore.Types.V1.VM;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
@@ -40,9 +38,13 @@ using Datastore = EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.Datas
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using VimExceptionSeverity = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity;
 using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using ManagedObjectNotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.ManagedObjectNotFound;
+using TaskInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 {
+    using VirtualDevice = EvteTo.Vim.VirtualDevice;
     public partial class VmServiceImpl : VmService
     {
         private readonly VimClient _client;

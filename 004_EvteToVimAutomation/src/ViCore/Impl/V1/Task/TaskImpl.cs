@@ -21,7 +21,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Task
    /// </summary>
    public class TaskImpl : VIObjectImpl,
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop,
-      EvteTo.VimAutomation.ViCore.Types.V1.Task,
+      EvteTo.VimAutomation.Sdk.Types.V1.Task,
       EvteTo.VimAutomation.ViCore.Types.V1.ExtensionData,
       EvteTo.VimAutomation.Client20.TaskImpl
    {
@@ -162,7 +162,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Task
       /// <summary>
       /// Cmdlet-spesific task info. Optional.
       /// </summary>
-      CmdletTaskInfo EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop.CmdletTaskInfo
+      public CmdletTaskInfo CmdletTaskInfo
       {
          // Set after construction by the cmdlet that started the task; it stays null for tasks
          // that were only fetched from the server.

@@ -6,15 +6,12 @@ using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using SDKTask = EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Types.V1;
-using EvteTo.VimAutomation.Sdk.Types.V1.Inventory;
-using EvteTo.VimAutomation.Sdk.Types.V1.Security;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Security;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
@@ -22,11 +19,15 @@ using ManagedObjectNotFound = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
 using RuntimeFault = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.RuntimeFault;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
+using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Task
 {
    internal class ViCoreTaskCoreServiceProviderImpl : ViCoreTaskCoreServiceProvider
    {
+      public delegate bool TaskResultConverterDelegate(TaskInterop task, SDKTask.TaskInfo taskInfo, out object convertedResult);
+
       private readonly List<TaskResultConverterDelegate> _taskConverterList = new List<TaskResultConverterDelegate>();
 
       /// <summary>

@@ -8,15 +8,14 @@ using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VM;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.Sdk.Types.V1;
-using EvteTo.VimAutomation.Sdk.Types.V1.Util;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Util;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Util;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.VM;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
+using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.VM
 {
@@ -100,12 +99,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VM
          // again.
          _vm = _client.InventoryService.GetVM(
             new string[] { _vmId },
-            searchType: null,
-            containerId: null,
-            viContainers: null,
-            basicOnly: true,
-            datastoreInterop: null,
-            distributedSwitchInterop: null)[0] as VirtualMachine;
+            null,
+            null,
+            null,
+            false,
+            null,
+            null)[0] as VirtualMachine;
       }
 
       public string VMId

@@ -20,43 +20,43 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VirtualDevice
       }
 
       /// <summary>
-      /// The format starts as Zeroed and changes only when the backing says otherwise. A backing
-      /// that is neither flat version keeps Zeroed.
+      /// The format starts as Thick and changes only when the backing says otherwise. A backing
+      /// that is neither flat version keeps Thick.
       /// </summary>
       internal FlatHardDiskImpl(VirtualDisk disk, string parentId, VimClient client)
          : base(disk, parentId, client)
       {
-         _storageFormat = VirtualDiskStorageFormat.Zeroed;
+         _storageFormat = VirtualDiskStorageFormat.Thick;
          var backing = disk.Backing;
          if (backing is VirtualDiskFlatVer1BackingInfo)
          {
-            // Version 1 backings only tell split or not. Split gives Thick, and a null or false
-            // flag keeps Zeroed.
+            // Version 1 backings only tell split or not. Split gives Thick2GB, and a null or false
+            // flag keeps Thick.
             if (((VirtualDiskFlatVer1BackingInfo)backing).Split != null)
             {
                if (((VirtualDiskFlatVer1BackingInfo)backing).Split.Value)
                {
-                  _storageFormat = VirtualDiskStorageFormat.Thick;
+                  _storageFormat = VirtualDiskStorageFormat.Thick2GB;
                }
             }
          }
          else if (backing is VirtualDiskFlatVer2BackingInfo)
          {
-            // Missing flags count as false, so a version 2 backing with no flags set gives Zeroed.
+            // Missing flags count as false, so a version 2 backing with no flags set gives Thick.
             bool split = ((VirtualDiskFlatVer2BackingInfo)backing).Split ?? false;
             bool thinProvisioned = ((VirtualDiskFlatVer2BackingInfo)backing).ThinProvisioned ?? false;
             bool eagerlyScrub = ((VirtualDiskFlatVer2BackingInfo)backing).EagerlyScrub ?? false;
-            // Split with thin gives Delta and split without thin gives Thick. Unsplit with thin
-            // gives Thin, then EagerlyScrub picks Eagerzeroedthick, else Zeroed. Thin wins over
+            // Split with thin gives Thin2GB and split without thin gives Thick2GB. Unsplit with thin
+            // gives Thin, then EagerlyScrub picks EagerZeroedThick, else Thick. Thin wins over
             // EagerlyScrub.
             if (split)
             {
-               _storageFormat = thinProvisioned ? VirtualDiskStorageFormat.Delta : VirtualDiskStorageFormat.Thick;
+               _storageFormat = thinProvisioned ? VirtualDiskStorageFormat.Thin2GB : VirtualDiskStorageFormat.Thick2GB;
             }
             else
             {
                _storageFormat = thinProvisioned ? VirtualDiskStorageFormat.Thin : (
-                  eagerlyScrub ? VirtualDiskStorageFormat.Eagerzeroedthick : VirtualDiskStorageFormat.Zeroed);
+                  eagerlyScrub ? VirtualDiskStorageFormat.EagerZeroedThick : VirtualDiskStorageFormat.Thick);
             }
          }
       }

@@ -83,18 +83,18 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VirtualDevice
       #region Constructors
 
       /// <summary>
-      /// Builds a disk that is attached to a VM. Persistence defaults to Independent and changes
+      /// Builds a disk that is attached to a VM. Persistence defaults to IndependentPersistent and changes
       /// only when the backing reports a disk mode that converts to a policy.
       /// </summary>
       internal HardDiskImpl(VirtualDisk disk, string parentId, VimClient client)
          : base(disk, parentId, "HardDisk", client)
       {
          _capacityKB = disk.CapacityInKB;
-         _persistence = PersistencePolicy.Independent;
+         _persistence = PersistencePolicy.IndependentPersistent;
 
          string diskMode = null;
          var backing = disk.Backing;
-         // A raw-disk version 2 backing supplies no disk mode, so these disks keep the Independent
+         // A raw-disk version 2 backing supplies no disk mode, so these disks keep the IndependentPersistent
          // default.
          if (backing is VirtualDiskRawDiskVer2BackingInfo)
          {

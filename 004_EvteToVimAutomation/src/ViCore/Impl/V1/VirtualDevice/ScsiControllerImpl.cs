@@ -27,19 +27,19 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VirtualDevice
          // none of them leaves Type at the enum's default value.
          if (scsiController is ParaVirtualSCSIController)
          {
-            _type = ScsiControllerType.ParaVirtualSCSIController;
+            _type = ScsiControllerType.ParaVirtual;
          }
          else if (scsiController is VirtualBusLogicController)
          {
-            _type = ScsiControllerType.BusLogicController;
+            _type = ScsiControllerType.VirtualBusLogic;
          }
          else if (scsiController is VirtualLsiLogicController)
          {
-            _type = ScsiControllerType.LSILogicController;
+            _type = ScsiControllerType.VirtualLsiLogic;
          }
          else if (scsiController is VirtualLsiLogicSASController)
          {
-            _type = ScsiControllerType.LSILogicSASController;
+            _type = ScsiControllerType.VirtualLsiLogicSAS;
          }
 
          // A sharing value this converter does not map yields null, and BusSharingMode then keeps

@@ -1,5 +1,4 @@
 using EvteTo.Vim;
-using EvteTo.VimAutomation.Sdk.Util10.Proxy;
 using EvteTo.VimAutomation.ViCore.Impl.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VirtualDevice;

@@ -8,6 +8,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VirtualDevice
    using EvteTo.VimAutomation.ViCore.Types.V1;
    using EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice;
    using EvteTo.VimAutomation.Sdk.Types.V1;
+   using VimClient = EvteTo.VimAutomation.ViCore.Impl.V1.VimClient;
 
    /// <summary>
    /// Wraps one VM device and builds its id and uid from the parent id plus the device key.

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Host.Networking;
-using EvteTo.VimAutomation.Sdk.Reflection.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1;
-using EvteTo.VimAutomation.Sdk.Types.V1.Host.Networking;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
@@ -14,6 +11,8 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
+using Datacenter = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Datacenter;
+using MoServiceImpl = EvteTo.VimAutomation.ViCore.Impl.V1.Service.MoServiceImpl;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking
 {

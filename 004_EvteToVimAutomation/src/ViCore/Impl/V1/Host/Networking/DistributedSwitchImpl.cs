@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Host.Networking;
-using EvteTo.VimAutomation.Sdk.Reflection.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Type;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
@@ -14,6 +11,8 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
+using Datacenter = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Datacenter;
+using MoServiceImpl = EvteTo.VimAutomation.ViCore.Impl.V1.Service.MoServiceImpl;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking
 {
@@ -24,6 +23,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking
    public class DistributedSwitchImpl : VIObjectImpl,
       DistributedSwitchInterop
    {
+      /// <summary>
+      /// The host or VM the switch was reached through (set by the service that lists it).
+      /// </summary>
+      public EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop ContextObject { get; set; }
+
       #region Fields
       private bool _isInitialized;
       private string _key;

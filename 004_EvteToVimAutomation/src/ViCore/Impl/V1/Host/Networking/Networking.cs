@@ -19,6 +19,7 @@ using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreI
 using PhysicalNic = EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.Nic.PhysicalNic;
 using HostVirtualNic = EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.Nic.HostVirtualNic;
 using VirtualSwitch = EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.VirtualSwitch;
+using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking
@@ -224,6 +225,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking
     /// </summary>
     public class VirtualSwitchImpl : VersionedObjectImpl, VirtualSwitchInterop
     {
+        /// <summary>
+        /// The host or VM the switch was reached through (set by the service that lists it).
+        /// </summary>
+        public EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop ContextObject { get; set; }
+
         private readonly string _connectionId;
         private readonly string _key;
         private readonly string _name;
@@ -429,7 +435,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking
         /// <summary>
    /// Physical characteristics of a VMHost's network.
    /// </summary>
-   public class VMHostNetworkInfoImpl : VersionedObjectImpl, VMHostNetworkInfoInterop
+   public class VMHostNetworkInfoImpl : VersionedObjectImpl, VMHostNetworkInfoInterop, EvteTo.VimAutomation.Types.VIObject
    {
       private readonly string[] _dnsAddress;
       private readonly HostVirtualNic[] _consoleNIC;

@@ -15,7 +15,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking
    /// </summary>
    public class NicTeamingVirtualPortGroupPolicyImpl : 
       VersionedObjectImpl,
-      NicTeamingVirtualPortGroupPolicyInterop
+      NicTeamingVirtualPortGroupPolicyInterop, EvteTo.VimAutomation.Types.VIObjectCore
    {
       #region properties
       readonly string _virtualPortGroupId;

@@ -11,7 +11,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Networking
    ///    Represents the Nic Teaming Virtual Switch Policy GUI element
    /// </summary>
    internal class NicTeamingVirtualSwitchPolicyImpl : VersionedObjectImpl,
-      NicTeamingVirtualSwitchPolicyInterop
+      NicTeamingVirtualSwitchPolicyInterop, EvteTo.VimAutomation.Types.VIObjectCore
    {
       #region Constructors
 

@@ -10,7 +10,6 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Profile;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Util10.Proxy;
 using EvteTo.VimAutomation.ViCore.Util10;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Profile
@@ -19,7 +18,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Profile
    /// One failing property of a compliance check, holding its name and the description of the
    /// failure.
    /// </summary>
-   public class VMHostProfileIncomplianceElementImpl : EvteTo.VimAutomation.ViCore.Util10.VersionedObjectImpl, VMHostProfileIncomplianceElementInterop
+   public class VMHostProfileIncomplianceElementImpl : EvteTo.VimAutomation.ViCore.Util10.VersionedObjectImpl, VMHostProfileIncomplianceElementInterop, EvteTo.VimAutomation.Types.VIObjectCore
    {
       public string PropertyName
       {

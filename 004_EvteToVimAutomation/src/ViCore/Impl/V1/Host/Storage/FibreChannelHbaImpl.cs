@@ -8,7 +8,6 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
-using EvteTo.VimAutomation.ViCore.Util10.Proxy;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage
 {

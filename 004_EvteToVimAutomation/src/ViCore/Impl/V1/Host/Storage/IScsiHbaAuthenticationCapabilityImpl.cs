@@ -78,5 +78,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage
          // of the text.
          return String.Format("IScsiHbaAuthenticationCapability - Chap:{0}, Krb5:{1}, Spkm:{2}, Srp:{3}", Chap, Krb5, Spkm, Srp);
       }
+
+      /// <summary>
+      /// This object has no server uid, so asking for one throws.
+      /// </summary>
+      string Sdk.Types.V1.VIObjectCore.Uid
+      {
+         get { throw new NotSupportedException(); }
+      }
    }
 }

@@ -69,5 +69,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage
          // alike.
          return String.Format("Chap:{0}", ChapType);
       }
+
+      /// <summary>
+      /// This object has no server uid, so asking for one throws.
+      /// </summary>
+      string Sdk.Types.V1.VIObjectCore.Uid
+      {
+         get { throw new NotSupportedException(); }
+      }
    }
 }

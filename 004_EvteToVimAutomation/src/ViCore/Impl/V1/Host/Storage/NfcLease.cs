@@ -3,9 +3,15 @@ using System.Threading;
 using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage
 {
+   /// <summary>
+   /// Work done while an NFC lease is held (see NfcLease.RunNfcLeaseTask).
+   /// </summary>
+   internal delegate void NfcLeaseTask(NfcLease lease);
+
    /// <summary>
    /// Client-side driver for a server HTTP NFC lease: wait until it leaves Initializing, renew it
    /// on a background thread while a task runs, then complete or abort it. The State member names

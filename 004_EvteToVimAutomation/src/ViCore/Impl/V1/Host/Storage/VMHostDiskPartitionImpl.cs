@@ -102,17 +102,17 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage
          _endSector = endSector;
 
          // Matches the server's partition type strings exactly, case included; null or any
-         // unlisted value becomes OTHER.
+         // unlisted value becomes Unknown.
          switch (type)
          {
-            case "none": _type = VMHostDiskPartitionType.NONE; break;
-            case "extended": _type = VMHostDiskPartitionType.EXTENDED; break;
-            case "linuxNative": _type = VMHostDiskPartitionType.LINUX_NATIVE; break;
-            case "linuxSwap": _type = VMHostDiskPartitionType.LINUX_SWAP; break;
-            case "ntfs": _type = VMHostDiskPartitionType.NTFS; break;
-            case "vmfs": _type = VMHostDiskPartitionType.VMFS; break;
-            case "vmkDiagnostic": _type = VMHostDiskPartitionType.VMKDIAGNOSTIC; break;
-            default: _type = VMHostDiskPartitionType.OTHER; break;
+            case "none": _type = VMHostDiskPartitionType.None; break;
+            case "extended": _type = VMHostDiskPartitionType.Extended; break;
+            case "linuxNative": _type = VMHostDiskPartitionType.LinuxNative; break;
+            case "linuxSwap": _type = VMHostDiskPartitionType.LinuxSwap; break;
+            case "ntfs": _type = VMHostDiskPartitionType.Ntfs; break;
+            case "vmfs": _type = VMHostDiskPartitionType.Vmfs; break;
+            case "vmkDiagnostic": _type = VMHostDiskPartitionType.VmkDiagnostic; break;
+            default: _type = VMHostDiskPartitionType.Unknown; break;
          }
 
          _connectionId = client.ConnectionId;

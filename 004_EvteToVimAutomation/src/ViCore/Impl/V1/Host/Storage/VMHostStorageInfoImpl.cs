@@ -17,6 +17,7 @@ using EvteTo.VimAutomation.ViCore.Impl.V1.Service;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage.Scsi;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
+using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage
 {
@@ -28,7 +29,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage
     /// </summary>
     public class VMHostStorageInfoImpl :
         VersionedObjectImpl,
-        VMHostStorageInfoInterop
+        VMHostStorageInfoInterop, EvteTo.VimAutomation.Types.VIObject
     {
         #region Private fields
 

@@ -4,7 +4,6 @@ using EvteTo.Vim;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.VMStartPolicy;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Nodes;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.VMStartPolicy;
 using EvteTo.VimAutomation.ViCore.Util10;
@@ -168,7 +167,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.VMStartPolicy
         {
             // Assumes the connectivity service is the concrete ConnectivityServiceImpl; any other
             // implementation makes this cast throw.
-            VimClient vimClient = ((Impl.V1.Service.ConnectivityServiceImpl)((VMHostStartPolicyInterop)this).Client.ConnectivityService).ViNetClient;
+            EvteTo.Vim.VimClient vimClient = ((Impl.V1.Service.ConnectivityServiceImpl)((VMHostStartPolicyInterop)this).Client.ConnectivityService).ViNetClient;
             HostAutoStartManager autoStartMgr = new HostAutoStartManager(vimClient, _hostAutoStartManagerMoRef);
             try
             {

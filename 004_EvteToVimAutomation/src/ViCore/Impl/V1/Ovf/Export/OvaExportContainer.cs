@@ -13,6 +13,7 @@ using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Hashing;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Tar;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
+using FileInfo = System.IO.FileInfo;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Export
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using EvteTo.Vim;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Utils;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
@@ -13,6 +12,7 @@ using EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Tar;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
+using FileInfo = System.IO.FileInfo;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Import
 {   

@@ -26,6 +26,9 @@ using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimExceptio
 using VirtualDisk = EvteTo.Vim.VirtualDisk;
 using VirtualDiskStorageFormat = EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice.VirtualDiskStorageFormat;
 using VirtualMachine = EvteTo.Vim.VirtualMachine;
+using ClientSideTaskImpl = EvteTo.VimAutomation.ViCore.Util10.Task.ClientSideTaskImpl;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service.Vm
 {
@@ -372,12 +375,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service.Vm
                   new StandardErrorCallback((ErrorHandler)null).SetTerminatingType(new[] { typeof(Exception) })))
                {
                   clusters = vm.Client.InventoryService.GetCluster(
-                       containerList: null,
-                       nameList: null,
-                       parentList: null,
-                       recurse: true,
-                       vmHosts: null,
-                       vms: new[] { vm }
+                       null,
+                       null,
+                       null,
+                       true,
+                       null,
+                       new[] { vm }
                   );
                }
 
@@ -414,15 +417,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service.Vm
                   new StandardErrorCallback((ErrorHandler)null).SetTerminatingType(new[] { typeof(Exception) })))
                {
                   hosts = vm.Client.InventoryService.GetVMHost(
-                       nameList: null,
-                       macList: null,
-                       parentList: null,
-                       recurse: true,
-                       datastoreList: null,
-                       connectionStateList: null,
-                       resourcePoolList: null,
-                       vmList: new[] { vm },
-                       dvSwitchList: null
+                       null,
+                       null,
+                       null,
+                       true,
+                       null,
+                       null,
+                       null,
+                       new[] { vm },
+                       null
                   );
                }
 
@@ -465,12 +468,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service.Vm
             new StandardErrorCallback((ErrorHandler)null).SetTerminatingType(new[] { typeof(Exception) })))
          {
             clusters = vm.Client.InventoryService.GetCluster(
-               containerList: null,
-               nameList: null,
-               parentList: null,
-               recurse: true,
-               vmHosts: null,
-               vms: new[] {vm}
+               null,
+               null,
+               null,
+               true,
+               null,
+               new[] {vm}
             );
          }
 

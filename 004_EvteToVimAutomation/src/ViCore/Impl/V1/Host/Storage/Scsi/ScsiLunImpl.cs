@@ -14,6 +14,7 @@ using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
 using EvteTo.VimAutomation.ViCore.Util10.Common;
 using VMVim = EvteTo.Vim;
+using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage.Scsi
 {

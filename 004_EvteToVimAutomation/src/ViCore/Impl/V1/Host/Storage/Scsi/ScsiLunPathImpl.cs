@@ -2,13 +2,13 @@ using System;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Impl.Resources;
-using EvteTo.VimAutomation.ViCore.Impl.V1.Host.Iscsi;
 using EvteTo.VimAutomation.ViCore.Impl.V1.Util;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage.Scsi;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage.Scsi;
 using EvteTo.VimAutomation.ViCore.Util10;
 using VMVim = EvteTo.Vim;
+using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage.Scsi
 {
