@@ -73,6 +73,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1
       // From 5.0 on.
       V50 = Api5_0,
       Vim50 = V50,
+      Vim50u1 = V50,
       ClassicAgentRemoval = V50
    }
 

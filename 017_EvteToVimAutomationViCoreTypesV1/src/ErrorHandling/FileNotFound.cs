@@ -11,7 +11,7 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
     public class FileNotFound : FileFault
     {
         // Constructors
-        public FileNotFound(string errorId, VimException.ErrorCategory errorCategory, string message, VimException.VimExceptionSeverity severity, object targetObject, Exception innerException, string recommendedAction, string connectionId, string dynamicType, List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage, string file ) 
+        public FileNotFound(string errorId, VimException.ErrorCategory errorCategory, string message, VimException.VimExceptionSeverity severity = VimException.VimExceptionSeverity.Error, object targetObject = null, Exception innerException = null, string recommendedAction = null, string connectionId = null, string dynamicType = null, List<object> dynamicPropertyInternal = null, VimException.MethodFault faultCause = null, List<VimException.LocalizableMessage> faultMessage = null, string file = null ) 
             : base(errorId,errorCategory,message,severity,targetObject,innerException,recommendedAction,connectionId,dynamicType,dynamicPropertyInternal,faultCause,faultMessage,file)
         {
         }

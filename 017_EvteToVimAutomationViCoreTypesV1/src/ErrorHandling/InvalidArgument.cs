@@ -20,18 +20,18 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
         public InvalidArgument
         (
             string errorId,
-            VimException.ErrorCategory errorCategory,
-            string message,
-            VimException.VimExceptionSeverity severity,
-            object targetObject,
-            Exception innerException,
-            string recommendedAction,
-            string connectionId,
-            System.String dynamicType,
-            System.Collections.Generic.List<System.Object> dynamicPropertyInternal,
-            VimException.MethodFault faultCause,
-            System.Collections.Generic.List<VimException.LocalizableMessage> faultMessage,
-            System.String invalidProperty
+            VimException.ErrorCategory errorCategory = VimException.ErrorCategory.InvalidArgument,
+            string message = null,
+            VimException.VimExceptionSeverity severity = VimException.VimExceptionSeverity.Error,
+            object targetObject = null,
+            Exception innerException = null,
+            string recommendedAction = null,
+            string connectionId = null,
+            System.String dynamicType = null,
+            System.Collections.Generic.List<System.Object> dynamicPropertyInternal = null,
+            VimException.MethodFault faultCause = null,
+            System.Collections.Generic.List<VimException.LocalizableMessage> faultMessage = null,
+            System.String invalidProperty = null
         )
             : base(
                 errorId,
@@ -257,15 +257,15 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
             string errorId,
             VimException.ErrorCategory errorCategory,
             string message,
-            VimException.VimExceptionSeverity severity,
-            object targetObject,
-            Exception innerException,
-            string recommendedAction,
-            string connectionId,
-            System.String dynamicType,
-            System.Collections.Generic.List<System.Object> dynamicPropertyInternal,
-            VimException.MethodFault faultCause,
-            System.Collections.Generic.List<VimException.LocalizableMessage> faultMessage
+            VimException.VimExceptionSeverity severity = VimException.VimExceptionSeverity.Error,
+            object targetObject = null,
+            Exception innerException = null,
+            string recommendedAction = null,
+            string connectionId = null,
+            System.String dynamicType = null,
+            System.Collections.Generic.List<System.Object> dynamicPropertyInternal = null,
+            VimException.MethodFault faultCause = null,
+            System.Collections.Generic.List<VimException.LocalizableMessage> faultMessage = null
         )
             : base(
                 errorId,

@@ -16,7 +16,7 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
         /// <summary>
         /// Pure pass-through to the runtime fault constructor.
         /// </summary>
-        public NotSupported(string errorId, ErrorCategory errorCategory, string message, VimExceptionSeverity severity, object targetObject, Exception innerException, string recommendedAction, string connectionId, string dynamicType, List<object> dynamicPropertyInternal, MethodFault faultCause, List<LocalizableMessage> faultMessage) 
+        public NotSupported(string errorId, ErrorCategory errorCategory, string message, VimExceptionSeverity severity = VimExceptionSeverity.Error, object targetObject = null, Exception innerException = null, string recommendedAction = null, string connectionId = null, string dynamicType = null, List<object> dynamicPropertyInternal = null, MethodFault faultCause = null, List<LocalizableMessage> faultMessage = null) 
             : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
         {
         }

@@ -30,7 +30,7 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling
       /// <summary>
       /// Creates an instance of <see cref="VmBlockedByQuestionException"/> class.
       /// </summary>
-      public VmBlockedByQuestionException(string errorId, VimException.ErrorCategory errorCategory, string message, VimException.VimExceptionSeverity severity, object targetObject, Exception innerException, string recommendedAction, string connectionId, string vmId, string questionId, string dynamicType, List<object> dynamicPropertyInternal, VimException.MethodFault faultCause, List<VimException.LocalizableMessage> faultMessage)
+      public VmBlockedByQuestionException(string errorId, VimException.ErrorCategory errorCategory, string message, VimException.VimExceptionSeverity severity = VimException.VimExceptionSeverity.Error, object targetObject = null, Exception innerException = null, string recommendedAction = null, string connectionId = null, string vmId = null, string questionId = null, string dynamicType = null, List<object> dynamicPropertyInternal = null, VimException.MethodFault faultCause = null, List<VimException.LocalizableMessage> faultMessage = null)
          : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId, dynamicType, dynamicPropertyInternal, faultCause, faultMessage)
       {
           // Stored unchecked, so a null or empty id passes straight through to callers of VmId.

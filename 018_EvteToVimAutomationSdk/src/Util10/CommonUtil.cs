@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Management.Automation;
@@ -9,6 +10,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
@@ -23,7 +25,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// <summary>
       /// True for null, an empty string and an empty collection or sequence.
       /// </summary>
-      public static bool IsEmpty(object obj)
+      public static bool IsEmpty(this object obj)
       {
          if (obj == null)
          {
@@ -82,7 +84,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          return result;
       }
 
-      public static List<TTo> UpcastList<TFrom, TTo>(IEnumerable<TFrom> list)
+      public static List<TTo> UpcastList<TFrom, TTo>(this IEnumerable<TFrom> list)
       {
          if (list == null)
          {
@@ -108,12 +110,24 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          }
       }
 
-      public static T[] CollectStreamToArray<T>(IEnumerable<T> stream)
+      public static IEnumerable<TTo> DowncastStream<TFrom, TTo>(this IEnumerable<TFrom> stream)
+      {
+         if (stream == null)
+         {
+            yield break;
+         }
+         foreach (TFrom item in stream)
+         {
+            yield return item == null ? default(TTo) : (TTo)(object)item;
+         }
+      }
+
+      public static T[] CollectStreamToArray<T>(this IEnumerable<T> stream)
       {
          return stream == null ? new T[0] : stream.ToArray();
       }
 
-      public static List<T> CollectStreamToList<T>(IEnumerable<T> stream)
+      public static List<T> CollectStreamToList<T>(this IEnumerable<T> stream)
       {
          return stream == null ? new List<T>() : stream.ToList();
       }
@@ -138,7 +152,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          return new List<T> { element };
       }
 
-      public static List<T> ConvertToList<T>(IEnumerable<T> items)
+      public static List<T> ConvertToList<T>(this IEnumerable<T> items)
       {
          return items == null ? new List<T>() : new List<T>(items);
       }
@@ -185,7 +199,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// <summary>
       /// The enum value of T whose name equals the name of the given value (case ignored).
       /// </summary>
-      public static T ConvertEnumNameBased<T>(object value)
+      public static T ConvertEnumNameBased<T>(this object value)
       {
          Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
          if (value == null)
@@ -201,6 +215,24 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       }
 
       /// <summary>
+      /// The "major.minor" number at the start of a server API version ("4.1", "5.0 U1" ...).
+      /// </summary>
+      public static float ParseViApiVersion(string apiVersion)
+      {
+         Match match = Regex.Match(apiVersion ?? string.Empty, @"^\s*\d+(\.\d+)?");
+         if (!match.Success)
+         {
+            throw new FormatException(string.Format("'{0}' is no API version.", apiVersion));
+         }
+         return float.Parse(match.Value, NumberStyles.Float, CultureInfo.InvariantCulture);
+      }
+
+      public static decimal ConvertMBToKB(this decimal megabytes)
+      {
+         return megabytes * 1024;
+      }
+
+      /// <summary>
       /// The allowed value equal to the given one (case ignored); null when none.
       /// </summary>
       public static string GetMatchingString(IEnumerable<string> allowedValues, string value)
@@ -208,7 +240,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          return allowedValues.FirstOrDefault(allowed => string.Equals(allowed, value, StringComparison.OrdinalIgnoreCase));
       }
 
-      public static string ConvertSecureStringToString(SecureString secureString)
+      public static string ConvertSecureStringToString(this SecureString secureString)
       {
          if (secureString == null)
          {
@@ -286,7 +318,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// The items whose named property matches any of the patterns (wildcards, case ignored);
       /// all items when no pattern is given.
       /// </summary>
-      public static IEnumerable<T> FilterStream<T>(IEnumerable<T> stream, string propertyName, IEnumerable<string> patterns, bool exactMatch = false)
+      public static IEnumerable<T> FilterStream<T>(this IEnumerable<T> stream, string propertyName, IEnumerable<string> patterns, bool exactMatch = false)
       {
          if (stream == null)
          {
@@ -312,7 +344,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// The items whose field matches any of the patterns; every pattern that matches nothing is
       /// reported as an error with the message notFoundMessage gives (when given).
       /// </summary>
-      public static IEnumerable<T> FilterStream<T>(IEnumerable<T> stream, ItemFilterField<T> field, IEnumerable<string> patterns,
+      public static IEnumerable<T> FilterStream<T>(this IEnumerable<T> stream, ItemFilterField<T> field, IEnumerable<string> patterns,
          Func<string, string> notFoundMessage = null)
       {
          List<T> items = stream == null ? new List<T>() : stream.ToList();
@@ -346,7 +378,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// The items for which every field matches one of its patterns (fields without patterns
       /// match all).
       /// </summary>
-      public static IEnumerable<T> FilterStream<T>(IEnumerable<T> stream, params ItemFilterField<T>[] fields)
+      public static IEnumerable<T> FilterStream<T>(this IEnumerable<T> stream, params ItemFilterField<T>[] fields)
       {
          List<T> items = stream == null ? new List<T>() : stream.ToList();
          foreach (ItemFilterField<T> field in fields)
@@ -359,6 +391,88 @@ namespace EvteTo.VimAutomation.Sdk.Util10
             items = items.Where(item => MatchAny(matchers, field.GetValue(item))).ToList();
          }
          return items;
+      }
+
+      /// <summary>
+      /// Builds a T from each retrieved object content (Obj and PropSet) whose object is a T or of a
+      /// type derived from it: the object reference goes to MoRef and each property value to the
+      /// property of T at the same path (names case ignored). Null for a null list.
+      /// </summary>
+      public static List<T> DeserializeToBase<T>(IEnumerable contentList) where T : new()
+      {
+         if (contentList == null)
+         {
+            return null;
+         }
+         List<T> result = new List<T>();
+         foreach (object content in contentList)
+         {
+            object moRef = GetPropertyValue(content, "Obj");
+            string typeName = GetPropertyValue(moRef, "Type") as string;
+            if (content == null || !IsOfType(typeof(T), typeName))
+            {
+               continue;
+            }
+            T item = new T();
+            SetPropertyPath(item, "MoRef", moRef);
+            IEnumerable propSet = GetPropertyValue(content, "PropSet") as IEnumerable;
+            if (propSet != null)
+            {
+               foreach (object property in propSet)
+               {
+                  SetPropertyPath(item, GetPropertyValue(property, "Name") as string, GetPropertyValue(property, "Val"));
+               }
+            }
+            result.Add(item);
+         }
+         return result;
+      }
+
+      private static bool IsOfType(Type baseType, string typeName)
+      {
+         if (string.IsNullOrEmpty(typeName))
+         {
+            return true;
+         }
+         Type type = baseType.Assembly.GetType(baseType.Namespace + "." + typeName, false, true);
+         return type != null ? baseType.IsAssignableFrom(type) : string.Equals(baseType.Name, typeName, StringComparison.OrdinalIgnoreCase);
+      }
+
+      private static void SetPropertyPath(object target, string path, object value)
+      {
+         if (string.IsNullOrEmpty(path))
+         {
+            return;
+         }
+         string[] names = path.Split('.');
+         for (int i = 0; target != null && i < names.Length; i++)
+         {
+            PropertyInfo property = target.GetType().GetProperty(names[i], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            if (property == null || !property.CanWrite)
+            {
+               return;
+            }
+            if (i < names.Length - 1)
+            {
+               object next = property.GetValue(target, null);
+               if (next == null && !property.PropertyType.IsAbstract && property.PropertyType.GetConstructor(Type.EmptyTypes) != null)
+               {
+                  next = Activator.CreateInstance(property.PropertyType);
+                  property.SetValue(target, next, null);
+               }
+               target = next;
+               continue;
+            }
+            Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+            if (value != null && !type.IsInstanceOfType(value))
+            {
+               value = type.IsEnum ? Enum.Parse(type, value.ToString(), true) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+            }
+            if (value != null || !property.PropertyType.IsValueType || Nullable.GetUnderlyingType(property.PropertyType) != null)
+            {
+               property.SetValue(target, value, null);
+            }
+         }
       }
 
       private static object GetPropertyValue(object item, string propertyName)

@@ -17,4 +17,8 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.EsxTop
    public interface DynamicDataInterop
    {
    }
+
+   public interface TopologyInfoInterop : TopologyInfo
+   {
+   }
 }

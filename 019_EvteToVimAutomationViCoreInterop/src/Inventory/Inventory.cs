@@ -40,6 +40,10 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Inventory
 
    public interface VirtualMachineInterop : VirtualMachine, InventoryItemInterop
    {
+      /// <summary>
+      /// Datastore path of the VM's configuration (.vmx) file.
+      /// </summary>
+      string ConfigurationFile { get; }
    }
 
    public interface VMHostInterop : VMHost, InventoryItemInterop, VIContainerInterop

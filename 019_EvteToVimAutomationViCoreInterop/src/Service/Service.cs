@@ -235,7 +235,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
       Dictionary<string, List<Dictionary<string, object>>> GetEsxTopTopologyInfo(string[] topologyList);
       Dictionary<string, List<Dictionary<string, object>>> GetEsxTopCounterValue(string[] counterList);
       TopologyInfo CreateTopologyInfo(string topologyName);
-      DynamicData CreateDynamicDataObject();
+      EvteTo.VimAutomation.ViCore.Interop.V1.EsxTop.DynamicDataInterop CreateDynamicDataObject();
       CounterValue CreateCounterValue(string counterName);
    }
 
@@ -369,7 +369,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop NewVirtualCDDrive(VirtualMachineInterop vm, string isoPath, string hostDevice, bool startConnected, bool isRequestedAsync);
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop SetVirtualCDDrive(CDDriveInterop cd, string isoPath, string hostDevice, bool? startConnected, bool? connected, bool? noMedia, bool isRequestedAsync);
       HardDiskInterop[] VerifyHardDiskOwner(string vmId, IList<HardDiskInterop> diskList);
-      IEnumerable<HardDiskInterop> GetVirtualHardDisk(IEnumerable<string> parentUidList, IEnumerable<string> dnFilterList, string[] idFilterList, IList<DatastoreInterop> datastore, IList<string> datastorePath, IList<DatastoreItemInterop> datastoreItem, IList<DiskType> diskTypeFilterList, string[] nameFilter);
+      IEnumerable<HardDiskInterop> GetVirtualHardDisk(IEnumerable<string> parentUidList, IEnumerable<string> dnFilterList = null, string[] idFilterList = null, IList<DatastoreInterop> datastore = null, IList<string> datastorePath = null, IList<DatastoreItemInterop> datastoreItem = null, IList<DiskType> diskTypeFilterList = null, string[] nameFilter = null);
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop NewVirtualHardDisk(VirtualMachineInterop vm, StorageResourceInterop storage, long sizeKB, PersistencePolicy persistence, DiskType diskType, VirtualDiskStorageFormat? storageFormat, string deviceName, ScsiControllerInterop scsiController, bool isRequestedAsync, AdvancedOption[] options);
       HardDiskInterop NewVirtualHardDisk(VirtualMachineInterop vm, string diskPath, PersistencePolicy persistence, ScsiControllerInterop scsiController, bool isRequestedAsync);
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop SetVirtualHardDisk(HardDiskInterop hardDisk, long? sizeKB, PersistencePolicy? persistence, VirtualMachineInterop helperVM, string partition, string hostUserName, SecureString hostPassword, string guestUserName, SecureString guestPassword, int toolsWaitSeconds, bool inflate, DatastoreInterop datastore, VirtualDiskStorageFormat? storageFormat, ScsiControllerInterop scsiController, bool zeroOut, bool resizeGuestPartition, bool isRequestedAsync);

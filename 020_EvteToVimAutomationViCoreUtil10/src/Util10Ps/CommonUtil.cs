@@ -49,6 +49,15 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps
       }
 
       /// <summary>
+      /// As above, with the field given by its getter.
+      /// </summary>
+      public static IEnumerable<T> FilterStream<T>(IEnumerable<T> stream, System.Func<T, string> field,
+         IEnumerable<string> patterns, System.Func<string, string> notFoundMessage)
+      {
+         return SdkCommonUtil.FilterStream(stream, new SdkCommonUtil.ItemFilterField<T>(field), patterns, notFoundMessage);
+      }
+
+      /// <summary>
       /// The items for which every field matches one of its patterns.
       /// </summary>
       public static IEnumerable<T> FilterStream<T>(IEnumerable<T> stream, params SdkCommonUtil.ItemFilterField<T>[] fields)

@@ -59,7 +59,7 @@ namespace EvteTo.Vim
    {
       public bool AdmissionControlEnabled { get; set; }
       public ClusterDasVmSettings DefaultVmSettings { get; set; }
-      public bool Enabled { get; set; }
+      public bool? Enabled { get; set; }
       public int FailoverLevel { get; set; }
       public OptionValue[] Option { get; set; }
    }
@@ -101,7 +101,7 @@ namespace EvteTo.Vim
    public class ClusterDrsConfigInfo : DynamicData
    {
       public DrsBehavior DefaultVmBehavior { get; set; }
-      public bool Enabled { get; set; }
+      public bool? Enabled { get; set; }
       public OptionValue[] Option { get; set; }
    }
    public class ClusterDrsFaults : DynamicData

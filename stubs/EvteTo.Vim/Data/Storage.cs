@@ -85,7 +85,7 @@ namespace EvteTo.Vim
    }
    public class HostDiskPartitionBlockRange : DynamicData
    {
-      public int Partition { get; set; }
+      public int? Partition { get; set; }
       public string Type { get; set; }
    }
    public class HostDiskPartitionInfo : DynamicData

@@ -75,6 +75,16 @@ namespace EvteTo.Vim.Server
          return new[] { Make<VmfsDatastoreOption>("info", Make<VmfsDatastoreBaseOption>("layout", layout, "vmfsExtent", Make<HostScsiDiskPartition>("diskName", name, "partition", 1)), "spec", spec) };
       }
 
+      /// <summary>The host's disks that hold no VMFS volume (for a new datastore or to extend the given one).</summary>
+      internal HostScsiDisk[] HostDatastoreSystem_QueryAvailableDisksForVmfs(HostDatastoreSystem dss, ManagedObjectReference datastore)
+      {
+         var host = HostOf(dss);
+         if (datastore != null) Get<Datastore>(datastore);
+         var ss = (HostStorageSystem)Get(host.ConfigManager.StorageSystem);
+         return (ss.StorageDeviceInfo.ScsiLun ?? new ScsiLun[0]).OfType<HostScsiDisk>()
+            .Where(d => !_vmfsDisks.Contains(host.MoRef.Value + "/" + d.CanonicalName)).ToArray();
+      }
+
       internal ManagedObjectReference HostDatastoreSystem_CreateNasDatastore(HostDatastoreSystem dss, HostNasVolumeSpec spec)
       {
          var host = HostOf(dss);

@@ -266,9 +266,11 @@ namespace EvteTo.Vim.Server
          var e = Make<Event>("key", _events.Count + 1, "chainId", _events.Count + 1, "createdTime", DateTime.UtcNow, "userName", _caller == null ? null : _caller.UserName, "fullFormattedMessage", message);
          _events.Add(e);
          _eventEntity[e] = entity;
+         _eventText[e] = (_caller == null ? "" : _caller.UserName + ": ") + message;
       }
 
       private readonly Dictionary<Event, ManagedObjectReference> _eventEntity = new Dictionary<Event, ManagedObjectReference>();
+      private readonly Dictionary<Event, string> _eventText = new Dictionary<Event, string>();
       private readonly Dictionary<ManagedObjectReference, int> _collectorPage = new Dictionary<ManagedObjectReference, int>();
       private readonly Dictionary<ManagedObjectReference, int> _collectorPos = new Dictionary<ManagedObjectReference, int>();
 

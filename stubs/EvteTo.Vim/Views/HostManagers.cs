@@ -67,6 +67,7 @@ namespace EvteTo.Vim
       public ManagedObjectReference CreateNasDatastore(HostNasVolumeSpec spec) { return this.Invoke<ManagedObjectReference>("CreateNasDatastore", spec); }
       public ManagedObjectReference CreateVmfsDatastore(VmfsDatastoreCreateSpec spec) { return this.Invoke<ManagedObjectReference>("CreateVmfsDatastore", spec); }
       public VmfsDatastoreOption[] QueryVmfsDatastoreCreateOptions(string devicePath, int? vmfsMajorVersion) { return this.Invoke<VmfsDatastoreOption[]>("QueryVmfsDatastoreCreateOptions", devicePath, vmfsMajorVersion); }
+      public HostScsiDisk[] QueryAvailableDisksForVmfs(ManagedObjectReference datastore) { return this.Invoke<HostScsiDisk[]>("QueryAvailableDisksForVmfs", datastore); }
       public void RemoveDatastore(ManagedObjectReference datastore) { this.Invoke<object>("RemoveDatastore", datastore); }
       public void UpdateLocalSwapDatastore(ManagedObjectReference datastore) { this.Invoke<object>("UpdateLocalSwapDatastore", datastore); }
    }

@@ -190,6 +190,16 @@ namespace EvteTo.Vim
       public VirtualMachineConfigOption QueryConfigOption(string key, ManagedObjectReference host) { return this.Invoke<VirtualMachineConfigOption>("QueryConfigOption", key, host); }
    }
 
+   public partial class DiagnosticManager : ViewBase
+   {
+      public DiagnosticManager() { }
+      public DiagnosticManager(VimClient client, ManagedObjectReference moRef) : base(client, moRef) { }
+
+      public DiagnosticManagerLogDescriptor[] QueryDescriptions(ManagedObjectReference host) { return this.Invoke<DiagnosticManagerLogDescriptor[]>("QueryDescriptions", host); }
+      public DiagnosticManagerLogHeader BrowseDiagnosticLog(ManagedObjectReference host, string key, int? start, int? lines) { return this.Invoke<DiagnosticManagerLogHeader>("BrowseDiagnosticLog", host, key, start, lines); }
+      public ManagedObjectReference GenerateLogBundles_Task(bool includeDefault, ManagedObjectReference[] host) { return this.InvokeTask("GenerateLogBundles", includeDefault, host); }
+   }
+
    public partial class EventManager : ViewBase
    {
       public EventManager() { }

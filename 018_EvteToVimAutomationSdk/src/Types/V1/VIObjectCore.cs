@@ -25,6 +25,11 @@ namespace EvteTo.VimAutomation.Sdk.Types.V1
    public interface VIObject : VIObjectCore, NamedObject
    {
       string Id { get; }
+
+      /// <summary>
+      /// The same name as NamedObject.Name unless an object gives its own.
+      /// </summary>
+      new string Name { get { return ((NamedObject)this).Name; } }
    }
 
    /// <summary>

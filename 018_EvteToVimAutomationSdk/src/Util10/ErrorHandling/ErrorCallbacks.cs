@@ -77,13 +77,15 @@ namespace EvteTo.VimAutomation.Sdk.Util10.ErrorHandling
    /// <summary>
    /// Rule-based callback: first changes the severity of errors of the transformation types, then
    /// collects the errors of the collected types (or error ids), throws those of the terminating
-   /// types and gives the rest to the handler (if any); what none of these takes goes down the stack.
+   /// types and gives the rest to the handler (if any); what none of these takes goes down the stack,
+   /// and so do collected errors of the pass-through types.
    /// </summary>
    public class StandardErrorCallback : ErrorCallback
    {
       private readonly ErrorHandler _handler;
       private readonly List<Type> _terminatingTypes = new List<Type>();
       private readonly List<Type> _collectedTypes = new List<Type>();
+      private readonly List<Type> _passThroughTypes = new List<Type>();
       private readonly List<string> _collectedErrorIds = new List<string>();
       private readonly List<KeyValuePair<Type, VimExceptionSeverity>> _transformations = new List<KeyValuePair<Type, VimExceptionSeverity>>();
       private readonly List<VimException> _collectedErrors = new List<VimException>();
@@ -117,6 +119,15 @@ namespace EvteTo.VimAutomation.Sdk.Util10.ErrorHandling
       }
 
       /// <summary>
+      /// Collected errors of these types also go on down the stack.
+      /// </summary>
+      public StandardErrorCallback SetPassThroughType(params Type[] types)
+      {
+         _passThroughTypes.AddRange(types);
+         return this;
+      }
+
+      /// <summary>
       /// Collects the errors with these error ids.
       /// </summary>
       public StandardErrorCallback SetCollectedVimType(params string[] errorIds)
@@ -146,13 +157,27 @@ namespace EvteTo.VimAutomation.Sdk.Util10.ErrorHandling
             {
                _collectedErrors.Add(ex);
             }
-            return true;
+            return !_passThroughTypes.Any(type => type.IsInstanceOfType(ex));
          }
          if (_terminatingTypes.Any(type => type.IsInstanceOfType(ex)))
          {
             throw ex;
          }
          return _handler != null && _handler(ex);
+      }
+   }
+
+   /// <summary>
+   /// The destination of a move does not exist.
+   /// </summary>
+   [Serializable]
+   public class DestinationNotFoundException : VimException
+   {
+      public DestinationNotFoundException(string errorId, ErrorCategory errorCategory, string message,
+         VimExceptionSeverity severity = VimExceptionSeverity.Error, object targetObject = null,
+         Exception innerException = null, string recommendedAction = null, string connectionId = null)
+         : base(errorId, errorCategory, message, severity, targetObject, innerException, recommendedAction, connectionId)
+      {
       }
    }
 

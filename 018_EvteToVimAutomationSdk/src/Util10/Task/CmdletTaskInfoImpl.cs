@@ -27,5 +27,5 @@ namespace EvteTo.VimAutomation.Sdk.Util10.Task
    /// <summary>
    /// Gives the cmdlet information to attach to a task when it is created.
    /// </summary>
-   public delegate CmdletTaskInfo CmdletTaskInfoProvider(TaskInterop task);
+   public delegate CmdletTaskInfo CmdletTaskInfoProvider(EvteTo.VimAutomation.Sdk.Types.V1.Task task);
 }

@@ -3,7 +3,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;
 
 namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking
 {
-   public interface DistributedPortGroupInterop : DistributedPortGroup, VIObjectInterop, ExtensionData
+   public interface DistributedPortGroupInterop : DistributedPortGroup, VIObjectInterop, ExtensionData, VirtualPortGroupBaseInterop
    {
    }
 
@@ -27,7 +27,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking
    {
    }
 
-   public interface VirtualPortGroupInterop : VirtualPortGroup, ExtensionData, VIObjectCoreInterop
+   public interface VirtualPortGroupInterop : VirtualPortGroup, ExtensionData, VIObjectCoreInterop, VirtualPortGroupBaseInterop
    {
    }
 
@@ -46,5 +46,9 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking
 
    public interface VirtualSwitchBaseInterop : VirtualSwitchBase
    {
+      /// <summary>
+      /// The host or VM the switch was reached through.
+      /// </summary>
+      VIObjectInterop ContextObject { get; set; }
    }
 }

@@ -35,6 +35,11 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Task
          get { return _taskInfo.Result; }
       }
 
+      public object Error
+      {
+         get { return _taskInfo.Error; }
+      }
+
       public string DescriptionId
       {
          get { return _taskInfo.DescriptionId; }

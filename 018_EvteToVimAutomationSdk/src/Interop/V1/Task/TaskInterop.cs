@@ -52,6 +52,11 @@ namespace EvteTo.VimAutomation.Sdk.Interop.V1.Task
 
       object Result { get; }
 
+      /// <summary>
+      /// The server's fault of a failed task.
+      /// </summary>
+      object Error { get; }
+
       string DescriptionId { get; }
 
       TaskState State { get; }

@@ -62,6 +62,28 @@ namespace EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException
       {
          get { return _connectionId; }
       }
+
+      /// <summary>
+      /// The error's message, by its error id.
+      /// </summary>
+      public VimErrorMessage ErrorMessage
+      {
+         get { return new VimErrorMessage(_errorId); }
+      }
+   }
+
+   /// <summary>
+   /// The message of an error, known by the id of the error it describes.
+   /// </summary>
+   [Serializable]
+   public class VimErrorMessage
+   {
+      public VimErrorMessage(string id)
+      {
+         Id = id;
+      }
+
+      public string Id { get; private set; }
    }
 
    /// <summary>
