@@ -280,7 +280,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       public static VMHostInterop[] GetComputeResourceHostList(ComputeResourceImpl computeResource)
          {
          VMHostInterop[] result;
-         var client = computeResource.Client;
+         var client = ((VIObjectCoreInterop)computeResource).Client;
 
          // Call retrieveProperties on the ComputeResource to collect the hosts
          ObjectContent[] propertyValues = ((MoServiceImpl)client.MoService).GetMoPropertyList(computeResource.MoRef, ComputeResourceImpl.ClassInfo.TypeName,

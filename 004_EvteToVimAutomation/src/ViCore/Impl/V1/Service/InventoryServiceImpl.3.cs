@@ -297,21 +297,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var storagePodView = GetStoragePodViews(datastores);
          foreach (var template in templateStream)
          {
-            // The cast assumes every template from the getter is a TemplateImpl, because
-            // LocalFiles is read from that class.
-            var forParsing = (TemplateImpl)template;
-            // We expect LocalFiles to always be set for this VM.
-            foreach (var fileLayout in forParsing.LocalFiles)
+            // A template is kept once when one of its datastores is a member of one of the pods.
+            if (storagePodView.Exists(atom => StorageServiceImpl.MatchVM(atom, template.Id)))
             {
-               if (
-                  storagePodView.Exists(
-                     atom => DatastoreHelper.IsPathOnStoragePod(fileLayout.LogicalPath, atom)))
-               {
-                  yield return template;
-                  // One matching file is enough. The break stops the same template being yielded
-                  // once for each file on a pod.
-                  break;
-               }
+               yield return template;
             }
          }
       }

@@ -49,7 +49,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
             if (item is FolderInterop)
             {
-                return RemoveFolder((FolderInterop)item, false, isRequestedAsync);
+                return (TaskInterop)RemoveFolder((FolderInterop)item, false, isRequestedAsync);
             }
             if (item is ResourcePoolInterop)
             {

@@ -88,7 +88,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       #region Private helper methods
 
-        private void InvalidateCacheByType(Type type)
+        public void InvalidateCacheByType(Type type)
         {
             // Matching keys are collected first, because removing entries while enumerating the
             // dictionary would throw.

@@ -248,6 +248,55 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       }
 
       /// <summary>
+      /// Gets the storage information of the host. The asked-for rescans and the refresh run on the
+      /// host's storage system before it is read.
+      /// </summary>
+      public VMHostStorageInfoInterop GetHostStorage(VMHostInterop vmHost, bool refresh, bool rescanAllHba, bool rescanVmfs)
+      {
+         EvteTo.Vim.HostStorageSystem hostStorageSystem = GetHostStorageSystemByHostId(vmHost.Id);
+         try
+         {
+            if (rescanAllHba)
+            {
+               hostStorageSystem.RescanAllHba();
+            }
+            if (rescanVmfs)
+            {
+               hostStorageSystem.RescanVmfs();
+            }
+            if (refresh)
+            {
+               hostStorageSystem.RefreshStorageSystem();
+            }
+         }
+         catch (Exception ex)
+         {
+            throw _client.ErrorService.ConvertRawServerException("Client20_StorageServiceImpl_GetHostStorage_ViError", ex);
+         }
+
+         return GetVMHostStorage(InteropHelper.ConvertToStringId(hostStorageSystem.MoRef), vmHost.Id);
+      }
+
+      /// <summary>
+      /// Turns software iSCSI on or off on the host and returns its storage information read anew.
+      /// </summary>
+      public VMHostStorageInfoInterop SetVMHostStorage(VMHostStorageInfoInterop vmHostStorage, bool softwareIScsiEnabled)
+      {
+         var hostStorageSystem = new EvteTo.Vim.HostStorageSystem(_client.ConnectivityService.ViNetClient,
+            InteropHelper.ConvertToMoRef(vmHostStorage.Id));
+         try
+         {
+            hostStorageSystem.UpdateSoftwareInternetScsiEnabled(softwareIScsiEnabled);
+         }
+         catch (Exception ex)
+         {
+            throw _client.ErrorService.ConvertRawServerException("Client20_StorageServiceImpl_SetVMHostStorage_ViError", ex);
+         }
+
+         return GetVMHostStorage(vmHostStorage.Id, vmHostStorage.VMHostId);
+      }
+
+      /// <summary>
       /// Initializes a storage service with the storage information of the host.
       /// </summary>
       /// <param name="hostStorageSystem">The storage service to initialize.</param>

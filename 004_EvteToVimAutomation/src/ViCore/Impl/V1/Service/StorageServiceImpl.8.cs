@@ -342,8 +342,133 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             return new Vim25Api.PropertyFilterSpec
             {
                 ObjectSet = objectSet.ToArray(),
-                PropSet = new[] { new Vim25Api.PropertySpec { Type = DatastoreImpl.ClassInfo.TypeName, All = true } }
+                // The property paths DatastoreImpl.Create reads.
+                PropSet = new[] { new Vim25Api.PropertySpec { Type = DatastoreImpl.ClassInfo.TypeName, All = false,
+                    PathSet = DatastoreImpl.ClassInfo.GetPropertiesByApiVersion(_client.ConnectivityService.ApiVersionSupported) } }
             };
+        }
+
+        /// <summary>
+        /// Creates a datastore cluster in the folder given, or in the datastore folder of the
+        /// datacenter given.
+        /// </summary>
+        public DatastoreClusterInterop NewDatastoreCluster(string name, VI.Inventory.VIContainer location)
+        {
+            _client.ConnectivityService.TryValidateApiVersionSupported(5, 0);
+
+            string locationId = ((VIObjectInterop)location).Id;
+            Vim25Api.ManagedObjectReference folderRef = location is EvteTo.VimAutomation.ViCore.Interop.V1.Inventory.DatacenterInterop
+                ? (Vim25Api.ManagedObjectReference)_client.MoService.GetMoSingleProperty(locationId, "datastoreFolder")
+                : InteropHelper.ConvertToMoRef(locationId);
+
+            Vim25Api.ManagedObjectReference podRef;
+            try
+            {
+                podRef = new Vim25Api.Folder(_client.ConnectivityService.ViNetClient, folderRef).CreateStoragePod(MoServiceImpl.EncodeViName(name));
+            }
+            catch (Exception e)
+            {
+                throw _client.ErrorService.ConvertRawServerException("Client20_StorageServiceImpl_NewDatastoreCluster_ViError", e);
+            }
+
+            return _client.MoService.GetMoByMoRef<DatastoreClusterInterop>(podRef);
+        }
+
+        /// <summary>
+        /// Renames the cluster and changes its storage DRS settings; a null argument keeps its
+        /// setting. The cluster is returned read anew.
+        /// </summary>
+        public DatastoreClusterInterop SetDatastoreCluster(DatastoreClusterInterop datastoreCluster, string name,
+            int? ioLatencyThresholdMillisecond, bool? ioLoadBalanceEnabled, VI.Cluster.DrsAutomationLevel? sdrsAutomationLevel,
+            int? spaceUtilizationThresholdPercent)
+        {
+            Vim25Api.ManagedObjectReference podRef = InteropHelper.ConvertToMoRef(datastoreCluster.Id);
+            try
+            {
+                if (name != null)
+                {
+                    new Vim25Api.StoragePod(_client.ConnectivityService.ViNetClient, podRef).Rename(MoServiceImpl.EncodeViName(name));
+                }
+
+                if (ioLatencyThresholdMillisecond.HasValue || ioLoadBalanceEnabled.HasValue || sdrsAutomationLevel.HasValue ||
+                    spaceUtilizationThresholdPercent.HasValue)
+                {
+                    var podConfigSpec = new Vim25Api.StorageDrsPodConfigSpec { IoLoadBalanceEnabled = ioLoadBalanceEnabled };
+                    if (sdrsAutomationLevel.HasValue)
+                    {
+                        // Disabled turns storage DRS off; the other levels turn it on with their behavior.
+                        podConfigSpec.Enabled = sdrsAutomationLevel.Value != VI.Cluster.DrsAutomationLevel.Disabled;
+                        if (podConfigSpec.Enabled.Value)
+                        {
+                            podConfigSpec.DefaultVmBehavior = sdrsAutomationLevel.Value == VI.Cluster.DrsAutomationLevel.FullyAutomated
+                                ? "automated"
+                                : "manual";
+                        }
+                    }
+                    if (ioLatencyThresholdMillisecond.HasValue)
+                    {
+                        podConfigSpec.IoLoadBalanceConfig = new Vim25Api.StorageDrsIoLoadBalanceConfig { IoLatencyThreshold = ioLatencyThresholdMillisecond };
+                    }
+                    if (spaceUtilizationThresholdPercent.HasValue)
+                    {
+                        podConfigSpec.SpaceLoadBalanceConfig = new Vim25Api.StorageDrsSpaceLoadBalanceConfig { SpaceUtilizationThreshold = spaceUtilizationThresholdPercent };
+                    }
+
+                    TryGetStorageResourceManager().ConfigureStorageDrsForPod(podRef, new Vim25Api.StorageDrsConfigSpec { PodConfigSpec = podConfigSpec }, true);
+                }
+            }
+            catch (Exception e)
+            {
+                throw _client.ErrorService.ConvertRawServerException("Client20_StorageServiceImpl_SetDatastoreCluster_ViError", e);
+            }
+
+            // The cached cluster holds the old values.
+            _client.MoCacheService.InvalidateCacheByType(typeof(DatastoreClusterInterop));
+            return _client.MoService.GetMoById<DatastoreClusterInterop>(datastoreCluster.Id);
+        }
+
+        /// <summary>
+        /// Removes the datastore cluster and waits for the server task; a failed task throws.
+        /// </summary>
+        public void RemoveDatastoreCluster(DatastoreClusterInterop datastoreCluster)
+        {
+            var task = _client.MoService.RemoveViObject(datastoreCluster, false);
+            using (Sdk.Util10.ErrorHandling.ErrorCallbackScope.CreateTerminatingScope())
+            {
+                _client.TaskService.WaitForTask(task, ExceptionHelper.ErrorReportingProgressCallback);
+            }
+        }
+
+        /// <summary>
+        /// The storage DRS automation level of a pod configuration: Disabled when storage DRS is off,
+        /// otherwise FullyAutomated for the "automated" behavior and Manual for any other.
+        /// </summary>
+        internal static VI.Cluster.DrsAutomationLevel GetSdrsAutomationLevel(Vim25Api.StorageDrsPodConfigInfo config)
+        {
+            if (!config.Enabled)
+            {
+                return VI.Cluster.DrsAutomationLevel.Disabled;
+            }
+            return config.DefaultVmBehavior == "automated"
+                ? VI.Cluster.DrsAutomationLevel.FullyAutomated
+                : VI.Cluster.DrsAutomationLevel.Manual;
+        }
+
+        /// <summary>
+        /// The datastore's path on the vmstores: drive: server name, the datacenter's inventory path
+        /// without the root folder, then the datastore name.
+        /// </summary>
+        internal string GetDatastoreProviderPath(string datacenterId, string datastoreName)
+        {
+            string separator = System.IO.Path.DirectorySeparatorChar.ToString();
+            string[] inventoryPathParts = _client.InventoryService.GetInventoryPath(datacenterId)
+                .Trim(System.IO.Path.DirectorySeparatorChar)
+                .Split(System.IO.Path.DirectorySeparatorChar);
+
+            return string.Format(@"vmstores:\{0}\{1}\{2}",
+                _client.Config.Server,
+                string.Join(@"\", inventoryPathParts, 1, inventoryPathParts.Length - 1),
+                datastoreName);
         }
 
         /// <summary>

@@ -434,93 +434,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          string[] idFilterList, IList<DatastoreInterop> datastore, IList<string> datastorePath, IList<DatastoreItemInterop> datastoreItem,
          IList<DiskType> diskTypeFilterList, string[] nameFilter)
       {
-         // Disks asked for by datastore or datastore item are looked up in the datastores.
-         if (datastore != null || datastoreItem != null)
+         // The datastores, the datastore items and the parent machines are each searched for disks.
+         foreach (var disk in GetVirtualHardDiskFromStorage(parentUidList, dnFilterList, datastore, datastorePath,
+            datastoreItem, diskTypeFilterList, nameFilter, idFilterList))
          {
-            foreach (var disk in GetVirtualHardDiskFromStorage(parentUidList, dnFilterList, datastore, datastorePath,
-               datastoreItem, diskTypeFilterList, nameFilter, idFilterList))
-            {
-               yield return disk;
-            }
-            yield break;
-         }
-
-         foreach (var hardDisk in _client.ServiceDataStore.GetDevicesByParentId<HardDiskInterop>(parentUidList))
-         {
-            var dnChanged = false;
-            var disk = hardDisk.VimDevice as VirtualDisk;
-            var diskManager = _client.VirtualDiskManager;
-
-            VmDiskFileInfo backingInfo;
-            try
-            {
-               backingInfo = diskManager.GetVmDiskFileInfo(disk);
-            }
-            catch (VimException ex)
-            {
-               // Disks whose file info cannot be loaded for this reason are skipped instead of
-               // failing the whole enumeration; any other VimException propagates.
-               if (ex.ErrorMessage.Id.EndsWith("AnswerFileCannotBeLoaded"))
-               {
-                  continue;
-               }
-               throw;
-            }
-
-            string[] hardDiskDistinguishedName;
-            if (backingInfo.ParentName != null)
-            {
-               //Non base disk
-               hardDiskDistinguishedName = DistinguishedNameHelper.GetDistinguishedNameForNonBaseDisk(
-                  _client.ConnectionId, backingInfo, ref dnChanged);
-            }
-            else
-            {
-               //Base disk
-               hardDiskDistinguishedName = DistinguishedNameHelper.GetDistinguishedNameForBaseDisk(
-                  _client.ConnectionId, backingInfo, ref dnChanged);
-            }
-
-            //Update services data store if path is changed. In this particular case this update should be affected on the disk VIObject
-            if (dnChanged && hardDisk.IsDistinguishedNameSet)
-            {
-               _client.ServiceDataStore.UpdateDistinguishedName(hardDisk, hardDiskDistinguishedName.Take(2).ToArray(), new string[0]);
-            }
-
-
-            var diskDatastore = DistinguishedNameHelper.GetDatastoreDistinguishedName(backingInfo);
-            var diskPath = backingInfo.FilePath;
-            var diskItem = DistinguishedNameHelper.GetDatastoreItemDistinguishedName(diskPath);
-            // The distinguished name is taken to hold at least three parts; the third serves as
-            // the disk name for the name filter.
-            var Name = hardDiskDistinguishedName[2];
-
-            var diskType = hardDisk.DiskType;
-
-            // Each filter below must pass for the disk to be yielded; a disk matches the name
-            // filter by either its distinguished name part or its datastore item name.
-            if (dnFilterList.MarkupCollection(hardDiskDistinguishedName[1]) != null)
-            {
-               if (VimUtil.IfOneExists<HardDiskInterop>(idFilterList, hardDisk))
-               {
-                  if (SharedParameterHelper.WildcardRestrictStringParameter(diskType, diskTypeFilterList))
-                  {
-                     if (VimUtil.IfOneExists<DatastoreInterop, string>(diskDatastore, datastore))
-                     {
-                        if (VimUtil.IfOneExists<DatastoreItemInterop, string>(diskItem, datastoreItem))
-                        {
-                           if (VimUtil.IfOneExists<string, string>(diskPath, datastorePath))
-                           {
-                              if (VimUtil.IfOneExists<string, string>(Name, nameFilter) || ( hardDisk.DatastoreItem != null && VimUtil.IfOneExists<string, string>(hardDisk.DatastoreItem.Name, nameFilter)))
-                              {
-                                 yield return hardDisk;
-                              }
-                           }
-                        }
-                     }
-                  }
-               }
-            }
+            yield return disk;
          }
       }
 

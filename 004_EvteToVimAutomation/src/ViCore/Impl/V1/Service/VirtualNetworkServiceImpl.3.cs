@@ -286,35 +286,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 // re-enumerable.
                 foreach (var networkAdapter in networkAdapterStream)
                 {
-                    if (hostId == networkAdapter.VMHostId)
+                    // The adapters are the machine's own, all on its host; a switch is theirs when
+                    // one of its port group keys ends with an adapter's network name, as in
+                    // GetVmVirtualPortGroup. Each switch is yielded once.
+                    if (hostVirtualSwitch.Portgroup != null && !String.IsNullOrEmpty(networkAdapter.NetworkName) &&
+                        Array.Exists(hostVirtualSwitch.Portgroup, key => key.EndsWith(networkAdapter.NetworkName)))
                     {
-                        // Compares a physical NIC's device name with the switch name, which yields
-                        // the switch only when they are equal; the cast throws if the stream holds
-                        // anything other than PhysicalNicImpl.
-                        if (((PhysicalNicImpl)networkAdapter).Device.Equals(hostVirtualSwitch.Name))
-                        {
-                            yield return InitVirtualSwitch(
-                                hostVirtualSwitch, networkAdapter.NetworkSystemId,
-                                networkAdapter.VMHostId);
-                        }
-                        else if (hostVirtualSwitch.Spec.Bridge is HostVirtualSwitchBondBridge)
-                        {
-                            var bondBridge = (HostVirtualSwitchBondBridge)hostVirtualSwitch.Spec.Bridge;
-                            foreach (var bridgeNic in bondBridge.NicDevice)
-                            {
-                                if (bridgeNic.Equals(((PhysicalNicImpl)networkAdapter).Device))
-                                {
-                                    yield return InitVirtualSwitch(
-                                        hostVirtualSwitch,
-                                        networkAdapter.NetworkSystemId,
-                                        networkAdapter.VMHostId);
-                                    // Stops at the first matching bridge NIC so one adapter yields
-                                    // this switch at most once, although another adapter on the
-                                    // same host can yield it again.
-                                    break;
-                                }
-                            }
-                        }
+                        yield return InitVirtualSwitch(
+                            hostVirtualSwitch, GetNetworkSystemIdByHostId(hostId), hostId);
+                        break;
                     }
                 }
             }

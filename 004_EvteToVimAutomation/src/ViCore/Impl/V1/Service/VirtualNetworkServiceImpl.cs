@@ -565,7 +565,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // The second argument requests datacenter extraction, so the returned port group carries
          // its datacenter.
-         var DistributedPortGroup = CommonUtil.CollectStreamToArray(GetDistributedPortgroupByFilterSpec(objectspec, true));
+         var DistributedPortGroup = CommonUtil.CollectStreamToArray(GetDistributedPortgroupList(objectspec, true));
 
          if (DistributedPortGroup != null && DistributedPortGroup.Length > 0)
          {
@@ -667,48 +667,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // The datacenter is derived only when the container is not a datacenter.
          var extractDatacenterData = container != null && !(container is DatacenterInterop);
 
-         return GetDistributedPortgroupByFilterSpec(propertyFilterSpec, extractDatacenterData);
-      }
-
-      private IEnumerable<DistributedPortGroupInterop> GetDistributedPortgroupByFilterSpec(PropertyFilterSpec propertyFilterSpec, bool extractDatacenterData)
-      {
-         var networkXmlList = _client.QueryService.RetrieveXMLProperties(propertyFilterSpec);
-
-         // Extract a dictionary containing the association between a dvPG their container(datacenter)
-         // so sey =
-         //    [key = dvPg moRef,
-         //     value = datacenter moRef] 
-         // This operation is costly, only do if it will be used.
-         IDictionary<string, string> networkDatacenterList = extractDatacenterData
-            ? ExtractDatacenterNetworkFromContentList(networkXmlList)
-            : null;
-
-         var networkObjList = CommonUtil.DeserializeToBase<DistributedPortGroup>(networkXmlList);
-
-         if (networkObjList != null)
-         {
-            foreach (var networkObj in networkObjList)
-            {
-               string datacenterMoRef = null;
-
-               if (networkDatacenterList != null)
-               {
-                  networkDatacenterList.TryGetValue(((ManagedObjectReference)(networkObj.MoRef)).ToString(),
-                     out datacenterMoRef);
-               }
-
-               ManagedObjectReference dvSwitchMoRef = (networkObj.Config == null) ? null : networkObj.Config.DistributedVirtualSwitch;
-
-               yield return new DistributedPortGroupImpl(
-                  networkObj.Name,
-                  networkObj.Key,
-                  _client,
-                  InteropHelper.ConvertToStringId(networkObj.MoRef),
-                  dvSwitchMoRef,
-                  datacenterMoRef,
-                  networkObj.Config);
-            }
-         }
+         return GetDistributedPortgroupList(propertyFilterSpec, extractDatacenterData);
       }
 
       private Dictionary<string, string> ExtractDatacenterNetworkFromContentList(IEnumerable<ObjectContent> contentList)
