@@ -39,7 +39,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          {
             // With neither hosts nor types given, VM rules and the default rule type are searched,
             // so host rules stay out unless asked for.
-            _type = new[] { ResourceSchedulingRuleType.VirtualMachine, default(ResourceSchedulingRuleType) };
+            _type = new[] { ResourceSchedulingRuleType.VMAffinity, default(ResourceSchedulingRuleType) };
          }
 
          if (moList != null)

@@ -237,10 +237,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
       /// </summary>
       private void InitializeDefaultValues()
       {
-         // Initialize the IP mode to Default only if user has not specified any IP mode.
+         // Initialize the IP mode to UseDhcp only if user has not specified any IP mode.
          if (!_ipModeSpecified)
          {
-            _ipMode = OSCustomizationIPMode.Default;
+            _ipMode = OSCustomizationIPMode.UseDhcp;
          }
       }
       #endregion

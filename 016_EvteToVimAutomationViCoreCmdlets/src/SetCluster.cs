@@ -444,21 +444,21 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             throw new ParameterBindingException(ResourceHelper.ResourceService.GetString("Core_SetCluster_TryValidateParameterList_ParametersNotSpecified"));
          }
 
-         // Unset is a valid enum value but not an allowed target, so binding it explicitly is
-         // rejected while leaving the parameter out is still allowed.
+         // AsSpecifiedByCluster is a valid enum value but not an allowed target for a cluster, so
+         // binding it explicitly is rejected while leaving the parameter out is still allowed.
          if ((_haIsolationResponseSpecified) && 
-             (_haIsolationResponse == HAIsolationResponse.Unset))
+             (_haIsolationResponse == HAIsolationResponse.AsSpecifiedByCluster))
          {
             throw ViCore.Util10.ExceptionHelper.NewInvalidArgument("Core_SetCluster_TryValidateParameterList_Invalid_HaIsolationResponse", "HaIsolationResponse");
          }
 
-         // MANUAL and Unset are refused here; only the remaining automation levels can be set
-         // through this cmdlet. The obsolete DrsMode parameter writes the same field, so it is
-         // checked by this rule too.
+         // Disabled and AsSpecifiedByCluster are refused here; only the remaining automation levels
+         // can be set on a cluster through this cmdlet. The obsolete DrsMode parameter writes the
+         // same field, so it is checked by this rule too.
          if (_drsAutomationLevelSpecified)
          {
-            if ((_DRSAutomationLevel == DrsAutomationLevel.MANUAL) ||
-                (_DRSAutomationLevel == DrsAutomationLevel.Unset))
+            if ((_DRSAutomationLevel == DrsAutomationLevel.Disabled) ||
+                (_DRSAutomationLevel == DrsAutomationLevel.AsSpecifiedByCluster))
             {
                throw ViCore.Util10.ExceptionHelper.NewInvalidArgument("Core_SetCluster_TryValidateParameterList_Invalid_DRSAutomationLevel", "DRSAutomationLevel", _DRSAutomationLevel.ToString());
             }

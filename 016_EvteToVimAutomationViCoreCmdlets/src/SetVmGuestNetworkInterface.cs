@@ -190,10 +190,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands {
                   if (_wins != null && _wins.Length > 0 && _wins[0] == string.Empty) {
                      _wins[0] = "[empty]";
                   }
-                  // A static IP, mask or gateway forces IPPolicy to Disabled. Going through the
+                  // A static IP, mask or gateway forces IPPolicy to Static. Going through the
                   // setter also marks the policy as specified, so the value is really sent.
                   if (Ip != null || !string.IsNullOrEmpty(Netmask) || currentGateway != null) {
-                     IPPolicy = DhcpPolicy.Disabled;
+                     IPPolicy = DhcpPolicy.Static;
                   }
 
                   VMGuestNetworkInterfaceInterop updatedVmguestNetworkInterface = client.VmGuestService.SetVmGuestNetworkInterface(
@@ -238,15 +238,15 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands {
                );
          }
          // Explicit DNS or WINS servers imply a static configuration, so the matching policy
-         // becomes Disabled. Each entry must then parse as an IP address; null entries are
+         // becomes Static. Each entry must then parse as an IP address; null entries are
          // skipped.
          if (_dns != null) {
-            DnsPolicy = DhcpPolicy.Disabled;
+            DnsPolicy = DhcpPolicy.Static;
             ValidateIpAddress(_dns, "Dns");
          }
 
          if (_wins != null) {
-            WinsPolicy = DhcpPolicy.Disabled;
+            WinsPolicy = DhcpPolicy.Static;
             ValidateIpAddress(_wins, "Wins");
          }
       }

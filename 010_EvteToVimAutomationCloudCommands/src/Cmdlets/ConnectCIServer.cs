@@ -14,7 +14,6 @@ using V1Interop = EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
-using EvteTo.VimAutomation.Sdk.Util10.ProductInfo;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using Util10Sdk = EvteTo.VimAutomation.Sdk.Util10;
@@ -25,6 +24,8 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.Certificate;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.Security.CredentialStore;
+using RecentServerManager = EvteTo.VimAutomation.Cloud.Commands.Util.RecentServerManager;
+using SharedParameterHelper = EvteTo.VimAutomation.ViCore.Util10.SharedParameterHelper;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {
@@ -32,7 +33,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
     /// Connects to each server named in Server, or to one server picked from a menu of recent ones,
     /// and writes a CIServer object for each connection that succeeds.
     /// </summary>
-    [Cmdlet(VerbsCommon.Connect, "CIServer", ConfirmImpact = ConfirmImpact.High,
+    [Cmdlet(VerbsCommunications.Connect, "CIServer", ConfirmImpact = ConfirmImpact.High,
         SupportsShouldProcess = true, DefaultParameterSetName = DefaultParameterSetName)]
     [OutputType(typeof(CIServer))]
     public class ConnectCIServer : ErrorCallbackCmdletBase
@@ -302,6 +303,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                     switch (vimEx.Severity)
                     {
                         case VimExceptionSeverity.Error:
+                        case VimExceptionSeverity.Terminating:
                             _messageHelper.WriteNonTerminatingError(vimEx);
                             break;
                         case VimExceptionSeverity.Warning:
@@ -672,9 +674,9 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                         BadCertificateAction badCertificateAction = SettingsManager.InvalidCertificateAction;
 
                         // If no setting has been made, the action falls back to asking the user.
-                        if (badCertificateAction == BadCertificateAction.Undefined)
+                        if (badCertificateAction == BadCertificateAction.Unset)
                         {
-                            badCertificateAction = BadCertificateAction.PromptUser;
+                            badCertificateAction = BadCertificateAction.Prompt;
                         }
 
                         // With Ignore, the warning written is an empty string rather than the list

@@ -17,6 +17,7 @@ using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using CIV1 = EvteTo.VimAutomation.Cloud.Interop.V1;
 using VE = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {

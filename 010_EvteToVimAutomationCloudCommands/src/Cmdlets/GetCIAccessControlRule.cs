@@ -15,6 +15,7 @@ using VimErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimExce
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {
+   using Util10 = EvteTo.VimAutomation.Sdk.Util10;
    #region GetCIAccessControlRule
 
    /// <summary>

@@ -6,8 +6,11 @@ using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
+using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using BaseCmdlet = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using TypesV1 = EvteTo.VimAutomation.Cloud.Types.V1;
 using InteropV1 = EvteTo.VimAutomation.Cloud.Interop.V1;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {

@@ -16,6 +16,9 @@ using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.Cloud.Views;
+using Org = EvteTo.VimAutomation.Cloud.Types.V1.Org;
+using Catalog = EvteTo.VimAutomation.Cloud.Types.V1.Catalog;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {

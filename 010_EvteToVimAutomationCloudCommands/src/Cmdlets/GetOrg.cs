@@ -1,11 +1,11 @@
 using EvteTo.VimAutomation.Cloud.Interop.V1;
+using AdminOrg = EvteTo.VimAutomation.Cloud.Interop.V1.AdminOrgInterop;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Commands.Util;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Util10;
-using EvteTo.VimAutomation.Sdk.Util10.ParameterValidation;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using System;
 using System.Management.Automation;

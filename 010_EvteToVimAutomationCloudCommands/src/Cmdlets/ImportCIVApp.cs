@@ -13,6 +13,7 @@ using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using ViInterop = EvteTo.VimAutomation.ViCore.Interop.V1;
 using SdkInterop = EvteTo.VimAutomation.Sdk.Interop.V1;
 using ViTypes = EvteTo.VimAutomation.ViCore.Types.V1;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {

@@ -3,23 +3,26 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Management.Automation;
-using EvteTo.VimAutomation.Cloud.Commands.Utilities;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Views;
+using Catalog = EvteTo.VimAutomation.Cloud.Types.V1.Catalog;
+using File = System.IO.File;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using Resources = EvteTo.VimAutomation.Cloud.Commands.Resources.Strings;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
+using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {
+   using Resources = EvteTo.VimAutomation.Cloud.Commands.Resources.Strings;
    /// <summary>
    /// <para type="synopsis">
    /// Imports a VM or vApp and converts it to a Cloud vApp Template

@@ -5,14 +5,16 @@ using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using Resources = EvteTo.VimAutomation.Cloud.Commands.Resources.Strings;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
+using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using Exceptions = EvteTo.VimAutomation.Cloud.Types.V1.Exceptions;
 
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {
+   using Resources = EvteTo.VimAutomation.Cloud.Commands.Resources.Strings;
    /// <summary>
    /// <para type="synopsis">
    /// Add an access control rule providing a specified level of access to a specified entity for a user.

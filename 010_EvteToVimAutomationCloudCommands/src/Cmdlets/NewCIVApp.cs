@@ -4,7 +4,6 @@ using System.Management.Automation;
 using EvteTo.VimAutomation.Cloud.Commands.Resources;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
-using EvteTo.VimAutomation.Cloud.Interop.V1.Utils;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
@@ -12,6 +11,8 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Util10Ps.ParameterValidation;
+using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {
@@ -246,9 +247,9 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
              !orgVdcInterop.Client.Equals(vAppTemplate.Client))
          {
             throw new VimException("Core_NewCIVApp_TryValidateParameterList_OnBeginProcessing_ParamsFromDifferentServer",
-                                   VimException.ErrorCategory.InvalidArgument,
+                                   ErrorCategory.InvalidArgument,
                                    Strings.Core_NewCIVApp_TryValidateParameterList_OnBeginProcessing_ParamsFromDifferentServer,
-                                   VimException.VimExceptionSeverity.NonRecoverable
+                                   VimExceptionSeverity.NonRecoverable
             );
          }
 
@@ -296,9 +297,9 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
              !orgVdcInterop.Client.Equals(vApp.Client))
          {
             throw new VimException("Core_NewCIVApp_TryValidateParameterList_OnBeginProcessing_ParamsFromDifferentServer",
-                                   VimException.ErrorCategory.InvalidArgument,
+                                   ErrorCategory.InvalidArgument,
                                    Strings.Core_NewCIVApp_TryValidateParameterList_OnBeginProcessing_ParamsFromDifferentServer,
-                                   VimException.VimExceptionSeverity.NonRecoverable
+                                   VimExceptionSeverity.NonRecoverable
             );
          }
 

@@ -1,5 +1,6 @@
 using EvteTo.VimAutomation.Cloud.Commands.Resources;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
+using AdminOrg = EvteTo.VimAutomation.Cloud.Interop.V1.AdminOrgInterop;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;

@@ -8,6 +8,8 @@ using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
 using EvteTo.VimAutomation.Cloud.Commands.Resources;
+using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {
@@ -121,27 +123,27 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                if (!StorageAllocationGB.HasValue || StorageAllocationGB <= 0)
                {
                   throw new VimException("Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_StorageAllocationGB",
-                                         VimException.ErrorCategory.InvalidArgument,
+                                         ErrorCategory.InvalidArgument,
                                          Strings.Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_StorageAllocationGB,
-                                         VimException.VimExceptionSeverity.NonRecoverable
+                                         VimExceptionSeverity.NonRecoverable
                                         );
                }
 
                if (MemoryAllocationGB <= 0)
                {
                   throw new VimException("Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_MemoryAllocationGB",
-                                         VimException.ErrorCategory.InvalidArgument,
+                                         ErrorCategory.InvalidArgument,
                                          Strings.Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_MemoryAllocationGB,
-                                         VimException.VimExceptionSeverity.NonRecoverable
+                                         VimExceptionSeverity.NonRecoverable
                                         );
                }
 
                if (CpuAllocationGHz <= 0)
                {
                   throw new VimException("Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_CpuAllocationGHz",
-                                         VimException.ErrorCategory.InvalidArgument,
+                                         ErrorCategory.InvalidArgument,
                                          Strings.Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_CpuAllocationGHz,
-                                         VimException.VimExceptionSeverity.NonRecoverable
+                                         VimExceptionSeverity.NonRecoverable
                                         );
                }
                break;
@@ -150,9 +152,9 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                if (VMCpuCoreMHz <= 0)
                {
                   throw new VimException("Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_VMCpuCoreMHz",
-                                         VimException.ErrorCategory.InvalidArgument,
+                                         ErrorCategory.InvalidArgument,
                                          Strings.Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_VMCpuCoreMHz,
-                                         VimException.VimExceptionSeverity.NonRecoverable
+                                         VimExceptionSeverity.NonRecoverable
                                         );
                }
 
@@ -161,9 +163,9 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                if (StorageAllocationGB != null && StorageAllocationGB.Value <= 0)
                {
                   throw new VimException("Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_StorageAllocationGB",
-                                         VimException.ErrorCategory.InvalidArgument,
+                                         ErrorCategory.InvalidArgument,
                                          Strings.Core_NewOrgVdc_TryValidateParameterList_OnBeginProcessing_StorageAllocationGB,
-                                         VimException.VimExceptionSeverity.NonRecoverable
+                                         VimExceptionSeverity.NonRecoverable
                                         );
                }
                break;

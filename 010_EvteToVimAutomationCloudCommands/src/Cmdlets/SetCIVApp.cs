@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Management.Automation;
 using EvteTo.VimAutomation.Cloud.Commands.Resources;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
-using EvteTo.VimAutomation.Cloud.Interop.V1.Utilities;
 using EvteTo.VimAutomation.Cloud.Types.V1;
-using EvteTo.VimAutomation.Cloud.Types.V1.Views;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Cls;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
@@ -202,7 +199,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                      "Core_SetCIVApp_TryValidateParameterListEx_OnProcessRecord_ParamsMissing",
                      EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory.InvalidArgument,
                      Strings.Core_SetCIVApp_TryValidateParameterListEx_OnProcessRecord_ParamsMissing,
-                     null);
+                     VimExceptionSeverity.Error);
                }
                break;
             default:

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Management.Automation;
 using EvteTo.VimAutomation.Cloud.Commands.Resources;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
-using EvteTo.VimAutomation.Cloud.Interop.V1.Cls;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;

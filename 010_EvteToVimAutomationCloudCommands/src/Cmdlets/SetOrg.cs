@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Management.Automation;
 using EvteTo.VimAutomation.Cloud.Commands.Resources;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
+using AdminOrg = EvteTo.VimAutomation.Cloud.Interop.V1.AdminOrgInterop;
 using EvteTo.VimAutomation.Cloud.Interop.V1.Service;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Types.V1.Exceptions;
@@ -13,6 +14,8 @@ using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Util10;
+using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
 {

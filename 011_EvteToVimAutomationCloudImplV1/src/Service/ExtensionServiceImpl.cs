@@ -108,7 +108,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
         {
             string type;
             string moRefId;
-            MoHelper.GetTypeAndValueById(viObject.Id, out type, out moRefId);
+            EvteTo.VimAutomation.Sdk.Util10.MoHelper.GetTypeAndValueById(viObject.Id, out type, out moRefId);
             return moRefId;
         }
 

@@ -28,6 +28,11 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice
        /// <summary>
        /// Storage is allocated and zeroed when the disk is created.
        /// </summary>
-       EagerZeroedThick
+       EagerZeroedThick,
+
+       /// <summary>
+       /// The format is not known.
+       /// </summary>
+       Unknown
     }
 }

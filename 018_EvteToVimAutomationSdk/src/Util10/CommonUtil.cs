@@ -52,25 +52,33 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// <summary>
       /// An empty list for null; else the list itself.
       /// </summary>
-      public static List<T> NullToDefault<T>(List<T> list)
+      public static List<T> NullToDefault<T>(this List<T> list)
       {
          return list ?? new List<T>();
       }
 
-      public static T[] NullToDefault<T>(T[] array)
+      public static T[] NullToDefault<T>(this T[] array)
       {
          return array ?? new T[0];
       }
 
-      public static IList<T> NullToDefault<T>(IList<T> list)
+      public static IList<T> NullToDefault<T>(this IList<T> list)
       {
          return list ?? new List<T>();
       }
 
       /// <summary>
+      /// A new T for null; else the value itself.
+      /// </summary>
+      public static T NullToDefault<T>(T value) where T : class, new()
+      {
+         return value ?? new T();
+      }
+
+      /// <summary>
       /// Casts every item to TTo (null for null input).
       /// </summary>
-      public static List<TTo> DowncastList<TFrom, TTo>(IEnumerable<TFrom> list)
+      public static List<TTo> DowncastList<TFrom, TTo>(this IEnumerable<TFrom> list)
       {
          if (list == null)
          {
@@ -147,7 +155,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          }
       }
 
-      public static List<T> CreateSingleElementList<T>(T element)
+      public static List<T> CreateSingleElementList<T>(this T element)
       {
          return new List<T> { element };
       }
@@ -160,7 +168,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// <summary>
       /// The distinct items, in first-seen order.
       /// </summary>
-      public static List<T> Unique<T>(IEnumerable<T> items)
+      public static List<T> Unique<T>(this IEnumerable<T> items)
       {
          return items == null ? new List<T>() : items.Distinct().ToList();
       }
@@ -309,7 +317,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          return Util10Ps.CommonUtil.MatchAny(matchers, value);
       }
 
-      public static bool MatchAny(IEnumerable<string> patterns, string value)
+      public static bool MatchAny(this IEnumerable<string> patterns, string value)
       {
          return Util10Ps.CommonUtil.MatchAny(patterns, value);
       }

@@ -21,7 +21,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// <summary>
       /// The items' text forms joined with ", ".
       /// </summary>
-      public static string EnumerableToString(IEnumerable items)
+      public static string EnumerableToString(this IEnumerable items)
       {
          return items == null ? string.Empty : string.Join(", ", items.Cast<object>().Select(o => o == null ? string.Empty : o.ToString()));
       }

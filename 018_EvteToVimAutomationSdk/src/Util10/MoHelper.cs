@@ -14,7 +14,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// <summary>
       /// The object as T: through VersionedObjectInterop when it is one, else by cast. Null stays null.
       /// </summary>
-      public static T ConvertToVersion<T>(object obj)
+      public static T ConvertToVersion<T>(this object obj)
       {
          if (obj == null)
          {
@@ -31,7 +31,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       /// <summary>
       /// Every item converted as above (null for null).
       /// </summary>
-      public static List<T> ConvertToVersion<T>(IEnumerable objList)
+      public static List<T> ConvertToVersion<T>(this IEnumerable objList)
       {
          if (objList == null)
          {

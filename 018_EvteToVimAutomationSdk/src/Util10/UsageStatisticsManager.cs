@@ -66,9 +66,9 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          Record("PowerCliInstance", Environment.ProcessId);
       }
 
-      public static void ReportPowerCliSessionStart(string userHash, DateTime processStartTime, DateTime sessionStartTime)
+      public static void ReportPowerCliSessionStart(string userHash, string processName, DateTime sessionStartTime)
       {
-         Record("PowerCliSessionStart", userHash, processStartTime, sessionStartTime);
+         Record("PowerCliSessionStart", userHash, processName, sessionStartTime);
       }
 
       public static void ReportPowerCliSessionEnd(DateTime sessionEndTime)

@@ -7,6 +7,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Certificate
    public interface IInvalidCertificateMediator
    {
       IInvalidCertificateUiEventRequest PollForRequest();
+      PromptAction PromptInvalidCertificateAction(string warningMessage);
       void ReportRequestCompleted(PromptAction promptAction);
       void ReportWriteWarningCompleted();
       void WriteValidationWarning(string warningMessage);

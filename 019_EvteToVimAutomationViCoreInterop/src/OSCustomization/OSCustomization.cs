@@ -2,7 +2,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
 
 namespace EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization
 {
-   public interface OSCustomizationNicMappingInterop : OSCustomizationNicMapping
+   public interface OSCustomizationNicMappingInterop : OSCustomizationNicMapping, VIObjectCoreInterop
    {
    }
 

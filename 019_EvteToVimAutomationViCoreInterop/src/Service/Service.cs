@@ -171,8 +171,9 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
       List<VMHostInterop> GetVMHost(IList<string> id, IList<string> name, IList<VIContainerInterop> containers, bool recurse, IList<DatastoreInterop> datastoreList, IList<VMHostState> hostStateList, IList<ResourcePoolInterop> poolList, IList<VirtualMachineInterop> vmList);
       List<VMHostInterop> GetVMHost(IList<string> id, IList<string> name, IList<VIContainerInterop> containers, bool recurse, IList<DatastoreInterop> datastoreList, IList<VMHostState> hostStateList, IList<ResourcePoolInterop> poolList, IList<VirtualMachineInterop> vmList, List<DistributedSwitchInterop> distributedSwitchList);
       IEnumerable<FolderInterop> GetFolderStream(string[] id, string[] name, List<VIContainerInterop> containers, bool recurse, FolderType[] folderTypeFilter);
-      TaskInterop RemoveFolder(FolderInterop folder, bool deleteFromDisk, bool isRequestedAsync);
-      TaskInterop SetFolder(FolderInterop folder, string newName, bool isRequestedAsync);
+      FolderInterop NewFolder(VIContainerInterop parentContainer, string name);
+      EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop RemoveFolder(FolderInterop folder, bool deleteFromDisk, bool isRequestedAsync);
+      EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop SetFolder(FolderInterop folder, string newName, bool isRequestedAsync);
       IEnumerable<ResourcePoolInterop> GetResourcePoolStream(string[] id, string[] name, List<VIContainerInterop> containers, bool recurse, VirtualMachineInterop[] _vmList);
       IEnumerable<VAppInterop> GetVAppStream(string[] id, string[] name, List<VIContainerInterop> containers, bool recurse);
       List<VirtualMachineInterop> GetVM(string[] id, string[] persistentIdList, string[] name, List<VIContainerInterop> containers, bool recurse, DatastoreInterop[] datastoreList);
@@ -199,7 +200,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
 
    public interface MoCacheService
    {
-      void InvalidateCacheByType(Type[] types);
+      void InvalidateCacheByType(params Type[] types);
    }
 
    public interface MoService
@@ -259,6 +260,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop SetDatastoreMaintenanceMode(DatastoreInterop datastore, bool? maintenanceMode, bool? evacuateAutomatically, bool isRequestedAsync);
       IScsiHbaTargetInterop SetIScsiHbaTarget(IScsiHbaTargetInterop target, ChapType? chapType, string chapName, bool isChapNameDefault, string chapPassword, bool? mutualChapEnabled, string mutualChapName, bool isMutualChapNameDefault, string mutualChapPassword, bool? inheritChap, bool? inheritMutualChap);
       IEnumerable<DatastoreClusterInterop> GetDatastoreClusterStream(string[] idList, string[] nameFilter);
+      IEnumerable<DatastoreClusterInterop> GetDatastoreClusterStream(VIObjectInterop[] containerList, string[] nameFilter);
       VMHostDiskPartition FormatVMHostDiskPartition(string volumeName, VMHostDiskPartitionInterop partition);
       string GetHostIdByStorageSystemId(string storageSystemId);
       ScsiLunInterop[] GetScsiLun(VMHostInterop host, string[] key, string[] canonicalName, string[] lunType);
@@ -437,6 +439,11 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
 
    public interface VmService
    {
+      EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop StartVM(VirtualMachineInterop vm, bool isRequestedAsync);
+      EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop StopVM(VirtualMachineInterop vm, bool isRequestedAsync);
+      EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop KillVM(VirtualMachineInterop vm, bool isRequestedAsync);
+      EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop RestartVM(VirtualMachineInterop vm, bool isRequestedAsync);
+      EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop SuspendVM(VirtualMachineInterop vm, bool isRequestedAsync);
       VMStartPolicyInterop SetVmStartPolicy(VMStartPolicyInterop vmStartPolicy, VmStartAction? startAction, int? startOrder, bool unspecifiedOrder, int? startDelay, VmStopAction? stopAction, int? stopDelay, bool? waitForHeartBeat, bool inheritStopActionFromHost, bool inheritStopDelayFromHost, bool ihheritWaitForHeartbeatFromHost, bool inheritStartDelayFromHost);
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop CreateSnapshot(VirtualMachineInterop vm, string name, string description, bool memory, bool quiesce, bool isRequestedAsync);
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop RemoveSnapshot(SnapshotInterop snapshot, bool removeChildren, bool isRequestedAsync);

@@ -45,7 +45,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VApp
       {
          return vapp =>
             {
-               return client.VAppService.RestartVApp(vapp);
+               return client.VAppService.RestartVapp(vapp);
             };
       }
    }
@@ -89,7 +89,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VApp
       {
          return vapp =>
          {
-            return client.VAppService.RestartGuest(vapp);
+            return client.VAppService.RestartVappGuest(vapp);
          };
       }
    }

@@ -3,13 +3,13 @@ using System.Management.Automation;
 using System.Net;
 using EvteTo.VimAutomation.Cloud.Commands.Resources;
 using EvteTo.VimAutomation.Cloud.Interop.V1;
-using EvteTo.VimAutomation.Cloud.Interop.V1.Results;
 using EvteTo.VimAutomation.Cloud.Types.V1;
 using EvteTo.VimAutomation.Cloud.Util10;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
+using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VApp
 {

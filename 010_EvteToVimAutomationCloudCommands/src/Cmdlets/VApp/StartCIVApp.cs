@@ -45,7 +45,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VApp
       {
          return vapp =>
             {
-               return client.VAppService.StartVApp(vapp);
+               return client.VAppService.StartVapp(vapp);
             };
       }
    }

@@ -44,7 +44,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VApp
       {
          return vapp =>
             {
-               return client.VAppService.StopVApp(vapp);
+               return client.VAppService.StopVapp(vapp);
             };
       }
    }
@@ -89,7 +89,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VApp
       {
          return vapp =>
             {
-               return client.VAppService.ShutdownGuest(vapp);
+               return client.VAppService.StopVappGuest(vapp);
             };
       }
    }

@@ -44,7 +44,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VApp
       {
          return vapp =>
             {
-               return client.VAppService.SuspendVApp(vapp);
+               return client.VAppService.SuspendVapp(vapp);
             };
       }
    }

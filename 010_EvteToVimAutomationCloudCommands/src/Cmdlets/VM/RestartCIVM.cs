@@ -86,7 +86,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VM
       {
          return vm =>
             {
-               return client.VMService.RestartGuest(vm);
+               return client.VMService.RestartVMGuest(vm);
             };
       }
    }

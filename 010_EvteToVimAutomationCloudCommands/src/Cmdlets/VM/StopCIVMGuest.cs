@@ -44,7 +44,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VM
       {
          return vm =>
             {
-               return client.VMService.ShutdownGuest(vm);
+               return client.VMService.StopVMGuest(vm);
             };
       }
    }

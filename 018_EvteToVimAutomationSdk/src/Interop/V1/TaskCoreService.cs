@@ -194,7 +194,11 @@ namespace EvteTo.VimAutomation.Sdk.Interop.V1
          return GetProvider(task).ConvertResult(task, taskInfo);
       }
 
-      private void AddProvider(TaskCoreServiceProvider provider)
+      /// <summary>
+      /// Registers a provider, so that it is asked for its tasks by Uid and locator even before any of
+      /// them has been associated with it.
+      /// </summary>
+      public void AddProvider(TaskCoreServiceProvider provider)
       {
          if (provider == null)
          {

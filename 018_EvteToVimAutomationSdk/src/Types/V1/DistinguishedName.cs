@@ -50,7 +50,7 @@ namespace EvteTo.VimAutomation.Sdk.Types.V1
       /// <summary>
       /// The DN of the connection the object belongs to (its first RDN).
       /// </summary>
-      public static string GetConnectionDn(string dn)
+      public static string GetConnectionDn(this string dn)
       {
          List<KeyValuePair<string, string>> rdns = Parse(dn);
          return AppendRdn(RootDn, rdns[0].Key, rdns[0].Value);

@@ -71,12 +71,19 @@ namespace EvteTo.VimAutomation.Sdk.Util10.ErrorHandling
       }
 
       /// <summary>
-      /// Makes the error terminating and records it, so that the work for other connections stops too.
+      /// Makes the error terminating and records it, so that the work for other connections stops too
+      /// (an exception that is no VimException is recorded wrapped in one).
       /// </summary>
-      public static T MakeDistributedTerminatingError<T>(T error) where T : VimException
+      public static T MakeDistributedTerminatingError<T>(this T error) where T : Exception
       {
-         error.Severity = VimExceptionSeverity.Terminating;
-         CoreServiceFactory.CoreService.ErrorService.SetDistributedTerminatingError(error);
+         VimException vimException = error as VimException;
+         if (vimException == null)
+         {
+            vimException = new VimException("Core_ExceptionHelper_MakeDistributedTerminatingError_UnexpectedError",
+               ErrorCategory.NotSpecified, error.Message, VimExceptionSeverity.Terminating, null, error);
+         }
+         vimException.Severity = VimExceptionSeverity.Terminating;
+         CoreServiceFactory.CoreService.ErrorService.SetDistributedTerminatingError(vimException);
          return error;
       }
 

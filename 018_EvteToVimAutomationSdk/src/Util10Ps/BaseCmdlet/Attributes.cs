@@ -34,6 +34,11 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
 
       public string ContextRelationName { get; set; }
 
+      /// <summary>
+      /// Whether a name that matches nothing in the context objects may match objects outside them.
+      /// </summary>
+      public bool ContextOptional { get; set; }
+
       public override object Transform(EngineIntrinsics engineIntrinsics, object inputData)
       {
          object input = Unwrap(inputData);

@@ -32,9 +32,16 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       protected ObnSelector _obnSelector;
       protected ConnectionDispatchHelper _uidDispatchHelper;
 
+      /// <summary>
+      /// Keeps what the cmdlet writes, to report the filter values that matched nothing.
+      /// </summary>
+      protected OutputHelper _outputHelper;
+
       protected BaseCmdlet()
       {
+         _outputHelper = new OutputHelper(this);
          _obnSelector = new ObnSelector(this);
+         _uidDispatchHelper = CreateConnectionDispatchHelper(_messageHelper.WriteNonTerminatingError);
       }
 
       /// <summary>
@@ -138,6 +145,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          {
             _obnSelector.ResolveParameters();
             CheckViParameters();
+            SimplifyIdParameter();
             if (!TryValidateParameterListEx_OnProcessRecord())
             {
                return;
@@ -157,10 +165,6 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          bool isServerParameterObnOnly;
          GetMoListFromCmdletParameter(out moList, out parameterName, out isServerParameterObnOnly);
 
-         if (_uidDispatchHelper == null)
-         {
-            _uidDispatchHelper = CreateConnectionDispatchHelper(_messageHelper.WriteNonTerminatingError);
-         }
          List<VIConnection> connectionList = isServerParameterObnOnly ? null : ConnectionListFromParameter;
          List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work =
             _uidDispatchHelper.Dispatch(moList, connectionList, TryGetDefaultConnectionList);
@@ -342,6 +346,56 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          {
             WriteObject(result, result is IEnumerable && !(result is string));
          }
+      }
+
+      /// <summary>
+      /// The values of a string[] Id parameter, as the dispatch helper simplifies them (restored
+      /// after the record with the other parameters).
+      /// </summary>
+      private void SimplifyIdParameter()
+      {
+         PropertyInfo idProperty = GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .FirstOrDefault(p => p.Name == "Id" && p.PropertyType == typeof(string[]));
+         if (idProperty != null && idProperty.CanRead && idProperty.CanWrite)
+         {
+            string[] ids = (string[])idProperty.GetValue(this, null);
+            string[] simplified = _uidDispatchHelper.SimplifyIdList(ids);
+            if (!ReferenceEquals(ids, simplified))
+            {
+               idProperty.SetValue(this, simplified, null);
+            }
+         }
+      }
+
+      /// <summary>
+      /// Writes the object to the pipeline and keeps it in the output cache.
+      /// </summary>
+      public new void WriteObject(object sendToPipeline)
+      {
+         _outputHelper.AddOutput(sendToPipeline);
+         base.WriteObject(sendToPipeline);
+      }
+
+      /// <summary>
+      /// Writes the object (or the items of a collection) to the pipeline and keeps them in the
+      /// output cache.
+      /// </summary>
+      public new void WriteObject(object sendToPipeline, bool enumerateCollection)
+      {
+         IEnumerator items = enumerateCollection ? LanguagePrimitives.GetEnumerator(sendToPipeline) : null;
+         if (items == null)
+         {
+            WriteObject(sendToPipeline);
+            return;
+         }
+         // The items are taken once, so that a collection made on demand is not made twice.
+         List<object> list = new List<object>();
+         while (items.MoveNext())
+         {
+            list.Add(items.Current);
+            _outputHelper.AddOutput(items.Current);
+         }
+         base.WriteObject(list, true);
       }
 
       /// <summary>

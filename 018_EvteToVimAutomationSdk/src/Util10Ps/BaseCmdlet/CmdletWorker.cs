@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Collections.Generic;
+using System.Management.Automation;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Util10;
@@ -35,6 +37,23 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       protected void WriteOutput(object obj)
       {
          _outputSink.Add(obj);
+      }
+
+      /// <summary>
+      /// Outputs the object, or with enumerateCollection each item of a collection.
+      /// </summary>
+      protected void WriteOutput(object obj, bool enumerateCollection)
+      {
+         IEnumerator items = enumerateCollection ? LanguagePrimitives.GetEnumerator(obj) : null;
+         if (items == null)
+         {
+            WriteOutput(obj);
+            return;
+         }
+         while (items.MoveNext())
+         {
+            WriteOutput(items.Current);
+         }
       }
 
       /// <summary>

@@ -24,6 +24,24 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
+      /// Whether the cmdlet's Id values given as Uids are reduced to the object ids they end in (on by
+      /// default; cmdlets whose ids are no plain object ids turn it off).
+      /// </summary>
+      public bool SimplifyIds { get; set; } = true;
+
+      /// <summary>
+      /// The ids with each Uid reduced to the id in its last RDN when SimplifyIds is on.
+      /// </summary>
+      public string[] SimplifyIdList(string[] ids)
+      {
+         if (!SimplifyIds || ids == null)
+         {
+            return ids;
+         }
+         return ids.Select(id => DistinguishedName.IsDistinguishedName(id) ? DistinguishedName.GetRdnValue(id) : id).ToArray();
+      }
+
+      /// <summary>
       /// Pairs of connection (null: none) and its objects (null when the cmdlet gave none).
       /// </summary>
       public virtual List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> Dispatch(

@@ -53,7 +53,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       /// Keeps an obsolete/deprecation warning (e.g. from a parameter setter, where nothing may be
       /// written yet); it is written once, at the next processing step.
       /// </summary>
-      protected void RegisterObsoleteWarning(string warning, bool deprecated)
+      protected void RegisterObsoleteWarning(string warning, bool buildParameterSetWarning)
       {
          lock (_obsoleteWarnings)
          {

@@ -87,6 +87,21 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
+      /// Writes the error of the connection: a VimException as it is, any other exception wrapped in
+      /// one that carries the connection id.
+      /// </summary>
+      public void WriteNonTerminatingError(Exception ex, string connectionId)
+      {
+         VimException vimException = ex as VimException;
+         if (vimException == null)
+         {
+            vimException = new VimException("Core_MessageHelper_WriteNonTerminatingError_UnexpectedError", ErrorCategory.NotSpecified,
+               ex.Message, VimExceptionSeverity.NonTerminating, null, ex, null, connectionId);
+         }
+         WriteNonTerminatingError(vimException);
+      }
+
+      /// <summary>
       /// Shows the error by its severity: warnings as warnings, informational ones as verbose and
       /// debug ones as debug messages, the rest as error records.
       /// </summary>

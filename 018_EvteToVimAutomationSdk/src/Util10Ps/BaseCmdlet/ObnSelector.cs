@@ -100,6 +100,13 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
             WildcardPattern pattern = new WildcardPattern(wrapper.String, WildcardOptions.IgnoreCase);
             List<object> matches = found.Where(obj => obj != null && pattern.IsMatch(obj.Name ?? string.Empty))
                .Select(obj => ConvertTo(obj, elementType)).Where(obj => obj != null).ToList();
+            if (matches.Count == 0 && attribute.ContextOptional && contextList != null)
+            {
+               // Not in the context: the name is looked up outside it.
+               matches = CoreServiceFactory.CoreService.GetObn(connectionIds, new List<string> { wrapper.String }, types, null, null)
+                  .Where(obj => obj != null && pattern.IsMatch(obj.Name ?? string.Empty))
+                  .Select(obj => ConvertTo(obj, elementType)).Where(obj => obj != null).ToList();
+            }
             if (matches.Count == 0)
             {
                ReportNotFound(property, attribute, wrapper.String, elementType);

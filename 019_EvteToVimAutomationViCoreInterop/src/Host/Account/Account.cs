@@ -6,11 +6,11 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Account
    {
    }
 
-   public interface HostGroupAccountInterop : HostGroupAccount, VIObjectCoreInterop, HostAccountInterop
+   public interface HostGroupAccountInterop : HostGroupAccount, VIObjectCoreInterop, HostAccountInterop, PermissionManagement.VIAccountInterop
    {
    }
 
-   public interface HostUserAccountInterop : HostUserAccount, VIObjectCoreInterop, HostAccountInterop
+   public interface HostUserAccountInterop : HostUserAccount, VIObjectCoreInterop, HostAccountInterop, PermissionManagement.VIAccountInterop
    {
    }
 }

@@ -44,14 +44,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 
       protected ParameterBinder _parameterBinder;
 
-      /// <summary>
-      /// Keeps what the cmdlet writes, to report the filter values that matched nothing.
-      /// </summary>
-      protected OutputHelper _outputHelper;
-
       protected BaseCmdlet()
       {
-         _outputHelper = new OutputHelper(this);
          _parameterHelper = new ParameterHelper(this);
          _parameterBinder = new ParameterBinder(_parameterHelper);
          _parameterBinder.Cmdlet = this;
@@ -199,37 +193,6 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       {
          object value = GetParameter(name);
          return value is SwitchParameter ? ((SwitchParameter)value).IsPresent : value is bool && (bool)value;
-      }
-
-      /// <summary>
-      /// Writes the object to the pipeline and keeps it in the output cache.
-      /// </summary>
-      public new void WriteObject(object sendToPipeline)
-      {
-         _outputHelper.AddOutput(sendToPipeline);
-         base.WriteObject(sendToPipeline);
-      }
-
-      /// <summary>
-      /// Writes the object (or the items of a collection) to the pipeline and keeps them in the
-      /// output cache.
-      /// </summary>
-      public new void WriteObject(object sendToPipeline, bool enumerateCollection)
-      {
-         IEnumerator items = enumerateCollection ? LanguagePrimitives.GetEnumerator(sendToPipeline) : null;
-         if (items == null)
-         {
-            WriteObject(sendToPipeline);
-            return;
-         }
-         // The items are taken once, so that a collection made on demand is not made twice.
-         List<object> list = new List<object>();
-         while (items.MoveNext())
-         {
-            list.Add(items.Current);
-            _outputHelper.AddOutput(items.Current);
-         }
-         base.WriteObject(list, true);
       }
 
       /// <summary>

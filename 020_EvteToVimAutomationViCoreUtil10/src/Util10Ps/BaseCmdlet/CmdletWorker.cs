@@ -39,23 +39,6 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          }
       }
 
-      /// <summary>
-      /// Outputs the object, or with enumerateCollection each item of a collection.
-      /// </summary>
-      protected void WriteOutput(object obj, bool enumerateCollection)
-      {
-         IEnumerator items = enumerateCollection ? LanguagePrimitives.GetEnumerator(obj) : null;
-         if (items == null)
-         {
-            WriteOutput(obj);
-            return;
-         }
-         while (items.MoveNext())
-         {
-            WriteOutput(items.Current);
-         }
-      }
-
       protected override List<SdkTaskInterop> DoWork(List<SdkVIObjectCoreInterop> moList)
       {
          List<TaskInterop> tasks = DoWork(Client, moList == null ? null : moList.Cast<VIObjectCoreInterop>().ToList());

@@ -46,11 +46,6 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
-      /// The marker interface of the default values of parameters.
-      /// </summary>
-      private const string DefaultValueInterface = "EvteTo.VimAutomation.Sdk.Util10.Surrogate.DefaultValue";
-
-      /// <summary>
       /// Whether the value is a default value (or an array of them).
       /// </summary>
       public static bool IsDefaultValue(object value)
@@ -70,7 +65,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 
       private static bool IsDefaultValueItem(object value)
       {
-         return value != null && value.GetType().GetInterface(DefaultValueInterface) != null;
+         return value is EvteTo.VimAutomation.Sdk.Util10.Surrogate.DefaultValue;
       }
 
       public void BindParameters()

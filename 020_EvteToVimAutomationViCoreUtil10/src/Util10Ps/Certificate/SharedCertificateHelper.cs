@@ -81,14 +81,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.Certificate
 
       private static PromptAction Prompt(IInvalidCertificateMediator mediator, string warningMessage)
       {
-         InvalidCertificateMediator viCoreMediator = mediator as InvalidCertificateMediator;
-         if (viCoreMediator != null)
-         {
-            return viCoreMediator.PromptInvalidCertificateAction(warningMessage);
-         }
-         // Other mediators (e.g. of the cloud cmdlets) ask on the calling thread.
-         System.Reflection.MethodInfo prompt = mediator.GetType().GetMethod("PromptInvalidCertificateAction", new[] { typeof(string) });
-         return prompt != null ? (PromptAction)prompt.Invoke(mediator, new object[] { warningMessage }) : PromptAction.Deny;
+         return mediator.PromptInvalidCertificateAction(warningMessage);
       }
    }
 }

@@ -37,11 +37,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// <param name="isRequestedAsync">
       /// Identifies whether the call should return a Task object represeting the asynchronous operation
       /// </param>
-      public TaskInterop RemoveFolder(InventoryMO.FolderInterop folder, bool deleteFromDisk, bool isRequestedAsync)
+      public TaskMO.TaskInterop RemoveFolder(InventoryMO.FolderInterop folder, bool deleteFromDisk, bool isRequestedAsync)
       {
          var taskFunc = new CmdletTaskInfoProvider(_ => new CmdletTaskInfoImpl(TaskMO.CmdletTaskNameListViCore.REMOVE_FOLDER, isRequestedAsync));
 
-         TaskInterop result;
+         TaskMO.TaskInterop result;
          // A VM folder that is not deleted from disk is unregistered rather than removed. Every
          // other folder type, and any deleteFromDisk request, goes through the generic remove.
          if (deleteFromDisk || folder.Type != FolderType.VM)
@@ -82,9 +82,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// <param name="isRequestedAsync">
       /// Identifies whether the call should return a Task object represeting the asynchronous operation
       /// </param>
-      public TaskInterop SetFolder(InventoryMO.FolderInterop folder, string newName, bool isRequestedAsync)
+      public TaskMO.TaskInterop SetFolder(InventoryMO.FolderInterop folder, string newName, bool isRequestedAsync)
       {
-         TaskInterop result;
+         TaskMO.TaskInterop result;
          // Unlike RemoveFolder, this builds the reference from folder.Id, so it does not depend on
          // the concrete implementation type.
          Folder viNetFolder = new Folder(_client.ConnectivityService.ViNetClient,

@@ -268,6 +268,16 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         #region QueryServiceProvider
 
         /// <summary>
+        /// The clusters related to the given objects (all clusters when there are none), filtered by name.
+        /// </summary>
+        public IEnumerable<EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement.DatastoreClusterInterop> GetDatastoreClusterStream(
+            VIObjectInterop[] containerList,
+            string[] nameFilter)
+        {
+            return GetDatastoreClusterStream(new List<string>(GetDatastoreClusterIds(nameFilter, containerList)).ToArray(), nameFilter);
+        }
+
+        /// <summary>
         /// Resolves each id to a cluster and keeps it when nameFilter is empty or one of its
         /// wildcards matches the name. A null idList yields nothing.
         /// </summary>

@@ -288,7 +288,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                 if (client.ConnectivityService.IsApiVersionSupported(5, 0))
                                 {
                     retItemList.AddRange(CommonUtil.CollectStreamToArray(
-                        client.StorageService.GetDatastoreClusterStream(null, null)));
+                        client.StorageService.GetDatastoreClusterStream((string[])null, null)));
                                 }
             }
             else if (typeof(EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization.OSCustomizationSpec).IsAssignableFrom(interfaceType))

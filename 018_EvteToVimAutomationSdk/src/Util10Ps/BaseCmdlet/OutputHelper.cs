@@ -9,7 +9,7 @@ using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 
-namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
+namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
 {
    /// <summary>
    /// Keeps the objects a cmdlet writes (OutputCache, by Uid) so that at the end it can report the
