@@ -4,7 +4,10 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Linq;
 using System.Net.Security;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Threading.Tasks;
 using Spring.Http.Client.Interceptor;
@@ -51,34 +54,21 @@ namespace Spring.Http.Client
       public HttpHeaders Headers { get { return _headers; } }
       public Action<Stream> Body { get; set; }
 
+      // As HttpWebRequest's pooled connections did, one client per server and connection settings: the
+      // server certificate is checked when a connection opens, not on every request.
+      private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, HttpClient> s_clients =
+         new System.Collections.Concurrent.ConcurrentDictionary<string, HttpClient>();
+      // The check of the request being sent; a connection opens within its send, so it flows there.
+      private static readonly AsyncLocal<Func<X509Certificate, X509Chain, SslPolicyErrors, bool>> s_validation =
+         new AsyncLocal<Func<X509Certificate, X509Chain, SslPolicyErrors, bool>>();
+
       public IClientHttpResponse Execute()
       {
          HttpWebRequest settings = _httpWebRequest;
-         var handler = new HttpClientHandler
-         {
-            AllowAutoRedirect = settings.AllowAutoRedirect,
-            UseDefaultCredentials = settings.UseDefaultCredentials,
-            ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) =>
-            {
-               RemoteCertificateValidationCallback callback =
-                  settings.ServerCertificateValidationCallback ?? ServicePointManager.ServerCertificateValidationCallback;
-               return callback != null ? callback(settings, certificate, chain, errors) : errors == SslPolicyErrors.None;
-            }
-         };
-         if (settings.Credentials != null)
-         {
-            handler.Credentials = settings.Credentials;
-         }
-         if (settings.ClientCertificates.Count > 0)
-         {
-            handler.ClientCertificates.AddRange(settings.ClientCertificates);
-         }
-         if (settings.Proxy != null)
-         {
-            handler.Proxy = settings.Proxy;
-         }
-         var client = new HttpClient(handler);
-         client.Timeout = settings.Timeout == Timeout.Infinite ? Timeout.InfiniteTimeSpan : TimeSpan.FromMilliseconds(settings.Timeout);
+         string key = String.Join("|", settings.RequestUri.GetLeftPart(UriPartial.Authority), settings.AllowAutoRedirect,
+            settings.UseDefaultCredentials, RuntimeHelpers.GetHashCode(settings.Credentials), RuntimeHelpers.GetHashCode(settings.Proxy),
+            String.Join(",", settings.ClientCertificates.Cast<X509Certificate>().Select(c => c.GetCertHashString())));
+         HttpClient client = s_clients.GetOrAdd(key, _ => CreateClient(settings));
 
          var message = new HttpRequestMessage(new System.Net.Http.HttpMethod(settings.Method), settings.RequestUri);
          if (Body != null)
@@ -102,15 +92,68 @@ namespace Spring.Http.Client
                }
             }
          }
-         try
+
+         // HttpWebRequest ran the validation callback on the thread that sent the request, and callers
+         // rely on it (they write to the PowerShell pipeline from it); HttpClient validates on a pool
+         // thread, so the callback is handed back to the sending thread while it waits.
+         RemoteCertificateValidationCallback callback =
+            settings.ServerCertificateValidationCallback ?? ServicePointManager.ServerCertificateValidationCallback;
+         var callerCalls = new System.Collections.Concurrent.BlockingCollection<Action>();
+         s_validation.Value = (certificate, chain, errors) =>
          {
-            return new WebClientHttpResponse(client, client.Send(message, HttpCompletionOption.ResponseHeadersRead));
-         }
-         catch
+            if (callback == null)
+            {
+               return errors == SslPolicyErrors.None;
+            }
+            bool valid = false;
+            Exception failure = null;
+            using (var done = new ManualResetEventSlim())
+            {
+               callerCalls.Add(() =>
+               {
+                  try { valid = callback(settings, certificate, chain, errors); }
+                  catch (Exception ex) { failure = ex; }
+                  finally { done.Set(); }
+               });
+               done.Wait();
+            }
+            if (failure != null)
+            {
+               throw failure;
+            }
+            return valid;
+         };
+         var timeout = new CancellationTokenSource(settings.Timeout == Timeout.Infinite ? Timeout.InfiniteTimeSpan : TimeSpan.FromMilliseconds(settings.Timeout));
+         var send = Task.Run(() => client.Send(message, HttpCompletionOption.ResponseHeadersRead, timeout.Token));
+         send.ContinueWith(_ => callerCalls.CompleteAdding());
+         foreach (Action call in callerCalls.GetConsumingEnumerable())
          {
-            client.Dispose();
-            throw;
+            call();
          }
+         return new WebClientHttpResponse(send.GetAwaiter().GetResult());
+      }
+
+      private static HttpClient CreateClient(HttpWebRequest settings)
+      {
+         var handler = new HttpClientHandler
+         {
+            AllowAutoRedirect = settings.AllowAutoRedirect,
+            UseDefaultCredentials = settings.UseDefaultCredentials,
+            ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) => s_validation.Value(certificate, chain, errors)
+         };
+         if (settings.Credentials != null)
+         {
+            handler.Credentials = settings.Credentials;
+         }
+         if (settings.ClientCertificates.Count > 0)
+         {
+            handler.ClientCertificates.AddRange(settings.ClientCertificates);
+         }
+         if (settings.Proxy != null)
+         {
+            handler.Proxy = settings.Proxy;
+         }
+         return new HttpClient(handler) { Timeout = Timeout.InfiniteTimeSpan };
       }
 
       /// <summary>Runs the body writer straight into the request stream when the request is sent.</summary>
@@ -147,14 +190,12 @@ namespace Spring.Http.Client
    /// <summary>Response of a WebClientHttpRequest.</summary>
    internal sealed class WebClientHttpResponse : IClientHttpResponse
    {
-      private readonly HttpClient _client;
       private readonly System.Net.Http.HttpResponseMessage _response;
       private readonly HttpHeaders _headers = new HttpHeaders();
       private Stream _body;
 
-      public WebClientHttpResponse(HttpClient client, System.Net.Http.HttpResponseMessage response)
+      public WebClientHttpResponse(System.Net.Http.HttpResponseMessage response)
       {
-         _client = client;
          _response = response;
          foreach (var header in response.Headers)
          {
@@ -178,7 +219,6 @@ namespace Spring.Http.Client
       public void Dispose()
       {
          _response.Dispose();
-         _client.Dispose();
       }
    }
 }

@@ -13,12 +13,13 @@ namespace EvteTo.VimAutomation.Tests
         public static readonly string Root = FindRoot();
         public static readonly string ModulePath = Path.Combine(Root, "out", "module", "EvteTo.VimAutomation.psd1");
         private readonly Runspace _runspace;
+        public TestHost Host { get; } = new TestHost();
 
         public ModuleHost()
         {
             var state = InitialSessionState.CreateDefault2();
             state.ImportPSModule(new[] { ModulePath });
-            _runspace = RunspaceFactory.CreateRunspace(state);
+            _runspace = RunspaceFactory.CreateRunspace(Host, state);
             _runspace.Open();
         }
 

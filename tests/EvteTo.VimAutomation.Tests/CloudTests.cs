@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Cloud jobs against the CI server stand-in.</summary>
+    public class CloudTests
+    {
+        [Fact]
+        public void ConnectCIServerListsOrgsAndDisconnects()
+        {
+            using var server = new StandIn("CIServer", "--port 0 --user admin --password secret");
+            using var host = new ModuleHost();
+            host.Host.Answer = "Accept Once";
+            int port = new Uri(server.Url).Port;
+
+            host.Run($"Connect-CIServer 127.0.0.1 -Port {port} -User admin -Password secret | Out-Null");
+            Assert.Contains(host.Host.Prompts, p => p.Contains("certificate"));
+            Assert.Equal("admin", host.Run("$global:DefaultCIServers[0].User")[0].ToString());
+            Assert.Equal(new[] { "System" }, host.Run("Get-Org | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+
+            host.Run("Get-Org nosuch", out var notFound);
+            Assert.Contains("nosuch", notFound.Single().ToString());
+
+            host.Run("Disconnect-CIServer $global:DefaultCIServers -Confirm:$false");
+            Assert.Equal(0, (int)host.Run("@($global:DefaultCIServers).Count")[0].BaseObject);
+
+            host.Run($"Connect-CIServer 127.0.0.1 -Port {port} -User admin -Password wrong", out var refused);
+            Assert.Contains("Invalid user name or password", refused.Single().ToString());
+        }
+    }
+}
