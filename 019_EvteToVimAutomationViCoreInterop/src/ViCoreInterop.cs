@@ -105,7 +105,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1
       ClientManager ClientManager { get; }
       PowerCLIConfigurationInterop[] GetDefaultViToolkitConfiguration();
       PowerCLIConfigurationInterop[] GetViToolkitConfiguration(ConfigurationScope scope);
-      PowerCLIConfigurationInterop[] SetVIToolkitConfiguration(ProxyPolicy? proxyPolicy, DefaultVIServerMode? defaultServerMode, bool? sendUsageInformation, bool? displayDeprecationWarnings, BadCertificateAction? invalidCertificateAction, int? webOperationTimeoutSeconds, ConfigurationScope? scope);
+      PowerCLIConfigurationInterop[] SetVIToolkitConfiguration(ProxyPolicy? proxyPolicy, DefaultVIServerMode? defaultServerMode = null, bool? sendUsageInformation = null, bool? displayDeprecationWarnings = null, BadCertificateAction? invalidCertificateAction = null, int? webOperationTimeoutSeconds = null, ConfigurationScope? scope = null);
       PowerCLIVersionInterop GetViToolkitVersion(Assembly snapinAssembly);
       DiagnosticService DiagnosticService { get; }
       IViServerCertificateValidationManager GetServerCertificateValidationManager(InvalidCertificatePromptCallback invalidCertificatePromptCallback, int waitTimeoutMs);

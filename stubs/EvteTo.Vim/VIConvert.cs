@@ -15,10 +15,10 @@ namespace EvteTo.Vim
          return Convert(value, "EvteTo.Vim");
       }
 
-      /// <summary>The InternalVimApi_50 proxy object matching an EvteTo.Vim object.</summary>
+      /// <summary>The InternalVimApi_50 proxy object matching an EvteTo.Vim object (the callers' InternalVimApi_50 is InternalVimApi_51).</summary>
       public static object ToVim50(object value)
       {
-         return Convert(value, "InternalVimApi_50");
+         return Convert(value, "InternalVimApi_51");
       }
 
       private static Type Find(string ns, string name)

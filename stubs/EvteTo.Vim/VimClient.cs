@@ -46,19 +46,37 @@ namespace EvteTo.Vim
 
       internal VimServer Server { get; private set; }
 
-      /// <summary>The session named by the session cookie the client holds for its URL.</summary>
+      /// <summary>
+      /// The session named by the session cookie the client holds for its URL. A cookie set for the server's own name
+      /// (as the caller connected) holds for its endpoint URL too, and is copied there.
+      /// </summary>
       internal string SessionKey
       {
          get
          {
             if (VimService.CookieContainer == null || string.IsNullOrEmpty(ServiceUrl)) return null;
-            foreach (Cookie c in VimService.CookieContainer.GetCookies(new Uri(ServiceUrl)))
-            {
-               if (c.Name.Equals(SessionCookieName, StringComparison.OrdinalIgnoreCase)) return c.Value.Trim('"');
-            }
-            return null;
+            var key = CookieAt(ServiceUrl);
+            if (key == null && _serverUrl != null && (key = CookieAt(_serverUrl)) != null) AddCookie(ServiceUrl, key);
+            return key;
          }
       }
+
+      private string CookieAt(string url)
+      {
+         foreach (Cookie c in VimService.CookieContainer.GetCookies(new Uri(url)))
+         {
+            if (c.Name.Equals(SessionCookieName, StringComparison.OrdinalIgnoreCase)) return c.Value.Trim('"');
+         }
+         return null;
+      }
+
+      private void AddCookie(string url, string key)
+      {
+         VimService.CookieContainer.Add(new Cookie(SessionCookieName, "\"" + key + "\"", "/", new Uri(url).Host));
+      }
+
+      /// <summary>The URL the caller connected with, before it was turned into the server's endpoint URL.</summary>
+      private string _serverUrl;
 
       /// <summary>The service classes calls go through (for call logging).</summary>
       public static Type[] GetSupportedVimServiceTypes()
@@ -66,7 +84,11 @@ namespace EvteTo.Vim
          return new[] { typeof(VimService) };
       }
 
-      /// <summary>Binds to the server stand-in named by the host of ServiceUrl and reads its service content.</summary>
+      /// <summary>
+      /// Binds to the server stand-in named by the host of ServiceUrl and reads its service content. The server's loopback
+      /// endpoint (started on first use, at the URL's port when it is free and not privileged) becomes the service URL
+      /// ("http://127.0.0.1:port/sdk"); connecting with that URL binds to the same server.
+      /// </summary>
       public ServiceContent Connect()
       {
          if (string.IsNullOrEmpty(ServiceUrl)) throw new WebException("No service URL.", WebExceptionStatus.NameResolutionFailure);
@@ -76,7 +98,13 @@ namespace EvteTo.Vim
             throw new WebException("Invalid URI: " + ServiceUrl, WebExceptionStatus.NameResolutionFailure);
          }
          if (VimService.CookieContainer == null) VimService.CookieContainer = new CookieContainer();
-         Server = VimServer.Get(uri.Host);
+         Server = SoapEndpoint.ServerAt(uri);
+         if (Server == null)
+         {
+            Server = VimServer.Get(uri.Host);
+            _serverUrl = ServiceUrl;
+            ServiceUrl = Server.EndpointUrl(uri.Port);
+         }
          _serviceContent = Server.RetrieveServiceContent();
          ViewService = new ViewService(this);
          return _serviceContent;
@@ -92,8 +120,8 @@ namespace EvteTo.Vim
 
       internal void SetSessionCookie(string key)
       {
-         var uri = new Uri(ServiceUrl);
-         VimService.CookieContainer.Add(new Cookie(SessionCookieName, "\"" + key + "\"", "/", uri.Host));
+         AddCookie(ServiceUrl, key);
+         if (_serverUrl != null) AddCookie(_serverUrl, key);
       }
 
       public void Logout()
@@ -155,15 +183,9 @@ namespace EvteTo.Vim
    }
 
    /// <summary>The service endpoint settings the client keeps (URL, cookies, timeout).</summary>
-   public class VimService
+   public class VimService : System.Web.Services.Protocols.SoapHttpClientProtocol
    {
       public VimService() { CookieContainer = new CookieContainer(); Timeout = 100000; }
-
-      public string Url { get; set; }
-
-      public CookieContainer CookieContainer { get; set; }
-
-      public int Timeout { get; set; }
    }
 
    /// <summary>Creates container views over the inventory.</summary>

@@ -13,6 +13,7 @@ using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using AlarmActionTriggerInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Alarm.AlarmActionTriggerInterop;
 using AlarmActionInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Alarm.AlarmActionInterop;
 using AlarmDefinitionInterop = EvteTo.VimAutomation.ViCore.Interop.V1.Alarm.AlarmDefinitionInterop;
+using CmdletWorker = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.CmdletWorker;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Alarm
 {

@@ -11,6 +11,7 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
+using CmdletWorker = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.CmdletWorker;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Alarm
 {

@@ -24,6 +24,8 @@ using ViCoreDatacenter = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Datacent
 using ViCoreFolder = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Folder;
 using ViCoreVirtualMachine = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VirtualMachine;
 using ViCoreTemplate = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Template;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using CmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
 
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Alarm
@@ -92,7 +94,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Alarm
                   {
                      // The object is converted to its interop form only for the check; the
                      // original value is the one stored.
-                     var objAsInterop = MoHelper.ConvertToVersion<VIObjectCoreInterop>(viObj);
+                     var objAsInterop = MoHelper.ConvertToVersion<ViCore.Interop.V1.VIObjectCoreInterop>(viObj);
                      SharedParameterHelper.AssertPowerCliObjectSupportsAlarms(objAsInterop);
                   }
                }

@@ -19,6 +19,8 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using UserSession = EvteTo.Vim.UserSession;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.DotNetInterop
 {

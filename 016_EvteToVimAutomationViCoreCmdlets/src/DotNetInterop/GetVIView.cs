@@ -26,6 +26,7 @@ using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.Inval
 using ManagedObjectReference = EvteTo.Vim.ManagedObjectReference;
 using ViewBase = EvteTo.Vim.ViewBase;
 using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.DotNetInterop
 {

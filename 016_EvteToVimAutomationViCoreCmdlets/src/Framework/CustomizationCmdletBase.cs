@@ -1,11 +1,9 @@
 using System;
 using System.Management.Automation;
 using System.Runtime.InteropServices;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Utilities.Helpers;
 using EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1;
-using EvteTo.VimAutomation.Sdk.Util10.ComObjectWrapper;
 using EvteTo.VimAutomation.ViCore.Util10;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework
@@ -450,7 +448,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework
         {
             // LicenseMaxConnections must be specified if the LicenseMode is Perserver.
             if (_licenseModeSpecified &&
-                _licenseMode == LicenseMode.Perserver &&
+                _licenseMode == LicenseMode.PerServer &&
                 !_licenseMaxConnectionsSpecified)
             {
                 // The message is looked up by this resource key through

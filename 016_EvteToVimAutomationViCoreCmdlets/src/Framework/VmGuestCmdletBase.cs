@@ -21,6 +21,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework
 {
@@ -104,12 +105,12 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework
          if (null != Guest)
          {
             moList = MoHelper.ConvertToVersion<VMGuestInterop>(this.Guest).ToArray();
-            parameterName = Parameterization.Guest;
+            parameterName = "Guest";
          }
          else
          {
             moList = MoHelper.ConvertToVersion<VirtualMachineInterop>(this.VM).ToArray();
-            parameterName = Parameterization.VM;
+            parameterName = "VM";
          }
          // The server parameter is not limited to object-by-name use for guest cmdlets.
          isServerParameterObnOnly = false;

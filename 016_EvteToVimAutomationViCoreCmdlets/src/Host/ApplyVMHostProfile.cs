@@ -33,7 +33,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    ///   </code>
    ///   <para>This command applies the host profile $profile to the hosts of the Cluster1 cluster.</para>
    /// </example>
-   [Cmdlet(VerbsLifecycle.Apply, "VMHostProfile", SupportsShouldProcess = true, ConfirmImpact = ConfirmImpact.High)]
+   [Cmdlet("Apply", "VMHostProfile", SupportsShouldProcess = true, ConfirmImpact = ConfirmImpact.High)]
    public class ApplyVMHostProfile : ViCore.Util10Ps.BaseCmdlet.BaseCmdlet
    {
       #region Parameters

@@ -28,6 +28,7 @@ using CoreServiceFactory = EvteTo.VimAutomation.Sdk.Interop.V1.CoreServiceFactor
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 using CommonUtilPs = EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil;
 using Datastore = EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.Datastore;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {
@@ -331,14 +332,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
             // All hosts on this connection are streamed with no filter. LUNs found by Id are
             // expected to be shared, so any host may expose them.
             var hosts = Client.InventoryService.GetVMHostStream(
-               filterByName: null,
-               getTags: null,
-               parentFolderContainers: null,
-               getParentRefs: true,
-               storageResources: null,
-               state: null,
-               parentResourcePools: null,
-               parentVMs: null);
+               id: null,
+               name: null,
+               containers: null,
+               recurse: true,
+               storageResourcesList: null,
+               hostStateList: null,
+               poolList: null,
+               vmList: null);
 
                // Get stream of vmhosts
             foreach (var vmHostInter in hosts)

@@ -18,6 +18,7 @@ using SdkCmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorke
 using SdkVIObjectCoreInterop = EvteTo.VimAutomation.Sdk.Interop.V1.VIObjectCoreInterop;
 using CoreServiceFactory = EvteTo.VimAutomation.Sdk.Interop.V1.CoreServiceFactory;
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {

@@ -6,7 +6,6 @@ using System.Management.Automation;
 using System.Reflection;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Util10;
-using EvteTo.VimAutomation.Sdk.Util10.ObjectEquality;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Account;
@@ -16,6 +15,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1.PermissionManagement;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using CoreSdk = EvteTo.VimAutomation.Sdk.Interop.V1;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {

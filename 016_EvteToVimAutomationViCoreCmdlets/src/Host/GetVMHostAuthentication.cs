@@ -21,6 +21,7 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {

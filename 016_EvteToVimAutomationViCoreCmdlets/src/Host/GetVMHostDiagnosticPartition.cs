@@ -8,7 +8,6 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Storage;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
@@ -17,6 +16,7 @@ using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 using CoreSdk = EvteTo.VimAutomation.Sdk.Interop.V1;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {

@@ -17,6 +17,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {
@@ -135,7 +136,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       /// <summary>
       /// Never called, because the work goes through CreateWorker for each connection.
       /// </summary>
-      protected override List<Task.TaskInterop> DoWork(VIAutomation client, List<VIObjectCoreInterop> moList)
+      protected override List<Interop.V1.Task.TaskInterop> DoWork(VIAutomation client, List<VIObjectCoreInterop> moList)
       {
          throw new NotImplementedException("The cmdlet logic is implemented in GetVMHostNetworkAdapterWorker class");
       }

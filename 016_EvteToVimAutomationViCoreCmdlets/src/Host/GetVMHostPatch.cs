@@ -19,6 +19,7 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 using System;
 using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {
@@ -33,7 +34,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
         /// Starts from a default host value rather than null, so an unset VMHost still goes through
         /// the host resolution path.
         /// </summary>
-        private VMHost[] _vmHost = DefaultValue.DefaultVmHostValue.ArrayInstance;
+        private VMHost[] _vmHost = Framework.DefaultValue.DefaultVmHostValue.ArrayInstance;
         private VIServer[] _server;
 
         /// <summary>See help for details.</summary>

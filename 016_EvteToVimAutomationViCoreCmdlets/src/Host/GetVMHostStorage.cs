@@ -283,7 +283,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
             var matchers = Sdk.Util10Ps.CommonUtil.CreateMatcher(_id);
             // The bound host list is ignored in this branch; every host on the connection is
             // listed and searched.
-            var vmHosts = Client.InventoryService.GetVMHostStream(null, null, null, true, null, null, null, null);
+            var vmHosts = Client.InventoryService.GetVMHostStream(null, null, null, true, (IList<EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement.DatastoreInterop>)null, null, null, null);
             foreach (VMHostInterop vmHost in vmHosts)
             {
                // Hosts in other states are skipped without an error, since their storage cannot be

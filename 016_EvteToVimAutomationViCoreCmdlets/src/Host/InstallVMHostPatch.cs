@@ -18,7 +18,6 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using VMCmdlets = EvteTo.VimAutomation.ViCore.Cmdlets.Commands;
-using VMSdkArgumentValidation = EvteTo.VimAutomation.Sdk.Util10.ArgumentValidation;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {
@@ -41,7 +40,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 	///   <para>Installs a host patch to a specified host.</para>
 	/// </example>
    /// 
-   [Cmdlet(VerbsData.Install, "VMHostPatch", SupportsShouldProcess = true, ConfirmImpact = ConfirmImpact.Medium)]
+   [Cmdlet("Install", "VMHostPatch", SupportsShouldProcess = true, ConfirmImpact = ConfirmImpact.Medium)]
 	public class InstallVMHostPatch : EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet
 	{
       #region PS Parameters

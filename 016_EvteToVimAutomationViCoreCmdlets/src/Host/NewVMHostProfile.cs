@@ -22,6 +22,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
    using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
+   using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
    [Cmdlet(VerbsCommon.New, "VMHostProfile", ConfirmImpact = ConfirmImpact.Low, SupportsShouldProcess = true)]
    public class NewVMHostProfile : BaseCmdlet
@@ -31,7 +33,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       /// Starts as the default-host placeholder, so a call that omits -ReferenceHost still hands
       /// the base class a value to resolve instead of null.
       /// </summary>
-      private VMHost _referenceHost = DefaultValue.DefaultVmHostValue.Instance;
+      private VMHost _referenceHost = Framework.DefaultValue.DefaultVmHostValue.Instance;
       private string _name;
       private string _description;
       private bool _compatibilityMode;
@@ -121,7 +123,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
           _opName = Strings.Core_NewVMHostProfile_OperationName;
       }
 
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          // Always a single-element list, because a profile is extracted from exactly one reference
          // host. DoWork relies on this when it reads moList[0].

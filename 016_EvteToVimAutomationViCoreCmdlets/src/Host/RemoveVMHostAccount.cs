@@ -4,7 +4,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using System.Management.Automation;
    using System.Collections.Generic;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
-   using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Interfaces;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Utilities;
    using EvteTo.VimAutomation.ViCore.Interop.V1;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Account;
@@ -23,6 +22,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using EvteTo.VimAutomation.Sdk.Util10Ps;
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
    using Strings = EvteTo.VimAutomation.ViCore.Cmdlets.Resources.Strings;
+   using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
    /// <summary>
    /// <para type="synopsis">
@@ -78,11 +79,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       /// <param name="moList">List of MO objects created from the VMHostAccount parameter.</param>
       /// <param name="parameterName">Name of the parameter which was transformed into MO.</param>
       /// <param name="isServerParameterObnOnly">Specifies whether only OBNs, relying on the -Server parameter, cannot be transformed into MO.</param>
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          // One entry per account, in the order given. Accounts given by name are resolved against
          // the Server connections.
-         moList = MoHelper.ConvertToVersion<VIObjectCoreInterop>(_hostAccount);
+         moList = MoHelper.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>(_hostAccount);
          parameterName = "HostAccount";
          isServerParameterObnOnly = false;
       }

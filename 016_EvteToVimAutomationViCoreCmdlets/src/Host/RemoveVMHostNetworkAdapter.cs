@@ -3,7 +3,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using System;
       using System.Collections.Generic;
       using System.Management.Automation;
-   using EvteTo.VimAutomation.ViCore.Interop.V1.History;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
    using EvteTo.VimAutomation.ViCore.Impl.V1;
       using EvteTo.VimAutomation.ViCore.Interop.V1;
@@ -11,7 +10,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking.Nic;
       using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
       using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
-      using EvteTo.VimAutomation.ViCore.Cmdlets.Attributes;
       using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
       using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
       using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
@@ -20,6 +18,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       using EvteTo.VimAutomation.Sdk.Util10Ps;
       using EvteTo.VimAutomation.Sdk.Interop.V1;
        using Strings = EvteTo.VimAutomation.ViCore.Cmdlets.Resources.Strings;
+       using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+       using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
    /// <summary>
    /// <para type="synopsis">
@@ -68,11 +68,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       /// <param name="moList">List of MO objects created from the NIC parameter.</param>
       /// <param name="parameterName">Name of the parameter which was transformed into MO.</param>
       /// <param name="isServerParameterObnOnly">Specifies whether only OBNs, relying on the -Server parameter, cannot be transformed into MO.</param>
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          // One entry per adapter, in the order given. The parameter name reported is "NIC", even
          // though the property is named Nic.
-         moList = MoHelper.ConvertToVersion<VIObjectCoreInterop>(_nic);
+         moList = MoHelper.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>(_nic);
          parameterName = "NIC";
          // False means adapter names may also be resolved without relying on the -Server
          // parameter.

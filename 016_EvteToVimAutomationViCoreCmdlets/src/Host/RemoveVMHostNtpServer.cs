@@ -20,6 +20,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using EvteTo.VimAutomation.Sdk.Util10Ps;
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
    using Strings = EvteTo.VimAutomation.ViCore.Cmdlets.Resources.Strings;
+   using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
    /// <summary>
    /// <para type="synopsis">
@@ -44,7 +46,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       /// Starts as the default-host placeholder array, so the host can come from context when
       /// -VMHost is not given.
       /// </summary>
-      private VMHost[] _vmHost = DefaultValue.DefaultVmHostValue.ArrayInstance;
+      private VMHost[] _vmHost = Framework.DefaultValue.DefaultVmHostValue.ArrayInstance;
       private VIServer[] _server;
 
       [Parameter(Mandatory = true, Position = 0)]
@@ -111,10 +113,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
          get { return null; }
       }
 
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          parameterName = "VMHost";
-         moList = MoHelper.ConvertToVersion<VIObjectCoreInterop>(_vmHost);
+         moList = MoHelper.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>(_vmHost);
          isServerParameterObnOnly = false;
       }
 

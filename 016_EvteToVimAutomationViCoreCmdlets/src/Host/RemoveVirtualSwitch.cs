@@ -20,6 +20,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using EvteTo.VimAutomation.Sdk.Util10Ps;
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
    using Strings = EvteTo.VimAutomation.ViCore.Cmdlets.Resources.Strings;
+   using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+   using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
    /// <summary>
    /// <para type="synopsis">Removes a VirtualSwitch object from a VMHost object</para>
@@ -91,11 +94,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       /// <param name="moList">List of MO objects created from the VirtualSwitch parameter.</param>
       /// <param name="parameterName">Name of the parameter which was transformed into MO.</param>
       /// <param name="isServerParameterObnOnly">Specifies whether only OBNs, relying on the -Server parameter, cannot be transformed into MO.</param>
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          // One entry per switch, in the order given. Names are resolved against the connections
          // from the Server parameter.
-         moList = MoHelper.ConvertToVersion<VIObjectCoreInterop>(_virtualSwitch);
+         moList = MoHelper.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>(_virtualSwitch);
          parameterName = "VirtualSwitch";
          isServerParameterObnOnly = false;
       }

@@ -16,6 +16,8 @@ using EvteTo.VimAutomation.ViCore.Util10.Surrogate.DefaultValue;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.Sdk.Util10Ps;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {
@@ -178,7 +180,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       {
          // PortId is only what the getter reports when nothing is set; the field stays null and
          // the policy is left unchanged.
-         get { return _loadBalancingPolicy.HasValue ? _loadBalancingPolicy.Value : LoadBalancingPolicy.PortId; }
+         get { return _loadBalancingPolicy.HasValue ? _loadBalancingPolicy.Value : LoadBalancingPolicy.LoadBalanceSrcId; }
          set { _loadBalancingPolicy = value; }
       }
 

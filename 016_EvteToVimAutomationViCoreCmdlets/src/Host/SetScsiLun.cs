@@ -6,7 +6,6 @@ using System.Management.Automation;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage.Scsi;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VIObjects.BaseInterfaces;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1;
@@ -220,7 +219,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
                         _messageHelper.WriteNonTerminatingError(
                             Sdk.Util10.ErrorHandling.ExceptionHelper.CreateClientSideException(
                                 "Core_SetScsiLun_GetPreferredPath_PathFromDifferentServer",
-                                scsiLunPath.Client.ConnectionId));
+                                connectionId: scsiLunPath.Client.ConnectionId));
                     }
                     else
                     {

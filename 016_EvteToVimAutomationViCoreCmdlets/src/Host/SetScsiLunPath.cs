@@ -5,11 +5,9 @@ using System.Management.Automation;
 
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage.Scsi;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VIObjects.BaseInterfaces;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage.Scsi;
-using EvteTo.VimAutomation.ViCore.Util10.Templates.Commands;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.Sdk.Util10;

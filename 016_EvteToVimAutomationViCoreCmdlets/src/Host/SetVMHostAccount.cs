@@ -13,12 +13,10 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Account;
-using EvteTo.VimAutomation.ViCore.Types.V1.Interop;
-using EvteTo.VimAutomation.ViCore.Util10.Authorization;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
-using ResourceHelper = EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework.ResourceHelper;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {

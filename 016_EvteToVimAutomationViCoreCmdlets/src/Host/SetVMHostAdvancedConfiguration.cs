@@ -13,13 +13,11 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Types.V1.Interop;
-using EvteTo.VimAutomation.ViCore.Util10.Authorization;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
-using ResourceHelper = EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework.ResourceHelper;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {
@@ -87,7 +85,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       /// <summary>
       /// Defaults to a placeholder host array, so VMHost can be left out and filled from context.
       /// </summary>
-      private VMHost[] _vmHost = DefaultValue.DefaultVmHostValue.ArrayInstance;
+      private VMHost[] _vmHost = Framework.DefaultValue.DefaultVmHostValue.ArrayInstance;
 
       /// <summary>
       /// The vCenter/ESX server(s) upon which to operate.

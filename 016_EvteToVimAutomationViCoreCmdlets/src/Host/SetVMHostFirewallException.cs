@@ -2,17 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Management.Automation;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.VimException;
 
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Interop.V1.SessionManager;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VersionedObjects.Inventory;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Utilities;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Types.V1.AutomationHelpers;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;

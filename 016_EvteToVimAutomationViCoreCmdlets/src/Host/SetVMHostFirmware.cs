@@ -10,14 +10,9 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Utilities;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
-using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Files;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
-using EvteTo.VimAutomation.ViCore.Interop.V1.SessionManager;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VersionedObjects.Inventory;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Types.V1.AutomationHelpers;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
@@ -26,6 +21,8 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using SharedParameterHelper = EvteTo.VimAutomation.ViCore.Util10.SharedParameterHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {

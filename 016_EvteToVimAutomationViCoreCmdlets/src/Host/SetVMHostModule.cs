@@ -5,12 +5,9 @@ using System.Management.Automation;
 
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host;
-using EvteTo.VimAutomation.ViCore.Interop.V1.SessionManager;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VersionedObjects.Inventory;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Utilities;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Types.V1.AutomationHelpers;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
@@ -19,6 +16,7 @@ using VMHostModule = EvteTo.VimAutomation.ViCore.Types.V1.Host.VmHostModule;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Management.Automation;
 
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Host.VMStartPolicy;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.VMStartPolicy;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
@@ -148,7 +147,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
            if (_startOrderSpecified 
                && _startOrder != -1
                && _startActionSpecified
-               && StartAction == VmStartAction.none)
+               && StartAction == VmStartAction.None)
            {
                throw SdkExceptionHelper.NewInvalidArgument("Core_SetVMStartPolicy_TryValidateParameterList_StartOrder", "StartOrder");
            }

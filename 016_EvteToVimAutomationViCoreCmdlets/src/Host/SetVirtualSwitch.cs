@@ -8,7 +8,6 @@ using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VIObjects.BaseInterfaces;
 using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Networking;

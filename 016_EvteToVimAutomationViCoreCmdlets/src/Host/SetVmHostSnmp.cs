@@ -10,7 +10,6 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 using MoHelper = EvteTo.VimAutomation.Sdk.Util10.MoHelper;
 
-using EvteTo.VimAutomation.Sdk.Types.V1.VM;
 
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10Ps;

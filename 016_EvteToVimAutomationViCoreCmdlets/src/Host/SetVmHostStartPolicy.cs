@@ -9,8 +9,6 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.VMStartPolicy;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 
-using EvteTo.VimAutomation.ViCore.Util10Ps.Collections;
-using EvteTo.VimAutomation.ViCore.Util10.Collections;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps;

@@ -8,7 +8,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 
    using EvteTo.VimAutomation.ViCore.Impl.V1.Inventory;
-   using EvteTo.VimAutomation.ViCore.Interop.V1.FolderNT;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
    using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
    using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
@@ -25,6 +24,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using EvteTo.VimAutomation.Sdk.Types.V1;
    using EvteTo.VimAutomation.Sdk.Util10;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
    [Cmdlet(VerbsDiagnostic.Test, "VMHostProfileCompliance")]
    public class TestVMHostProfileCompliance : EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet
@@ -89,19 +89,19 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
          }
       }
 
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
           // Only one parameter set can bind at a time, so a null host array means the profile set
           // is the one in use.
           if (_vmHost != null)
           {
               parameterName = "VMHost";
-              moList = _vmHost.ConvertToVersion<VIObjectCoreInterop>();
+              moList = _vmHost.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>();
           }
           else
           {
               parameterName = "Profile";
-              moList = _profile.ConvertToVersion<VIObjectCoreInterop>();
+              moList = _profile.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>();
           }
           // The Server parameter only resolves object names here; the hosts or profiles themselves
           // pick which connection they belong to.

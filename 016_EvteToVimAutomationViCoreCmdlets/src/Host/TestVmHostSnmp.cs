@@ -13,6 +13,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
    using EvteTo.VimAutomation.Sdk.Interop.V1;
    using EvteTo.VimAutomation.Sdk.Util10;
    using EvteTo.VimAutomation.ViCore.Types.V1;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
    [Cmdlet(VerbsDiagnostic.Test, "VMHostSnmp")]
    public class TestVmHostSnmp : EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet
@@ -34,11 +35,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
          }
       }
 
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          // The SNMP objects are passed on as they are; each one already knows its host and
          // connection.
-         moList = HostSnmp.ConvertToVersion<VIObjectCoreInterop>();
+         moList = HostSnmp.ConvertToVersion<Sdk.Interop.V1.VIObjectCoreInterop>();
          parameterName = "HostSnmp";
          isServerParameterObnOnly = false;
       }

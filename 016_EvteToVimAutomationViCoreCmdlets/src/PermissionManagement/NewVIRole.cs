@@ -14,8 +14,9 @@ using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
-using EvteTo.VimAutomation.Sdk.Interop.V1.Validation;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.PermissionManagement
 {

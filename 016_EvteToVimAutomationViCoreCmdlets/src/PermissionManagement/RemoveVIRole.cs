@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Management.Automation;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.InventoryItem;
 using EvteTo.VimAutomation.ViCore.Interop.V1.PermissionManagement;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1;
-using EvteTo.VimAutomation.ViCore.Types.V1.Inventory.InventoryItem;
 using EvteTo.VimAutomation.ViCore.Types.V1.PermissionManagement;
 using EvteTo.VimAutomation.ViCore.Util10Ps;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
@@ -16,6 +14,7 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.PermissionManagement
 {

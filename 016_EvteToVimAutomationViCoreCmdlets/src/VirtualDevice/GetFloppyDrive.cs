@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Management.Automation;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Base;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Management.Automation;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Base;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Service;
@@ -8,6 +7,7 @@ using EvteTo.VimAutomation.ViCore.Interop.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice;
 using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
+using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework.DefaultValue;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
@@ -18,7 +18,7 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
-using EvteTo.VimAutomation.ViCore.Types.V1.VirtualMachine;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
 {
@@ -130,6 +130,25 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
       protected override List<EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop> DoWork(VIAutomation client, List<VIObjectCoreInterop> moList)
       {
          throw new System.NotImplementedException("The cmdlet logic is implemented in GetHardDiskWorker class");
+      }
+
+      /// <summary>
+      /// In the provider path set with no Path given, takes the datastore item at the current
+      /// location when it is on a datastore drive.
+      /// </summary>
+      private void TryValidateProviderPath()
+      {
+         if (ParameterSetName != PROVIDER_PATH_SET || _path != DefaultDatastoreItemValue.ArrayInstance)
+         {
+            return;
+         }
+         PathInfo location = SessionState.Path.CurrentLocation;
+         if (location.Drive is DatastoreDriveInfo)
+         {
+            string resolvedPath = SessionState.Path.GetUnresolvedProviderPathFromPSPath(location.Path);
+            DatastoreItem item = TryGetDatastoreItemFromResolvedPath(location.Drive, resolvedPath);
+            _path = item == null ? new DatastoreItem[0] : new[] { item };
+         }
       }
 
       /// <summary>

@@ -19,7 +19,6 @@ using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice;
 using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
-using ResourceHelper = EvteTo.VimAutomation.ViCore.Cmdlets.Resources.ResourceHelper;
 using ExceptionHelper = EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper;
 using SdkExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
 using InvalidArgument = EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument;
@@ -55,7 +54,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
         private SwitchParameter _thinProvisioned = false;
         private readonly string[] _persistenceAllowedValues = Enum.GetNames(typeof(PersistencePolicy));
         private string _deviceName;
-        private DiskType _diskType = DiskType.flat;
+        private DiskType _diskType = DiskType.Flat;
         private string _diskPath;
         private ScsiController _controller;
         private AdvancedOption[] _advancedOption;
@@ -252,7 +251,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
                             ExceptionHelper.NewInvalidArgument("Core_NewHardDisk_DoWork_InvalidStorageFormat", "StorageFormat"));
                 }
 
-                if (DiskType != DiskType.flat)
+                if (DiskType != DiskType.Flat)
                 {
                     if (_capacityKBSpecified || _capacityGBSpecified)
                     {
@@ -264,8 +263,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
                     // persistence is given explicitly; an unspecified persistence is not checked
                     // here.
                     if (_persistenceSpecified && 
-                        DiskType == DiskType.rawPhysical && 
-                        _persistence != PersistencePolicy.independent_nonpersistent)
+                        DiskType == DiskType.RawPhysical && 
+                        _persistence != PersistencePolicy.IndependentNonPersistent)
                     {
                         throw SdkExceptionHelper.MakeDistributedTerminatingError<InvalidArgument>(
                             ExceptionHelper.NewInvalidArgument("Core_NewHardDisk_DoWork_InvalidPersistencePolicy", "PersistencePolicy"));
@@ -457,8 +456,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
             {
                 // Only these two policies give a deprecation warning, and only when Persistence
                 // was given explicitly.
-                if (_persistence == PersistencePolicy.dependent ||
-                    _persistence == PersistencePolicy.independent_persistent)
+                if (_persistence == PersistencePolicy.Persistent ||
+                    _persistence == PersistencePolicy.IndependentPersistent)
 
                     _messageHelper.WriteWarningMessage(
                            string.Format(

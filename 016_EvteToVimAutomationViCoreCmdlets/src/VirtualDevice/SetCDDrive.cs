@@ -11,6 +11,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
    using EvteTo.VimAutomation.ViCore.Types.V1.VirtualDevice;
    using EvteTo.VimAutomation.Sdk.Util10;
    using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
    /// <summary>
    /// <para type="synopsis">Configures CD/DVD drive.</para>

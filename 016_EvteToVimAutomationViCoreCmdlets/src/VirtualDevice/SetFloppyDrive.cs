@@ -12,6 +12,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
    using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
    using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling;
+   using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 
    /// <summary>
    /// <para type="synopsis">Configures a floppy drive.</para>

@@ -12,7 +12,6 @@ using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Utilities.Repositories;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
@@ -326,7 +325,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
         /// <summary>
         /// <para type="description">Specifies the password of the host account for which this cmdlet connects to the server. Can be either a string or a SecureString.</para>
         /// </summary>
-        [DefaultValue.SecureStringArgumentTransformation]
+        [Framework.DefaultValue.SecureStringArgumentTransformation]
         [Alias("HP")]
         [Parameter(ParameterSetName = GUESTRESIZE_PARAMSET)]
         public SecureString HostPassword
@@ -360,7 +359,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
         /// <summary>
         /// <para type="description">Specifies the password of the guest account for which this cmdlet connects to the server. Can be either a string or a SecureString.</para>
         /// </summary>
-        [DefaultValue.SecureStringArgumentTransformation]
+        [Framework.DefaultValue.SecureStringArgumentTransformation]
         [Alias("GP")]
         [Parameter(ParameterSetName = GUESTRESIZE_PARAMSET)]
         public SecureString GuestPassword

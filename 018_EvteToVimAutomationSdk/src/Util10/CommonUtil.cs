@@ -281,16 +281,17 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       }
 
       /// <summary>
-      /// A one-way hash of the value, so that usage reports never hold names.
+      /// A one-way hash of the value that stays the same across restarts, so that usage reports
+      /// never hold names (0 for null).
       /// </summary>
-      public static string GetHashForUsageReporting(string value)
+      public static int GetHashForUsageReporting(string value)
       {
          if (value == null)
          {
-            return null;
+            return 0;
          }
          byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(value.ToLowerInvariant()));
-         return Convert.ToHexString(hash);
+         return BitConverter.ToInt32(hash, 0);
       }
 
       /// <summary>

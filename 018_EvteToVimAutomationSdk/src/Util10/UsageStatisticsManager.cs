@@ -66,7 +66,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          Record("PowerCliInstance", Environment.ProcessId);
       }
 
-      public static void ReportPowerCliSessionStart(string userHash, string processName, DateTime sessionStartTime)
+      public static void ReportPowerCliSessionStart(int userHash, string processName, DateTime sessionStartTime)
       {
          Record("PowerCliSessionStart", userHash, processName, sessionStartTime);
       }
@@ -87,7 +87,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10
          Record("ComponentLoaded", componentName);
       }
 
-      public static void ReportServerConnection(string serverNameHash, string userHash, string version, int build, string productLine)
+      public static void ReportServerConnection(int serverNameHash, int userHash, string version, int build, string productLine)
       {
          Record("ServerConnection", serverNameHash, userHash, version, build, productLine);
       }

@@ -168,7 +168,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
       IEnumerable<VIObjectInterop> RetrieveFullDataForPartialObjects(ICollection<PartialObject> partialObjectList);
       IEnumerable<VMHostInterop> GetVMHostStream(IList<string> id, IList<string> name, IList<VIObjectInterop> containers, bool recurse, IList<DatastoreInterop> datastoreList, IList<VMHostState> hostStateList, IList<ResourcePoolInterop> poolList, IList<VirtualMachineInterop> vmList);
       IEnumerable<VMHostInterop> GetVMHostStream(IList<string> id, IList<string> name, IList<VIObjectInterop> containers, bool recurse, IList<StorageResourceInterop> storageResourcesList, IList<VMHostState> hostStateList, IList<ResourcePoolInterop> poolList, IList<VirtualMachineInterop> vmList);
-      List<VMHostInterop> GetVMHost(IList<string> id, IList<string> name, IList<VIContainerInterop> containers, bool recurse, IList<DatastoreInterop> datastoreList, IList<VMHostState> hostStateList, IList<ResourcePoolInterop> poolList, IList<VirtualMachineInterop> vmList);
+      List<VMHostInterop> GetVMHost(IList<string> id = null, IList<string> name = null, IList<VIContainerInterop> containers = null, bool recurse = true, IList<DatastoreInterop> datastoreList = null, IList<VMHostState> hostStateList = null, IList<ResourcePoolInterop> poolList = null, IList<VirtualMachineInterop> vmList = null);
       List<VMHostInterop> GetVMHost(IList<string> id, IList<string> name, IList<VIContainerInterop> containers, bool recurse, IList<DatastoreInterop> datastoreList, IList<VMHostState> hostStateList, IList<ResourcePoolInterop> poolList, IList<VirtualMachineInterop> vmList, List<DistributedSwitchInterop> distributedSwitchList);
       IEnumerable<FolderInterop> GetFolderStream(string[] id, string[] name, List<VIContainerInterop> containers, bool recurse, FolderType[] folderTypeFilter);
       FolderInterop NewFolder(VIContainerInterop parentContainer, string name);
@@ -263,7 +263,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
       IEnumerable<DatastoreClusterInterop> GetDatastoreClusterStream(VIObjectInterop[] containerList, string[] nameFilter);
       VMHostDiskPartition FormatVMHostDiskPartition(string volumeName, VMHostDiskPartitionInterop partition);
       string GetHostIdByStorageSystemId(string storageSystemId);
-      ScsiLunInterop[] GetScsiLun(VMHostInterop host, string[] key, string[] canonicalName, string[] lunType);
+      ScsiLunInterop[] GetScsiLun(VMHostInterop host, string[] key = null, string[] canonicalName = null, string[] lunType = null);
       ScsiLunInterop[] GetScsiLun(HbaInterop hba, string[] key, string[] canonicalName, string[] lunType);
       ScsiLunInterop[] GetScsiLun(DatastoreInterop datastore, string[] key, string[] canonicalName, string[] lunType);
       ScsiLunInterop SetScsiLun(ScsiLunInterop scsiLun, ScsiLunMultipathPolicy? multipathPolicy, string preferredPath, int? commandsToSwitchPath, int? blocksToSwitchParh);

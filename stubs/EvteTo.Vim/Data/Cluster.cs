@@ -325,6 +325,7 @@ namespace EvteTo.Vim
    public class StorageDrsPodConfigInfo : DynamicData
    {
       public bool? DefaultIntraVmAffinity { get; set; }
+      public string DefaultVmBehavior { get; set; }
       public bool Enabled { get; set; }
       public StorageDrsIoLoadBalanceConfig IoLoadBalanceConfig { get; set; }
       public bool IoLoadBalanceEnabled { get; set; }
@@ -333,7 +334,12 @@ namespace EvteTo.Vim
    }
    public class StorageDrsPodConfigSpec : DynamicData
    {
+      public string DefaultVmBehavior { get; set; }
+      public bool? Enabled { get; set; }
+      public StorageDrsIoLoadBalanceConfig IoLoadBalanceConfig { get; set; }
+      public bool? IoLoadBalanceEnabled { get; set; }
       public StorageDrsOptionSpec[] Option { get; set; }
+      public StorageDrsSpaceLoadBalanceConfig SpaceLoadBalanceConfig { get; set; }
    }
    public class StorageDrsPodSelectionSpec : DynamicData
    {

@@ -223,6 +223,7 @@ namespace EvteTo.Vim
    }
    public class HostRuntimeInfo : DynamicData
    {
+      public System.DateTime? BootTime { get; set; }
       public HostSystemConnectionState ConnectionState { get; set; }
       public ClusterDasFdmHostState DasHostState { get; set; }
       public bool InMaintenanceMode { get; set; }

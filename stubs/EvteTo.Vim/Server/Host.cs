@@ -174,7 +174,7 @@ namespace EvteTo.Vim.Server
                   "iScsiName", "iqn.1998-01.com.evteto:" + name, "isSoftwareBased", true, "authenticationProperties", Make<HostInternetScsiHbaAuthenticationProperties>("chapAuthEnabled", false),
                   "configuredSendTarget", new HostInternetScsiHbaSendTarget[0], "configuredStaticTarget", new HostInternetScsiHbaStaticTarget[0])
             },
-            "scsiLun", new ScsiLun[] { disk },
+            "scsiLun", new ScsiLun[] { disk }, "softwareInternetScsiEnabled", true,
             "multipathInfo", Make<HostMultipathInfo>("lun", new[] { Make<HostMultipathInfoLogicalUnit>("key", "key-vim.host.MultipathInfo.LogicalUnit-" + diskName, "id", disk.Uuid, "lun", disk.Key,
                "path", new[] { Make<HostMultipathInfoPath>("key", "key-vim.host.MultipathInfo.Path-vmhba1:C0:T0:L0", "name", "vmhba1:C0:T0:L0", "pathState", "active", "state", "active", "isWorkingPath", true, "adapter", "key-vim.host.ParallelScsiHba-vmhba1", "lun", "key-vim.host.MultipathInfo.LogicalUnit-" + diskName) },
                "policy", Make<HostMultipathInfoFixedLogicalUnitPolicy>("policy", "VMW_PSP_FIXED", "prefer", "vmhba1:C0:T0:L0")) }));

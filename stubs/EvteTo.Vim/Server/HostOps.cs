@@ -644,6 +644,21 @@ namespace EvteTo.Vim.Server
 
       internal void HostStorageSystem_RemoveInternetScsiStaticTargets(HostStorageSystem ss, string device, HostInternetScsiHbaStaticTarget[] targets) { ChangeTargets(ss, device, "configuredStaticTarget", targets, false); }
 
+      /// <summary>Turns software iSCSI on or off; the software adapter goes online or offline with it.</summary>
+      internal void HostStorageSystem_UpdateSoftwareInternetScsiEnabled(HostStorageSystem ss, bool enabled)
+      {
+         ss.StorageDeviceInfo.SoftwareInternetScsiEnabled = enabled;
+         foreach (var hba in (ss.StorageDeviceInfo.HostBusAdapter ?? new HostHostBusAdapter[0]).Where(h => Equals(Val(h, "isSoftwareBased"), true))) Set(hba, "status", enabled ? "online" : "offline");
+         SyncHostManagers(HostOf(ss));
+      }
+
+      // The stand-in host has no devices beyond those its state holds: a rescan or refresh reads that state anew into the host's configuration.
+      internal void HostStorageSystem_RescanAllHba(HostStorageSystem ss) { SyncHostManagers(HostOf(ss)); }
+
+      internal void HostStorageSystem_RescanVmfs(HostStorageSystem ss) { SyncHostManagers(HostOf(ss)); }
+
+      internal void HostStorageSystem_RefreshStorageSystem(HostStorageSystem ss) { SyncHostManagers(HostOf(ss)); }
+
       private object Lun(HostStorageSystem ss, string lunId)
       {
          var lun = ((Val(ss.StorageDeviceInfo, "multipathInfo.lun") as Array) ?? new object[0]).Cast<object>().FirstOrDefault(l => Equals(Val(l, "id"), lunId) || Equals(Val(l, "key"), lunId) || Equals(Val(l, "lun"), lunId)

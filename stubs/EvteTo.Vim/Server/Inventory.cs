@@ -98,6 +98,19 @@ namespace EvteTo.Vim.Server
       }
 
 
+      /// <summary>A datastore cluster with storage DRS off (manual behavior) and the default balance thresholds.</summary>
+      internal ManagedObjectReference Folder_CreateStoragePod(Folder folder, string name)
+      {
+         CheckChildType(folder, "StoragePod");
+         CheckNewName(folder, name);
+         var pod = Add(new StoragePod { Name = name, ChildType = new[] { "Datastore" }, ChildEntity = new ManagedObjectReference[0], OverallStatus = ManagedEntityStatus.green }, "group-p");
+         Attach(pod, folder);
+         pod.Summary = Make<StoragePodSummary>("name", name, "capacity", 0L, "freeSpace", 0L);
+         pod.PodStorageDrsEntry = Make<PodStorageDrsEntry>("storageDrsConfig.podConfig", Make<StorageDrsPodConfigInfo>("enabled", false, "defaultVmBehavior", "manual", "defaultIntraVmAffinity", true,
+            "ioLoadBalanceEnabled", true, "ioLoadBalanceConfig", Make<StorageDrsIoLoadBalanceConfig>("ioLatencyThreshold", 15), "spaceLoadBalanceConfig", Make<StorageDrsSpaceLoadBalanceConfig>("spaceUtilizationThreshold", 80), "option", new OptionValue[0]));
+         return pod.MoRef;
+      }
+
       /// <summary>A compute resource (cluster or standalone) with its root resource pool and environment browser.</summary>
       private T NewComputeResource<T>(T cr, Folder folder, string name, string prefix) where T : ComputeResource
       {
@@ -368,6 +381,8 @@ namespace EvteTo.Vim.Server
                throw Faults.Raise(Make<InvalidPowerState>("existingState", child.Runtime.PowerState, "requestedState", VirtualMachinePowerState.poweredOff), "The virtual machine " + child.Name + " is powered on.");
             }
          }
+         // A datastore cluster's datastores go back to the cluster's folder.
+         if (entity is StoragePod) foreach (var ds in ChildEntities((Folder)entity).ToList()) Attach(ds, Get(entity.Parent));
          DestroyTree(entity);
       }
 

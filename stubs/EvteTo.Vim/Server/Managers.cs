@@ -562,14 +562,28 @@ namespace EvteTo.Vim.Server
       internal void StorageResourceManager_ConfigureStorageDrsForPod(StorageResourceManager srm, ManagedObjectReference pod, StorageDrsConfigSpec spec, bool modify)
       {
          var p = Get<StoragePod>(pod);
-         var podConfig = Val(spec, "podConfigSpec");
-         if (podConfig != null)
+         var podConfig = (StorageDrsPodConfigSpec)Val(spec, "podConfigSpec");
+         if (podConfig == null) return;
+         var target = (StorageDrsPodConfigInfo)Val(p, "podStorageDrsEntry.storageDrsConfig.podConfig");
+         if (target == null) { Set(p, "podStorageDrsEntry.storageDrsConfig.podConfig.enabled", false); target = (StorageDrsPodConfigInfo)Val(p, "podStorageDrsEntry.storageDrsConfig.podConfig"); }
+         CopyByName(podConfig, target);
+         // Options: add and edit set the option of that key, remove drops it.
+         var options = (target.Option ?? new OptionValue[0]).ToList();
+         foreach (var o in podConfig.Option ?? new StorageDrsOptionSpec[0])
          {
-            if (Val(p.PodStorageDrsEntry, "storageDrsConfig.podConfig") == null) Set(p.PodStorageDrsEntry, "storageDrsConfig.podConfig", null);
-            var target = Val(p.PodStorageDrsEntry, "storageDrsConfig.podConfig");
-            if (target == null) { Set(p, "podStorageDrsEntry.storageDrsConfig.podConfig.enabled", false); target = Val(p.PodStorageDrsEntry, "storageDrsConfig.podConfig"); }
-            if (target != null) CopyByName(podConfig, target);
+            var key = o.Option != null ? o.Option.Key : Convert.ToString(o.RemoveKey);
+            var at = options.FindIndex(x => x.Key == key);
+            if (o.Operation == ArrayUpdateOperation.remove)
+            {
+               if (at < 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "removeKey"), "No option " + key + ".");
+               options.RemoveAt(at);
+            }
+            else if (o.Option != null)
+            {
+               if (at >= 0) options[at] = o.Option; else options.Add(o.Option);
+            }
          }
+         target.Option = options.ToArray();
       }
 
       // ---- host profiles and compliance ----

@@ -12,6 +12,9 @@
 // - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
 //   operations and guest operations need them).
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
+// - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
+//   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
+//   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -332,6 +335,13 @@ namespace EvteTo.Vim.Server
          }
          var si = obj as ServiceInstance;
          if (si != null) si.ServerClock = DateTime.UtcNow;
+         var pod = obj as StoragePod;
+         if (pod != null)
+         {
+            // A datastore cluster sums up the datastores it holds.
+            var stores = (pod.ChildEntity ?? new ManagedObjectReference[0]).Where(Exists).Select(Get).OfType<Datastore>().ToList();
+            pod.Summary = Make<StoragePodSummary>("name", pod.Name, "capacity", stores.Sum(d => Convert.ToInt64(Val(d, "summary.capacity") ?? 0L)), "freeSpace", stores.Sum(d => Convert.ToInt64(Val(d, "summary.freeSpace") ?? 0L)));
+         }
       }
 
       internal void CheckRead(string sessionKey, ViewBase obj)

@@ -36,6 +36,7 @@ namespace EvteTo.Vim
       public ManagedObjectReference[] ChildEntity { get; set; }
 
       public ManagedObjectReference CreateFolder(string name) { return this.Invoke<ManagedObjectReference>("CreateFolder", name); }
+      public ManagedObjectReference CreateStoragePod(string name) { return this.Invoke<ManagedObjectReference>("CreateStoragePod", name); }
       public ManagedObjectReference CreateDatacenter(string name) { return this.Invoke<ManagedObjectReference>("CreateDatacenter", name); }
       public ManagedObjectReference CreateCluster(string name, ClusterConfigSpec spec) { return this.Invoke<ManagedObjectReference>("CreateCluster", name, spec); }
       public ManagedObjectReference CreateClusterEx(string name, ClusterConfigSpecEx spec) { return this.Invoke<ManagedObjectReference>("CreateClusterEx", name, spec); }

@@ -55,6 +55,10 @@ namespace EvteTo.Vim
       public void RemoveInternetScsiStaticTargets(string iScsiHbaDevice, HostInternetScsiHbaStaticTarget[] targets) { this.Invoke<object>("RemoveInternetScsiStaticTargets", iScsiHbaDevice, targets); }
       public void UpdateInternetScsiAuthenticationProperties(string iScsiHbaDevice, HostInternetScsiHbaAuthenticationProperties authenticationProperties, HostInternetScsiHbaTargetSet targetSet) { this.Invoke<object>("UpdateInternetScsiAuthenticationProperties", iScsiHbaDevice, authenticationProperties, targetSet); }
       public void UpdateInternetScsiName(string iScsiHbaDevice, string iScsiName) { this.Invoke<object>("UpdateInternetScsiName", iScsiHbaDevice, iScsiName); }
+      public void UpdateSoftwareInternetScsiEnabled(bool enabled) { this.Invoke<object>("UpdateSoftwareInternetScsiEnabled", enabled); }
+      public void RescanAllHba() { this.Invoke<object>("RescanAllHba"); }
+      public void RescanVmfs() { this.Invoke<object>("RescanVmfs"); }
+      public void RefreshStorageSystem() { this.Invoke<object>("RefreshStorageSystem"); }
    }
 
    public partial class HostDatastoreSystem : ViewBase

@@ -273,6 +273,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework.DefaultValue
          get { throw new NotImplementedException(); }
       }
 
+      public string ConfigurationFile
+      {
+         get { throw new NotImplementedException(); }
+      }
+
       public string Description
       {
          get { throw new NotImplementedException(); }

@@ -12,6 +12,7 @@ using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
 {
@@ -50,7 +51,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
          }
       }
 
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList,
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList,
          out string parameterName, out bool isServerParameterObnOnly)
       {
          // Pipeline partitions are converted to their interop form so the base class can group

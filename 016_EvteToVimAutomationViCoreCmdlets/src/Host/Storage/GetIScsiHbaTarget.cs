@@ -17,6 +17,8 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 
 using EvteTo.VimAutomation.ViCore.Util10;
 using VIObjectCoreInterop = EvteTo.VimAutomation.Sdk.Interop.V1.VIObjectCoreInterop;
+using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
+using CmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
 {

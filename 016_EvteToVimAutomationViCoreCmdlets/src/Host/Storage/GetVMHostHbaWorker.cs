@@ -1,5 +1,4 @@
 using EvteTo.VimAutomation.Sdk.Interop.V1;
-using EvteTo.VimAutomation.Sdk.Util10.Instrumentation;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage;
@@ -11,7 +10,6 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
 
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
    using EvteTo.VimAutomation.Sdk.Util10;
-   using EvteTo.VimAutomation.Sdk.Util10.Instrumentation;
    using EvteTo.VimAutomation.ViCore.Interop.V1;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;

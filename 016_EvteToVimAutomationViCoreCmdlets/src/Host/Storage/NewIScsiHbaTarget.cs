@@ -1,4 +1,3 @@
-using EvteTo.VimAutomation.Sdk.Util10.Instrumentation;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage;
@@ -15,17 +14,13 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
    using EvteTo.VimAutomation.Sdk.Interop.V1;
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
    using EvteTo.VimAutomation.Sdk.Util10Ps;
-   using EvteTo.VimAutomation.Sdk.Util10Ps.Parameterization;
    using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework;
-   using EvteTo.VimAutomation.ViCore.Interop.V1.Client;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage;
    using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
    using EvteTo.VimAutomation.ViCore.Types.V1;
    using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage;
    using EvteTo.VimAutomation.ViCore.Util10;
-   using EvteTo.VimAutomation.ViCore.Util10.Difa;
    using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
-   using EvteTo.VimAutomation.ViCore.Util10.Instrumentation;
    using EvteTo.VimAutomation.Sdk.Types.V1;
 
    /// <summary>
@@ -92,7 +87,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
       /// Port 0 or MutualChapEnabled false would otherwise look the same as unset.
       /// </summary>
       private bool _portSpecified;
-      private IScsiHbaTargetType _type = IScsiHbaTargetType.SendTarget;
+      private IScsiHbaTargetType _type = IScsiHbaTargetType.Send;
       private string _iScsiName;
       private ChapType _chapType;
       private bool _chapTypeSpecified;
@@ -365,7 +360,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
              inheritMutualChap);
 
          // validating the iSCSI name value
-         if (_type == IScsiHbaTargetType.SendTarget && !string.IsNullOrEmpty(_iScsiName))
+         if (_type == IScsiHbaTargetType.Send && !string.IsNullOrEmpty(_iScsiName))
          {
             throw ExceptionHelper.NewInvalidArgument(
                "Core_NewIScsiHbaTarget_TryValidateParameterList_OnBeginProcessing_InvalidIScsiName",
@@ -497,10 +492,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
       {
          bool? inheritMutualChapValue = _inheritMutualChapSpecified ? _inheritMutualChap : (bool?)null;
          // The default to inherit applies only when nothing about mutual CHAP was given and
-         // one-way CHAP is left unset or set to None.
+         // one-way CHAP is left unset or set to Prohibited.
          if (!_inheritMutualChapSpecified && !_mutualChapEnabledSpecified && _mutualChapName == null && _mutualChapPassword == null)
          {
-            if (!_chapTypeSpecified || _chapType == ChapType.None)
+            if (!_chapTypeSpecified || _chapType == ChapType.Prohibited)
                inheritMutualChapValue = true;
          }
 

@@ -13,6 +13,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
    using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
    using EvteTo.VimAutomation.Sdk.Interop.V1;
    using EvteTo.VimAutomation.Sdk.Util10;
+   using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
 
    [Cmdlet(VerbsCommon.Set, "VMHostStorage", ConfirmImpact = ConfirmImpact.Medium, SupportsShouldProcess = true)]
    public class SetVMHostStorage : EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet
@@ -43,7 +44,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
          }
       }
 
-      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
          moList = _vmHostStorage.ConvertToVersion<VIObjectCoreInterop>().ToArray();
          parameterName = "VMHostStorage";

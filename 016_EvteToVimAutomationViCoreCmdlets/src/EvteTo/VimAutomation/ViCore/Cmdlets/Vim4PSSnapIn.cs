@@ -19,6 +19,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Util10;
 using System.Reflection;
 using EvteTo.Vim;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 #endregion
 

@@ -1,5 +1,4 @@
 using System.Management.Automation;
-using EvteTo.VimAutomation.Sdk.Types.V1.Provider;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.ViCore.Interop.V1.DatastoreManagement;
 

@@ -13,8 +13,6 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Interop.V1.VM;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Cluster;
-using EvteTo.VimAutomation.ViCore.Interop.V1.ApplianceExtension;
-using EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Appliance;
 using EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;

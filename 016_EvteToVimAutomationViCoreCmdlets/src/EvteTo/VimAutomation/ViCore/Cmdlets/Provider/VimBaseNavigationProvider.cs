@@ -11,7 +11,6 @@ using EvteTo.VimAutomation.Sdk.Util10;
 using EvteTo.VimAutomation.Sdk.Util10.ErrorHandling;
 using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
-using EvteTo.VimAutomation.ViCore.Interop.V1.VIMethods;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 
@@ -119,6 +118,22 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             }
         }
 
+        /// <summary>
+        /// Whether the path is the root of the provider's current drive.
+        /// </summary>
+        protected virtual bool IsDrivePath(string path)
+        {
+            return IsDrivePath(path, PSDriveInfo);
+        }
+
+        /// <summary>
+        /// Whether the path is the root or a child path of the provider's current drive.
+        /// </summary>
+        protected virtual bool IsValidProviderDrivePath(string path)
+        {
+            return IsValidProviderDrivePath(path, PSDriveInfo);
+        }
+
         protected bool IsDrivePath(string path, PSDriveInfo driveInfo)
         {
             path = NormalizePath(path);
@@ -213,8 +228,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         /// Used to specify, if the result needs to be written to the screen.
         /// Should be true only for Datastore provider operations.
         /// </param>
-        protected void ProgressCallback(Task task, object result, bool writeResultToScreen)
+        protected void ProgressCallback(TaskInterop taskInterop, object result, bool writeResultToScreen)
         {
+            Task task = (Task)taskInterop;
             // The id combines provider type and task id so each task gets a stable activity; the
             // mask keeps it non-negative, since the hash can be negative.
             int activityId = (InvokeProvider.GetType().FullName + task.Id).GetHashCode() & 0x7fffffff;

@@ -1,15 +1,49 @@
 using System;
+using System.Collections.Generic;
 using System.Management.Automation;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
+using EvteTo.VimAutomation.ViCore.Interop.V1.Inventory;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
 {
-    public class VimProviderDriveInfo : PSDriveInfo
+    public abstract class VimProviderDriveInfo : PSDriveInfo
     {
         public VimProviderDriveInfo(string name, ProviderInfo provider,
             string root, string description, PSCredential credential)
             : base(name, provider, root, description, credential)
         { }
+
+        /// <summary>
+        /// The object at the path, or null when there is none.
+        /// </summary>
+        public abstract VIObjectCoreInterop GetItem(string path);
+
+        /// <summary>
+        /// The children of the object at the path, keyed by their paths.
+        /// </summary>
+        public abstract List<KeyValuePair<string, VIObjectCoreInterop>> GetChildItems(string path, bool recurse, bool namesOnly);
+
+        /// <summary>
+        /// The children of the object (at path), keyed by their paths.
+        /// </summary>
+        public abstract List<KeyValuePair<string, VIObjectCoreInterop>> GetChildItems(VIObjectCoreInterop root, string path, bool recurse, bool namesOnly);
+
+        /// <summary>
+        /// Whether the object at the path can hold others: a container or a server.
+        /// </summary>
+        public virtual bool IsItemContainer(string path)
+        {
+            VIObjectCoreInterop item = GetItem(path);
+            return item != null && (item is VIContainerInterop || item is VIServerInterop);
+        }
+
+        /// <summary>
+        /// Whether there is an object at the path.
+        /// </summary>
+        public virtual bool IsItemExists(string path)
+        {
+            return GetItem(path) != null;
+        }
 
         /// <summary>
         /// Returns the path relative to Root, always with a leading backslash; a path equal to

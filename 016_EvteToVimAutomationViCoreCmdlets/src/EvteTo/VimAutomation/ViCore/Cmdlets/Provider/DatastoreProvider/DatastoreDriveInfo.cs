@@ -9,6 +9,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
 using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
 using EvteTo.VimAutomation.ViCore.Util10;
+using CommonUtil = EvteTo.VimAutomation.Sdk.Util10.CommonUtil;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
 {
@@ -76,7 +77,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
             {
                // Only directories are looked up, so a path naming a file gives no item and the
                // result is false.
-               DatastoreItemType[] datastoreItemType = new DatastoreItemType[1] { DatastoreItemType.Directory };
+               DatastoreItemType[] datastoreItemType = new DatastoreItemType[1] { DatastoreItemType.Folder };
                item = GetItem((VIObjectInterop)item, GetRootIventoryItemPath(), itemRelativePath, datastoreItemType);
             }
          }
@@ -233,6 +234,52 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
             viObjectList.AddRange(GetChildItems(recurseParentList, recurse, namesOnly));
          }
          return viObjectList;
+      }
+
+      /// <summary>
+      /// The datastore the path below parent leads to, and the datastore path of the item on it
+      /// ("[name]" for its root, "[name] dir/file" below); null when the path reaches no datastore.
+      /// </summary>
+      private DatastoreInterop GetDatastoreFromPath(VIObjectCoreInterop parent, string parentPath, string itemRelativePath, out string datastorePath)
+      {
+         datastorePath = string.Empty;
+         DatastoreInterop datastore = null;
+         string relativePath = itemRelativePath;
+         if (parent is DatastoreInterop)
+         {
+            datastore = (DatastoreInterop)parent;
+         }
+         else if (parent is DatacenterInterop)
+         {
+            // The first component names the datastore and the rest is a path inside it.
+            string[] pathComponents = itemRelativePath.TrimStart(PSPathDelimiter).Split(PSPathDelimiter);
+            datastore = TryGetDatastoreFromCache((DatacenterInterop)parent, parentPath, pathComponents[0]);
+            relativePath = string.Join(PSPathDelimiter.ToString(), pathComponents, 1, pathComponents.Length - 1);
+         }
+         else if (parent is VIObjectInterop && !string.IsNullOrEmpty(itemRelativePath.Trim(PSPathDelimiter)))
+         {
+            VIObjectInterop container = (VIObjectInterop)parent;
+            if (container is VIServerInterop)
+            {
+               container = (VIObjectInterop)InventoryViewService.GetServerRootFolder((VIServerInterop)container);
+            }
+            // The inventory service walks as far as it can and returns the rest of the path.
+            VIObjectInterop item = InventoryViewService.GetDatastoreViewMo(container.Uid, itemRelativePath, parentPath, out relativePath);
+            if (item != null && relativePath != itemRelativePath)
+            {
+               return GetDatastoreFromPath(item, InventoryViewService.MakePath(parentPath, item.Name), relativePath ?? string.Empty, out datastorePath);
+            }
+         }
+         if (datastore != null)
+         {
+            datastorePath = string.Format("[{0}]", datastore.Name);
+            string pathInDatastore = relativePath.Trim(PSPathDelimiter).Replace(PSPathDelimiter, DatastorePathDelimiter);
+            if (!string.IsNullOrEmpty(pathInDatastore))
+            {
+               datastorePath += " " + pathInDatastore;
+            }
+         }
+         return datastore;
       }
 
       /// <summary>

@@ -19,6 +19,8 @@ using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimExcepti
 using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
 using PsExceptionHelper = EvteTo.VimAutomation.Sdk.Util10Ps.ErrorHandling.ExceptionHelper;
 using VimException = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
+using VIObjectCoreInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop;
+using VIObjectInterop = EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectInterop;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
 {
@@ -93,6 +95,24 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
          }
 
          return driveInfo;
+      }
+
+      /// <summary>
+      /// Accepts a server, a container or a datastore as the root location; any other object, or
+      /// null, raises a PathException for an invalid root.
+      /// </summary>
+      private DatastoreDriveInfo CreateVimProviderDrive(PSDriveInfo requestedDrive, string rootPath, VIObjectCoreInterop location)
+      {
+         if (location == null ||
+             !(location is VIServerInterop || location is Interop.V1.Inventory.VIContainerInterop || location is Interop.V1.DatastoreManagement.DatastoreInterop))
+         {
+            throw ExceptionHelper.CreateClientSideException("Core_InventoryProvider_NewDrive_InvalidRoot", ErrorCategory.InvalidArgument, null, null, typeof(PathException), ResourceHelper.ResourceService, null);
+         }
+         // A server or container may rewrite both the location and the root path; a datastore is
+         // the root item itself.
+         GetPSDrivePathAndLocation(ref location, ref rootPath);
+         return new DatastoreDriveInfo(requestedDrive.Name, requestedDrive.Provider, rootPath, requestedDrive.Description,
+                                       requestedDrive.Credential, location);
       }
 
       /// <summary>
