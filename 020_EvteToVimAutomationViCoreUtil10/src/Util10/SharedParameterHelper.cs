@@ -284,11 +284,11 @@ namespace EvteTo.VimAutomation.ViCore.Util10
 
       public static void VerifyVmHostState(Inventory.VMHost host, params VMHostState[] validStates)
       {
-         if (host != null && !validStates.Contains(host.State))
+         if (host != null && !validStates.Contains(host.ConnectionState))
          {
             throw new VimException("Common_SharedParameterHelper_VerifyVmHostState_InvalidState", ErrorCategory.InvalidOperation,
                string.Format("The operation needs the host '{0}' to be in state {1}, but it is {2}.", host.Name,
-                  string.Join(" or ", validStates), host.State),
+                  string.Join(" or ", validStates), host.ConnectionState),
                VimExceptionSeverity.Error, host);
          }
       }

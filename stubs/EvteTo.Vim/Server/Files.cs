@@ -353,11 +353,11 @@ namespace EvteTo.Vim.Server
          var hosts = host != null ? new[] { Get<HostSystem>(host) } : (cr == null ? new HostSystem[0] : (cr.Host ?? new ManagedObjectReference[0]).Select(r => (HostSystem)Get(r)).ToArray());
          var datastores = hosts.SelectMany(h => h.Datastore ?? new ManagedObjectReference[0]).Distinct().Select(r => (Datastore)Get(r)).ToArray();
          var networks = hosts.SelectMany(h => h.Network ?? new ManagedObjectReference[0]).Distinct().Select(r => Get(r) as Network).Where(n => n != null && !(n is DistributedVirtualPortgroup)).ToArray();
-         return Make<ConfigTarget>("numCpus", hosts.Sum(h => Num(h, "summary.hardware.numCpuThreads")), "numCpuCores", hosts.Sum(h => Num(h, "summary.hardware.numCpuCores")), "numNumaNodes", hosts.Length,
+         return Make<ConfigTarget>("numCpus", hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuCores", hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numNumaNodes", hosts.Length,
             "datastore", datastores.Select(d => Make<VirtualMachineDatastoreInfo>("name", d.Name, "datastore", d.Summary, "mode", "readWrite", "maxFileSize", 2199023255552L)).ToArray(),
             "network", networks.Select(n => Make<VirtualMachineNetworkInfo>("name", n.Name, "network", n.Summary)).ToArray(),
             "cdRom", new VirtualMachineCdromInfo[0], "distributedVirtualPortgroup", new DistributedVirtualPortgroupInfo[0], "distributedVirtualSwitch", new DistributedVirtualSwitchInfo[0],
-            "maxMemMBOptimalPerf", hosts.Length == 0 ? 0 : (int)(Convert.ToInt64(Val(hosts[0], "summary.hardware.memorySize") ?? 0L) / 1048576));
+            "maxMemMBOptimalPerf", hosts.Length == 0 ? 0 : (int)(Convert.ToInt64(Val(hosts[0], "hardware.memorySize") ?? 0L) / 1048576));
       }
 
       private static readonly string[] s_guests =

@@ -143,7 +143,7 @@ namespace EvteTo.Vim.Server
       private void RefreshComputeSummary(ComputeResource cr)
       {
          var hosts = (cr.Host ?? new ManagedObjectReference[0]).Select(h => (HostSystem)Get(h)).ToList();
-         cr.Summary = Make<ComputeResourceSummary>("numHosts", hosts.Count, "numEffectiveHosts", hosts.Count(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true), "totalCpu", hosts.Sum(h => Num(h, "summary.hardware.cpuMhz") * Num(h, "summary.hardware.numCpuCores")), "totalMemory", hosts.Sum(h => Convert.ToInt64(Val(h, "summary.hardware.memorySize") ?? 0L)), "numCpuCores", (short)hosts.Sum(h => Num(h, "summary.hardware.numCpuCores")), "numCpuThreads", (short)hosts.Sum(h => Num(h, "summary.hardware.numCpuThreads")), "overallStatus", ManagedEntityStatus.green);
+         cr.Summary = Make<ComputeResourceSummary>("numHosts", hosts.Count, "numEffectiveHosts", hosts.Count(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true), "totalCpu", hosts.Sum(h => (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Num(h, "hardware.cpuInfo.numCpuCores")), "totalMemory", hosts.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L)), "numCpuCores", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuThreads", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "overallStatus", ManagedEntityStatus.green);
          cr.Summary.EffectiveCpu = cr.Summary.TotalCpu;
          cr.Summary.EffectiveMemory = cr.Summary.TotalMemory / 1048576;
       }
@@ -182,7 +182,7 @@ namespace EvteTo.Vim.Server
          // Network: two physical NICs on vSwitch0, with a VM port group and the management network.
          var pnics = new[] { "vmnic0", "vmnic1" }.Select((n, i) => Make<PhysicalNic>("key", "key-vim.host.PhysicalNic-" + n, "device", n, "pci", "00:0" + (i + 3) + ".0", "driver", "standin_net",
             "mac", string.Format("00:50:56:{0:x2}:{1:x2}:{2:x2}", (_nextId >> 8) & 0xff, _nextId & 0xff, i), "linkSpeed", Make<PhysicalNicLinkInfo>("speedMb", 1000, "duplex", true),
-            "validLinkSpecification", new[] { Make<PhysicalNicLinkInfo>("speedMb", 1000, "duplex", true), Make<PhysicalNicLinkInfo>("speedMb", 100, "duplex", true) })).ToArray();
+            "spec", Make<PhysicalNicSpec>("ip", Make<HostIpConfig>("dhcp", false, "ipAddress", "", "subnetMask", "")), "validLinkSpecification", new[] { Make<PhysicalNicLinkInfo>("speedMb", 1000, "duplex", true), Make<PhysicalNicLinkInfo>("speedMb", 100, "duplex", true) })).ToArray();
          var policy = Make<HostNetworkPolicy>("nicTeaming", Make<HostNicTeamingPolicy>("policy", "loadbalance_srcid", "notifySwitches", true, "rollingOrder", false, "reversePolicy", true,
                "failureCriteria", Make<HostNicFailureCriteria>("checkSpeed", "minimum", "speed", 10, "checkDuplex", false, "fullDuplex", false, "checkErrorPercent", false, "percentage", 0, "checkBeacon", false),
                "nicOrder", Make<HostNicOrderPolicy>("activeNic", new[] { "vmnic0", "vmnic1" })));

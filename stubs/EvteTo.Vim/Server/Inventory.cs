@@ -123,7 +123,9 @@ namespace EvteTo.Vim.Server
          Attach(cr, folder);
          var pool = Add(new ResourcePool { Name = "Resources", Owner = cr.MoRef, Parent = cr.MoRef, ChildResourcePool = new ManagedObjectReference[0], Vm = new ManagedObjectReference[0], Config = DefaultResourceConfig() }, "resgroup");
          cr.ResourcePool = pool.MoRef;
-         cr.EnvironmentBrowser = Add(new EnvironmentBrowser(), "envbrowser").MoRef;
+         // Its datastore browser looks into the compute resource's datastores.
+         var browser = Add(new HostDatastoreBrowser { Datastore = cr.Datastore }, "datastoreBrowser");
+         cr.EnvironmentBrowser = Add(new EnvironmentBrowser { DatastoreBrowser = browser.MoRef }, "envbrowser").MoRef;
          cr.Summary = Make<ComputeResourceSummary>("overallStatus", ManagedEntityStatus.green);
          return cr;
       }
@@ -416,7 +418,7 @@ namespace EvteTo.Vim.Server
          foreach (var e in gone)
          {
             var cr = e as ComputeResource;
-            if (cr != null && cr.EnvironmentBrowser != null) Remove(cr.EnvironmentBrowser);
+            if (cr != null && cr.EnvironmentBrowser != null) { Remove(((EnvironmentBrowser)Get(cr.EnvironmentBrowser)).DatastoreBrowser); Remove(cr.EnvironmentBrowser); }
             var dc = e as Datacenter;
             if (dc != null) foreach (var ds in (dc.Datastore ?? new ManagedObjectReference[0]).Concat(dc.Network ?? new ManagedObjectReference[0])) Remove(ds);
             Remove(e.MoRef);

@@ -40,9 +40,9 @@ namespace EvteTo.Vim.Server
 
          var tm = Mgr<TaskManager>();
          var taskMethods = typeof(ViewBase).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(ViewBase)))
-            .SelectMany(t => t.GetMethods().Where(m => m.DeclaringType == t && m.Name.EndsWith("_Task")).Select(m => t.Name + "." + m.Name.Substring(0, m.Name.Length - 5)))
+            .SelectMany(t => t.GetMethods().Where(m => m.DeclaringType == t && m.Name.EndsWith("_Task")).Select(m => TaskDescriptionId(t.Name, m.Name.Substring(0, m.Name.Length - 5))))
             .Distinct().OrderBy(n => n).ToArray();
-         tm.Description = Make<TaskDescription>("methodInfo", taskMethods.Select(n => Make<ElementDescription>("key", n, "label", n.Substring(n.IndexOf('.') + 1), "summary", n)).ToArray());
+         tm.Description = Make<TaskDescription>("methodInfo", taskMethods.Select(n => Make<ElementDescription>("key", n, "label", n.Substring(n.LastIndexOf('.') + 1), "summary", n)).ToArray());
 
          var settings = Mgr<OptionManager>();
          settings.Setting = new[]

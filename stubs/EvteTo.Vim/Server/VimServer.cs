@@ -254,6 +254,28 @@ namespace EvteTo.Vim.Server
          }
       }
 
+      // The server's short names of task types and methods where they are not the type and the method with its first letter lowered.
+      private static readonly Dictionary<string, string> s_taskIdParts = new Dictionary<string, string>
+      {
+         { "VirtualMachineSnapshot", "vm.Snapshot" }, { "HostStorageSystem", "host.StorageSystem" },
+         { "CreateVM", "createVm" }, { "RegisterVM", "registerVm" }, { "PowerOnVM", "powerOn" }, { "PowerOffVM", "powerOff" },
+         { "SuspendVM", "suspend" }, { "ResetVM", "reset" }, { "ReconfigVM", "reconfigure" }, { "CustomizeVM", "customize" },
+         { "CloneVM", "clone" }, { "ReconfigureComputeResource", "reconfigureEx" }, { "ReconfigureCluster", "reconfigure" },
+         { "DisconnectHost", "disconnect" }, { "ReconnectHost", "reconnect" }, { "RebootHost", "reboot" }, { "ShutdownHost", "shutdown" },
+         { "PowerDownHostToStandBy", "enterStandbyMode" }, { "PowerUpHostFromStandBy", "exitStandbyMode" }, { "CloneVApp", "clone" },
+         { "PowerOnVApp", "powerOn" }, { "PowerOffVApp", "powerOff" }, { "RevertToSnapshot", "revert" }, { "RemoveSnapshot", "remove" },
+         { "ApplyStorageDrsRecommendation", "applyRecommendation" }
+      };
+
+      /// <summary>The description id of a task, e.g. "Folder.createVm" for CreateVM_Task on a folder.</summary>
+      internal static string TaskDescriptionId(string type, string method)
+      {
+         string typeId, methodId;
+         if (!s_taskIdParts.TryGetValue(type, out typeId)) typeId = type;
+         if (!s_taskIdParts.TryGetValue(method, out methodId)) methodId = char.ToLowerInvariant(method[0]) + method.Substring(1);
+         return typeId + "." + methodId;
+      }
+
       private Task NewTask(ViewBase obj, string method)
       {
          var task = Add(new Task(), "task");
@@ -261,7 +283,7 @@ namespace EvteTo.Vim.Server
          PropertyPath.SetValue(info, "key", task.MoRef.Value);
          PropertyPath.SetValue(info, "task", task.MoRef);
          PropertyPath.SetValue(info, "name", method + (method.EndsWith("_Task") ? "" : "_Task"));
-         PropertyPath.SetValue(info, "descriptionId", obj.MoRef.Type + "." + method);
+         PropertyPath.SetValue(info, "descriptionId", TaskDescriptionId(obj.MoRef.Type, method));
          PropertyPath.SetValue(info, "entityName", obj is ManagedEntity ? ((ManagedEntity)obj).Name : null);
          PropertyPath.SetValue(info, "cancelable", false);
          PropertyPath.SetValue(info, "cancelled", false);
@@ -335,6 +357,9 @@ namespace EvteTo.Vim.Server
          }
          var si = obj as ServiceInstance;
          if (si != null) si.ServerClock = DateTime.UtcNow;
+         var browser = obj as HostDatastoreBrowser;
+         var owner = browser == null ? null : All<ComputeResource>().FirstOrDefault(c => c.EnvironmentBrowser != null && browser.MoRef.Equals(((EnvironmentBrowser)Get(c.EnvironmentBrowser)).DatastoreBrowser));
+         if (owner != null) browser.Datastore = owner.Datastore;
          var pod = obj as StoragePod;
          if (pod != null)
          {

@@ -61,6 +61,24 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          }
       }
 
+      /// <summary>
+      /// Runs parameter assignments of the framework (not of the user): the obsolete warnings their
+      /// setters register are dropped.
+      /// </summary>
+      protected void RunWithoutObsoleteWarnings(Action action)
+      {
+         int count;
+         lock (_obsoleteWarnings)
+         {
+            count = _obsoleteWarnings.Count;
+         }
+         action();
+         lock (_obsoleteWarnings)
+         {
+            _obsoleteWarnings.RemoveRange(count, _obsoleteWarnings.Count - count);
+         }
+      }
+
       protected override void BeginProcessing()
       {
          RunErrorHandled(BeginProcessingErrorHandled);

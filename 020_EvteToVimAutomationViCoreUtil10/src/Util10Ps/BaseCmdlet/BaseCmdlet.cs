@@ -94,7 +94,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 
       protected override void ProcessRecordErrorHandled()
       {
-         _parameterBinder.BindParameters();
+         RunWithoutObsoleteWarnings(_parameterBinder.BindParameters);
          base.ProcessRecordErrorHandled();
       }
 
@@ -246,9 +246,14 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             else
             {
                CoreServiceFactory.CoreService.TaskService.WaitForTask(taskList,
-                  (task, result, writeResultToScreen) => TaskProgress(task, result, writeResultToScreen, connectionId));
+                  (task, result, writeResultToScreen) => TaskProgress(task, result, writeResultToScreen, connectionId, client));
             }
          }
+         InvalidateAffectedObjects(client);
+      }
+
+      private void InvalidateAffectedObjects(VIAutomation client)
+      {
          Type[] affectedTypes = AffectedObjectTypes;
          if (client != null && affectedTypes != null && affectedTypes.Length > 0)
          {
@@ -256,13 +261,15 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          }
       }
 
-      private void TaskProgress(SdkTaskInterop task, object result, bool writeResultToScreen, string connectionId)
+      private void TaskProgress(SdkTaskInterop task, object result, bool writeResultToScreen, string connectionId, VIAutomation client)
       {
          ProgressCallback(task, null, writeResultToScreen);
          if (!writeResultToScreen || result == null)
          {
             return;
          }
+         // The finished task has changed its objects: the result written is read afresh.
+         InvalidateAffectedObjects(client);
          VimException error = result as VimException;
          if (error != null)
          {

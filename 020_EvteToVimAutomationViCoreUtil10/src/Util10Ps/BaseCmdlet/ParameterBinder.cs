@@ -102,11 +102,15 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
-      /// Whether the ViParameter attribute of the current parameter set makes the parameter mandatory.
+      /// Whether the ViParameter attribute of the current parameter set makes the parameter mandatory;
+      /// a parameter outside the current parameter set never is.
       /// </summary>
       private bool IsMandatory(PropertyInfo property)
       {
-         return property.GetCustomAttributes(typeof(ViParameterAttribute), true).OfType<ViParameterAttribute>()
+         bool inParameterSet = property.GetCustomAttributes(typeof(ParameterAttribute), true).OfType<ParameterAttribute>()
+            .Any(parameter => parameter.ParameterSetName == ParameterAttribute.AllParameterSets ||
+                              parameter.ParameterSetName == Cmdlet.ParameterSetName);
+         return inParameterSet && property.GetCustomAttributes(typeof(ViParameterAttribute), true).OfType<ViParameterAttribute>()
             .Any(attribute => attribute.Mandatory &&
                               (attribute.ParameterSetName == null || attribute.ParameterSetName == Cmdlet.ParameterSetName));
       }

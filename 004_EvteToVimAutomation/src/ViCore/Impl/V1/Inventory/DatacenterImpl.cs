@@ -69,14 +69,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
                "Datacenter",
                new Dictionary<string, ApiVersion>());
 
-         s_classInfo.Properties.Add("name", ApiVersion.None);
-         s_classInfo.Properties.Add("parent", ApiVersion.None);
-         s_classInfo.Properties.Add("hostFolder", ApiVersion.None);
-         s_classInfo.Properties.Add("vmFolder", ApiVersion.None);
-         // Unlike the other properties, this one carries a version marker rather than
-         // ApiVersion.None.
+         s_classInfo.Properties.Add("name", ApiVersion.V1);
+         s_classInfo.Properties.Add("parent", ApiVersion.V1);
+         s_classInfo.Properties.Add("hostFolder", ApiVersion.V1);
+         s_classInfo.Properties.Add("vmFolder", ApiVersion.V1);
+         // Unlike the other properties, this one is read only from API 5.0 on.
          s_classInfo.Properties.Add("datastoreFolder", ApiVersion.ClassicAgentRemoval);
-         s_classInfo.Properties.Add("customValue", ApiVersion.None);
+         s_classInfo.Properties.Add("customValue", ApiVersion.V1);
       }
 
       /// <summary>

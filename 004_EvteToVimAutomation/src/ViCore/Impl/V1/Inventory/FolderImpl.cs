@@ -66,10 +66,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
                FOLDER_CHILD_TYPE_FOLDER,
                new Dictionary<string, ApiVersion>());
 
-         s_classInfo.Properties.Add("name", ApiVersion.None);
-         s_classInfo.Properties.Add("childType", ApiVersion.None);
-         s_classInfo.Properties.Add("parent", ApiVersion.None);
-         s_classInfo.Properties.Add("customValue", ApiVersion.None);
+         s_classInfo.Properties.Add("name", ApiVersion.V1);
+         s_classInfo.Properties.Add("childType", ApiVersion.V1);
+         s_classInfo.Properties.Add("parent", ApiVersion.V1);
+         s_classInfo.Properties.Add("customValue", ApiVersion.V1);
       }
 
       /// <summary>

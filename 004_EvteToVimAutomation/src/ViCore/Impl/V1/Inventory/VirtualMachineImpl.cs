@@ -523,19 +523,19 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Inventory
       {
          s_classInfo = new ManagedClassInfo("VirtualMachine", typeof(VirtualMachineImpl), "VirtualMachine", new Dictionary<string, ApiVersion>());
 
-         s_classInfo.Properties.Add("name", ApiVersion.None);
-         s_classInfo.Properties.Add("runtime.powerState", ApiVersion.None);
-         s_classInfo.Properties.Add("config.template", ApiVersion.None);
-         s_classInfo.Properties.Add("config.annotation", ApiVersion.None);
-         s_classInfo.Properties.Add("config.hardware.numCPU", ApiVersion.None);
-         s_classInfo.Properties.Add("config.hardware.memoryMB", ApiVersion.None);
-         s_classInfo.Properties.Add("customValue", ApiVersion.None);
-         s_classInfo.Properties.Add("datastore", ApiVersion.None);
-         s_classInfo.Properties.Add("runtime.host", ApiVersion.None);
-         s_classInfo.Properties.Add("parent", ApiVersion.None);
-         s_classInfo.Properties.Add("resourcePool", ApiVersion.None);
+         s_classInfo.Properties.Add("name", ApiVersion.V1);
+         s_classInfo.Properties.Add("runtime.powerState", ApiVersion.V1);
+         s_classInfo.Properties.Add("config.template", ApiVersion.V1);
+         s_classInfo.Properties.Add("config.annotation", ApiVersion.V1);
+         s_classInfo.Properties.Add("config.hardware.numCPU", ApiVersion.V1);
+         s_classInfo.Properties.Add("config.hardware.memoryMB", ApiVersion.V1);
+         s_classInfo.Properties.Add("customValue", ApiVersion.V1);
+         s_classInfo.Properties.Add("datastore", ApiVersion.V1);
+         s_classInfo.Properties.Add("runtime.host", ApiVersion.V1);
+         s_classInfo.Properties.Add("parent", ApiVersion.V1);
+         s_classInfo.Properties.Add("resourcePool", ApiVersion.V1);
          s_classInfo.Properties.Add("config.swapPlacement", ApiVersion.V4_1);
-         s_classInfo.Properties.Add("config.version", ApiVersion.None);
+         s_classInfo.Properties.Add("config.version", ApiVersion.V1);
          s_classInfo.Properties.Add("config.instanceUuid", ApiVersion.V4_0);
          s_classInfo.Properties.Add("summary.storage", ApiVersion.V4_0);
          // The path is kept in a constant so it can be reused for the fault-tolerance data read by
