@@ -150,8 +150,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                      Thread.Sleep(_scriptTimeout);
                      if(!scriptFinished)
                      {
-                        scriptExecutionThread.Abort(
+                        // .NET cannot abort a thread: the reason is logged and the interrupt ends the script at its next wait.
+                        DiagnosticManager.WriteLogGeneral(" Script timeout",
                                string.Format("The script was terminated because it took more than {0} seconds to execute.", _scriptTimeout.TotalSeconds));
+                        scriptExecutionThread.Interrupt();
                      }
                   };
                // Set the stack size for the thread
@@ -349,7 +351,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          sb.AppendLine(DiagnosticManager.ToStringForLog(psVariables));
          sb.AppendLine();
          sb.AppendLine("Environment variables: ");
-         foreach (PSObject var in InvokeCommand.InvokeScript("dir env: | sort Name"))
+         foreach (PSObject var in InvokeCommand.InvokeScript("dir env: | Sort-Object Name"))
          {
             // Each item from the env: drive is assumed to be a DictionaryEntry, and the cast
             // throws if it is not.

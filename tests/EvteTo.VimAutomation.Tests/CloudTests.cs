@@ -23,7 +23,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-Org nosuch", out var notFound);
             Assert.Contains("nosuch", notFound.Single().ToString());
 
-            host.Run("Disconnect-CIServer $global:DefaultCIServers -Confirm:$false");
+            host.Run("Disconnect-CIServer * -Confirm:$false");
             Assert.Equal(0, (int)host.Run("@($global:DefaultCIServers).Count")[0].BaseObject);
 
             host.Run($"Connect-CIServer 127.0.0.1 -Port {port} -User admin -Password wrong", out var refused);

@@ -17,7 +17,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
    public abstract class ErrorCallbackCmdletBase : PSCmdlet, MessageSink
    {
       protected readonly ErrorCallback _bottomErrorCallback;
-      protected ParameterBackupHelper _parameterBackupHelper;
+      protected internal ParameterBackupHelper _parameterBackupHelper;
       protected MessageHelper _messageHelper;
 
       private readonly CmdletUsageInfo _usageInfo = new CmdletUsageInfo();

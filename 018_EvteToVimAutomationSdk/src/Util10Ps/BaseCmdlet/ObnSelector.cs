@@ -62,6 +62,11 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          foreach (KeyValuePair<PropertyInfo, ObnArgumentTransformationAttribute> parameter in ordered)
          {
             ResolveParameter(parameter.Key, parameter.Value);
+            if (typeof(VIConnection).IsAssignableFrom(GetElementType(parameter.Key.PropertyType)))
+            {
+               // Servers found by name stay resolved after the record (EndProcessing reads them).
+               _cmdlet._parameterBackupHelper.SaveSingleProperty(parameter.Key);
+            }
          }
       }
 

@@ -129,3 +129,37 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Surrogate.DefaultValue
       public void UnlockUpdates() { }
    }
 }
+
+namespace EvteTo.VimAutomation.ViCore.Util10.Surrogate.DefaultValue
+{
+   using EvteTo.VimAutomation.ViCore.Types.V1;
+
+   /// <summary>
+   /// The name of a server given for a VIServer parameter; only the name is known.
+   /// </summary>
+   public class StringWrapperVIServer : StringWrapperImpl, VIServer
+   {
+      public StringWrapperVIServer(string name)
+         : base(name)
+      {
+      }
+
+      public string Name { get { return String; } }
+      public string Id { get { return null; } }
+      public string Uid { get { return null; } }
+      public string User { get { return null; } }
+      public bool IsConnected { get { return false; } }
+      public Uri ServiceUri { get { return null; } }
+      public string SessionSecret { get { return null; } }
+      public int Port { get { return 0; } }
+      public string SessionId { get { return null; } }
+      public string Version { get { return null; } }
+      public string Build { get { return null; } }
+      public string ProductLine { get { return null; } }
+      public string InstanceUuid { get { return null; } }
+      public int RefCount { get { return 0; } }
+      public object ExtensionData { get { return null; } }
+      public void LockUpdates() { }
+      public void UnlockUpdates() { }
+   }
+}

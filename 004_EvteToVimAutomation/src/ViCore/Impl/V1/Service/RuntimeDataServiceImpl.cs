@@ -45,7 +45,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
     public class RuntimeDataServiceImpl : RuntimeDataService
     {
         private const string REAL_TIME_STATS_INTERVAL_NAME = "Real-time";
-        private const string PATH_SEPARATOR = "\\";
+        private static readonly string PATH_SEPARATOR = Path.DirectorySeparatorChar.ToString();
 
         private VimClient _client;
         private EsxTopImpl _esxTop;

@@ -228,9 +228,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       private static void DoLoginUseCredentialStore(ref InteropVimClient client, string serverAddress, int portNum, string user, string protocol, bool incrementConnectionRefCount, IViServerCertificateValidationManager certificateValidator, out bool wasReused)
       {
-         // An empty or missing appdata variable raises a plain exception that DoLogin treats as
+         // An empty or missing application data folder raises a plain exception that DoLogin treats as
          // "no stored credentials" and moves on.
-         if (String.IsNullOrEmpty(Environment.GetEnvironmentVariable("appdata")))
+         if (String.IsNullOrEmpty(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify)))
          {
             // The credential store cannot be used without an application data path.
             throw new InvalidOperationException();
