@@ -20,7 +20,6 @@ using EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet;
 using SdkInterop = EvteTo.VimAutomation.Sdk.Interop.V1;
 using CmdletWorker = EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet.CmdletWorker;
 using BaseCmdlet = EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet.BaseCmdlet;
-using DynamicData = EvteTo.Vim.DynamicData;
 
 namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 {

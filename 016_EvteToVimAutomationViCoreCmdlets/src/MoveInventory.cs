@@ -156,10 +156,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                       {
                           client.TaskService.WaitForTask(task, EvteTo.VimAutomation.ViCore.Util10.ExceptionHelper.ErrorReportingProgressCallback);
                       }
-                      taskList.Add(task);
                       // Only reached after the wait succeeded, so the list holds items known to
-                      // have moved.
-                      _movedItemList.Add(subject);
+                      // have moved, as the task read them back after the move.
+                      _movedItemList.Add(task.Result as InventoryItemInterop ?? subject);
                   }
               }
               catch (SdrsDisabledOnDatastoreClusterException) 

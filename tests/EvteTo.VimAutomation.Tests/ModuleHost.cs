@@ -5,6 +5,9 @@ using System.Linq;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 
+// The module keeps its connections process-wide, as one PowerShell session would: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace EvteTo.VimAutomation.Tests
 {
     /// <summary>A runspace with the module imported from out/module/, as the README's start imports it.</summary>

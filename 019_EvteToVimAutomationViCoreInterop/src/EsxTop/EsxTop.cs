@@ -14,7 +14,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.EsxTop
    {
    }
 
-   public interface DynamicDataInterop
+   public interface DynamicDataInterop : DynamicData
    {
    }
 

@@ -81,11 +81,11 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Task
       /// <summary>
       /// Starts a task that waits for the inner task (when given), whose progress counts for
       /// innerTaskShare (0..1, all when null) of the task's, and then runs the callback with the
-      /// inner task's result.
+      /// inner task's result. Without a name the task takes the inner task's.
       /// </summary>
       public static ViCoreTaskInterop Run(string name, SdkTaskInterop innerTask, double? innerTaskShare, TaskCompletedCallback callback)
       {
-         ClientSideTaskImpl task = new ClientSideTaskImpl(name, innerTask != null ? innerTask.Name : name, innerTask, innerTaskShare, callback);
+         ClientSideTaskImpl task = new ClientSideTaskImpl(name ?? (innerTask != null ? innerTask.Name : null), innerTask != null ? innerTask.Name : name, innerTask, innerTaskShare, callback);
          task.Run();
          return task;
       }

@@ -163,3 +163,65 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Surrogate.DefaultValue
       public void UnlockUpdates() { }
    }
 }
+
+namespace EvteTo.VimAutomation.ViCore.Util10.Surrogate.DefaultValue
+{
+   using System.Collections.Generic;
+   using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
+
+   /// <summary>
+   /// The name of a container given for a VIContainer parameter; only the name is known.
+   /// </summary>
+   public class StringWrapperVIContainer : StringWrapperImpl, VIContainer
+   {
+      public StringWrapperVIContainer(string name)
+         : base(name)
+      {
+      }
+
+      public string Name { get { return String; } }
+      public string Id { get { return null; } }
+      public string Uid { get { return null; } }
+   }
+
+   /// <summary>
+   /// The name of a datacenter given for a Datacenter parameter; only the name is known.
+   /// </summary>
+   public class StringWrapperDatacenter : StringWrapperVIContainer, Datacenter
+   {
+      public StringWrapperDatacenter(string name)
+         : base(name)
+      {
+      }
+
+      public string ParentFolderId { get { return null; } }
+      public Folder ParentFolder { get { return null; } }
+      public IDictionary<string, string> CustomFields { get { return null; } }
+      public object ExtensionData { get { return null; } }
+      public void LockUpdates() { }
+      public void UnlockUpdates() { }
+   }
+
+   /// <summary>
+   /// The name of a folder given for a Folder parameter; only the name is known.
+   /// </summary>
+   public class StringWrapperFolder : StringWrapperVIContainer, Folder
+   {
+      public StringWrapperFolder(string name)
+         : base(name)
+      {
+      }
+
+      public string ParentId { get { return null; } }
+      public InventoryItem Parent { get { return null; } }
+      public bool IsChildTypeVm { get { return false; } }
+      public bool IsChildTypeComputeResource { get { return false; } }
+      public bool IsChildTypeDatacenter { get { return false; } }
+      public bool IsChildTypeDatastore { get { return false; } }
+      public FolderType Type { get { return 0; } }
+      public IDictionary<string, string> CustomFields { get { return null; } }
+      public object ExtensionData { get { return null; } }
+      public void LockUpdates() { }
+      public void UnlockUpdates() { }
+   }
+}

@@ -205,17 +205,22 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 foreach (var context in (System.Collections.IEnumerable)contextList)
                 {
                     List<EvteTo.VimAutomation.ViCore.Interop.V1.NamedObjectInterop> objectList;
-                    // The cache is shared by all connection threads. It is filled by
-                    // CreateObjectCache, so calling this before CreateObjectCache, or after
-                    // DestroyObjectCache, fails on the null lock target.
-                    lock (_obnCache)
+                    // The cache is shared by all connection threads. Without one (before
+                    // CreateObjectCache, or after DestroyObjectCache) the server is asked each time.
+                    var obnCache = _obnCache;
+                    if (obnCache == null)
+                    {
+                        objectList = GetObjectListFromServer(client, type, context);
+                    }
+                    else
+                    lock (obnCache)
                     {
                         // On a miss, the server call runs inside the lock. Threads for other
                         // connections are blocked on the cache until this fetch returns.
-                        if (!_obnCache.TryGetObjectList(client, type, context, out objectList))
+                        if (!obnCache.TryGetObjectList(client, type, context, out objectList))
                         {
                             objectList = GetObjectListFromServer(client, type, context);
-                            _obnCache.InsertObjectList(client, type, context, objectList);
+                            obnCache.InsertObjectList(client, type, context, objectList);
                         }
                     }
                     ret.AddRange(objectList);

@@ -420,19 +420,22 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// </summary>
       public void RegisterClientService(VIAutomation client, Type serviceInteropType, Object serviceInstance)
       {
-         foreach (ClientServiceAssociation tempStruct in _clientServiceAssociationList)
+         lock (_clientServiceAssociationList)
          {
-            if (tempStruct.Client == client && tempStruct.ServiceInteropType == serviceInteropType)
+            foreach (ClientServiceAssociation tempStruct in _clientServiceAssociationList)
             {
-               throw new ArgumentException();
+               if (tempStruct.Client == client && tempStruct.ServiceInteropType == serviceInteropType)
+               {
+                  throw new ArgumentException();
+               }
             }
-         }
 
-         ClientServiceAssociation newStruct = new ClientServiceAssociation();
-         newStruct.Client = client;
-         newStruct.ServiceInteropType = serviceInteropType;
-         newStruct.ServiceInstance = serviceInstance;
-         _clientServiceAssociationList.Add(newStruct);
+            ClientServiceAssociation newStruct = new ClientServiceAssociation();
+            newStruct.Client = client;
+            newStruct.ServiceInteropType = serviceInteropType;
+            newStruct.ServiceInstance = serviceInstance;
+            _clientServiceAssociationList.Add(newStruct);
+         }
       }
 
       /// <summary>
@@ -442,24 +445,27 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// </summary>
       public void UnregisterClientService(VIAutomation client, Type serviceInteropType, Object serviceInstance)
       {
-         bool removed = false;
-         for (int i = 0; i < _clientServiceAssociationList.Count; i++)
+         lock (_clientServiceAssociationList)
          {
-            if (_clientServiceAssociationList[i].Client == client && _clientServiceAssociationList[i].ServiceInteropType == serviceInteropType)
+            bool removed = false;
+            for (int i = 0; i < _clientServiceAssociationList.Count; i++)
             {
-               if (_clientServiceAssociationList[i].ServiceInstance != serviceInstance)
+               if (_clientServiceAssociationList[i].Client == client && _clientServiceAssociationList[i].ServiceInteropType == serviceInteropType)
                {
-                  throw new ArgumentException();
-               }
+                  if (_clientServiceAssociationList[i].ServiceInstance != serviceInstance)
+                  {
+                     throw new ArgumentException();
+                  }
 
-               _clientServiceAssociationList.RemoveAt(i);
-               removed = true;
-               break;
+                  _clientServiceAssociationList.RemoveAt(i);
+                  removed = true;
+                  break;
+               }
             }
-         }
-         if (!removed)
-         {
-            throw new IndexOutOfRangeException();
+            if (!removed)
+            {
+               throw new IndexOutOfRangeException();
+            }
          }
       }
 

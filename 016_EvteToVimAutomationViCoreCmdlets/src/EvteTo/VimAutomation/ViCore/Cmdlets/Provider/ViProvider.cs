@@ -149,7 +149,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
       {
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
-            path = NormalizePath(path);
+            path = InventoryViewPath.Normalize(path);
             VimProviderDriveInfo drive = DriveRegistry.InventoryDrives.GetDriveByPath(path);
             VIObjectCoreInterop item = drive.GetItem(path);
 
@@ -206,6 +206,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
 
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
+            path = InventoryViewPath.Normalize(path);
             if (IsValidPath(path))
             {
                if (IsDrivePath(path))
@@ -283,6 +284,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
 
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
+            path = InventoryViewPath.Normalize(path);
             // Delegates to the base overload using the drive that owns the path.
             var drive = DriveRegistry.InventoryDrives.GetDriveByPath(path);
             result = IsDrivePath(path, drive);
@@ -297,6 +299,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
 
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
+            path = InventoryViewPath.Normalize(path);
             var drive = DriveRegistry.InventoryDrives.GetDriveByPath(path);
             result = IsValidProviderDrivePath(path, drive);
          }
@@ -310,6 +313,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
 
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
+            path = InventoryViewPath.Normalize(path);
             if (IsValidPath(path))
             {
                if (IsDrivePath(path))

@@ -1,0 +1,45 @@
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 5-6: datacenters and folders against the in-process Vim stand-in.</summary>
+    public class FolderTests
+    {
+        [Fact]
+        public void DatacentersAreCreatedRenamedMovedAndRemovedByName()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-dc -User u -Password p | Out-Null; $root = Get-Folder -NoRecursion");
+            host.Run("New-Datacenter DC1 -Location $root | Out-Null; New-Datacenter DC2 -Location $root | Out-Null; New-Folder F1 -Location $root | Out-Null");
+
+            host.Run("Set-Datacenter DC2 -Name DC3 | Out-Null; Move-Datacenter DC1 -Destination F1 | Out-Null");
+
+            Assert.Equal("F1", host.Run("(Get-Datacenter DC1).ParentFolder.Name").Single().ToString());
+            host.Run("Remove-Datacenter DC3 -Confirm:$false");
+            Assert.Equal(new[] { "DC1" }, host.Run("Get-Datacenter | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("Get-Datacenter nosuch", out var notFound);
+            Assert.Contains("Datacenter with Name 'nosuch' was not found", notFound.First().ToString());
+        }
+
+        [Fact]
+        public void FoldersAreCreatedRenamedMovedAndRemovedByName()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-folders -User u -Password p | Out-Null; $root = Get-Folder -NoRecursion");
+            host.Run("New-Folder F1 -Location $root | Out-Null; New-Folder F2 -Location $root | Out-Null");
+
+            host.Run("Set-Folder -Folder F2 -Name F3 | Out-Null; Move-Folder -Folder F3 -Destination F1 | Out-Null");
+
+            Assert.Equal("F1", host.Run("(Get-Folder F3).Parent.Name").Single().ToString());
+            host.Run("Remove-Folder -Folder F3 -Confirm:$false");
+            Assert.Empty(host.Run("Get-Folder -Location F1 -NoRecursion"));
+            host.Run("Get-Folder nosuch", out var notFound);
+            Assert.Contains("Folder with Name 'nosuch' was not found", notFound.First().ToString());
+            // A drive of its own on this server's root (the default vi: drive is registered once per process).
+            host.Run("New-PSDrive -Name vcfolders -PSProvider VimInventory -Root '\\' -Location $root | Out-Null; New-Datacenter DC1 -Location F1 | Out-Null");
+            Assert.Equal(new[] { "DC1" }, host.Run("Get-ChildItem vcfolders:\\F1 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            Assert.Contains("vm", host.Run("Get-ChildItem vcfolders:\\F1\\DC1 | ForEach-Object Name").Select(o => o.ToString()));
+        }
+    }
+}

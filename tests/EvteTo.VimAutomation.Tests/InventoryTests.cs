@@ -1,0 +1,48 @@
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Task and generic inventory jobs (3, 4) against the in-process Vim stand-in.</summary>
+    public class InventoryTests
+    {
+        [Fact]
+        public void RunAsyncTasksAreListedAndWaitedForAndCompletedOnesCannotBeStopped()
+        {
+            using var host = new ModuleHost();
+            host.Run("$s = Connect-VIServer vc-tasks -User u -Password p");
+            host.Run("$dc = New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("$h = Add-VMHost -Name host1 -Location $dc -User root -Password pw -Force");
+
+            host.Run("$tasks = @(New-VM -Name vm1 -VMHost $h -RunAsync; New-VM -Name vm2 -VMHost $h -RunAsync)");
+            var names = host.Run("Wait-Task -Task $tasks | Sort-Object Name | ForEach-Object { $_.Name }");
+            Assert.Equal(new[] { "vm1", "vm2" }, names.Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "CreateVM_Task", "CreateVM_Task" }, host.Run("$tasks | ForEach-Object { $_.Name }").Select(o => o.ToString()).ToArray());
+            var created = host.Run("Get-Task -Server $s -Status Success | Where-Object Name -eq CreateVM_Task");
+            Assert.Equal(2, created.Count);
+
+            host.Run("Get-Task -Server $s -Status Success | Where-Object Name -eq CreateVM_Task | Stop-Task -Confirm:$false", out var errors);
+            Assert.Equal(2, errors.Length);
+            Assert.All(errors, e => Assert.Contains("cannot be cancelled", e.ToString()));
+        }
+
+        [Fact]
+        public void InventoryItemsAreMovedIntoAFolderAndRemoved()
+        {
+            using var host = new ModuleHost();
+            host.Run("$s = Connect-VIServer vc-inventory -User u -Password p");
+            host.Run("$dc = New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("$h = Add-VMHost -Name host1 -Location $dc -User root -Password pw -Force");
+            host.Run("New-VM -Name vm1 -VMHost $h | Out-Null; New-VM -Name vm2 -VMHost $h | Out-Null");
+            host.Run("$f = New-Folder -Name F1 -Location (Get-Folder vm)");
+
+            var moved = host.Run("Move-Inventory -Item (Get-Inventory -Server $s -Name vm1,vm2) -Destination $f | ForEach-Object { $_.Name + '@' + $_.Folder.Name }");
+            Assert.Equal(new[] { "vm1@F1", "vm2@F1" }, moved.Select(o => o.ToString()).OrderBy(s => s).ToArray());
+
+            host.Run("Remove-Inventory -Item (Get-Inventory -Server $s -Name vm1,vm2) -Confirm:$false");
+            Assert.Empty(host.Run("Get-VM -Server $s"));
+            host.Run("Get-Inventory -Server $s -Name nosuch", out var notFound);
+            Assert.Contains("Inventory with Name 'nosuch' was not found", notFound.Single().ToString());
+        }
+    }
+}
