@@ -21,7 +21,6 @@ namespace EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException
       Cancel,
       Caller,
       Application,
-      AppFault,
       Exclamation,
       High,
       Unexpected,
@@ -35,6 +34,8 @@ namespace EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException
       CmdletTerminatingError,
       Fatal,
       SEVERITY_FATAL,
-      HighestSeverity
+      HighestSeverity,
+      // A fault the server reported for a call: an error of the command like any other.
+      AppFault = Error
    }
 }
