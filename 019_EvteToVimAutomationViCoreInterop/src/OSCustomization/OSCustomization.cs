@@ -6,7 +6,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.OSCustomization
    {
    }
 
-   public interface OSCustomizationSpecInterop : OSCustomizationSpec, VIObjectCoreInterop
+   public interface OSCustomizationSpecInterop : OSCustomizationSpec, NamedObjectInterop
    {
    }
 }

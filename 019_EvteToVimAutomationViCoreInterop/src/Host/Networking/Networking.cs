@@ -44,7 +44,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking
    {
    }
 
-   public interface VirtualSwitchBaseInterop : VirtualSwitchBase
+   public interface VirtualSwitchBaseInterop : VirtualSwitchBase, NamedObjectInterop
    {
       /// <summary>
       /// The host or VM the switch was reached through.
