@@ -5,7 +5,7 @@ namespace EvteTo.Vim
    {
       public bool StorageIORMSupported { get; set; }
    }
-   public class DatastoreHostMount : DynamicData { }
+   public class DatastoreHostMount : DynamicData { public ManagedObjectReference Key { get; set; } public HostMountInfo MountInfo { get; set; } }
    public class DatastoreInfo : DynamicData { }
    public class DatastoreSummary : DynamicData
    {

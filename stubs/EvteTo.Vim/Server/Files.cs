@@ -88,6 +88,8 @@ namespace EvteTo.Vim.Server
       internal ManagedObjectReference HostDatastoreSystem_CreateNasDatastore(HostDatastoreSystem dss, HostNasVolumeSpec spec)
       {
          var host = HostOf(dss);
+         var shared = SharedNas(host, spec);
+         if (shared != null) return shared.MoRef;
          CheckDatastoreName(host, spec.LocalPath);
          if (string.IsNullOrEmpty(spec.RemoteHost) || string.IsNullOrEmpty(spec.RemotePath)) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "remoteHost"), "The NFS server and path are required.");
          var url = "netfs://" + spec.RemoteHost + "/" + spec.RemotePath.TrimStart('/');
@@ -103,6 +105,7 @@ namespace EvteTo.Vim.Server
       {
          var host = HostOf(dss);
          var ds = Get<Datastore>(datastore);
+         if (!(host.Datastore ?? new ManagedObjectReference[0]).Contains(ds.MoRef)) throw Faults.Raise(new NotFound(), "The datastore " + ds.Name + " is not mounted on host " + host.Name + ".");
          if ((ds.Vm ?? new ManagedObjectReference[0]).Any(v => Exists(v) && host.MoRef.Equals(((VirtualMachine)Get(v)).Runtime.Host)))
          {
             throw Faults.Raise(Make<ResourceInUse>("name", ds.Name), "The datastore " + ds.Name + " holds virtual machines of the host.");
@@ -140,7 +143,7 @@ namespace EvteTo.Vim.Server
             throw Faults.Raise(new InvalidState(), "The datastore holds powered on virtual machines.");
          }
          Set(ds.Summary, "maintenanceMode", "inMaintenance");
-         return new StoragePlacementResult();
+         return Make<StoragePlacementResult>("task", CompletedTask(ds, "DatastoreEnterMaintenanceMode"));
       }
 
       internal void Datastore_DatastoreExitMaintenanceMode(Datastore ds)

@@ -378,9 +378,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       /// Builds a new object of the same subtype (NAS, VMFS or plain) from the Uid alone, so the
       /// cmdlet output reloads its state instead of reusing stale values.
       /// </summary>
-      private static DatastoreInterop CreateSmartLazyDatastoreObject(DatastoreInterop datastore)
+      private DatastoreInterop CreateSmartLazyDatastoreObject(DatastoreInterop datastore)
       {
          DatastoreInterop newDatastore;
+         // The cached datastore holds the old values.
+         _client.MoCacheService.InvalidateCacheByType(typeof(DatastoreInterop));
          if (datastore is NasDatastoreInterop)
          {
             newDatastore = new NasDatastoreImpl(datastore.Uid);

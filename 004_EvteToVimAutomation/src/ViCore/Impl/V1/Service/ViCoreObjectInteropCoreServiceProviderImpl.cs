@@ -293,7 +293,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                 if (client.ConnectivityService.IsApiVersionSupported(5, 0))
                                 {
                     retItemList.AddRange(CommonUtil.CollectStreamToArray(
-                        client.StorageService.GetDatastoreClusterStream((string[])null, null)));
+                        client.StorageService.GetDatastoreClusterStream((VIObjectInterop[])null, null)));
                                 }
             }
             else if (typeof(EvteTo.VimAutomation.ViCore.Types.V1.OSCustomization.OSCustomizationSpec).IsAssignableFrom(interfaceType))

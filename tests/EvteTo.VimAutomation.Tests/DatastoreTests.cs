@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 23-25: datastores, datastore clusters and datastore files against the in-process Vim stand-in.</summary>
+    public class DatastoreTests
+    {
+        private static ModuleHost Connect(string server)
+        {
+            var host = new ModuleHost();
+            host.Run("Connect-VIServer " + server + " -User u -Password p | Out-Null; $dc = New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("$h1 = Add-VMHost -Name host1 -Location $dc -User root -Password x -Force; $h2 = Add-VMHost -Name host2 -Location $dc -User root -Password x -Force");
+            host.Run("New-Datastore -Nfs -VMHost $h1 -Name nfs1 -NfsHost nas -Path /a -WarningAction 0 | Out-Null; New-Datastore -Nfs -VMHost $h1 -Name nfs2 -NfsHost nas -Path /b -WarningAction 0 | Out-Null");
+            return host;
+        }
+
+        private static string[] Lines(ModuleHost host, string script)
+        {
+            return host.Run(script).Select(o => o.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void DatastoresAreCreatedSharedChangedMovedAndRemoved()
+        {
+            using var host = Connect("vc-ds-1");
+            // The same share on a second host is the same datastore; a VMFS datastore takes the disk the local one leaves.
+            host.Run("New-Datastore -Nfs -VMHost $h2 -Name nfs1 -NfsHost nas -Path /a -WarningAction 0 | Out-Null");
+            host.Run("Get-Datastore -VMHost $h1 | ? Type -eq VMFS | Remove-Datastore -VMHost $h1 -Confirm:$false");
+            host.Run("New-Datastore -Vmfs -VMHost $h1 -Name vmfs1 -Path (Get-ScsiLun -VMHost $h1)[0].CanonicalName -WarningAction 0 | Out-Null");
+            Assert.Equal(new[] { "nfs1", "nfs2", "vmfs1" }, Lines(host, "Get-Datastore -VMHost $h1 | Sort-Object Name | % Name"));
+            Assert.Contains("nfs1", Lines(host, "Get-Datastore -VMHost $h2 | % Name"));
+
+            Assert.Equal(new[] { "nfs1b:True:50", "nfs2:True:50" }, Lines(host,
+                "Set-Datastore -Datastore nfs1 -Name nfs1b | Out-Null; Get-Datastore nfs1b,nfs2 | Set-Datastore -StorageIOControlEnabled $true -CongestionThresholdMillisecond 50 | % { '{0}:{1}:{2}' -f $_.Name, $_.StorageIOControlEnabled, $_.CongestionThresholdMillisecond }"));
+            Assert.Equal(new[] { "Maintenance", "Maintenance" }, Lines(host, "Get-Datastore nfs1b,nfs2 | Set-Datastore -MaintenanceMode $true | % State"));
+            Assert.Equal(new[] { "Available", "Available" }, Lines(host, "Get-Datastore nfs1b,nfs2 | Set-Datastore -MaintenanceMode $false | % State"));
+            host.Run("$f = New-Folder -Name SF -Location (Get-Folder datastore); Move-Datastore -Datastore nfs1b,nfs2 -Destination $f | Out-Null");
+            Assert.Equal(new[] { "SF", "SF" }, Lines(host, "Get-Datastore nfs1b,nfs2 | % { $_.ParentFolder.Name }"));
+
+            host.Run("Remove-Datastore -Datastore nfs2,vmfs1 -VMHost $h1 -Confirm:$false");
+            Assert.Equal(new[] { "nfs1b" }, Lines(host, "Get-Datastore -VMHost $h1 | % Name"));
+            host.Run("Remove-Datastore -Datastore (Get-Datastore -VMHost $h2 | ? Type -eq VMFS) -VMHost $h1 -Confirm:$false", out var notMounted);
+            Assert.Contains("is not mounted on host host1", notMounted.Single().ToString());
+        }
+
+        [Fact]
+        public void DatastoreClustersHoldDatastoresAndKeepTheirStorageDrsSettings()
+        {
+            using var host = Connect("vc-ds-2");
+            host.Run("New-DatastoreCluster -Name DSC1 -Location $dc | Out-Null; New-DatastoreCluster -Name DSC2 -Location (Get-Folder datastore) | Out-Null");
+            host.Run("Move-Datastore nfs1 -Destination DSC1 | Out-Null; Move-Datastore nfs2 -Destination DSC2 | Out-Null");
+            Assert.Equal(new[] { "nfs1" }, Lines(host, "Get-Datastore -Location DSC1 | % Name"));
+            Assert.Equal(new[] { "DSC2" }, Lines(host, "Get-DatastoreCluster -Datastore nfs2 | % Name"));
+
+            Assert.Equal(new[] { "DSC1:FullyAutomated:True:20:70", "DSC2:FullyAutomated:True:20:70" }, Lines(host,
+                "Set-DatastoreCluster -DatastoreCluster DSC1,DSC2 -SdrsAutomationLevel FullyAutomated -IOLoadBalanceEnabled $true -IOLatencyThresholdMillisecond 20 -SpaceUtilizationThresholdPercent 70 | Sort-Object Name | % { '{0}:{1}:{2}:{3}:{4}' -f $_.Name, $_.SdrsAutomationLevel, $_.IOLoadBalanceEnabled, $_.IOLatencyThresholdMillisecond, $_.SpaceUtilizationThresholdPercent }"));
+            Assert.Equal(new[] { "DSC3:Manual" }, Lines(host, "Set-DatastoreCluster -DatastoreCluster DSC2 -Name DSC3 -SdrsAutomationLevel Manual | % { $_.Name + ':' + $_.SdrsAutomationLevel }"));
+            host.Run("New-DatastoreCluster -Name DSC1 -Location $dc", out var duplicate);
+            Assert.Contains("The name 'DSC1' already exists", duplicate.Single().ToString());
+
+            host.Run("Remove-DatastoreCluster DSC1,DSC3 -Confirm:$false");
+            Assert.Empty(host.Run("Get-DatastoreCluster"));
+            Assert.Equal(new[] { "nfs1:datastore", "nfs2:datastore" }, Lines(host, "Get-Datastore nfs1,nfs2 | % { $_.Name + ':' + $_.ParentFolder.Name }"));
+        }
+    }
+}
