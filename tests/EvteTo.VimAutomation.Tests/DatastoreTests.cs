@@ -65,5 +65,34 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(host.Run("Get-DatastoreCluster"));
             Assert.Equal(new[] { "nfs1:datastore", "nfs2:datastore" }, Lines(host, "Get-Datastore nfs1,nfs2 | % { $_.Name + ':' + $_.ParentFolder.Name }"));
         }
+
+        [Fact]
+        public void FilesCopiedIntoInsideAndOutOfADatastoreComeBackByteForByte()
+        {
+            using var host = Connect("vc-ds-3");
+            var dir = Path.Combine(Path.GetTempPath(), "vc-ds-3-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var bytes = Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray();
+                File.WriteAllBytes(Path.Combine(dir, "a.bin"), bytes);
+                host.Run("$d = '" + dir + "'");
+
+                host.Run("Copy-DatastoreItem (Join-Path $d a.bin) vmstore:\\DC1\\nfs1\\a.bin; New-Item -ItemType Directory vmstore:\\DC1\\nfs1\\sub | Out-Null");
+                host.Run("Copy-DatastoreItem vmstore:\\DC1\\nfs1\\a.bin vmstore:\\DC1\\nfs2\\b.bin; Copy-Item vmstore:\\DC1\\nfs1\\a.bin vmstore:\\DC1\\nfs1\\sub\\c.bin");
+                Assert.Equal(new[] { "a.bin:5000", "sub:", "c.bin:5000" }, Lines(host, "Get-ChildItem vmstore:\\DC1\\nfs1 -Recurse | % { $_.Name + ':' + $(if ($_ -is [EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.DatastoreFile]) { $_.Length }) }"));
+
+                host.Run("cd vmstore:\\DC1\\nfs2; Copy-DatastoreItem b.bin (Join-Path $d b.bin); Copy-DatastoreItem vmstore:\\DC1\\nfs1\\sub\\c.bin $d; cd /");
+                Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "b.bin")));
+                Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "c.bin")));
+
+                host.Run("Copy-DatastoreItem (Join-Path $d a.bin) vmstore:\\DC1\\nfs1\\nosuch\\a.bin", out var missing);
+                Assert.Contains("nosuch' does not exist", missing.Single().ToString());
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

@@ -204,6 +204,7 @@ namespace EvteTo.Vim.Server
          {
             if (move) Files(sds).Remove(f.Key);
             Files(dds)[dst + f.Key.Substring(src.Length)] = f.Value;
+            CopyContent(sds, f.Key, dds, dst + f.Key.Substring(src.Length), move);
          }
          UpdateFreeSpace(sds);
          UpdateFreeSpace(dds);
@@ -225,7 +226,7 @@ namespace EvteTo.Vim.Server
          var ds = FileDatastore(name, datacenter, out path);
          var items = Files(ds).Keys.Where(k => k.TrimEnd('/').Equals(path, StringComparison.OrdinalIgnoreCase) || IsUnder(k, path)).ToList();
          if (items.Count == 0) throw Faults.Raise(Make<FileNotFound>("file", name), "The file " + name + " was not found.");
-         foreach (var k in items) Files(ds).Remove(k);
+         foreach (var k in items) { Files(ds).Remove(k); DeleteContent(ds, k); }
          UpdateFreeSpace(ds);
       }
 

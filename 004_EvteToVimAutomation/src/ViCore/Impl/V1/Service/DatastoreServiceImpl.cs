@@ -523,8 +523,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
         private string GetUrlByDatastorePathAndDatacenter(string datastorePath, string datacenterUid)
         {
-            // Service URL is always "http://server/sdk"
-            string serviceUrl = _client.Config.ServiceUrl.Substring(0, _client.Config.ServiceUrl.LastIndexOf("sdk") - 1);
+            // Service URL is always "http://server/sdk": the one the session talks to, as for the internal API
+            string sessionUrl = _client.ConnectivityService.ViNetClient.ServiceUrl;
+            string serviceUrl = sessionUrl.Substring(0, sessionUrl.LastIndexOf("sdk") - 1);
             string dsName;
             string relativePath;
             DatastorePathHelper.ParseDatastorePath(datastorePath, out dsName, out relativePath);
@@ -535,11 +536,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
             string dataCenterInventoryPath = _client.InventoryService.GetInventoryPath(DistinguishedName.GetRdnValue(datacenterUid));
 
-            // The inventory path is split on backslashes and its first segment is dropped, so the
+            // The inventory path is split on backslashes (and the system's separator, which
+            // GetInventoryPath uses) and its first segment is dropped, so the
             // remaining segments, joined with "/", form dcPath. Worked example: "\root\dc1"
             // becomes "dc1".
-            string trimmedInventoryPath = dataCenterInventoryPath.Trim(new char[] { '\\' });
-            string[] inventoryPathParts = trimmedInventoryPath.Split(new char[] { '\\' });
+            string trimmedInventoryPath = dataCenterInventoryPath.Trim(new char[] { '\\', System.IO.Path.DirectorySeparatorChar });
+            string[] inventoryPathParts = trimmedInventoryPath.Split(new char[] { '\\', System.IO.Path.DirectorySeparatorChar });
 
             string inventoryPath = string.Join("/", inventoryPathParts, 1, inventoryPathParts.Length - 1);
 

@@ -18,7 +18,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         /// </summary>
         public static DriveRegistry InventoryDrives
         {
-            get { return _inventoryDrives; }
+            get { return _inventoryDrives.GetValue(RunspaceKey, key => new DriveRegistry()); }
         }
 
         /// <summary>
@@ -27,8 +27,19 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         /// </summary>
         public static DriveRegistry DatastoreDrives
         {
-            get { return _datastoreDrives; }
+            get { return _datastoreDrives.GetValue(RunspaceKey, key => new DriveRegistry()); }
         }
+
+        /// <summary>
+        /// PowerShell gives every runspace its own drives (each one makes the default drives), so each
+        /// runspace has its own registries; calls made outside a runspace share one.
+        /// </summary>
+        private static object RunspaceKey
+        {
+            get { return (object)System.Management.Automation.Runspaces.Runspace.DefaultRunspace ?? _noRunspace; }
+        }
+
+        private static readonly object _noRunspace = new object();
 
         /// <summary>
         /// Registers a new drive with the registry.
@@ -180,14 +191,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         }
 
         /// <summary>
-        /// Static member holding the registry for the Inventory Providers drives.
+        /// Static member holding the registry for the Inventory Providers drives (one per runspace).
         /// </summary>
-        private static DriveRegistry _inventoryDrives = new DriveRegistry();
+        private static System.Runtime.CompilerServices.ConditionalWeakTable<object, DriveRegistry> _inventoryDrives = new System.Runtime.CompilerServices.ConditionalWeakTable<object, DriveRegistry>();
 
         /// <summary>
-        /// Static member holding the registry for the Datastore Pronvider's drives.
+        /// Static member holding the registry for the Datastore Pronvider's drives (one per runspace).
         /// </summary>
-        private static DriveRegistry _datastoreDrives = new DriveRegistry();
+        private static System.Runtime.CompilerServices.ConditionalWeakTable<object, DriveRegistry> _datastoreDrives = new System.Runtime.CompilerServices.ConditionalWeakTable<object, DriveRegistry>();
 
         /// <summary>
         /// The registered drives.

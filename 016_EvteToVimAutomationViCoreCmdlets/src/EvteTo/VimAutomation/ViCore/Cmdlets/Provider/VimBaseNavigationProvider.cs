@@ -76,6 +76,15 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         }
 
         /// <summary>
+        /// The parent of a provider path. Provider paths have "\" separators on every system, and
+        /// Path.GetDirectoryName splits at the system's separators only.
+        /// </summary>
+        protected static string GetDirectoryName(string path)
+        {
+            return NormalizePath(System.IO.Path.GetDirectoryName(path.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
+        }
+
+        /// <summary>
         /// Gets powelshell drive path and location 
         ///  
         /// </summary>
@@ -143,7 +152,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             {
                 // Compared case-sensitively against the drive root, after slash normalization
                 // only.
-                result = path.Equals(driveInfo.Root);
+                result = path.Equals(NormalizePath(driveInfo.Root));
             }
             else
             {
@@ -202,7 +211,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
                     driveInfo is VimProviderDriveInfo)
                 {
                     string root =
-                        driveInfo.Root.TrimEnd('\\');
+                        NormalizePath(driveInfo.Root).TrimEnd('\\');
 
                     // Matching root plus a separator keeps a root "\\a" from accepting the sibling
                     // path "\\ab".
@@ -264,14 +273,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
 
             WriteProgress(progress);
             // Results are shown only for successful tasks; a VimException result goes to the error
-            // service, anything else is shown as a warning.
+            // service, anything else is shown as a warning (a task without a result shows none).
             if (writeResultToScreen && task.State == TaskState.Success)
             {
                 if (result is VimException)
                 {
                     CoreServiceFactory.CoreService.ErrorService.ProcessError((VimException)result);
                 }
-                else
+                else if (result != null)
                 {
                     WriteWarning(result.ToString());
                 }

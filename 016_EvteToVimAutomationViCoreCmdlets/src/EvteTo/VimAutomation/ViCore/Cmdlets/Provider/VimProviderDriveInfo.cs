@@ -10,8 +10,18 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
     {
         public VimProviderDriveInfo(string name, ProviderInfo provider,
             string root, string description, PSCredential credential)
-            : base(name, provider, root, description, credential)
+            : base(name, provider, System.IO.Path.DirectorySeparatorChar == '/' && root != null ? root.Replace('\\', '/') : root, description, credential)
         { }
+
+        /// <summary>
+        /// The drive root with "\" separators, as the provider's paths have them. Where "/" is the
+        /// system's separator PowerShell is given the root with "/" (a root starting with "\" would be
+        /// taken for a file system path there).
+        /// </summary>
+        public new string Root
+        {
+            get { return base.Root.Replace('/', '\\'); }
+        }
 
         /// <summary>
         /// The object at the path, or null when there is none.

@@ -15,6 +15,7 @@ using EvteTo.VimAutomation.ViCore.Cmdlets.Resources;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Interop.V1.Task;
 using EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement;
+using EvteTo.VimAutomation.ViCore.Util10Ps.Provider;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
 using ExceptionHelper = EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper;
 using PsExceptionHelper = EvteTo.VimAutomation.Sdk.Util10Ps.ErrorHandling.ExceptionHelper;
@@ -269,9 +270,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                }
                else
                {
-                  // Unlike GetItem and ItemExists, the path is passed on without NormalizePath
-                  // here. Callers in this class pass paths that are already normalized.
-                  isContainer = _providerCache.IsItemContainer(path);
+                  // Normaliza the path
+                  isContainer = _providerCache.IsItemContainer(NormalizePath(path));
                }
             }
          }
@@ -287,6 +287,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
       /// <returns>True if the specified path is drive path, false otherwise.</returns>
       protected override bool IsDrivePath(string path)
       {
+         path = InventoryViewPath.Normalize(path);
          VimProviderDriveInfo vimDrive =
             DriveRegistry.DatastoreDrives.GetDriveByPath(path);
 
@@ -302,6 +303,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
       /// <returns>True if the specified path is a only provider drive root or an absolute drive path, false otherwise</returns>
       protected override bool IsValidProviderDrivePath(string path)
       {
+         path = InventoryViewPath.Normalize(path);
          VimProviderDriveInfo vimDrive =
             DriveRegistry.DatastoreDrives.GetDriveByPath(path);
 
@@ -437,7 +439,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
             // Get the path of the new item parent and check it.
             // If the parent path not exist and -force parameter is specified 
             // parent directory should be created.
-            string newItemParentPath = Path.GetDirectoryName(copyPath);
+            string newItemParentPath = GetDirectoryName(copyPath);
             if (!ItemExists(newItemParentPath))
             {
                // With -Force a missing parent is created first. CreateFolder can itself prompt
@@ -529,7 +531,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
             DatastoreItem itemToRename = (DatastoreItem)_providerCache.GetItem(path);
             // The new name stays in the same parent folder. For example, "\\srv\\ds\\a\\old.vmx"
             // with newName "new.vmx" becomes "\\srv\\ds\\a\\new.vmx".
-            string newItemPath = MakePath(Path.GetDirectoryName(path), newName);
+            string newItemPath = MakePath(GetDirectoryName(path), newName);
                
             // Show confirmation message
             string confirmationMessage = string.Format(
@@ -632,7 +634,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
             // Get the path of the new item parent and check it.
             // If the parent path not exist and -force parameter is specified 
             // parent directory should be created.
-            string parentPath = Path.GetDirectoryName(destination);
+            string parentPath = GetDirectoryName(destination);
             if (!ItemExists(parentPath))
             {
                if (Force)
@@ -738,13 +740,13 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
       {
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
-            path = NormalizePath(path);
+            // The source is a local file system path: it keeps the system's separators.
             destination = NormalizePath(destination);
 
             // Get the path of the destination item parent and check it.
             // If the parent path not exist and -force parameter is specified 
             // parent directory should be created.
-            string destinationParentPath = Path.GetDirectoryName(destination);
+            string destinationParentPath = GetDirectoryName(destination);
             // The destination-parent checks match CopyItem and MoveItem, so an upload into a
             // missing folder needs -Force.
             if (!ItemExists(destinationParentPath))
