@@ -174,7 +174,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          // A null list is passed on as a null cluster array rather than an empty one.
          ClusterInterop[] clusters = (moList != null) ? moList.DowncastList<VIObjectCoreInterop, ClusterInterop>().ToArray() : null;
 
-         foreach (VMHost vmHost in Client.InventoryService.GetHAPrimaryVMHostStream(clusters))
+         foreach (VMHost vmHost in Client.InventoryService.GetHAPrimaryVMHostInternal(clusters))
          {
              WriteOutput(vmHost);
          }

@@ -57,10 +57,10 @@ namespace EvteTo.Vim
    }
    public class ClusterDasConfigInfo : DynamicData
    {
-      public bool AdmissionControlEnabled { get; set; }
+      public bool? AdmissionControlEnabled { get; set; }
       public ClusterDasVmSettings DefaultVmSettings { get; set; }
       public bool? Enabled { get; set; }
-      public int FailoverLevel { get; set; }
+      public int? FailoverLevel { get; set; }
       public OptionValue[] Option { get; set; }
    }
    public class ClusterDasFailoverLevelAdvancedRuntimeInfo : ClusterDasAdvancedRuntimeInfo
@@ -100,7 +100,7 @@ namespace EvteTo.Vim
    }
    public class ClusterDrsConfigInfo : DynamicData
    {
-      public DrsBehavior DefaultVmBehavior { get; set; }
+      public DrsBehavior? DefaultVmBehavior { get; set; }
       public bool? Enabled { get; set; }
       public OptionValue[] Option { get; set; }
    }

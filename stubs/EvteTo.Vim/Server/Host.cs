@@ -137,6 +137,7 @@ namespace EvteTo.Vim.Server
       {
          if (cr == null) return;
          cr.Host = Without(cr.Host, host.MoRef);
+         if (host.Runtime != null) host.Runtime.DasHostState = null;
          RefreshComputeSummary(cr);
       }
 
@@ -146,6 +147,7 @@ namespace EvteTo.Vim.Server
          cr.Summary = Make<ComputeResourceSummary>("numHosts", hosts.Count, "numEffectiveHosts", hosts.Count(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true), "totalCpu", hosts.Sum(h => (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Num(h, "hardware.cpuInfo.numCpuCores")), "totalMemory", hosts.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L)), "numCpuCores", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuThreads", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "overallStatus", ManagedEntityStatus.green);
          cr.Summary.EffectiveCpu = cr.Summary.TotalCpu;
          cr.Summary.EffectiveMemory = cr.Summary.TotalMemory / 1048576;
+         if (cr is ClusterComputeResource) RefreshDasHostStates((ClusterComputeResource)cr);
       }
 
       /// <summary>A stand-in host: two physical NICs, vSwitch0 with a VM port group and a management port group, a local disk with a datastore, storage adapters, services, firewall rules and a time zone.</summary>

@@ -219,6 +219,7 @@ namespace EvteTo.Vim.Server
             prop.SetValue(cluster.ConfigurationEx, arr);
             if (names[1] != "group") Set(cluster.Configuration, names[1], arr);
          }
+         RefreshDasHostStates(cluster);
       }
 
       /// <summary>Sets every property the change sets on the current object; returns the current object.</summary>
@@ -268,9 +269,7 @@ namespace EvteTo.Vim.Server
       {
          var das = Val(cluster.ConfigurationEx, "dasConfig");
          if (das == null || !Equals(Val(das, "enabled"), true)) return null;
-         var info = new ClusterDasAdvancedRuntimeInfo();
-         Set(info, "dasHostState", (cluster.Host ?? new ManagedObjectReference[0]).Select(h => ((HostSystem)Get(h)).Name).ToArray());
-         return info;
+         return DasSlotInfo(cluster);
       }
 
       // ---- resource pools ----

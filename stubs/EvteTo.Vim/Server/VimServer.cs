@@ -13,6 +13,8 @@
 //   (NotAuthenticated fault otherwise). Logout ends the caller's session.
 // - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
 //   operations and guest operations need them).
+// - A cluster with HA on has its first five connected hosts primary, the others secondary; its HA slots come from the
+//   reservations of its powered-on VMs and the size of its hosts.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and

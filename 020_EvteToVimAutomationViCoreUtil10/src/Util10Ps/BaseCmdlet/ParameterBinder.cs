@@ -73,7 +73,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          foreach (PropertyInfo property in Cmdlet.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
          {
             if (!property.IsDefined(typeof(ParameterAttribute), true) || !property.CanRead || !property.CanWrite ||
-                property.GetIndexParameters().Length > 0 ||
+                property.GetIndexParameters().Length > 0 || property.PropertyType.IsValueType ||
                 !IsDefaultValue(property.GetValue(Cmdlet, null)))
             {
                continue;

@@ -277,7 +277,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                throw new EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument(
                   "Client20_VmHostServiceImpl_CheckClusterHaFeatures_InvalidHaState",
                   EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory.InvalidArgument,
-                  null,
+                  Resources.Strings.Client20_VmHostServiceImpl_CheckClusterHaFeatures_InvalidHaState,
                   EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity.Error,
                   null,
                   null,
@@ -310,7 +310,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                throw new EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.InvalidArgument(
                   "Client20_VmHostServiceImpl_CheckClusterDrsFeatures_InvalidDrsState",
                   EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory.InvalidArgument,
-                  null,
+                  Resources.Strings.Client20_VmHostServiceImpl_CheckClusterDrsFeatures_InvalidDrsState,
                   EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimExceptionSeverity.Error,
                   null,
                   null,
