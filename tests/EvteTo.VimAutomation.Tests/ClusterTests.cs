@@ -27,5 +27,30 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-Cluster nosuch", out var notFound);
             Assert.Contains("Cluster with Name 'nosuch' was not found", notFound.First().ToString());
         }
+
+        [Fact]
+        public void DrsRulesAreKeptAndTheirViolationsGiveRecommendationsThatMoveVms()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-cl-2 -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("New-Cluster CL1 -Location $dc -DrsEnabled -DrsAutomationLevel Manual | Out-Null; 'esx1', 'esx2' | ForEach-Object { Add-VMHost $_ -Location CL1 -User root -Password x -Force | Out-Null }");
+            host.Run("'vm1', 'vm3', 'vm4' | ForEach-Object { New-VM -Name $_ -VMHost esx1 | Out-Null }; New-VM -Name vm2 -VMHost esx2 | Out-Null; Get-VM | Start-VM | Out-Null");
+
+            host.Run("New-DrsRule -Cluster CL1 -Name keep -KeepTogether $true -VM vm1,vm2 -WarningAction SilentlyContinue | Out-Null; New-DrsRule -Cluster CL1 -Name apart -KeepTogether $false -VM vm3,vm4 -WarningAction SilentlyContinue | Out-Null");
+            host.Run("Get-DrsRule -Cluster CL1 -Name keep | Set-DrsRule -Name together -Enabled $false | Out-Null; Get-DrsRule -Cluster CL1 | Set-DrsRule -Enabled $true | Out-Null");
+
+            Assert.Equal(new[] { "apart VMAntiAffinity True", "together VMAffinity True" }, host.Run("Get-DrsRule -Cluster CL1 | ForEach-Object { \"$($_.Name) $($_.Type) $($_.Enabled)\" }").Select(o => o.ToString()).OrderBy(n => n).ToArray());
+            Assert.Equal(new[] { "Migrate VM 'vm2' from host 'esx2' to host 'esx1'.", "Migrate VM 'vm4' from host 'esx1' to host 'esx2'." },
+                host.Run("Get-DrsRecommendation -Cluster CL1 -Refresh | ForEach-Object Recommendation").Select(o => o.ToString()).OrderBy(n => n).ToArray());
+            host.Run("Get-DrsRecommendation -Cluster CL1 | Apply-DrsRecommendation -Confirm:$false");
+            Assert.Equal("vm1=esx1 vm2=esx1 vm3=esx1 vm4=esx2", string.Join(" ", host.Run("Get-VM | Sort-Object Name | ForEach-Object { \"$($_.Name)=$($_.VMHost.Name)\" }")));
+            Assert.Empty(host.Run("Get-DrsRecommendation -Cluster CL1 -Refresh"));
+            host.Run("Get-DrsRule -Cluster CL1 -Name apart | Remove-DrsRule -Confirm:$false");
+            Assert.Equal(new[] { "together" }, host.Run("Get-DrsRule -Cluster CL1 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("New-DrsRule -Cluster CL1 -Name one -KeepTogether $true -VM vm1 -WarningAction SilentlyContinue", out var mistake);
+            Assert.Contains("A DRS rule must name at least two virtual machines", mistake.First().ToString());
+            host.Run("Get-DrsRule -Cluster CL1 -Name nosuch", out var notFound);
+            Assert.Contains("DrsRule with Name 'nosuch' was not found", notFound.First().ToString());
+        }
     }
 }

@@ -3,7 +3,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Cluster;
 
 namespace EvteTo.VimAutomation.ViCore.Interop.V1.Cluster
 {
-   public interface DrsRecommendationInterop : DrsRecommendation, ExtensionData
+   public interface DrsRecommendationInterop : DrsRecommendation, ExtensionData, VIObjectCoreInterop
    {
       string Key { get; }
    }

@@ -202,24 +202,30 @@ namespace EvteTo.Vim.Server
             var names = part.Split(':');
             var changes = Val(spec, names[0]) as Array;
             if (changes == null) continue;
-            var list = ((Val(cluster.ConfigurationEx, names[1]) as Array) ?? Array.CreateInstance(typeof(object), 0)).Cast<object>().ToList();
+            // A list the extended configuration does not hold is kept in the configuration.
+            var holder = PropertyPath.Find(cluster.ConfigurationEx.GetType(), names[1]) != null ? (object)cluster.ConfigurationEx : cluster.Configuration;
+            var list = ((Val(holder, names[1]) as Array) ?? Array.CreateInstance(typeof(object), 0)).Cast<object>().ToList();
             foreach (var change in changes)
             {
                var op = Convert.ToString(Val(change, "operation"));
                var info = Val(change, "info");
                var key = Val(change, "removeKey") ?? Val(info, "key");
-               if (names[1] == "rule" && info != null && (op == "add") && (int)(Val(info, "key") ?? 0) == 0) Set(info, "key", list.Count + 1);
+               if (names[1] == "rule" && info != null && (op == "add") && (int)(Val(info, "key") ?? 0) == 0) Set(info, "key", list.Select(x => (int)(Val(x, "key") ?? 0)).DefaultIfEmpty(0).Max() + 1);
+               // An edit changes only what it sets, in place.
+               var index = op == "add" ? -1 : list.FindIndex(x => Equals(Val(x, "key") ?? Val(x, "name"), key ?? Val(info, "name")));
+               if (op == "edit" && index >= 0 && info != null) info = Merge(list[index], info);
                if (op != "add") list.RemoveAll(x => Equals(Val(x, "key") ?? Val(x, "name"), key ?? Val(info, "name")));
-               if (op != "remove" && info != null) list.Add(info);
+               if (op != "remove" && info != null) list.Insert(index >= 0 ? Math.Min(index, list.Count) : list.Count, info);
             }
-            var prop = PropertyPath.Find(cluster.ConfigurationEx.GetType(), names[1]);
+            var prop = PropertyPath.Find(holder.GetType(), names[1]);
             if (prop == null) continue;
             var arr = Array.CreateInstance(prop.PropertyType.GetElementType(), list.Count);
             for (int i = 0; i < list.Count; i++) arr.SetValue(list[i], i);
-            prop.SetValue(cluster.ConfigurationEx, arr);
+            prop.SetValue(holder, arr);
             if (names[1] != "group") Set(cluster.Configuration, names[1], arr);
          }
          RefreshDasHostStates(cluster);
+         RefreshDrsRecommendations(cluster);
       }
 
       /// <summary>Sets every property the change sets on the current object; returns the current object.</summary>
@@ -255,7 +261,7 @@ namespace EvteTo.Vim.Server
 
       internal void ClusterComputeResource_RefreshRecommendation(ClusterComputeResource cluster)
       {
-         cluster.Recommendation = cluster.Recommendation ?? new ClusterRecommendation[0];
+         RefreshDrsRecommendations(cluster);
       }
 
       internal void ClusterComputeResource_ApplyRecommendation(ClusterComputeResource cluster, string key)
@@ -263,6 +269,8 @@ namespace EvteTo.Vim.Server
          var rec = (cluster.Recommendation ?? new ClusterRecommendation[0]).FirstOrDefault(r => Equals(Val(r, "key"), key));
          if (rec == null) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "key"), "No recommendation " + key + ".");
          cluster.Recommendation = cluster.Recommendation.Where(r => r != rec).ToArray();
+         ApplyClusterActions(rec);
+         RefreshDrsRecommendations(cluster);
       }
 
       internal ClusterDasAdvancedRuntimeInfo ClusterComputeResource_RetrieveDasAdvancedRuntimeInfo(ClusterComputeResource cluster)

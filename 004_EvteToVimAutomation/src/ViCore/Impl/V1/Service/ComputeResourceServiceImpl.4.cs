@@ -500,9 +500,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             foreach (var targetClusterRuleInfo in clusterRuleInfo)
             {
                DrsRuleInterop drsInterop = null;
-               // Rules must first match a name in nameList, then their type and VM filters.
+               // Rules must first match a name in nameList (any name when none is given), then their type and VM filters.
                // VM-host rules also match on hosts, resolved through the cluster's groups.
-               if (EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil.MatchAny(nameList, targetClusterRuleInfo.Name))
+               if (EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(nameList) || EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil.MatchAny(nameList, targetClusterRuleInfo.Name))
                {
                   if (targetClusterRuleInfo is ClusterAffinityRuleSpec)
                   {

@@ -248,11 +248,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         vmList.Add(InteropHelper.ConvertToStringId(vm));
                      }
 
-                     // A new affinity rule is passed to the anti-affinity check; a new
-                     // anti-affinity rule never conflicts with an existing anti-affinity rule.
+                     // A new affinity rule conflicts when it holds both VMs the existing
+                     // anti-affinity rule keeps apart (the same test as the anti-affinity check,
+                     // sides swapped); a new anti-affinity rule never conflicts with an existing
+                     // anti-affinity rule.
                      if (rule.Type == ResourceSchedulingRuleType.VMAffinity)
                      {
-                        hasConflict = CheckAntiAffinityDrsRuleForConflict((DrsVMAntiAffinityRule)rule, vmList);
+                        var affinityVmIds = ((DrsVMAffinityRule)rule).VMIds;
+                        hasConflict = vmList.Count > 1 && Array.IndexOf(affinityVmIds, vmList[0]) >= 0 && Array.IndexOf(affinityVmIds, vmList[1]) >= 0;
                      }
                      else
                      {
