@@ -52,5 +52,27 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-DrsRule -Cluster CL1 -Name nosuch", out var notFound);
             Assert.Contains("DrsRule with Name 'nosuch' was not found", notFound.First().ToString());
         }
+
+        [Fact]
+        public void ResourcePoolsKeepTheirAllocationAndAreMovedAndRemoved()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-cl-3 -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("New-Cluster CL1 -Location $dc -DrsEnabled | Out-Null; Add-VMHost esx1 -Location CL1 -User root -Password x -Force | Out-Null");
+            host.Run("New-ResourcePool -Location CL1 -Name RP1 -CpuSharesLevel High -CpuLimitMhz 2000 | Out-Null; New-ResourcePool -Location CL1 -Name RP2 -MemSharesLevel Custom -NumMemShares 1000 | Out-Null");
+
+            Assert.Equal(new[] { "RP1 100 False High 8000", "RP2 100 False Normal 4000" },
+                host.Run("Get-ResourcePool RP1,RP2 | Set-ResourcePool -CpuReservationMhz 100 -MemExpandableReservation $false | ForEach-Object { \"$($_.Name) $($_.CpuReservationMHz) $($_.MemExpandableReservation) $($_.CpuSharesLevel) $($_.NumCpuShares)\" }").Select(o => o.ToString()).ToArray());
+            host.Run("Set-ResourcePool RP2 -Name RP3 | Out-Null; Move-ResourcePool RP3 -Destination RP1 | Out-Null; New-VM -Name vm1 -VMHost esx1 -ResourcePool RP3 | Out-Null");
+
+            Assert.Equal("RP1 Custom 1000 2000", host.Run("$p = Get-ResourcePool RP3; \"$($p.Parent.Name) $($p.MemSharesLevel) $($p.NumMemShares) $((Get-ResourcePool RP1).CpuLimitMHz)\"").Single().ToString());
+            host.Run("Remove-ResourcePool RP3 -Confirm:$false");
+            Assert.Equal("RP1", host.Run("(Get-VM vm1).ResourcePool.Name").Single().ToString());
+            Assert.Equal(new[] { "Resources", "RP1" }, host.Run("Get-ResourcePool | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("Move-ResourcePool RP1 -Destination RP1", out var mistake);
+            Assert.Contains("A resource pool cannot be moved into itself", mistake.First().ToString());
+            host.Run("Get-ResourcePool nosuch", out var notFound);
+            Assert.Contains("ResourcePool with Name 'nosuch' was not found", notFound.First().ToString());
+        }
     }
 }

@@ -288,7 +288,7 @@ namespace EvteTo.Vim.Server
          {
             throw Faults.Raise(Make<DuplicateName>("name", name), "The name '" + name + "' already exists.");
          }
-         var pool = Add(new ResourcePool { Name = name, Parent = parent.MoRef, Owner = parent.Owner, ChildResourcePool = new ManagedObjectReference[0], Vm = new ManagedObjectReference[0], Config = spec ?? DefaultResourceConfig() }, "resgroup");
+         var pool = Add(new ResourcePool { Name = name, Parent = parent.MoRef, Owner = parent.Owner, ChildResourcePool = new ManagedObjectReference[0], Vm = new ManagedObjectReference[0], Config = WithLevelShares(spec) ?? DefaultResourceConfig() }, "resgroup");
          parent.ChildResourcePool = With(parent.ChildResourcePool, pool.MoRef);
          return pool.MoRef;
       }
@@ -306,7 +306,7 @@ namespace EvteTo.Vim.Server
       internal void ResourcePool_UpdateConfig(ResourcePool pool, string name, ResourceConfigSpec config)
       {
          if (!string.IsNullOrEmpty(name)) pool.Name = name;
-         if (config != null) pool.Config = (ResourceConfigSpec)Merge(pool.Config ?? new ResourceConfigSpec(), config);
+         if (config != null) pool.Config = WithLevelShares((ResourceConfigSpec)Merge(pool.Config ?? new ResourceConfigSpec(), config));
       }
 
       internal void ResourcePool_MoveIntoResourcePool(ResourcePool pool, ManagedObjectReference[] list)

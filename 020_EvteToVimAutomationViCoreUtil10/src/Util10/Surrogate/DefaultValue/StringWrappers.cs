@@ -23,9 +23,12 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Surrogate.DefaultValue
          get { return _str; }
       }
 
+      /// <summary>
+      /// The wrapper itself where it is a T; a name is no object of any other kind yet (default).
+      /// </summary>
       public T ConvertToVersion<T>()
       {
-         return (T)(object)this;
+         return this is T ? (T)(object)this : default(T);
       }
 
       public bool IsConvertableTo(Type toType)

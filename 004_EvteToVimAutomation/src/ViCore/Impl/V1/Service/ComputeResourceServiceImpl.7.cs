@@ -281,7 +281,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             throw viError;
          }
 
-         // UpdateConfig returns nothing, so the result reuses the target's Uid.
+         // UpdateConfig returns nothing, so the result reuses the target's Uid; the cached pools
+         // are dropped so that it is read afresh.
+         _client.MoCacheService.InvalidateCacheByType(typeof(ResourcePoolInterop));
          ResourcePoolInterop resourcePool = new ResourcePoolImpl(target.Uid);
          return resourcePool;
       }
