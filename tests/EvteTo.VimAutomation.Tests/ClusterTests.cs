@@ -14,10 +14,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-Cluster CL1 -Location $dc | Out-Null; New-Cluster CL2 -Location $dc -DrsEnabled -DrsAutomationLevel Manual | Out-Null; New-Folder F1 -Location (Get-Folder host) | Out-Null");
             host.Run("Add-VMHost esx1 -Location CL1 -User root -Password x -Force | Out-Null; Add-VMHost esx2 -Location CL1 -User root -Password x -Force | Out-Null");
 
-            host.Run("Get-Cluster CL1,CL2 | Set-Cluster -HAEnabled $true -HAFailoverLevel 2 -HAIsolationResponse PowerOff -Confirm:$false | Out-Null");
+            host.Run("Get-Cluster CL1,CL2 | Set-Cluster -HAEnabled $true -HAFailoverLevel 2 -HAIsolationResponse PowerOff -VMSwapfilePolicy InHostDatastore -Confirm:$false | Out-Null");
             host.Run("Set-Cluster CL2 -Name CL3 -Confirm:$false | Out-Null; Move-Cluster CL3 -Destination F1 | Out-Null");
 
-            Assert.Equal("True 2 PowerOff False", host.Run("$c = Get-Cluster CL1; \"$($c.HAEnabled) $($c.HAFailoverLevel) $($c.HAIsolationResponse) $($c.DrsEnabled)\"").Single().ToString());
+            Assert.Equal("True 2 PowerOff InHostDatastore False", host.Run("$c = Get-Cluster CL1; \"$($c.HAEnabled) $($c.HAFailoverLevel) $($c.HAIsolationResponse) $($c.VMSwapfilePolicy) $($c.DrsEnabled)\"").Single().ToString());
             Assert.Equal("True Manual F1", host.Run("$c = Get-Cluster CL3; \"$($c.DrsEnabled) $($c.DrsAutomationLevel) $($c.ParentFolder.Name)\"").Single().ToString());
             Assert.Equal(new[] { "esx1", "esx2" }, host.Run("Get-HAPrimaryVMHost -Cluster CL1 | ForEach-Object Name").Select(o => o.ToString()).OrderBy(n => n).ToArray());
             host.Run("Remove-Cluster CL3 -Confirm:$false");
@@ -73,6 +73,22 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("A resource pool cannot be moved into itself", mistake.First().ToString());
             host.Run("Get-ResourcePool nosuch", out var notFound);
             Assert.Contains("ResourcePool with Name 'nosuch' was not found", notFound.First().ToString());
+        }
+
+        [Fact]
+        public void FullyAutomatedDrsMovesVmsItselfAndHaPrimaryHostsNeedHa()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-cl-4 -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("New-Cluster CL1 -Location $dc -DrsEnabled -DrsAutomationLevel FullyAutomated | Out-Null; New-Cluster CL2 -Location $dc | Out-Null; 'esx1', 'esx2' | ForEach-Object { Add-VMHost $_ -Location CL1 -User root -Password x -Force | Out-Null }");
+            host.Run("'vm1', 'vm2' | ForEach-Object { New-VM -Name $_ -VMHost esx1 | Start-VM | Out-Null }");
+
+            host.Run("New-DrsRule -Cluster CL1 -Name apart -KeepTogether $false -VM vm1,vm2 -WarningAction SilentlyContinue | Out-Null");
+
+            Assert.Equal(new[] { "esx1", "esx2" }, host.Run("Get-VM vm1,vm2 | ForEach-Object { $_.VMHost.Name }").Select(o => o.ToString()).OrderBy(n => n).ToArray());
+            Assert.Empty(host.Run("Get-DrsRecommendation -Cluster CL1 -Refresh"));
+            host.Run("Get-HAPrimaryVMHost -Cluster CL2", out var noHa);
+            Assert.Contains("HA is not enabled on cluster 'CL2'", noHa.First().ToString());
         }
     }
 }

@@ -14,7 +14,7 @@ namespace EvteTo.Vim.Server
       /// Runs DRS over a cluster: with DRS on, each enabled VM-VM rule whose powered-on VMs break it gives migration
       /// recommendations. Keep-together: the VMs not on the host that runs most of them go there. Separate: all but one of
       /// the VMs sharing a host go to the cluster's connected hosts that run none of them, the least loaded first.
-      /// A recommendation that stays the same keeps its key.
+      /// A recommendation that stays the same keeps its key. Fully automated DRS applies them at once instead.
       /// </summary>
       internal void RefreshDrsRecommendations(ClusterComputeResource cluster)
       {
@@ -46,6 +46,12 @@ namespace EvteTo.Vim.Server
                   }
                }
             }
+         }
+         // Fully automated DRS carries out its migrations itself.
+         if (Equals(Val(cluster.ConfigurationEx, "drsConfig.defaultVmBehavior"), DrsBehavior.fullyAutomated))
+         {
+            foreach (var rec in result) ApplyClusterActions(rec);
+            result.Clear();
          }
          cluster.Recommendation = result.ToArray();
       }

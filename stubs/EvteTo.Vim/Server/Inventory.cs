@@ -231,7 +231,7 @@ namespace EvteTo.Vim.Server
       /// <summary>Sets every property the change sets on the current object; returns the current object.</summary>
       internal static object Merge(object current, object change)
       {
-         if (current == null || change == null || current.GetType() != change.GetType() && !current.GetType().IsInstanceOfType(change)) return change ?? current;
+         if (current == null || change == null || change is string || change.GetType().IsValueType || current.GetType() != change.GetType() && !current.GetType().IsInstanceOfType(change)) return change ?? current;
          foreach (var p in change.GetType().GetProperties())
          {
             if (!p.CanWrite || p.GetIndexParameters().Length > 0) continue;

@@ -16,7 +16,8 @@
 // - A cluster with HA on has its first five connected hosts primary, the others secondary; its HA slots come from the
 //   reservations of its powered-on VMs and the size of its hosts.
 // - DRS runs when a cluster is reconfigured, when its recommendations are refreshed and after one is applied: with DRS on,
-//   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM.
+//   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM;
+//   fully automated DRS moves the VMs itself.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
