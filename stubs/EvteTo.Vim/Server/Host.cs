@@ -245,7 +245,7 @@ namespace EvteTo.Vim.Server
          m.ServiceSystem = AddHostManager(new HostServiceSystem { ServiceInfo = serviceInfo }, "serviceSystem", id).MoRef;
          m.FirewallSystem = AddHostManager(new HostFirewallSystem { FirewallInfo = firewall }, "firewallSystem", id).MoRef;
          m.DateTimeSystem = AddHostManager(new HostDateTimeSystem { DateTimeInfo = dateTime }, "dateTimeSystem", id).MoRef;
-         m.DiagnosticSystem = AddHostManager(new HostDiagnosticSystem(), "diagnosticSystem", id).MoRef;
+         m.DiagnosticSystem = AddHostManager(NewDiagnosticSystem(id, diskName), "diagnosticSystem", id).MoRef;
          m.AutoStartManager = AddHostManager(new HostAutoStartManager { Config = autoStart }, "autoStartManager", id).MoRef;
          m.SnmpSystem = AddHostManager(new HostSnmpSystem { Configuration = Make<HostSnmpConfigSpec>("enabled", false, "port", 161, "readOnlyCommunities", new string[0], "trapTargets", new HostSnmpDestination[0]) }, "snmpSystem", id).MoRef;
          m.PatchManager = AddHostManager(new HostPatchManager(), "patchManager", id).MoRef;
@@ -254,7 +254,7 @@ namespace EvteTo.Vim.Server
          m.AuthenticationManager = AddHostManager(new HostAuthenticationManager { Info = authInfo }, "authenticationManager", id).MoRef;
          m.VmotionSystem = AddHostManager(new HostVMotionSystem { NetConfig = Make<HostVMotionNetConfig>("candidateVnic", new[] { network.Vnic[0].Key }) }, "vmotionSystem", id).MoRef;
          m.VirtualNicManager = AddHostManager(new HostVirtualNicManager { Info = vnicInfo }, "virtualNicManager", id).MoRef;
-         m.AdvancedOption = AddHostManager(new OptionManager { Setting = new OptionValue[0] }, "advancedOption", id).MoRef;
+         m.AdvancedOption = AddHostManager(new OptionManager { Setting = HostAdvancedOptions() }, "advancedOption", id).MoRef;
          Set(m, "accountManager", AddHostManager(new HostLocalAccountManager(), "accountManager", id).MoRef);
          var ad = AddHostManager(new HostActiveDirectoryAuthentication(), "activeDirectoryAuthentication", id);
          ((HostAuthenticationManager)Get(m.AuthenticationManager)).SupportedStore = new[] { ad.MoRef };

@@ -412,35 +412,6 @@ namespace EvteTo.Vim.Server
          HostBag(HostOf(ks), "modules")[name] = options ?? "";
       }
 
-      internal string HostFirmwareSystem_BackupFirmwareConfiguration(HostFirmwareSystem fs)
-      {
-         var host = HostOf(fs);
-         HostBag(host, "firmware")["backup"] = DateTime.UtcNow.ToString("o");
-         return "http://" + host.Name + "/downloads/configBundle-" + host.Name + ".tgz";
-      }
-
-      internal string HostFirmwareSystem_QueryFirmwareConfigUploadURL(HostFirmwareSystem fs) { return "http://*/tmp/configBundle.tgz"; }
-
-      private static void NeedMaintenance(HostSystem host)
-      {
-         if (host.Runtime.InMaintenanceMode != true) throw Faults.Raise(new InvalidState(), "The host " + host.Name + " is not in maintenance mode.");
-      }
-
-      internal void HostFirmwareSystem_ResetFirmwareToFactoryDefaults(HostFirmwareSystem fs)
-      {
-         var host = HostOf(fs);
-         NeedMaintenance(host);
-         HostBag(host, "modules").Clear();
-         HostBag(host, "users").Clear();
-      }
-
-      internal void HostFirmwareSystem_RestoreFirmwareConfiguration(HostFirmwareSystem fs, bool force)
-      {
-         var host = HostOf(fs);
-         NeedMaintenance(host);
-         if (!HostBag(host, "firmware").ContainsKey("backup") && !force) throw Faults.Raise(new NotFound(), "No configuration was uploaded to the host.");
-      }
-
       internal void HostLocalAccountManager_CreateUser(HostLocalAccountManager am, HostAccountSpec user)
       {
          var users = HostBag(HostOf(am), "users");
@@ -517,12 +488,13 @@ namespace EvteTo.Vim.Server
          SyncHostManagers(HostOf(am));
       }
 
-      internal HostDiagnosticPartition[] HostDiagnosticSystem_QueryAvailablePartition(HostDiagnosticSystem ds) { return new HostDiagnosticPartition[0]; }
+      internal HostDiagnosticPartition[] HostDiagnosticSystem_QueryAvailablePartition(HostDiagnosticSystem ds) { return DiagnosticPartitions(ds).ToArray(); }
 
       internal void HostDiagnosticSystem_SelectActivePartition(HostDiagnosticSystem ds, HostScsiDiskPartition partition)
       {
-         if (partition != null) throw Faults.Raise(new NotFound(), "The host has no diagnostic partition on " + Val(partition, "diskName") + ".");
-         ds.ActivePartition = null;
+         var found = partition == null ? null : DiagnosticPartitions(ds).FirstOrDefault(p => p.Id.DiskName == partition.DiskName && p.Id.Partition == partition.Partition);
+         if (partition != null && found == null) throw Faults.Raise(new NotFound(), "The host has no diagnostic partition " + partition.Partition + " on " + partition.DiskName + ".");
+         ds.ActivePartition = found;
       }
 
       private HostPatchManagerResult PatchResult(HostSystem host)

@@ -639,7 +639,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                fileName = new Regex("(-)(.*?)(.tgz$)", RegexOptions.IgnoreCase).Replace(fileName, string.Format("-{0}.tgz", ipAddress));
 
                // Assemble the full destination path.
-               formattedDestinationPath = Path.GetDirectoryName(formattedDestinationPath) + '\\' + fileName;
+               formattedDestinationPath = Path.GetDirectoryName(formattedDestinationPath) + Path.DirectorySeparatorChar + fileName;
 
                webClient.DownloadFile(formattedBackupUrl, formattedDestinationPath);
 

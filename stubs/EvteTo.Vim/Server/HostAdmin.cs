@@ -1,0 +1,310 @@
+// Stand-in for the Vim server (in-process): host administration (the advanced options a host starts with, its diagnostic
+// partitions, and its firmware configuration bundles, kept in a folder under the temp dir and served on a loopback
+// HTTP/HTTPS endpoint), written from the callers in this project.
+using System;
+using System.Collections.Generic;
+using System.Formats.Tar;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Authentication;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading;
+using IOPath = System.IO.Path;
+
+namespace EvteTo.Vim.Server
+{
+   internal sealed partial class VimServer
+   {
+      /// <summary>The advanced options a new host starts with.</summary>
+      internal static OptionValue[] HostAdvancedOptions()
+      {
+         var values = new object[]
+         {
+            "Mem.ShareScanTime", 60, "Mem.ShareScanGHz", 4, "Mem.MemZipEnable", 1, "Disk.MaxLUN", 256, "Disk.SPCmdsToSwitch", 50,
+            "Disk.SPBlksToSwitch", 2048, "Net.TcpipHeapSize", 0, "Net.TcpipHeapMax", 64, "Misc.BlueScreenTimeout", 0,
+            "Config.HostAgent.log.level", "info", "UserVars.SuppressShellWarning", 0L
+         };
+         var result = new OptionValue[values.Length / 2];
+         for (int i = 0; i < result.Length; i++) result[i] = new OptionValue { Key = (string)values[2 * i], Value = values[2 * i + 1] };
+         return result;
+      }
+
+      // ---- diagnostic partitions ----
+
+      private readonly Dictionary<string, List<HostDiagnosticPartition>> _diagnosticPartitions = new Dictionary<string, List<HostDiagnosticPartition>>();
+
+      /// <summary>The diagnostic system of a new host: its boot disk holds two diagnostic partitions (7 and 9); 7 is active.</summary>
+      internal HostDiagnosticSystem NewDiagnosticSystem(string hostId, string diskName)
+      {
+         var list = new[] { 7, 9 }.Select(n => new HostDiagnosticPartition { Id = new HostScsiDiskPartition { DiskName = diskName, Partition = n }, DiagnosticType = "singleHost", StorageType = "directAttached", Slots = n == 7 ? 1 : 10 }).ToList();
+         _diagnosticPartitions[hostId] = list;
+         return new HostDiagnosticSystem { ActivePartition = list[0] };
+      }
+
+      private List<HostDiagnosticPartition> DiagnosticPartitions(HostDiagnosticSystem ds)
+      {
+         List<HostDiagnosticPartition> list;
+         return _diagnosticPartitions.TryGetValue(HostOf(ds).MoRef.Value, out list) ? list : new List<HostDiagnosticPartition>();
+      }
+
+      // ---- firmware configuration bundles ----
+
+      /// <summary>The folder of a host's configuration bundles: "downloads" holds backups, "upload" what was sent for a restore.</summary>
+      private string FirmwareFolder(HostSystem host, string kind)
+      {
+         var dir = IOPath.Combine(IOPath.GetTempPath(), "vim-server-stand-in", SafeName(Name), "firmware", host.MoRef.Value, kind);
+         Directory.CreateDirectory(dir);
+         return dir;
+      }
+
+      /// <summary>A bundle: a gzipped tar holding "state.txt", one line per setting ("option|key|type|value", "module|name|options", "user|id|description").</summary>
+      private void WriteBundle(HostSystem host, string path)
+      {
+         var lines = new List<string>();
+         foreach (var o in ((OptionManager)Get(host.ConfigManager.AdvancedOption)).Setting ?? new OptionValue[0]) lines.Add("option|" + o.Key + "|" + (o.Value == null ? "" : o.Value.GetType().FullName) + "|" + Convert.ToString(o.Value, System.Globalization.CultureInfo.InvariantCulture));
+         foreach (var m in HostBag(host, "modules")) lines.Add("module|" + m.Key + "|" + m.Value);
+         foreach (var u in HostBag(host, "users")) lines.Add("user|" + u.Key + "|" + u.Value);
+         var data = Encoding.UTF8.GetBytes(string.Join("\n", lines));
+         using (var file = File.Create(path))
+         using (var gz = new GZipStream(file, CompressionLevel.Optimal))
+         using (var tar = new TarWriter(gz))
+         {
+            tar.WriteEntry(new PaxTarEntry(TarEntryType.RegularFile, "state.txt") { DataStream = new MemoryStream(data) });
+         }
+      }
+
+      private void ReadBundle(HostSystem host, string path)
+      {
+         string text = null;
+         try
+         {
+            using (var file = File.OpenRead(path))
+            using (var gz = new GZipStream(file, CompressionMode.Decompress))
+            using (var tar = new TarReader(gz))
+            {
+               for (var entry = tar.GetNextEntry(); entry != null; entry = tar.GetNextEntry())
+               {
+                  if (entry.Name == "state.txt" && entry.DataStream != null) text = new StreamReader(entry.DataStream).ReadToEnd();
+               }
+            }
+         }
+         catch (Exception e) when (e is InvalidDataException || e is FormatException || e is EndOfStreamException)
+         {
+         }
+         if (text == null) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "bundle"), "The uploaded file is not a configuration bundle.");
+         var options = new List<OptionValue>();
+         HostBag(host, "modules").Clear();
+         HostBag(host, "users").Clear();
+         foreach (var line in text.Split('\n').Where(l => l.Length > 0))
+         {
+            var p = line.Split('|');
+            if (p[0] == "option") options.Add(new OptionValue { Key = p[1], Value = p[2] == "" ? null : Convert.ChangeType(p[3], Type.GetType(p[2]), System.Globalization.CultureInfo.InvariantCulture) });
+            else if (p[0] == "module") HostBag(host, "modules")[p[1]] = p[2];
+            else if (p[0] == "user") HostBag(host, "users")[p[1]] = p[2];
+         }
+         ((OptionManager)Get(host.ConfigManager.AdvancedOption)).Setting = options.ToArray();
+         SyncHostManagers(host);
+      }
+
+      private HostFileEndpoint _hostFiles;
+
+      /// <summary>The loopback endpoint of this server's host files (started at first use).</summary>
+      private HostFileEndpoint HostFiles
+      {
+         get { return _hostFiles ?? (_hostFiles = new HostFileEndpoint(this)); }
+      }
+
+      /// <summary>The file a request path names: "/downloads/host-N/name" (GET) or "/upload/host-N/name" (PUT); null for others.</summary>
+      internal string HostFilePath(string urlPath, bool upload)
+      {
+         var p = urlPath.Trim('/').Split('/');
+         if (p.Length != 3 || p[0] != (upload ? "upload" : "downloads") || p[2].IndexOfAny(IOPath.GetInvalidFileNameChars()) >= 0 || p[2].StartsWith(".")) return null;
+         lock (_lock)
+         {
+            var host = All<HostSystem>().FirstOrDefault(h => h.MoRef.Value == p[1]);
+            return host == null ? null : IOPath.Combine(FirmwareFolder(host, p[0]), p[2]);
+         }
+      }
+
+      internal string HostFirmwareSystem_BackupFirmwareConfiguration(HostFirmwareSystem fs)
+      {
+         var host = HostOf(fs);
+         var name = "configBundle-" + host.Name + ".tgz";
+         WriteBundle(host, IOPath.Combine(FirmwareFolder(host, "downloads"), name));
+         return HostFiles.Url + "downloads/" + host.MoRef.Value + "/" + name;
+      }
+
+      internal string HostFirmwareSystem_QueryFirmwareConfigUploadURL(HostFirmwareSystem fs)
+      {
+         return HostFiles.Url + "upload/" + HostOf(fs).MoRef.Value + "/configBundle.tgz";
+      }
+
+      private static void NeedMaintenance(HostSystem host)
+      {
+         if (host.Runtime.InMaintenanceMode != true) throw Faults.Raise(new InvalidState(), "The host " + host.Name + " is not in maintenance mode.");
+      }
+
+      internal void HostFirmwareSystem_ResetFirmwareToFactoryDefaults(HostFirmwareSystem fs)
+      {
+         var host = HostOf(fs);
+         NeedMaintenance(host);
+         HostBag(host, "modules").Clear();
+         HostBag(host, "users").Clear();
+         ((OptionManager)Get(host.ConfigManager.AdvancedOption)).Setting = HostAdvancedOptions();
+         SyncHostManagers(host);
+      }
+
+      /// <summary>Restores the bundle uploaded last (which is then used up); with none, only force restores the factory defaults.</summary>
+      internal void HostFirmwareSystem_RestoreFirmwareConfiguration(HostFirmwareSystem fs, bool force)
+      {
+         var host = HostOf(fs);
+         NeedMaintenance(host);
+         var path = IOPath.Combine(FirmwareFolder(host, "upload"), "configBundle.tgz");
+         if (!File.Exists(path))
+         {
+            if (!force) throw Faults.Raise(new NotFound(), "No configuration bundle was uploaded to the host " + host.Name + ".");
+            HostFirmwareSystem_ResetFirmwareToFactoryDefaults(fs);
+            return;
+         }
+         try { ReadBundle(host, path); }
+         finally { File.Delete(path); }
+      }
+   }
+
+   /// <summary>
+   /// A loopback endpoint (127.0.0.1, a free port) serving the host files of one server stand-in: GET of a download, PUT of
+   /// an upload. It speaks plain HTTP and, on the same port, HTTPS (self-signed certificate). Uploads need basic
+   /// credentials with a user name.
+   /// </summary>
+   internal sealed class HostFileEndpoint
+   {
+      private readonly VimServer _server;
+      private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+      private readonly X509Certificate2 _certificate;
+
+      public string Url { get; private set; }
+
+      public HostFileEndpoint(VimServer server)
+      {
+         _server = server;
+         using (var key = RSA.Create(2048))
+         {
+            var request = new CertificateRequest("CN=127.0.0.1", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            using (var made = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)))
+            {
+               _certificate = X509CertificateLoader.LoadPkcs12(made.Export(X509ContentType.Pfx), null);
+            }
+         }
+         _listener.Start();
+         Url = "http://127.0.0.1:" + ((IPEndPoint)_listener.LocalEndpoint).Port + "/";
+         new Thread(() => { while (true) { var c = _listener.AcceptTcpClient(); ThreadPool.QueueUserWorkItem(_ => Serve(c)); } }) { IsBackground = true, Name = "Vim stand-in host files " + server.Name }.Start();
+      }
+
+      private void Serve(TcpClient client)
+      {
+         try
+         {
+            using (client)
+            {
+               Stream stream = client.GetStream();
+               var first = new byte[1];
+               if (client.Client.Receive(first, 0, 1, SocketFlags.Peek) == 1 && first[0] == 0x16)
+               {
+                  var ssl = new SslStream(stream);
+                  ssl.AuthenticateAsServer(_certificate);
+                  stream = ssl;
+               }
+               using (stream) Handle(stream);
+            }
+         }
+         catch (IOException) { }
+         catch (AuthenticationException) { }
+      }
+
+      private static string ReadLine(Stream s)
+      {
+         var bytes = new List<byte>();
+         int b;
+         while ((b = s.ReadByte()) >= 0 && b != '\n') bytes.Add((byte)b);
+         return Encoding.ASCII.GetString(bytes.ToArray()).TrimEnd('\r');
+      }
+
+      private static void Reply(Stream s, int code, string reason, byte[] body, string extraHeader = null)
+      {
+         var head = "HTTP/1.1 " + code + " " + reason + "\r\nContent-Length: " + (body == null ? 0 : body.Length) + "\r\nConnection: close\r\n" + (extraHeader == null ? "" : extraHeader + "\r\n") + "\r\n";
+         var h = Encoding.ASCII.GetBytes(head);
+         s.Write(h, 0, h.Length);
+         if (body != null) s.Write(body, 0, body.Length);
+         s.Flush();
+      }
+
+      private void Handle(Stream s)
+      {
+         var request = ReadLine(s).Split(' ');
+         var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+         for (var line = ReadLine(s); line.Length > 0; line = ReadLine(s))
+         {
+            var i = line.IndexOf(':');
+            if (i > 0) headers[line.Substring(0, i).Trim()] = line.Substring(i + 1).Trim();
+         }
+         if (request.Length < 2) { Reply(s, 400, "Bad Request", null); return; }
+         var path = Uri.UnescapeDataString(request[1].Split('?')[0]);
+         if (request[0] == "GET")
+         {
+            var file = _server.HostFilePath(path, false);
+            if (file == null || !File.Exists(file)) { Reply(s, 404, "Not Found", null); return; }
+            Reply(s, 200, "OK", File.ReadAllBytes(file));
+            return;
+         }
+         if (request[0] != "PUT") { Reply(s, 405, "Method Not Allowed", null); return; }
+         var target = _server.HostFilePath(path, true);
+         if (target == null) { Reply(s, 404, "Not Found", null); return; }
+         string auth;
+         var user = headers.TryGetValue("Authorization", out auth) && auth.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase)
+            ? Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring(6).Trim())).Split(':')[0] : "";
+         if (user.Length == 0) { Reply(s, 401, "Unauthorized", null, "WWW-Authenticate: Basic realm=\"host\""); return; }
+         string expect;
+         if (headers.TryGetValue("Expect", out expect) && expect.Equals("100-continue", StringComparison.OrdinalIgnoreCase))
+         {
+            var c = Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n");
+            s.Write(c, 0, c.Length);
+            s.Flush();
+         }
+         var body = new MemoryStream();
+         string length, encoding;
+         if (headers.TryGetValue("Transfer-Encoding", out encoding) && encoding.Contains("chunked"))
+         {
+            for (var size = Convert.ToInt32(ReadLine(s).Split(';')[0], 16); size > 0; size = Convert.ToInt32(ReadLine(s).Split(';')[0], 16))
+            {
+               Copy(s, body, size);
+               ReadLine(s);
+            }
+            ReadLine(s);
+         }
+         else if (headers.TryGetValue("Content-Length", out length))
+         {
+            Copy(s, body, long.Parse(length));
+         }
+         File.WriteAllBytes(target, body.ToArray());
+         Reply(s, 200, "OK", null);
+      }
+
+      private static void Copy(Stream from, Stream to, long count)
+      {
+         var buffer = new byte[8192];
+         while (count > 0)
+         {
+            var n = from.Read(buffer, 0, (int)Math.Min(buffer.Length, count));
+            if (n <= 0) throw new IOException("The request ended early.");
+            to.Write(buffer, 0, n);
+            count -= n;
+         }
+      }
+   }
+}

@@ -1,0 +1,62 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 14-17: host advanced configuration, kernel modules, firmware, diagnostic partitions, accounts, authentication, patches and host profiles against the in-process Vim stand-in.</summary>
+    public class HostAdminTests
+    {
+        private static ModuleHost TwoHosts(string server)
+        {
+            var host = new ModuleHost();
+            host.Run("Connect-VIServer " + server + " -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("Add-VMHost h1 -Location $dc -User root -Password x -Force | Out-Null; Add-VMHost h2 -Location $dc -User root -Password x -Force | Out-Null");
+            return host;
+        }
+
+        private static string[] Strings(System.Collections.ObjectModel.Collection<System.Management.Automation.PSObject> output)
+        {
+            return output.Select(o => o.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void AdvancedOptionsModulesFirmwareAndDiagnosticPartitionsAreSet()
+        {
+            using var host = TwoHosts("vc-hadm-1");
+            var dir = Path.Combine(Path.GetTempPath(), "hadm-fw-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // Advanced options: a string value takes the type of the current one.
+                host.Run("Set-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -Value '90' -Confirm:$false -WarningAction SilentlyContinue | Out-Null");
+                Assert.Equal(new[] { "90:Int32", "90:Int32" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.* -WarningAction SilentlyContinue | ForEach-Object { '' + $_['Mem.ShareScanTime'] + ':' + $_['Mem.ShareScanTime'].GetType().Name }")));
+                host.Run("Get-VMHostAdvancedConfiguration -VMHost h1 -Name No.Such -WarningAction SilentlyContinue", out var notFound);
+                Assert.Contains("Option 'No.Such' was not found", notFound.First().ToString());
+
+                // Kernel module options.
+                host.Run("Get-VMHostModule -VMHost h1,h2 -Name vmfs3 | Set-VMHostModule -Options 'maxLun=64' -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "maxLun=64", "maxLun=64" }, Strings(host.Run("Get-VMHostModule -VMHost h1,h2 -Name vmfs3 | ForEach-Object Options")));
+                host.Run("Get-VMHostModule -VMHost h1 -Name nosuch", out var noModule);
+                Assert.Contains("The module nosuch was not found", noModule.First().ToString());
+
+                // Diagnostic partitions: activate the inactive one.
+                host.Run("Get-VMHostDiagnosticPartition -VMHost h1 -All | Where-Object { -not $_.Active } | Set-VMHostDiagnosticPartition -Active $true -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "h1:9", "h2:7" }, Strings(host.Run("Get-VMHostDiagnosticPartition -VMHost h1,h2 | ForEach-Object { $_.VMHost.Name + ':' + ($_.Uid -replace '.*=(\\d+)/$', '$1') }")));
+
+                // Firmware: back up both hosts over HTTP, change an option, restore h1 from its bundle (an HTTPS upload), reset h2.
+                Assert.Equal(new[] { "configBundle-h1.tgz", "configBundle-h2.tgz" }, Strings(host.Run("Get-VMHostFirmware -VMHost h1,h2 -BackupConfiguration -DestinationPath '" + dir + "' | ForEach-Object { $_.Data.Name }")));
+                host.Run("Set-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -Value 10 -Confirm:$false -WarningAction SilentlyContinue | Out-Null");
+                host.Run("Set-VMHostFirmware -VMHost h1 -Restore -SourcePath '" + Path.Combine(dir, "configBundle-h1.tgz") + "' -HostUser root -HostPassword x -Confirm:$false", out var notInMaintenance);
+                Assert.Contains("is not in maintenance mode", notInMaintenance.First().ToString());
+                host.Run("Set-VMHost h1,h2 -State Maintenance -WarningAction SilentlyContinue | Out-Null");
+                host.Run("Set-VMHostFirmware -VMHost h1 -Restore -SourcePath '" + Path.Combine(dir, "configBundle-h1.tgz") + "' -HostUser root -HostPassword x -Confirm:$false | Out-Null; Set-VMHostFirmware -VMHost h2 -ResetToDefaults -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "90", "60" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -WarningAction SilentlyContinue | ForEach-Object { $_['Mem.ShareScanTime'] }")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
