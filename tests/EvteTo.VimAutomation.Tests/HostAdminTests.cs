@@ -58,5 +58,27 @@ namespace EvteTo.VimAutomation.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void HostAccountsAreManagedOnAHostAndHostsJoinAndLeaveADomain()
+        {
+            using var host = TwoHosts("vc-hadm-2");
+            host.Run("Connect-VIServer esx-hadm-1 -User root -Password p | Out-Null");
+            host.Run("New-VMHostAccount -Server esx-hadm-1 -Id alice -Password 'Pw1!' -Description Alice | Out-Null; New-VMHostAccount -Server esx-hadm-1 -Id bob -Password 'Pw1!' -Description Bob -GrantShellAccess | Out-Null");
+            host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id alice,bob | Set-VMHostAccount -Description changed -Password 'Pw2!' | Out-Null; Get-VMHostAccount -Server esx-hadm-1 -Id bob | Remove-VMHostAccount -Confirm:$false");
+            Assert.Equal(new[] { "alice:changed:False", "root:root:True" }, Strings(host.Run("Get-VMHostAccount -Server esx-hadm-1 | Sort-Object Id | ForEach-Object { $_.Id + ':' + $_.Description + ':' + $_.ShellAccessEnabled }")));
+            // The new password is the one alice logs in with.
+            Assert.Equal("alice", host.Run("(Connect-VIServer esx-hadm-1 -User alice -Password 'Pw2!').User").Single().ToString());
+            host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id bob", out var notFound);
+            Assert.Contains("VMHostAccount with Id 'bob' was not found", notFound.First().ToString());
+            host.Run("New-VMHostAccount -Server vc-hadm-2 -Id carol -Password x", out var notDirect);
+            Assert.Contains("only when connected directly to a host", notDirect.First().ToString());
+
+            host.Run("Get-VMHostAuthentication -VMHost h1,h2 -Server vc-hadm-2 | Set-VMHostAuthentication -JoinDomain -Domain corp.local -User admin -Password pw -Confirm:$false | Out-Null");
+            host.Run("Get-VMHostAuthentication -VMHost h1 -Server vc-hadm-2 | Set-VMHostAuthentication -LeaveDomain -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "h1:", "h2:corp.local" }, Strings(host.Run("Get-VMHostAuthentication -VMHost h1,h2 -Server vc-hadm-2 | ForEach-Object { $_.VMHost.Name + ':' + $_.Domain }")));
+            host.Run("Get-VMHostAuthentication -VMHost h1 -Server vc-hadm-2 | Set-VMHostAuthentication -LeaveDomain -Confirm:$false", out var notJoined);
+            Assert.Contains("Host 'h1' is not joined to a domain", notJoined.First().ToString());
+        }
     }
 }

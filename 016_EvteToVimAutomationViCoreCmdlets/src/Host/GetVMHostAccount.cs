@@ -162,7 +162,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 
          // With both switches set, an Id found only as a group is still reported missing among
          // users, and the reverse.
-         if (_user)
+         // No switch means users (the default set for the record is put back with the other
+         // parameters after it).
+         if (_user || !_group)
          {
             _outputHelper.ReportErrorIfNotFound(_id,
                   typeof(VIAccount).GetProperty("Id"),

@@ -35,6 +35,43 @@ namespace EvteTo.Vim.Server
          return result;
       }
 
+      // ---- accounts of a host reached directly ----
+
+      /// <summary>The user directory of a host reached directly: its users (those who log in, with the description of their
+      /// account) and groups, and who belongs to which.</summary>
+      private UserSearchResult[] HostAccountsFound(string searchStr, string belongsToGroup, string belongsToUser, bool exactMatch, bool findUsers, bool findGroups)
+      {
+         var host = All<HostSystem>().Single();
+         var members = HostBag(host, "members").Keys.Select(k => k.Split('/')).ToList();
+         Func<string, bool> match = n => string.IsNullOrEmpty(searchStr) || (exactMatch ? n.Equals(searchStr, StringComparison.OrdinalIgnoreCase) : n.IndexOf(searchStr, StringComparison.OrdinalIgnoreCase) >= 0);
+         var result = new List<UserSearchResult>();
+         string description;
+         if (findUsers)
+         {
+            foreach (var user in _users.Keys.Where(u => match(u) && (belongsToGroup == null || members.Any(m => m[0] == u && m[1] == belongsToGroup))))
+            {
+               string shell;
+               result.Add(new PosixUserSearchResult { Principal = user, FullName = HostBag(host, "users").TryGetValue(user, out description) && description != "" ? description : user, Group = false,
+                  ShellAccess = HostBag(host, "shell").TryGetValue(user, out shell) ? shell == "True" : user == "root" });
+            }
+         }
+         if (findGroups)
+         {
+            foreach (var group in HostBag(host, "groups").Keys.Where(g => match(g) && (belongsToUser == null || members.Any(m => m[0] == belongsToUser && m[1] == g))))
+            {
+               result.Add(new UserSearchResult { Principal = group, FullName = HostBag(host, "groups")[group] != "" ? HostBag(host, "groups")[group] : group, Group = true });
+            }
+         }
+         return result.ToArray();
+      }
+
+      /// <summary>A POSIX account spec sets whether the user may use the shell.</summary>
+      private void KeepShellAccess(HostLocalAccountManager am, HostAccountSpec user)
+      {
+         var posix = user as HostPosixAccountSpec;
+         if (posix != null) HostBag(HostOf(am), "shell")[user.Id] = posix.ShellAccess.ToString();
+      }
+
       // ---- diagnostic partitions ----
 
       private readonly Dictionary<string, List<HostDiagnosticPartition>> _diagnosticPartitions = new Dictionary<string, List<HostDiagnosticPartition>>();

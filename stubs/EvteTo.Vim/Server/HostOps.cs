@@ -418,6 +418,7 @@ namespace EvteTo.Vim.Server
          if (users.ContainsKey(user.Id)) throw ExistsFault(user.Id);
          users[user.Id] = user.Description ?? "";
          if (!_users.ContainsKey(user.Id)) _users[user.Id] = user.Password ?? "";
+         KeepShellAccess(am, user);
       }
 
       internal void HostLocalAccountManager_UpdateUser(HostLocalAccountManager am, HostAccountSpec user)
@@ -426,11 +427,13 @@ namespace EvteTo.Vim.Server
          if (!users.ContainsKey(user.Id)) throw NotFoundFault("The user " + user.Id);
          if (user.Description != null) users[user.Id] = user.Description;
          if (user.Password != null) _users[user.Id] = user.Password;
+         KeepShellAccess(am, user);
       }
 
       internal void HostLocalAccountManager_RemoveUser(HostLocalAccountManager am, string userName)
       {
          if (!HostBag(HostOf(am), "users").Remove(userName)) throw NotFoundFault("The user " + userName);
+         if (HostAgent) _users.Remove(userName);
          foreach (var key in HostBag(HostOf(am), "members").Keys.Where(k => k.StartsWith(userName + "/")).ToList()) HostBag(HostOf(am), "members").Remove(key);
       }
 

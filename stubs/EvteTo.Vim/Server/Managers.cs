@@ -478,6 +478,7 @@ namespace EvteTo.Vim.Server
 
       internal UserSearchResult[] UserDirectory_RetrieveUserGroups(UserDirectory ud, string domain, string searchStr, string belongsToGroup, string belongsToUser, bool exactMatch, bool findUsers, bool findGroups)
       {
+         if (HostAgent) return HostAccountsFound(searchStr, belongsToGroup, belongsToUser, exactMatch, findUsers, findGroups);
          var result = new List<UserSearchResult>();
          if (findUsers)
          {

@@ -16,6 +16,8 @@
 // - A host's firmware configuration bundles are files under <temp>/vim-server-stand-in/<server>/firmware/<host id>/ (downloads:
 //   backups, upload: what a restore sends), served on a loopback endpoint (HostAdmin: HTTP and HTTPS on one port, uploads need
 //   basic credentials with a user name); a restore needs maintenance mode and applies the uploaded bundle.
+// - On a host reached directly the user directory is the host's: the users who log in (with the description and shell access
+//   of their host account) and its groups; removing a host account forgets that user's password.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
@@ -74,7 +76,7 @@ namespace EvteTo.Vim.Server
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);
-         if (HostAgent) _content.AccountManager = (ManagedObjectReference)Val(All<HostSystem>().Single().ConfigManager, "accountManager");
+         if (HostAgent) _content.AccountManager = new ManagedObjectReference("HostLocalAccountManager", "accountManager-" + All<HostSystem>().Single().MoRef.Value);
       }
 
       private bool HostAgent { get { return Name.StartsWith("esx", StringComparison.OrdinalIgnoreCase); } }
