@@ -80,5 +80,58 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHostAuthentication -VMHost h1 -Server vc-hadm-2 | Set-VMHostAuthentication -LeaveDomain -Confirm:$false", out var notJoined);
             Assert.Contains("Host 'h1' is not joined to a domain", notJoined.First().ToString());
         }
+
+        [Fact]
+        public void PatchesFromAWebDepotAreInstalledOnHostsInMaintenance()
+        {
+            using var host = TwoHosts("vc-hadm-3");
+            // A web depot on loopback serving two patch files from a folder.
+            var depot = Path.Combine(Path.GetTempPath(), "hadm-depot-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(depot);
+            File.WriteAllText(Path.Combine(depot, "ESXi510-201210001.zip"), "bundle");
+            File.WriteAllText(Path.Combine(depot, "net-fix-1.0.vib"), "vib");
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    System.Net.HttpListenerContext c;
+                    try { c = listener.GetContext(); } catch (System.Net.HttpListenerException) { return; } catch (System.ObjectDisposedException) { return; }
+                    var file = Path.Combine(depot, Path.GetFileName(c.Request.Url.AbsolutePath));
+                    if (File.Exists(file))
+                    {
+                        var bytes = File.ReadAllBytes(file);
+                        c.Response.ContentLength64 = bytes.Length;
+                        if (c.Request.HttpMethod != "HEAD") c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    }
+                    else c.Response.StatusCode = 404;
+                    c.Response.Close();
+                }
+            });
+            try
+            {
+                var urls = "'http://127.0.0.1:" + port + "/ESXi510-201210001.zip','http://127.0.0.1:" + port + "/net-fix-1.0.vib'";
+                host.Run("Install-VMHostPatch -VMHost h1 -WebPath " + urls + " -Confirm:$false", out var notInMaintenance);
+                Assert.Contains("to be in state Maintenance", notInMaintenance.First().ToString());
+                host.Run("Set-VMHost h1,h2 -State Maintenance -WarningAction SilentlyContinue | Out-Null");
+                Assert.Equal(new[] { "h1:ESXi510-201210001:True", "h1:net-fix-1.0:True", "h2:ESXi510-201210001:True", "h2:net-fix-1.0:True" },
+                    Strings(host.Run("Install-VMHostPatch -VMHost h1,h2 -WebPath " + urls + " -Confirm:$false | ForEach-Object { $_.VMHost.Name + ':' + $_.Id + ':' + $_.IsInstalled }")));
+                Assert.Equal(new[] { "h1:ESXi510-201210001", "h1:net-fix-1.0", "h2:ESXi510-201210001", "h2:net-fix-1.0" },
+                    Strings(host.Run("Get-VMHostPatch -VMHost h1,h2 | ForEach-Object { $_.VMHost.Name + ':' + $_.Id }")));
+                host.Run("Install-VMHostPatch -VMHost h1 -HostPath /vmfs/volumes/datastore1/nosuch.zip -Confirm:$false", out var noFile);
+                Assert.Contains("/vmfs/volumes/datastore1/nosuch.zip was not found on the host", noFile.First().ToString());
+            }
+            finally
+            {
+                listener.Stop();
+                Directory.Delete(depot, true);
+            }
+        }
     }
 }

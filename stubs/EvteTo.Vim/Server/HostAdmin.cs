@@ -72,6 +72,58 @@ namespace EvteTo.Vim.Server
          if (posix != null) HostBag(HostOf(am), "shell")[user.Id] = posix.ShellAccess.ToString();
       }
 
+      // ---- patches ----
+
+      /// <summary>
+      /// Installs patch files in order: a web location is fetched into the host's patch folder
+      /// (&lt;temp&gt;/vim-server-stand-in/&lt;server&gt;/patches/&lt;host id&gt;/), a host location
+      /// ("/vmfs/volumes/&lt;datastore&gt;/&lt;path&gt;") must name a file of that datastore. Each becomes the bulletin named
+      /// after its file. The first location that fails ends the install with an error naming it (those before stay installed).
+      /// </summary>
+      private HostPatchManagerResult InstallPatches(HostSystem host, IEnumerable<string> locations)
+      {
+         var done = new List<HostPatchManagerStatus>();
+         foreach (var location in locations)
+         {
+            var id = IOPath.GetFileNameWithoutExtension(location.Split('?')[0]);
+            string error = null;
+            if (location.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || location.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+            {
+               try
+               {
+                  using (var client = new System.Net.Http.HttpClient())
+                  {
+                     File.WriteAllBytes(IOPath.Combine(PatchFolder(host), IOPath.GetFileName(location.Split('?')[0])), client.GetByteArrayAsync(location).GetAwaiter().GetResult());
+                  }
+               }
+               catch (System.Net.Http.HttpRequestException e)
+               {
+                  error = "Cannot download " + location + ": " + e.Message;
+               }
+            }
+            else
+            {
+               var parts = location.Trim('/').Split(new[] { '/' }, 4);
+               var ds = parts.Length == 4 && parts[0] == "vmfs" && parts[1] == "volumes" ? (host.Datastore ?? new ManagedObjectReference[0]).Select(r => Get<Datastore>(r)).FirstOrDefault(d => d.Name == parts[2] || ((string)Val(d, "summary.url") ?? "").TrimEnd('/').EndsWith("/" + parts[2])) : null;
+               if (ds == null || !Files(ds).ContainsKey(parts[3])) error = "The file " + location + " was not found on the host.";
+            }
+            if (error != null)
+            {
+               return Make<HostPatchManagerResult>("xmlResult", "<esxupdate-response><version>1.0</version><error errorClass=\"MetadataDownloadError\"><errorDesc>" + System.Security.SecurityElement.Escape(error) + "</errorDesc><message>" + System.Security.SecurityElement.Escape(error) + "</message></error></esxupdate-response>");
+            }
+            HostBag(host, "patches")[id] = DateTime.UtcNow.ToString("o") + "|" + location;
+            done.Add(Make<HostPatchManagerStatus>("id", id, "applicable", true, "installed", true, "reconnectRequired", false, "restartRequired", true));
+         }
+         return Make<HostPatchManagerResult>("xmlResult", "<esxupdate-response><version>1.0</version></esxupdate-response>", "status", done.ToArray());
+      }
+
+      private string PatchFolder(HostSystem host)
+      {
+         var dir = IOPath.Combine(IOPath.GetTempPath(), "vim-server-stand-in", SafeName(Name), "patches", host.MoRef.Value);
+         Directory.CreateDirectory(dir);
+         return dir;
+      }
+
       // ---- diagnostic partitions ----
 
       private readonly Dictionary<string, List<HostDiagnosticPartition>> _diagnosticPartitions = new Dictionary<string, List<HostDiagnosticPartition>>();

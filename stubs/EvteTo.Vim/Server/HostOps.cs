@@ -502,8 +502,8 @@ namespace EvteTo.Vim.Server
 
       private HostPatchManagerResult PatchResult(HostSystem host)
       {
-         var installed = string.Join("", HostBag(host, "patches").Keys.Select(k => "<bulletin><id>" + k + "</id></bulletin>"));
-         return Make<HostPatchManagerResult>("xmlResult", "<esxupdate-response><version>1.0</version><bulletin-results>" + installed + "</bulletin-results></esxupdate-response>", "status", new HostPatchManagerStatus[0]);
+         var installed = string.Join("", HostBag(host, "patches").Select(k => "<bulletin><id>" + System.Security.SecurityElement.Escape(k.Key) + "</id><installDate>" + k.Value.Split('|')[0] + "</installDate><summary>" + System.Security.SecurityElement.Escape("Installed from " + k.Value.Split('|')[1]) + "</summary></bulletin>"));
+         return Make<HostPatchManagerResult>("xmlResult", "<esxupdate-response><version>1.0</version><bulletin-results>" + installed + "</bulletin-results></esxupdate-response>");
       }
 
       internal HostPatchManagerResult HostPatchManager_QueryHostPatch(HostPatchManager pm, HostPatchManagerPatchManagerOperationSpec spec) { return PatchResult(HostOf(pm)); }
@@ -518,8 +518,7 @@ namespace EvteTo.Vim.Server
       {
          var host = HostOf(pm);
          NeedMaintenance(host);
-         foreach (var u in (metaUrls ?? new string[0]).Concat(bundleUrls ?? new string[0]).Concat(vibUrls ?? new string[0])) HostBag(host, "patches")[System.IO.Path.GetFileNameWithoutExtension(u)] = u;
-         return PatchResult(host);
+         return InstallPatches(host, (metaUrls ?? new string[0]).Concat(bundleUrls ?? new string[0]).Concat(vibUrls ?? new string[0]));
       }
 
       internal void HostPatchManager_InstallHostPatch(HostPatchManager pm, HostPatchManagerLocator repository, string updateID, bool? force)
@@ -529,7 +528,7 @@ namespace EvteTo.Vim.Server
          if (repository == null || string.IsNullOrEmpty(repository.Url)) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "repository"), "No patch repository given.");
          var patches = HostBag(host, "patches");
          if (patches.ContainsKey(updateID) && force != true) throw Faults.Raise(new InvalidState(), "The update " + updateID + " is already installed.");
-         patches[updateID] = repository.Url;
+         patches[updateID] = DateTime.UtcNow.ToString("o") + "|" + repository.Url;
       }
 
       internal HostPatchManagerStatus[] HostPatchManager_ScanHostPatch(HostPatchManager pm, HostPatchManagerLocator repository, string[] updateID)
