@@ -18,6 +18,9 @@
 //   basic credentials with a user name); a restore needs maintenance mode and applies the uploaded bundle.
 // - On a host reached directly the user directory is the host's: the users who log in (with the description and shell access
 //   of their host account) and its groups; removing a host account forgets that user's password.
+// - Patches install only in maintenance mode: a web location is fetched into <temp>/vim-server-stand-in/<server>/patches/<host
+//   id>/, a host location (/vmfs/volumes/<datastore>/<path>) must be a file of that datastore; each becomes the bulletin
+//   named after its file.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
