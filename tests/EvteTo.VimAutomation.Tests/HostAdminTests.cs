@@ -133,5 +133,41 @@ namespace EvteTo.VimAutomation.Tests
                 Directory.Delete(depot, true);
             }
         }
+
+        [Fact]
+        public void HostProfilesAreMadeAppliedCheckedExportedImportedAndRemoved()
+        {
+            using var host = TwoHosts("vc-hadm-4");
+            var file = Path.Combine(Path.GetTempPath(), "hadm-" + System.Guid.NewGuid().ToString("N") + ".prf");
+            try
+            {
+                host.Run("New-VMHostProfile -Name P1 -ReferenceHost h1 -Description first | Out-Null; New-VMHostProfile -Name P2 -ReferenceHost h2 | Out-Null");
+                Assert.Equal(new[] { "P1:changed" }, Strings(host.Run("Get-VMHostProfile P1 | Set-VMHostProfile -Description changed | ForEach-Object { $_.Name + ':' + $_.Description }")));
+                Assert.Equal(new[] { "P1", "P2" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name")));
+                host.Run("Get-VMHostProfile nosuch", out var notFound);
+                Assert.Contains("VMHostProfile with Name 'nosuch' was not found", notFound.First().ToString());
+
+                // h2 differs from the profile of h1 in one option; applying it needs the host-specific input.
+                host.Run("Set-VMHostAdvancedConfiguration -VMHost h2 -Name Mem.ShareScanTime -Value 30 -Confirm:$false -WarningAction SilentlyContinue | Out-Null");
+                host.Run("Apply-VMHostProfile -Entity h1,h2 -Profile P1 -AssociateOnly -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "h2:Mem.ShareScanTime" }, Strings(host.Run("Test-VMHostProfileCompliance -VMHost h1,h2 | ForEach-Object { $_.VMHost.Name + ':' + ($_.IncomplianceElementList | ForEach-Object PropertyName) }")));
+                Assert.Equal(new[] { "advancedOption.Misc.HostName.value:Required" }, Strings(host.Run("Get-VMHostProfileRequiredInput -VMHost h2 -Profile P1 | ForEach-Object { $_.Key + ':' + $_.Type }")));
+                host.Run("Set-VMHost h2 -State Maintenance -WarningAction SilentlyContinue | Out-Null");
+                host.Run("Apply-VMHostProfile -Entity h2 -Variable @{ 'advancedOption.Misc.HostName.value' = 'h2' } -Confirm:$false | Out-Null");
+                Assert.Empty(host.Run("Test-VMHostProfileCompliance -VMHost h1,h2"));
+
+                // Export and import keep the options; removing by entity detaches the host.
+                host.Run("Export-VMHostProfile -Profile P1 -FilePath '" + file + "' -Force | Out-Null");
+                Assert.Equal(new[] { "P3:imported" }, Strings(host.Run("Import-VMHostProfile -FilePath '" + file + "' -Name P3 -ReferenceHost h2 -Description imported | ForEach-Object { $_.Name + ':' + $_.Description }")));
+                host.Run("Remove-VMHostProfile -Profile P2 -Confirm:$false; Remove-VMHostProfile -Entity h2 -Confirm:$false");
+                Assert.Equal(new[] { "P1", "P3" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name")));
+                host.Run("Test-VMHostProfileCompliance -VMHost h2", out var detached);
+                Assert.Contains("Host 'h2' has no associated host profile", detached.First().ToString());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

@@ -127,7 +127,10 @@ namespace EvteTo.Vim
       public ManagedObjectReference VirtualNicManager { get; set; }
       public ManagedObjectReference VmotionSystem { get; set; }
    }
-   public class HostConfigSpec : DynamicData { }
+   public class HostConfigSpec : DynamicData
+   {
+      public OptionValue[] Option { get; set; }
+   }
    public class HostConnectSpec : DynamicData
    {
       public bool Force { get; set; }

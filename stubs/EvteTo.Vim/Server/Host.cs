@@ -254,7 +254,7 @@ namespace EvteTo.Vim.Server
          m.AuthenticationManager = AddHostManager(new HostAuthenticationManager { Info = authInfo }, "authenticationManager", id).MoRef;
          m.VmotionSystem = AddHostManager(new HostVMotionSystem { NetConfig = Make<HostVMotionNetConfig>("candidateVnic", new[] { network.Vnic[0].Key }) }, "vmotionSystem", id).MoRef;
          m.VirtualNicManager = AddHostManager(new HostVirtualNicManager { Info = vnicInfo }, "virtualNicManager", id).MoRef;
-         m.AdvancedOption = AddHostManager(new OptionManager { Setting = HostAdvancedOptions() }, "advancedOption", id).MoRef;
+         m.AdvancedOption = AddHostManager(new OptionManager { Setting = HostAdvancedOptions(name) }, "advancedOption", id).MoRef;
          Set(m, "accountManager", AddHostManager(new HostLocalAccountManager(), "accountManager", id).MoRef);
          var ad = AddHostManager(new HostActiveDirectoryAuthentication(), "activeDirectoryAuthentication", id);
          ((HostAuthenticationManager)Get(m.AuthenticationManager)).SupportedStore = new[] { ad.MoRef };

@@ -22,10 +22,11 @@ namespace EvteTo.Vim.Server
    internal sealed partial class VimServer
    {
       /// <summary>The advanced options a new host starts with.</summary>
-      internal static OptionValue[] HostAdvancedOptions()
+      internal static OptionValue[] HostAdvancedOptions(string hostName)
       {
          var values = new object[]
          {
+            "Misc.HostName", hostName.Split('.')[0],
             "Mem.ShareScanTime", 60, "Mem.ShareScanGHz", 4, "Mem.MemZipEnable", 1, "Disk.MaxLUN", 256, "Disk.SPCmdsToSwitch", 50,
             "Disk.SPBlksToSwitch", 2048, "Net.TcpipHeapSize", 0, "Net.TcpipHeapMax", 64, "Misc.BlueScreenTimeout", 0,
             "Config.HostAgent.log.level", "info", "UserVars.SuppressShellWarning", 0L
@@ -122,6 +123,108 @@ namespace EvteTo.Vim.Server
          var dir = IOPath.Combine(IOPath.GetTempPath(), "vim-server-stand-in", SafeName(Name), "patches", host.MoRef.Value);
          Directory.CreateDirectory(dir);
          return dir;
+      }
+
+      // ---- host profiles ----
+
+      /// <summary>The option a profile leaves to each host: its value is the input the profile requires.</summary>
+      private const string HostSpecificOption = "Misc.HostName";
+
+      private readonly Dictionary<ManagedObjectReference, OptionValue[]> _profileOptions = new Dictionary<ManagedObjectReference, OptionValue[]>();
+
+      /// <summary>A profile holds the advanced options of its reference host as they were when it was made, or those of the
+      /// exported profile it was imported from (all but the host-specific one).</summary>
+      private void KeepProfileSettings(HostProfile profile, ManagedObjectReference host, string serialized)
+      {
+         var options = new List<OptionValue>();
+         if (serialized != null)
+         {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument { XmlResolver = null };
+            try { doc.LoadXml(serialized); }
+            catch (System.Xml.XmlException) { throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "profileConfigString"), "The profile is not an exported host profile."); }
+            foreach (System.Xml.XmlElement o in doc.SelectNodes("/hostProfile/option"))
+            {
+               options.Add(new OptionValue { Key = o.GetAttribute("key"), Value = Convert.ChangeType(o.InnerText, Type.GetType(o.GetAttribute("type")), System.Globalization.CultureInfo.InvariantCulture) });
+            }
+         }
+         else if (host != null)
+         {
+            options.AddRange(((OptionManager)Get(Get<HostSystem>(host).ConfigManager.AdvancedOption)).Setting.Where(o => o.Key != HostSpecificOption).Select(o => new OptionValue { Key = o.Key, Value = o.Value }));
+         }
+         _profileOptions[profile.MoRef] = options.ToArray();
+      }
+
+      private OptionValue[] ProfileOptions(HostProfile profile)
+      {
+         OptionValue[] options;
+         return _profileOptions.TryGetValue(profile.MoRef, out options) ? options : new OptionValue[0];
+      }
+
+      internal string HostProfile_ExportProfile(HostProfile profile)
+      {
+         var text = new StringBuilder("<hostProfile><name>" + System.Security.SecurityElement.Escape(profile.Name) + "</name><annotation>" + System.Security.SecurityElement.Escape(Val(profile.Config, "annotation") as string ?? "") + "</annotation>");
+         foreach (var o in ProfileOptions(profile))
+         {
+            text.Append("<option key=\"" + System.Security.SecurityElement.Escape(o.Key) + "\" type=\"" + o.Value.GetType().FullName + "\">" + System.Security.SecurityElement.Escape(Convert.ToString(o.Value, System.Globalization.CultureInfo.InvariantCulture)) + "</option>");
+         }
+         return text.Append("</hostProfile>").ToString();
+      }
+
+      /// <summary>
+      /// The configuration a profile gives a host: its options and the host-specific option, whose value the caller must give
+      /// (profile path "advancedOption", policy "Misc.HostName", key "value"); without it the result needs that input.
+      /// </summary>
+      internal ProfileExecuteResult HostProfile_ExecuteHostProfile(HostProfile profile, ManagedObjectReference host, ProfileDeferredPolicyOptionParameter[] deferredParam)
+      {
+         var h = Get<HostSystem>(host);
+         var given = (deferredParam ?? new ProfileDeferredPolicyOptionParameter[0]).Where(p => p.InputPath != null && p.InputPath.PolicyId == HostSpecificOption)
+            .SelectMany(p => p.Parameter ?? new KeyAnyValue[0]).FirstOrDefault(v => v.Key == "value");
+         if (given == null || given.Value == null)
+         {
+            var current = ((OptionManager)Get(h.ConfigManager.AdvancedOption)).Setting.FirstOrDefault(o => o.Key == HostSpecificOption);
+            return Make<ProfileExecuteResult>("status", "needInput", "requireInput", new[] { Make<ProfileDeferredPolicyOptionParameter>("inputPath", Make<ProfilePropertyPath>("profilePath", "advancedOption", "policyId", HostSpecificOption),
+               "parameter", new[] { Make<KeyAnyValue>("key", "value", "value", current == null ? null : current.Value) }) });
+         }
+         var options = ProfileOptions(profile).Select(o => new OptionValue { Key = o.Key, Value = o.Value }).ToList();
+         options.Add(new OptionValue { Key = HostSpecificOption, Value = Convert.ToString(given.Value, System.Globalization.CultureInfo.InvariantCulture) });
+         return Make<ProfileExecuteResult>("status", "success", "configSpec", new HostConfigSpec { Option = options.ToArray() });
+      }
+
+      internal void HostProfileManager_ApplyHostConfig(HostProfileManager hpm, ManagedObjectReference host, HostConfigSpec configSpec, ProfileDeferredPolicyOptionParameter[] userInput)
+      {
+         var h = Get<HostSystem>(host);
+         if (h.Runtime.InMaintenanceMode != true) throw Faults.Raise(new InvalidState(), "The host must be in maintenance mode.");
+         if (configSpec != null && configSpec.Option != null) OptionManager_UpdateOptions((OptionManager)Get(h.ConfigManager.AdvancedOption), configSpec.Option);
+      }
+
+      /// <summary>A host complies with a profile when each option of the profile has the same value on the host; each other
+      /// value is a failure. A cluster's hosts are checked in its place.</summary>
+      internal ComplianceResult[] ProfileComplianceManager_CheckCompliance(ProfileComplianceManager pcm, ManagedObjectReference[] profile, ManagedObjectReference[] entity)
+      {
+         var result = new List<ComplianceResult>();
+         foreach (var p in (profile ?? All<HostProfile>().Select(x => x.MoRef).ToArray()).Select(r => Get<HostProfile>(r)))
+         {
+            foreach (var e in (entity ?? p.Entity ?? new ManagedObjectReference[0]).Where(x => (p.Entity ?? new ManagedObjectReference[0]).Contains(x)))
+            {
+               var hosts = Get(e) is ComputeResource ? (((ComputeResource)Get(e)).Host ?? new ManagedObjectReference[0]) : new[] { e };
+               var failures = new List<ComplianceFailure>();
+               foreach (var hostRef in hosts)
+               {
+                  var setting = ((OptionManager)Get(Get<HostSystem>(hostRef).ConfigManager.AdvancedOption)).Setting ?? new OptionValue[0];
+                  foreach (var o in ProfileOptions(p))
+                  {
+                     var have = setting.FirstOrDefault(x => x.Key == o.Key);
+                     if (have == null || !Equals(Convert.ToString(have.Value, System.Globalization.CultureInfo.InvariantCulture), Convert.ToString(o.Value, System.Globalization.CultureInfo.InvariantCulture)))
+                     {
+                        failures.Add(Make<ComplianceFailure>("expressionName", o.Key, "message", Make<LocalizableMessage>("key", "profile.option.mismatch",
+                           "message", "Option " + o.Key + " is " + (have == null ? "missing" : Convert.ToString(have.Value, System.Globalization.CultureInfo.InvariantCulture)) + " on " + Get<HostSystem>(hostRef).Name + " but " + o.Value + " in the profile.")));
+                     }
+                  }
+               }
+               result.Add(Make<ComplianceResult>("profile", p.MoRef, "entity", e, "complianceStatus", failures.Count == 0 ? "compliant" : "nonCompliant", "checkTime", DateTime.UtcNow, "failure", failures.ToArray()));
+            }
+         }
+         return result.ToArray();
       }
 
       // ---- diagnostic partitions ----
@@ -245,7 +348,7 @@ namespace EvteTo.Vim.Server
          NeedMaintenance(host);
          HostBag(host, "modules").Clear();
          HostBag(host, "users").Clear();
-         ((OptionManager)Get(host.ConfigManager.AdvancedOption)).Setting = HostAdvancedOptions();
+         ((OptionManager)Get(host.ConfigManager.AdvancedOption)).Setting = HostAdvancedOptions(host.Name);
          SyncHostManagers(host);
       }
 

@@ -589,15 +589,13 @@ namespace EvteTo.Vim.Server
 
       // ---- host profiles and compliance ----
 
-      private readonly Dictionary<ManagedObjectReference, string> _profileXml = new Dictionary<ManagedObjectReference, string>();
-
       internal ManagedObjectReference HostProfileManager_CreateProfile(HostProfileManager hpm, ProfileCreateSpec createSpec)
       {
          var name = (string)Val(createSpec, "name");
          if (All<HostProfile>().Any(p => p.Name == name)) throw Faults.Raise(Make<DuplicateName>("name", name), "The profile " + name + " already exists.");
          var profile = Add(new HostProfile { Name = name, Entity = new ManagedObjectReference[0], Config = Make<ProfileConfigInfo>("name", name, "annotation", Val(createSpec, "annotation"), "enabled", true) }, "hostprofile");
          profile.ReferenceHost = Val(createSpec, "host") as ManagedObjectReference;
-         _profileXml[profile.MoRef] = Val(createSpec, "profileConfigString") as string;
+         KeepProfileSettings(profile, profile.ReferenceHost, Val(createSpec, "profileConfigString") as string);
          hpm.Profile = With(hpm.Profile, profile.MoRef);
          return profile.MoRef;
       }
@@ -631,39 +629,6 @@ namespace EvteTo.Vim.Server
          var hpm = Mgr<HostProfileManager>();
          hpm.Profile = Without(hpm.Profile, profile.MoRef);
          Remove(profile.MoRef);
-      }
-
-      internal string HostProfile_ExportProfile(HostProfile profile)
-      {
-         string xml;
-         _profileXml.TryGetValue(profile.MoRef, out xml);
-         return xml ?? "<hostProfile><name>" + System.Security.SecurityElement.Escape(profile.Name) + "</name><annotation>" + System.Security.SecurityElement.Escape(Val(profile.Config, "annotation") as string ?? "") + "</annotation><referenceHost>" + profile.ReferenceHost + "</referenceHost></hostProfile>";
-      }
-
-      internal ProfileExecuteResult HostProfile_ExecuteHostProfile(HostProfile profile, ManagedObjectReference host, ProfileDeferredPolicyOptionParameter[] deferredParam)
-      {
-         Get<HostSystem>(host);
-         return Make<ProfileExecuteResult>("status", "success", "configSpec", new HostConfigSpec());
-      }
-
-      internal void HostProfileManager_ApplyHostConfig(HostProfileManager hpm, ManagedObjectReference host, HostConfigSpec configSpec, ProfileDeferredPolicyOptionParameter[] userInput)
-      {
-         var h = Get<HostSystem>(host);
-         if (h.Runtime.InMaintenanceMode != true) throw Faults.Raise(new InvalidState(), "The host must be in maintenance mode.");
-      }
-
-      /// <summary>An entity complies when the profile associated with it has it as reference or has no reference host.</summary>
-      internal ComplianceResult[] ProfileComplianceManager_CheckCompliance(ProfileComplianceManager pcm, ManagedObjectReference[] profile, ManagedObjectReference[] entity)
-      {
-         var result = new List<ComplianceResult>();
-         foreach (var p in (profile ?? All<HostProfile>().Select(x => x.MoRef).ToArray()).Select(r => Get<HostProfile>(r)))
-         {
-            foreach (var e in entity ?? p.Entity ?? new ManagedObjectReference[0])
-            {
-               result.Add(Make<ComplianceResult>("profile", p.MoRef, "entity", e, "complianceStatus", "compliant", "checkTime", DateTime.UtcNow, "failure", new ComplianceFailure[0]));
-            }
-         }
-         return result.ToArray();
       }
 
       internal ComplianceResult[] ProfileComplianceManager_QueryComplianceStatus(ProfileComplianceManager pcm, ManagedObjectReference[] profile, ManagedObjectReference[] entity)

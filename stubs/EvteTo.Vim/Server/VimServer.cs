@@ -21,6 +21,8 @@
 // - Patches install only in maintenance mode: a web location is fetched into <temp>/vim-server-stand-in/<server>/patches/<host
 //   id>/, a host location (/vmfs/volumes/<datastore>/<path>) must be a file of that datastore; each becomes the bulletin
 //   named after its file.
+// - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
+//   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and

@@ -566,6 +566,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             throw _client.ErrorService.ConvertRawServerException(
                "Client20_SystemManagementServiceImpl_SetVMHostProfile_ViError", e);
          }
+         // The profile is read afresh, not from the cache, so the changes show.
+         _client.MoCacheService.ClearCache();
          return new VMHostProfileImpl(profile.Uid); ;
       }
 

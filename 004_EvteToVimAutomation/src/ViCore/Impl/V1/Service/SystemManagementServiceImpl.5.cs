@@ -851,87 +851,33 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         }
 
         /// <summary>
-        /// This is an iterator. The view and property filter are created only when enumeration
-        /// starts, and the view is destroyed only when the caller enumerates to the end.
+        /// The profiles associated with any of the entities (a profile lists its entities). This is
+        /// an iterator: the profiles are read only when enumeration starts.
         /// </summary>
         private IEnumerable<vim.ManagedObjectReference> GetProfileListByEntityList(IEnumerable<emodel.VIObjectInterop> entityList)
         {
-            vim.ViewService viewService = _client.ConnectivityService.ViNetClient.ViewService;
-
-            // The view covers the whole inventory recursively, so the filter can reach the
-            // properties of any host or VM passed in.
-            vim.ContainerView containerView = viewService.CreateContainerView(viewService.RootFolder, new[] { "Folder", "ComputeResource", "VirtualMachine", "HostSystem" }, true);
-            vim.PropertyFilterSpec filterSpec = new vim.PropertyFilterSpec
+            var entityMoRefList = new List<vim.ManagedObjectReference>();
+            foreach (emodel.VIObjectInterop entity in entityList)
             {
-                ObjectSet = new[]
-                {
-                    new vim.ObjectSpec()
-                    {
-                        Obj = containerView.MoRef
-                    }
-                },
-                PropSet = new[]
-                {
-                    new vim.PropertySpec  {
-                        Type = "HostSystem" ,
-                        PathSet = new[] {"parent", "configIssue"},
-                    },
-                    new vim.PropertySpec {
-                        Type = "VirtualMachine",
-                        PathSet = new[] {"configIssue"}
-                    }
-                }
-            };
-            
-
-            // The filter is active only inside this block, while each entity's ExtensionData is
-            // read.
-            using (new PropertyCollectorUtil(_client.ConnectivityService.ViNetClient.PropertyCollector, new[] { filterSpec }))
-            {                
-                foreach (emodel.VIObjectInterop entity in entityList)
-                {
-                    if (entity is emodel.Inventory.VMHostInterop)
-                    {
-                        emodel.Inventory.VMHostInterop hostItem = (emodel.Inventory.VMHostInterop)entity;
-                        // Only the first IP address family mismatch issue per host is looked at. A
-                        // host yields at most one parent reference.
-                        foreach (vim.ConfigIssue issue in ((vim.HostSystem)hostItem.ExtensionData).ConfigIssue)
-                        {
-                            if (issue is vim.HostIpAddressFamilyMismatch)
-                            {
-                                vim.HostIpAddressFamilyMismatch ipfMismatchIssue = (vim.HostIpAddressFamilyMismatch)issue;
-                                if (ipfMismatchIssue.HostParentName != null)
-                                {
-                                    yield return ipfMismatchIssue.HostParent;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                    else
-                    {
-                        // Any entity that is not a host is assumed to be a VM. Other types would
-                        // fail this cast.
-                        emodel.Inventory.VirtualMachineInterop vmItem = (emodel.Inventory.VirtualMachineInterop)entity;
-                        foreach (vim.ConfigIssue issue in ((vim.VirtualMachine)vmItem.ExtensionData).ConfigIssue)
-                        {
-                            if (issue is vim.VmIpAddressFamilyMismatch)
-                            {
-                                vim.VmIpAddressFamilyMismatch ipfMissmatchIssue = (vim.VmIpAddressFamilyMismatch)issue;
-                                if (ipfMissmatchIssue.HostParentName != null)
-                                {
-                                    // For a VM, the reference given is the host it is running on,
-                                    // not the parent named in the issue.
-                                    yield return ((vim.VirtualMachine)vmItem.ExtensionData).Runtime.Host;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
+                entityMoRefList.Add(InteropHelper.ConvertToMoRef(entity.Id));
             }
 
-            containerView.Destroy();
+            foreach (vim.ManagedObjectReference profileMoRef in GetProfileListByProfileManager(TryGetHostProfileManager()) ?? new vim.ManagedObjectReference[0])
+            {
+                vim.HostProfile hostProfile = new vim.HostProfile(_client.ConnectivityService.ViNetClient, profileMoRef);
+                try
+                {
+                    hostProfile.UpdateViewData(new[] { "entity" });
+                }
+                catch (Exception e)
+                {
+                    throw _client.ErrorService.ConvertRawServerException("Client20_SystemManagementServiceImpl_GetHostProfileAssociatedEntity_ViError", e);
+                }
+                if (hostProfile.Entity != null && Array.Exists(hostProfile.Entity, entityMoRefList.Contains))
+                {
+                    yield return profileMoRef;
+                }
+            }
         }
 
         #endregion

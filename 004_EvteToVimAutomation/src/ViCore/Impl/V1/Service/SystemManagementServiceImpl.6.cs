@@ -58,21 +58,21 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // Each pattern list filters only when it is non-empty. The filters are ANDed, and a null
          // property fails any active filter. With no patterns and no hosts, every profile matches.
-         if (!EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(idMatcher))
+         if (!EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(id))
          {
             isMatch &=
                profile.Id != null &&
                EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil.MatchAny(idMatcher, profile.Id);
          }
 
-         if (!EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(nameMatcher))
+         if (!EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(name))
          {
             isMatch &=
                profile.Name != null &&
                EvteTo.VimAutomation.Sdk.Util10Ps.CommonUtil.MatchAny(nameMatcher, profile.Name);
          }
 
-         if (!EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(descriptionMatcher))
+         if (!EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(description))
          {
             isMatch &=
                profile.Description != null &&
