@@ -1,6 +1,7 @@
-// Stand-in for the Vim server (in-process): host administration (the advanced options a host starts with, its diagnostic
-// partitions, and its firmware configuration bundles, kept in a folder under the temp dir and served on a loopback
-// HTTP/HTTPS endpoint), written from the callers in this project.
+// Stand-in for the Vim server (in-process): host administration (the advanced options a host starts with, the accounts of a
+// host reached directly, patches, host profiles and their compliance, diagnostic partitions, and firmware configuration
+// bundles, kept in a folder under the temp dir and served on a loopback HTTP/HTTPS endpoint), written from the callers in
+// this project.
 using System;
 using System.Collections.Generic;
 using System.Formats.Tar;
