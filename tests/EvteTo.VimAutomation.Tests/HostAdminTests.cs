@@ -1,0 +1,173 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 14-17: host advanced configuration, kernel modules, firmware, diagnostic partitions, accounts, authentication, patches and host profiles against the in-process Vim stand-in.</summary>
+    public class HostAdminTests
+    {
+        private static ModuleHost TwoHosts(string server)
+        {
+            var host = new ModuleHost();
+            host.Run("Connect-VIServer " + server + " -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("Add-VMHost h1 -Location $dc -User root -Password x -Force | Out-Null; Add-VMHost h2 -Location $dc -User root -Password x -Force | Out-Null");
+            return host;
+        }
+
+        private static string[] Strings(System.Collections.ObjectModel.Collection<System.Management.Automation.PSObject> output)
+        {
+            return output.Select(o => o.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void AdvancedOptionsModulesFirmwareAndDiagnosticPartitionsAreSet()
+        {
+            using var host = TwoHosts("vc-hadm-1");
+            var dir = Path.Combine(Path.GetTempPath(), "hadm-fw-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // Advanced options: a string value takes the type of the current one.
+                host.Run("Set-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -Value '90' -Confirm:$false -WarningAction SilentlyContinue | Out-Null");
+                Assert.Equal(new[] { "90:Int32", "90:Int32" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.* -WarningAction SilentlyContinue | ForEach-Object { '' + $_['Mem.ShareScanTime'] + ':' + $_['Mem.ShareScanTime'].GetType().Name }")));
+                host.Run("Get-VMHostAdvancedConfiguration -VMHost h1 -Name No.Such -WarningAction SilentlyContinue", out var notFound);
+                Assert.Contains("Option 'No.Such' was not found", notFound.First().ToString());
+
+                // Kernel module options.
+                host.Run("Get-VMHostModule -VMHost h1,h2 -Name vmfs3 | Set-VMHostModule -Options 'maxLun=64' -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "maxLun=64", "maxLun=64" }, Strings(host.Run("Get-VMHostModule -VMHost h1,h2 -Name vmfs3 | ForEach-Object Options")));
+                host.Run("Get-VMHostModule -VMHost h1 -Name nosuch", out var noModule);
+                Assert.Contains("The module nosuch was not found", noModule.First().ToString());
+
+                // Diagnostic partitions: activate the inactive one.
+                host.Run("Get-VMHostDiagnosticPartition -VMHost h1 -All | Where-Object { -not $_.Active } | Set-VMHostDiagnosticPartition -Active $true -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "h1:9", "h2:7" }, Strings(host.Run("Get-VMHostDiagnosticPartition -VMHost h1,h2 | ForEach-Object { $_.VMHost.Name + ':' + ($_.Uid -replace '.*=(\\d+)/$', '$1') }")));
+
+                // Firmware: back up both hosts over HTTP, change an option, restore h1 from its bundle (an HTTPS upload), reset h2.
+                Assert.Equal(new[] { "configBundle-h1.tgz", "configBundle-h2.tgz" }, Strings(host.Run("Get-VMHostFirmware -VMHost h1,h2 -BackupConfiguration -DestinationPath '" + dir + "' | ForEach-Object { $_.Data.Name }")));
+                host.Run("Set-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -Value 10 -Confirm:$false -WarningAction SilentlyContinue | Out-Null");
+                host.Run("Set-VMHostFirmware -VMHost h1 -Restore -SourcePath '" + Path.Combine(dir, "configBundle-h1.tgz") + "' -HostUser root -HostPassword x -Confirm:$false", out var notInMaintenance);
+                Assert.Contains("is not in maintenance mode", notInMaintenance.First().ToString());
+                host.Run("Set-VMHost h1,h2 -State Maintenance -WarningAction SilentlyContinue | Out-Null");
+                host.Run("Set-VMHostFirmware -VMHost h1 -Restore -SourcePath '" + Path.Combine(dir, "configBundle-h1.tgz") + "' -HostUser root -HostPassword x -Confirm:$false | Out-Null; Set-VMHostFirmware -VMHost h2 -ResetToDefaults -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "90", "60" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -WarningAction SilentlyContinue | ForEach-Object { $_['Mem.ShareScanTime'] }")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void HostAccountsAreManagedOnAHostAndHostsJoinAndLeaveADomain()
+        {
+            using var host = TwoHosts("vc-hadm-2");
+            host.Run("Connect-VIServer esx-hadm-1 -User root -Password p | Out-Null");
+            host.Run("New-VMHostAccount -Server esx-hadm-1 -Id alice -Password 'Pw1!' -Description Alice | Out-Null; New-VMHostAccount -Server esx-hadm-1 -Id bob -Password 'Pw1!' -Description Bob -GrantShellAccess | Out-Null");
+            host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id alice,bob | Set-VMHostAccount -Description changed -Password 'Pw2!' | Out-Null; Get-VMHostAccount -Server esx-hadm-1 -Id bob | Remove-VMHostAccount -Confirm:$false");
+            Assert.Equal(new[] { "alice:changed:False", "root:root:True" }, Strings(host.Run("Get-VMHostAccount -Server esx-hadm-1 | Sort-Object Id | ForEach-Object { $_.Id + ':' + $_.Description + ':' + $_.ShellAccessEnabled }")));
+            // The new password is the one alice logs in with.
+            Assert.Equal("alice", host.Run("(Connect-VIServer esx-hadm-1 -User alice -Password 'Pw2!').User").Single().ToString());
+            host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id bob", out var notFound);
+            Assert.Contains("VMHostAccount with Id 'bob' was not found", notFound.First().ToString());
+            host.Run("New-VMHostAccount -Server vc-hadm-2 -Id carol -Password x", out var notDirect);
+            Assert.Contains("only when connected directly to a host", notDirect.First().ToString());
+
+            host.Run("Get-VMHostAuthentication -VMHost h1,h2 -Server vc-hadm-2 | Set-VMHostAuthentication -JoinDomain -Domain corp.local -User admin -Password pw -Confirm:$false | Out-Null");
+            host.Run("Get-VMHostAuthentication -VMHost h1 -Server vc-hadm-2 | Set-VMHostAuthentication -LeaveDomain -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "h1:", "h2:corp.local" }, Strings(host.Run("Get-VMHostAuthentication -VMHost h1,h2 -Server vc-hadm-2 | ForEach-Object { $_.VMHost.Name + ':' + $_.Domain }")));
+            host.Run("Get-VMHostAuthentication -VMHost h1 -Server vc-hadm-2 | Set-VMHostAuthentication -LeaveDomain -Confirm:$false", out var notJoined);
+            Assert.Contains("Host 'h1' is not joined to a domain", notJoined.First().ToString());
+        }
+
+        [Fact]
+        public void PatchesFromAWebDepotAreInstalledOnHostsInMaintenance()
+        {
+            using var host = TwoHosts("vc-hadm-3");
+            // A web depot on loopback serving two patch files from a folder.
+            var depot = Path.Combine(Path.GetTempPath(), "hadm-depot-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(depot);
+            File.WriteAllText(Path.Combine(depot, "ESXi510-201210001.zip"), "bundle");
+            File.WriteAllText(Path.Combine(depot, "net-fix-1.0.vib"), "vib");
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    System.Net.HttpListenerContext c;
+                    try { c = listener.GetContext(); } catch (System.Net.HttpListenerException) { return; } catch (System.ObjectDisposedException) { return; }
+                    var file = Path.Combine(depot, Path.GetFileName(c.Request.Url.AbsolutePath));
+                    if (File.Exists(file))
+                    {
+                        var bytes = File.ReadAllBytes(file);
+                        c.Response.ContentLength64 = bytes.Length;
+                        if (c.Request.HttpMethod != "HEAD") c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    }
+                    else c.Response.StatusCode = 404;
+                    c.Response.Close();
+                }
+            });
+            try
+            {
+                var urls = "'http://127.0.0.1:" + port + "/ESXi510-201210001.zip','http://127.0.0.1:" + port + "/net-fix-1.0.vib'";
+                host.Run("Install-VMHostPatch -VMHost h1 -WebPath " + urls + " -Confirm:$false", out var notInMaintenance);
+                Assert.Contains("to be in state Maintenance", notInMaintenance.First().ToString());
+                host.Run("Set-VMHost h1,h2 -State Maintenance -WarningAction SilentlyContinue | Out-Null");
+                Assert.Equal(new[] { "h1:ESXi510-201210001:True", "h1:net-fix-1.0:True", "h2:ESXi510-201210001:True", "h2:net-fix-1.0:True" },
+                    Strings(host.Run("Install-VMHostPatch -VMHost h1,h2 -WebPath " + urls + " -Confirm:$false | ForEach-Object { $_.VMHost.Name + ':' + $_.Id + ':' + $_.IsInstalled }")));
+                Assert.Equal(new[] { "h1:ESXi510-201210001", "h1:net-fix-1.0", "h2:ESXi510-201210001", "h2:net-fix-1.0" },
+                    Strings(host.Run("Get-VMHostPatch -VMHost h1,h2 | ForEach-Object { $_.VMHost.Name + ':' + $_.Id }")));
+                host.Run("Install-VMHostPatch -VMHost h1 -HostPath /vmfs/volumes/datastore1/nosuch.zip -Confirm:$false", out var noFile);
+                Assert.Contains("/vmfs/volumes/datastore1/nosuch.zip was not found on the host", noFile.First().ToString());
+            }
+            finally
+            {
+                listener.Stop();
+                Directory.Delete(depot, true);
+            }
+        }
+
+        [Fact]
+        public void HostProfilesAreMadeAppliedCheckedExportedImportedAndRemoved()
+        {
+            using var host = TwoHosts("vc-hadm-4");
+            var file = Path.Combine(Path.GetTempPath(), "hadm-" + System.Guid.NewGuid().ToString("N") + ".prf");
+            try
+            {
+                host.Run("New-VMHostProfile -Name P1 -ReferenceHost h1 -Description first | Out-Null; New-VMHostProfile -Name P2 -ReferenceHost h2 | Out-Null");
+                Assert.Equal(new[] { "P1:changed" }, Strings(host.Run("Get-VMHostProfile P1 | Set-VMHostProfile -Description changed | ForEach-Object { $_.Name + ':' + $_.Description }")));
+                Assert.Equal(new[] { "P1", "P2" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name")));
+                host.Run("Get-VMHostProfile nosuch", out var notFound);
+                Assert.Contains("VMHostProfile with Name 'nosuch' was not found", notFound.First().ToString());
+
+                // h2 differs from the profile of h1 in one option; applying it needs the host-specific input.
+                host.Run("Set-VMHostAdvancedConfiguration -VMHost h2 -Name Mem.ShareScanTime -Value 30 -Confirm:$false -WarningAction SilentlyContinue | Out-Null");
+                host.Run("Apply-VMHostProfile -Entity h1,h2 -Profile P1 -AssociateOnly -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "h2:Mem.ShareScanTime" }, Strings(host.Run("Test-VMHostProfileCompliance -VMHost h1,h2 | ForEach-Object { $_.VMHost.Name + ':' + ($_.IncomplianceElementList | ForEach-Object PropertyName) }")));
+                Assert.Equal(new[] { "advancedOption.Misc.HostName.value:Required" }, Strings(host.Run("Get-VMHostProfileRequiredInput -VMHost h2 -Profile P1 | ForEach-Object { $_.Key + ':' + $_.Type }")));
+                host.Run("Set-VMHost h2 -State Maintenance -WarningAction SilentlyContinue | Out-Null");
+                host.Run("Apply-VMHostProfile -Entity h2 -Variable @{ 'advancedOption.Misc.HostName.value' = 'h2' } -Confirm:$false | Out-Null");
+                Assert.Empty(host.Run("Test-VMHostProfileCompliance -VMHost h1,h2"));
+
+                // Export and import keep the options; removing by entity detaches the host.
+                host.Run("Export-VMHostProfile -Profile P1 -FilePath '" + file + "' -Force | Out-Null");
+                Assert.Equal(new[] { "P3:imported" }, Strings(host.Run("Import-VMHostProfile -FilePath '" + file + "' -Name P3 -ReferenceHost h2 -Description imported | ForEach-Object { $_.Name + ':' + $_.Description }")));
+                host.Run("Remove-VMHostProfile -Profile P2 -Confirm:$false; Remove-VMHostProfile -Entity h2 -Confirm:$false");
+                Assert.Equal(new[] { "P1", "P3" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name")));
+                host.Run("Test-VMHostProfileCompliance -VMHost h2", out var detached);
+                Assert.Contains("Host 'h2' has no associated host profile", detached.First().ToString());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
