@@ -97,9 +97,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          get { return _state; }
          set
          {
-            // Disconnected cannot be requested through this cmdlet. The setter rejects it as soon
+            // NotResponding cannot be requested through this cmdlet. The setter rejects it as soon
             // as the value is bound.
-            if (value == VMHostState.Disconnected)
+            if (value == VMHostState.NotResponding)
             {
                throw new System.ArgumentException(ResourceHelper.ResourceService.GetString("Core_SetVMHost_State_WrongParamMessage"));
             }

@@ -348,7 +348,7 @@ namespace EvteTo.Vim.Server
          foreach (var moRef in list ?? new ManagedObjectReference[0])
          {
             var entity = (ManagedEntity)Get(moRef);
-            CheckChildType(folder, entity is ComputeResource ? "ComputeResource" : entity is VirtualApp ? "VirtualApp" : entity is Network ? "Network" : entity.MoRef.Type);
+            CheckChildType(folder, entity is ComputeResource || entity is HostSystem ? "ComputeResource" : entity is VirtualApp ? "VirtualApp" : entity is Network ? "Network" : entity.MoRef.Type);
             if (entity is Folder && (entity.MoRef.Equals(folder.MoRef) || Descendants(entity).Any(d => d.MoRef.Equals(folder.MoRef))))
             {
                throw Faults.Raise(new NotSupported(), "A folder cannot be moved into itself.");
@@ -358,6 +358,7 @@ namespace EvteTo.Vim.Server
             {
                // A host leaving a cluster becomes a standalone host in the folder.
                var host = (HostSystem)entity;
+               if (host.Runtime.InMaintenanceMode != true) throw Faults.Raise(new InvalidState(), "The host must be in maintenance mode to leave its cluster.");
                RemoveHostFrom((ComputeResource)Get(host.Parent), host);
                var cr = NewComputeResource(new ComputeResource(), folder, host.Name, "domain-s");
                AddHostTo(cr, host);

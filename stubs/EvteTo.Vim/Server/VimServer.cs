@@ -6,6 +6,7 @@
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
 //   holding one standalone host of that name.
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
+//   A host leaves a cluster (into another cluster or a folder) only in maintenance mode.
 // - Login: the user name must not be empty. A user the server does not know yet becomes known with the password it logs
 //   in with (or the one given when a host account of that name is created); a known user must give that same password.
 //   Anything else is an InvalidLogin fault. Each login makes a new session; its key comes back as the session cookie.

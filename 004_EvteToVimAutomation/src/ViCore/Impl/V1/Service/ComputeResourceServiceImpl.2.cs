@@ -47,7 +47,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // replaces the caller's object and throws if the host no longer exists.
             SyncVmHostWithServer(ref host);
 
-            if (host.State == VMHostState.Disconnected || host.State == VMHostState.NotResponding)
+            if (host.ConnectionState == VMHostState.Disconnected || host.ConnectionState == VMHostState.NotResponding)
             {
                 // Only a host that is Disconnected or NotResponding and is asked to become
                 // Connected takes this path. Here the state change runs first, so the swapfile,
@@ -128,7 +128,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // steps or a previous task may have changed it. A null requested state leaves the
             // host's state unchanged.
             SyncVmHostWithServer(ref host);
-            var currentState = host.State;
+            var currentState = host.ConnectionState;
             if (state != null)
             {
                 switch (state)
@@ -155,7 +155,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                 // after re-reading it is known whether an exit is needed to reach
                                 // Connected.
                                 SyncVmHostWithServer(ref host); 
-                                if (host.State == VMHostState.Maintenance)
+                                if (host.ConnectionState == VMHostState.Maintenance)
                                     VmHostExitMaintenanceMode(host);
                                 break;
                         }
@@ -202,7 +202,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                             // Re-read after the reconnect. If the host is already in maintenance,
                             // entering again is skipped.
                             SyncVmHostWithServer(ref host); 
-                            if (host.State != VMHostState.Maintenance)
+                            if (host.ConnectionState != VMHostState.Maintenance)
                                 VmHostEnterMaintenaceMode(host, evacuate);
                         }
                         break;
@@ -342,6 +342,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         /// <param name="vmHost">Vmhost which needs to be synced.</param>
         private void SyncVmHostWithServer(ref VMHostInterop vmHost)
         {
+            _client.MoCacheService.InvalidateCacheByType(typeof(VMHostInterop));
             vmHost = _client.MoService.GetMoById<VMHostInterop>(vmHost.Id);
 
             // Throw exception if host have been removed.

@@ -357,7 +357,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // moved host looked up by its unchanged id, so callers get the host rather than the
             // raw task result.
             return ClientSideTaskImpl.Run(null, addTask, null,
-               (newTask, vc) => _client.MoService.GetMoById<VMHostInterop>(((VIObject)hostToMove).Id));
+               (newTask, vc) =>
+               {
+                  _client.MoCacheService.InvalidateCacheByType(new Type[] { typeof(VMHostInterop) });
+                  return _client.MoService.GetMoById<VMHostInterop>(((VIObject)hostToMove).Id);
+               });
          }
          else if (destination is EvteTo.VimAutomation.ViCore.Types.V1.Inventory.Datacenter)
          {

@@ -1,0 +1,48 @@
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 10-13: hosts, their power, services, firewall, time, syslog and SNMP against the in-process Vim stand-in.</summary>
+    public class HostTests
+    {
+        private static ModuleHost TwoHosts(string server)
+        {
+            var host = new ModuleHost();
+            host.Run("Connect-VIServer " + server + " -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion); $cl = New-Cluster CL1 -Location $dc");
+            host.Run("Add-VMHost host1 -Location $dc -User root -Password x -Force | Out-Null; Add-VMHost host2 -Location $cl -User root -Password x -Force | Out-Null");
+            return host;
+        }
+
+        private static string[] Strings(System.Collections.ObjectModel.Collection<System.Management.Automation.PSObject> output)
+        {
+            return output.Select(o => o.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void HostsAreAddedSetToEachStateMovedAndRemoved()
+        {
+            using var host = TwoHosts("vc-host-1");
+            Assert.Equal(new[] { "host1:True", "host2:False" }, Strings(host.Run("Get-VMHost | Sort-Object Name | ForEach-Object { $_.Name + ':' + $_.IsStandalone }")));
+
+            // No obsolete-property warning: the user never read State.
+            var output = host.Run("Set-VMHost host1,host2 -State Maintenance 3>&1 | ForEach-Object { \"$_\" }");
+            Assert.Equal(new[] { "host1", "host2" }, Strings(output));
+            host.Run("Set-VMHost host1,host2 -State Disconnected | Out-Null");
+            Assert.Equal(new[] { "Disconnected", "Disconnected" }, Strings(host.Run("Get-VMHost | ForEach-Object { \"$($_.ConnectionState)\" }")));
+            host.Run("Set-VMHost host1,host2 -State Maintenance | Out-Null");
+            Assert.Equal(new[] { "Maintenance", "Maintenance" }, Strings(host.Run("Get-VMHost | ForEach-Object { \"$($_.ConnectionState)\" }")));
+
+            Assert.Equal("CL1", host.Run("(Move-VMHost host1 -Destination CL1).Parent.Name").Single().ToString());
+            host.Run("Move-VMHost host2 -Destination DC1 | Out-Null");
+            Assert.Equal(new[] { "host1:CL1", "host2:host" }, Strings(host.Run("Get-VMHost | Sort-Object Name | ForEach-Object { $_.Name + ':' + $_.Parent.Name }")));
+
+            host.Run("Remove-VMHost host1 -Confirm:$false");
+            Assert.Equal(new[] { "host2" }, Strings(host.Run("Get-VMHost | ForEach-Object Name")));
+            host.Run("Get-VMHost nosuch", out var notFound);
+            Assert.Contains("VMHost with Name 'nosuch' was not found", notFound.First().ToString());
+            host.Run("Add-VMHost host2 -Location DC1 -User root -Password x -Force", out var duplicate);
+            Assert.Contains("'host2' is already managed", duplicate.First().ToString());
+        }
+    }
+}
