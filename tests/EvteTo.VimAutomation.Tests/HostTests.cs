@@ -44,5 +44,25 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Add-VMHost host2 -Location DC1 -User root -Password x -Force", out var duplicate);
             Assert.Contains("'host2' is already managed", duplicate.First().ToString());
         }
+
+        [Fact]
+        public void HostsGoToStandbyStartRestartAndShutDown()
+        {
+            using var host = TwoHosts("vc-host-2");
+            const string power = "Get-VMHost | Sort-Object Name | ForEach-Object { \"$($_.ConnectionState)/$($_.PowerState)\" }";
+            host.Run("Suspend-VMHost host1,host2 -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "Connected/StandBy", "Connected/StandBy" }, Strings(host.Run(power)));
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Strings(host.Run("Start-VMHost host1,host2 -Confirm:$false | ForEach-Object { \"$($_.PowerState)\" }")));
+
+            host.Run("Restart-VMHost host1,host2 -Confirm:$false", out var noForce);
+            Assert.Equal(2, noForce.Length);
+            Assert.Contains("not in maintenance mode. Use Force", noForce[0].ToString());
+            host.Run("Set-VMHost host1,host2 -State Maintenance | Out-Null; Restart-VMHost host1,host2 -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "Maintenance/PoweredOn", "Maintenance/PoweredOn" }, Strings(host.Run(power)));
+            host.Run("Stop-VMHost host1,host2 -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "NotResponding/PoweredOff", "NotResponding/PoweredOff" }, Strings(host.Run(power)));
+            host.Run("Start-VMHost host1 -Confirm:$false", out var notInStandby);
+            Assert.Contains("The host is not in standby", notInStandby.Single().ToString());
+        }
     }
 }

@@ -378,6 +378,7 @@ namespace EvteTo.Vim.Server
 
       internal void HostSystem_PowerDownHostToStandBy(HostSystem host, int timeoutSec, bool? evacuatePoweredOffVms)
       {
+         if (!Equals(Val(host.Runtime, "powerState"), HostSystemPowerState.poweredOn)) throw Faults.Raise(new InvalidState(), "The host is not powered on.");
          if (PoweredOnVms(host).Any()) throw Faults.Raise(new InvalidState(), "The host has powered on virtual machines.");
          Set(host.Runtime, "powerState", HostSystemPowerState.standBy);
          HostRuntimeChanged(host);

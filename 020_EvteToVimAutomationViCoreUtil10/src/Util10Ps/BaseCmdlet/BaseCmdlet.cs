@@ -245,6 +245,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             }
             else
             {
+               // The results are converted as the tasks end: the objects they change are read afresh.
+               InvalidateAffectedObjects(client);
                CoreServiceFactory.CoreService.TaskService.WaitForTask(taskList,
                   (task, result, writeResultToScreen) => TaskProgress(task, result, writeResultToScreen, connectionId, client));
             }

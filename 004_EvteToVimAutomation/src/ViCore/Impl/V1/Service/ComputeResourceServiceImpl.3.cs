@@ -79,9 +79,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          //Attempt to sync the host object with the backend server
          SyncVmHostWithServer(ref host);
-         // A Connected host may be restarted only when force is set. A NotResponding host passes
+         // A Connected host may be restarted only when force is set. A host in maintenance passes
          // without force, and every other state is rejected along with its current state.
-         if (host.State == VMHostState.Connected)
+         if (host.ConnectionState == VMHostState.Connected)
          {
             if (!force)
             {
@@ -90,12 +90,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   typeof(Sdk.Types.V1.ErrorHandling.VimException.ViError), ResourceHelper.ResourceService, _client.ConnectionId);
             }
          }
-         //NotResponding
-         else if (host.State != VMHostState.NotResponding)
+         //Maintenance
+         else if (host.ConnectionState != VMHostState.Maintenance)
          {
             throw ExceptionHelper.CreateClientSideException("Client20_ComputeResourceServiceImpl_RestartVmHost_InvalidState",
                ErrorCategory.InvalidArgument, null, null,
-               typeof(Sdk.Types.V1.ErrorHandling.VimException.ViError), ResourceHelper.ResourceService, _client.ConnectionId, host.State);
+               typeof(Sdk.Types.V1.ErrorHandling.VimException.ViError), ResourceHelper.ResourceService, _client.ConnectionId, host.ConnectionState);
          }
 
 
@@ -103,10 +103,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var hostMo = new HostSystem(vimClient, InteropHelper.ConvertToMoRef(((VIObject)host).Id));
          TaskInterop rebootTask;
 
-         // Evacuation goes through maintenance mode only when the host is Connected. A
-         // NotResponding host goes straight to a server-side reboot task, with the evacuate flag
-         // ignored.
-         if (evacuate && host.State == VMHostState.Connected)
+         // Evacuation goes through maintenance mode only when the host is Connected. A host in
+         // maintenance goes straight to a server-side reboot task, with the evacuate flag ignored.
+         if (evacuate && host.ConnectionState == VMHostState.Connected)
          {
             // Validate that the VMHost will properly enter maintenance mode.
             // If the evacuate flag is false, then the validation will be skipped.
@@ -170,9 +169,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          //Attempt to sync the host object with the backend server
          SyncVmHostWithServer(ref host);
-         // The same state rule applies as for restart: a Connected host needs force, a
-         // NotResponding host is accepted as it is, and any other state throws.
-         if (host.State == VMHostState.Connected)
+         // The same state rule applies as for restart: a Connected host needs force, a host in
+         // maintenance is accepted as it is, and any other state throws.
+         if (host.ConnectionState == VMHostState.Connected)
          {
             if (!force)
             {
@@ -181,12 +180,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   typeof(Sdk.Types.V1.ErrorHandling.VimException.ViError), ResourceHelper.ResourceService, _client.ConnectionId);
             }
          }
-         //NotResponding
-         else if (host.State != VMHostState.NotResponding)
+         //Maintenance
+         else if (host.ConnectionState != VMHostState.Maintenance)
          {
             throw ExceptionHelper.CreateClientSideException("Client20_ComputeResourceServiceImpl_ShutdownVmHost_InvalidState",
                ErrorCategory.InvalidArgument, host, null,
-               typeof(Sdk.Types.V1.ErrorHandling.VimException.ViError), ResourceHelper.ResourceService, _client.ConnectionId, host.State);
+               typeof(Sdk.Types.V1.ErrorHandling.VimException.ViError), ResourceHelper.ResourceService, _client.ConnectionId, host.ConnectionState);
          }
 
          var hostMo = new HostSystem(_client.ConnectivityService.ViNetClient, InteropHelper.ConvertToMoRef(((VIObject)host).Id));
