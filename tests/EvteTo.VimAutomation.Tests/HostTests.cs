@@ -64,5 +64,26 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Start-VMHost host1 -Confirm:$false", out var notInStandby);
             Assert.Contains("The host is not in standby", notInStandby.Single().ToString());
         }
+
+        [Fact]
+        public void HostServicesAndFirewallAreSetStartedAndStopped()
+        {
+            using var host = TwoHosts("vc-host-3");
+            const string ssh = "Get-VMHostService -VMHost host1,host2 | Where-Object Key -eq TSM-SSH";
+            host.Run(ssh + " | Set-VMHostService -Policy On | Out-Null");
+            Assert.Equal(new[] { "on:True", "on:True" }, Strings(host.Run(ssh + " | Start-VMHostService -Confirm:$false | ForEach-Object { $_.Policy + ':' + $_.Running }")));
+            Assert.Equal(new[] { "True", "True" }, Strings(host.Run(ssh + " | Restart-VMHostService -Confirm:$false | ForEach-Object { \"$($_.Running)\" }")));
+            host.Run(ssh + " | Stop-VMHostService -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "False", "False" }, Strings(host.Run(ssh + " | ForEach-Object { \"$($_.Running)\" }")));
+            host.Run(ssh + " | Stop-VMHostService -Confirm:$false", out var notRunning);
+            Assert.Contains("The service TSM-SSH is not running", notRunning.First().ToString());
+
+            host.Run("Get-VMHostFirewallDefaultPolicy -VMHost host1,host2 | Set-VMHostFirewallDefaultPolicy -AllowIncoming $true | Out-Null");
+            Assert.Equal(new[] { "True:False", "True:False" }, Strings(host.Run("Get-VMHostFirewallDefaultPolicy -VMHost host1,host2 | ForEach-Object { \"$($_.IncomingEnabled):$($_.OutgoingEnabled)\" }")));
+            host.Run("Get-VMHostFirewallException -VMHost host1,host2 -Name 'SSH Server' | Set-VMHostFirewallException -Enabled $true | Out-Null");
+            Assert.Equal(new[] { "SSH Server:False", "SSH Server:False" }, Strings(host.Run("Get-VMHostFirewallException -VMHost host1,host2 -Port 22 -Enabled $true | ForEach-Object { $_.Name + ':' + $_.ServiceRunning }")));
+            host.Run("Get-VMHostFirewallException -VMHost host1 -Name 'vCenter heartbeats' | Set-VMHostFirewallException -Enabled $false", out var required);
+            Assert.Contains("is required", required.Single().ToString());
+        }
     }
 }

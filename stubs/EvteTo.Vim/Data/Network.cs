@@ -97,6 +97,7 @@ namespace EvteTo.Vim
       public bool Enabled { get; set; }
       public string Key { get; set; }
       public string Label { get; set; }
+      public bool? Required { get; set; }
       public HostFirewallRule[] Rule { get; set; }
       public string Service { get; set; }
    }

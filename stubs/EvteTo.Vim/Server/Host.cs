@@ -217,12 +217,12 @@ namespace EvteTo.Vim.Server
          var services = new[] { "DCUI:Direct Console UI:true", "TSM:ESXi Shell:false", "TSM-SSH:SSH:false", "ntpd:NTP Daemon:false", "vpxa:vpxa:true" }.Select(s =>
          {
             var p = s.Split(':');
-            return Make<HostService>("key", p[0], "label", p[1], "required", p[0] == "vpxa", "uninstallable", false, "running", p[2] == "true", "policy", p[2] == "true" ? "on" : "off", "ruleset", new string[0]);
+            return Make<HostService>("key", p[0], "label", p[1], "required", p[0] == "vpxa", "uninstallable", false, "running", p[2] == "true", "policy", p[2] == "true" ? "on" : "off", "ruleset", p[0] == "TSM-SSH" ? new[] { "sshServer" } : p[0] == "ntpd" ? new[] { "ntpClient" } : new string[0]);
          }).ToArray();
          var rulesets = new[] { "sshServer:SSH Server:false:inbound:22", "sshClient:SSH Client:false:outbound:22", "ntpClient:NTP Client:false:outbound:123", "vpxHeartbeats:vCenter heartbeats:true:outbound:902", "webAccess:Web Access:true:inbound:80" }.Select(s =>
          {
             var p = s.Split(':');
-            return Make<HostFirewallRuleset>("key", p[0], "label", p[1], "required", p[2] == "true", "enabled", p[2] == "true" || p[0] == "webAccess",
+            return Make<HostFirewallRuleset>("key", p[0], "label", p[1], "required", p[2] == "true", "enabled", p[2] == "true" || p[0] == "webAccess", "service", p[0] == "sshServer" ? "TSM-SSH" : p[0] == "ntpClient" ? "ntpd" : null,
                "rule", new[] { Make<HostFirewallRule>("port", int.Parse(p[4]), "direction", p[3] == "inbound" ? HostFirewallRuleDirection.inbound : HostFirewallRuleDirection.outbound, "protocol", p[0] == "ntpClient" ? "udp" : "tcp") });
          }).ToArray();
          var firewall = Make<HostFirewallInfo>("defaultPolicy", Make<HostFirewallDefaultPolicy>("incomingBlocked", true, "outgoingBlocked", true), "ruleset", rulesets);
