@@ -85,5 +85,31 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHostFirewallException -VMHost host1 -Name 'vCenter heartbeats' | Set-VMHostFirewallException -Enabled $false", out var required);
             Assert.Contains("is required", required.Single().ToString());
         }
+
+        [Fact]
+        public void HostTimeNtpSyslogAndSnmpAreSet()
+        {
+            using var host = TwoHosts("vc-host-4");
+            host.Run("Add-VMHostNtpServer -VMHost host1,host2 -NtpServer ntp1.example,ntp2.example -Confirm:$false | Out-Null; Remove-VMHostNtpServer -VMHost host1,host2 -NtpServer ntp1.example -Confirm:$false");
+            Assert.Equal(new[] { "ntp2.example", "ntp2.example" }, Strings(host.Run("Get-VMHostNtpServer -VMHost host1,host2")));
+            host.Run("Remove-VMHostNtpServer -VMHost host1 -NtpServer nosuch -Confirm:$false", out var noNtp);
+            Assert.Contains("NTP server 'nosuch' does not exist on host 'host1'", noNtp.Single().ToString());
+
+            host.Run("foreach ($h in 'host1','host2') { Set-VMHost -VMHost $h -TimeZone (Get-VMHostAvailableTimeZone -VMHost $h -Name Europe/Berlin) | Out-Null }");
+            Assert.Equal(new[] { "Europe/Berlin", "Europe/Berlin" }, Strings(host.Run("Get-VMHost | ForEach-Object { $_.TimeZone.Name }")));
+
+            host.Run("Set-VMHostSysLogServer -VMHost host1,host2 -SysLogServer syslog.example -SysLogServerPort 514 | Out-Null; Set-VMHostSysLogServer -VMHost host2 -SysLogServer $null | Out-Null");
+            Assert.Equal(new[] { "syslog.example:514" }, Strings(host.Run("Get-VMHostSysLogServer -VMHost host1,host2 | Where-Object { $_ } | ForEach-Object { $_.Host + ':' + $_.Port }")));
+
+            // SNMP: the host of each direct host connection.
+            host.Run("Connect-VIServer esx-host-4a -User root -Password p | Out-Null; Connect-VIServer esx-host-4b -User root -Password p | Out-Null");
+            const string snmp = "Get-VMHostSnmp -Server esx-host-4a,esx-host-4b";
+            host.Run(snmp + " | Set-VMHostSnmp -Enabled:$true -ReadOnlyCommunity public | Out-Null");
+            host.Run(snmp + " | Test-VMHostSnmp", out var noTargets);
+            Assert.Contains("The SNMP agent has no trap targets", noTargets.First().ToString());
+            host.Run(snmp + " | Set-VMHostSnmp -TargetHost trap.example -TargetPort 162 -TargetCommunity public -AddTarget | Test-VMHostSnmp | Out-Null");
+            Assert.Equal(new[] { "esx-host-4a:True:public:trap.example", "esx-host-4b:True:public:trap.example" },
+                Strings(host.Run(snmp + " | Sort-Object { $_.VMHost.Name } | ForEach-Object { \"$($_.VMHost.Name):$($_.Enabled):$($_.ReadOnlyCommunities):$($_.TrapTargets[0].HostName)\" }")));
+        }
     }
 }

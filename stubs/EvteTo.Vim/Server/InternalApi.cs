@@ -79,12 +79,12 @@ namespace EvteTo.Vim.Server
                   return new object[] { To51(new ManagedObjectReference("ReflectManagedMethodExecuter", "mme-" + HostOfCli(args[0], "").MoRef.Value)) };
                case "DynamicTypeMgrQueryMoInstances":
                   HostOfCli(args[0], "dtm-");
-                  return new object[] { s_cli.Select(c => new I51.DynamicTypeMgrMoInstance { id = c.Id, moType = c.Type }).ToArray() };
+                  return new object[] { s_cli.GroupBy(c => c.Id).Select(g => new I51.DynamicTypeMgrMoInstance { id = g.Key, moType = g.First().Type }).ToArray() };
                case "DynamicTypeMgrQueryTypeInfo":
                   HostOfCli(args[0], "dtm-");
                   return new object[] { CliTypeInfo(((I51.DynamicTypeMgrTypeFilterSpec)args[1] ?? new I51.DynamicTypeMgrTypeFilterSpec()).typeSubstr) };
                case "ExecuteSoap":
-                  return new object[] { ExecuteCli(HostOfCli(args[0], "mme-"), (string)args[1], (string)args[3]) };
+                  return new object[] { ExecuteCli(HostOfCli(args[0], "mme-"), (string)args[1], (string)args[3], args.Length > 4 ? args[4] as Array : null) };
             }
             throw Faults.Raise(new NotSupported(), "The operation " + operation + " is not supported by this server.");
          }
@@ -128,18 +128,20 @@ namespace EvteTo.Vim.Server
 
       // ---- esxcli: a dynamic type manager and a method executer per host ----
 
-      /// <summary>One esxcli command: its managed type and method, and the data type of what it returns (fields "Name" or "Name[]" for lists of strings).</summary>
+      /// <summary>One esxcli command: its managed type and method, and the data type of what it returns (fields "Name" or "Name[]" for lists of strings;
+      /// no fields: a plain value); a command with parameters (string) runs Call with the arguments given.</summary>
       private sealed class CliCommand
       {
          public string Type, Method, Result;
          public bool Many;
-         public string[] Fields;
+         public string[] Fields, Params;
          public Func<VimServer, HostSystem, IEnumerable<object[]>> Rows;
+         public Func<VimServer, HostSystem, IDictionary<string, string>, IEnumerable<object[]>> Call;
          public string Id { get { return "ha-cli-handler-" + Type.Substring("vim.EsxCLI.".Length).Replace('.', '-'); } }
          public string Wsdl(string name) { return char.ToUpperInvariant(name[0]) + name.Substring(1).Replace(".", string.Empty); }
       }
 
-      private static readonly CliCommand[] s_cli =
+      private static readonly CliCommand[] s_cli = new[]
       {
          new CliCommand { Type = "vim.EsxCLI.network.nic", Method = "list", Many = true, Result = "vim.EsxCLI.network.nic.list.Nic",
             Fields = new[] { "Name", "Link", "Speed", "Duplex", "MACAddress", "MTU" }, Rows = (s, h) => s.CliNics(h) },
@@ -151,7 +153,7 @@ namespace EvteTo.Vim.Server
             Fields = new[] { "HostName", "DomainName", "FullyQualifiedDomainName" }, Rows = (s, h) => s.CliHostName(h) },
          new CliCommand { Type = "vim.EsxCLI.system.version", Method = "get", Result = "vim.EsxCLI.system.version.get.Version",
             Fields = new[] { "Product", "Version", "Build" }, Rows = (s, h) => new[] { new[] { Val(h, "config.product.name"), Val(h, "config.product.version"), Val(h, "config.product.build") } } },
-      };
+      }.Concat(HostConfigCli()).ToArray();
 
       /// <summary>The host of a host reference, or of a "dtm-"/"mme-" reference made for it.</summary>
       private HostSystem HostOfCli(object moRef, string prefix)
@@ -168,13 +170,14 @@ namespace EvteTo.Vim.Server
          var commands = s_cli.Where(c => string.IsNullOrEmpty(typeSubstr) || c.Type.Contains(typeSubstr) || c.Result.Contains(typeSubstr)).ToList();
          return new I51.DynamicTypeMgrAllTypeInfo
          {
-            managedTypeInfo = commands.Where(c => string.IsNullOrEmpty(typeSubstr) || c.Type.Contains(typeSubstr)).Select(c => new I51.DynamicTypeMgrManagedTypeInfo
+            managedTypeInfo = commands.Where(c => string.IsNullOrEmpty(typeSubstr) || c.Type.Contains(typeSubstr)).GroupBy(c => c.Type).Select(g => new I51.DynamicTypeMgrManagedTypeInfo
             {
-               name = c.Type, wsdlName = c.Wsdl(c.Type), version = "vim25/5.0",
-               method = new[] { new I51.DynamicTypeMgrMethodTypeInfo { name = c.Method, wsdlName = c.Wsdl(c.Type) + char.ToUpperInvariant(c.Method[0]) + c.Method.Substring(1), version = "vim25/5.0",
-                  returnTypeInfo = new I51.DynamicTypeMgrParamTypeInfo { name = "result", type = c.Result + (c.Many ? "[]" : string.Empty), version = "vim25/5.0" } } }
+               name = g.Key, wsdlName = g.First().Wsdl(g.Key), version = "vim25/5.0",
+               method = g.Select(c => new I51.DynamicTypeMgrMethodTypeInfo { name = c.Method, wsdlName = c.Wsdl(c.Type) + char.ToUpperInvariant(c.Method[0]) + c.Method.Substring(1), version = "vim25/5.0",
+                  paramTypeInfo = c.Params == null ? null : c.Params.Select(p => new I51.DynamicTypeMgrParamTypeInfo { name = p, type = "string", version = "vim25/5.0" }).ToArray(),
+                  returnTypeInfo = new I51.DynamicTypeMgrParamTypeInfo { name = "result", type = c.Result + (c.Many ? "[]" : string.Empty), version = "vim25/5.0" } }).ToArray()
             }).ToArray(),
-            dataTypeInfo = commands.Where(c => string.IsNullOrEmpty(typeSubstr) || c.Result.Contains(typeSubstr)).Select(c => new I51.DynamicTypeMgrDataTypeInfo
+            dataTypeInfo = commands.Where(c => c.Fields != null && (string.IsNullOrEmpty(typeSubstr) || c.Result.Contains(typeSubstr))).Select(c => new I51.DynamicTypeMgrDataTypeInfo
             {
                name = c.Result, wsdlName = c.Wsdl(c.Result), version = "vim25/5.0",
                property = c.Fields.Select(f => new I51.DynamicTypeMgrPropertyTypeInfo { name = f.TrimEnd('[', ']'), type = f.EndsWith("[]") ? "string[]" : "string", version = "vim25/5.0" }).ToArray()
@@ -183,13 +186,15 @@ namespace EvteTo.Vim.Server
       }
 
       /// <summary>Runs "type.method" on the host; the response holds one DataObject element per row (lists) or the obj element (single results).</summary>
-      private I51.ReflectManagedMethodExecuterSoapResult ExecuteCli(HostSystem host, string moid, string method)
+      private I51.ReflectManagedMethodExecuterSoapResult ExecuteCli(HostSystem host, string moid, string method, Array arguments)
       {
          var command = s_cli.FirstOrDefault(c => c.Id == moid && c.Type + "." + c.Method == method);
          if (command == null) throw Faults.Raise(new NotSupported(), "The esxcli method " + method + " of " + moid + " is not known.");
          var xml = new StringBuilder("<obj xmlns=\"urn:vim25\">");
-         foreach (var row in command.Rows(this, host))
+         var given = (arguments ?? new object[0]).Cast<object>().ToDictionary(a => (string)Val(a, "name"), a => CliArgument((string)Val(a, "val")));
+         foreach (var row in command.Call != null ? command.Call(this, host, given) : command.Rows(this, host))
          {
+            if (command.Fields == null) { xml.Append(System.Security.SecurityElement.Escape(Convert.ToString(row[0], CultureInfo.InvariantCulture))); continue; }
             if (command.Many) xml.Append("<DataObject>");
             for (int i = 0; i < command.Fields.Length; i++)
             {

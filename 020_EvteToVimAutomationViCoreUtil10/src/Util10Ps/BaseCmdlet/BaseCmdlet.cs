@@ -98,6 +98,23 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          base.ProcessRecordErrorHandled();
       }
 
+      /// <summary>
+      /// A host the cmdlet takes from its context (a VmHostContextParameter property that is no
+      /// parameter) and that holds none is, on a direct host connection, the host of that connection.
+      /// </summary>
+      protected override void BeforeDoWork(VIConnection connection, List<SdkVIObjectCoreInterop> moList)
+      {
+         base.BeforeDoWork(connection, moList);
+         VIAutomation client = GetClient(connection);
+         EvteTo.VimAutomation.ViCore.Types.V1.VIServer server = connection as EvteTo.VimAutomation.ViCore.Types.V1.VIServer;
+         if (moList != null && moList.Count == 0 && client != null && server != null && server.ProductLine == "embeddedEsx" &&
+             GetType().GetProperties().Any(p => p.IsDefined(typeof(VmHostContextParameterAttribute), true) &&
+                                                !p.IsDefined(typeof(ParameterAttribute), true) && p.GetValue(this, null) == null))
+         {
+            moList.AddRange(client.InventoryService.GetVMHost());
+         }
+      }
+
       protected override List<SdkTaskInterop> DoWork(VIConnection connection, List<SdkVIObjectCoreInterop> moList)
       {
          VIAutomation client = GetClient(connection);

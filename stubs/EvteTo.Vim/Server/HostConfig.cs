@@ -1,0 +1,61 @@
+// Stand-in for the Vim server (in-process): the host's syslog server as esxcli (system.syslog.config) reads and sets it,
+// kept in the host's advanced option Syslog.global.logHost; written from the callers in this project.
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+
+namespace EvteTo.Vim.Server
+{
+   internal sealed partial class VimServer
+   {
+      private const string SyslogLogHostOption = "Syslog.global.logHost";
+
+      /// <summary>The esxcli commands of the host configuration: get and set of the syslog configuration.</summary>
+      private static CliCommand[] HostConfigCli()
+      {
+         return new[]
+         {
+            new CliCommand { Type = "vim.EsxCLI.system.syslog.config", Method = "get", Result = "vim.EsxCLI.system.syslog.config.get.Config",
+               Fields = new[] { "RemoteHost" }, Call = (s, h, a) => new[] { new object[] { s.LogHost(h) } } },
+            new CliCommand { Type = "vim.EsxCLI.system.syslog.config", Method = "set", Result = "boolean",
+               Params = new[] { "loghost", "reset" }, Call = (s, h, a) => new[] { new object[] { s.SetLogHost(h, a) } } },
+         };
+      }
+
+      /// <summary>The text of an esxcli argument as sent ("&lt;name xmlns=...&gt;value&lt;/name&gt;", repeated for lists).</summary>
+      private static string CliArgument(string val)
+      {
+         if (string.IsNullOrEmpty(val)) return string.Empty;
+         var doc = new XmlDocument { XmlResolver = null };
+         doc.LoadXml("<a>" + val + "</a>");
+         return doc.DocumentElement.InnerText;
+      }
+
+      private OptionManager AdvancedOptions(HostSystem host) { return (OptionManager)Get(host.ConfigManager.AdvancedOption); }
+
+      /// <summary>The remote log host ("host:port"), "&lt;none&gt;" when none is set.</summary>
+      private string LogHost(HostSystem host)
+      {
+         var option = (AdvancedOptions(host).Setting ?? new OptionValue[0]).FirstOrDefault(o => o.Key == SyslogLogHostOption);
+         var value = option == null ? null : option.Value as string;
+         return string.IsNullOrEmpty(value) ? "<none>" : value;
+      }
+
+      /// <summary>Sets the remote log host (loghost) or resets it to none (reset=loghost); other settings are not kept.</summary>
+      private bool SetLogHost(HostSystem host, IDictionary<string, string> arguments)
+      {
+         string value;
+         if (arguments.TryGetValue("reset", out value))
+         {
+            if (value != "loghost") throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "reset"), "The syslog setting " + value + " cannot be reset.");
+            value = string.Empty;
+         }
+         else if (!arguments.TryGetValue("loghost", out value))
+         {
+            throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "loghost"), "No syslog setting given.");
+         }
+         OptionManager_UpdateOptions(AdvancedOptions(host), new[] { new OptionValue { Key = SyslogLogHostOption, Value = value } });
+         return true;
+      }
+   }
+}
