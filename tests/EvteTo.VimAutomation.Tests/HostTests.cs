@@ -95,8 +95,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Remove-VMHostNtpServer -VMHost host1 -NtpServer nosuch -Confirm:$false", out var noNtp);
             Assert.Contains("NTP server 'nosuch' does not exist on host 'host1'", noNtp.Single().ToString());
 
-            host.Run("foreach ($h in 'host1','host2') { Set-VMHost -VMHost $h -TimeZone (Get-VMHostAvailableTimeZone -VMHost $h -Name Europe/Berlin) | Out-Null }");
-            Assert.Equal(new[] { "Europe/Berlin", "Europe/Berlin" }, Strings(host.Run("Get-VMHost | ForEach-Object { $_.TimeZone.Name }")));
+            host.Run("Set-VMHost -VMHost host1 -TimeZone Europe/Berlin | Out-Null; Set-VMHost -VMHost host2 -TimeZone (Get-VMHostAvailableTimeZone -VMHost host2 -Name Asia/*) | Out-Null");
+            Assert.Equal(new[] { "Europe/Berlin", "Asia/Tokyo" }, Strings(host.Run("Get-VMHost | Sort-Object Name | ForEach-Object { $_.TimeZone.Name }")));
+            host.Run("Set-VMHost -VMHost host1 -TimeZone nosuch", out var noZone);
+            Assert.Contains("Could not find VMHostTimeZone with name 'nosuch'", noZone.First().ToString());
 
             host.Run("Set-VMHostSysLogServer -VMHost host1,host2 -SysLogServer syslog.example -SysLogServerPort 514 | Out-Null; Set-VMHostSysLogServer -VMHost host2 -SysLogServer $null | Out-Null");
             Assert.Equal(new[] { "syslog.example:514" }, Strings(host.Run("Get-VMHostSysLogServer -VMHost host1,host2 | Where-Object { $_ } | ForEach-Object { $_.Host + ':' + $_.Port }")));

@@ -55,7 +55,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host
    {
    }
 
-   public interface VMHostTimeZoneInterop : VMHostTimeZone, VIObjectCoreInterop
+   public interface VMHostTimeZoneInterop : VMHostTimeZone, NamedObjectInterop
    {
    }
 }

@@ -51,3 +51,28 @@ namespace EvteTo.VimAutomation.ViCore.Util10.Surrogate.DefaultValue
       public void UnlockUpdates() { }
    }
 }
+
+namespace EvteTo.VimAutomation.ViCore.Util10.Surrogate.DefaultValue
+{
+   using EvteTo.VimAutomation.ViCore.Types.V1.Host;
+   using EvteTo.VimAutomation.ViCore.Types.V1.Inventory;
+
+   /// <summary>
+   /// The name of a time zone given for a VMHostTimeZone parameter; only the name is known.
+   /// </summary>
+   public class StringWrapperVMHostTimeZone : StringWrapperImpl, VMHostTimeZone
+   {
+      public StringWrapperVMHostTimeZone(string name)
+         : base(name)
+      {
+      }
+
+      public string Name { get { return String; } }
+      public string Uid { get { return null; } }
+      public string VMHostId { get { return null; } }
+      public VMHost VMHost { get { return null; } }
+      public string Description { get { return null; } }
+      public int GmtOffset { get { return 0; } }
+      public string Key { get { return null; } }
+   }
+}
