@@ -113,5 +113,19 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "esx-host-4a:True:public:trap.example", "esx-host-4b:True:public:trap.example" },
                 Strings(host.Run(snmp + " | Sort-Object { $_.VMHost.Name } | ForEach-Object { \"$($_.VMHost.Name):$($_.Enabled):$($_.ReadOnlyCommunities):$($_.TrapTargets[0].HostName)\" }")));
         }
+
+        [Fact]
+        public void MaintenanceMovesPoweredOnVmsOnlyInAFullyAutomatedCluster()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-host-5 -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("$cl = New-Cluster CL1 -Location $dc -DrsEnabled -DrsAutomationLevel FullyAutomated; Add-VMHost host1 -Location $cl -User root -Password x -Force | Out-Null; Add-VMHost host2 -Location $cl -User root -Password x -Force | Out-Null");
+            host.Run("Add-VMHost host3 -Location $dc -User root -Password x -Force | Out-Null; New-VM -Name vm1 -VMHost host1 | Start-VM | Out-Null; New-VM -Name vm3 -VMHost host3 | Start-VM | Out-Null");
+
+            host.Run("Set-VMHost host1 -State Maintenance -Evacuate | Out-Null");
+            Assert.Equal("host2", host.Run("(Get-VM vm1).VMHost.Name").Single().ToString());
+            host.Run("Set-VMHost host3 -State Maintenance", out var poweredOn);
+            Assert.Contains("Host 'host3' has powered-on VMs", poweredOn.Single().ToString());
+        }
     }
 }

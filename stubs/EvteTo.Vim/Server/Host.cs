@@ -364,7 +364,7 @@ namespace EvteTo.Vim.Server
       internal void HostSystem_EnterMaintenanceMode(HostSystem host, int timeout, bool? evacuatePoweredOffVms)
       {
          if (host.Runtime.InMaintenanceMode == true) throw Faults.Raise(new InvalidState(), "The host is already in maintenance mode.");
-         if (PoweredOnVms(host).Any()) throw Faults.Raise(new InvalidState(), "The host has powered on virtual machines.");
+         Evacuate(host, evacuatePoweredOffVms == true);
          host.Runtime.InMaintenanceMode = true;
          HostRuntimeChanged(host);
       }
@@ -379,7 +379,7 @@ namespace EvteTo.Vim.Server
       internal void HostSystem_PowerDownHostToStandBy(HostSystem host, int timeoutSec, bool? evacuatePoweredOffVms)
       {
          if (!Equals(Val(host.Runtime, "powerState"), HostSystemPowerState.poweredOn)) throw Faults.Raise(new InvalidState(), "The host is not powered on.");
-         if (PoweredOnVms(host).Any()) throw Faults.Raise(new InvalidState(), "The host has powered on virtual machines.");
+         Evacuate(host, evacuatePoweredOffVms == true);
          Set(host.Runtime, "powerState", HostSystemPowerState.standBy);
          HostRuntimeChanged(host);
       }

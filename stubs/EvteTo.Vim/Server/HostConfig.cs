@@ -1,5 +1,6 @@
 // Stand-in for the Vim server (in-process): the host's syslog server as esxcli (system.syslog.config) reads and sets it,
-// kept in the host's advanced option Syslog.global.logHost; written from the callers in this project.
+// kept in the host's advanced option Syslog.global.logHost; a host's VMs leaving it for maintenance or standby; written from
+// the callers in this project.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -9,6 +10,27 @@ namespace EvteTo.Vim.Server
    internal sealed partial class VimServer
    {
       private const string SyslogLogHostOption = "Syslog.global.logHost";
+
+      /// <summary>
+      /// Before a host enters maintenance mode or standby: in a cluster whose DRS is on and fully automated its powered-on VMs
+      /// (and with evacuatePoweredOff its other VMs) move to another host of the cluster that is connected, powered on and not
+      /// in maintenance; elsewhere, or with no such host, powered-on VMs keep the host from going.
+      /// </summary>
+      private void Evacuate(HostSystem host, bool evacuatePoweredOff)
+      {
+         var vms = (host.Vm ?? new ManagedObjectReference[0]).Where(Exists).Select(r => (VirtualMachine)Get(r)).Where(v => evacuatePoweredOff || v.Runtime.PowerState != VirtualMachinePowerState.poweredOff).ToList();
+         if (vms.Count == 0) return;
+         var cluster = host.Parent != null && Exists(host.Parent) ? Get(host.Parent) as ClusterComputeResource : null;
+         var automated = cluster != null && Equals(Val(cluster.ConfigurationEx, "drsConfig.enabled"), true) && Equals(Val(cluster.ConfigurationEx, "drsConfig.defaultVmBehavior"), DrsBehavior.fullyAutomated);
+         var target = !automated ? null : cluster.Host.Where(r => !r.Equals(host.MoRef)).Select(r => (HostSystem)Get(r)).FirstOrDefault(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected &&
+            h.Runtime.InMaintenanceMode != true && Equals(Val(h.Runtime, "powerState"), HostSystemPowerState.poweredOn));
+         if (target == null)
+         {
+            if (PoweredOnVms(host).Any()) throw Faults.Raise(new InvalidState(), "The host has powered on virtual machines.");
+            return;
+         }
+         foreach (var vm in vms) { MoveVmToHost(vm, target); RefreshVm(vm); }
+      }
 
       /// <summary>The esxcli commands of the host configuration: get and set of the syslog configuration.</summary>
       private static CliCommand[] HostConfigCli()
