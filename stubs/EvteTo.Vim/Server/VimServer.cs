@@ -6,7 +6,8 @@
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
 //   holding one standalone host of that name.
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
-//   A host leaves a cluster (into another cluster or a folder) only in maintenance mode.
+//   A host leaves a cluster (into another cluster or a folder) only in maintenance mode. It enters maintenance or standby
+//   only without powered-on VMs, but in a fully automated DRS cluster they move to another usable host of the cluster.
 //   esxcli system.syslog.config keeps the remote log host in the host's advanced option Syslog.global.logHost.
 // - Login: the user name must not be empty. A user the server does not know yet becomes known with the password it logs
 //   in with (or the one given when a host account of that name is created); a known user must give that same password.

@@ -72,9 +72,10 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       {
          foreach (PropertyInfo property in Cmdlet.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
          {
+            // A mandatory parameter left null (it has no default value) is not given either.
             if (!property.IsDefined(typeof(ParameterAttribute), true) || !property.CanRead || !property.CanWrite ||
                 property.GetIndexParameters().Length > 0 ||
-                !IsDefaultValue(property.GetValue(Cmdlet, null)))
+                !(IsDefaultValue(property.GetValue(Cmdlet, null)) || property.GetValue(Cmdlet, null) == null && IsMandatory(property)))
             {
                continue;
             }
