@@ -309,7 +309,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10
 
       public static void TryValidateVmHostParentContainer(VIContainerInterop container)
       {
-         AssertContainerType(container, "host", typeof(Inventory.Folder), typeof(Inventory.Datacenter), typeof(Inventory.Cluster));
+         AssertContainerType(container, "host", typeof(Inventory.Folder), typeof(Inventory.Datacenter), typeof(Inventory.Cluster),
+            typeof(Inventory.ResourcePool));
       }
 
       public static void AssertValidClusterContainer(VIContainerInterop container)
