@@ -72,10 +72,12 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       {
          foreach (PropertyInfo property in Cmdlet.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
          {
-            // A mandatory parameter left null (it has no default value) is not given either.
-            if (!property.IsDefined(typeof(ParameterAttribute), true) || !property.CanRead || !property.CanWrite ||
+            // A mandatory parameter left null (it has no default value) is not given either; nor is a
+            // host the cmdlet takes from its context only (a VmHostContextParameter that is no parameter).
+            bool hostFromContext = !property.IsDefined(typeof(ParameterAttribute), true) && property.IsDefined(typeof(VmHostContextParameterAttribute), true);
+            if (!(property.IsDefined(typeof(ParameterAttribute), true) || hostFromContext) || !property.CanRead || !property.CanWrite ||
                 property.GetIndexParameters().Length > 0 ||
-                !(IsDefaultValue(property.GetValue(Cmdlet, null)) || property.GetValue(Cmdlet, null) == null && IsMandatory(property)))
+                !(IsDefaultValue(property.GetValue(Cmdlet, null)) || property.GetValue(Cmdlet, null) == null && (IsMandatory(property) || hostFromContext)))
             {
                continue;
             }
