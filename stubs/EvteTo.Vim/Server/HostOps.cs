@@ -56,10 +56,10 @@ namespace EvteTo.Vim.Server
       {
          var net = Net(ns);
          var sw = Switch(net, vswitchName);
-         sw.Spec = (HostVirtualSwitchSpec)Merge(sw.Spec ?? new HostVirtualSwitchSpec(), spec);
+         sw.Spec = spec;
          if (spec.NumPorts > 0) { sw.NumPorts = spec.NumPorts; sw.NumPortsAvailable = spec.NumPorts - 8; }
          if (spec.Mtu != null) sw.Mtu = spec.Mtu;
-         if (spec.Bridge != null) Set(sw, "pnic", BridgeNics(net, spec));
+         Set(sw, "pnic", BridgeNics(net, spec));
          NetworkChanged(ns);
       }
 
@@ -102,8 +102,8 @@ namespace EvteTo.Vim.Server
          var pg = PortGroup(net, pgName);
          var oldSwitch = Switch(net, pg.Spec.VswitchName);
          var newSwitch = Switch(net, portgrp.VswitchName ?? pg.Spec.VswitchName);
-         pg.Spec = (HostPortGroupSpec)Merge(pg.Spec, portgrp);
-         pg.Spec.VlanId = portgrp.VlanId;
+         portgrp.VswitchName = portgrp.VswitchName ?? pg.Spec.VswitchName;
+         pg.Spec = portgrp;
          pg.Vswitch = newSwitch.Key;
          if (oldSwitch != newSwitch) { oldSwitch.Portgroup = oldSwitch.Portgroup.Where(k => k != pg.Key).ToArray(); newSwitch.Portgroup = Append(newSwitch.Portgroup, pg.Key).ToArray(); }
          if (pgName != pg.Spec.Name)

@@ -31,7 +31,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking
    {
    }
 
-   public interface VirtualSwitchInterop : VirtualSwitch, VIObjectCoreInterop, VirtualSwitchBaseInterop
+   public interface VirtualSwitchInterop : VirtualSwitch, VIObjectInterop, VirtualSwitchBaseInterop
    {
       string Id { get; }
    }

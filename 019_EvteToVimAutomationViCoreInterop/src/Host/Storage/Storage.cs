@@ -3,7 +3,7 @@ using EvteTo.VimAutomation.ViCore.Types.V1.Host.Storage;
 
 namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage
 {
-   public interface HbaInterop : Hba, VIObjectCoreInterop
+   public interface HbaInterop : Hba, NamedObjectInterop
    {
    }
 
@@ -31,7 +31,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage
    {
    }
 
-   public interface IScsiHbaTargetInterop : IScsiHbaTarget, ExtensionData, VIObjectCoreInterop
+   public interface IScsiHbaTargetInterop : IScsiHbaTarget, ExtensionData, NamedObjectInterop
    {
       string VmHostId { get; }
       string HostStorageSystemId { get; }

@@ -7,7 +7,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Networking.Nic
    {
    }
 
-   public interface HostNicInterop : HostNic, ExtensionData, VIObjectCoreInterop
+   public interface HostNicInterop : HostNic, ExtensionData, NamedObjectInterop
    {
    }
 

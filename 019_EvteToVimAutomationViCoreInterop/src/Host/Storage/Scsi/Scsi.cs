@@ -7,7 +7,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Storage.Scsi
    {
    }
 
-   public interface ScsiLunPathInterop : ScsiLunPath, ExtensionData, VIObjectCoreInterop
+   public interface ScsiLunPathInterop : ScsiLunPath, ExtensionData, NamedObjectInterop
    {
    }
 }

@@ -459,7 +459,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          foreach (EvteTo.Vim.HostVirtualSwitch hostVirtualSwitch in GetHostVirtualSwitchList(host.Id))
          {
             EvteTo.Vim.HostSystem hostSystemView = GetHostSystemProperties(host.Id, "configManager");
-            yield return InitVirtualSwitch(hostVirtualSwitch, hostSystemView.ConfigManager.NetworkSystem.ToString(), ((EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VMHost)host).Uid);
+            yield return InitVirtualSwitch(hostVirtualSwitch, hostSystemView.ConfigManager.NetworkSystem.ToString(), host.Id);
          }
       }
 		#endregion
