@@ -46,5 +46,37 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VirtualPortGroup -Name nosuch", out var notFound);
             Assert.Contains("VirtualPortGroup with Name 'nosuch' was not found", notFound.Single().ToString());
         }
+
+        [Fact]
+        public void HostNicsDnsGatewayAndRoutesAreMadeChangedAndRemoved()
+        {
+            using var host = TwoHosts("vc-hns-2");
+            host.Run("New-VMHostNetworkAdapter -VMHost $a -PortGroup VMotion -VirtualSwitch (Get-VirtualSwitch -VMHost $a -Name vSwitch0) -IP 10.0.0.5 -SubnetMask 255.255.255.0 -VMotionEnabled $true | Out-Null");
+            host.Run("New-VMHostNetworkAdapter -VMHost $b -PortGroup VMK2 -VirtualSwitch (Get-VirtualSwitch -VMHost $b -Name vSwitch0) | Out-Null");
+            Assert.Equal(new[] { "10.0.0.5 True" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmk1 | ForEach-Object { \"$($_.IP) $($_.VMotionEnabled)\" }"));
+            host.Run("Get-VMHostNetworkAdapter -VMHost $a -Name vmk1 | Set-VMHostNetworkAdapter -IP 10.0.1.6 -SubnetMask 255.255.0.0 -Mtu 9000 -Confirm:$false | Out-Null");
+            host.Run("Get-VMHostNetworkAdapter -VMHost $a -Physical -Name vmnic1 | Set-VMHostNetworkAdapter -BitRatePerSecMb 100 -Duplex Half -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "10.0.1.6 9000" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmk1 | ForEach-Object { \"$($_.IP) $($_.Mtu)\" }"));
+            Assert.Equal(new[] { "100 False" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmnic1 | ForEach-Object { \"$($_.BitRatePerSec) $($_.FullDuplex)\" }"));
+            host.Run("Get-VMHostNetworkAdapter -VMHost $b -Name vmk1 | Remove-VMHostNetworkAdapter -Confirm:$false");
+            Assert.Equal(new[] { "vmk0" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $b -VMKernel | ForEach-Object Name"));
+
+            host.Run("Get-VMHost | Get-VMHostNetwork | Set-VMHostNetwork -DnsAddress 10.0.0.1,10.0.0.2 -DomainName lab.local -VMKernelGateway 10.0.0.254 -DnsFromDhcp $false | Out-Null");
+            host.Run("Get-VMHostNetwork -VMHost $b | Set-VMHostNetwork -HostName esxb2 | Out-Null");
+            Assert.Equal(new[] { "esx-a.lab.local 10.0.0.1 10.0.0.2 10.0.0.254", "esxb2.lab.local 10.0.0.1 10.0.0.2 10.0.0.254" },
+                Strings(host, "Get-VMHost | Get-VMHostNetwork | ForEach-Object { \"$($_.HostName).$($_.DomainName) $($_.DnsAddress) $($_.VMKernelGateway)\" }"));
+
+            host.Run("New-VMHostRoute -VMHost $a -Destination 192.168.10.0 -PrefixLength 24 -Gateway 10.0.0.254 -Confirm:$false | Out-Null; New-VMHostRoute -VMHost $b -Destination 192.168.20.0 -PrefixLength 24 -Gateway 10.0.0.254 -Confirm:$false | Out-Null");
+            host.Run("Get-VMHostRoute -VMHost $a | Where-Object Destination -eq '192.168.10.0' | Set-VMHostRoute -Gateway 10.0.1.253 -Confirm:$false | Out-Null");
+            host.Run("Get-VMHostRoute -VMHost $b | Where-Object Destination -eq '192.168.20.0' | Remove-VMHostRoute -Confirm:$false");
+            // Besides the static routes, a host routes by its default gateway and to the networks of its static addresses.
+            Assert.Equal(new[] { "0.0.0.0/0 10.0.0.254", "10.0.0.0/16 0.0.0.0", "192.168.10.0/24 10.0.1.253", "0.0.0.0/0 10.0.0.254" },
+                Strings(host, "Get-VMHost | Get-VMHostRoute | ForEach-Object { \"$($_.Destination)/$($_.PrefixLength) $($_.Gateway)\" }"));
+
+            host.Run("New-VMHostRoute -VMHost $a -Destination 192.168.10.0 -PrefixLength 24 -Gateway 10.0.0.254 -Confirm:$false", out var exists);
+            Assert.Contains("The route to 192.168.10.0/24 already exists", exists.Single().ToString());
+            host.Run("Get-VMHostNetworkAdapter -VMHost $a -Name nosuch", out var notFound);
+            Assert.Contains("VMHostNetworkAdapter with Name 'nosuch' was not found", notFound.Single().ToString());
+        }
     }
 }

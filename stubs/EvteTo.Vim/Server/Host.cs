@@ -284,7 +284,7 @@ namespace EvteTo.Vim.Server
       {
          var m = host.ConfigManager;
          var ns = (HostNetworkSystem)Get(m.NetworkSystem);
-         ComputeNetworkPolicies(ns.NetworkInfo);
+         ComputeHostNetwork(host, ns.NetworkInfo);
          ns.DnsConfig = (HostDnsConfig)Val(ns.NetworkInfo, "dnsConfig");
          ns.IpRouteConfig = (HostIpRouteConfig)Val(ns.NetworkInfo, "ipRouteConfig");
          var ss = (HostStorageSystem)Get(m.StorageSystem);

@@ -213,6 +213,7 @@ namespace EvteTo.Vim.Server
 
       internal void HostNetworkSystem_UpdateDnsConfig(HostNetworkSystem ns, HostDnsConfig config)
       {
+         if (config.Dhcp && !string.IsNullOrEmpty((string)Val(config, "virtualNicDevice"))) Vnic(Net(ns).Vnic, (string)Val(config, "virtualNicDevice"));
          Net(ns).DnsConfig = (HostDnsConfig)Merge(Net(ns).DnsConfig ?? new HostDnsConfig(), config);
          Net(ns).DnsConfig.Dhcp = config.Dhcp;
          NetworkChanged(ns);
@@ -237,7 +238,9 @@ namespace EvteTo.Vim.Server
          {
             var op = Convert.ToString(Val(change, "changeOperation"));
             var route = Val(change, "route") ?? change;
-            routes.RemoveAll(r => Equals(Val(r, "network"), Val(route, "network")) && Equals(Val(r, "prefixLength"), Val(route, "prefixLength")));
+            var removed = routes.RemoveAll(r => Equals(Val(r, "network"), Val(route, "network")) && Equals(Val(r, "prefixLength"), Val(route, "prefixLength")));
+            if (op == "add" && removed > 0) throw ExistsFault("The route to " + Val(route, "network") + "/" + Val(route, "prefixLength"));
+            if (op == "remove" && removed == 0) throw NotFoundFault("The route to " + Val(route, "network") + "/" + Val(route, "prefixLength"));
             if (op != "remove") routes.Add(route);
          }
          Set(Net(ns), "routeTableInfo.ipRoute", routes);
@@ -272,12 +275,14 @@ namespace EvteTo.Vim.Server
       {
          Vnic(Net((HostNetworkSystem)Get(HostOf(vs).ConfigManager.NetworkSystem)).Vnic, device);
          vs.NetConfig.SelectedVnic = "key-vim.host.VirtualNic-" + device;
+         Set(NicTypeConfig((HostVirtualNicManager)Get(HostOf(vs).ConfigManager.VirtualNicManager), "vmotion"), "selectedVnic", new[] { vs.NetConfig.SelectedVnic });
          SyncHostManagers(HostOf(vs));
       }
 
       internal void HostVMotionSystem_DeselectVnic(HostVMotionSystem vs)
       {
          vs.NetConfig.SelectedVnic = null;
+         Set(NicTypeConfig((HostVirtualNicManager)Get(HostOf(vs).ConfigManager.VirtualNicManager), "vmotion"), "selectedVnic", new string[0]);
          SyncHostManagers(HostOf(vs));
       }
 
@@ -296,6 +301,7 @@ namespace EvteTo.Vim.Server
          var selected = ((Val(config, "selectedVnic") as string[]) ?? new string[0]).ToList();
          if (!selected.Contains(key)) selected.Add(key);
          Set(config, "selectedVnic", selected.ToArray());
+         if (nicType == "vmotion") ((HostVMotionSystem)Get(HostOf(m).ConfigManager.VmotionSystem)).NetConfig.SelectedVnic = key;
          SyncHostManagers(HostOf(m));
       }
 
@@ -303,6 +309,7 @@ namespace EvteTo.Vim.Server
       {
          var config = NicTypeConfig(m, nicType);
          Set(config, "selectedVnic", ((Val(config, "selectedVnic") as string[]) ?? new string[0]).Where(k => k != "key-vim.host.VirtualNic-" + device).ToArray());
+         if (nicType == "vmotion") ((HostVMotionSystem)Get(HostOf(m).ConfigManager.VmotionSystem)).NetConfig.SelectedVnic = null;
          SyncHostManagers(HostOf(m));
       }
 
