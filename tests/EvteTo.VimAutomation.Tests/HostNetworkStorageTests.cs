@@ -78,5 +78,33 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHostNetworkAdapter -VMHost $a -Name nosuch", out var notFound);
             Assert.Contains("VMHostNetworkAdapter with Name 'nosuch' was not found", notFound.Single().ToString());
         }
+
+        [Fact]
+        public void HbasIScsiTargetsLunsPathsAndStorageAreChanged()
+        {
+            using var host = TwoHosts("vc-hns-3");
+            host.Run("Get-VMHost | Get-VMHostHba -Type IScsi | Set-VMHostHba -IScsiName iqn.2000-01.lab:x -ChapType Required -ChapName u -ChapPassword p | Out-Null");
+            Assert.Equal(new[] { "iqn.2000-01.lab:x Chap:Required", "iqn.2000-01.lab:x Chap:Required" }, Strings(host, "Get-VMHost | Get-VMHostHba -Type IScsi | ForEach-Object { \"$($_.IScsiName) $($_.AuthenticationProperties)\" }"));
+            Assert.Single(host.Run("(Get-VMHostHba -VMHost $a -Device vmhba1).ScsiLunUids"));
+
+            host.Run("Get-VMHost | Get-VMHostStorage | Set-VMHostStorage -SoftwareIScsiEnabled $false | Out-Null");
+            Assert.Equal(new[] { "False offline", "False offline" }, Strings(host, "Get-VMHost | ForEach-Object { \"$((Get-VMHostStorage -VMHost $_ -RescanAllHba -RescanVmfs).SoftwareIScsiEnabled) $((Get-VMHostHba -VMHost $_ -Type IScsi).Status)\" }"));
+
+            host.Run("New-IScsiHbaTarget -IScsiHba (Get-VMHostHba -VMHost $a -Type IScsi) -Address 10.0.0.50 -Type Send -Confirm:$false | Out-Null");
+            host.Run("New-IScsiHbaTarget -IScsiHba (Get-VMHostHba -VMHost $b -Type IScsi) -Address 10.0.0.51 -Port 3261 -Type Static -IScsiName iqn.x:t1 -Confirm:$false | Out-Null");
+            host.Run("Get-IScsiHbaTarget -Address 10.0.0.50:3260 | Set-IScsiHbaTarget -ChapType Preferred -ChapName cu -ChapPassword cp | Out-Null");
+            host.Run("Get-IScsiHbaTarget -Address 10.0.0.51:3261 | Remove-IScsiHbaTarget -Confirm:$false");
+            Assert.Equal(new[] { "10.0.0.50:3260 Send Chap:Preferred" }, Strings(host, "Get-IScsiHbaTarget | ForEach-Object { \"$($_.Name) $($_.Type) $($_.AuthenticationProperties)\" }"));
+
+            host.Run("Get-VMHost | Get-ScsiLun | Set-ScsiLun -MultipathPolicy RoundRobin | Out-Null");
+            Assert.Equal(new[] { "RoundRobin False", "RoundRobin False" }, Strings(host, "Get-VMHost | Get-ScsiLun | ForEach-Object { \"$($_.MultipathPolicy) $((Get-ScsiLunPath -ScsiLun $_).Preferred)\" }"));
+            host.Run("Get-ScsiLun -VMHost $a | Get-ScsiLunPath | Set-ScsiLunPath -Preferred | Out-Null");
+            Assert.Equal(new[] { "Fixed Active True", "RoundRobin Active False" }, Strings(host, "Get-VMHost | Get-ScsiLun | ForEach-Object { $p = Get-ScsiLunPath -ScsiLun $_; \"$($_.MultipathPolicy) $($p.State) $($p.Preferred)\" }"));
+
+            host.Run("Get-ScsiLun -VMHost $a | Get-ScsiLunPath | Set-ScsiLunPath -Active $false", out var lastPath);
+            Assert.Contains("No other active path to the LUN exists", lastPath.Single().ToString());
+            host.Run("New-IScsiHbaTarget -IScsiHba (Get-VMHostHba -VMHost $a -Type IScsi) -Address 10.0.0.50 -Type Send -Confirm:$false", out var exists);
+            Assert.Contains("'10.0.0.50:3260' already exists", exists.Single().ToString());
+        }
     }
 }

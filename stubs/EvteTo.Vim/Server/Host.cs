@@ -177,7 +177,7 @@ namespace EvteTo.Vim.Server
             "scsiLun", new ScsiLun[] { disk }, "softwareInternetScsiEnabled", true,
             "multipathInfo", Make<HostMultipathInfo>("lun", new[] { Make<HostMultipathInfoLogicalUnit>("key", "key-vim.host.MultipathInfo.LogicalUnit-" + diskName, "id", disk.Uuid, "lun", disk.Key,
                "path", new[] { Make<HostMultipathInfoPath>("key", "key-vim.host.MultipathInfo.Path-vmhba1:C0:T0:L0", "name", "vmhba1:C0:T0:L0", "pathState", "active", "state", "active", "isWorkingPath", true, "adapter", "key-vim.host.ParallelScsiHba-vmhba1", "lun", "key-vim.host.MultipathInfo.LogicalUnit-" + diskName) },
-               "policy", Make<HostMultipathInfoFixedLogicalUnitPolicy>("policy", "VMW_PSP_FIXED", "prefer", "vmhba1:C0:T0:L0")) }));
+               "policy", Make<HostMultipathInfoFixedLogicalUnitPolicy>("policy", "fixed", "prefer", "vmhba1:C0:T0:L0")) }));
 
          // Network: two physical NICs on vSwitch0, with a VM port group and the management network.
          var pnics = new[] { "vmnic0", "vmnic1" }.Select((n, i) => Make<PhysicalNic>("key", "key-vim.host.PhysicalNic-" + n, "device", n, "pci", "00:0" + (i + 3) + ".0", "driver", "standin_net",
@@ -288,6 +288,7 @@ namespace EvteTo.Vim.Server
          ns.DnsConfig = (HostDnsConfig)Val(ns.NetworkInfo, "dnsConfig");
          ns.IpRouteConfig = (HostIpRouteConfig)Val(ns.NetworkInfo, "ipRouteConfig");
          var ss = (HostStorageSystem)Get(m.StorageSystem);
+         ComputeHostStorage(ss.StorageDeviceInfo);
          Set(host.Config, "network", ns.NetworkInfo);
          Set(host.Config, "storageDevice", ss.StorageDeviceInfo);
          Set(host.Config, "fileSystemVolume", ss.FileSystemVolumeInfo);

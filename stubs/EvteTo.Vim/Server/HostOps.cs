@@ -676,7 +676,8 @@ namespace EvteTo.Vim.Server
 
       internal void HostStorageSystem_SetMultipathLunPolicy(HostStorageSystem ss, string lunId, HostMultipathInfoLogicalUnitPolicy policy)
       {
-         Set(Lun(ss, lunId), "policy", policy);
+         // Only the fixed policy has a preferred path.
+         Set(Lun(ss, lunId), "policy", policy is HostMultipathInfoFixedLogicalUnitPolicy && !(policy.Policy ?? "").ToLowerInvariant().EndsWith("fixed") ? new HostMultipathInfoLogicalUnitPolicy { Policy = policy.Policy } : policy);
          SyncHostManagers(HostOf(ss));
       }
 

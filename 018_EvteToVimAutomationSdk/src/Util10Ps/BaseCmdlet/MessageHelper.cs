@@ -163,9 +163,18 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       public static void WriteObsoleteWarning(string message, bool deprecated)
       {
          MessageHelper current = t_current;
-         if (current != null && current._writtenObsoleteWarnings.Add(message))
+         if (current != null && !current._writtenObsoleteWarnings.Contains(message))
          {
-            current.WriteWarningMessage(message);
+            // A command further down the pipeline may read the member while this cmdlet writes its
+            // output; the cmdlet cannot write then, and the member is read without the warning.
+            try
+            {
+               current.WriteWarningMessage(message);
+               current._writtenObsoleteWarnings.Add(message);
+            }
+            catch (PSInvalidOperationException)
+            {
+            }
          }
       }
 

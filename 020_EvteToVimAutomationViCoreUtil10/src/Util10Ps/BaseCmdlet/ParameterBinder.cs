@@ -13,7 +13,7 @@ using VMHost = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VMHost;
 namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 {
    /// <summary>
-   /// Binds the object parameters the user did not give (those still holding a default value): a
+   /// Binds the object parameters the user did not give (those still holding a default value, or null for a mandatory one): a
    /// ProviderContext parameter takes the object at the current inventory provider location, a
    /// VmHostContextParameter the host above that location; the others become null, which is an
    /// error for a mandatory ViParameter.
@@ -74,7 +74,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          {
             if (!property.IsDefined(typeof(ParameterAttribute), true) || !property.CanRead || !property.CanWrite ||
                 property.GetIndexParameters().Length > 0 ||
-                !IsDefaultValue(property.GetValue(Cmdlet, null)))
+                !(IsDefaultValue(property.GetValue(Cmdlet, null)) || property.GetValue(Cmdlet, null) == null && IsMandatory(property)))
             {
                continue;
             }

@@ -721,7 +721,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             foreach (HostMultipathInfoPath path in multipathLun.Path)
             {
-               if (CommonUtil.MatchAny(patterns, path.Name))
+               if (name == null || CommonUtil.MatchAny(patterns, path.Name))
                {
                   ScsiLunPathInterop scsiPath = InitLunPath(multipathLun, path,
                      scsiLun.Id, scsiLun.Uid,
