@@ -85,7 +85,7 @@ namespace EvteTo.VimAutomation.Tests
             using var host = TwoHosts("vc-hns-3");
             host.Run("Get-VMHost | Get-VMHostHba -Type IScsi | Set-VMHostHba -IScsiName iqn.2000-01.lab:x -ChapType Required -ChapName u -ChapPassword p | Out-Null");
             Assert.Equal(new[] { "iqn.2000-01.lab:x Chap:Required", "iqn.2000-01.lab:x Chap:Required" }, Strings(host, "Get-VMHost | Get-VMHostHba -Type IScsi | ForEach-Object { \"$($_.IScsiName) $($_.AuthenticationProperties)\" }"));
-            Assert.Single(host.Run("(Get-VMHostHba -VMHost $a -Device vmhba1).ScsiLunUids"));
+            Assert.Equal(2, host.Run("(Get-VMHostHba -VMHost $a -Device vmhba1).ScsiLunUids").Count);
 
             host.Run("Get-VMHost | Get-VMHostStorage | Set-VMHostStorage -SoftwareIScsiEnabled $false | Out-Null");
             Assert.Equal(new[] { "False offline", "False offline" }, Strings(host, "Get-VMHost | ForEach-Object { \"$((Get-VMHostStorage -VMHost $_ -RescanAllHba -RescanVmfs).SoftwareIScsiEnabled) $((Get-VMHostHba -VMHost $_ -Type IScsi).Status)\" }"));
@@ -96,15 +96,34 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-IScsiHbaTarget -Address 10.0.0.51:3261 | Remove-IScsiHbaTarget -Confirm:$false");
             Assert.Equal(new[] { "10.0.0.50:3260 Send Chap:Preferred" }, Strings(host, "Get-IScsiHbaTarget | ForEach-Object { \"$($_.Name) $($_.Type) $($_.AuthenticationProperties)\" }"));
 
-            host.Run("Get-VMHost | Get-ScsiLun | Set-ScsiLun -MultipathPolicy RoundRobin | Out-Null");
-            Assert.Equal(new[] { "RoundRobin False", "RoundRobin False" }, Strings(host, "Get-VMHost | Get-ScsiLun | ForEach-Object { \"$($_.MultipathPolicy) $((Get-ScsiLunPath -ScsiLun $_).Preferred)\" }"));
-            host.Run("Get-ScsiLun -VMHost $a | Get-ScsiLunPath | Set-ScsiLunPath -Preferred | Out-Null");
-            Assert.Equal(new[] { "Fixed Active True", "RoundRobin Active False" }, Strings(host, "Get-VMHost | Get-ScsiLun | ForEach-Object { $p = Get-ScsiLunPath -ScsiLun $_; \"$($_.MultipathPolicy) $($p.State) $($p.Preferred)\" }"));
+            host.Run("Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | Set-ScsiLun -MultipathPolicy RoundRobin | Out-Null");
+            Assert.Equal(new[] { "RoundRobin False", "RoundRobin False" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | ForEach-Object { \"$($_.MultipathPolicy) $((Get-ScsiLunPath -ScsiLun $_).Preferred)\" }"));
+            host.Run("Get-ScsiLun -VMHost $a -CanonicalName mpx.vmhba1:C0:T0:L0 | Get-ScsiLunPath | Set-ScsiLunPath -Preferred | Out-Null");
+            Assert.Equal(new[] { "Fixed Active True", "RoundRobin Active False" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | ForEach-Object { $p = Get-ScsiLunPath -ScsiLun $_; \"$($_.MultipathPolicy) $($p.State) $($p.Preferred)\" }"));
 
-            host.Run("Get-ScsiLun -VMHost $a | Get-ScsiLunPath | Set-ScsiLunPath -Active $false", out var lastPath);
+            host.Run("Get-ScsiLun -VMHost $a -CanonicalName mpx.vmhba1:C0:T0:L0 | Get-ScsiLunPath | Set-ScsiLunPath -Active $false", out var lastPath);
             Assert.Contains("No other active path to the LUN exists", lastPath.Single().ToString());
             host.Run("New-IScsiHbaTarget -IScsiHba (Get-VMHostHba -VMHost $a -Type IScsi) -Address 10.0.0.50 -Type Send -Confirm:$false", out var exists);
             Assert.Contains("'10.0.0.50:3260' already exists", exists.Single().ToString());
+        }
+
+        [Fact]
+        public void DisksAndPartitionsAreListedAndFormatted()
+        {
+            using var host = TwoHosts("vc-hns-4");
+            // Each stand-in host has the disk of its local datastore and a spare disk with one partition of another file system.
+            Assert.Equal(new[] { "T0:L0 Vmfs", "T1:L0 LinuxNative", "T0:L0 Vmfs", "T1:L0 LinuxNative" },
+                Strings(host, "Get-VMHost | Get-VMHostDisk | Get-VMHostDiskPartition | ForEach-Object { \"$($_.VMHostDisk.DeviceName.Substring(34)) $($_.Type)\" }"));
+            Assert.Equal(new[] { "2088 255 63", "2088 255 63" }, Strings(host, "Get-VMHost | Get-VMHostDisk | Where-Object DeviceName -like '*T1*' | ForEach-Object { \"$($_.Cylinders) $($_.Heads) $($_.Sectors)\" }"));
+
+            host.Run("$i = 0; Get-VMHost | Get-VMHostDisk | Where-Object DeviceName -like '*T1*' | Get-VMHostDiskPartition | ForEach-Object { $i++; Format-VMHostDiskPartition -VMHostDiskPartition $_ -VolumeName \"vol$i\" -Confirm:$false } | Out-Null");
+            Assert.Equal(new[] { "Vmfs", "Vmfs" }, Strings(host, "Get-VMHost | Get-VMHostDisk | Where-Object DeviceName -like '*T1*' | Get-VMHostDiskPartition | ForEach-Object Type"));
+            Assert.Equal(new[] { "vol1 16", "vol2 16" }, Strings(host, "Get-Datastore vol* | ForEach-Object { \"$($_.Name) $($_.CapacityGB)\" }"));
+
+            host.Run("Get-VMHostDisk -VMHost $a | Where-Object DeviceName -like '*T0*' | Get-VMHostDiskPartition | Format-VMHostDiskPartition -VolumeName x -Confirm:$false", out var inUse);
+            Assert.Contains("already holds a VMFS volume", inUse.Single().ToString());
+            host.Run("Get-VMHostDiskPartition -Id nosuch", out var notFound);
+            Assert.Contains("VMHostDiskPartition with Id 'nosuch' was not found", notFound.Single().ToString());
         }
     }
 }

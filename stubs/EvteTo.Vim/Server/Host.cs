@@ -148,7 +148,7 @@ namespace EvteTo.Vim.Server
          cr.Summary.EffectiveMemory = cr.Summary.TotalMemory / 1048576;
       }
 
-      /// <summary>A stand-in host: two physical NICs, vSwitch0 with a VM port group and a management port group, a local disk with a datastore, storage adapters, services, firewall rules and a time zone.</summary>
+      /// <summary>A stand-in host: two physical NICs, vSwitch0 with a VM port group and a management port group, a local disk with a datastore and a spare one, storage adapters, services, firewall rules and a time zone.</summary>
       private HostSystem NewHost(HostConnectSpec spec, bool connected)
       {
          var name = (string)Val(spec, "hostName");
@@ -161,7 +161,7 @@ namespace EvteTo.Vim.Server
          host.Hardware = Make<HostHardwareInfo>("systemInfo", Make<HostSystemInfo>("vendor", "EvteTo", "model", "Stand-in host", "uuid", hostUuid), "cpuInfo", Make<HostCpuInfo>("numCpuPackages", 1, "numCpuCores", 4, "numCpuThreads", 8, "hz", 2400000000L), "memorySize", 16L * 1024 * 1024 * 1024);
          host.Summary = Make<HostListSummary>("host", host.MoRef, "runtime", host.Runtime, "overallStatus", ManagedEntityStatus.green, "hardware", Make<HostHardwareSummary>("vendor", "EvteTo", "model", "Stand-in host", "uuid", hostUuid, "memorySize", host.Hardware.MemorySize, "cpuModel", "Stand-in CPU", "cpuMhz", 2400, "numCpuPkgs", 1, "numCpuCores", 4, "numCpuThreads", 8, "numNics", 2, "numHBAs", 2), "config", Make<HostConfigSummary>("name", name, "port", Val(spec, "port") is int ? (int)Val(spec, "port") : 443, "product", product), "quickStats", Make<HostListSummaryQuickStats>("overallCpuUsage", 0, "overallMemoryUsage", 0, "uptime", 0));
 
-         // Storage: one local disk on one adapter, and an iSCSI adapter with no targets.
+         // Storage: one local disk on one adapter (a spare disk joins it below), and an iSCSI adapter with no targets.
          var diskName = "mpx.vmhba1:C0:T0:L0";
          var disk = Make<HostScsiDisk>("key", "key-vim.host.ScsiDisk-" + id, "uuid", Guid.NewGuid().ToString("N"), "canonicalName", diskName, "displayName", "Local disk (" + diskName + ")",
             "deviceName", "/vmfs/devices/disks/" + diskName, "devicePath", "/vmfs/devices/disks/" + diskName, "lunType", "disk", "vendor", "EvteTo", "model", "Stand-in disk",
@@ -178,6 +178,8 @@ namespace EvteTo.Vim.Server
             "multipathInfo", Make<HostMultipathInfo>("lun", new[] { Make<HostMultipathInfoLogicalUnit>("key", "key-vim.host.MultipathInfo.LogicalUnit-" + diskName, "id", disk.Uuid, "lun", disk.Key,
                "path", new[] { Make<HostMultipathInfoPath>("key", "key-vim.host.MultipathInfo.Path-vmhba1:C0:T0:L0", "name", "vmhba1:C0:T0:L0", "pathState", "active", "state", "active", "isWorkingPath", true, "adapter", "key-vim.host.ParallelScsiHba-vmhba1", "lun", "key-vim.host.MultipathInfo.LogicalUnit-" + diskName) },
                "policy", Make<HostMultipathInfoFixedLogicalUnitPolicy>("policy", "fixed", "prefer", "vmhba1:C0:T0:L0")) }));
+
+         AddSpareDisk(storage, id);
 
          // Network: two physical NICs on vSwitch0, with a VM port group and the management network.
          var pnics = new[] { "vmnic0", "vmnic1" }.Select((n, i) => Make<PhysicalNic>("key", "key-vim.host.PhysicalNic-" + n, "device", n, "pci", "00:0" + (i + 3) + ".0", "driver", "standin_net",

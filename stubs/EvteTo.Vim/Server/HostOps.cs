@@ -708,11 +708,11 @@ namespace EvteTo.Vim.Server
             var name = (string)Val(disk, "canonicalName");
             var used = _vmfsDisks.Contains(HostOf(ss).MoRef.Value + "/" + name);
             HostDiskPartitionInfo stored;
-            if (_partitions.TryGetValue(name, out stored)) return stored;
+            if (_partitions.TryGetValue(HostOf(ss).MoRef.Value + "/" + name, out stored)) return stored;
             var blocks = Convert.ToInt64(Val(disk, "capacity.block") ?? 0L);
             var total = Make<HostDiskDimensionsLba>("blockSize", 512, "block", blocks);
             var partitions = used ? new[] { Make<HostDiskPartitionAttributes>("partition", 1, "type", "vmfs", "startSector", 2048L, "endSector", blocks - 1) } : new HostDiskPartitionAttributes[0];
-            return Make<HostDiskPartitionInfo>("deviceName", p, "spec", Make<HostDiskPartitionSpec>("partitionFormat", "gpt", "totalSectors", blocks, "partition", partitions),
+            return Make<HostDiskPartitionInfo>("deviceName", p, "spec", Make<HostDiskPartitionSpec>("partitionFormat", "gpt", "totalSectors", blocks, "chs", Chs(blocks), "partition", partitions),
                "layout", Make<HostDiskPartitionLayout>("total", total, "partition", used ? new[] { Make<HostDiskPartitionBlockRange>("partition", 1, "type", "vmfs", "start", Make<HostDiskDimensionsLba>("blockSize", 512, "block", 2048L), "end", Make<HostDiskDimensionsLba>("blockSize", 512, "block", blocks - 1)) } : new HostDiskPartitionBlockRange[0]));
          }).ToArray();
       }
@@ -723,6 +723,7 @@ namespace EvteTo.Vim.Server
       {
          var info = HostStorageSystem_RetrieveDiskPartitionInfo(ss, new[] { devicePath })[0];
          Set(info, "layout", layout);
+         Set(info, "spec", SpecOfLayout(info.Spec, layout));
          Set(info, "spec.partitionFormat", partitionFormat ?? "gpt");
          return info;
       }
@@ -731,7 +732,8 @@ namespace EvteTo.Vim.Server
       {
          var info = HostStorageSystem_RetrieveDiskPartitionInfo(ss, new[] { devicePath })[0];
          Set(info, "spec", spec);
-         _partitions[(string)Val(Disk(ss, devicePath), "canonicalName")] = info;
+         foreach (var block in info.Layout.Partition ?? new HostDiskPartitionBlockRange[0]) block.Type = ((spec.Partition ?? new HostDiskPartitionAttributes[0]).FirstOrDefault(a => a.Partition == block.Partition) ?? new HostDiskPartitionAttributes { Type = block.Type }).Type;
+         _partitions[HostOf(ss).MoRef.Value + "/" + (string)Val(Disk(ss, devicePath), "canonicalName")] = info;
       }
 
       internal HostVmfsVolume HostStorageSystem_FormatVmfs(HostStorageSystem ss, HostVmfsSpec createSpec)

@@ -1,4 +1,5 @@
 // Stand-in for the Vim server (in-process): what a host's storage system shows of its adapters and LUNs (topologies, adapter capabilities), computed from its state, written from the callers in this project.
+using System;
 using System.Linq;
 
 namespace EvteTo.Vim.Server
@@ -36,6 +37,43 @@ namespace EvteTo.Vim.Server
                ChannelNumber = p.Channel, TargetNumber = p.Target, LunNumber = p.Number
             }).ToArray()
          };
+      }
+
+      /// <summary>
+      /// A spare local disk on the host's SCSI adapter (target 1), with one partition of another file system over it,
+      /// that a VMFS volume can take.
+      /// </summary>
+      private void AddSpareDisk(HostStorageDeviceInfo storage, string hostId)
+      {
+         const string name = "mpx.vmhba1:C0:T1:L0";
+         const long blocks = 33554432L;
+         var disk = Make<HostScsiDisk>("key", "key-vim.host.ScsiDisk-" + hostId + "-T1", "uuid", Guid.NewGuid().ToString("N"), "canonicalName", name, "displayName", "Local disk (" + name + ")",
+            "deviceName", "/vmfs/devices/disks/" + name, "devicePath", "/vmfs/devices/disks/" + name, "lunType", "disk", "vendor", "EvteTo", "model", "Stand-in disk",
+            "operationalState", new[] { "ok" }, "localDisk", true, "ssd", false, "capacity", Make<HostDiskDimensionsLba>("blockSize", 512, "block", blocks));
+         storage.ScsiLun = Append(storage.ScsiLun, (ScsiLun)disk).ToArray();
+         storage.MultipathInfo.Lun = Append(storage.MultipathInfo.Lun, Make<HostMultipathInfoLogicalUnit>("key", "key-vim.host.MultipathInfo.LogicalUnit-" + name, "id", disk.Uuid, "lun", disk.Key,
+            "path", new[] { Make<HostMultipathInfoPath>("key", "key-vim.host.MultipathInfo.Path-vmhba1:C0:T1:L0", "name", "vmhba1:C0:T1:L0", "pathState", "active", "state", "active", "isWorkingPath", true) },
+            "policy", Make<HostMultipathInfoFixedLogicalUnitPolicy>("policy", "fixed", "prefer", "vmhba1:C0:T1:L0"))).ToArray();
+         _partitions[hostId + "/" + name] = Make<HostDiskPartitionInfo>("deviceName", disk.DevicePath,
+            "spec", Make<HostDiskPartitionSpec>("partitionFormat", "gpt", "totalSectors", blocks, "chs", Chs(blocks), "partition", new[] { Make<HostDiskPartitionAttributes>("partition", 1, "type", "linuxNative", "startSector", 2048L, "endSector", blocks - 1) }),
+            "layout", Make<HostDiskPartitionLayout>("total", Make<HostDiskDimensionsLba>("blockSize", 512, "block", blocks), "partition", new[] { Make<HostDiskPartitionBlockRange>("partition", 1, "type", "linuxNative") }));
+      }
+
+      /// <summary>The geometry a disk of this many sectors reports (255 heads, 63 sectors a track).</summary>
+      internal static HostDiskDimensionsChs Chs(long blocks)
+      {
+         return new HostDiskDimensionsChs { Cylinder = blocks / (255 * 63), Head = 255, Sector = 63 };
+      }
+
+      /// <summary>A partition table follows a layout: each partition takes the type its block range in the layout has.</summary>
+      internal static HostDiskPartitionSpec SpecOfLayout(HostDiskPartitionSpec spec, HostDiskPartitionLayout layout)
+      {
+         foreach (var attributes in spec.Partition ?? new HostDiskPartitionAttributes[0])
+         {
+            var block = (layout.Partition ?? new HostDiskPartitionBlockRange[0]).FirstOrDefault(b => b.Partition == attributes.Partition);
+            if (block != null) attributes.Type = block.Type;
+         }
+         return spec;
       }
 
       private static string CanonicalNameOf(HostStorageDeviceInfo info, string lunKey)

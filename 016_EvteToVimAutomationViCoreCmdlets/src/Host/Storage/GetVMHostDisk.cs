@@ -210,12 +210,12 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
       {
          try
          {
-            // When _id is null the matcher is expected to accept every disk; a disk is written out
-            // if any pattern matches either its Id or its Uid.
+            // When _id is null every disk is written out; otherwise a disk is written out if any
+            // pattern matches either its Id or its Uid.
             var matcher = Sdk.Util10Ps.CommonUtil.CreateMatcher(_id);
             foreach (var result in client.StorageService.GetVMHostDisk(scsiLun))
             {
-               if (Sdk.Util10Ps.CommonUtil.MatchAny(matcher,result.Id) || Sdk.Util10Ps.CommonUtil.MatchAny(matcher,result.Uid))
+               if (_id == null || Sdk.Util10Ps.CommonUtil.MatchAny(matcher,result.Id) || Sdk.Util10Ps.CommonUtil.MatchAny(matcher,result.Uid))
                {
                   WriteOutput(result);
                }

@@ -84,7 +84,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host.Storage
             foreach (var partition in client.StorageService.GetVMHostDiskPartition(disk))
             {
                // Filter result by the Id or the Uid of the partition.
-               if (CommonUtil.MatchAny(matchers, partition.Id) || CommonUtil.MatchAny(matchers, ((VIObjectCoreInterop)partition).Uid))
+               if (_id == null || CommonUtil.MatchAny(matchers, partition.Id) || CommonUtil.MatchAny(matchers, ((VIObjectCoreInterop)partition).Uid))
                {
                   WriteOutput(partition);
                }
