@@ -37,6 +37,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VirtualPortGroup -VMHost $a -Name 'VM Network' | Get-NicTeamingPolicy | Set-NicTeamingPolicy -LoadBalancingPolicy LoadBalanceSrcMac | Out-Null");
             Assert.Equal("LoadBalanceSrcMac False", host.Run("$p = Get-VirtualPortGroup -VMHost $a -Name 'VM Network' | Get-NicTeamingPolicy; \"$($p.LoadBalancingPolicy) $($p.IsLoadBalancingInherited)\"").Single().ToString());
 
+            // A VM's port groups and switches are those its network adapters connect to.
+            host.Run("New-VM -VMHost $a -Name vm1 -NetworkName PG2 -DiskMB 10 | Out-Null");
+            Assert.Equal("PG2 vSwitch1", host.Run("\"$((Get-VirtualPortGroup -VM vm1).Name) $((Get-VirtualSwitch -VM vm1).Name)\"").Single().ToString());
+
             host.Run("Get-VirtualPortGroup -VMHost $b -Name PG1 | Remove-VirtualPortGroup -Confirm:$false; Get-VirtualSwitch -VMHost $b -Name vSwitch1 | Remove-VirtualSwitch -Confirm:$false");
             Assert.Equal(new[] { "vSwitch0" }, Strings(host, "Get-VirtualSwitch -VMHost $b | ForEach-Object Name"));
             Assert.DoesNotContain("PG1", Strings(host, "Get-VirtualPortGroup | ForEach-Object Name"));

@@ -46,6 +46,8 @@ namespace EvteTo.Vim.Server
          table.Ipv6Route = table.Ipv6Route ?? new HostIpRouteEntry[0];
          foreach (var sw in net.Vswitch ?? new HostVirtualSwitch[0])
          {
+            // A switch lists the keys of the port groups on it (a renamed port group has a new key).
+            sw.Portgroup = (net.Portgroup ?? new HostPortGroup[0]).Where(p => p.Vswitch == sw.Key).Select(p => p.Key).ToArray();
             if (sw.Spec == null) sw.Spec = new HostVirtualSwitchSpec { NumPorts = sw.NumPorts };
             if (sw.Spec.Policy == null) sw.Spec.Policy = new HostNetworkPolicy();
             var teaming = sw.Spec.Policy.NicTeaming ?? (sw.Spec.Policy.NicTeaming = new HostNicTeamingPolicy());

@@ -176,6 +176,8 @@ namespace EvteTo.Vim.Server
       {
          var vnic = Vnic(Net(ns).Vnic, device);
          vnic.Spec = (HostVirtualNicSpec)Merge(vnic.Spec ?? new HostVirtualNicSpec(), nic);
+         // There is no DHCP server behind the stand-in: an address taken by DHCP stays empty.
+         if (nic.Ip != null && nic.Ip.Dhcp) { vnic.Spec.Ip.Dhcp = true; vnic.Spec.Ip.IpAddress = nic.Ip.IpAddress ?? ""; vnic.Spec.Ip.SubnetMask = nic.Ip.SubnetMask ?? ""; }
          NetworkChanged(ns);
       }
 

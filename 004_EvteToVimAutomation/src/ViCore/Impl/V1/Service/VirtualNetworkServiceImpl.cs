@@ -332,11 +332,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       }
 
       /// <summary>
-      /// A virtual machine has no port groups of its own; those of its host are returned.
+      /// The port groups of the VM's host that the VM's network adapters are connected to.
       /// </summary>
       public IEnumerable<VirtualPortGroupInterop> GetVirtualPortGroup(VirtualMachineInterop vm)
       {
-         foreach (var pg in GetVirtualPortGroup(null, GetNetworkSystemIdByHostId(vm.VMHostId), vm.VMHostId, null))
+         foreach (var pg in GetVmVirtualPortGroup(vm))
          {
             yield return pg;
          }
