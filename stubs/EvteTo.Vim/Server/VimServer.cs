@@ -13,10 +13,18 @@
 //   (NotAuthenticated fault otherwise). Logout ends the caller's session.
 // - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
 //   operations and guest operations need them).
+// - A cluster with HA on has its first five connected hosts primary, the others secondary; its HA slots come from the
+//   reservations of its powered-on VMs and the size of its hosts.
+// - DRS runs when a cluster is reconfigured, when its recommendations are refreshed and after one is applied: with DRS on,
+//   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM;
+//   fully automated DRS moves the VMs itself.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
+// - Datastore files: the server knows each file by path and size; the bytes of those written over HTTP (PUT on the endpoint's
+//   "/folder/<path>?dcPath=..&dsName=..", GET reads them back) are kept in a folder under the temp dir, one per server, and follow
+//   the file manager's copy, move and delete. A file known only by its size (VM files) reads as empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
