@@ -18,6 +18,9 @@
 // - DRS runs when a cluster is reconfigured, when its recommendations are refreshed and after one is applied: with DRS on,
 //   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM;
 //   fully automated DRS moves the VMs itself.
+// - A host's network and storage derive their parts from its state (HostNetwork.cs, HostStorage.cs): a port group's teaming
+//   policy is its switch's where it sets none; the route table holds the default gateway, the networks of static VMkernel
+//   addresses and the static routes; the SCSI topologies follow the LUN paths. A host has a spare disk to format as VMFS.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
