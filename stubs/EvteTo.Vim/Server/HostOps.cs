@@ -421,41 +421,13 @@ namespace EvteTo.Vim.Server
          HostBag(HostOf(ks), "modules")[name] = options ?? "";
       }
 
-      internal string HostFirmwareSystem_BackupFirmwareConfiguration(HostFirmwareSystem fs)
-      {
-         var host = HostOf(fs);
-         HostBag(host, "firmware")["backup"] = DateTime.UtcNow.ToString("o");
-         return "http://" + host.Name + "/downloads/configBundle-" + host.Name + ".tgz";
-      }
-
-      internal string HostFirmwareSystem_QueryFirmwareConfigUploadURL(HostFirmwareSystem fs) { return "http://*/tmp/configBundle.tgz"; }
-
-      private static void NeedMaintenance(HostSystem host)
-      {
-         if (host.Runtime.InMaintenanceMode != true) throw Faults.Raise(new InvalidState(), "The host " + host.Name + " is not in maintenance mode.");
-      }
-
-      internal void HostFirmwareSystem_ResetFirmwareToFactoryDefaults(HostFirmwareSystem fs)
-      {
-         var host = HostOf(fs);
-         NeedMaintenance(host);
-         HostBag(host, "modules").Clear();
-         HostBag(host, "users").Clear();
-      }
-
-      internal void HostFirmwareSystem_RestoreFirmwareConfiguration(HostFirmwareSystem fs, bool force)
-      {
-         var host = HostOf(fs);
-         NeedMaintenance(host);
-         if (!HostBag(host, "firmware").ContainsKey("backup") && !force) throw Faults.Raise(new NotFound(), "No configuration was uploaded to the host.");
-      }
-
       internal void HostLocalAccountManager_CreateUser(HostLocalAccountManager am, HostAccountSpec user)
       {
          var users = HostBag(HostOf(am), "users");
          if (users.ContainsKey(user.Id)) throw ExistsFault(user.Id);
          users[user.Id] = user.Description ?? "";
          if (!_users.ContainsKey(user.Id)) _users[user.Id] = user.Password ?? "";
+         KeepShellAccess(am, user);
       }
 
       internal void HostLocalAccountManager_UpdateUser(HostLocalAccountManager am, HostAccountSpec user)
@@ -464,11 +436,13 @@ namespace EvteTo.Vim.Server
          if (!users.ContainsKey(user.Id)) throw NotFoundFault("The user " + user.Id);
          if (user.Description != null) users[user.Id] = user.Description;
          if (user.Password != null) _users[user.Id] = user.Password;
+         KeepShellAccess(am, user);
       }
 
       internal void HostLocalAccountManager_RemoveUser(HostLocalAccountManager am, string userName)
       {
          if (!HostBag(HostOf(am), "users").Remove(userName)) throw NotFoundFault("The user " + userName);
+         if (HostAgent) _users.Remove(userName);
          foreach (var key in HostBag(HostOf(am), "members").Keys.Where(k => k.StartsWith(userName + "/")).ToList()) HostBag(HostOf(am), "members").Remove(key);
       }
 
@@ -526,18 +500,19 @@ namespace EvteTo.Vim.Server
          SyncHostManagers(HostOf(am));
       }
 
-      internal HostDiagnosticPartition[] HostDiagnosticSystem_QueryAvailablePartition(HostDiagnosticSystem ds) { return new HostDiagnosticPartition[0]; }
+      internal HostDiagnosticPartition[] HostDiagnosticSystem_QueryAvailablePartition(HostDiagnosticSystem ds) { return DiagnosticPartitions(ds).ToArray(); }
 
       internal void HostDiagnosticSystem_SelectActivePartition(HostDiagnosticSystem ds, HostScsiDiskPartition partition)
       {
-         if (partition != null) throw Faults.Raise(new NotFound(), "The host has no diagnostic partition on " + Val(partition, "diskName") + ".");
-         ds.ActivePartition = null;
+         var found = partition == null ? null : DiagnosticPartitions(ds).FirstOrDefault(p => p.Id.DiskName == partition.DiskName && p.Id.Partition == partition.Partition);
+         if (partition != null && found == null) throw Faults.Raise(new NotFound(), "The host has no diagnostic partition " + partition.Partition + " on " + partition.DiskName + ".");
+         ds.ActivePartition = found;
       }
 
       private HostPatchManagerResult PatchResult(HostSystem host)
       {
-         var installed = string.Join("", HostBag(host, "patches").Keys.Select(k => "<bulletin><id>" + k + "</id></bulletin>"));
-         return Make<HostPatchManagerResult>("xmlResult", "<esxupdate-response><version>1.0</version><bulletin-results>" + installed + "</bulletin-results></esxupdate-response>", "status", new HostPatchManagerStatus[0]);
+         var installed = string.Join("", HostBag(host, "patches").Select(k => "<bulletin><id>" + System.Security.SecurityElement.Escape(k.Key) + "</id><installDate>" + k.Value.Split('|')[0] + "</installDate><summary>" + System.Security.SecurityElement.Escape("Installed from " + k.Value.Split('|')[1]) + "</summary></bulletin>"));
+         return Make<HostPatchManagerResult>("xmlResult", "<esxupdate-response><version>1.0</version><bulletin-results>" + installed + "</bulletin-results></esxupdate-response>");
       }
 
       internal HostPatchManagerResult HostPatchManager_QueryHostPatch(HostPatchManager pm, HostPatchManagerPatchManagerOperationSpec spec) { return PatchResult(HostOf(pm)); }
@@ -552,8 +527,7 @@ namespace EvteTo.Vim.Server
       {
          var host = HostOf(pm);
          NeedMaintenance(host);
-         foreach (var u in (metaUrls ?? new string[0]).Concat(bundleUrls ?? new string[0]).Concat(vibUrls ?? new string[0])) HostBag(host, "patches")[System.IO.Path.GetFileNameWithoutExtension(u)] = u;
-         return PatchResult(host);
+         return InstallPatches(host, (metaUrls ?? new string[0]).Concat(bundleUrls ?? new string[0]).Concat(vibUrls ?? new string[0]));
       }
 
       internal void HostPatchManager_InstallHostPatch(HostPatchManager pm, HostPatchManagerLocator repository, string updateID, bool? force)
@@ -563,7 +537,7 @@ namespace EvteTo.Vim.Server
          if (repository == null || string.IsNullOrEmpty(repository.Url)) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "repository"), "No patch repository given.");
          var patches = HostBag(host, "patches");
          if (patches.ContainsKey(updateID) && force != true) throw Faults.Raise(new InvalidState(), "The update " + updateID + " is already installed.");
-         patches[updateID] = repository.Url;
+         patches[updateID] = DateTime.UtcNow.ToString("o") + "|" + repository.Url;
       }
 
       internal HostPatchManagerStatus[] HostPatchManager_ScanHostPatch(HostPatchManager pm, HostPatchManagerLocator repository, string[] updateID)

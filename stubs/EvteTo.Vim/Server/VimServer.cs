@@ -18,6 +18,16 @@
 // - DRS runs when a cluster is reconfigured, when its recommendations are refreshed and after one is applied: with DRS on,
 //   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM;
 //   fully automated DRS moves the VMs itself.
+// - A host's firmware configuration bundles are files under <temp>/vim-server-stand-in/<server>/firmware/<host id>/ (downloads:
+//   backups, upload: what a restore sends), served on a loopback endpoint (HostAdmin: HTTP and HTTPS on one port, uploads need
+//   basic credentials with a user name); a restore needs maintenance mode and applies the uploaded bundle.
+// - On a host reached directly the user directory is the host's: the users who log in (with the description and shell access
+//   of their host account) and its groups; removing a host account forgets that user's password.
+// - Patches install only in maintenance mode: a web location is fetched into <temp>/vim-server-stand-in/<server>/patches/<host
+//   id>/, a host location (/vmfs/volumes/<datastore>/<path>) must be a file of that datastore; each becomes the bulletin
+//   named after its file.
+// - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
+//   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
 // - A host's network and storage derive their parts from its state (HostNetwork.cs, HostStorage.cs): a port group's teaming
 //   policy is its switch's where it sets none; the route table holds the default gateway, the networks of static VMkernel
 //   addresses and the static routes; the SCSI topologies follow the LUN paths. A host has a spare disk to format as VMFS.
@@ -82,6 +92,7 @@ namespace EvteTo.Vim.Server
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);
+         if (HostAgent) _content.AccountManager = new ManagedObjectReference("HostLocalAccountManager", "accountManager-" + All<HostSystem>().Single().MoRef.Value);
       }
 
       private bool HostAgent { get { return Name.StartsWith("esx", StringComparison.OrdinalIgnoreCase); } }

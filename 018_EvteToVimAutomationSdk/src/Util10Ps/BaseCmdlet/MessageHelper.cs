@@ -163,18 +163,11 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       public static void WriteObsoleteWarning(string message, bool deprecated)
       {
          MessageHelper current = t_current;
-         if (current != null && !current._writtenObsoleteWarnings.Contains(message))
+         if (current != null && current._writtenObsoleteWarnings.Add(message))
          {
-            // A command further down the pipeline may read the member while this cmdlet writes its
-            // output; the cmdlet cannot write then, and the member is read without the warning.
-            try
-            {
-               current.WriteWarningMessage(message);
-               current._writtenObsoleteWarnings.Add(message);
-            }
-            catch (PSInvalidOperationException)
-            {
-            }
+            // A command further down the pipeline may be reading the member: the cmdlet may not write then.
+            try { current.WriteWarningMessage(message); }
+            catch (PSInvalidOperationException) { current._writtenObsoleteWarnings.Remove(message); }
          }
       }
 
