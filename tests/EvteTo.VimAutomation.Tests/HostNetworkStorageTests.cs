@@ -90,6 +90,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHost | Get-VMHostHba -Type IScsi | Set-VMHostHba -IScsiName iqn.2000-01.lab:x -ChapType Required -ChapName u -ChapPassword p | Out-Null");
             Assert.Equal(new[] { "iqn.2000-01.lab:x Chap:Required", "iqn.2000-01.lab:x Chap:Required" }, Strings(host, "Get-VMHost | Get-VMHostHba -Type IScsi | ForEach-Object { \"$($_.IScsiName) $($_.AuthenticationProperties)\" }"));
             Assert.Equal(2, host.Run("(Get-VMHostHba -VMHost $a -Device vmhba1).ScsiLunUids").Count);
+            Assert.Equal(new[] { "mpx.vmhba1:C0:T0:L0" }, Strings(host, "Get-ScsiLun -Datastore (Get-Datastore -VMHost $a) | ForEach-Object CanonicalName"));
 
             host.Run("Get-VMHost | Get-VMHostStorage | Set-VMHostStorage -SoftwareIScsiEnabled $false | Out-Null");
             Assert.Equal(new[] { "False offline", "False offline" }, Strings(host, "Get-VMHost | ForEach-Object { \"$((Get-VMHostStorage -VMHost $_ -RescanAllHba -RescanVmfs).SoftwareIScsiEnabled) $((Get-VMHostHba -VMHost $_ -Type IScsi).Status)\" }"));

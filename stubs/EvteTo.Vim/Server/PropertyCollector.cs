@@ -320,8 +320,10 @@ namespace EvteTo.Vim.Server
                {
                   foreach (string key in filter.Keys)
                   {
+                     // A reference matches by its value; an array property matches when one of its items does.
                      var value = PropertyPath.GetValue(obj, key);
-                     if (value == null || !Regex.IsMatch(value.ToString(), filter[key], RegexOptions.IgnoreCase)) { match = false; break; }
+                     var items = value is System.Collections.IEnumerable && !(value is string) ? ((System.Collections.IEnumerable)value).Cast<object>() : new[] { value };
+                     if (value == null || !items.Any(v => v != null && Regex.IsMatch(v is ManagedObjectReference ? ((ManagedObjectReference)v).Value : v.ToString(), filter[key], RegexOptions.IgnoreCase))) { match = false; break; }
                   }
                }
                if (match) result.Add(obj.MoRef);
