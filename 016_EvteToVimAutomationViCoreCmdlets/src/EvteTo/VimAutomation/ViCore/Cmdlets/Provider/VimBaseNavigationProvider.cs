@@ -85,6 +85,16 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         }
 
         /// <summary>
+        /// Joins a child to a path. The provider's own paths (starting with "\", see NormalizePath)
+        /// keep "\" separators on every system; other paths are joined as PowerShell joins them.
+        /// </summary>
+        protected override string MakePath(string parent, string child)
+        {
+            string result = base.MakePath(parent, child);
+            return parent != null && parent.StartsWith("\\") ? NormalizePath(result) : result;
+        }
+
+        /// <summary>
         /// Gets powelshell drive path and location 
         ///  
         /// </summary>
