@@ -465,7 +465,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         }
 
         /// <summary>
-        /// The datastore's path on the vmstores: drive: server name, the datacenter's inventory path
+        /// The datastore's path on the vmstores: drive: server name and port, the datacenter's inventory path
         /// without the root folder, then the datastore name.
         /// </summary>
         internal string GetDatastoreProviderPath(string datacenterId, string datastoreName)
@@ -475,10 +475,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 .Trim(System.IO.Path.DirectorySeparatorChar)
                 .Split(System.IO.Path.DirectorySeparatorChar);
 
-            return string.Format(@"vmstores:\{0}\{1}\{2}",
+            // The server is named as the provider lists it (VIServerWrapper): "name@port".
+            return string.Format(@"vmstores:\{0}@{3}\{1}\{2}",
                 _client.Config.Server,
                 string.Join(@"\", inventoryPathParts, 1, inventoryPathParts.Length - 1),
-                datastoreName);
+                datastoreName, _client.Config.Port);
         }
 
         /// <summary>
