@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Web;
 using IOPath = System.IO.Path;
 
@@ -95,8 +96,19 @@ namespace EvteTo.Vim.Server
             file = ContentPath(ds, path);
             if (request.HttpMethod == "PUT")
             {
-               Directory.CreateDirectory(IOPath.GetDirectoryName(file));
-               using (var output = File.Create(file)) request.InputStream.CopyTo(output);
+               // The bytes go to a file of their own first, so that other calls go on while they arrive.
+               var part = file + "." + Guid.NewGuid().ToString("N") + ".part";
+               Monitor.Exit(_lock);
+               try
+               {
+                  Directory.CreateDirectory(IOPath.GetDirectoryName(file));
+                  using (var output = File.Create(part)) request.InputStream.CopyTo(output);
+               }
+               finally
+               {
+                  Monitor.Enter(_lock);
+               }
+               File.Move(part, file, true);
                Files(ds)[path] = new System.IO.FileInfo(file).Length;
                UpdateFreeSpace(ds);
                response.StatusCode = 201;
