@@ -30,7 +30,7 @@ namespace EvteTo.Vim.Server
          if (All<Datastore>().Any(d => d.Name == name && (dc == null || DatacenterOf(d) == dc))) throw Faults.Raise(Make<DuplicateName>("name", name), "The datastore " + name + " already exists.");
       }
 
-      internal Datastore CreateVmfs(HostSystem host, string name, string diskName, object extent)
+      internal Datastore CreateVmfs(HostSystem host, string name, string diskName, object extent, int majorVersion = 5, int blockSizeMb = 1)
       {
          CheckDatastoreName(host, name);
          var ss = (HostStorageSystem)Get(host.ConfigManager.StorageSystem);
@@ -43,7 +43,7 @@ namespace EvteTo.Vim.Server
          }
          var capacity = Convert.ToInt64(Val(disk, "capacity.block") ?? 0L) * 512;
          var uuid = Guid.NewGuid().ToString("N").Substring(0, 8) + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-         var volume = Make<HostVmfsVolume>("name", name, "type", "VMFS", "capacity", capacity, "blockSizeMb", 1, "majorVersion", 5, "version", "5.58", "uuid", uuid,
+         var volume = Make<HostVmfsVolume>("name", name, "type", "VMFS", "capacity", capacity, "blockSizeMb", blockSizeMb, "majorVersion", majorVersion, "version", majorVersion + ".58", "uuid", uuid,
             "extent", new[] { Make<HostScsiDiskPartition>("diskName", diskName, "partition", 1) });
          var url = "ds:///vmfs/volumes/" + uuid + "/";
          var ds = NewDatastore(name, "VMFS", url, capacity, host);
@@ -57,7 +57,7 @@ namespace EvteTo.Vim.Server
       internal ManagedObjectReference HostDatastoreSystem_CreateVmfsDatastore(HostDatastoreSystem dss, VmfsDatastoreCreateSpec spec)
       {
          var extent = Val(spec, "vmfs.extent") ?? (spec.Extent != null && spec.Extent.Length > 0 ? spec.Extent[0] : null);
-         return CreateVmfs(HostOf(dss), (string)Val(spec, "vmfs.volumeName"), Val(extent, "diskName") as string, extent).MoRef;
+         return CreateVmfs(HostOf(dss), (string)Val(spec, "vmfs.volumeName"), Val(extent, "diskName") as string, extent, Convert.ToInt32(Val(spec, "vmfs.majorVersion") ?? 5), Convert.ToInt32(Val(spec, "vmfs.blockSizeMb") ?? 1)).MoRef;
       }
 
       internal VmfsDatastoreOption[] HostDatastoreSystem_QueryVmfsDatastoreCreateOptions(HostDatastoreSystem dss, string devicePath, int? vmfsMajorVersion)
