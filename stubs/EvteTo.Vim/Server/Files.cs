@@ -97,6 +97,7 @@ namespace EvteTo.Vim.Server
          var ds = NewDatastore(spec.LocalPath, "NFS", url, capacity, host);
          Set(ds, "info", Make<NasDatastoreInfo>("name", spec.LocalPath, "url", url, "freeSpace", capacity, "nas", Make<HostNasVolume>("name", spec.LocalPath, "type", "NFS", "capacity", capacity, "remoteHost", spec.RemoteHost, "remotePath", spec.RemotePath)));
          Set(ds.Summary, "multipleHostAccess", true);
+         Set(ds.Host[0], "mountInfo.accessMode", spec.AccessMode ?? "readWrite");
          AttachDatastore(host, ds);
          return ds.MoRef;
       }
