@@ -13,6 +13,9 @@
 //   (NotAuthenticated fault otherwise). Logout ends the caller's session.
 // - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
 //   operations and guest operations need them).
+// - A VM powered on from a .vmx path other than the one it was last powered on from (its files were moved, e.g. by a
+//   relocation to another datastore) has a pending question "moved or copied?" (Cancel / I moved it / I copied it) until
+//   answered: copied gives it a new uuid, Cancel powers it off.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and

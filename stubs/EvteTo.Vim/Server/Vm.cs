@@ -284,6 +284,7 @@ namespace EvteTo.Vim.Server
          Set(vm.Runtime, "bootTime", DateTime.UtcNow);
          Set(vm.Guest, "guestState", "running");
          GuestToolsState(vm);
+         AskIfMoved(vm);
          RefreshVm(vm);
       }
 
@@ -468,7 +469,7 @@ namespace EvteTo.Vim.Server
       internal void VirtualMachine_AnswerVM(VirtualMachine vm, string questionId, string answerChoice)
       {
          if (vm.Runtime.Question == null || !Equals(Val(vm.Runtime.Question, "id"), questionId)) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "questionId"), "No pending question " + questionId + ".");
-         vm.Runtime.Question = null;
+         Answer(vm, answerChoice);
       }
 
       /// <summary>VMs whose guest has the tools (installed from the mounted installer).</summary>

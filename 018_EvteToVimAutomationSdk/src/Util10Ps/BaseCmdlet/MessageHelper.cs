@@ -165,7 +165,9 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          MessageHelper current = t_current;
          if (current != null && current._writtenObsoleteWarnings.Add(message))
          {
-            current.WriteWarningMessage(message);
+            // A command further down the pipeline may be reading the member: the cmdlet may not write then.
+            try { current.WriteWarningMessage(message); }
+            catch (PSInvalidOperationException) { current._writtenObsoleteWarnings.Remove(message); }
          }
       }
 

@@ -504,7 +504,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       private TaskInterop WrapInVMQuestionWatchingTask(TaskInterop vmTask, CmdletTaskInfoProvider cmdletTaskInfoProvider, VirtualMachineInterop vm)
       {
-         return ClientSideTaskImpl.Run(null, null,
+         // The watching task takes the name of the task it watches.
+         return ClientSideTaskImpl.Run(vmTask.Name, null,
             (task, taskResult) =>
             {
                if (vmTask is ClientSideTask == false)

@@ -87,7 +87,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                // Errors raised inside the callback can surface wrapped in
                // TargetInvocationException; SOAP faults are unwrapped and turned into a server
                // error, and anything else is rethrown unchanged.
-               task = ViCoreUtil.Task.ClientSideTaskImpl.Run(null, null, callbackDelegate);
+               task = ViCoreUtil.Task.ClientSideTaskImpl.Run("UnregisterVM", null, callbackDelegate);
 
             }
 

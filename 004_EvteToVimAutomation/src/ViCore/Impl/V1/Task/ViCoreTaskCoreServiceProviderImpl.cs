@@ -410,6 +410,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Task
       {
          object result;
 
+         // The finished task has changed objects on the server: results read afresh by id must not
+         // come from the cache.
+         VimClient taskClient = currentTask.Client as VimClient;
+         if (taskClient != null)
+         {
+            taskClient.MoCacheService.ClearCache();
+         }
+
          try
          {
             // This goes through the core task service, so registered converters may run, and any

@@ -1,0 +1,75 @@
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 26-33: virtual machines, their power, questions, guests and resources against the in-process Vim stand-in.</summary>
+    public class VmTests
+    {
+        /// <summary>A datacenter with two hosts, vm1 and vm2 on host1, vm3 on host2.</summary>
+        private static ModuleHost Inventory(string server)
+        {
+            var host = new ModuleHost();
+            host.Run("Connect-VIServer " + server + " -User u -Password p | Out-Null; $dc = New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("$h1 = Add-VMHost -Name host1 -Location $dc -User root -Password pw -Force; $h2 = Add-VMHost -Name host2 -Location $dc -User root -Password pw -Force");
+            host.Run("New-VM -Name vm1 -VMHost $h1 | Out-Null; New-VM -Name vm2 -VMHost $h1 | Out-Null; New-VM -Name vm3 -VMHost $h2 | Out-Null");
+            return host;
+        }
+
+        private static string[] Lines(System.Collections.ObjectModel.Collection<System.Management.Automation.PSObject> output)
+        {
+            return output.Select(o => o.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void GetVMFiltersByNameLocationDatastoreAndId()
+        {
+            using var host = Inventory("vc-vm-1");
+
+            Assert.Equal(new[] { "vm3" }, Lines(host.Run("Get-VM -Location host2 | ForEach-Object Name")));
+            Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Get-VM -Datastore (Get-VMHost host1 | Get-Datastore) | Sort-Object Name | ForEach-Object Name")));
+            Assert.Equal(new[] { "vm2" }, Lines(host.Run("Get-VM -Id (Get-VM vm2).Id | ForEach-Object Name")));
+            // Obsolete members read while Get-VM is still writing (down the pipeline) have their values.
+            Assert.Equal(new[] { "host1:1" }, Lines(host.Run("Get-VM vm1 | ForEach-Object { $_.Host.Name + ':' + $_.HardDisks.Count }")));
+            host.Run("Get-VM nosuch", out var errors);
+            Assert.Contains("VM with Name 'nosuch' was not found", errors.Single().ToString());
+        }
+
+        [Fact]
+        public void VMsAreCreatedChangedMovedAndRemovedByName()
+        {
+            using var host = Inventory("vc-vm-2");
+
+            Assert.Equal(new[] { "2:512" }, Lines(host.Run("New-VM -Name vm4 -VMHost host2 -MemoryMB 512 -NumCpu 2 | ForEach-Object { '' + $_.NumCpu + ':' + $_.MemoryMB }")));
+            host.Run("Set-VM vm1,vm2 -MemoryMB 1024 -Notes hello -Confirm:$false | Out-Null; Set-VM vm4 -Name vm5 -Confirm:$false | Out-Null");
+            // Move-VM writes the VMs as they are after the move.
+            Assert.Equal(new[] { "vm1=host2", "vm2=host2" }, Lines(host.Run("Move-VM vm1,vm2 -Destination host2 -Confirm:$false | ForEach-Object { $_.Name + '=' + $_.VMHost.Name }")));
+            host.Run("Remove-VM vm3 -Confirm:$false; Remove-VM vm5 -DeletePermanently -Confirm:$false");
+
+            Assert.Equal(new[] { "vm1=1024:hello", "vm2=1024:hello" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.MemoryMB + ':' + $_.Notes }")));
+            host.Run("Set-VM vm2 -Name vm1 -Confirm:$false", out var errors);
+            Assert.Contains("The name 'vm1' already exists", errors.Single().ToString());
+        }
+
+        [Fact]
+        public void VMsArePoweredAndTheirPendingQuestionIsAnswered()
+        {
+            using var host = Inventory("vc-vm-3");
+
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Lines(host.Run("Start-VM vm1,vm2 | ForEach-Object PowerState")));
+            Assert.Equal(new[] { "Suspended" }, Lines(host.Run("Suspend-VM vm1 -Confirm:$false | ForEach-Object PowerState")));
+            Assert.Equal(new[] { "PoweredOn" }, Lines(host.Run("Restart-VM vm2 -Confirm:$false | ForEach-Object PowerState")));
+            Assert.Equal(new[] { "PowerOnVM_Task" }, Lines(host.Run("(Start-VM vm3 -RunAsync).Name")));
+            Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Lines(host.Run("Stop-VM vm1,vm2 -Confirm:$false | ForEach-Object PowerState")));
+            host.Run("Stop-VM vm2 -Confirm:$false", out var errors);
+            Assert.Contains("cannot be performed in the current state (poweredOff)", errors.Single().ToString());
+
+            // Files moved to another datastore: the next power-on asks whether the VM was moved or copied.
+            host.Run("$ds = Get-VMHost host2 | Get-Datastore; Move-VM vm1,vm2 -Datastore $ds -Confirm:$false | Out-Null; $uuid = (Get-VM vm1).ExtensionData.Config.Uuid; Start-VM vm1,vm2 | Out-Null");
+            Assert.Equal(new[] { "vm1:I copied it", "vm2:I copied it" }, Lines(host.Run("Get-VMQuestion | Sort-Object VM | ForEach-Object { $_.VM.Name + ':' + $_.DefaultOption.Label }")));
+            host.Run("Get-VMQuestion -VM vm1 | Set-VMQuestion -DefaultOption -Confirm:$false; Get-VMQuestion -VM vm2 | Set-VMQuestion -Option Cancel -Confirm:$false");
+            Assert.Empty(host.Run("Get-VMQuestion"));
+            Assert.Equal(new[] { "True:PoweredOn:PoweredOff" }, Lines(host.Run("'' + ($uuid -ne (Get-VM vm1).ExtensionData.Config.Uuid) + ':' + (Get-VM vm1).PowerState + ':' + (Get-VM vm2).PowerState")));
+        }
+    }
+}
