@@ -71,5 +71,53 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(host.Run("Get-VMQuestion"));
             Assert.Equal(new[] { "True:PoweredOn:PoweredOff" }, Lines(host.Run("'' + ($uuid -ne (Get-VM vm1).ExtensionData.Config.Uuid) + ':' + (Get-VM vm1).PowerState + ':' + (Get-VM vm2).PowerState")));
         }
+        [Fact]
+        public void GuestsWithRunningToolsAreReadRestartedSuspendedAndShutDown()
+        {
+            using var host = Inventory("vc-vm-4");
+            host.Run("Start-VM vm1,vm2,vm3 | Out-Null; Mount-Tools vm1,vm2");
+
+            Assert.Equal(new[] { "vm1=windowsGuest:1:1", "vm2=windowsGuest:1:1" }, Lines(host.Run("Get-VMGuest vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.GuestFamily + ':' + $_.Nics.Count + ':' + $_.Disks.Count }")));
+            host.Run("Restart-VMGuest vm1 -Confirm:$false | Out-Null; Suspend-VMGuest vm2 -Confirm:$false | Out-Null; Shutdown-VMGuest vm1 -Confirm:$false | Out-Null");
+
+            Assert.Equal(new[] { "vm1=PoweredOff", "vm2=Suspended", "vm3=PoweredOn" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.PowerState }")));
+            host.Run("Shutdown-VMGuest vm3 -Confirm:$false", out var errors);
+            Assert.Contains("tools are not running", errors.Single().ToString());
+        }
+
+        [Fact]
+        public void ToolsAreMountedWaitedForUpdatedAndDismounted()
+        {
+            using var host = Inventory("vc-vm-5");
+            host.Run("Start-VM vm1,vm2 | Out-Null");
+
+            host.Run("Mount-Tools vm1,vm2");
+            Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Wait-Tools -VM vm1,vm2 -TimeoutSeconds 5 | Sort-Object Name | ForEach-Object Name")));
+            host.Run("Update-Tools vm1,vm2 -NoReboot; Dismount-Tools vm1,vm2");
+
+            Assert.Equal(new[] { "toolsOk:guestToolsCurrent", "toolsOk:guestToolsCurrent" }, Lines(host.Run("Get-VM vm1,vm2 | ForEach-Object { '' + $_.ExtensionData.Guest.ToolsStatus + ':' + $_.ExtensionData.Guest.ToolsVersionStatus }")));
+            host.Run("Stop-VM vm2 -Confirm:$false | Out-Null; Mount-Tools vm2", out var errors);
+            Assert.Contains("current state (poweredOff)", errors.Single().ToString());
+        }
+
+        [Fact]
+        public void ScriptsRunAndFilesAreCopiedInTheGuestFolder()
+        {
+            using var host = Inventory("vc-vm-6");
+            host.Run("New-VM -Name lx1 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; New-VM -Name lx2 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; Start-VM lx1,lx2 | Out-Null; Mount-Tools lx1,lx2");
+            var local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vc-vm-6-" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(local);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(local, "in.txt"), "from host");
+
+            host.Run("Copy-VMGuestFile -Source '" + local + "/in.txt' -Destination /home/ -VM lx1,lx2 -LocalToGuest -GuestUser root -GuestPassword pw");
+            var output = Lines(host.Run("Invoke-VMScript -VM lx1,lx2 -ScriptText 'cat home/in.txt; echo out > out.txt; exit 2' -ScriptType Bash -GuestUser root -GuestPassword pw | ForEach-Object { $_.ExitCode.ToString() + ':' + $_.ScriptOutput.Trim() }"));
+            host.Run("Copy-VMGuestFile -Source /out.txt -Destination '" + local + "/' -VM lx2 -GuestToLocal -GuestUser root -GuestPassword pw");
+
+            Assert.Equal(new[] { "2:from host", "2:from host" }, output);
+            Assert.Equal("out", System.IO.File.ReadAllText(System.IO.Path.Combine(local, "out.txt")).Trim());
+            host.Run("Copy-VMGuestFile -Source /nosuch.txt -Destination '" + local + "/' -VM lx1 -GuestToLocal -GuestUser root -GuestPassword pw", out var errors);
+            Assert.Contains("File '/nosuch.txt' does not exist", errors.Single().ToString());
+            System.IO.Directory.Delete(local, true);
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Vim server (in-process): guest operations, OVF descriptors and NFC leases, written from the callers in this project.
+// Stand-in for the Vim server (in-process): OVF descriptors and NFC leases (guest operations: VmGuest.cs), written from the callers in this project.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,26 +8,7 @@ namespace EvteTo.Vim.Server
 {
    internal sealed partial class VimServer
    {
-      // ---- guest operations: they need the guest tools running in a powered on VM ----
-
-      private VirtualMachine GuestVm(ManagedObjectReference vm, GuestAuthentication auth)
-      {
-         var v = Get<VirtualMachine>(vm);
-         CheckTools(v);
-         if (auth == null) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "auth"), "Guest credentials are required.");
-         return v;
-      }
-
-      internal GuestAuthentication GuestAuthManager_AcquireCredentialsInGuest(GuestAuthManager m, ManagedObjectReference vm, GuestAuthentication requestedAuth, long? sessionID) { GuestVm(vm, requestedAuth); return requestedAuth; }
-      internal void GuestAuthManager_ReleaseCredentialsInGuest(GuestAuthManager m, ManagedObjectReference vm, GuestAuthentication auth) { GuestVm(vm, auth); }
-      internal GuestListFileInfo GuestFileManager_ListFilesInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string filePath, int? index, int? maxResults, string matchPattern) { GuestVm(vm, auth); return new GuestListFileInfo(); }
-      internal void GuestFileManager_MakeDirectoryInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string directoryPath, bool createParentDirectories) { GuestVm(vm, auth); }
-      internal string GuestFileManager_CreateTemporaryFileInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string prefix, string suffix, string directoryPath) { GuestVm(vm, auth); return (directoryPath ?? "/tmp") + "/" + prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + suffix; }
-      internal void GuestFileManager_DeleteFileInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string filePath) { GuestVm(vm, auth); }
-      internal FileTransferInformation GuestFileManager_InitiateFileTransferFromGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string guestFilePath) { GuestVm(vm, auth); return new FileTransferInformation(); }
-      internal string GuestFileManager_InitiateFileTransferToGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string guestFilePath, GuestFileAttributes fileAttributes, long fileSize, bool overwrite) { GuestVm(vm, auth); return null; }
-      internal long GuestProcessManager_StartProgramInGuest(GuestProcessManager m, ManagedObjectReference vm, GuestAuthentication auth, GuestProgramSpec spec) { GuestVm(vm, auth); return 0; }
-      internal GuestProcessInfo[] GuestProcessManager_ListProcessesInGuest(GuestProcessManager m, ManagedObjectReference vm, GuestAuthentication auth, long[] pids) { GuestVm(vm, auth); return new GuestProcessInfo[0]; }
+      // ---- guest operations: see VmGuest.cs ----
 
       // ---- OVF ----
 

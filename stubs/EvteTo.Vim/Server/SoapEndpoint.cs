@@ -1,4 +1,4 @@
-// Stand-in for the Vim server: its loopback SOAP endpoint for the internal API (licence data, esxtop, linked servers), answering from the same state through the System.Web.Services replacement; written from the callers in this project.
+// Stand-in for the Vim server: its loopback SOAP endpoint for the internal API (licence data, esxtop, linked servers) and guest file transfers (GET/PUT /guestFile), answering from the same state through the System.Web.Services replacement; written from the callers in this project.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -97,6 +97,11 @@ namespace EvteTo.Vim.Server
          var response = context.Response;
          try
          {
+            if (context.Request.Url.AbsolutePath == "/guestFile")
+            {
+               _server.GuestFileTransfer(context);
+               return;
+            }
             if (context.Request.HttpMethod != "POST")
             {
                response.StatusCode = 405;

@@ -484,6 +484,7 @@ namespace EvteTo.Vim.Server
          Set(vm.Guest, "toolsRunningStatus", running ? "guestToolsRunning" : "guestToolsNotRunning");
          Set(vm.Guest, "toolsVersionStatus", installed ? "guestToolsCurrent" : "guestToolsNotInstalled");
          Set(vm.Guest, "hostName", running ? vm.Name : null);
+         GuestReport(vm, running);
       }
 
       internal void VirtualMachine_MountToolsInstaller(VirtualMachine vm)

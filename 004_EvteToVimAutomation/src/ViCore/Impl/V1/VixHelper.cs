@@ -305,7 +305,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
       private string GetVixVersion()
       {
          // Get the VixCom.dll version without instantiating VixLibClass
-         string VIXpath = Convert.ToString(Registry.GetValue(VIX_REGISTRY_KEY, VIX_REGISTRY_VALUE, null));
+         // Off Windows there is no registry: VIX is where its library was loaded from.
+         string VIXpath = OperatingSystem.IsWindows()
+            ? Convert.ToString(Registry.GetValue(VIX_REGISTRY_KEY, VIX_REGISTRY_VALUE, null))
+            : Path.GetDirectoryName(typeof(VixLibClass).Assembly.Location);
          string installedVIXVersion = null;
 
          if (!string.IsNullOrEmpty(VIXpath))

@@ -578,6 +578,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // empty, e.g. "4.. = 5.0". _vimClient.ServiceContent is still dereferenced when
          // _vimClient is set.
          string wcKey = String.Format("{0}.{1}.{2} = {3}", majorVersion, minorVersion, revision, _vimClient == null ? null : _vimClient.ServiceContent.About.ApiVersion);
+         // Tasks of one cmdlet ask from several threads at once.
+         lock (_wildcardToApiVersionSupportedMap)
          if (_wildcardToApiVersionSupportedMap.ContainsKey(wcKey))
          {
             isApiVersionSupported = _wildcardToApiVersionSupportedMap[wcKey];
