@@ -119,5 +119,21 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("File '/nosuch.txt' does not exist", errors.Single().ToString());
             System.IO.Directory.Delete(local, true);
         }
+        [Fact]
+        public void ResourceAllocationAndStartPoliciesAreReadAndSet()
+        {
+            using var host = Inventory("vc-vm-7");
+
+            host.Run("Get-VMResourceConfiguration vm1,vm2 | Set-VMResourceConfiguration -CpuReservationMhz 500 -MemLimitMB 200 -CpuSharesLevel High | Out-Null");
+            host.Run("Get-VMResourceConfiguration vm2 | Set-VMResourceConfiguration -Disk (Get-HardDisk -VM vm2) -DiskSharesLevel Low | Out-Null");
+            Assert.Equal(new[] { "vm1=500:200:2000:Normal", "vm2=500:200:2000:Low" }, Lines(host.Run("Get-VMResourceConfiguration vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.CpuReservationMhz + ':' + $_.MemLimitMB + ':' + $_.NumCpuShares + ':' + $_.DiskResourceConfiguration[0].DiskSharesLevel }")));
+
+            host.Run("Get-VMStartPolicy -VM vm1 | Set-VMStartPolicy -StartAction PowerOn", out var errors);
+            Assert.Contains("auto-start manager of host", errors.Single().ToString());
+            host.Run("Get-VMHostStartPolicy -VMHost host1,host2 | Set-VMHostStartPolicy -Enabled:$true -StartDelay 60 | Out-Null");
+            host.Run("Get-VMStartPolicy -VM vm1,vm2 | Set-VMStartPolicy -StartAction PowerOn -StartDelay 30 | Out-Null");
+            Assert.Equal(new[] { "True:60", "True:60" }, Lines(host.Run("Get-VMHostStartPolicy -VMHost host1,host2 | ForEach-Object { '' + $_.Enabled + ':' + $_.StartDelay }")));
+            Assert.Equal(new[] { "vm1=PowerOn:30", "vm2=PowerOn:30", "vm3=None:60" }, Lines(host.Run("Get-VMStartPolicy -VM vm1,vm2,vm3 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction + ':' + $_.StartDelay }")));
+        }
     }
 }

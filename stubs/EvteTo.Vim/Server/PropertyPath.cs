@@ -31,14 +31,29 @@ namespace EvteTo.Vim.Server
       /// <summary>The value at the path, or null when a step is unset or unknown.</summary>
       public static object GetValue(object obj, string path)
       {
-         foreach (var part in path.Split('.'))
+         foreach (var step in path.Split('.'))
          {
             if (obj == null) return null;
+            // A step "name[\"key\"]" picks the element of an array whose key is that (a reference's value).
+            var open = step.IndexOf('[');
+            var part = open < 0 ? step : step.Substring(0, open);
             var prop = Find(obj.GetType(), part);
             if (prop == null || prop.GetIndexParameters().Length > 0) return null;
             obj = prop.GetValue(obj);
+            if (open >= 0) obj = ElementByKey(obj as IEnumerable, step.Substring(open + 1).TrimEnd(']').Trim('"'));
          }
          return obj;
+      }
+
+      private static object ElementByKey(IEnumerable items, string key)
+      {
+         if (items == null) return null;
+         foreach (var item in items)
+         {
+            var k = item == null ? null : GetValue(item, "key");
+            if (k != null && (k is ManagedObjectReference ? ((ManagedObjectReference)k).Value : k.ToString()) == key) return item;
+         }
+         return null;
       }
 
       /// <summary>Sets the value at the path, creating the objects on the way; a step or value the data classes cannot hold is left out.</summary>

@@ -238,6 +238,7 @@ namespace EvteTo.Vim.Server
       internal void RefreshVm(VirtualMachine vm)
       {
          if (vm.Summary == null) vm.Summary = new VirtualMachineSummary();
+         VmAllocation(vm);
          Set(vm.Summary, "vm", vm.MoRef);
          Set(vm.Summary, "runtime", vm.Runtime);
          foreach (var g in new[] { "guestId", "guestFullName", "toolsStatus", "ipAddress", "hostName" }) Set(vm.Summary, "guest." + g, Val(vm.Guest, g));
