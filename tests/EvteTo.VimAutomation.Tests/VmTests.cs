@@ -135,5 +135,22 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "True:60", "True:60" }, Lines(host.Run("Get-VMHostStartPolicy -VMHost host1,host2 | ForEach-Object { '' + $_.Enabled + ':' + $_.StartDelay }")));
             Assert.Equal(new[] { "vm1=PowerOn:30", "vm2=PowerOn:30", "vm3=None:60" }, Lines(host.Run("Get-VMStartPolicy -VM vm1,vm2,vm3 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction + ':' + $_.StartDelay }")));
         }
+        [Fact]
+        public void GuestInterfacesAndRoutesAreReadAndSetByTheGuestScripts()
+        {
+            using var host = Inventory("vc-vm-8");
+            host.Run("New-VM -Name lx1 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; New-VM -Name lx2 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; Start-VM lx1,lx2 | Out-Null; Mount-Tools lx1,lx2; $c = @{ GuestUser = 'root'; GuestPassword = 'pw' }");
+
+            host.Run("Get-VMGuestNetworkInterface -VM lx1 @c | Set-VMGuestNetworkInterface -IPPolicy Static -Ip 192.168.1.10 -Netmask 255.255.255.0 -Gateway 192.168.1.1 @c | Out-Null");
+            host.Run("Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -IPPolicy Static -Ip 10.1.1.5 -Netmask 255.255.0.0 -Gateway 10.1.1.1 @c | Out-Null");
+            Assert.Equal(new[] { "lx1=eth0:Static:192.168.1.10:Network adapter 1", "lx2=eth0:Static:10.1.1.5:Network adapter 1" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx1,lx2 @c | ForEach-Object { $_.VM.Name + '=' + $_.Name + ':' + $_.IPPolicy + ':' + $_.Ip + ':' + $_.NetworkAdapter.Name }")));
+
+            host.Run("New-VMGuestRoute -VM lx1 -Destination 10.0.0.0 -Netmask 255.0.0.0 -Gateway 192.168.1.254 @c | Out-Null; New-VMGuestRoute -VM lx2 -Destination 172.16.0.0 -Netmask 255.240.0.0 -Gateway 10.1.1.254 -Interface eth0 @c | Out-Null");
+            Assert.Equal(new[] { "lx1=10.0.0.0/255.0.0.0>192.168.1.254", "lx2=172.16.0.0/255.240.0.0>10.1.1.254" }, Lines(host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | ForEach-Object { $_.VM.Name + '=' + $_.Destination + '/' + $_.Netmask + '>' + $_.Gateway }")));
+            host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | Remove-VMGuestRoute @c -Confirm:$false");
+            Assert.Equal(new[] { "4:0" }, Lines(host.Run("$r = @(Get-VMGuestRoute -VM lx1,lx2 @c); '' + $r.Count + ':' + @($r | Where-Object Persistent).Count")));
+            host.Run("New-VMGuestRoute -VM lx2 -Destination 172.17.0.0 -Netmask 255.255.0.0 -Gateway 9.9.9.9 @c", out var errors);
+            Assert.Contains("No network interface of the guest reaches the gateway 9.9.9.9", errors.Single().ToString());
+        }
     }
 }

@@ -19,7 +19,8 @@
 // - The guest of a VM is the folder <temp>/vixcom-guests/<its .vmx path, other chars than letters, digits, '-', '.', '_'
 //   made '_'> (the one the VixCOM stand-in uses). Guest operations map guest paths into it; programs run to their end on
 //   this machine through /bin/sh in that folder; file transfers go through one-time URLs of the loopback endpoint. While
-//   the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk.
+//   the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk;
+//   a Linux guest then also shows its cards in its folder as sys/class/net/eth<n>/address (the guest scripts read them).
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and

@@ -214,6 +214,14 @@ namespace EvteTo.Vim.Server
          Set(vm.Guest, "net", running ? devices.OfType<VirtualEthernetCard>().Select(c => Make<GuestNicInfo>("connected", true, "deviceConfigId", c.Key, "macAddress", Val(c, "macAddress"), "network", Val(c, "backing.deviceName"), "ipAddress", new string[0])).ToArray() : new GuestNicInfo[0]);
          Set(vm.Guest, "disk", running ? devices.OfType<VirtualDisk>().Select((d, i) => Make<GuestDiskInfo>("diskPath", GuestFamily((string)Val(vm.Config, "guestId")) == "windowsGuest" ? (char)('C' + i) + ":\\" : i == 0 ? "/" : "/disk" + i, "capacity", Convert.ToInt64(Val(d, "capacityInKB") ?? 0L) * 1024, "freeSpace", Convert.ToInt64(Val(d, "capacityInKB") ?? 0L) * 1024)).ToArray() : new GuestDiskInfo[0]);
          Set(vm.Guest, "guestOperationsReady", running);
+         // A Linux guest shows its NICs as sys/class/net/eth<n>/address, in the order of the cards.
+         if (!running || GuestFamily((string)Val(vm.Config, "guestId")) != "linuxGuest") return;
+         var cards = devices.OfType<VirtualEthernetCard>().ToList();
+         for (int i = 0; i < cards.Count; i++)
+         {
+            var dir = Directory.CreateDirectory(GuestPath(vm, "sys/class/net/eth" + i)).FullName;
+            File.WriteAllText(System.IO.Path.Combine(dir, "address"), (string)Val(cards[i], "macAddress") + "\n");
+         }
       }
    }
 }

@@ -427,9 +427,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          string extension = scriptType == ScriptType.Bat ? ".bat" : "";
          // A script named for the exact guest id wins over the one for the whole family. For
          // "GetVmGuestRoute" with id X on a Windows guest, it looks for
-         // Scripts\GetVmGuestRoute_X.bat first. Linux scripts have no extension.
-         string specificGuestIdScript = string.Format("{0}\\Scripts\\{1}_{2}{3}", myPath, scriptName, guest.GuestId, extension);
-         string genericGuestIdScript = string.Format("{0}\\Scripts\\{1}_{2}{3}", myPath, scriptName, guest.GuestFamily, extension);
+         // Scripts/GetVmGuestRoute_X.bat first (the folder separator of this system). Linux scripts have no extension.
+         string specificGuestIdScript = Path.Combine(myPath, "Scripts", string.Format("{0}_{1}{2}", scriptName, guest.GuestId, extension));
+         string genericGuestIdScript = Path.Combine(myPath, "Scripts", string.Format("{0}_{1}{2}", scriptName, guest.GuestFamily, extension));
 
          // The family path is returned without checking that the file exists.
          return File.Exists(specificGuestIdScript) ? specificGuestIdScript : genericGuestIdScript;

@@ -39,7 +39,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                            vixLoginInfo.GuestUser, vixLoginInfo.GuestPassword, vixLoginInfo.ToolsWaitSecs);
             if (res != null)
             {
-               if ((string)res != "" && ((string)res).ToLower().StartsWith("ok"))
+               if ((string)res != "" && !((string)res).ToLower().StartsWith("ok"))
                {
                   CoreServiceFactory.CoreService.ErrorService.ProcessError(Sdk.Util10.ErrorHandling.ExceptionHelper.CreateClientSideException(
                      "Client20_VmHostServiceImpl_NewVmGuestRoute_Error",
