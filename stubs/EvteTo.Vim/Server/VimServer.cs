@@ -17,10 +17,11 @@
 //   relocation to another datastore) has a pending question "moved or copied?" (Cancel / I moved it / I copied it) until
 //   answered: copied gives it a new uuid, Cancel powers it off.
 // - The guest of a VM is the folder <temp>/vixcom-guests/<its .vmx path, other chars than letters, digits, '-', '.', '_'
-//   made '_'> (the one the VixCOM stand-in uses). Guest operations map guest paths into it; programs run to their end on
+//   made '_'> (the one the VixCOM stand-in uses), emptied when a VM is created. Guest operations map guest paths into it; programs run to their end on
 //   this machine through /bin/sh in that folder; file transfers go through one-time URLs of the loopback endpoint. While
 //   the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk;
-//   a Linux guest then also shows its cards in its folder as sys/class/net/eth<n>/address (the guest scripts read them).
+//   a Linux guest then also shows its cards in its folder as sys/class/net/eth<n>/address (the guest scripts read them),
+//   and its tools report the static address of etc/sysconfig/network-scripts/ifcfg-eth<n> as that card's IP address.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
@@ -370,6 +371,7 @@ namespace EvteTo.Vim.Server
          }
          var si = obj as ServiceInstance;
          if (si != null) si.ServerClock = DateTime.UtcNow;
+         if (obj is VirtualMachine) GuestAddresses((VirtualMachine)obj);
          var browser = obj as HostDatastoreBrowser;
          var owner = browser == null ? null : All<ComputeResource>().FirstOrDefault(c => c.EnvironmentBrowser != null && browser.MoRef.Equals(((EnvironmentBrowser)Get(c.EnvironmentBrowser)).DatastoreBrowser));
          if (owner != null) browser.Datastore = owner.Datastore;

@@ -30,13 +30,13 @@ namespace EvteTo.Vim.Server
       internal ManagedObjectReference Folder_CreateVM(Folder folder, VirtualMachineConfigSpec config, ManagedObjectReference pool, ManagedObjectReference host)
       {
          CheckChildType(folder, "VirtualMachine");
-         return NewVm(folder, config, Get<ResourcePool>(pool), host).MoRef;
+         return NewGuest(NewVm(folder, config, Get<ResourcePool>(pool), host)).MoRef;
       }
 
       internal ManagedObjectReference ResourcePool_CreateChildVM(ResourcePool pool, VirtualMachineConfigSpec config, ManagedObjectReference host)
       {
          var folder = pool is VirtualApp && ((VirtualApp)pool).ParentFolder != null ? (Folder)Get(((VirtualApp)pool).ParentFolder) : null;
-         return NewVm(folder, config, pool, host).MoRef;
+         return NewGuest(NewVm(folder, config, pool, host)).MoRef;
       }
 
       private ComputeResource OwnerOf(ResourcePool pool)

@@ -22,6 +22,13 @@ namespace EvteTo.Vim.Server
          return Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vixcom-guests", name.ToString())).FullName;
       }
 
+      /// <summary>A VM made new has an empty guest: what a former VM of that .vmx path left in the folder goes.</summary>
+      private static VirtualMachine NewGuest(VirtualMachine vm)
+      {
+         Directory.Delete(GuestRoot(vm), true);
+         return vm;
+      }
+
       /// <summary>A guest path in the guest folder: '\' counts as '/', a drive "C:" is the folder "C", ".." stops at the folder.</summary>
       private static string GuestPath(VirtualMachine vm, string guestPath)
       {
@@ -204,6 +211,20 @@ namespace EvteTo.Vim.Server
          var id = (guestId ?? "").ToLowerInvariant();
          if (id.StartsWith("win")) return "windowsGuest";
          return new[] { "linux", "rhel", "centos", "ubuntu", "debian", "sles", "suse", "oracle", "fedora", "mandrake", "mandriva", "redhat", "turbo", "asianux", "otherlinux", "other24x", "other26x" }.Any(id.StartsWith) ? "linuxGuest" : "otherGuest";
+      }
+
+      /// <summary>The running tools of a Linux guest report the static address in its ifcfg-eth&lt;n&gt; file as the IP of card n.</summary>
+      private void GuestAddresses(VirtualMachine vm)
+      {
+         var nics = Val(vm.Guest, "net") as GuestNicInfo[];
+         if (nics == null || nics.Length == 0 || GuestFamily((string)Val(vm.Config, "guestId")) != "linuxGuest") return;
+         for (int i = 0; i < nics.Length; i++)
+         {
+            var cfg = GuestPath(vm, "etc/sysconfig/network-scripts/ifcfg-eth" + i);
+            var line = File.Exists(cfg) ? File.ReadAllLines(cfg).FirstOrDefault(l => l.StartsWith("IPADDR=")) : null;
+            nics[i].IpAddress = line == null ? new string[0] : new[] { line.Substring(7).Trim().Trim('"') };
+         }
+         Set(vm.Guest, "ipAddress", nics.SelectMany(n => n.IpAddress).FirstOrDefault());
       }
 
       /// <summary>While the tools run, the guest reports its family, its NICs (one per ethernet card) and its disks; otherwise none of these.</summary>
