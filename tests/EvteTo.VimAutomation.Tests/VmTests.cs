@@ -61,6 +61,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "PoweredOn" }, Lines(host.Run("Restart-VM vm2 -Confirm:$false | ForEach-Object PowerState")));
             Assert.Equal(new[] { "PowerOnVM_Task" }, Lines(host.Run("(Start-VM vm3 -RunAsync).Name")));
             Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Lines(host.Run("Stop-VM vm1,vm2 -Confirm:$false | ForEach-Object PowerState")));
+            // Kill powers the VM off, deletes its files and takes it out of the inventory.
+            host.Run("Stop-VM vm3 -Kill -Confirm:$false");
+            Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object Name")));
             host.Run("Stop-VM vm2 -Confirm:$false", out var errors);
             Assert.Contains("cannot be performed in the current state (poweredOff)", errors.Single().ToString());
 

@@ -61,6 +61,8 @@ namespace EvteTo.VimAutomation.Sdk.Interop.V1
       /// </summary>
       public void WaitForTask(IEnumerable<TaskInterop> tasks, ProgressCallback progressCallback = null)
       {
+         // Without a callback nothing is reported.
+         progressCallback = progressCallback ?? delegate { };
          Dictionary<TaskCoreServiceProvider, List<TaskInterop>> remaining = new Dictionary<TaskCoreServiceProvider, List<TaskInterop>>();
          foreach (TaskInterop task in tasks)
          {

@@ -623,7 +623,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             _client.ConnectivityService.TryValidateEsxConnection();
          }
 
-         var task = ClientSideTaskImpl.Run(null, null, (task2, taskResult) =>
+         var task = ClientSideTaskImpl.Run("KillVM", null, (task2, taskResult) =>
             {
                var vmMoRef = InteropHelper.ConvertToMoRef(vm.Id);
                var connection = _client.ConnectivityService.ViNetClient;
