@@ -1,4 +1,4 @@
-// Stand-in for the Vim server: its loopback SOAP endpoint for the internal API (licence data, esxtop, linked servers) and guest file transfers (GET/PUT /guestFile), answering from the same state through the System.Web.Services replacement; written from the callers in this project.
+// Stand-in for the Vim server: its loopback SOAP endpoint for the internal API (licence data, esxtop, linked servers), answering from the same state through the System.Web.Services replacement, datastore files over HTTP (DatastoreHttp) and guest file transfers (GET/PUT /guestFile, VmGuest); written from the callers in this project.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -97,6 +97,11 @@ namespace EvteTo.Vim.Server
          var response = context.Response;
          try
          {
+            if (Uri.UnescapeDataString(context.Request.Url.AbsolutePath).StartsWith("/folder/", StringComparison.Ordinal))
+            {
+               _server.AnswerFile(context);
+               return;
+            }
             if (context.Request.Url.AbsolutePath == "/guestFile")
             {
                _server.GuestFileTransfer(context);

@@ -13,19 +13,37 @@
 //   (NotAuthenticated fault otherwise). Logout ends the caller's session.
 // - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
 //   operations and guest operations need them).
+// - A cluster with HA on has its first five connected hosts primary, the others secondary; its HA slots come from the
+//   reservations of its powered-on VMs and the size of its hosts.
+// - DRS runs when a cluster is reconfigured, when its recommendations are refreshed and after one is applied: with DRS on,
+//   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM;
+//   fully automated DRS moves the VMs itself.
+// - A host's firmware configuration bundles are files under <temp>/vim-server-stand-in/<server>/firmware/<host id>/ (downloads:
+//   backups, upload: what a restore sends), served on a loopback endpoint (HostAdmin: HTTP and HTTPS on one port, uploads need
+//   basic credentials with a user name); a restore needs maintenance mode and applies the uploaded bundle.
+// - On a host reached directly the user directory is the host's: the users who log in (with the description and shell access
+//   of their host account) and its groups; removing a host account forgets that user's password.
+// - Patches install only in maintenance mode: a web location is fetched into <temp>/vim-server-stand-in/<server>/patches/<host
+//   id>/, a host location (/vmfs/volumes/<datastore>/<path>) must be a file of that datastore; each becomes the bulletin
+//   named after its file.
+// - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
+//   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
 // - A VM powered on from a .vmx path other than the one it was last powered on from (its files were moved, e.g. by a
 //   relocation to another datastore) has a pending question "moved or copied?" (Cancel / I moved it / I copied it) until
 //   answered: copied gives it a new uuid, Cancel powers it off.
 // - The guest of a VM is the folder <temp>/vixcom-guests/<its .vmx path, other chars than letters, digits, '-', '.', '_'
-//   made '_'> (the one the VixCOM stand-in uses), emptied when a VM is created. Guest operations map guest paths into it; programs run to their end on
-//   this machine through /bin/sh in that folder; file transfers go through one-time URLs of the loopback endpoint. While
-//   the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk;
+//   made '_'> (the one the VixCOM stand-in uses), emptied when a VM is created. Guest operations map guest paths into it;
+//   programs run to their end on this machine through /bin/sh in that folder; file transfers go through one-time URLs of
+//   the loopback endpoint. While the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk;
 //   a Linux guest then also shows its cards in its folder as sys/class/net/eth<n>/address (the guest scripts read them),
 //   and its tools report the static address of etc/sysconfig/network-scripts/ifcfg-eth<n> as that card's IP address.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
+// - Datastore files: the server knows each file by path and size; the bytes of those written over HTTP (PUT on the endpoint's
+//   "/folder/<path>?dcPath=..&dsName=..", GET reads them back) are kept in a folder under the temp dir, one per server, and follow
+//   the file manager's copy, move and delete. A file known only by its size (VM files) reads as empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -80,6 +98,7 @@ namespace EvteTo.Vim.Server
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);
+         if (HostAgent) _content.AccountManager = new ManagedObjectReference("HostLocalAccountManager", "accountManager-" + All<HostSystem>().Single().MoRef.Value);
       }
 
       private bool HostAgent { get { return Name.StartsWith("esx", StringComparison.OrdinalIgnoreCase); } }
