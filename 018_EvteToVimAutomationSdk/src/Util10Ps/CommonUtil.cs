@@ -10,12 +10,16 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps
    public static class CommonUtil
    {
       /// <summary>
-      /// One case-insensitive wildcard pattern per string (an empty list for null).
+      /// One case-insensitive wildcard pattern per string; null (no filter given) matches everything.
       /// </summary>
       public static List<WildcardPattern> CreateMatcher(IEnumerable<string> patterns)
       {
          List<WildcardPattern> result = new List<WildcardPattern>();
-         if (patterns != null)
+         if (patterns == null)
+         {
+            result.Add(new WildcardPattern("*"));
+         }
+         else
          {
             foreach (string pattern in patterns)
             {

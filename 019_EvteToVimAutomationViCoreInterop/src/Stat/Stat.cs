@@ -7,7 +7,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Stat
    {
    }
 
-   public interface StatIntervalInterop : StatInterval, ExtensionData, VIObjectCoreInterop
+   public interface StatIntervalInterop : StatInterval, ExtensionData, VIObjectCoreInterop, NamedObjectInterop
    {
    }
 }

@@ -62,7 +62,7 @@ namespace EvteTo.Vim.Server
          };
          var counters = new List<PerfCounterInfo>();
          int id = 1;
-         foreach (var c in new[] { "cpu.usage.average:percent", "cpu.usagemhz.average:megaHertz", "mem.usage.average:percent", "mem.consumed.average:kiloBytes", "disk.usage.average:kiloBytesPerSecond", "net.usage.average:kiloBytesPerSecond" })
+         foreach (var c in new[] { "cpu.usage.average:percent", "cpu.usagemhz.average:megaHertz", "mem.usage.average:percent", "mem.consumed.average:kiloBytes", "disk.usage.average:kiloBytesPerSecond", "net.usage.average:kiloBytesPerSecond", "sys.uptime.latest:second", "mem.active.average:kiloBytes", "mem.granted.average:kiloBytes", "mem.vmmemctl.average:kiloBytes", "net.transmitted.average:kiloBytesPerSecond", "net.received.average:kiloBytesPerSecond", "disk.read.average:kiloBytesPerSecond", "disk.write.average:kiloBytesPerSecond" })
          {
             var p = c.Split(':', '.');
             counters.Add(Make<PerfCounterInfo>("key", id++, "groupInfo", Make<ElementDescription>("key", p[0], "label", p[0], "summary", p[0]), "nameInfo", Make<ElementDescription>("key", p[1], "label", p[1], "summary", p[1]),
@@ -388,13 +388,6 @@ namespace EvteTo.Vim.Server
          var e = Get(entity);
          var live = e is HostSystem || e is VirtualMachine;
          return Make<PerfProviderSummary>("entity", entity, "currentSupported", live, "summarySupported", true, "refreshRate", live ? 20 : -1);
-      }
-
-      /// <summary>No samples have been collected by this stand-in, so every query has no values.</summary>
-      internal PerfEntityMetricBase[] PerformanceManager_QueryPerf(PerformanceManager pm, PerfQuerySpec[] querySpec)
-      {
-         foreach (var q in querySpec ?? new PerfQuerySpec[0]) Get((ManagedObjectReference)Val(q, "entity"));
-         return new PerfEntityMetricBase[0];
       }
 
       // ---- customization specs ----

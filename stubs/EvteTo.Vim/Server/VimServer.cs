@@ -14,6 +14,8 @@
 // - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
 //   operations and guest operations need them).
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
+// - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
+//   objects' state at that time (Perf.cs); events are those its state changes raised.
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.

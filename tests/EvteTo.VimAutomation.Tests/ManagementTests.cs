@@ -1,0 +1,33 @@
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 41-47: statistics, events and logs, alarms, permissions, custom attributes, advanced settings, views.</summary>
+    public class ManagementTests
+    {
+        private static ModuleHost Inventory(string server)
+        {
+            var host = new ModuleHost();
+            host.Run($"Connect-VIServer {server} -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("$h = Add-VMHost -Name host1 -Location $dc -User root -Password pw -Force; $vm1 = New-VM -Name vm1 -VMHost $h; $vm2 = New-VM -Name vm2 -VMHost $h");
+            return host;
+        }
+
+        [Fact]
+        public void StatisticsAreComputedFromTheObjectsAndIntervalsChange()
+        {
+            using var host = Inventory("vc-mgmt-1");
+            host.Run("$vm1 = Start-VM $vm1");
+
+            var mhz = host.Run("Get-Stat -Entity $vm1,$vm2,$h -Stat cpu.usagemhz.average -Realtime -MaxSamples 1 | ForEach-Object { '{0}={1}' -f $_.Entity.Name, $_.Value }");
+            Assert.Equal(new[] { "vm1=2400", "vm2=0", "host1=2400" }, mhz.Select(o => o.ToString()).ToArray());
+            Assert.Contains("sys.uptime.latest", host.Run("Get-StatType -Entity $vm1,$h").Select(o => o.ToString()));
+
+            host.Run("Get-StatInterval 'Past day','Past week' | Set-StatInterval -StorageTimeSecs 1209600 -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "1209600", "1209600", "2592000" }, host.Run("Get-StatInterval -SamplingPeriodSecs 300,1800,7200 | ForEach-Object StorageTimeSecs").Select(o => o.ToString()).ToArray());
+            host.Run("Get-StatInterval nosuch", out var notFound);
+            Assert.Contains("Stat interval with name 'nosuch' was not found", notFound.First().ToString());
+        }
+    }
+}
