@@ -29,5 +29,25 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-StatInterval nosuch", out var notFound);
             Assert.Contains("Stat interval with name 'nosuch' was not found", notFound.First().ToString());
         }
+
+        [Fact]
+        public void EventsAreTheStateChangesAndLogBundlesAreDownloaded()
+        {
+            using var host = Inventory("vc-mgmt-2");
+            host.Run("$vm1 = Start-VM $vm1");
+
+            Assert.Equal(new[] { "Task PowerOnVM on vm1 completed", "VirtualMachine vm1 created by task CreateVM", "VirtualMachine vm2 created by task CreateVM" },
+                host.Run("Get-VIEvent -Entity $vm1,$vm2 | ForEach-Object FullFormattedMessage").Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "events", "tasks" }, host.Run("Get-LogType -VMHost $h | ForEach-Object Key").Select(o => o.ToString()).ToArray());
+            Assert.Contains("ComputeResource host1 created by task AddStandaloneHost", host.Run("(Get-Log -Key events).Entries -join '|'").Single().ToString());
+
+            var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vc-mgmt-2-bundles");
+            System.IO.Directory.CreateDirectory(dir);
+            var files = host.Run($"(Get-Log -Bundle -DestinationPath '{dir}').Data.FullName; Get-Log -Bundle -VMHost $h -DestinationPath '{dir}' | ForEach-Object {{ $_.Data.FullName }}").Select(o => o.ToString()).ToArray();
+            Assert.Equal(2, files.Length);
+            Assert.All(files, f => Assert.True(new System.IO.FileInfo(f).Length > 0));
+            host.Run("Get-Log -Key nosuch", out var notFound);
+            Assert.Contains("Log 'nosuch' was not found", notFound.First().ToString());
+        }
     }
 }

@@ -37,7 +37,11 @@ namespace EvteTo.Vim
    public class ConfigIssue : Event { }
    public class Event : DynamicData
    {
+      public int ChainId { get; set; }
       public System.DateTime CreatedTime { get; set; }
+      public string FullFormattedMessage { get; set; }
+      public int Key { get; set; }
+      public string UserName { get; set; }
    }
    public class EventFilterSpec : DynamicData
    {

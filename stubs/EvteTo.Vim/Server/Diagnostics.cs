@@ -1,6 +1,6 @@
 // Stand-in for the Vim server (in-process): the diagnostic manager, whose logs are the server's own event and task
 // history, written from the callers in this project. A log bundle is a .tgz of those logs written under the temp folder;
-// its URL is a file: URL.
+// the server's loopback endpoint serves it at "http://127.0.0.1:port/downloads/<file>".
 using System;
 using System.Collections.Generic;
 using System.Formats.Tar;
@@ -73,7 +73,7 @@ namespace EvteTo.Vim.Server
       private DiagnosticManagerBundleInfo WriteBundle(ManagedObjectReference host)
       {
          var owner = host == null ? Name : Get<HostSystem>(host).Name;
-         var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vim-server-stand-in", SafeName(Name), "bundles");
+         var dir = BundleFolder();
          Directory.CreateDirectory(dir);
          var file = System.IO.Path.Combine(dir, "vm-support-" + SafeName(owner) + "-" + DateTime.UtcNow.ToString("yyyyMMddHHmmss") + "-" + (++_bundleCount) + ".tgz");
          using (var stream = File.Create(file))
@@ -86,7 +86,20 @@ namespace EvteTo.Vim.Server
                tar.WriteEntry(new PaxTarEntry(TarEntryType.RegularFile, key + ".log") { DataStream = new MemoryStream(data) });
             }
          }
-         return new DiagnosticManagerBundleInfo { System = host, Url = new Uri(file).AbsoluteUri };
+         var url = _endpoint == null ? new Uri(file).AbsoluteUri : new Uri(new Uri(_endpoint.Url), "/downloads/").AbsoluteUri + System.IO.Path.GetFileName(file);
+         return new DiagnosticManagerBundleInfo { System = host, Url = url };
+      }
+
+      private string BundleFolder()
+      {
+         return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vim-server-stand-in", SafeName(Name), "bundles");
+      }
+
+      /// <summary>The bundle file of this name the server wrote, or null.</summary>
+      internal string BundleFile(string name)
+      {
+         var file = System.IO.Path.Combine(BundleFolder(), System.IO.Path.GetFileName(name));
+         return name.EndsWith(".tgz") && File.Exists(file) ? file : null;
       }
 
       private static string SafeName(string name)

@@ -261,13 +261,16 @@ namespace EvteTo.Vim.Server
 
       // ---- events ----
 
-      internal void AddEvent(string message, ManagedObjectReference entity)
+      internal void AddEvent(string message, ManagedObjectReference entity, string category = "info")
       {
          var e = Make<Event>("key", _events.Count + 1, "chainId", _events.Count + 1, "createdTime", DateTime.UtcNow, "userName", _caller == null ? null : _caller.UserName, "fullFormattedMessage", message);
          _events.Add(e);
          _eventEntity[e] = entity;
          _eventText[e] = (_caller == null ? "" : _caller.UserName + ": ") + message;
+         _eventCategory[e] = category;
       }
+
+      private readonly Dictionary<Event, string> _eventCategory = new Dictionary<Event, string>();
 
       private readonly Dictionary<Event, ManagedObjectReference> _eventEntity = new Dictionary<Event, ManagedObjectReference>();
       private readonly Dictionary<Event, string> _eventText = new Dictionary<Event, string>();
@@ -299,6 +302,8 @@ namespace EvteTo.Vim.Server
          if (end != null) events = events.Where(e => e.CreatedTime <= end);
          var users = filter == null ? null : Val(filter, "userName.userList") as string[];
          if (users != null && users.Length > 0) events = events.Where(e => users.Contains(Val(e, "userName") as string));
+         var categories = filter == null ? null : filter.Category;
+         if (categories != null && categories.Length > 0) events = events.Where(e => categories.Contains(_eventCategory[e]));
          return events.ToList();
       }
 

@@ -97,6 +97,14 @@ namespace EvteTo.Vim.Server
          var response = context.Response;
          try
          {
+            // Log bundles the server wrote are downloaded from "/downloads/<file>".
+            var bundle = context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath.StartsWith("/downloads/") ? _server.BundleFile(Uri.UnescapeDataString(context.Request.Url.AbsolutePath.Substring(11))) : null;
+            if (bundle != null)
+            {
+               response.ContentType = "application/octet-stream";
+               using (var file = File.OpenRead(bundle)) { response.ContentLength64 = file.Length; file.CopyTo(response.OutputStream); }
+               return;
+            }
             if (context.Request.HttpMethod != "POST")
             {
                response.StatusCode = 405;

@@ -241,7 +241,10 @@ namespace EvteTo.Vim.Server
                task.Info.State = TaskInfoState.error;
                task.Info.Error = new LocalizedMethodFault { Fault = new SystemError { Reason = e.Message }, LocalizedMessage = e.Message };
             }
-            AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef);
+            AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef, task.Info.State == TaskInfoState.success ? "info" : "error");
+            // A task that makes an entity raises an event on it as well.
+            var made = task.Info.Result as ManagedObjectReference;
+            if (made != null && !made.Equals(obj.MoRef) && Exists(made) && Get(made) is ManagedEntity) AddEvent(made.Type + " " + ((ManagedEntity)Get(made)).Name + " created by task " + method, made);
             PropertyPath.SetValue(task.Info, "progress", 100);
             PropertyPath.SetValue(task.Info, "completeTime", DateTime.UtcNow);
             Monitor.PulseAll(_lock);
