@@ -49,5 +49,25 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-Log -Key nosuch", out var notFound);
             Assert.Contains("Log 'nosuch' was not found", notFound.First().ToString());
         }
+
+        [Fact]
+        public void AlarmDefinitionsActionsAndTriggersChange()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-mgmt-3 -User u -Password p | Out-Null; $a = Get-AlarmDefinition 'Virtual machine CPU usage','Virtual machine memory usage'");
+
+            host.Run("$a | Set-AlarmDefinition -Description changed -ActionRepeatMinutes 10 | Out-Null; $a | ForEach-Object { New-AlarmAction -AlarmDefinition $_ -Email -To ops@example.com -Subject hi } | Out-Null");
+            Assert.Equal(new[] { "changed:10", "changed:10" }, host.Run("Get-AlarmDefinition 'Virtual machine*' | ForEach-Object { '{0}:{1}' -f $_.Description, $_.ActionRepeatMinutes }").Select(o => o.ToString()).ToArray());
+            host.Run("Get-AlarmAction -AlarmDefinition $a[0] -ActionType SendEmail | New-AlarmActionTrigger -StartStatus Green -EndStatus Yellow | Out-Null");
+            Assert.Equal(new[] { "Yellow>Red", "Green>Yellow" }, host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | ForEach-Object { '{0}>{1}' -f $_.StartStatus, $_.EndStatus }").Select(o => o.ToString()).ToArray());
+            host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | Select-Object -First 1 | Remove-AlarmActionTrigger -Confirm:$false");
+            Assert.Equal(new[] { "Green>Yellow" }, host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | ForEach-Object { '{0}>{1}' -f $_.StartStatus, $_.EndStatus }").Select(o => o.ToString()).ToArray());
+            host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | Remove-AlarmActionTrigger -Confirm:$false", out var last);
+            Assert.Contains("the last trigger cannot be removed", last.Single().ToString());
+            host.Run("Get-AlarmAction -AlarmDefinition $a | Remove-AlarmAction -Confirm:$false");
+            Assert.Empty(host.Run("Get-AlarmAction -AlarmDefinition $a"));
+            host.Run("Get-AlarmDefinition nosuch", out var notFound);
+            Assert.Contains("AlarmDefinition with Name 'nosuch' was not found", notFound.First().ToString());
+        }
     }
 }

@@ -713,7 +713,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                if (transitionSpec.StartState == start && transitionSpec.FinalState == end)
                {
-                  ExceptionHelper.NewInvalidArgument("Client20_AlarmServiceImpl_UpdateSpecAndGetResult_TriggerAlredyExists", "StartStatus,EndStatus", new string[] { start.ToString(), end.ToString() });
+                  throw ExceptionHelper.NewInvalidArgument("Client20_AlarmServiceImpl_UpdateSpecAndGetResult_TriggerAlredyExists", "StartStatus,EndStatus", new string[] { start.ToString(), end.ToString() });
                }
             }
 
