@@ -69,5 +69,26 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-AlarmDefinition nosuch", out var notFound);
             Assert.Contains("AlarmDefinition with Name 'nosuch' was not found", notFound.First().ToString());
         }
+
+        [Fact]
+        public void RolesAndPermissionsChangeForAccounts()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-mgmt-4 -User alice -Password p | Out-Null; Disconnect-VIServer * -Confirm:$false");
+            host.Run("Connect-VIServer vc-mgmt-4 -User u -Password p | Out-Null; $root = Get-Folder -NoRecursion; $dc = New-Datacenter DC1 -Location $root; $f = New-Folder F1 -Location $root");
+            Assert.Equal(new[] { "alice", "u" }, host.Run("Get-VIAccount | ForEach-Object Id | Sort-Object").Select(o => o.ToString()).ToArray());
+
+            host.Run("New-VIRole -Name Ops -Privilege 'VirtualMachine Create','Folder Create' | Out-Null; New-VIRole -Name Ops2 | Out-Null");
+            host.Run("Set-VIRole -Role Ops -AddPrivilege 'Host Edit' | Out-Null; Set-VIRole -Role Ops -RemovePrivilege 'Folder Create' | Out-Null; Set-VIRole -Role Ops2 -Name Ops3 | Out-Null");
+            Assert.Equal("Folder.Create:False Host.Edit:True", host.Run("$r = (Get-View -Id AuthorizationManager-AuthorizationManager).RoleList; $p = ($r | Where-Object Name -eq Ops).Privilege; 'Folder.Create:{0} Host.Edit:{1}' -f ($p -contains 'Folder.Create'), ($p -contains 'Host.Edit')").Single().ToString());
+
+            host.Run("$p = @(New-VIPermission -Entity $dc -Principal alice -Role Ops; New-VIPermission -Entity $f -Principal alice -Role Ops); $p = $p | Set-VIPermission -Role ReadOnly -Propagate:$false");
+            Assert.Equal(new[] { "DC1:ReadOnly:False", "F1:ReadOnly:False" }, host.Run("$p | ForEach-Object { '{0}:{1}:{2}' -f $_.Entity.Name, $_.Role, $_.Propagate }").Select(o => o.ToString()).ToArray());
+            host.Run("$p | Remove-VIPermission -Confirm:$false; Remove-VIRole -Role Ops,Ops3 -Confirm:$false");
+            Assert.Equal(new[] { "Administrators" }, host.Run("(Get-View -Id AuthorizationManager-AuthorizationManager).RetrieveAllPermissions() | ForEach-Object Principal").Select(o => o.ToString()).ToArray());
+            Assert.DoesNotContain("Ops", host.Run("(Get-View -Id AuthorizationManager-AuthorizationManager).RoleList | ForEach-Object Name").Select(o => o.ToString()));
+            host.Run("New-VIRole -Name Admin", out var duplicate);
+            Assert.Contains("A role named 'Admin' already exists", duplicate.First().ToString());
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.AnnotationManagement
    {
    }
 
-   public interface CustomAttributeInterop : CustomAttribute, VIObjectCoreInterop
+   public interface CustomAttributeInterop : CustomAttribute, VIObjectCoreInterop, NamedObjectInterop
    {
       int Key { get; }
    }

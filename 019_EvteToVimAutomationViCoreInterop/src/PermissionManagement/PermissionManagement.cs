@@ -12,7 +12,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.PermissionManagement
    {
    }
 
-   public interface PrivilegeInterop : Privilege, ExtensionData, VIObjectCoreInterop
+   public interface PrivilegeInterop : Privilege, ExtensionData, VIObjectCoreInterop, NamedObjectInterop
    {
    }
 
@@ -20,11 +20,11 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.PermissionManagement
    {
    }
 
-   public interface RoleInterop : Role, ExtensionData, VIObjectCoreInterop
+   public interface RoleInterop : Role, ExtensionData, VIObjectCoreInterop, NamedObjectInterop
    {
    }
 
-   public interface VIAccountInterop : VIAccount, VIObjectCoreInterop
+   public interface VIAccountInterop : VIAccount, VIObjectCoreInterop, NamedObjectInterop
    {
    }
 

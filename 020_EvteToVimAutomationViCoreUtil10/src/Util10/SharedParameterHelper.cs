@@ -400,13 +400,13 @@ namespace EvteTo.VimAutomation.ViCore.Util10
       }
 
       /// <summary>
-      /// The items that are on the client's server.
+      /// The items that are on the client's server (null when no items are given).
       /// </summary>
       public static List<T> FilterListByClient<T>(IEnumerable<T> items, VIAutomation client) where T : VIObjectCoreInterop
       {
          if (items == null)
          {
-            return new List<T>();
+            return null;
          }
          return items.Where(item => item != null && item.Client != null && client != null && item.Client.ConnectionId == client.ConnectionId).ToList();
       }
