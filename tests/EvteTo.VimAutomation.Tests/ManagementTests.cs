@@ -90,5 +90,23 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-VIRole -Name Admin", out var duplicate);
             Assert.Contains("A role named 'Admin' already exists", duplicate.First().ToString());
         }
+
+        [Fact]
+        public void CustomAttributesAndAnnotationsChange()
+        {
+            using var host = Inventory("vc-mgmt-5");
+            host.Run("New-CustomAttribute -Name Owner -TargetType VirtualMachine | Out-Null; New-CustomAttribute -Name Cost | Out-Null; Set-CustomAttribute -CustomAttribute Cost -Name Budget | Out-Null");
+            Assert.Equal(new[] { "Owner:VirtualMachine", "Budget:" }, host.Run("Get-CustomAttribute | ForEach-Object { '{0}:{1}' -f $_.Name, $_.TargetType }").Select(o => o.ToString()).ToArray());
+
+            host.Run("Set-Annotation -Entity $vm1,$vm2 -CustomAttribute Owner -Value alice | Out-Null; Set-Annotation -Entity $h -CustomAttribute Budget -Value 100 | Out-Null");
+            host.Run("New-CustomField -Entity $vm1 -Name Dept -Value RD 3>$null | Out-Null; Set-CustomField -Entity $vm2 -Name Dept -Value Sales 3>$null | Out-Null");
+            Assert.Equal(new[] { "vm1:Owner=alice", "vm1:Dept=RD", "vm2:Owner=alice", "vm2:Dept=Sales", "host1:Budget=100" }, host.Run("$vm1,$vm2,$h | Get-Annotation | Where-Object Value | ForEach-Object { '{0}:{1}={2}' -f $_.AnnotatedEntity.Name, $_.Name, $_.Value }").Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "RD", "Sales" }, host.Run("Get-VM vm1,vm2 | ForEach-Object { $_.CustomFields['Dept'] }").Select(o => o.ToString()).ToArray());
+
+            host.Run("Remove-CustomField -Entity $vm1 -Name Dept -Confirm:$false 3>$null | Out-Null; Remove-CustomAttribute -CustomAttribute Owner,Budget -Confirm:$false");
+            Assert.Empty(host.Run("Get-CustomAttribute"));
+            host.Run("Set-Annotation -Entity $vm1 -CustomAttribute nosuch -Value x", out var notFound);
+            Assert.Contains("Annotation 'nosuch' was not found", notFound.First().ToString());
+        }
     }
 }
