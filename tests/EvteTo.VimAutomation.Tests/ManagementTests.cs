@@ -108,5 +108,20 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Set-Annotation -Entity $vm1 -CustomAttribute nosuch -Value x", out var notFound);
             Assert.Contains("Annotation 'nosuch' was not found", notFound.First().ToString());
         }
+
+        [Fact]
+        public void AdvancedSettingsOfServerVmAndClusterChange()
+        {
+            using var host = Inventory("vc-mgmt-6");
+            host.Run("$s = $global:DefaultVIServer; $c = New-Cluster C1 -Location $dc -HAEnabled");
+            host.Run("New-AdvancedSetting -Entity $s -Name custom.a -Value 1 -Confirm:$false | Out-Null; New-AdvancedSetting -Entity $vm1 -Name guest.x -Value yes -Confirm:$false | Out-Null");
+            host.Run("New-AdvancedSetting -Entity $c -Name das.isolationaddress1 -Value 10.0.0.1 -Type ClusterHA -Confirm:$false | Out-Null; New-AdvancedSetting -Entity $c -Name das.isolationaddress2 -Value 10.0.0.2 -Type ClusterHA -Confirm:$false | Out-Null");
+
+            host.Run("@(Get-AdvancedSetting -Entity $s -Name custom.a; Get-AdvancedSetting -Entity $vm1 -Name guest.x; Get-AdvancedSetting -Entity $c -Name das.isolationaddress1) | Set-AdvancedSetting -Value 9 -Confirm:$false | Out-Null");
+            host.Run("Get-AdvancedSetting -Entity $c -Name das.isolationaddress2 | Remove-AdvancedSetting -Confirm:$false");
+            Assert.Equal(new[] { "custom.a=9", "guest.x=9", "das.isolationaddress1=9" }, host.Run("@(Get-AdvancedSetting -Entity $s -Name custom.a; Get-AdvancedSetting -Entity $vm1; Get-AdvancedSetting -Entity $c) | ForEach-Object { '{0}={1}' -f $_.Name, $_.Value }").Select(o => o.ToString()).ToArray());
+            host.Run("New-AdvancedSetting -Entity $s -Name event.maxAge -Value 3 -Confirm:$false", out var exists);
+            Assert.Contains("Option 'event.maxAge' already exists", exists.First().ToString());
+        }
     }
 }

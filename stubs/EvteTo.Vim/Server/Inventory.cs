@@ -194,6 +194,7 @@ namespace EvteTo.Vim.Server
             var value = Val(spec, part);
             if (value == null) continue;
             var current = Val(cluster.ConfigurationEx, part);
+            MergeOptions(current, value);
             Set(cluster.ConfigurationEx, part, current == null ? value : Merge(current, value));
             if (part != "dpmConfig" && part != "vmSwapPlacement") Set(cluster.Configuration, part, Val(cluster.ConfigurationEx, part));
          }

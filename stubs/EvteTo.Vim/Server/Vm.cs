@@ -54,7 +54,7 @@ namespace EvteTo.Vim.Server
          if (host == null) throw Faults.Raise(new InvalidState(), "There is no host to run the virtual machine on.");
          var dc = DatacenterOf(host);
          var vm = Add(new VirtualMachine { Name = name, OverallStatus = ManagedEntityStatus.green, Datastore = new ManagedObjectReference[0], Network = new ManagedObjectReference[0] }, "vm");
-         vm.Config = new VirtualMachineConfigInfo();
+         vm.Config = new VirtualMachineConfigInfo { ExtraConfig = new OptionValue[0] };
          Set(vm.Config, "name", name);
          Set(vm.Config, "uuid", Guid.NewGuid().ToString());
          Set(vm.Config, "instanceUuid", Guid.NewGuid().ToString());
