@@ -12,7 +12,8 @@ namespace EvteTo.Vim
       public ManagedObjectReference(string id)
       {
          int i = id.IndexOf('-');
-         if (i < 0) { Value = id; }
+         // A bare name (e.g. "ServiceInstance") names an object whose type and id are that name.
+         if (i < 0) { Type = id; Value = id; }
          else { Type = id.Substring(0, i); Value = id.Substring(i + 1); }
       }
 

@@ -22,10 +22,11 @@ namespace EvteTo.Vim
          VimService = new VimService();
       }
 
+      /// <summary>The URL the caller connected with; the calls go to VimService.Url (the server's endpoint once connected).</summary>
       public string ServiceUrl
       {
-         get { return VimService.Url; }
-         set { VimService.Url = value; }
+         get { return _serverUrl ?? VimService.Url; }
+         set { _serverUrl = null; VimService.Url = value; }
       }
 
       public VimService VimService { get; private set; }
@@ -54,9 +55,9 @@ namespace EvteTo.Vim
       {
          get
          {
-            if (VimService.CookieContainer == null || string.IsNullOrEmpty(ServiceUrl)) return null;
-            var key = CookieAt(ServiceUrl);
-            if (key == null && _serverUrl != null && (key = CookieAt(_serverUrl)) != null) AddCookie(ServiceUrl, key);
+            if (VimService.CookieContainer == null || string.IsNullOrEmpty(VimService.Url)) return null;
+            var key = CookieAt(VimService.Url);
+            if (key == null && _serverUrl != null && (key = CookieAt(_serverUrl)) != null) AddCookie(VimService.Url, key);
             return key;
          }
       }
@@ -86,8 +87,8 @@ namespace EvteTo.Vim
 
       /// <summary>
       /// Binds to the server stand-in named by the host of ServiceUrl and reads its service content. The server's loopback
-      /// endpoint (started on first use, at the URL's port when it is free and not privileged) becomes the service URL
-      /// ("http://127.0.0.1:port/sdk"); connecting with that URL binds to the same server.
+      /// endpoint (started on first use, at the URL's port when it is free and not privileged) becomes the URL the calls
+      /// go to (VimService.Url, "http://127.0.0.1:port/sdk"); connecting with that URL binds to the same server.
       /// </summary>
       public ServiceContent Connect()
       {
@@ -102,8 +103,9 @@ namespace EvteTo.Vim
          if (Server == null)
          {
             Server = VimServer.Get(uri.Host);
-            _serverUrl = ServiceUrl;
-            ServiceUrl = Server.EndpointUrl(uri.Port);
+            var given = ServiceUrl;
+            VimService.Url = Server.EndpointUrl(uri.Port);
+            _serverUrl = given;
          }
          _serviceContent = Server.RetrieveServiceContent();
          ViewService = new ViewService(this);
@@ -120,7 +122,7 @@ namespace EvteTo.Vim
 
       internal void SetSessionCookie(string key)
       {
-         AddCookie(ServiceUrl, key);
+         AddCookie(VimService.Url, key);
          if (_serverUrl != null) AddCookie(_serverUrl, key);
       }
 

@@ -123,5 +123,24 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-AdvancedSetting -Entity $s -Name event.maxAge -Value 3 -Confirm:$false", out var exists);
             Assert.Contains("Option 'event.maxAge' already exists", exists.First().ToString());
         }
+
+        [Fact]
+        public void ViewsLeadBackToObjectsAndExtensionPropertiesShowOnOutput()
+        {
+            using var host = Inventory("vc-mgmt-7");
+            Assert.Equal(new[] { "vm1", "host1" }, host.Run("Get-View -VIObject $vm1,$h | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "vm1:1", "vm2:1" }, host.Run("Get-View -ViewType VirtualMachine -Filter @{Name='vm.*'} -Property Name,Config.Hardware.NumCPU | ForEach-Object { '{0}:{1}' -f $_.Name, $_.Config.Hardware.NumCPU }").Select(o => o.ToString()).ToArray());
+            Assert.Equal("Vim server stand-in", host.Run("(Get-View ServiceInstance).Content.About.Name").Single().ToString());
+            Assert.Equal(new[] { "vm1", "vm2" }, host.Run("Get-View -ViewType VirtualMachine | Get-VIObjectByVIView | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            Assert.Equal(2, host.Run("Get-VM").Count);
+
+            host.Run("New-VIProperty -Name HwVersion -ObjectType VirtualMachine -ValueFromExtensionProperty 'Config.Version' | Out-Null; New-VIProperty -Name NumVMs -ObjectType VMHost -Value { param($x) @(Get-VM -Location $x).Count } | Out-Null");
+            Assert.Equal(new[] { "vm1:vmx-08", "vm2:vmx-08", "host1:2" }, host.Run("@(Get-VM; Get-VMHost) | ForEach-Object { '{0}:{1}{2}' -f $_.Name, $_.HwVersion, $_.NumVMs }").Select(o => o.ToString()).ToArray());
+            host.Run("Get-VIProperty -Name HwVersion | Remove-VIProperty");
+            Assert.Equal(new[] { "NumVMs" }, host.Run("Get-VIProperty | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("Get-View -Id VirtualMachine-vm-999", out var notFound);
+            Assert.Contains("View of object 'VirtualMachine-vm-999' was not found", notFound.First().ToString());
+            host.Run("Remove-VIProperty -Name NumVMs -ObjectType VMHost");
+        }
     }
 }

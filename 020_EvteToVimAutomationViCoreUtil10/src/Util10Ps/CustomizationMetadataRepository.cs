@@ -30,13 +30,14 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps
          new Dictionary<Type, Dictionary<string, ExtensionProperty>>();
 
       /// <summary>
-      /// The object types of the names (simple or full names, wildcards allowed).
+      /// The object types of the names (simple or full names, wildcards allowed); all of them when no
+      /// names are given.
       /// </summary>
       public static List<Type> GetTypeListValidForExtending(IEnumerable<string> objectTypeNames)
       {
          List<Type> candidates = typeof(VIServer).Assembly.GetExportedTypes().Where(type => type.IsInterface).ToList();
          List<Type> result = new List<Type>();
-         foreach (string name in objectTypeNames ?? new string[0])
+         foreach (string name in objectTypeNames ?? new[] { "*" })
          {
             List<Type> found = MatchTypes(candidates, name);
             if (found.Count == 0)

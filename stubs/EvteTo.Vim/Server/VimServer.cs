@@ -17,7 +17,8 @@
 // - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
 //   objects' state at that time (Perf.cs); events are those its state changes raised.
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
-//   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
+//   calls go to "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one; its
+//   ServiceUrl stays the URL it was given), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
 using System;
 using System.Collections.Generic;

@@ -373,7 +373,15 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       public new void WriteObject(object sendToPipeline)
       {
          _outputHelper.AddOutput(sendToPipeline);
-         base.WriteObject(sendToPipeline);
+         base.WriteObject(PrepareOutput(sendToPipeline));
+      }
+
+      /// <summary>
+      /// The object as it goes to the pipeline (a component may add its extension properties).
+      /// </summary>
+      protected virtual object PrepareOutput(object output)
+      {
+         return output;
       }
 
       /// <summary>
@@ -392,7 +400,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          List<object> list = new List<object>();
          while (items.MoveNext())
          {
-            list.Add(items.Current);
+            list.Add(PrepareOutput(items.Current));
             _outputHelper.AddOutput(items.Current);
          }
          base.WriteObject(list, true);

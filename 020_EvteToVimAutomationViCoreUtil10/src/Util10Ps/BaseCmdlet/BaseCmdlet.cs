@@ -196,6 +196,15 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
+      /// Objects of a type extended with New-VIProperty go out with their extension properties.
+      /// </summary>
+      protected override object PrepareOutput(object output)
+      {
+         object value = output is PSObject ? ((PSObject)output).BaseObject : output;
+         return value != null && CustomizationMetadataRepository.IsTypeExtended(value.GetType()) ? CustomizationMetadataRepository.WrapObject(value) : output;
+      }
+
+      /// <summary>
       /// Writes an output object of the connection; by default to the pipeline.
       /// </summary>
       protected virtual void DoWrite(object obj, string connectionId)
