@@ -28,6 +28,15 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "1209600", "1209600", "2592000" }, host.Run("Get-StatInterval -SamplingPeriodSecs 300,1800,7200 | ForEach-Object StorageTimeSecs").Select(o => o.ToString()).ToArray());
             host.Run("Get-StatInterval nosuch", out var notFound);
             Assert.Contains("Stat interval with name 'nosuch' was not found", notFound.First().ToString());
+
+            // Intervals are created and removed on servers of API 2.0 only.
+            host.Run("New-StatInterval -Name 'Past hour' -SamplingPeriodSecs 60 -StorageTimeSecs 3600 -Confirm:$false", out var notSupported);
+            Assert.Contains("not supported on this server", notSupported.First().ToString());
+            host.Run("$old = Connect-VIServer vc20-mgmt-1 -User u -Password p; New-StatInterval -Name 'Past hour' -SamplingPeriodSecs 60 -StorageTimeSecs 3600 -Server $old -Confirm:$false | Out-Null; New-StatInterval -Name 'Past 2h' -SamplingPeriodSecs 120 -StorageTimeSecs 7200 -Server $old -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "60", "120", "300" }, host.Run("Get-StatInterval -Server $old | ForEach-Object SamplingPeriodSecs | Select-Object -First 3").Select(o => o.ToString()).ToArray());
+            host.Run("Get-StatInterval 'Past hour','Past day' -Server $old | Remove-StatInterval -Confirm:$false");
+            Assert.Equal(new[] { "120", "1800", "7200", "86400" }, host.Run("Get-StatInterval -Server $old | ForEach-Object SamplingPeriodSecs").Select(o => o.ToString()).ToArray());
+            host.Run("Disconnect-VIServer $old -Confirm:$false");
         }
 
         [Fact]

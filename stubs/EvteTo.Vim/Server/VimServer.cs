@@ -5,6 +5,7 @@
 //   with only the root folder and the managers (with the system roles, four alarm definitions and four statistics intervals).
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
 //   holding one standalone host of that name.
+//   A name that starts with "vc20" is a server of API version 2.0 (where creating and removing statistics intervals is offered).
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
 // - Login: the user name must not be empty. A user the server does not know yet becomes known with the password it logs
 //   in with (or the one given when a host account of that name is created); a known user must give that same password.
@@ -71,6 +72,7 @@ namespace EvteTo.Vim.Server
          gom.ProcessManager = AddFixed(new GuestProcessManager(), "guestOperationsProcessManager").MoRef;
          _content.GuestOperationsManager = gom.MoRef;
          si.Content = _content;
+         if (Name.StartsWith("vc20", StringComparison.OrdinalIgnoreCase)) _content.About.ApiVersion = "2.0";
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);
