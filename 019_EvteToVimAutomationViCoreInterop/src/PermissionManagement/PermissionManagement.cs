@@ -12,7 +12,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.PermissionManagement
    {
    }
 
-   public interface PrivilegeInterop : Privilege, ExtensionData, VIObjectCoreInterop, NamedObjectInterop
+   public interface PrivilegeInterop : Privilege, ExtensionData, NamedObjectInterop
    {
    }
 
@@ -20,11 +20,11 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.PermissionManagement
    {
    }
 
-   public interface RoleInterop : Role, ExtensionData, VIObjectCoreInterop, NamedObjectInterop
+   public interface RoleInterop : Role, ExtensionData, NamedObjectInterop
    {
    }
 
-   public interface VIAccountInterop : VIAccount, VIObjectCoreInterop, NamedObjectInterop
+   public interface VIAccountInterop : VIAccount, NamedObjectInterop
    {
    }
 

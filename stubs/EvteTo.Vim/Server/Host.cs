@@ -137,6 +137,7 @@ namespace EvteTo.Vim.Server
       {
          if (cr == null) return;
          cr.Host = Without(cr.Host, host.MoRef);
+         if (host.Runtime != null) host.Runtime.DasHostState = null;
          RefreshComputeSummary(cr);
       }
 
@@ -146,6 +147,7 @@ namespace EvteTo.Vim.Server
          cr.Summary = Make<ComputeResourceSummary>("numHosts", hosts.Count, "numEffectiveHosts", hosts.Count(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true), "totalCpu", hosts.Sum(h => (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Num(h, "hardware.cpuInfo.numCpuCores")), "totalMemory", hosts.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L)), "numCpuCores", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuThreads", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "overallStatus", ManagedEntityStatus.green);
          cr.Summary.EffectiveCpu = cr.Summary.TotalCpu;
          cr.Summary.EffectiveMemory = cr.Summary.TotalMemory / 1048576;
+         if (cr is ClusterComputeResource) RefreshDasHostStates((ClusterComputeResource)cr);
       }
 
       /// <summary>A stand-in host: two physical NICs, vSwitch0 with a VM port group and a management port group, a local disk with a datastore, storage adapters, services, firewall rules and a time zone.</summary>
@@ -245,7 +247,7 @@ namespace EvteTo.Vim.Server
          m.ServiceSystem = AddHostManager(new HostServiceSystem { ServiceInfo = serviceInfo }, "serviceSystem", id).MoRef;
          m.FirewallSystem = AddHostManager(new HostFirewallSystem { FirewallInfo = firewall }, "firewallSystem", id).MoRef;
          m.DateTimeSystem = AddHostManager(new HostDateTimeSystem { DateTimeInfo = dateTime }, "dateTimeSystem", id).MoRef;
-         m.DiagnosticSystem = AddHostManager(new HostDiagnosticSystem(), "diagnosticSystem", id).MoRef;
+         m.DiagnosticSystem = AddHostManager(NewDiagnosticSystem(id, diskName), "diagnosticSystem", id).MoRef;
          m.AutoStartManager = AddHostManager(new HostAutoStartManager { Config = autoStart }, "autoStartManager", id).MoRef;
          m.SnmpSystem = AddHostManager(new HostSnmpSystem { Configuration = Make<HostSnmpConfigSpec>("enabled", false, "port", 161, "readOnlyCommunities", new string[0], "trapTargets", new HostSnmpDestination[0]) }, "snmpSystem", id).MoRef;
          m.PatchManager = AddHostManager(new HostPatchManager(), "patchManager", id).MoRef;
@@ -254,7 +256,7 @@ namespace EvteTo.Vim.Server
          m.AuthenticationManager = AddHostManager(new HostAuthenticationManager { Info = authInfo }, "authenticationManager", id).MoRef;
          m.VmotionSystem = AddHostManager(new HostVMotionSystem { NetConfig = Make<HostVMotionNetConfig>("candidateVnic", new[] { network.Vnic[0].Key }) }, "vmotionSystem", id).MoRef;
          m.VirtualNicManager = AddHostManager(new HostVirtualNicManager { Info = vnicInfo }, "virtualNicManager", id).MoRef;
-         m.AdvancedOption = AddHostManager(new OptionManager { Setting = new OptionValue[0] }, "advancedOption", id).MoRef;
+         m.AdvancedOption = AddHostManager(new OptionManager { Setting = HostAdvancedOptions(name) }, "advancedOption", id).MoRef;
          Set(m, "accountManager", AddHostManager(new HostLocalAccountManager(), "accountManager", id).MoRef);
          var ad = AddHostManager(new HostActiveDirectoryAuthentication(), "activeDirectoryAuthentication", id);
          ((HostAuthenticationManager)Get(m.AuthenticationManager)).SupportedStore = new[] { ad.MoRef };

@@ -14,6 +14,21 @@
 //   (NotAuthenticated fault otherwise). Logout ends the caller's session.
 // - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
 //   operations and guest operations need them).
+// - A cluster with HA on has its first five connected hosts primary, the others secondary; its HA slots come from the
+//   reservations of its powered-on VMs and the size of its hosts.
+// - DRS runs when a cluster is reconfigured, when its recommendations are refreshed and after one is applied: with DRS on,
+//   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM;
+//   fully automated DRS moves the VMs itself.
+// - A host's firmware configuration bundles are files under <temp>/vim-server-stand-in/<server>/firmware/<host id>/ (downloads:
+//   backups, upload: what a restore sends), served on a loopback endpoint (HostAdmin: HTTP and HTTPS on one port, uploads need
+//   basic credentials with a user name); a restore needs maintenance mode and applies the uploaded bundle.
+// - On a host reached directly the user directory is the host's: the users who log in (with the description and shell access
+//   of their host account) and its groups; removing a host account forgets that user's password.
+// - Patches install only in maintenance mode: a web location is fetched into <temp>/vim-server-stand-in/<server>/patches/<host
+//   id>/, a host location (/vmfs/volumes/<datastore>/<path>) must be a file of that datastore; each becomes the bulletin
+//   named after its file.
+// - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
+//   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
 //   objects' state at that time (Perf.cs); events are those its state changes raised.
@@ -21,6 +36,9 @@
 //   calls go to "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one; its
 //   ServiceUrl stays the URL it was given), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
+// - Datastore files: the server knows each file by path and size; the bytes of those written over HTTP (PUT on the endpoint's
+//   "/folder/<path>?dcPath=..&dsName=..", GET reads them back) are kept in a folder under the temp dir, one per server, and follow
+//   the file manager's copy, move and delete. A file known only by its size (VM files) reads as empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,6 +94,7 @@ namespace EvteTo.Vim.Server
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);
+         if (HostAgent) _content.AccountManager = new ManagedObjectReference("HostLocalAccountManager", "accountManager-" + All<HostSystem>().Single().MoRef.Value);
       }
 
       private bool HostAgent { get { return Name.StartsWith("esx", StringComparison.OrdinalIgnoreCase); } }
