@@ -5,6 +5,7 @@
 //   with only the root folder and the managers (with the system roles, four alarm definitions and four statistics intervals).
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
 //   holding one standalone host of that name.
+//   A name that starts with "vc20" is a server of API version 2.0 (where creating and removing statistics intervals is offered).
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
 //   A host leaves a cluster (into another cluster or a folder) only in maintenance mode. It enters maintenance or standby
 //   only without powered-on VMs, but in a fully automated DRS cluster they move to another usable host of the cluster.
@@ -44,8 +45,11 @@
 //   a Linux guest then also shows its cards in its folder as sys/class/net/eth<n>/address (the guest scripts read them),
 //   and its tools report the static address of etc/sysconfig/network-scripts/ifcfg-eth<n> as that card's IP address.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
+// - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
+//   objects' state at that time (Perf.cs); events are those its state changes raised.
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
-//   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
+//   calls go to "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one; its
+//   ServiceUrl stays the URL it was given), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
 // - Datastore files: the server knows each file by path and size; the bytes of those written over HTTP (PUT on the endpoint's
 //   "/folder/<path>?dcPath=..&dsName=..", GET reads them back) are kept in a folder under the temp dir, one per server, and follow
@@ -101,6 +105,7 @@ namespace EvteTo.Vim.Server
          gom.ProcessManager = AddFixed(new GuestProcessManager(), "guestOperationsProcessManager").MoRef;
          _content.GuestOperationsManager = gom.MoRef;
          si.Content = _content;
+         if (Name.StartsWith("vc20", StringComparison.OrdinalIgnoreCase)) _content.About.ApiVersion = "2.0";
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);
@@ -273,7 +278,10 @@ namespace EvteTo.Vim.Server
                task.Info.State = TaskInfoState.error;
                task.Info.Error = new LocalizedMethodFault { Fault = new SystemError { Reason = e.Message }, LocalizedMessage = e.Message };
             }
-            AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef);
+            AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef, task.Info.State == TaskInfoState.success ? "info" : "error");
+            // A task that makes an entity raises an event on it as well.
+            var made = task.Info.Result as ManagedObjectReference;
+            if (made != null && !made.Equals(obj.MoRef) && Exists(made) && Get(made) is ManagedEntity) AddEvent(made.Type + " " + ((ManagedEntity)Get(made)).Name + " created by task " + method, made);
             PropertyPath.SetValue(task.Info, "progress", 100);
             PropertyPath.SetValue(task.Info, "completeTime", DateTime.UtcNow);
             Monitor.PulseAll(_lock);
