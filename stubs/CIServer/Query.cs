@@ -100,6 +100,10 @@ namespace CIServer
             string PageLink(int n) => BaseUrl + "query?" + Regex.Replace(r.RawQuery.Contains("page=") ? r.RawQuery : r.RawQuery + "&page=1", @"(^|&)page=\d+", "$1page=" + n);
             if (page * pageSize < rows.Count) links.Add(Link("nextPage", PageLink(page + 1), "application/vnd.evteto.vcloud.query.records+xml"));
             if (page > 1) links.Add(Link("previousPage", PageLink(page - 1), "application/vnd.evteto.vcloud.query.records+xml"));
+            // Every answer links its other formats.
+            foreach (string other in new[] { "references", "records", "idrecords" }.Where(x => x != format))
+                links.Add(Link("alternate", BaseUrl + "query?" + Regex.Replace(r.RawQuery.Contains("format=") ? r.RawQuery : r.RawQuery + "&format=" + format, @"(^|&)format=[^&]*", "$1format=" + other),
+                    "application/vnd.evteto.vcloud.query." + other + "+xml"));
 
             if (format == "references")
             {
