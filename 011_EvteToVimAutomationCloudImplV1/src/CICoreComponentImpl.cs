@@ -29,6 +29,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl
       public void Initialize()
       {
          CoreServiceFactory.CoreService.AddObjectInteropProvider(new CICoreObjectInteropCoreServiceProviderImpl());
+         // Cloud tasks are found by Uid from the start, before any has been made through the provider.
+         CoreServiceFactory.CoreService.TaskService.AddProvider(EvteTo.VimAutomation.Cloud.Impl.V1.Tasks.CiTaskServiceProviderImpl.Instance);
       }
 
       public void OnComponentsInitialized(IDictionary<string, ComponentServiceInterop> requiredServiceList)

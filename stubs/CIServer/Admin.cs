@@ -52,7 +52,7 @@ namespace CIServer
                 : kind == "extnet" ? new VELLATROExternalNetworkType { Configuration = new NetworkConfigurationType { FenceMode = "isolated" } }
                 : (object)new FencePoolType();
             Item it = Add(kind, name, null, body);
-            if (kind == "pvdc") it.Refs.AddRange(OfKind("netpool").Concat(OfKind("extnet")));
+            if (kind == "pvdc") { it.Refs.AddRange(OfKind("netpool").Concat(OfKind("extnet"))); Provider.Seed(it); }
             else foreach (Item p in OfKind("pvdc")) p.Refs.Add(it);
         }
 
@@ -427,6 +427,7 @@ namespace CIServer
                             .OrderBy(x => x.Created).Select(x => Ref<ResourceReferenceType>(x)).ToArray(),
                     };
                     v.AvailableNetworks = new AvailableNetworksType { Network = Children(it.Parent, "orgnet").Select(n => Ref(n, "user")).ToArray() };
+                    Provider.Usage(it, v);
                     if (e is AdminVdcType av)
                     {
                         av.ProviderVdcReference = Ref(it.Refs.FirstOrDefault(x => x.Kind == "pvdc"), "admin");
@@ -447,6 +448,7 @@ namespace CIServer
                     p.Vdcs = new VdcsType { Vdc = OfKind("vdc").Where(v => v.Refs.Contains(it)).Select(v => Ref(v, "admin")).ToArray() };
                     p.AvailableNetworks = new AvailableNetworksType { Network = it.Refs.Where(x => x.Kind == "extnet").Select(x => Ref(x, "admin")).ToArray() };
                     p.NetworkPoolReferences = new NetworkPoolReferencesType { NetworkPoolReference = it.Refs.Where(x => x.Kind == "netpool").Select(x => Ref(x, "ext")).ToArray() };
+                    Provider.Fill(it, p);
                     return Decorate(e, it, level, user, new List<LinkType>());
                 }
                 case "extnet":
@@ -509,6 +511,8 @@ namespace CIServer
                 }
                 case "right":
                     return Decorate(CopyAs<RightType>(it.Body), it, level, user, new List<LinkType>());
+                case "datastore":
+                    return Provider.Render(it, level, user);
                 default:
                     return VApps.Render(it, level, user);
             }
@@ -551,6 +555,8 @@ namespace CIServer
                     return Render(it, "admin", r.User);
                 case "vdc":
                     var vdc = (AdminVdcType)body;
+                    if (vdc.IsEnabledSpecified) it.Enabled = vdc.IsEnabled;
+                    if (vdc.NetworkPoolReference?.href != null) { it.Refs.RemoveAll(x => x.Kind == "netpool"); it.Refs.Add(FindByHref(vdc.NetworkPoolReference.href, "netpool")); }
                     vdc.ProviderVdcReference = null; vdc.NetworkPoolReference = null;
                     it.Body = vdc;
                     r.Status = 202;
@@ -580,6 +586,7 @@ namespace CIServer
                 case "netpool":
                     Ext(r);
                     if (body is ProviderVdcType pv && pv.IsEnabledSpecified) it.Enabled = pv.IsEnabled;
+                    if (body is VELLATROProviderVdcType withDatastores) Provider.UpdateDatastores(it, withDatastores);
                     it.Body = body;
                     return Render(it, "ext", r.User);
                 default:

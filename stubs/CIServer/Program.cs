@@ -99,6 +99,7 @@ namespace CIServer
 
             string baseUrl = app.Urls.First().TrimEnd('/');
             State.BaseUrl = baseUrl + "/api/";
+            Provider.Register();
             Admin.Register();
             Query.Register();
             VApps.Register();

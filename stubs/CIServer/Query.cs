@@ -35,7 +35,7 @@ namespace CIServer
             ["vAppOrgNetworkRelation"] = ("VAppOrgNetworkRelationRecord", "vappnet"),
             ["virtualCenter"] = ("VirtualCenterRecord", "vimserver"), ["datacenter"] = ("VirtualCenterRecord", "vimserver"),
             // Kinds this server keeps none of: the queries answer with no records.
-            ["datastore"] = ("DatastoreRecord", null), ["portgroup"] = ("PortgroupRecord", null), ["host"] = ("HostRecord", null), ["datastoreProviderVdcRelation"] = ("DatastoreProviderVdcRelationRecord", null),
+            ["datastore"] = ("DatastoreRecord", "datastore"), ["portgroup"] = ("PortgroupRecord", null), ["host"] = ("HostRecord", null), ["datastoreProviderVdcRelation"] = ("DatastoreProviderVdcRelationRecord", "dsrel"),
             ["cell"] = ("CellRecord", null), ["event"] = ("EventRecord", null), ["dvSwitch"] = ("DvSwitchRecord", null),
             ["resourcePool"] = ("ResourcePoolRecord", null), ["blockingTask"] = ("BlockingTaskRecord", null), ["strandedUser"] = ("StrandedUserRecord", null),
             ["allocatedExternalAddress"] = ("AllocatedExternalAddressRecord", null), ["adminAllocatedExternalAddress"] = ("AdminAllocatedExternalAddressRecord", null),
@@ -49,7 +49,7 @@ namespace CIServer
 
         static readonly string[] Extra = { "storageKB", "cpuAllocationMhz", "memoryAllocationMB", "numberOfVMs" };
 
-        static readonly string[] AdminOnly = { "pvdc", "extnet", "netpool", "right", "vimserver" };
+        static readonly string[] AdminOnly = { "pvdc", "extnet", "netpool", "right", "vimserver", "datastore", "dsrel" };
 
         public static void Register()
         {
@@ -80,7 +80,7 @@ namespace CIServer
                 {
                     var values = Values(it, admin);
                     // A vApp-to-org-network relation record stands for the vApp.
-                    Item subject = relation ? it.Parent : it;
+                    Item subject = relation || it.Kind == "dsrel" ? it.Parent : it;
                     if (relation) { values["name"] = subject.Name; values["status"] = Status(subject); }
                     values["href"] = Href(subject, admin ? "admin" : "user");
                     values["id"] = Urn(subject);
@@ -122,6 +122,9 @@ namespace CIServer
                 Record = pageRows.Select(x =>
                 {
                     if (format != "idrecords") x.Values.Remove("id");
+                    // In id records the references to other entities are their ids.
+                    else foreach (var kv in x.Values.Where(kv => kv.Key != "href" && kv.Value is string h && h.StartsWith(BaseUrl)).ToList())
+                        x.Values[kv.Key] = IdOf((string)kv.Value);
                     var rec = (QueryResultRecordType)Fill(recordType, x.Values);
                     // Fields a record class does not declare travel as extra attributes.
                     var doc = new System.Xml.XmlDocument();
@@ -131,6 +134,12 @@ namespace CIServer
                     return rec;
                 }).ToArray(),
             };
+        }
+
+        static string IdOf(string href)
+        {
+            try { return Urn(FindByHref(href)); }
+            catch (ApiError) { return href; }
         }
 
         static string RawParam(string raw, string name)
@@ -205,6 +214,9 @@ namespace CIServer
                 case "vimserver":
                     var vc = (VimServerType)it.Body;
                     v["uuid"] = vc.Uuid; v["url"] = vc.Url; v["isConnected"] = true; v["status"] = "READY"; v["vcVersion"] = "5.1.0"; v["isEnabled"] = it.Enabled;
+                    break;
+                case "datastore": case "dsrel":
+                    Provider.Values(it, v);
                     break;
                 case "netpool":
                     v["networkPoolType"] = it.Body is VlanPoolType ? 0 : it.Body is PortGroupPoolType ? 2 : 1;

@@ -154,7 +154,11 @@ namespace CIServer
         {
             var task = (TaskType)t.Body;
             task.name = t.Name; task.id = Urn(t); task.href = Href(t); task.type = Media(t);
-            task.Link = task.status == "running" ? new[] { Link("task:cancel", Href(t) + "/action/cancel") } : null;
+            // A task links its owner; a running one also its cancel action.
+            var links = new List<LinkType>();
+            if (task.Owner != null) links.Add(Link("up", task.Owner.href, task.Owner.type));
+            if (task.status == "running") links.Add(Link("task:cancel", Href(t) + "/action/cancel"));
+            task.Link = links.ToArray();
             return task;
         }
 

@@ -51,5 +51,32 @@ namespace EvteTo.VimAutomation.Tests
                 Names("Get-CIView -Id (Get-Org System).Id -ViewLevel Admin | ForEach-Object Href")[0]);
             Assert.Contains("Bad filter", Error("Search-Cloud Organization -Filter 'name=bad'"));
         }
+        [Fact]
+        public void Job50Orgs()
+        {
+            _host.Run("New-Org -Name j50a -FullName 'J50 A' -Description first; New-Org -Name j50b -FullName 'J50 B'");
+            Assert.Equal(new[] { "J50 A", "J50 B" }, Names("Get-Org j50* | ForEach-Object FullName"));
+            Assert.Equal(new[] { "False:chg", "False:chg" },
+                Names("Get-Org j50a, j50b | Set-Org -FullName chg -Enabled:$false | ForEach-Object { \"$($_.Enabled):$($_.FullName)\" }"));
+            Assert.Contains("DUPLICATE_NAME", Error("New-Org -Name j50a -FullName again"));
+            _host.Run("Get-Org j50a, j50b | Remove-Org -Confirm:$false");
+            Assert.Contains("'j50a' was not found", Error("Get-Org j50a"));
+        }
+
+        [Fact]
+        public void Job51OrgVdcsProviderVdcsAndDatastores()
+        {
+            _host.Run("New-Org -Name j51 -FullName J51 | Out-Null");
+            _host.Run("New-OrgVdc -Name j51a -Org j51 -ProviderVdc pvdc1 -AllocationModelPayAsYouGo -VMCpuCoreMHz 1000 -NetworkPool pool1 | Out-Null");
+            _host.Run("New-OrgVdc -Name j51b -Org j51 -ProviderVdc pvdc2 -AllocationModelAllocationPool -CpuAllocationGHz 2 -MemoryAllocationGB 4 -StorageAllocationGB 100 | Out-Null");
+            Assert.Equal(new[] { "j51a:pvdc1:pool1", "j51b:pvdc2:" }, Names("Get-OrgVdc -Org j51 | ForEach-Object { \"$($_.Name):$($_.ProviderVdc.Name):$($_.NetworkPool.Name)\" }"));
+            Assert.Equal("2", Names("(Get-ProviderVdc pvdc2).CpuAllocatedGHz")[0]);
+            Assert.Equal(new[] { "pvdc1-datastore", "pvdc2-datastore" }, Names("Get-ProviderVdc | Get-CIDatastore | ForEach-Object Name"));
+            Assert.Equal(new[] { "False:20", "False:20" }, Names("Get-OrgVdc -Org j51 | Set-OrgVdc -Enabled:$false -VMMaxCount 20 | ForEach-Object { \"$($_.Enabled):$($_.VMMaxCount)\" }"));
+            Assert.Contains("The CPU allocation is not valid", Error("New-OrgVdc -Name j51c -Org j51 -ProviderVdc pvdc1 -AllocationModelReservationPool -CpuAllocationGHz -1 -MemoryAllocationGB 4 -StorageAllocationGB 10"));
+            _host.Run("Get-OrgVdc -Org j51 | Remove-OrgVdc -Confirm:$false");
+            Assert.Empty(_host.Run("Get-OrgVdc -Org j51"));
+            Assert.Equal("0", Names("(Get-ProviderVdc pvdc2).CpuAllocatedGHz")[0]);
+        }
     }
 }

@@ -291,19 +291,23 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                         {
                             // The cache lookup and the server query run under one lock, so
                             // parallel searches on different connections are serialised here, and
-                            // a miss is filled only once per key. This requires CreateObjectCache
-                            // to have run first, as locking on a null cache throws.
-                            lock (_obnCache)
+                            // a miss is filled only once per key. Without a cache (before
+                            // CreateObjectCache, or after DestroyObjectCache) the server is asked each time.
+                            var obnCache = _obnCache;
+                            if (obnCache == null)
+                                resultObjects = GetObjectListFromServer(nameFilter, client, interfaceType, context, contextRelationName);
+                            else
+                            lock (obnCache)
                             {
                                 // Query the cache first
-                                if (!_obnCache.TryGetObjectList(client, interfaceType, context, nameFilter,
+                                if (!obnCache.TryGetObjectList(client, interfaceType, context, nameFilter,
                                                                 out resultObjects))
                                 {
                                     // Get the resultObjects from server
                                     resultObjects = GetObjectListFromServer(nameFilter, client, interfaceType, context, contextRelationName);
 
                                     // Store return value in cache
-                                    _obnCache.InsertObjectList(client, interfaceType, context, nameFilter, resultObjects);
+                                    obnCache.InsertObjectList(client, interfaceType, context, nameFilter, resultObjects);
                                 }                                
                             }
                             result.AddRange(resultObjects);

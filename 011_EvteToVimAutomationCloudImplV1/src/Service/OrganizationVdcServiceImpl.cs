@@ -353,7 +353,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             try
             {
                 // retrieve orgVdc view
-                var adminVdcView = (AdminVdc)Client.ConnectivityService.ViewClient.GetView(adminVdcRecord.Id);
+                var adminVdcView = (AdminVdc)Client.ConnectivityService.ViewClient.GetView(adminVdcRecord.Id, typeof(AdminVdc));
 
                 var org = Client.OrganizationService.GetOrganization(adminVdcRecord.Org, adminVdcRecord.OrgName);
                 var providerVdc = new ProviderVdcImpl(

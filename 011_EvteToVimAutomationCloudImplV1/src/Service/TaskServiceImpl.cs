@@ -36,7 +36,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             throw new CIEntityNotFoundException(id);
          }
 
-         // Only the first match is returned.
+         // Only the first match is returned; the cloud task provider serves it when it is waited on.
+         coreTaskService.AssociateTaskWithProvider(task[0], EvteTo.VimAutomation.Cloud.Impl.V1.Tasks.CiTaskServiceProviderImpl.Instance);
          return task[0];
       }
    }

@@ -200,7 +200,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Tasks
             foreach (string uid in uidList) {
                if (DistinguishedName.IsOnConnection(uid, DistinguishedName.GetRdnKey(connectionUid), DistinguishedName.GetRdnValue(connectionUid))) {
                   string taskKey = DistinguishedName.GetRdnKey(uid);
-                  if (taskKey == DistinguishedName.RDN_KEY_TASK) {
+                  if (taskKey == "CITask") {
                      string id = DistinguishedName.GetRdnValue(uid);
                      taskIdList.Add(id);
                   }
@@ -619,7 +619,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Tasks
                foreach (string connectionUid in connectionUidList) {
                   // task is currently only supported in CIServer
                   if (DistinguishedName.GetRdnKey(connectionUid) == DistinguishedName.RDN_KEY_CISERVER) {
-                     String distinguishedName = DistinguishedName.AppendRdn(connectionUid, DistinguishedName.RDN_KEY_TASK, locator);
+                     String distinguishedName = DistinguishedName.AppendRdn(connectionUid, "CITask", locator);
                      resolveMap.Add(locator, distinguishedName);
                   }
                }
