@@ -2,17 +2,17 @@ namespace EvteTo.VimAutomation.Cloud.Views
 {
    /// <summary>
    /// Level of a view of a cloud entity. User, Admin and Extension are the API levels that the
-   /// entity links are sorted into (see EntityUtils); the other levels select which views the view
-   /// service returns.
+   /// entity links are sorted into (see EntityUtils); the other names are the kinds of views
+   /// callers ask for, all read at the user level (the level their view classes map to).
    /// </summary>
    public enum CIViewLevel
    {
       User,
       Admin,
       Extension,
-      All,
-      WithReferencesView,
-      GroupView,
-      Record
+      All = User,
+      WithReferencesView = User,
+      GroupView = User,
+      Record = User
    }
 }

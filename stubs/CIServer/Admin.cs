@@ -470,7 +470,15 @@ namespace CIServer
                     var n = CopyAs<OrgNetworkType>(it.Body);
                     n.NetworkPool = Ref(it.Refs.FirstOrDefault(x => x.Kind == "netpool"), "ext");
                     if (n.Configuration != null && it.Refs.FirstOrDefault(x => x.Kind == "extnet") is Item parent)
+                    {
                         n.Configuration.ParentNetwork = Ref(parent, "admin");
+                        // A network bridged to its parent has the parent's addresses.
+                        if (n.Configuration.FenceMode == "bridged")
+                        {
+                            var inherited = ((NetworkType)parent.Body).Configuration?.IpScope;
+                            n.Configuration.IpScope = new IpScopeType { IsInherited = true, Gateway = inherited?.Gateway, Netmask = inherited?.Netmask, Dns1 = inherited?.Dns1, Dns2 = inherited?.Dns2, DnsSuffix = inherited?.DnsSuffix, IpRanges = inherited?.IpRanges };
+                        }
+                    }
                     return Decorate(n, it, level, user, new List<LinkType> { Link("up", Href(it.Parent, level), Media(it.Parent, level)) });
                 }
                 case "catalog":

@@ -107,6 +107,13 @@ namespace CIServer
             body.DataStoreRefs = null;
         }
 
+        /// <summary>The number of addresses of an IPv4 range.</summary>
+        public static long Count(IpRangeType r)
+        {
+            static long N(string a) => System.Net.IPAddress.TryParse(a, out var ip) ? ip.GetAddressBytes().Aggregate(0L, (n, b) => n * 256 + b) : 0;
+            return Math.Max(0, N(r.EndAddress) - N(r.StartAddress) + 1);
+        }
+
         /// <summary>Names of vCenter objects by their reference, as the client tells them (the datastore name it looks the result up by).</summary>
         public static readonly Dictionary<string, string> VimNames = new Dictionary<string, string>();
 

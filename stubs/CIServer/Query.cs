@@ -47,7 +47,7 @@ namespace CIServer
         static readonly Dictionary<string, Type> RecordTypes = typeof(QueryResultRecordsType).GetProperty("Record")
             .GetCustomAttributes<XmlElementAttribute>().ToDictionary(a => a.ElementName, a => a.Type);
 
-        static readonly string[] Extra = { "storageKB", "cpuAllocationMhz", "memoryAllocationMB", "numberOfVMs" };
+        static readonly string[] Extra = { "storageKB", "cpuAllocationMhz", "memoryAllocationMB", "numberOfVMs", "numberOfIps", "numberOfUsedIps", "linkType", "isLinked", "linkNetworkName" };
 
         static readonly string[] AdminOnly = { "pvdc", "extnet", "netpool", "right", "vimserver", "datastore", "dsrel" };
 
@@ -224,6 +224,14 @@ namespace CIServer
                 case "extnet": case "orgnet": case "vappnet":
                     IpScopeType scope = (it.Body as NetworkType)?.Configuration?.IpScope;
                     if (scope != null) { v["gateway"] = scope.Gateway; v["netmask"] = scope.Netmask; v["dns1"] = scope.Dns1; v["dns2"] = scope.Dns2; v["dnsSuffix"] = scope.DnsSuffix; v["isIpScopeInherited"] = scope.IsInherited; }
+                    // How a network connects: an org network routed (0) or bridged (1) to its parent network, or isolated (2); an external network is the end of a link (1, not linked).
+                    string fence = (it.Body as NetworkType)?.Configuration?.FenceMode;
+                    v["linkType"] = it.Kind == "extnet" || fence == "bridged" ? 1 : fence == "natRouted" ? 0 : 2;
+                    v["isLinked"] = it.Kind != "extnet" && (fence == "bridged" || fence == "natRouted");
+                    if (it.Kind == "orgnet" && it.Refs.FirstOrDefault(x => x.Kind == "extnet") is Item linked) v["linkNetworkName"] = linked.Name;
+                    // Addresses of the static pool, and those handed out of it.
+                    v["numberOfIps"] = (scope?.IpRanges?.IpRange ?? new IpRangeType[0]).Sum(r => Provider.Count(r));
+                    v["numberOfUsedIps"] = scope?.AllocatedIpAddresses?.IpAddress?.Length ?? 0;
                     Item pool = it.Refs.FirstOrDefault(x => x.Kind == "netpool");
                     if (pool != null) { v["networkPool"] = Href(pool, "ext"); v["networkPoolName"] = pool.Name; }
                     if (it.Kind == "vappnet")
