@@ -149,7 +149,7 @@ namespace CIServer
                 if (net.Configuration?.ParentNetwork?.href != null) it.Refs.Add(FindByHref(net.Configuration.ParentNetwork.href, "extnet"));
                 if (net.NetworkPool?.href != null) it.Refs.Add(FindByHref(net.NetworkPool.href, "netpool"));
             }));
-            Program.Route("POST", "admin/org/{id}/catalogs", r => CreateInOrg(r, "catalog", r.Read<AdminCatalogType>(), (it, b) => { }));
+            Program.Route("POST", "admin/org/{id}/catalogs", r => CreateInOrg(r, "catalog", r.Read<AdminCatalogType>(), (it, b) => it.Refs.Add(r.User)));
             Program.Route("POST", "admin/org/{id}/users", r => CreateInOrg(r, "user", r.Read<UserType>(), (it, b) =>
             {
                 var u = (UserType)b;
@@ -295,7 +295,7 @@ namespace CIServer
             catch { Remove(it); throw; }
             r.Status = 201;
             var result = (EntityType)Render(it, "admin", r.User);
-            if (kind != "user" && kind != "group" && kind != "catalog") result.Tasks = InProgress(Task(kind + "Create", it, r.User));
+            if (kind != "user" && kind != "group" && kind != "catalog") result.Tasks = InProgress(Task(kind == "vdc" ? "vdcCreateVdc" : kind == "orgnet" ? "networkCreateOrgNetwork" : kind + "Create", it, r.User));
             return result;
         }
 
@@ -485,6 +485,7 @@ namespace CIServer
                 {
                     var c = level == "admin" ? CopyAs<AdminCatalogType>(it.Body) : CopyAs<CatalogType>(it.Body);
                     c.CatalogItems = new CatalogItemsType { CatalogItem = Children(it, "catalogitem").Select(x => Ref(x)).ToArray() };
+                    c.Owner = new OwnerType { href = Href(it, "user") + "/owner", type = V + "owner+xml", User = Ref(it.Refs.FirstOrDefault(x => x.Kind == "user"), "admin") };
                     c.IsPublishedSpecified = true;
                     var links = new List<LinkType> { Link("up", Href(it.Parent, level), Media(it.Parent, level)), Link("add", Href(it, "user") + "/catalogItems", V + "catalogItem+xml") };
                     if (level == "admin") links.Add(Link("publish", Href(it, "admin") + "/action/publish", A + "publishCatalogParams+xml"));
@@ -620,7 +621,7 @@ namespace CIServer
                 throw new ApiError(400, "BAD_REQUEST", "The " + it.Kind + " " + it.Name + " is in use by " + user.Kind + " " + user.Name + ".");
             if (it.Kind == "role" && OfKind("user").Any(u => u.Refs.Contains(it)))
                 throw new ApiError(400, "BAD_REQUEST", "The role " + it.Name + " is assigned to users.");
-            TaskType task = Task(it.Kind + "Delete", it, r.User);
+            TaskType task = Task(it.Kind == "vdc" ? "vdcDeleteVdc" : it.Kind + "Delete", it, r.User);
             Items[task.id.Substring(task.id.LastIndexOf(':') + 1)].Parent = null;
             Remove(it);
             r.Status = 202;

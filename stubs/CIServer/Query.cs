@@ -47,7 +47,7 @@ namespace CIServer
         static readonly Dictionary<string, Type> RecordTypes = typeof(QueryResultRecordsType).GetProperty("Record")
             .GetCustomAttributes<XmlElementAttribute>().ToDictionary(a => a.ElementName, a => a.Type);
 
-        static readonly string[] Extra = { "storageKB", "cpuAllocationMhz", "memoryAllocationMB", "numberOfVMs", "numberOfIps", "numberOfUsedIps", "linkType", "isLinked", "linkNetworkName" };
+        static readonly string[] Extra = { "storageKB", "cpuAllocationMhz", "memoryAllocationMB", "numberOfVMs", "numberOfIps", "numberOfUsedIps", "linkType", "isLinked", "linkNetworkName", "isIso" };
 
         static readonly string[] AdminOnly = { "pvdc", "extnet", "netpool", "right", "vimserver", "datastore", "dsrel" };
 
@@ -258,11 +258,11 @@ namespace CIServer
                     }
                     break;
                 case "template":
-                    v["status"] = "RESOLVED"; v["isDeployed"] = false; v["isGoldMaster"] = ((VAppTemplateType)it.Body).goldMaster;
+                    v["status"] = "RESOLVED"; v["isDeployed"] = false; v["isGoldMaster"] = ((VAppTemplateType)it.Body).goldMaster; v["storageKB"] = 0;
                     if (!v.ContainsKey("isPublished")) v["isPublished"] = false;
                     break;
                 case "media":
-                    v["status"] = "RESOLVED"; v["storageB"] = ((MediaType)it.Body).size;
+                    v["status"] = "RESOLVED"; v["storageB"] = ((MediaType)it.Body).size; v["isIso"] = ((MediaType)it.Body).imageType != "floppy";
                     if (!v.ContainsKey("isPublished")) v["isPublished"] = false;
                     break;
                 case "vapp":

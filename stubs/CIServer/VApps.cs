@@ -109,7 +109,7 @@ namespace CIServer
             {
                 var p = r.Read<CloneVAppParamsType>();
                 Item source = FindByHref(p?.Source?.href, "vapp");
-                var result = NewVApp(r, p, new[] { source });
+                var result = NewVApp(r, p, new[] { source }, "vdcCopyVapp");
                 if (p.IsSourceDelete) Remove(source);
                 return result;
             });
@@ -170,7 +170,7 @@ namespace CIServer
                 var p = r.Read<ImportVmAsVAppParamsType>();
                 r.Id = FindByHref(p?.Vdc?.href, "vdc").Id;
                 Item source = Add("vm", p.VmName ?? p.name, vc, NewVm());
-                try { return NewVApp(r, p, new[] { source }); }
+                try { return NewVApp(r, p, new[] { source }, "importSingletonVapp"); }
                 finally { Remove(source); }
             });
             Program.Route("POST", "admin/extension/vimServer/{id}/importVmAsVAppTemplate", r =>
@@ -180,7 +180,7 @@ namespace CIServer
                 r.Id = FindByHref(p?.Vdc?.href, "vdc").Id;
                 Item source = Add("vm", p.VmName ?? p.name, vc, NewVm());
                 VAppTemplateType result;
-                try { result = (VAppTemplateType)NewTemplate(r, p.name, p.Description, new[] { source }); }
+                try { result = (VAppTemplateType)NewTemplate(r, p.name, p.Description, new[] { source }, "importSingletonTemplate"); }
                 finally { Remove(source); }
                 if (p.Catalog?.href != null) AddToCatalog(FindByHref(p.Catalog.href, "catalog"), Find(result.id, "template"));
                 return result;
@@ -195,7 +195,7 @@ namespace CIServer
                 Item vm = Add("vm", name, vapp, NewVm());
                 vm.Description = p.VmDescription;
                 r.Status = 202;
-                return Task("vdcImportVm", vm, r.User);
+                return Task("importIntoExistingVapp", vapp, r.User);
             });
             Program.Route("POST", "admin/extension/vimServer/{id}/importMedia", r =>
             {
@@ -297,7 +297,7 @@ namespace CIServer
                             throw new ApiError(400, "BAD_REQUEST", "The vApp " + it.Name + " has no VM named " + unknown.id + ".");
                         else SetSection(it.Body, section);
                         r.Status = 202;
-                        return Task("vappUpdate" + char.ToUpperInvariant(path[0]) + path.Substring(1), it, r.User);
+                        return Task(it.Kind == "vm" ? "vappUpdateVm" : it.Kind == "vapp" ? "vdcUpdateVapp" : "vdcUpdateTemplate", it, r.User);
                     });
                 }
             }
@@ -353,7 +353,7 @@ namespace CIServer
         }
 
         /// <summary>A new vApp in a VDC holding copies of the VMs of its sources (templates, template VMs, VMs or vApps).</summary>
-        static object NewVApp(Req r, VAppCreationParamsType p, Item[] sources)
+        static object NewVApp(Req r, VAppCreationParamsType p, Item[] sources, string operation = "vdcInstantiateVapp")
         {
             Item vdc = Vdc(r);
             Unique(vdc, "vapp", p?.name);
@@ -369,9 +369,11 @@ namespace CIServer
                     foreach (Item n in Children(source, "vappnet")) Add("vappnet", n.Name, vapp, Clone((VAppNetworkConfigurationType)n.Body));
             }
             if (ncs != null) SyncNetworks(vapp, ncs);
+            var lease = p.InstantiationParams?.Items?.OfType<LeaseSettingsSectionType>().FirstOrDefault();
+            if (lease != null) SetSection(vapp.Body, lease);
             if (p.deploy) { vapp.Deployed = true; foreach (Item vm in Vms(vapp)) vm.Deployed = true; }
             if (p.powerOn) { vapp.Deployed = true; vapp.Status = On; foreach (Item vm in Vms(vapp)) { vm.Deployed = true; vm.Status = On; } }
-            return Created(r, vapp, "vdcInstantiateVapp");
+            return Created(r, vapp, operation);
         }
 
         static Item CopyVm(Item vm, Item parent)
@@ -383,7 +385,7 @@ namespace CIServer
             return copy;
         }
 
-        static object NewTemplate(Req r, string name, string description, IEnumerable<Item> vms)
+        static object NewTemplate(Req r, string name, string description, IEnumerable<Item> vms, string operation = "vdcCaptureTemplate")
         {
             Item vdc = Vdc(r);
             Unique(vdc, "template", name);
@@ -393,7 +395,7 @@ namespace CIServer
             foreach (Item vm in vms.ToList()) CopyVm(vm, t);
             foreach (Item src in vms.Select(v => v.Parent).Distinct().ToList())
                 foreach (Item n in Children(src, "vappnet")) Add("vappnet", n.Name, t, Clone((VAppNetworkConfigurationType)n.Body));
-            return Created(r, t, "vdcCaptureTemplate");
+            return Created(r, t, operation);
         }
 
         static FileType NewFile(Item t, string name, long size) => new FileType
@@ -507,7 +509,20 @@ namespace CIServer
                 it.Parent.Deployed = Vms(it.Parent).Any(v => v.Deployed);
             }
             r.Status = 202;
-            return Task(it.Kind + char.ToUpperInvariant(operation[0]) + operation.Substring(1), it, r.User);
+            return Task(OperationName(operation, action), it, r.User);
+        }
+
+        /// <summary>The name a power or deployment task carries: the same for vApps and VMs.</summary>
+        static string OperationName(string operation, string action)
+        {
+            switch (operation)
+            {
+                case "deploy": return "vappDeploy";
+                case "undeploy": return action == "shutdown" ? "vappUndeployShutdown" : action == "suspend" ? "vappUndeploySuspend" : "vappUndeployPowerOff";
+                case "reboot": return "vappRebootGuest";
+                case "shutdown": return "vappShutdownGuest";
+                default: return "vapp" + char.ToUpperInvariant(operation[0]) + operation.Substring(1);
+            }
         }
 
         static object Recompose(Req r)
@@ -757,7 +772,7 @@ namespace CIServer
             it.Description = body.Description;
             if (it.Kind == "media") ((MediaType)it.Body).imageType = ((MediaType)body).imageType ?? ((MediaType)it.Body).imageType;
             r.Status = 202;
-            return Task(it.Kind + "UpdateProperties", it, r.User);
+            return Task(it.Kind == "vm" ? "vappUpdateVm" : "vdcUpdate" + char.ToUpperInvariant(it.Kind[0]) + it.Kind.Substring(1), it, r.User);
         }
 
         public static object Delete(Req r, Item it)
@@ -765,7 +780,7 @@ namespace CIServer
             if (!Admin.Visible(r.User, it)) throw new ApiError(403, "ACCESS_TO_RESOURCE_IS_FORBIDDEN", "No access to entity \"" + Urn(it) + "\".");
             if ((it.Kind == "vapp" || it.Kind == "vm") && (it.Deployed || it.Status == On))
                 throw new ApiError(400, "BAD_REQUEST", "The " + it.Kind + " \"" + it.Name + "\" is deployed; undeploy it before removing it.");
-            TaskType task = Task(it.Kind + "Delete", it, r.User);
+            TaskType task = Task(it.Kind == "template" ? "vdcDeleteTemplate" : it.Kind == "vm" ? "vappDeleteVm" : "vdcDelete" + char.ToUpperInvariant(it.Kind[0]) + it.Kind.Substring(1), it, r.User);
             Items[task.id.Substring(task.id.LastIndexOf(':') + 1)].Parent = null;
             foreach (Item ci in OfKind("catalogitem").Where(ci => ci.Refs.Contains(it)).ToList()) Remove(ci);
             Remove(it);

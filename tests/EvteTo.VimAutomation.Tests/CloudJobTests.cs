@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -10,8 +11,29 @@ namespace EvteTo.VimAutomation.Tests
         public StandIn Server { get; }
         public ModuleHost Host { get; }
 
+        /// <summary>An OVF package of two VMs (2 CPUs/1 GB with a NIC on net0, 1 CPU/512 MB) and one disk file.</summary>
+        public string Ovf { get; }
+
         public CloudJobFixture()
         {
+            string dir = Path.Combine(Path.GetTempPath(), "cloudjobs-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "disk1.vmdk"), new string('d', 800));
+            Ovf = Path.Combine(dir, "tpl.ovf");
+            File.WriteAllText(Ovf, @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<Envelope xmlns=""http://schemas.dmtf.org/ovf/envelope/1"" xmlns:rasd=""http://schemas.dmtf.org/wbem/wscim/1/cim-schema/2/CIM_ResourceAllocationSettingData"">
+  <References><File href=""disk1.vmdk"" id=""file1"" size=""800""/></References>
+  <NetworkSection><Info>nets</Info><Network name=""net0""><Description>n</Description></Network></NetworkSection>
+  <VirtualSystemCollection id=""app"">
+    <VirtualSystem id=""vm1""><Name>vm1</Name><VirtualHardwareSection><Info>hw</Info>
+      <Item><rasd:ResourceType>3</rasd:ResourceType><rasd:VirtualQuantity>2</rasd:VirtualQuantity></Item>
+      <Item><rasd:ResourceType>4</rasd:ResourceType><rasd:VirtualQuantity>1024</rasd:VirtualQuantity></Item>
+      <Item><rasd:ResourceType>10</rasd:ResourceType><rasd:Connection>net0</rasd:Connection></Item></VirtualHardwareSection></VirtualSystem>
+    <VirtualSystem id=""vm2""><Name>vm2</Name><VirtualHardwareSection><Info>hw</Info>
+      <Item><rasd:ResourceType>3</rasd:ResourceType><rasd:VirtualQuantity>1</rasd:VirtualQuantity></Item>
+      <Item><rasd:ResourceType>4</rasd:ResourceType><rasd:VirtualQuantity>512</rasd:VirtualQuantity></Item></VirtualHardwareSection></VirtualSystem>
+  </VirtualSystemCollection>
+</Envelope>");
             Server = new StandIn("CIServer", "--port 0 --user admin --password secret --provider-vdc pvdc1 --provider-vdc pvdc2 --external-network ext1 --external-network ext2 --network-pool pool1 --network-pool pool2 --vim-server vc-cloudjobs");
             Host = new ModuleHost();
             Host.Host.Answer = "Accept Once";
@@ -23,6 +45,7 @@ namespace EvteTo.VimAutomation.Tests
             Host.Run("Disconnect-CIServer * -Confirm:$false", out _);
             Host.Dispose();
             Server.Dispose();
+            Directory.Delete(Path.GetDirectoryName(Ovf), true);
         }
     }
 
@@ -30,8 +53,20 @@ namespace EvteTo.VimAutomation.Tests
     public class CloudJobTests : IClassFixture<CloudJobFixture>
     {
         private readonly ModuleHost _host;
+        private readonly string _ovf;
 
-        public CloudJobTests(CloudJobFixture fixture) => _host = fixture.Host;
+        public CloudJobTests(CloudJobFixture fixture)
+        {
+            _host = fixture.Host;
+            _ovf = fixture.Ovf;
+        }
+
+        /// <summary>An org with a pay-as-you-go VDC and a catalog (made through the org's view: no command makes catalogs).</summary>
+        private void OrgWithVdcAndCatalog(string name)
+        {
+            _host.Run($"New-Org -Name {name} -FullName {name} | Out-Null; New-OrgVdc -Name {name}vdc -Org {name} -ProviderVdc pvdc1 -AllocationModelPayAsYouGo -VMCpuCoreMHz 1000 | Out-Null");
+            _host.Run($"$c = New-Object EvteTo.VimAutomation.Cloud.Views.AdminCatalog; $c.Name = '{name}cat'; (Get-Org {name} | Get-CIView).CreateCatalog($c) | Out-Null");
+        }
 
         private string[] Names(string script) => _host.Run(script).Select(o => o.ToString()).ToArray();
 
@@ -94,6 +129,43 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("not applicable", Error("Get-OrgNetwork j52i | Set-OrgNetwork -PrimaryDns 8.8.4.4"));
             _host.Run("Get-OrgNetwork -Org j52 | Remove-OrgNetwork -Confirm:$false");
             Assert.Empty(_host.Run("Get-OrgNetwork -Org j52"));
+        }
+        [Fact]
+        public void Job54CatalogsTemplatesAndMedia()
+        {
+            OrgWithVdcAndCatalog("j54");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j54vdc -Name j54t1 -Catalog j54cat | Out-Null");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j54vdc -Name j54t2 | Out-Null");
+            Assert.Equal(new[] { "j54t1:Resolved:j54cat", "j54t2:Resolved:" }, Names("Get-CIVAppTemplate j54* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.Catalog.Name)\" }"));
+            Assert.Equal(new[] { "j54cat:1" }, Names("Get-Catalog j54cat | ForEach-Object { \"$($_.Name):$($_.VAppTemplateCount)\" }"));
+            Assert.Equal(new[] { "d2", "d2" }, Names("Get-CIVAppTemplate j54t1, j54t2 | Set-CIVAppTemplate -Description d2 | ForEach-Object Description"));
+            _host.Run("New-CIVApp -Name j54app -VAppTemplate j54t1 -OrgVdc j54vdc | New-CIVAppTemplate -Name j54cap -OrgVdc j54vdc -Catalog j54cat | Out-Null");
+            Assert.Equal(new[] { "j54cap:j54cat" }, Names("Get-CIVAppTemplate j54cap | ForEach-Object { \"$($_.Name):$($_.Catalog.Name)\" }"));
+            _host.Run("$vdc = Get-OrgVdc j54vdc | Get-CIView; foreach ($n in 'j54iso', 'j54flp') { $m = New-Object EvteTo.VimAutomation.Cloud.Views.Media; $m.Name = $n; $m.ImageType = $(if ($n -eq 'j54iso') { 'iso' } else { 'floppy' }); $m.Size = 1024; $vdc.CreateMedia($m) | Out-Null }");
+            Assert.Equal(new[] { "j54flp:Floppy", "j54iso:Iso" }, Names("Get-Media j54* | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.MediaType)\" }"));
+            Assert.Contains("was not found", Error($"Import-CIVAppTemplate -SourcePath '{_ovf}.none' -OrgVdc j54vdc -Name j54t3"));
+            _host.Run("Get-CIVAppTemplate j54t2, j54cap | Remove-CIVAppTemplate -Confirm:$false");
+            Assert.Equal(new[] { "j54t1" }, Names("Get-CIVAppTemplate j54* | ForEach-Object Name"));
+        }
+
+        [Fact]
+        public void Job55VApps()
+        {
+            OrgWithVdcAndCatalog("j55");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j55vdc -Name j55t | Out-Null");
+            _host.Run("New-CIVApp -Name j55a -VAppTemplate j55t -OrgVdc j55vdc -StorageLease ([TimeSpan]::FromDays(3)) | Out-Null; New-CIVApp -Name j55b -VApp j55a -OrgVdc j55vdc | Out-Null");
+            Assert.Equal(new[] { "j55a:PoweredOff:3", "j55b:PoweredOff:" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.StorageLease.Days)\" }"));
+            Assert.Equal(new[] { "chg", "chg" }, Names("Get-CIVApp j55a, j55b | Set-CIVApp -Description chg | ForEach-Object Description"));
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "Suspended" }, Names("Get-CIVApp j55a | Suspend-CIVApp -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Names("Get-CIVApp j55b | Stop-CIVAppGuest -Confirm:$false | ForEach-Object Status; Get-CIVApp j55a | Set-CIVApp -DiscardSuspendedState | ForEach-Object Status"));
+            Assert.Contains("not deployed", Error("Get-CIVApp j55b | Stop-CIVApp -Confirm:$false"));
+            Assert.Equal(new[] { "vm1:0:PowerOn", "vm2:1:PowerOn" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StartAction)\" }"));
+            _host.Run("Get-CIVApp j55a | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 3 -StopAction GuestShutdown | Out-Null");
+            Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
+            _host.Run("Get-CIVApp j55a, j55b | Remove-CIVApp -Confirm:$false");
+            Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
         }
     }
 }
