@@ -297,7 +297,7 @@ namespace CIServer
                             throw new ApiError(400, "BAD_REQUEST", "The vApp " + it.Name + " has no VM named " + unknown.id + ".");
                         else SetSection(it.Body, section);
                         r.Status = 202;
-                        return Task(it.Kind == "vm" ? "vappUpdateVm" : it.Kind == "vapp" ? "vdcUpdateVapp" : "vdcUpdateTemplate", it, r.User);
+                        return Task(it.Kind == "vm" ? "vappUpdateVm" : it.Kind == "vapp" ? "vappUpdateVapp" : "vdcUpdateTemplate", it, r.User);
                     });
                 }
             }
@@ -588,11 +588,34 @@ namespace CIServer
                 if (!string.IsNullOrEmpty(nic.network) && nic.network != "none" && vm.Parent.Kind == "vapp" && !Children(vm.Parent, "vappnet").Any(n => n.Name == nic.network))
                     throw new ApiError(400, "BAD_REQUEST", "The vApp " + vm.Parent.Name + " has no network named " + nic.network + ".");
                 if (string.IsNullOrEmpty(nic.MACAddress)) nic.MACAddress = Mac();
+                // A NIC on a pool takes the first free address of its network's static pool; one on DHCP or none holds no fixed address.
+                string mode = nic.IpAddressAllocationMode?.ToUpperInvariant();
+                if (mode == "POOL" && string.IsNullOrEmpty(nic.IpAddress) && vm.Parent.Kind == "vapp")
+                    nic.IpAddress = FreeAddress(vm, nic.network);
+                else if (mode == "DHCP" || mode == "NONE") nic.IpAddress = null;
             }
             if (nics.Select(n => n.NetworkConnectionIndex).Distinct().Count() != nics.Length)
                 throw new ApiError(400, "BAD_REQUEST", "Two NICs have the same index.");
             section.href = null; section.type = null; section.Link = null;
             SetSection((VmType)vm.Body, section);
+        }
+
+        static string FreeAddress(Item vm, string network)
+        {
+            var scope = Scoped(((VAppNetworkConfigurationType)Children(vm.Parent, "vappnet").First(n => n.Name == network).Body).Configuration).IpScope;
+            var used = Vms(vm.Parent).Where(v => v != vm).SelectMany(v => Section<NetworkConnectionSectionType>((VmType)v.Body)?.NetworkConnection ?? new NetworkConnectionType[0])
+                .Where(n => n.network == network).Select(n => n.IpAddress).ToHashSet();
+            foreach (var range in scope.IpRanges?.IpRange ?? new IpRangeType[0])
+            {
+                byte[] start = System.Net.IPAddress.Parse(range.StartAddress).GetAddressBytes();
+                for (long i = 0; i < Provider.Count(range); i++)
+                {
+                    long n = start.Aggregate(0L, (a, b) => a * 256 + b) + i;
+                    string ip = string.Join(".", new[] { n >> 24, (n >> 16) & 255, (n >> 8) & 255, n & 255 });
+                    if (!used.Contains(ip)) return ip;
+                }
+            }
+            throw new ApiError(400, "BAD_REQUEST", "The network " + network + " has no free address in its static pool.");
         }
 
         static object SectionOf(Item it, Type type, bool withLinks)
@@ -610,6 +633,7 @@ namespace CIServer
                     {
                         var c = Clone((VAppNetworkConfigurationType)n.Body);
                         c.networkName = n.Name; c.href = Href(n); c.type = V + "vAppNetwork+xml";
+                        c.Configuration = Scoped(c.Configuration);
                         return c;
                     }).ToArray(),
                 };
@@ -745,11 +769,24 @@ namespace CIServer
                 case "vappnet":
                 {
                     var c = (VAppNetworkConfigurationType)it.Body;
-                    var n = new VAppNetworkType { Configuration = c.Configuration, deployed = it.Parent.Deployed };
+                    var n = new VAppNetworkType { Configuration = Scoped(Clone(c.Configuration)), deployed = it.Parent.Deployed };
                     return Admin.Decorate(n, it, "user", user, links);
                 }
             }
             throw new ApiError(404, "RESOURCE_NOT_FOUND", "No view of " + it.Kind + ".");
+        }
+
+        /// <summary>A vApp network's configuration as shown: a network bridged to its parent has the parent's addresses, one with none set an empty scope.</summary>
+        static NetworkConfigurationType Scoped(NetworkConfigurationType c)
+        {
+            c = c ?? new NetworkConfigurationType { FenceMode = "isolated" };
+            if (c.FenceMode == "bridged" && c.ParentNetwork?.href != null && FindOrNull(c.ParentNetwork.href)?.Body is NetworkType parent && parent.Configuration?.IpScope != null)
+            {
+                var p = parent.Configuration.IpScope;
+                c.IpScope = new IpScopeType { IsInherited = true, Gateway = p.Gateway, Netmask = p.Netmask, Dns1 = p.Dns1, Dns2 = p.Dns2, DnsSuffix = p.DnsSuffix, IpRanges = p.IpRanges };
+            }
+            c.IpScope = c.IpScope ?? new IpScopeType { IsInherited = c.FenceMode == "bridged" };
+            return c;
         }
 
         static void AddPowerLinks(Item it, List<LinkType> links)

@@ -11,7 +11,7 @@ namespace EvteTo.VimAutomation.Tests
         public StandIn Server { get; }
         public ModuleHost Host { get; }
 
-        /// <summary>An OVF package of two VMs (2 CPUs/1 GB with a NIC on net0, 1 CPU/512 MB) and one disk file.</summary>
+        /// <summary>An OVF package of two VMs (2 CPUs/1 GB, 1 CPU/512 MB), each with a NIC on net0, and one disk file.</summary>
         public string Ovf { get; }
 
         public CloudJobFixture()
@@ -31,7 +31,8 @@ namespace EvteTo.VimAutomation.Tests
       <Item><rasd:ResourceType>10</rasd:ResourceType><rasd:Connection>net0</rasd:Connection></Item></VirtualHardwareSection></VirtualSystem>
     <VirtualSystem id=""vm2""><Name>vm2</Name><VirtualHardwareSection><Info>hw</Info>
       <Item><rasd:ResourceType>3</rasd:ResourceType><rasd:VirtualQuantity>1</rasd:VirtualQuantity></Item>
-      <Item><rasd:ResourceType>4</rasd:ResourceType><rasd:VirtualQuantity>512</rasd:VirtualQuantity></Item></VirtualHardwareSection></VirtualSystem>
+      <Item><rasd:ResourceType>4</rasd:ResourceType><rasd:VirtualQuantity>512</rasd:VirtualQuantity></Item>
+      <Item><rasd:ResourceType>10</rasd:ResourceType><rasd:Connection>net0</rasd:Connection></Item></VirtualHardwareSection></VirtualSystem>
   </VirtualSystemCollection>
 </Envelope>");
             Server = new StandIn("CIServer", "--port 0 --user admin --password secret --provider-vdc pvdc1 --provider-vdc pvdc2 --external-network ext1 --external-network ext2 --network-pool pool1 --network-pool pool2 --vim-server vc-cloudjobs");
@@ -166,6 +167,41 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
             _host.Run("Get-CIVApp j55a, j55b | Remove-CIVApp -Confirm:$false");
             Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
+        }
+        [Fact]
+        public void Job56VAppNetworks()
+        {
+            OrgWithVdcAndCatalog("j56");
+            _host.Run("New-OrgNetwork -Name j56org -Org j56 -Routed -ExternalNetwork ext2 -NetworkPool pool2 -Gateway 10.1.0.1 -Netmask 255.255.0.0 | Out-Null");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j56vdc -Name j56t | Out-Null; New-CIVApp -Name j56app -VAppTemplate j56t -OrgVdc j56vdc | Out-Null");
+            _host.Run("Get-CIVApp j56app | New-CIVAppNetwork -Direct -ParentOrgNetwork j56org | Out-Null");
+            _host.Run("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -ParentOrgNetwork j56org -Gateway 192.168.5.1 -Netmask 255.255.255.0 -StaticIPPool '192.168.5.10-192.168.5.20' | Out-Null");
+            Assert.Equal(new[] { "j56org:Direct:10.1.0.1", "j56r:Routed:192.168.5.1", "net0:Isolated:" },
+                Names("Get-CIVAppNetwork -VApp j56app | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.ConnectionType):$($_.Gateway)\" }"));
+            Assert.Equal(new[] { "j56r:chg:8.8.8.8" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -Description chg -PrimaryDns 8.8.8.8 | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
+            Assert.Equal(new[] { "False:False" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -NatEnabled $false -FirewallEnabled $false | ForEach-Object { \"$($_.NatEnabled):$($_.FirewallEnabled)\" }"));
+            Assert.Contains("already exists", Error("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -Gateway 10.9.0.1 -Netmask 255.255.0.0"));
+            Assert.Contains("in use by VM", Error("Get-CIVAppNetwork net0 -VApp j56app | Remove-CIVAppNetwork -Confirm:$false"));
+            _host.Run("Get-CIVAppNetwork j56org, j56r | Remove-CIVAppNetwork -Confirm:$false");
+            Assert.Equal(new[] { "net0" }, Names("Get-CIVAppNetwork -VApp j56app | ForEach-Object Name"));
+        }
+
+        [Fact]
+        public void Job57VMsAndNetworkAdapters()
+        {
+            OrgWithVdcAndCatalog("j57");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j57vdc -Name j57t | Out-Null; New-CIVApp -Name j57app -VAppTemplate j57t -OrgVdc j57vdc | Out-Null");
+            Assert.Equal(new[] { "vm1:2:1024", "vm2:1:512" }, Names("Get-CIVM -VApp j57app | ForEach-Object { \"$($_.Name):$($_.CpuCount):$($_.MemoryMB)\" }"));
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVM -VApp j57app | Start-CIVM -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "Suspended" }, Names("Get-CIVM -VApp j57app -Name vm1 | Suspend-CIVM -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVM -VApp j57app -Name vm1 | Start-CIVM -Confirm:$false | Out-Null; Get-CIVM -VApp j57app | Restart-CIVM -Confirm:$false | Restart-CIVMGuest -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Names("Get-CIVM -VApp j57app -Name vm1 | Stop-CIVMGuest -Confirm:$false | ForEach-Object Status; Get-CIVM -VApp j57app -Name vm2 | Stop-CIVM -Confirm:$false | ForEach-Object Status"));
+            Assert.Contains("not deployed", Error("Get-CIVM -VApp j57app -Name vm2 | Stop-CIVM -Confirm:$false"));
+            _host.Run("Get-CIVApp j57app | New-CIVAppNetwork -Routed -Name j57r -Gateway 10.7.0.1 -Netmask 255.255.255.0 -StaticIPPool '10.7.0.10-10.7.0.20' | Out-Null");
+            Assert.Equal(new[] { "vm1:net0:Dhcp", "vm2:net0:Dhcp" }, Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddressAllocationMode)\" }"));
+            Assert.Equal(new[] { "vm1:j57r:10.7.0.10", "vm2:j57r:10.7.0.11" },
+                Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j57r -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddress)\" }"));
+            Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
         }
     }
 }
