@@ -52,7 +52,7 @@ namespace CIServer
                 : kind == "extnet" ? new VELLATROExternalNetworkType { Configuration = new NetworkConfigurationType { FenceMode = "isolated" } }
                 : (object)new FencePoolType();
             Item it = Add(kind, name, null, body);
-            if (kind == "pvdc") it.Refs.AddRange(OfKind("netpool").Concat(OfKind("extnet")));
+            if (kind == "pvdc") { it.Refs.AddRange(OfKind("netpool").Concat(OfKind("extnet"))); Provider.Seed(it); }
             else foreach (Item p in OfKind("pvdc")) p.Refs.Add(it);
         }
 
@@ -149,7 +149,7 @@ namespace CIServer
                 if (net.Configuration?.ParentNetwork?.href != null) it.Refs.Add(FindByHref(net.Configuration.ParentNetwork.href, "extnet"));
                 if (net.NetworkPool?.href != null) it.Refs.Add(FindByHref(net.NetworkPool.href, "netpool"));
             }));
-            Program.Route("POST", "admin/org/{id}/catalogs", r => CreateInOrg(r, "catalog", r.Read<AdminCatalogType>(), (it, b) => { }));
+            Program.Route("POST", "admin/org/{id}/catalogs", r => CreateInOrg(r, "catalog", r.Read<AdminCatalogType>(), (it, b) => it.Refs.Add(r.User)));
             Program.Route("POST", "admin/org/{id}/users", r => CreateInOrg(r, "user", r.Read<UserType>(), (it, b) =>
             {
                 var u = (UserType)b;
@@ -295,7 +295,7 @@ namespace CIServer
             catch { Remove(it); throw; }
             r.Status = 201;
             var result = (EntityType)Render(it, "admin", r.User);
-            if (kind != "user" && kind != "group" && kind != "catalog") result.Tasks = InProgress(Task(kind + "Create", it, r.User));
+            if (kind != "user" && kind != "group" && kind != "catalog") result.Tasks = InProgress(Task(kind == "vdc" ? "vdcCreateVdc" : kind == "orgnet" ? "networkCreateOrgNetwork" : kind + "Create", it, r.User));
             return result;
         }
 
@@ -427,6 +427,7 @@ namespace CIServer
                             .OrderBy(x => x.Created).Select(x => Ref<ResourceReferenceType>(x)).ToArray(),
                     };
                     v.AvailableNetworks = new AvailableNetworksType { Network = Children(it.Parent, "orgnet").Select(n => Ref(n, "user")).ToArray() };
+                    Provider.Usage(it, v);
                     if (e is AdminVdcType av)
                     {
                         av.ProviderVdcReference = Ref(it.Refs.FirstOrDefault(x => x.Kind == "pvdc"), "admin");
@@ -447,6 +448,7 @@ namespace CIServer
                     p.Vdcs = new VdcsType { Vdc = OfKind("vdc").Where(v => v.Refs.Contains(it)).Select(v => Ref(v, "admin")).ToArray() };
                     p.AvailableNetworks = new AvailableNetworksType { Network = it.Refs.Where(x => x.Kind == "extnet").Select(x => Ref(x, "admin")).ToArray() };
                     p.NetworkPoolReferences = new NetworkPoolReferencesType { NetworkPoolReference = it.Refs.Where(x => x.Kind == "netpool").Select(x => Ref(x, "ext")).ToArray() };
+                    Provider.Fill(it, p);
                     return Decorate(e, it, level, user, new List<LinkType>());
                 }
                 case "extnet":
@@ -468,13 +470,22 @@ namespace CIServer
                     var n = CopyAs<OrgNetworkType>(it.Body);
                     n.NetworkPool = Ref(it.Refs.FirstOrDefault(x => x.Kind == "netpool"), "ext");
                     if (n.Configuration != null && it.Refs.FirstOrDefault(x => x.Kind == "extnet") is Item parent)
+                    {
                         n.Configuration.ParentNetwork = Ref(parent, "admin");
+                        // A network bridged to its parent has the parent's addresses.
+                        if (n.Configuration.FenceMode == "bridged")
+                        {
+                            var inherited = ((NetworkType)parent.Body).Configuration?.IpScope;
+                            n.Configuration.IpScope = new IpScopeType { IsInherited = true, Gateway = inherited?.Gateway, Netmask = inherited?.Netmask, Dns1 = inherited?.Dns1, Dns2 = inherited?.Dns2, DnsSuffix = inherited?.DnsSuffix, IpRanges = inherited?.IpRanges };
+                        }
+                    }
                     return Decorate(n, it, level, user, new List<LinkType> { Link("up", Href(it.Parent, level), Media(it.Parent, level)) });
                 }
                 case "catalog":
                 {
                     var c = level == "admin" ? CopyAs<AdminCatalogType>(it.Body) : CopyAs<CatalogType>(it.Body);
                     c.CatalogItems = new CatalogItemsType { CatalogItem = Children(it, "catalogitem").Select(x => Ref(x)).ToArray() };
+                    c.Owner = new OwnerType { href = Href(it, "user") + "/owner", type = V + "owner+xml", User = Ref(it.Refs.FirstOrDefault(x => x.Kind == "user"), "admin") };
                     c.IsPublishedSpecified = true;
                     var links = new List<LinkType> { Link("up", Href(it.Parent, level), Media(it.Parent, level)), Link("add", Href(it, "user") + "/catalogItems", V + "catalogItem+xml") };
                     if (level == "admin") links.Add(Link("publish", Href(it, "admin") + "/action/publish", A + "publishCatalogParams+xml"));
@@ -509,6 +520,8 @@ namespace CIServer
                 }
                 case "right":
                     return Decorate(CopyAs<RightType>(it.Body), it, level, user, new List<LinkType>());
+                case "datastore":
+                    return Provider.Render(it, level, user);
                 default:
                     return VApps.Render(it, level, user);
             }
@@ -551,6 +564,8 @@ namespace CIServer
                     return Render(it, "admin", r.User);
                 case "vdc":
                     var vdc = (AdminVdcType)body;
+                    if (vdc.IsEnabledSpecified) it.Enabled = vdc.IsEnabled;
+                    if (vdc.NetworkPoolReference?.href != null) { it.Refs.RemoveAll(x => x.Kind == "netpool"); it.Refs.Add(FindByHref(vdc.NetworkPoolReference.href, "netpool")); }
                     vdc.ProviderVdcReference = null; vdc.NetworkPoolReference = null;
                     it.Body = vdc;
                     r.Status = 202;
@@ -580,6 +595,7 @@ namespace CIServer
                 case "netpool":
                     Ext(r);
                     if (body is ProviderVdcType pv && pv.IsEnabledSpecified) it.Enabled = pv.IsEnabled;
+                    if (body is VELLATROProviderVdcType withDatastores) Provider.UpdateDatastores(it, withDatastores);
                     it.Body = body;
                     return Render(it, "ext", r.User);
                 default:
@@ -605,7 +621,7 @@ namespace CIServer
                 throw new ApiError(400, "BAD_REQUEST", "The " + it.Kind + " " + it.Name + " is in use by " + user.Kind + " " + user.Name + ".");
             if (it.Kind == "role" && OfKind("user").Any(u => u.Refs.Contains(it)))
                 throw new ApiError(400, "BAD_REQUEST", "The role " + it.Name + " is assigned to users.");
-            TaskType task = Task(it.Kind + "Delete", it, r.User);
+            TaskType task = Task(it.Kind == "vdc" ? "vdcDeleteVdc" : it.Kind + "Delete", it, r.User);
             Items[task.id.Substring(task.id.LastIndexOf(':') + 1)].Parent = null;
             Remove(it);
             r.Status = 202;
