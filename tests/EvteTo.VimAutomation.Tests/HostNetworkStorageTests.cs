@@ -130,5 +130,16 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHostDiskPartition -Id nosuch", out var notFound);
             Assert.Contains("VMHostDiskPartition with Id 'nosuch' was not found", notFound.Single().ToString());
         }
+
+        [Fact]
+        public void UnsetMandatoryObjectsAreReportedAndObsoleteMembersReadInPipelines()
+        {
+            using var host = TwoHosts("vc-hns-5");
+            // A mandatory object parameter that is neither given nor found at the location stops the command.
+            host.Run("Get-ScsiLun", out var missing);
+            Assert.Contains("Value cannot be found for the mandatory parameter VmHost", missing.Single().ToString());
+            // An obsolete member read by a later command of the pipeline (while the cmdlet writes) still has its value.
+            Assert.Equal(new[] { "2" }, Strings(host, "Get-VMHostStorage -VMHost $a | ForEach-Object { $_.ScsiLun.Count }"));
+        }
     }
 }
