@@ -73,8 +73,13 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          foreach (PropertyInfo property in Cmdlet.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
          {
             if (!property.IsDefined(typeof(ParameterAttribute), true) || !property.CanRead || !property.CanWrite ||
-                property.GetIndexParameters().Length > 0 || property.PropertyType.IsValueType ||
-                !IsDefaultValue(property.GetValue(Cmdlet, null)))
+                property.GetIndexParameters().Length > 0 || property.PropertyType.IsValueType)
+            {
+               continue;
+            }
+            // A mandatory object parameter left unset is taken from the location like a default value.
+            object current = property.GetValue(Cmdlet, null);
+            if (!IsDefaultValue(current) && !(current == null && IsMandatory(property)))
             {
                continue;
             }
