@@ -14,7 +14,8 @@ namespace EvteTo.Vim.Server
       /// Runs DRS over a cluster: with DRS on, each enabled VM-VM rule whose powered-on VMs break it gives migration
       /// recommendations. Keep-together: the VMs not on the host that runs most of them go there. Separate: all but one of
       /// the VMs sharing a host go to the cluster's connected hosts that run none of them, the least loaded first.
-      /// A recommendation that stays the same keeps its key. Fully automated DRS applies them at once instead.
+      /// A recommendation that stays the same keeps its key. Fully automated DRS applies them at once instead. A VM's own DRS
+      /// setting (off, or another level) goes before the cluster's.
       /// </summary>
       internal void RefreshDrsRecommendations(ClusterComputeResource cluster)
       {
@@ -24,7 +25,9 @@ namespace EvteTo.Vim.Server
          {
             var hosts = (cluster.Host ?? new ManagedObjectReference[0]).Where(Exists).Select(h => (HostSystem)Get(h))
                .Where(h => h.Runtime != null && h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true).ToList();
-            var running = PoweredOnVms(cluster).ToList();
+            // A VM whose own DRS setting is off takes no part.
+            var overrides = ((Val(cluster.Configuration, "drsVmConfig") as ClusterDrsVmConfigInfo[]) ?? new ClusterDrsVmConfigInfo[0]).Where(c => c.Key != null).ToList();
+            var running = PoweredOnVms(cluster).Where(v => !overrides.Any(c => v.MoRef.Equals(c.Key) && c.Enabled == false)).ToList();
             foreach (var rule in ((Val(cluster.Configuration, "rule") as ClusterRuleInfo[]) ?? new ClusterRuleInfo[0]).Where(r => r.Enabled == true))
             {
                var members = ((Val(rule, "vm") as ManagedObjectReference[]) ?? new ManagedObjectReference[0]).Select(r => running.FirstOrDefault(v => v.MoRef.Equals(r))).Where(v => v != null).ToList();
@@ -47,11 +50,13 @@ namespace EvteTo.Vim.Server
                }
             }
          }
-         // Fully automated DRS carries out its migrations itself.
-         if (Equals(Val(cluster.ConfigurationEx, "drsConfig.defaultVmBehavior"), DrsBehavior.fullyAutomated))
+         // Fully automated DRS (the cluster's level, or the VM's own) carries out its migrations itself.
+         var vmConfig = ((Val(cluster.Configuration, "drsVmConfig") as ClusterDrsVmConfigInfo[]) ?? new ClusterDrsVmConfigInfo[0]).Where(c => c.Key != null && c.Enabled != false).ToList();
+         var clusterBehavior = Val(cluster.ConfigurationEx, "drsConfig.defaultVmBehavior");
+         foreach (var rec in result.Where(r => Equals(vmConfig.Where(c => c.Key.Equals(r.Target)).Select(c => (object)c.Behavior).FirstOrDefault() ?? clusterBehavior, DrsBehavior.fullyAutomated)).ToList())
          {
-            foreach (var rec in result) ApplyClusterActions(rec);
-            result.Clear();
+            ApplyClusterActions(rec);
+            result.Remove(rec);
          }
          cluster.Recommendation = result.ToArray();
       }
