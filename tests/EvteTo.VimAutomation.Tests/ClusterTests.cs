@@ -90,5 +90,22 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-HAPrimaryVMHost -Cluster CL2", out var noHa);
             Assert.Contains("HA is not enabled on cluster 'CL2'", noHa.First().ToString());
         }
+
+        [Fact]
+        public void InventoryDriveIsBrowsedWithRelativePaths()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-cl-5 -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("New-Cluster CL1 -Location $dc -DrsEnabled | Out-Null; Add-VMHost esx1 -Location CL1 -User root -Password x -Force | Out-Null; New-ResourcePool -Location CL1 -Name RP1 | Out-Null");
+            host.Run("New-PSDrive -Name vccl5 -PSProvider VimInventory -Root '\\' -Location (Get-Folder -NoRecursion) | Out-Null");
+
+            host.Run("Set-Location vccl5:\\DC1; Set-Location host\\CL1");
+
+            Assert.Equal(new[] { "Resources", "esx1" }, host.Run("Get-ChildItem | ForEach-Object Name").Select(o => o.ToString()).OrderBy(n => n, System.StringComparer.Ordinal).ToArray());
+            Assert.Equal(new[] { "RP1" }, host.Run("Set-Location Resources; Get-ChildItem | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "CL1" }, host.Run("Set-Location ..\\..; Get-ChildItem | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("Set-Location nosuch", out var notFound);
+            Assert.Contains("Cannot find path", notFound.First().ToString());
+        }
     }
 }

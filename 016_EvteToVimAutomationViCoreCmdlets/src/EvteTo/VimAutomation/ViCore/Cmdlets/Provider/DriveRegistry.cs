@@ -119,12 +119,12 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             {
                 // Appending a separator to both sides makes the match stop at a whole path
                 // segment. With root "\VC1", the path "\VC1\Folder" matches but "\VC10" does not.
-                if ((path + "\\").StartsWith(viDrive.Root + "\\"))
+                if ((path + "\\").StartsWith(viDrive.InventoryRoot + "\\"))
                 {
                     driveInfo = viDrive;
                     break;
                 }
-                else if (viDrive.Root == "\\")
+                else if (viDrive.InventoryRoot == "\\")
                 {
                     backup = viDrive;
                 }

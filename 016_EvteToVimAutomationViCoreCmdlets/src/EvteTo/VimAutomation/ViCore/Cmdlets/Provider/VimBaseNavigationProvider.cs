@@ -143,7 +143,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             {
                 // Compared case-sensitively against the drive root, after slash normalization
                 // only.
-                result = path.Equals(driveInfo.Root);
+                result = path.Equals(NormalizePath(driveInfo.Root));
             }
             else
             {
@@ -202,7 +202,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
                     driveInfo is VimProviderDriveInfo)
                 {
                     string root =
-                        driveInfo.Root.TrimEnd('\\');
+                        NormalizePath(driveInfo.Root).TrimEnd('\\');
 
                     // Matching root plus a separator keeps a root "\\a" from accepting the sibling
                     // path "\\ab".

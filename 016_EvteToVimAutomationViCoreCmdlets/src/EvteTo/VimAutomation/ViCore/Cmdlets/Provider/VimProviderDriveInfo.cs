@@ -10,8 +10,23 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
     {
         public VimProviderDriveInfo(string name, ProviderInfo provider,
             string root, string description, PSCredential credential)
-            : base(name, provider, root, description, credential)
+            : base(name, provider, PlatformRoot(root), description, credential)
         { }
+
+        /// <summary>
+        /// The root as the inventory paths write it ("\" between segments). Outside Windows the
+        /// drive's Root uses "/", so that PowerShell does not take it for a file system path when it
+        /// makes paths relative to it (Set-Location, relative paths).
+        /// </summary>
+        public string InventoryRoot
+        {
+            get { return Root.Replace('/', '\\'); }
+        }
+
+        private static string PlatformRoot(string root)
+        {
+            return root == null || System.IO.Path.DirectorySeparatorChar == '\\' ? root : root.Replace('\\', '/');
+        }
 
         /// <summary>
         /// The object at the path, or null when there is none.
@@ -52,9 +67,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         public string GetRelativePath(string path)
         {
             string relativePath = string.Empty;
-            if (!path.Equals(Root, StringComparison.OrdinalIgnoreCase))
+            if (!path.Equals(InventoryRoot, StringComparison.OrdinalIgnoreCase))
             {
-                string foldersLayer = Root.TrimEnd('\\') + '\\';
+                string foldersLayer = InventoryRoot.TrimEnd('\\') + '\\';
                 // The path is taken to start with Root; for Root "\a" and path "\a\b\c", the
                 // result is "\b\c".
                 relativePath = path.Substring(foldersLayer.Length).TrimStart('\\');
@@ -69,7 +84,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         /// </summary>
         protected string GetRootIventoryItemPath()
         {
-            string rootSubPath = Root.TrimStart('\\');
+            string rootSubPath = InventoryRoot.TrimStart('\\');
             string[] subPaths = rootSubPath.Split('\\');
             string resultPath = '\\'.ToString();
             if (subPaths.Length > 0)
