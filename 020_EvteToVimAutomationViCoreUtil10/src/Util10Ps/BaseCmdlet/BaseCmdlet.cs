@@ -60,6 +60,14 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
+      /// The default connections (for the parameter binder).
+      /// </summary>
+      internal List<VIConnection> DefaultConnections
+      {
+         get { return TryGetDefaultConnectionList(); }
+      }
+
+      /// <summary>
       /// The clients of the default connections.
       /// </summary>
       protected VIAutomation[] DefaultClientList
@@ -96,23 +104,6 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       {
          RunWithoutObsoleteWarnings(_parameterBinder.BindParameters);
          base.ProcessRecordErrorHandled();
-      }
-
-      /// <summary>
-      /// A host the cmdlet takes from its context (a VmHostContextParameter property that is no
-      /// parameter) and that holds none is, on a direct host connection, the host of that connection.
-      /// </summary>
-      protected override void BeforeDoWork(VIConnection connection, List<SdkVIObjectCoreInterop> moList)
-      {
-         base.BeforeDoWork(connection, moList);
-         VIAutomation client = GetClient(connection);
-         EvteTo.VimAutomation.ViCore.Types.V1.VIServer server = connection as EvteTo.VimAutomation.ViCore.Types.V1.VIServer;
-         if (moList != null && moList.Count == 0 && client != null && server != null && server.ProductLine == "embeddedEsx" &&
-             GetType().GetProperties().Any(p => p.IsDefined(typeof(VmHostContextParameterAttribute), true) &&
-                                                !p.IsDefined(typeof(ParameterAttribute), true) && p.GetValue(this, null) == null))
-         {
-            moList.AddRange(client.InventoryService.GetVMHost());
-         }
       }
 
       protected override List<SdkTaskInterop> DoWork(VIConnection connection, List<SdkVIObjectCoreInterop> moList)

@@ -1,9 +1,12 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Management.Automation;
 using System.Reflection;
+using EvteTo.VimAutomation.Sdk.Interop.V1;
+using EvteTo.VimAutomation.Sdk.Types.V1;
 using EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException;
 using EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet;
 using ErrorCategory = EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory;
@@ -15,8 +18,9 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
    /// <summary>
    /// Binds the object parameters the user did not give (those still holding a default value): a
    /// ProviderContext parameter takes the object at the current inventory provider location, a
-   /// VmHostContextParameter the host above that location; the others become null, which is an
-   /// error for a mandatory ViParameter.
+   /// VmHostContextParameter the host above that location or else the hosts of the direct host
+   /// connections the cmdlet works on; the others become null, which is an error for a mandatory
+   /// ViParameter.
    /// </summary>
    public class ParameterBinder
    {
@@ -91,7 +95,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             if (contextObject == null && property.IsDefined(typeof(VmHostContextParameterAttribute), true) &&
                 ShouldBindHostContextParameter())
             {
-               contextObject = GetLocationObject(typeof(VMHost), true);
+               contextObject = GetLocationObject(typeof(VMHost), true) ?? GetDirectConnectionHosts();
             }
             object value = ToParameterValue(contextObject, property.PropertyType);
             if (value == null && IsMandatory(property))
@@ -120,6 +124,17 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 
       private static object ToParameterValue(object value, Type propertyType)
       {
+         Array values = value as Array;
+         if (values != null)
+         {
+            if (!propertyType.IsArray)
+            {
+               return values.Length == 1 ? ToParameterValue(values.GetValue(0), propertyType) : null;
+            }
+            Array all = Array.CreateInstance(propertyType.GetElementType(), values.Length);
+            Array.Copy(values, all, values.Length);
+            return all;
+         }
          if (value == null || !propertyType.IsArray)
          {
             return value != null && propertyType.IsInstanceOfType(value) ? value : null;
@@ -132,6 +147,26 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          Array array = Array.CreateInstance(elementType, 1);
          array.SetValue(value, 0);
          return array;
+      }
+
+      /// <summary>
+      /// The hosts of the direct host connections the cmdlet works on: those of its Server parameter
+      /// (objects or names), else the default servers; null when there are none.
+      /// </summary>
+      private VMHost[] GetDirectConnectionHosts()
+      {
+         BaseCmdlet cmdlet = Cmdlet as BaseCmdlet;
+         if (cmdlet == null)
+         {
+            return null;
+         }
+         List<VIConnection> connected = CoreServiceFactory.CoreService.ConnectionService.ConnectionList ?? new List<VIConnection>();
+         VMHost[] hosts = (cmdlet.ConnectionListFromParameter ?? cmdlet.DefaultConnections)
+            .Select(c => c is StringWrapper ? connected.FirstOrDefault(k => string.Equals(k.Name, ((StringWrapper)c).String, StringComparison.OrdinalIgnoreCase)) : c)
+            .OfType<EvteTo.VimAutomation.ViCore.Types.V1.VIServer>().Where(server => server.ProductLine == "embeddedEsx")
+            .Select(server => EvteTo.VimAutomation.ViCore.Interop.V1.ViCoreServiceFactory.ViCoreService.ClientManager.TryGetClientByConnectionId(server.Id)).Where(client => client != null)
+            .SelectMany(client => client.InventoryService.GetVMHost()).Cast<VMHost>().ToArray();
+         return hosts.Length > 0 ? hosts : null;
       }
 
       private static Type GetElementType(Type type)
