@@ -82,6 +82,7 @@ namespace EvteTo.Vim.Server
 
          var cfm = Mgr<CustomFieldsManager>();
          cfm.Field = new CustomFieldDef[0];
+         Mgr<HostProfileManager>().Profile = Mgr<HostProfileManager>().Profile ?? new ManagedObjectReference[0];
          var csm = Mgr<CustomizationSpecManager>();
          csm.Info = new CustomizationSpecInfo[0];
          var key = new byte[128];
