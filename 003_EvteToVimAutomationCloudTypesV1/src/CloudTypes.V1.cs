@@ -15,8 +15,10 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1
    {
       Unknown,
       Read,
-      Change,
-      FullControl
+      ReadWrite,
+      FullControl,
+      // The server's name of ReadWrite (the name the cmdlets take and show comes first).
+      Change = ReadWrite
    }
 
    /// <summary>

@@ -203,5 +203,25 @@ namespace EvteTo.VimAutomation.Tests
                 Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j57r -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddress)\" }"));
             Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
         }
+        [Fact]
+        public void Job53UsersRolesAndAccessControlRules()
+        {
+            OrgWithVdcAndCatalog("j53");
+            // No command makes users: they are made through the org's view.
+            _host.Run("$org = Get-Org j53 | Get-CIView; foreach ($n in 'j53alice', 'j53bob') { $u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = $n; $u.FullName = \"$n full\"; $u.Password = 'pw'; $u.IsEnabled = $true; $org.CreateUser($u) | Out-Null }");
+            Assert.Equal(new[] { "j53alice:j53:j53alice full", "j53bob:j53:j53bob full" }, Names("Get-CIUser -Org j53 | ForEach-Object { \"$($_.Name):$($_.Org.Name):$($_.FullName)\" }"));
+            Assert.Equal(new[] { "j53alice", "j53bob" }, Names("Get-CIUser -Role 'vApp User' j53* | ForEach-Object Name"));
+            Assert.Equal(new[] { "vApp Author:False", "vApp User:False" }, Names("Get-CIRole 'vApp*' | ForEach-Object { \"$($_.Name):$($_.ReadOnly)\" }"));
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j53vdc -Name j53t | Out-Null; New-CIVApp -Name j53app -VAppTemplate j53t -OrgVdc j53vdc | Out-Null");
+            _host.Run("New-CIAccessControlRule -Entity j53app -User j53alice -AccessLevel ReadWrite -Confirm:$false | Out-Null; New-CIAccessControlRule -Entity j53app -User j53bob -AccessLevel Read -Confirm:$false | Out-Null");
+            _host.Run("New-CIAccessControlRule -Entity j53cat -EveryoneInOrg -AccessLevel Read -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "j53alice:ReadWrite", "j53bob:Read" }, Names("Get-CIAccessControlRule -Entity j53app | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
+            Assert.Equal(new[] { "j53:Read" }, Names("Get-CIAccessControlRule -Entity j53cat | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
+            Assert.Equal(new[] { "FullControl", "FullControl" }, Names("Get-CIAccessControlRule -Entity j53app | Set-CIAccessControlRule -AccessLevel FullControl -Confirm:$false | ForEach-Object AccessLevel"));
+            Assert.Contains("Could not find CIObject with name 'nosuch'", Error("Get-CIAccessControlRule -Entity j53app -User nosuch"));
+            _host.Run("Get-CIAccessControlRule -Entity j53app -User j53alice | Remove-CIAccessControlRule -Confirm:$false; Get-CIAccessControlRule -Entity j53cat | Remove-CIAccessControlRule -Confirm:$false");
+            Assert.Equal(new[] { "j53bob" }, Names("Get-CIAccessControlRule -Entity j53app | ForEach-Object { $_.User.Name }"));
+            Assert.Empty(_host.Run("Get-CIAccessControlRule -Entity j53cat"));
+        }
     }
 }
