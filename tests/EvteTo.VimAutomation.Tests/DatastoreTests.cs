@@ -80,7 +80,7 @@ namespace EvteTo.VimAutomation.Tests
 
                 host.Run("Copy-DatastoreItem (Join-Path $d a.bin) vmstore:\\DC1\\nfs1\\a.bin; New-Item -ItemType Directory vmstore:\\DC1\\nfs1\\sub | Out-Null");
                 host.Run("Copy-DatastoreItem vmstore:\\DC1\\nfs1\\a.bin vmstore:\\DC1\\nfs2\\b.bin; Copy-Item vmstore:\\DC1\\nfs1\\a.bin vmstore:\\DC1\\nfs1\\sub\\c.bin");
-                Assert.Equal(new[] { "a.bin:5000", "sub:", "c.bin:5000" }, Lines(host, "Get-ChildItem vmstore:\\DC1\\nfs1 -Recurse | % { $_.Name + ':' + $(if ($_ -is [EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.DatastoreFile]) { $_.Length }) }"));
+                Assert.Equal(new[] { "sub:", "c.bin:5000", "a.bin:5000" }, Lines(host, "Get-ChildItem vmstore:\\DC1\\nfs1 -Recurse | % { $_.Name + ':' + $(if ($_ -is [EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.DatastoreFile]) { $_.Length }) }"));
 
                 host.Run("cd vmstore:\\DC1\\nfs2; Copy-DatastoreItem b.bin (Join-Path $d b.bin); Copy-DatastoreItem vmstore:\\DC1\\nfs1\\sub\\c.bin $d; cd /");
                 Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "b.bin")));

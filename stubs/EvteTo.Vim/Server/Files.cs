@@ -238,7 +238,7 @@ namespace EvteTo.Vim.Server
 
       private FileInfo FileEntry(string name, long size, bool folder, HostDatastoreBrowserSearchSpec spec)
       {
-         FileInfo info = folder ? new FolderFileInfo() : name.EndsWith(".vmdk") && !name.EndsWith("-flat.vmdk") ? new VmDiskFileInfo { CapacityKb = size / 1024 } : new FileInfo();
+         FileInfo info = folder ? new FolderFileInfo() : name.EndsWith(".vmdk") && !name.EndsWith("-flat.vmdk") ? new VmDiskFileInfo { CapacityKb = size / 1024 } : FileOfKind(name);
          info.Path = name;
          info.FileSize = size;
          info.Modification = DateTime.UtcNow;
@@ -267,7 +267,7 @@ namespace EvteTo.Vim.Server
             if (!MatchesPattern(name, spec) && slash < 0) continue;
             if (!entries.ContainsKey(name)) entries[name] = FileEntry(name, slash < 0 ? f.Value : 0, slash >= 0, spec);
          }
-         return new HostDatastoreBrowserSearchResults { Datastore = ds.MoRef, FolderPath = "[" + dsName + "] " + dir, File = entries.Values.ToArray() };
+         return new HostDatastoreBrowserSearchResults { Datastore = ds.MoRef, FolderPath = "[" + dsName + "] " + dir, File = entries.Values.Where(f => MatchesQuery(f, spec)).ToArray() };
       }
 
       internal HostDatastoreBrowserSearchResults HostDatastoreBrowser_SearchDatastore(HostDatastoreBrowser b, string datastorePath, HostDatastoreBrowserSearchSpec searchSpec)
@@ -306,9 +306,11 @@ namespace EvteTo.Vim.Server
          return size;
       }
 
-      internal void VirtualDiskManager_CopyVirtualDisk(VirtualDiskManager m, string sourceName, ManagedObjectReference sourceDatacenter, string destName, ManagedObjectReference destDatacenter, VirtualDiskSpec destSpec, bool? force)
+      /// <summary>The task's result is the copy's name (its callers read it).</summary>
+      internal string VirtualDiskManager_CopyVirtualDisk(VirtualDiskManager m, string sourceName, ManagedObjectReference sourceDatacenter, string destName, ManagedObjectReference destDatacenter, VirtualDiskSpec destSpec, bool? force)
       {
          CopyFiles(sourceName, sourceDatacenter, destName, destDatacenter, force == true, false);
+         return destName;
       }
 
       internal void VirtualDiskManager_MoveVirtualDisk(VirtualDiskManager m, string sourceName, ManagedObjectReference sourceDatacenter, string destName, ManagedObjectReference destDatacenter, bool? force)
@@ -385,7 +387,7 @@ namespace EvteTo.Vim.Server
                "supportedEthernetCard", new[] { "VirtualE1000", "VirtualPCNet32", "VirtualVmxnet2", "VirtualVmxnet3" }, "supportedMaxCPUs", 32, "supportedMaxMemMB", 1048576, "recommendedMemMB", 1024, "recommendedDiskSizeMB", 16384);
          }).ToArray();
          var ide = new[] { 200, 201 }.Select(k => (VirtualDevice)Make<VirtualIDEController>("key", k, "busNumber", k - 200, "deviceInfo", new Description { Label = "IDE " + (k - 200), Summary = "IDE " + (k - 200) })).ToArray();
-         return Make<VirtualMachineConfigOption>("version", key ?? "vmx-08", "description", "Hardware version 8", "guestOSDescriptor", guests, "guestOSDefaultIndex", 0, "defaultDevice", ide);
+         return Make<VirtualMachineConfigOption>("version", key ?? "vmx-08", "description", "Hardware version 8", "guestOSDescriptor", guests, "guestOSDefaultIndex", 0, "defaultDevice", ide, "hardwareOptions", HardwareOptions());
       }
 
       // ---- vApps ----

@@ -130,6 +130,7 @@ namespace EvteTo.Vim.Server
             var op = Convert.ToString(Val(change, "operation"));
             var device = (VirtualDevice)Val(change, "device");
             if (device == null) continue;
+            DiskFileChange(vm, devices.FirstOrDefault(d => d.Key == device.Key), op == "remove" ? null : device, Convert.ToString(Val(change, "fileOperation")), dc);
             if (op == "remove")
             {
                if (devices.RemoveAll(d => d.Key == device.Key) == 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "device"), "The device " + device.Key + " does not exist.");
@@ -139,11 +140,11 @@ namespace EvteTo.Vim.Server
             {
                var i = devices.FindIndex(d => d.Key == device.Key);
                if (i < 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "device"), "The device " + device.Key + " does not exist.");
-               devices[i] = device;
+               devices[i] = device = (VirtualDevice)Merge(devices[i], device);
             }
             else
             {
-               if (device.Key <= 0 || devices.Any(d => d.Key == device.Key)) { keyMap[device.Key] = next; device.Key = next++; }
+               if (device.Key <= 0 || devices.Any(d => d.Key == device.Key)) { var key = NewDeviceKey(device, devices); keyMap[device.Key] = key; device.Key = key; }
                devices.Add(device);
             }
             var fileOp = Convert.ToString(Val(change, "fileOperation"));
@@ -167,12 +168,14 @@ namespace EvteTo.Vim.Server
             var controller = Val(device, "controllerKey");
             if (controller is int && keyMap.TryGetValue((int)controller, out mapped)) Set(device, "controllerKey", mapped);
          }
+         CompleteDevices(devices, dc);
          // Controllers list the devices on them.
          foreach (var controller in devices.OfType<VirtualController>())
          {
             Set(controller, "device", devices.Where(d => Equals(Val(d, "controllerKey"), controller.Key)).Select(d => d.Key).ToArray());
          }
          Set(vm.Config, "hardware.device", devices.ToArray());
+         LeaveUnusedNetworks(vm, devices);
          // Networks the ethernet cards name.
          foreach (var card in devices.OfType<VirtualEthernetCard>())
          {
@@ -593,6 +596,7 @@ namespace EvteTo.Vim.Server
             }
             UpdateFreeSpace(ds);
          }
+         RelocateDisks(vm, spec);
          RefreshVm(vm);
       }
 

@@ -264,8 +264,15 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             {
                // The results are converted as the tasks end: the objects they change are read afresh.
                InvalidateAffectedObjects(client);
-               CoreServiceFactory.CoreService.TaskService.WaitForTask(taskList,
-                  (task, result, writeResultToScreen) => TaskProgress(task, result, writeResultToScreen, connectionId, client));
+               // The results go out once the wait has ended: a command further down the pipeline may wait for tasks of its own
+               // (one task poll at a time).
+               List<Action> results = new List<Action>();
+               CoreServiceFactory.CoreService.TaskService.WaitForTask(taskList, (task, result, writeResultToScreen) =>
+               {
+                  if (writeResultToScreen) results.Add(() => TaskProgress(task, result, writeResultToScreen, connectionId, client));
+                  else TaskProgress(task, result, writeResultToScreen, connectionId, client);
+               });
+               results.ForEach(write => write());
             }
          }
          InvalidateAffectedObjects(client);

@@ -133,7 +133,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          List<VirtualDeviceConfigSpec> deviceChanges = new List<VirtualDeviceConfigSpec>();
          // The spec reuses the existing device key and filename, so the disk is edited in place,
          // not recreated.
-         deviceChanges.Add(CreateDiskSpec(((HardDiskImpl)hardDisk).Key, newControllerKey, unitNumber, sizeKB ?? hardDisk.CapacityKB, persistence, hardDisk.DiskType, hardDisk.Filename, null, null, null, null, null, null, true, true));
+         deviceChanges.Add(CreateDiskSpec(((HardDiskImpl)hardDisk).Key, newControllerKey, unitNumber, sizeKB ?? hardDisk.CapacityKB, persistence ?? hardDisk.Persistence, hardDisk.DiskType, hardDisk.Filename, null, null, null, null, null, null, true, true));
 
          // Remove "no longer used" SCSI controller
          if (scsiController != null)

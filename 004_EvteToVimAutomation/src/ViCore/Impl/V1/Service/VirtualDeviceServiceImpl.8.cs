@@ -206,9 +206,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       public IEnumerable<ScsiControllerInterop> GetScsiController(IEnumerable<string> parentUidList, string[] idFilterList,
           IEnumerable<HardDiskInterop> hardDiskList, IEnumerable<string> dnFilterList, string[] nameFilter)
       {
-         // The hardDiskList argument is not used by this method.
+         // Controllers of a parent of the given disks are those the disks are on.
          foreach (var deviceInterop in 
-            GetVirtualDevice<ScsiControllerInterop>(parentUidList, dnFilterList, nameFilter, idFilterList))
+            GetScsiControllerWithNoAssociateHardDisk(parentUidList, dnFilterList, idFilterList, nameFilter, hardDiskList))
          {
             yield return deviceInterop;
          }
