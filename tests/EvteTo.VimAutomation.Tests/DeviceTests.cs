@@ -64,5 +64,90 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-NetworkAdapter -VM vm1 | Set-NetworkAdapter -NetworkName nosuch -Confirm:$false", out var unknown);
             Assert.Contains("Network 'nosuch' does not exist", unknown.First().ToString());
         }
+
+        [Fact]
+        public void CDAndFloppyDrivesAreAddedChangedAndRemoved()
+        {
+            using var host = Inventory("vc-dev-3");
+            var iso = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vc-dev-3-" + System.Guid.NewGuid().ToString("N") + ".iso");
+            System.IO.File.WriteAllText(iso, "iso");
+            try
+            {
+                host.Run("New-Item -ItemType Directory \"vmstore:\\DC1\\$($ds.Name)\\iso\" | Out-Null; Copy-DatastoreItem '" + iso + "' \"vmstore:\\DC1\\$($ds.Name)\\iso\\a.iso\"");
+
+                host.Run("New-CDDrive -VM vm1,vm2 -IsoPath \"[$($ds.Name)] iso/a.iso\" -StartConnected | Out-Null; New-CDDrive -VM vm1 | Out-Null");
+                host.Run("Get-CDDrive -VM vm1,vm2 -Name 'CD/DVD drive 1' | Set-CDDrive -NoMedia -Confirm:$false | Out-Null");
+                host.Run("Get-CDDrive -VM vm1 -Name 'CD/DVD drive 2' | Set-CDDrive -IsoPath \"[$($ds.Name)] iso/a.iso\" -Confirm:$false | Out-Null; Get-CDDrive -VM vm2 | Remove-CDDrive -Confirm:$false");
+                host.Run("Get-VM vm1,vm2 | ForEach-Object { New-FloppyDrive -VM $_ -NewFloppyImagePath \"[$($ds.Name)] iso/$($_.Name).flp\" } | Out-Null; Get-FloppyDrive -VM vm2 | Set-FloppyDrive -NoMedia -Confirm:$false | Out-Null");
+                host.Run("Get-FloppyDrive -VM vm1 | Remove-FloppyDrive -Confirm:$false");
+
+                Assert.Equal(new[] { "vm1 CD/DVD drive 1 ", "vm1 CD/DVD drive 2 a.iso" }, Lines(host.Run("Get-CDDrive -VM vm1,vm2 | ForEach-Object { \"$($_.Parent.Name) $($_.Name) $(if ($_.IsoPath) { Split-Path $_.IsoPath -Leaf })\" }")));
+                Assert.Equal(new[] { "vm2 Floppy drive 1 True" }, Lines(host.Run("Get-FloppyDrive -VM vm1,vm2 | ForEach-Object { \"$($_.Parent.Name) $($_.Name) $(-not $_.FloppyImagePath)\" }")));
+                Assert.Equal(2, host.Run("Get-ChildItem \"vmstore:\\DC1\\$($ds.Name)\\iso\\*.flp\"").Count);
+                host.Run("Get-CDDrive -VM vm1 | Set-CDDrive -IsoPath \"[$($ds.Name)] iso/nosuch.iso\" -Confirm:$false", out var missing);
+                Assert.Contains("iso/nosuch.iso was not found", missing.First().ToString());
+            }
+            finally
+            {
+                System.IO.File.Delete(iso);
+            }
+        }
+
+        [Fact]
+        public void SnapshotsAreTakenRenamedRevertedAndRemoved()
+        {
+            using var host = Inventory("vc-dev-4");
+
+            host.Run("New-Snapshot -VM vm1,vm2 -Name s1 -Description first | Out-Null; Start-VM vm1 | Out-Null; New-Snapshot -VM vm1 -Name s2 -Memory | Out-Null");
+            Assert.Equal(new[] { "vm1 s1  False", "vm1 s2 s1 True", "vm2 s1  True" }, Lines(host.Run("Get-Snapshot -VM vm1,vm2 | ForEach-Object { \"$($_.VM.Name) $($_.Name) $($_.ParentSnapshot.Name) $($_.IsCurrent)\" }")));
+            // A snapshot with the memory of a powered-on VM holds its memory (256 MB).
+            Assert.True((decimal)host.Run("(Get-Snapshot -VM vm1 -Name s2).SizeMB").Single().BaseObject > 256m);
+            host.Run("Get-Snapshot -VM vm1,vm2 -Name s1 | Set-Snapshot -Name s1b -Description changed | Out-Null");
+            Assert.Equal(new[] { "vm1 PoweredOff" }, Lines(host.Run("Set-VM vm1 -Snapshot s1b -Confirm:$false | ForEach-Object { \"$($_.Name) $($_.PowerState)\" }")));
+            host.Run("Get-Snapshot -VM vm1 -Name s1b | Remove-Snapshot -Confirm:$false; Get-Snapshot -VM vm2 | Remove-Snapshot -RemoveChildren -Confirm:$false");
+
+            Assert.Equal(new[] { "vm1 s2 " }, Lines(host.Run("Get-Snapshot -VM vm1,vm2 | ForEach-Object { \"$($_.VM.Name) $($_.Name) $($_.Description)\" }")));
+            host.Run("Get-Snapshot -VM vm1 -Name nosuch", out var unknown);
+            Assert.Contains("Snapshot with Name 'nosuch' was not found", unknown.Single().ToString());
+        }
+
+        [Fact]
+        public void TemplatesAreMadeChangedMovedAndRemoved()
+        {
+            using var host = Inventory("vc-dev-5");
+            host.Run("New-Folder -Name TF -Location (Get-Folder vm) | Out-Null");
+
+            host.Run("New-Template -VM vm1 -Name t1 -Location (Get-Datacenter DC1) | Out-Null; New-Template -Template t1 -Name t2 -Location (Get-Datacenter DC1) | Out-Null");
+            host.Run("Set-Template -Template t2 -Name t3 | Out-Null; Move-Template -Template t1,t3 -Destination (Get-Folder TF) | Out-Null");
+            Assert.Equal(new[] { "t1 TF", "t3 TF" }, Lines(host.Run("Get-Template -Location TF | Sort-Object Name | ForEach-Object { $_.Name + ' ' + (Get-View $_.ExtensionData.Parent).Name }")));
+            host.Run("Set-Template -Template t3 -ToVM | Out-Null; New-VM -Name vm3 -Template t1 -VMHost host1 | Out-Null");
+            host.Run("Remove-Template -Template t1 -DeletePermanently -Confirm:$false");
+
+            Assert.Empty(host.Run("Get-Template"));
+            Assert.Equal(new[] { "t3", "vm1", "vm2", "vm3" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object Name")));
+            Assert.Empty(host.Run("Get-ChildItem \"vmstore:\\DC1\\$($ds.Name)\\\" | Where-Object Name -eq t1"));
+            host.Run("New-Template -VM vm2 -Name vm1 -Location (Get-Datacenter DC1)", out var duplicate);
+            Assert.Contains("The name 'vm1' already exists", duplicate.Single().ToString());
+        }
+
+        [Fact]
+        public void UsbAndPassthroughDevicesAreListedAddedAndRemoved()
+        {
+            using var host = Inventory("vc-dev-6");
+            // USB devices come onto VMs through the API (with a USB controller): no command adds them.
+            host.Run("foreach ($v in Get-VM vm1,vm2) { $spec = New-Object EvteTo.Vim.VirtualMachineConfigSpec; $c = New-Object EvteTo.Vim.VirtualDeviceConfigSpec; $c.Operation = 'add'; $c.Device = New-Object EvteTo.Vim.VirtualUSBController; $c.Device.Key = -1; " +
+                "$u = New-Object EvteTo.Vim.VirtualDeviceConfigSpec; $u.Operation = 'add'; $u.Device = New-Object EvteTo.Vim.VirtualUSB; $u.Device.Key = -2; $u.Device.ControllerKey = -1; $spec.DeviceChange = @($c, $u); $v.ExtensionData.ReconfigVM($spec) }");
+            Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Get-UsbDevice -VM vm1,vm2 | ForEach-Object { $_.Parent.Name }")));
+            host.Run("Get-UsbDevice -VM vm1 | Remove-UsbDevice -Confirm:$false");
+            Assert.Equal(new[] { "vm2" }, Lines(host.Run("Get-UsbDevice -VM vm1,vm2 | ForEach-Object { $_.Parent.Name }")));
+
+            // The host passes through its spare disk (SCSI) and its SCSI adapter (PCI).
+            Assert.Equal(new[] { "/vmfs/devices/disks/mpx.vmhba1:C0:T1:L0", "Stand-in SCSI adapter Enabled" }, Lines(host.Run("Get-PassthroughDevice -VMHost host1 | ForEach-Object { \"$($_.Name) $($_.State)\".Trim() }")));
+            host.Run("Add-PassthroughDevice -VM vm1,vm2 -PassthroughDevice (Get-PassthroughDevice -VMHost host1 -Type Scsi) | Out-Null; Add-PassthroughDevice -VM vm1 -PassthroughDevice (Get-PassthroughDevice -VMHost host1 -Type Pci) | Out-Null");
+            host.Run("Get-PassthroughDevice -VM vm1 -Type Scsi | Remove-PassthroughDevice -Confirm:$false");
+            Assert.Equal(new[] { "vm1 Stand-in SCSI adapter", "vm2 /vmfs/devices/disks/mpx.vmhba1:C0:T1:L0" }, Lines(host.Run("Get-PassthroughDevice -VM vm1,vm2 | ForEach-Object { \"$($_.VM.Name) $($_.Name)\" }")));
+            host.Run("Get-PassthroughDevice -VM vm2 -Name nosuch", out var unknown);
+            Assert.Contains("PassthroughDevice with Name 'nosuch' was not found", unknown.Single().ToString());
+        }
     }
 }

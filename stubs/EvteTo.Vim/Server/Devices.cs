@@ -18,10 +18,12 @@ namespace EvteTo.Vim.Server
          return key;
       }
 
-      /// <summary>Gives each SCSI controller its own unit (7), each device on a controller without a unit number the first free one,
-      /// and each file backing the datastore its file is on.</summary>
+      /// <summary>Drops the USB devices of removed USB controllers; gives each SCSI controller its own unit (7), each device on a
+      /// controller without a unit number the first free one, and each file backing the datastore its file is on.</summary>
       private void CompleteDevices(List<VirtualDevice> devices, Datacenter dc)
       {
+         // USB devices go with their USB controller.
+         devices.RemoveAll(d => d is VirtualUSB && d.ControllerKey != null && !devices.Any(c => c.Key == d.ControllerKey));
          foreach (var backing in devices.Select(d => d.Backing).OfType<VirtualDeviceFileBackingInfo>().Where(b => b.Datastore == null))
          {
             string dsName, path;
@@ -40,6 +42,14 @@ namespace EvteTo.Vim.Server
          }
       }
 
+      /// <summary>A new VM has the default devices of its configuration option (the IDE controllers) unless its spec adds such devices.</summary>
+      private void AddDefaultDevices(VirtualMachine vm, VirtualMachineConfigSpec config)
+      {
+         var added = ((Val(config, "deviceChange") as VirtualDeviceConfigSpec[]) ?? new VirtualDeviceConfigSpec[0]).Select(c => c.Device).Where(d => d != null).ToList();
+         var defaults = (VirtualDevice[])Val(EnvironmentBrowser_QueryConfigOption(null, null, null), "defaultDevice");
+         Set(vm.Config, "hardware.device", defaults.Where(d => !added.Any(a => a.GetType() == d.GetType())).ToArray());
+      }
+
       /// <summary>A VM leaves the networks none of its ethernet cards names any more.</summary>
       private void LeaveUnusedNetworks(VirtualMachine vm, List<VirtualDevice> devices)
       {
@@ -53,10 +63,27 @@ namespace EvteTo.Vim.Server
          }
       }
 
-      /// <summary>The file of a disk that is edited (its size follows the capacity) or removed with its file destroyed.</summary>
+      /// <summary>The file of a disk that is edited (its size follows the capacity) or removed with its file destroyed; a floppy image made for a new drive; the image a drive uses.</summary>
       private void DiskFileChange(VirtualMachine vm, VirtualDevice old, VirtualDevice device, string fileOp, Datacenter dc)
       {
          string dsName, path;
+         if (old == null && device is VirtualFloppy && fileOp == "create" && SplitDsPath(Val(device, "backing.fileName") as string, out dsName, out path))
+         {
+            // A new floppy image is an empty 1.44 MB disk.
+            var store = DatastoreByName(dsName, dc);
+            if (store == null) throw Faults.Raise(new NotFound(), "The datastore " + dsName + " was not found.");
+            if (_datastoreFiles[store.MoRef].ContainsKey(path)) throw Faults.Raise(Make<FileAlreadyExists>("file", Val(device, "backing.fileName")), "The file " + Val(device, "backing.fileName") + " already exists.");
+            _datastoreFiles[store.MoRef][path] = 1474560;
+            UpdateFreeSpace(store);
+            return;
+         }
+         if ((device is VirtualCdrom || device is VirtualFloppy) && SplitDsPath(Val(device, "backing.fileName") as string, out dsName, out path))
+         {
+            // The image of a CD or floppy drive must be a file of its datastore.
+            var store = DatastoreByName(dsName, dc);
+            if (store == null || !_datastoreFiles[store.MoRef].ContainsKey(path)) throw Faults.Raise(Make<FileNotFound>("file", Val(device, "backing.fileName")), "The file " + Val(device, "backing.fileName") + " was not found.");
+            return;
+         }
          if (!(old is VirtualDisk) || !SplitDsPath(Val(old, "backing.fileName") as string, out dsName, out path)) return;
          var ds = DatastoreByName(dsName, dc);
          if (ds == null || !_datastoreFiles[ds.MoRef].ContainsKey(path)) return;
@@ -118,6 +145,36 @@ namespace EvteTo.Vim.Server
       {
          var queries = spec == null ? null : spec.Query;
          return queries == null || queries.Length == 0 || queries.Any(q => q.GetType() == typeof(FileQuery) || q.GetType().Name.Replace("Query", "Info") == file.GetType().Name);
+      }
+
+      /// <summary>The host's PCI devices are its storage adapters that have a PCI address: each can be passed through to VMs, none is yet.</summary>
+      private void AddPciDevices(HostSystem host)
+      {
+         var ss = (HostStorageSystem)Get(host.ConfigManager.StorageSystem);
+         var found = ((Val(ss.StorageDeviceInfo, "hostBusAdapter") as HostHostBusAdapter[]) ?? new HostHostBusAdapter[0]).Select(a => new { Pci = Val(a, "pci") as string, Name = Val(a, "model") as string, Class = (short)0x0100 });
+         var devices = new List<HostPciDevice>();
+         foreach (var f in found.Where(f => f.Pci != null))
+         {
+            var parts = f.Pci.Split(':', '.');
+            devices.Add(new HostPciDevice { Id = "0000:" + f.Pci, Bus = Convert.ToByte(parts[0], 16), Slot = Convert.ToByte(parts[1], 16), Function = Convert.ToByte(parts[2], 16),
+               ClassId = f.Class, DeviceId = (short)(0x1000 + devices.Count), DeviceName = f.Name, VendorId = 0x15ad, VendorName = "EvteTo" });
+         }
+         host.Hardware.PciDevice = devices.ToArray();
+         host.ConfigManager.PciPassthruSystem = AddHostManager(new HostPciPassthruSystem { PciPassthruInfo = devices.Select(d => Make<HostPciPassthruInfo>("id", d.Id, "passthruCapable", true, "passthruEnabled", false, "passthruActive", false)).ToArray() }, "pciPassthruSystem", host.MoRef.Value).MoRef;
+      }
+
+      /// <summary>The PCI devices the hosts pass through now (their passthrough is active).</summary>
+      private VirtualMachinePciPassthroughInfo[] PciPassthroughTargets(IEnumerable<HostSystem> hosts)
+      {
+         return hosts.Where(h => h.ConfigManager.PciPassthruSystem != null).SelectMany(h => ((HostPciPassthruSystem)Get(h.ConfigManager.PciPassthruSystem)).PciPassthruInfo.Where(i => i.PassthruActive)
+            .Select(i => new VirtualMachinePciPassthroughInfo { PciDevice = h.Hardware.PciDevice.First(d => d.Id == i.Id), SystemId = Val(h, "hardware.systemInfo.uuid") as string })).ToArray();
+      }
+
+      /// <summary>The SCSI devices of the hosts a VM can use directly: their LUNs that hold no VMFS datastore.</summary>
+      private VirtualMachineScsiPassthroughInfo[] ScsiPassthroughTargets(IEnumerable<HostSystem> hosts)
+      {
+         return hosts.SelectMany(h => (((HostStorageSystem)Get(h.ConfigManager.StorageSystem)).StorageDeviceInfo.ScsiLun ?? new ScsiLun[0]).Where(l => !_vmfsDisks.Contains(h.MoRef.Value + "/" + Val(l, "canonicalName")))
+            .Select((l, i) => new VirtualMachineScsiPassthroughInfo { Name = Val(l, "deviceName") as string, Vendor = Val(l, "vendor") as string, ScsiClass = Convert.ToString(Val(l, "lunType")), PhysicalUnitNumber = i })).ToArray();
       }
 
       /// <summary>The device options of the hardware: disks on SCSI and IDE controllers, flat and sparse, growable also while on.</summary>

@@ -363,7 +363,7 @@ namespace EvteTo.Vim.Server
          return Make<ConfigTarget>("numCpus", hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuCores", hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numNumaNodes", hosts.Length,
             "datastore", datastores.Select(d => Make<VirtualMachineDatastoreInfo>("name", d.Name, "datastore", d.Summary, "mode", "readWrite", "maxFileSize", 2199023255552L)).ToArray(),
             "network", networks.Select(n => Make<VirtualMachineNetworkInfo>("name", n.Name, "network", n.Summary)).ToArray(),
-            "cdRom", new VirtualMachineCdromInfo[0], "distributedVirtualPortgroup", new DistributedVirtualPortgroupInfo[0], "distributedVirtualSwitch", new DistributedVirtualSwitchInfo[0],
+            "cdRom", new VirtualMachineCdromInfo[0], "scsiPassthrough", ScsiPassthroughTargets(hosts), "pciPassthrough", PciPassthroughTargets(hosts), "distributedVirtualPortgroup", new DistributedVirtualPortgroupInfo[0], "distributedVirtualSwitch", new DistributedVirtualSwitchInfo[0],
             "maxMemMBOptimalPerf", hosts.Length == 0 ? 0 : (int)(Convert.ToInt64(Val(hosts[0], "hardware.memorySize") ?? 0L) / 1048576));
       }
 

@@ -265,6 +265,7 @@ namespace EvteTo.Vim.Server
          host.ConfigManager = m;
          host.DatastoreBrowser = AddHostManager(new HostDatastoreBrowser { Datastore = host.Datastore }, "datastoreBrowser", id).MoRef;
          ds.Browser = host.DatastoreBrowser;
+         AddPciDevices(host);
          SyncHostManagers(host);
          return host;
       }

@@ -54,6 +54,16 @@
 // - Datastore files: the server knows each file by path and size; the bytes of those written over HTTP (PUT on the endpoint's
 //   "/folder/<path>?dcPath=..&dsName=..", GET reads them back) are kept in a folder under the temp dir, one per server, and follow
 //   the file manager's copy, move and delete. A file known only by its size (VM files) reads as empty.
+// - VM devices (Devices.cs): a new VM has the default devices of its config option (IDE 0 and 1); a new device gets the first free
+//   key of its kind (controllers: base + bus number, so a replaced controller keeps its key) and the first free unit on its
+//   controller (a SCSI controller sits on unit 7); an edit changes only what it sets. A disk's file follows its capacity and goes
+//   with fileOperation destroy; a CD or floppy image must be a file of its datastore (a new floppy image is a 1.44 MB file);
+//   USB devices go with their USB controller; relocating with disk locators moves those disks' files. A datastore search with
+//   queries finds only files of their kinds (by extension).
+// - Snapshots: each has a state file (.vmsn) in the VM's folder and file layout, holding the memory when taken with the memory
+//   of a powered-on VM (Snapshots.cs). A snapshot's task has its VM as entity.
+// - A host's PCI devices are its storage adapters with a PCI address (passthrough capable, not enabled); the SCSI devices it
+//   passes through are its LUNs that hold no VMFS datastore. No fixed device set is given: both come from the host's storage.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -326,12 +336,14 @@ namespace EvteTo.Vim.Server
       private Task NewTask(ViewBase obj, string method)
       {
          var task = Add(new Task(), "task");
-         var info = new TaskInfo { Entity = obj.MoRef, State = TaskInfoState.running };
+         // A task's entity is a managed entity: a snapshot's task is its VM's.
+         var entity = obj is VirtualMachineSnapshot ? Get(((VirtualMachineSnapshot)obj).Vm) : obj;
+         var info = new TaskInfo { Entity = entity.MoRef, State = TaskInfoState.running };
          PropertyPath.SetValue(info, "key", task.MoRef.Value);
          PropertyPath.SetValue(info, "task", task.MoRef);
          PropertyPath.SetValue(info, "name", method + (method.EndsWith("_Task") ? "" : "_Task"));
          PropertyPath.SetValue(info, "descriptionId", TaskDescriptionId(obj.MoRef.Type, method));
-         PropertyPath.SetValue(info, "entityName", obj is ManagedEntity ? ((ManagedEntity)obj).Name : null);
+         PropertyPath.SetValue(info, "entityName", entity is ManagedEntity ? ((ManagedEntity)entity).Name : null);
          PropertyPath.SetValue(info, "cancelable", false);
          PropertyPath.SetValue(info, "cancelled", false);
          PropertyPath.SetValue(info, "queueTime", DateTime.UtcNow);

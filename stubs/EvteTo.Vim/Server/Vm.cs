@@ -74,6 +74,7 @@ namespace EvteTo.Vim.Server
          if (folder != null) Attach(vm, folder);
          if (pool is VirtualApp) vm.ParentVApp = pool.MoRef;
          host.Vm = With(host.Vm, vm.MoRef);
+         AddDefaultDevices(vm, config);
          ApplyConfigSpec(vm, config, dc);
          var vmx = (string)Val(vm.Config, "files.vmPathName");
          string dsName, path;
@@ -619,6 +620,7 @@ namespace EvteTo.Vim.Server
             parentSnap.ChildSnapshot = With(parentSnap.ChildSnapshot, snap.MoRef);
          }
          vm.Snapshot.CurrentSnapshot = snap.MoRef;
+         AddSnapshotFile(vm, snap, memory);
          return snap.MoRef;
       }
 
@@ -671,6 +673,7 @@ namespace EvteTo.Vim.Server
          vm.Snapshot.RootSnapshotList = RemoveTree(vm.Snapshot.RootSnapshotList, snap.MoRef, removeChildren, removed);
          if (parent != null) parent.ChildSnapshot = Without(parent.ChildSnapshot, snap.MoRef).Concat(removeChildren ? new ManagedObjectReference[0] : snap.ChildSnapshot ?? new ManagedObjectReference[0]).ToArray();
          foreach (var r in removed) Remove(r);
+         RemoveSnapshotFiles(vm, removed);
          if (removed.Contains(vm.Snapshot.CurrentSnapshot)) vm.Snapshot.CurrentSnapshot = parent != null ? parent.MoRef : null;
          if (vm.Snapshot.RootSnapshotList.Length == 0) vm.Snapshot = null;
       }

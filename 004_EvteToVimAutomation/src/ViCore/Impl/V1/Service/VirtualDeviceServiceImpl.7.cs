@@ -78,7 +78,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // Unknown device types return an empty list, not null.
          if (deviceType == typeof(CDDriveInterop))
          {
-            deviceList = CommonUtil.UpcastList<CDDriveInterop, VirtualDeviceInterop>(GetVirtualCDDrive(parentUidList, dnFilterList, null, null));
+            deviceList = CommonUtil.UpcastList<CDDriveInterop, VirtualDeviceInterop>(GetVirtualCDDrive(parentUidList, dnFilterList, null, idFilterList));
          }
          else if (deviceType == typeof(FloppyDriveInterop))
          {
