@@ -12,25 +12,19 @@ namespace EvteTo.VimAutomation.Tests
         public void NamesResolveOnEveryDefaultServerAndInputIsGroupedByConnection()
         {
             using var host = new ModuleHost();
+            // Multiple default servers, as a user's "Yes" to the multiple-servers question makes them.
             host.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null");
-            try
-            {
-                host.Run("$a = Connect-VIServer vc-sdk-a -User u -Password p; $b = Connect-VIServer vc-sdk-b -User u -Password p");
-                host.Run("New-Datacenter D1 -Location (Get-Folder -NoRecursion -Server $a) | Out-Null; " +
-                         "'D1', 'D2' | ForEach-Object { New-Datacenter $_ -Location (Get-Folder -NoRecursion -Server $b) } | Out-Null");
+            host.Run("$a = Connect-VIServer vc-sdk-a -User u -Password p; $b = Connect-VIServer vc-sdk-b -User u -Password p");
+            host.Run("New-Datacenter D1 -Location (Get-Folder -NoRecursion -Server $a) | Out-Null; " +
+                     "'D1', 'D2' | ForEach-Object { New-Datacenter $_ -Location (Get-Folder -NoRecursion -Server $b) } | Out-Null");
 
-                var renamed = host.Run("Set-Datacenter D1 -Name D9 | ForEach-Object { $_.Uid }").Select(o => o.ToString()).ToArray();
-                Assert.Equal(2, renamed.Length);
-                Assert.Contains(renamed, uid => uid.Contains("@vc-sdk-a:"));
-                Assert.Contains(renamed, uid => uid.Contains("@vc-sdk-b:"));
+            var renamed = host.Run("Set-Datacenter D1 -Name D9 | ForEach-Object { $_.Uid }").Select(o => o.ToString()).ToArray();
+            Assert.Equal(2, renamed.Length);
+            Assert.Contains(renamed, uid => uid.Contains("@vc-sdk-a:"));
+            Assert.Contains(renamed, uid => uid.Contains("@vc-sdk-b:"));
 
-                host.Run("Get-Datacenter | Remove-Datacenter -Confirm:$false");
-                Assert.Empty(host.Run("Get-Datacenter -Server $a, $b"));
-            }
-            finally
-            {
-                host.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Single -Scope Session -Confirm:$false | Out-Null");
-            }
+            host.Run("Get-Datacenter | Remove-Datacenter -Confirm:$false");
+            Assert.Empty(host.Run("Get-Datacenter -Server $a, $b"));
         }
 
         [Fact]
