@@ -35,8 +35,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-HardDisk -VM vm1,vm2 -Name 'Hard disk 2' | Copy-HardDisk -DestinationPath \"[$($ds.Name)] copies/\" | Out-Null");
             // A controller whose last disk goes goes too.
             host.Run("Get-HardDisk -VM vm2 -Name 'Hard disk 2' | Remove-HardDisk -DeletePermanently -Confirm:$false");
+            host.Run("New-HardDisk -VM vm2 -DiskPath \"[$($ds.Name)] copies/vm1_1.vmdk\" | Out-Null");
 
-            Assert.Equal(new[] { "vm1 Hard disk 1 [ds2] vm1/vm1.vmdk 1048576", "vm1 Hard disk 2 Thin 3145728", "vm2 Hard disk 1 [ds2] vm2/vm2.vmdk 2097152" },
+            Assert.Equal(new[] { "vm1 Hard disk 1 [ds2] vm1/vm1.vmdk 1048576", "vm1 Hard disk 2 Thin 3145728", "vm2 Hard disk 1 [ds2] vm2/vm2.vmdk 2097152", "vm2 Hard disk 2 Thick 3145728" },
                 Lines(host.Run("Get-HardDisk -VM vm1,vm2 | ForEach-Object { $_.Parent.Name + ' ' + $_.Name + ' ' + $(if ($_.Name -eq 'Hard disk 1') { $_.Filename } else { $_.StorageFormat }) + ' ' + $_.CapacityKB }")));
             Assert.Equal(new[] { "SCSI controller 0" }, Lines(host.Run("Get-ScsiController -VM vm2 | ForEach-Object Name")));
             Assert.Equal(new[] { "vm1_1.vmdk:3145728", "vm2_1.vmdk:2097152" }, Lines(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] copies\" | Sort-Object Filename | ForEach-Object { (Split-Path $_.Filename -Leaf) + ':' + $_.CapacityKB }")));

@@ -177,6 +177,28 @@ namespace EvteTo.Vim.Server
             .Select((l, i) => new VirtualMachineScsiPassthroughInfo { Name = Val(l, "deviceName") as string, Vendor = Val(l, "vendor") as string, ScsiClass = Convert.ToString(Val(l, "lunType")), PhysicalUnitNumber = i })).ToArray();
       }
 
+      /// <summary>A disk file found by a search: its backing type, thin provisioning and controller type are those of the VM disk
+      /// that uses it (a flat disk when none does).</summary>
+      private FileInfo DescribeDisk(Datastore ds, string dir, FileInfo file)
+      {
+         var info = file as VmDiskFileInfo;
+         if (info == null) return file;
+         var path = "[" + ds.Name + "] " + (dir == "" ? "" : dir + "/") + file.Path;
+         info.DiskType = typeof(VirtualDiskFlatVer2BackingInfo).Name;
+         foreach (var vm in All<VirtualMachine>())
+         {
+            var devices = (Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0];
+            var disk = devices.OfType<VirtualDisk>().FirstOrDefault(d => Equals(Val(d, "backing.fileName"), path));
+            if (disk == null) continue;
+            info.DiskType = disk.Backing.GetType().Name;
+            info.Thin = Equals(Val(disk, "backing.thinProvisioned"), true);
+            var controller = devices.FirstOrDefault(c => c.Key == disk.ControllerKey);
+            if (controller != null) info.ControllerType = controller.GetType().Name;
+            break;
+         }
+         return info;
+      }
+
       /// <summary>The device options of the hardware: disks on SCSI and IDE controllers, flat and sparse, growable also while on.</summary>
       private static VirtualHardwareOption HardwareOptions()
       {

@@ -267,7 +267,7 @@ namespace EvteTo.Vim.Server
             if (!MatchesPattern(name, spec) && slash < 0) continue;
             if (!entries.ContainsKey(name)) entries[name] = FileEntry(name, slash < 0 ? f.Value : 0, slash >= 0, spec);
          }
-         return new HostDatastoreBrowserSearchResults { Datastore = ds.MoRef, FolderPath = "[" + dsName + "] " + dir, File = entries.Values.Where(f => MatchesQuery(f, spec)).ToArray() };
+         return new HostDatastoreBrowserSearchResults { Datastore = ds.MoRef, FolderPath = "[" + dsName + "] " + dir, File = entries.Values.Where(f => MatchesQuery(f, spec)).Select(f => DescribeDisk(ds, dir, f)).ToArray() };
       }
 
       internal HostDatastoreBrowserSearchResults HostDatastoreBrowser_SearchDatastore(HostDatastoreBrowser b, string datastorePath, HostDatastoreBrowserSearchSpec searchSpec)
