@@ -118,7 +118,7 @@ namespace EvteTo.VimAutomation.Tests
             using var host = Inventory("vc-dev-5");
             host.Run("New-Folder -Name TF -Location (Get-Folder vm) | Out-Null");
 
-            host.Run("New-Template -VM vm1 -Name t1 -Location (Get-Datacenter DC1) | Out-Null; New-Template -Template t1 -Name t2 -Location (Get-Datacenter DC1) | Out-Null");
+            host.Run("New-Template -VM vm1 -Name t1 -Location (Get-Datacenter DC1) | Out-Null; New-Template -Template t1 -Name t2 -Location (Get-Datacenter DC1) -VMHost host1 -Datastore $ds -DiskStorageFormat Thin | Out-Null");
             host.Run("Set-Template -Template t2 -Name t3 | Out-Null; Move-Template -Template t1,t3 -Destination (Get-Folder TF) | Out-Null");
             Assert.Equal(new[] { "t1 TF", "t3 TF" }, Lines(host.Run("Get-Template -Location TF | Sort-Object Name | ForEach-Object { $_.Name + ' ' + (Get-View $_.ExtensionData.Parent).Name }")));
             host.Run("Set-Template -Template t3 -ToVM | Out-Null; New-VM -Name vm3 -Template t1 -VMHost host1 | Out-Null");
@@ -126,6 +126,10 @@ namespace EvteTo.VimAutomation.Tests
 
             Assert.Empty(host.Run("Get-Template"));
             Assert.Equal(new[] { "t3", "vm1", "vm2", "vm3" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object Name")));
+            Assert.Equal(new[] { "Thin" }, Lines(host.Run("Get-HardDisk -VM t3 | ForEach-Object StorageFormat")));
+            // A template left the inventory comes back from its .vmtx file.
+            host.Run("New-Template -VM vm2 -Name t4 -Location (Get-Datacenter DC1) | Remove-Template -Confirm:$false; New-Template -TemplateFilePath \"[$($ds.Name)] t4/t4.vmtx\" -Location (Get-Datacenter DC1) -VMHost host1 | Out-Null");
+            Assert.Equal(new[] { "t4" }, Lines(host.Run("Get-Template | ForEach-Object Name")));
             Assert.Empty(host.Run("Get-ChildItem \"vmstore:\\DC1\\$($ds.Name)\\\" | Where-Object Name -eq t1"));
             host.Run("New-Template -VM vm2 -Name vm1 -Location (Get-Datacenter DC1)", out var duplicate);
             Assert.Contains("The name 'vm1' already exists", duplicate.Single().ToString());

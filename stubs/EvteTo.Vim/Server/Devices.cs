@@ -199,6 +199,17 @@ namespace EvteTo.Vim.Server
          return info;
       }
 
+      /// <summary>The VM disks on an inflated disk file are thick (eagerly zeroed) from now on.</summary>
+      private void InflateDisks(string fileName)
+      {
+         foreach (var backing in All<VirtualMachine>().SelectMany(vm => (Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0]).OfType<VirtualDisk>()
+            .Select(d => d.Backing).OfType<VirtualDiskFlatVer2BackingInfo>().Where(b => b.FileName == fileName))
+         {
+            backing.ThinProvisioned = false;
+            backing.EagerlyScrub = true;
+         }
+      }
+
       /// <summary>The device options of the hardware: disks on SCSI and IDE controllers, flat and sparse, growable also while on.</summary>
       private static VirtualHardwareOption HardwareOptions()
       {

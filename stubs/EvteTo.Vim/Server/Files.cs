@@ -339,6 +339,7 @@ namespace EvteTo.Vim.Server
       {
          Datastore ds; string path;
          DiskFile(name, datacenter, out ds, out path);
+         InflateDisks("[" + ds.Name + "] " + path);
       }
 
       internal void VirtualDiskManager_ZeroFillVirtualDisk(VirtualDiskManager m, string name, ManagedObjectReference datacenter)

@@ -58,9 +58,11 @@
 //   key of its kind (controllers: base + bus number, so a replaced controller keeps its key) and the first free unit on its
 //   controller (a SCSI controller sits on unit 7); an edit changes only what it sets. A disk's file follows its capacity and goes
 //   with fileOperation destroy; a CD or floppy image must be a file of its datastore (a new floppy image is a 1.44 MB file);
-//   USB devices go with their USB controller; relocating with disk locators moves those disks' files. A datastore search with
+//   USB devices go with their USB controller; an inflated disk file makes its VM disks thick; relocating with disk locators moves those disks' files. A datastore search with
 //   queries finds only files of their kinds (by extension); a disk file found has the backing type, thin provisioning and
 //   controller type of the VM disk that uses it (flat when none does).
+// - A template's configuration file is its .vmtx (marking a VM as template renames it, marking it back as VM renames it to
+//   .vmx); a clone's disks take the format its spec's location asks for (transform or disk locators) (Templates.cs).
 // - Snapshots: each has a state file (.vmsn) in the VM's folder and file layout, holding the memory when taken with the memory
 //   of a powered-on VM (Snapshots.cs). A snapshot's task has its VM as entity.
 // - A host's PCI devices are its storage adapters with a PCI address (passthrough capable, not enabled); the SCSI devices it

@@ -364,6 +364,7 @@ namespace EvteTo.Vim.Server
       {
          if (vm.Runtime.PowerState != VirtualMachinePowerState.poweredOff) throw PowerFault(vm, VirtualMachinePowerState.poweredOff);
          Set(vm.Config, "template", true);
+         RenameConfigFile(vm, ".vmtx");
          if (vm.ResourcePool != null && Exists(vm.ResourcePool)) { var pool = (ResourcePool)Get(vm.ResourcePool); pool.Vm = Without(pool.Vm, vm.MoRef); }
          vm.ResourcePool = null;
          RefreshVm(vm);
@@ -374,6 +375,7 @@ namespace EvteTo.Vim.Server
          if (!Equals(Val(vm.Config, "template"), true)) throw Faults.Raise(new NotSupported(), "The virtual machine is not a template.");
          var rp = Get<ResourcePool>(pool);
          Set(vm.Config, "template", false);
+         RenameConfigFile(vm, ".vmx");
          vm.ResourcePool = rp.MoRef;
          rp.Vm = With(rp.Vm, vm.MoRef);
          if (host != null) MoveVmToHost(vm, Get<HostSystem>(host));
@@ -555,6 +557,7 @@ namespace EvteTo.Vim.Server
          }
          Set(config, "deviceChange", adds.ToArray());
          var clone = NewVm(folder, config, pool, hostRef);
+         ApplyCloneTransform(clone, spec);
          ApplyConfigSpec(clone, (VirtualMachineConfigSpec)Val(spec, "config"), DatacenterOf(clone));
          if (Equals(Val(spec, "template"), true)) VirtualMachine_MarkAsTemplate(clone);
          else if (Equals(Val(spec, "powerOn"), true)) VirtualMachine_PowerOnVM(clone, null);
