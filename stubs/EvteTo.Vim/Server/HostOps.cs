@@ -466,6 +466,8 @@ namespace EvteTo.Vim.Server
       internal void HostSnmpSystem_ReconfigureSnmpAgent(HostSnmpSystem ss, HostSnmpConfigSpec spec)
       {
          ss.Configuration = (HostSnmpConfigSpec)Merge(ss.Configuration ?? new HostSnmpConfigSpec(), spec);
+         // A destination without a host name (sent to clear the list) is no trap target.
+         if (ss.Configuration.TrapTargets != null) ss.Configuration.TrapTargets = ss.Configuration.TrapTargets.Where(t => !string.IsNullOrEmpty(t.HostName)).ToArray();
       }
 
       internal void HostSnmpSystem_SendTestNotification(HostSnmpSystem ss)
