@@ -35,7 +35,7 @@ namespace CIServer
             ["vAppOrgNetworkRelation"] = ("VAppOrgNetworkRelationRecord", "vappnet"),
             ["virtualCenter"] = ("VirtualCenterRecord", "vimserver"), ["datacenter"] = ("VirtualCenterRecord", "vimserver"),
             // Kinds this server keeps none of: the queries answer with no records.
-            ["datastore"] = ("DatastoreRecord", null), ["portgroup"] = ("PortgroupRecord", null), ["host"] = ("HostRecord", null), ["datastoreProviderVdcRelation"] = ("DatastoreProviderVdcRelationRecord", null),
+            ["datastore"] = ("DatastoreRecord", "datastore"), ["portgroup"] = ("PortgroupRecord", null), ["host"] = ("HostRecord", null), ["datastoreProviderVdcRelation"] = ("DatastoreProviderVdcRelationRecord", "dsrel"),
             ["cell"] = ("CellRecord", null), ["event"] = ("EventRecord", null), ["dvSwitch"] = ("DvSwitchRecord", null),
             ["resourcePool"] = ("ResourcePoolRecord", null), ["blockingTask"] = ("BlockingTaskRecord", null), ["strandedUser"] = ("StrandedUserRecord", null),
             ["allocatedExternalAddress"] = ("AllocatedExternalAddressRecord", null), ["adminAllocatedExternalAddress"] = ("AdminAllocatedExternalAddressRecord", null),
@@ -47,9 +47,9 @@ namespace CIServer
         static readonly Dictionary<string, Type> RecordTypes = typeof(QueryResultRecordsType).GetProperty("Record")
             .GetCustomAttributes<XmlElementAttribute>().ToDictionary(a => a.ElementName, a => a.Type);
 
-        static readonly string[] Extra = { "storageKB", "cpuAllocationMhz", "memoryAllocationMB", "numberOfVMs" };
+        static readonly string[] Extra = { "storageKB", "cpuAllocationMhz", "memoryAllocationMB", "numberOfVMs", "numberOfIps", "numberOfUsedIps", "linkType", "isLinked", "linkNetworkName", "isIso" };
 
-        static readonly string[] AdminOnly = { "pvdc", "extnet", "netpool", "right", "vimserver" };
+        static readonly string[] AdminOnly = { "pvdc", "extnet", "netpool", "right", "vimserver", "datastore", "dsrel" };
 
         public static void Register()
         {
@@ -80,7 +80,7 @@ namespace CIServer
                 {
                     var values = Values(it, admin);
                     // A vApp-to-org-network relation record stands for the vApp.
-                    Item subject = relation ? it.Parent : it;
+                    Item subject = relation || it.Kind == "dsrel" ? it.Parent : it;
                     if (relation) { values["name"] = subject.Name; values["status"] = Status(subject); }
                     values["href"] = Href(subject, admin ? "admin" : "user");
                     values["id"] = Urn(subject);
@@ -100,6 +100,10 @@ namespace CIServer
             string PageLink(int n) => BaseUrl + "query?" + Regex.Replace(r.RawQuery.Contains("page=") ? r.RawQuery : r.RawQuery + "&page=1", @"(^|&)page=\d+", "$1page=" + n);
             if (page * pageSize < rows.Count) links.Add(Link("nextPage", PageLink(page + 1), "application/vnd.evteto.vcloud.query.records+xml"));
             if (page > 1) links.Add(Link("previousPage", PageLink(page - 1), "application/vnd.evteto.vcloud.query.records+xml"));
+            // Every answer links its other formats.
+            foreach (string other in new[] { "references", "records", "idrecords" }.Where(x => x != format))
+                links.Add(Link("alternate", BaseUrl + "query?" + Regex.Replace(r.RawQuery.Contains("format=") ? r.RawQuery : r.RawQuery + "&format=" + format, @"(^|&)format=[^&]*", "$1format=" + other),
+                    "application/vnd.evteto.vcloud.query." + other + "+xml"));
 
             if (format == "references")
             {
@@ -118,6 +122,9 @@ namespace CIServer
                 Record = pageRows.Select(x =>
                 {
                     if (format != "idrecords") x.Values.Remove("id");
+                    // In id records the references to other entities are their ids.
+                    else foreach (var kv in x.Values.Where(kv => kv.Key != "href" && kv.Value is string h && h.StartsWith(BaseUrl)).ToList())
+                        x.Values[kv.Key] = IdOf((string)kv.Value);
                     var rec = (QueryResultRecordType)Fill(recordType, x.Values);
                     // Fields a record class does not declare travel as extra attributes.
                     var doc = new System.Xml.XmlDocument();
@@ -127,6 +134,12 @@ namespace CIServer
                     return rec;
                 }).ToArray(),
             };
+        }
+
+        static string IdOf(string href)
+        {
+            try { return Urn(FindByHref(href)); }
+            catch (ApiError) { return href; }
         }
 
         static string RawParam(string raw, string name)
@@ -202,12 +215,23 @@ namespace CIServer
                     var vc = (VimServerType)it.Body;
                     v["uuid"] = vc.Uuid; v["url"] = vc.Url; v["isConnected"] = true; v["status"] = "READY"; v["vcVersion"] = "5.1.0"; v["isEnabled"] = it.Enabled;
                     break;
+                case "datastore": case "dsrel":
+                    Provider.Values(it, v);
+                    break;
                 case "netpool":
                     v["networkPoolType"] = it.Body is VlanPoolType ? 0 : it.Body is PortGroupPoolType ? 2 : 1;
                     break;
                 case "extnet": case "orgnet": case "vappnet":
                     IpScopeType scope = (it.Body as NetworkType)?.Configuration?.IpScope;
                     if (scope != null) { v["gateway"] = scope.Gateway; v["netmask"] = scope.Netmask; v["dns1"] = scope.Dns1; v["dns2"] = scope.Dns2; v["dnsSuffix"] = scope.DnsSuffix; v["isIpScopeInherited"] = scope.IsInherited; }
+                    // How a network connects: an org network routed (0) or bridged (1) to its parent network, or isolated (2); an external network is the end of a link (1, not linked).
+                    string fence = (it.Body as NetworkType)?.Configuration?.FenceMode;
+                    v["linkType"] = it.Kind == "extnet" || fence == "bridged" ? 1 : fence == "natRouted" ? 0 : 2;
+                    v["isLinked"] = it.Kind != "extnet" && (fence == "bridged" || fence == "natRouted");
+                    if (it.Kind == "orgnet" && it.Refs.FirstOrDefault(x => x.Kind == "extnet") is Item linked) v["linkNetworkName"] = linked.Name;
+                    // Addresses of the static pool, and those handed out of it.
+                    v["numberOfIps"] = (scope?.IpRanges?.IpRange ?? new IpRangeType[0]).Sum(r => Provider.Count(r));
+                    v["numberOfUsedIps"] = scope?.AllocatedIpAddresses?.IpAddress?.Length ?? 0;
                     Item pool = it.Refs.FirstOrDefault(x => x.Kind == "netpool");
                     if (pool != null) { v["networkPool"] = Href(pool, "ext"); v["networkPoolName"] = pool.Name; }
                     if (it.Kind == "vappnet")
@@ -234,11 +258,11 @@ namespace CIServer
                     }
                     break;
                 case "template":
-                    v["status"] = "RESOLVED"; v["isDeployed"] = false; v["isGoldMaster"] = ((VAppTemplateType)it.Body).goldMaster;
+                    v["status"] = "RESOLVED"; v["isDeployed"] = false; v["isGoldMaster"] = ((VAppTemplateType)it.Body).goldMaster; v["storageKB"] = 0;
                     if (!v.ContainsKey("isPublished")) v["isPublished"] = false;
                     break;
                 case "media":
-                    v["status"] = "RESOLVED"; v["storageB"] = ((MediaType)it.Body).size;
+                    v["status"] = "RESOLVED"; v["storageB"] = ((MediaType)it.Body).size; v["isIso"] = ((MediaType)it.Body).imageType != "floppy";
                     if (!v.ContainsKey("isPublished")) v["isPublished"] = false;
                     break;
                 case "vapp":

@@ -524,7 +524,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         private string GetUrlByDatastorePathAndDatacenter(string datastorePath, string datacenterUid)
         {
             // Service URL is always "http://server/sdk": the one the session talks to, as for the internal API
-            string sessionUrl = _client.ConnectivityService.ViNetClient.ServiceUrl;
+            string sessionUrl = _client.ConnectivityService.ViNetClient.VimService.Url;
             string serviceUrl = sessionUrl.Substring(0, sessionUrl.LastIndexOf("sdk") - 1);
             string dsName;
             string relativePath;

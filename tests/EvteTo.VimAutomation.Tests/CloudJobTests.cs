@@ -1,0 +1,227 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>One CI server stand-in (with two provider VDCs, external networks and network pools) and one connected session for the cloud jobs.</summary>
+    public sealed class CloudJobFixture : IDisposable
+    {
+        public StandIn Server { get; }
+        public ModuleHost Host { get; }
+
+        /// <summary>An OVF package of two VMs (2 CPUs/1 GB, 1 CPU/512 MB), each with a NIC on net0, and one disk file.</summary>
+        public string Ovf { get; }
+
+        public CloudJobFixture()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "cloudjobs-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "disk1.vmdk"), new string('d', 800));
+            Ovf = Path.Combine(dir, "tpl.ovf");
+            File.WriteAllText(Ovf, @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<Envelope xmlns=""http://schemas.dmtf.org/ovf/envelope/1"" xmlns:rasd=""http://schemas.dmtf.org/wbem/wscim/1/cim-schema/2/CIM_ResourceAllocationSettingData"">
+  <References><File href=""disk1.vmdk"" id=""file1"" size=""800""/></References>
+  <NetworkSection><Info>nets</Info><Network name=""net0""><Description>n</Description></Network></NetworkSection>
+  <VirtualSystemCollection id=""app"">
+    <VirtualSystem id=""vm1""><Name>vm1</Name><VirtualHardwareSection><Info>hw</Info>
+      <Item><rasd:ResourceType>3</rasd:ResourceType><rasd:VirtualQuantity>2</rasd:VirtualQuantity></Item>
+      <Item><rasd:ResourceType>4</rasd:ResourceType><rasd:VirtualQuantity>1024</rasd:VirtualQuantity></Item>
+      <Item><rasd:ResourceType>10</rasd:ResourceType><rasd:Connection>net0</rasd:Connection></Item></VirtualHardwareSection></VirtualSystem>
+    <VirtualSystem id=""vm2""><Name>vm2</Name><VirtualHardwareSection><Info>hw</Info>
+      <Item><rasd:ResourceType>3</rasd:ResourceType><rasd:VirtualQuantity>1</rasd:VirtualQuantity></Item>
+      <Item><rasd:ResourceType>4</rasd:ResourceType><rasd:VirtualQuantity>512</rasd:VirtualQuantity></Item>
+      <Item><rasd:ResourceType>10</rasd:ResourceType><rasd:Connection>net0</rasd:Connection></Item></VirtualHardwareSection></VirtualSystem>
+  </VirtualSystemCollection>
+</Envelope>");
+            Server = new StandIn("CIServer", "--port 0 --user admin --password secret --provider-vdc pvdc1 --provider-vdc pvdc2 --external-network ext1 --external-network ext2 --network-pool pool1 --network-pool pool2 --vim-server vc-cloudjobs");
+            Host = new ModuleHost();
+            Host.Host.Answer = "Accept Once";
+            Host.Run($"Connect-CIServer 127.0.0.1 -Port {new Uri(Server.Url).Port} -User admin -Password secret | Out-Null");
+        }
+
+        public void Dispose()
+        {
+            Host.Run("Disconnect-CIServer * -Confirm:$false", out _);
+            Host.Dispose();
+            Server.Dispose();
+            Directory.Delete(Path.GetDirectoryName(Ovf), true);
+        }
+    }
+
+    /// <summary>Cloud jobs 49-57 against the CI server stand-in; each test makes objects of its own names.</summary>
+    public class CloudJobTests : IClassFixture<CloudJobFixture>
+    {
+        private readonly ModuleHost _host;
+        private readonly string _ovf;
+
+        public CloudJobTests(CloudJobFixture fixture)
+        {
+            _host = fixture.Host;
+            _ovf = fixture.Ovf;
+        }
+
+        /// <summary>An org with a pay-as-you-go VDC and a catalog (made through the org's view: no command makes catalogs).</summary>
+        private void OrgWithVdcAndCatalog(string name)
+        {
+            _host.Run($"New-Org -Name {name} -FullName {name} | Out-Null; New-OrgVdc -Name {name}vdc -Org {name} -ProviderVdc pvdc1 -AllocationModelPayAsYouGo -VMCpuCoreMHz 1000 | Out-Null");
+            _host.Run($"$c = New-Object EvteTo.VimAutomation.Cloud.Views.AdminCatalog; $c.Name = '{name}cat'; (Get-Org {name} | Get-CIView).CreateCatalog($c) | Out-Null");
+        }
+
+        private string[] Names(string script) => _host.Run(script).Select(o => o.ToString()).ToArray();
+
+        private string Error(string script)
+        {
+            _host.Run(script, out var errors);
+            return Assert.Single(errors).ToString();
+        }
+
+        [Fact]
+        public void Job49SearchCloudAndGetCIView()
+        {
+            Assert.Equal(new[] { "vApp Author", "vApp User" }, Names("Search-Cloud Role -Name 'vApp*' | ForEach-Object Name"));
+            Assert.Equal(new[] { "pvdc1", "pvdc2" }, Names("Search-Cloud ProviderVdc -Filter 'isEnabled==true' | ForEach-Object Name"));
+            Assert.Equal(new[] { "Catalog Author", "Console Access Only" }, Names("Search-Cloud Role -Filter 'name==C*' | Get-CIView | ForEach-Object Name"));
+            Assert.EndsWith("/api/admin/org/" + Names("(Get-Org System).Id")[0].Split(':').Last(),
+                Names("Get-CIView -Id (Get-Org System).Id -ViewLevel Admin | ForEach-Object Href")[0]);
+            Assert.Contains("Bad filter", Error("Search-Cloud Organization -Filter 'name=bad'"));
+        }
+        [Fact]
+        public void Job50Orgs()
+        {
+            _host.Run("New-Org -Name j50a -FullName 'J50 A' -Description first; New-Org -Name j50b -FullName 'J50 B'");
+            Assert.Equal(new[] { "J50 A", "J50 B" }, Names("Get-Org j50* | ForEach-Object FullName"));
+            Assert.Equal(new[] { "False:chg", "False:chg" },
+                Names("Get-Org j50a, j50b | Set-Org -FullName chg -Enabled:$false | ForEach-Object { \"$($_.Enabled):$($_.FullName)\" }"));
+            Assert.Contains("DUPLICATE_NAME", Error("New-Org -Name j50a -FullName again"));
+            _host.Run("Get-Org j50a, j50b | Remove-Org -Confirm:$false");
+            Assert.Contains("'j50a' was not found", Error("Get-Org j50a"));
+        }
+
+        [Fact]
+        public void Job51OrgVdcsProviderVdcsAndDatastores()
+        {
+            _host.Run("New-Org -Name j51 -FullName J51 | Out-Null");
+            _host.Run("New-OrgVdc -Name j51a -Org j51 -ProviderVdc pvdc1 -AllocationModelPayAsYouGo -VMCpuCoreMHz 1000 -NetworkPool pool1 | Out-Null");
+            _host.Run("New-OrgVdc -Name j51b -Org j51 -ProviderVdc pvdc2 -AllocationModelAllocationPool -CpuAllocationGHz 2 -MemoryAllocationGB 4 -StorageAllocationGB 100 | Out-Null");
+            Assert.Equal(new[] { "j51a:pvdc1:pool1", "j51b:pvdc2:" }, Names("Get-OrgVdc -Org j51 | ForEach-Object { \"$($_.Name):$($_.ProviderVdc.Name):$($_.NetworkPool.Name)\" }"));
+            Assert.Equal("2", Names("(Get-ProviderVdc pvdc2).CpuAllocatedGHz")[0]);
+            Assert.Equal(new[] { "pvdc1-datastore", "pvdc2-datastore" }, Names("Get-ProviderVdc | Get-CIDatastore | ForEach-Object Name"));
+            Assert.Equal(new[] { "False:20", "False:20" }, Names("Get-OrgVdc -Org j51 | Set-OrgVdc -Enabled:$false -VMMaxCount 20 | ForEach-Object { \"$($_.Enabled):$($_.VMMaxCount)\" }"));
+            Assert.Contains("The CPU allocation is not valid", Error("New-OrgVdc -Name j51c -Org j51 -ProviderVdc pvdc1 -AllocationModelReservationPool -CpuAllocationGHz -1 -MemoryAllocationGB 4 -StorageAllocationGB 10"));
+            _host.Run("Get-OrgVdc -Org j51 | Remove-OrgVdc -Confirm:$false");
+            Assert.Empty(_host.Run("Get-OrgVdc -Org j51"));
+            Assert.Equal("0", Names("(Get-ProviderVdc pvdc2).CpuAllocatedGHz")[0]);
+        }
+        [Fact]
+        public void Job52ExternalNetworksPoolsAndOrgNetworks()
+        {
+            Assert.Equal(new[] { "ext1", "ext2" }, Names("Get-ExternalNetwork | ForEach-Object Name"));
+            Assert.Equal(new[] { "pool1", "pool2" }, Names("Get-NetworkPool | ForEach-Object Name"));
+            _host.Run("New-Org -Name j52 -FullName J52 | Out-Null");
+            _host.Run("New-OrgNetwork -Name j52d -Org j52 -Direct -ExternalNetwork ext1 | Out-Null");
+            _host.Run("New-OrgNetwork -Name j52i -Org j52 -Internal -NetworkPool pool1 -Gateway 10.0.0.1 -Netmask 255.255.255.0 -StaticIPPool '10.0.0.10-10.0.0.20' | Out-Null");
+            _host.Run("New-OrgNetwork -Name j52r -Org j52 -Routed -ExternalNetwork ext2 -NetworkPool pool2 -Gateway 10.1.0.1 -Netmask 255.255.0.0 | Out-Null");
+            Assert.Equal(new[] { "j52d:Direct:ext1", "j52i:Isolated:", "j52r:Routed:ext2" },
+                Names("Get-OrgNetwork -Org j52 | ForEach-Object { \"$($_.Name):$($_.NetworkType):$($_.ExternalNetwork.Name)\" }"));
+            Assert.Equal(new[] { "j52i:chg", "j52r:chg" }, Names("Get-OrgNetwork j52i, j52r | Set-OrgNetwork -Description chg | ForEach-Object { \"$($_.Name):$($_.Description)\" }"));
+            Assert.Equal("8.8.8.8", Names("Get-OrgNetwork j52r | Set-OrgNetwork -PrimaryDns 8.8.8.8 | ForEach-Object PrimaryDns")[0]);
+            Assert.Contains("not applicable", Error("Get-OrgNetwork j52i | Set-OrgNetwork -PrimaryDns 8.8.4.4"));
+            _host.Run("Get-OrgNetwork -Org j52 | Remove-OrgNetwork -Confirm:$false");
+            Assert.Empty(_host.Run("Get-OrgNetwork -Org j52"));
+        }
+        [Fact]
+        public void Job54CatalogsTemplatesAndMedia()
+        {
+            OrgWithVdcAndCatalog("j54");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j54vdc -Name j54t1 -Catalog j54cat | Out-Null");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j54vdc -Name j54t2 | Out-Null");
+            Assert.Equal(new[] { "j54t1:Resolved:j54cat", "j54t2:Resolved:" }, Names("Get-CIVAppTemplate j54* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.Catalog.Name)\" }"));
+            Assert.Equal(new[] { "j54cat:1" }, Names("Get-Catalog j54cat | ForEach-Object { \"$($_.Name):$($_.VAppTemplateCount)\" }"));
+            Assert.Equal(new[] { "d2", "d2" }, Names("Get-CIVAppTemplate j54t1, j54t2 | Set-CIVAppTemplate -Description d2 | ForEach-Object Description"));
+            _host.Run("New-CIVApp -Name j54app -VAppTemplate j54t1 -OrgVdc j54vdc | New-CIVAppTemplate -Name j54cap -OrgVdc j54vdc -Catalog j54cat | Out-Null");
+            Assert.Equal(new[] { "j54cap:j54cat" }, Names("Get-CIVAppTemplate j54cap | ForEach-Object { \"$($_.Name):$($_.Catalog.Name)\" }"));
+            _host.Run("$vdc = Get-OrgVdc j54vdc | Get-CIView; foreach ($n in 'j54iso', 'j54flp') { $m = New-Object EvteTo.VimAutomation.Cloud.Views.Media; $m.Name = $n; $m.ImageType = $(if ($n -eq 'j54iso') { 'iso' } else { 'floppy' }); $m.Size = 1024; $vdc.CreateMedia($m) | Out-Null }");
+            Assert.Equal(new[] { "j54flp:Floppy", "j54iso:Iso" }, Names("Get-Media j54* | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.MediaType)\" }"));
+            Assert.Contains("was not found", Error($"Import-CIVAppTemplate -SourcePath '{_ovf}.none' -OrgVdc j54vdc -Name j54t3"));
+            _host.Run("Get-CIVAppTemplate j54t2, j54cap | Remove-CIVAppTemplate -Confirm:$false");
+            Assert.Equal(new[] { "j54t1" }, Names("Get-CIVAppTemplate j54* | ForEach-Object Name"));
+        }
+
+        [Fact]
+        public void Job55VApps()
+        {
+            OrgWithVdcAndCatalog("j55");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j55vdc -Name j55t | Out-Null");
+            _host.Run("New-CIVApp -Name j55a -VAppTemplate j55t -OrgVdc j55vdc -StorageLease ([TimeSpan]::FromDays(3)) | Out-Null; New-CIVApp -Name j55b -VApp j55a -OrgVdc j55vdc | Out-Null");
+            Assert.Equal(new[] { "j55a:PoweredOff:3", "j55b:PoweredOff:" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.StorageLease.Days)\" }"));
+            Assert.Equal(new[] { "chg", "chg" }, Names("Get-CIVApp j55a, j55b | Set-CIVApp -Description chg | ForEach-Object Description"));
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "Suspended" }, Names("Get-CIVApp j55a | Suspend-CIVApp -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Names("Get-CIVApp j55b | Stop-CIVAppGuest -Confirm:$false | ForEach-Object Status; Get-CIVApp j55a | Set-CIVApp -DiscardSuspendedState | ForEach-Object Status"));
+            Assert.Contains("not deployed", Error("Get-CIVApp j55b | Stop-CIVApp -Confirm:$false"));
+            Assert.Equal(new[] { "vm1:0:PowerOn", "vm2:1:PowerOn" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StartAction)\" }"));
+            _host.Run("Get-CIVApp j55a | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 3 -StopAction GuestShutdown | Out-Null");
+            Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
+            _host.Run("Get-CIVApp j55a, j55b | Remove-CIVApp -Confirm:$false");
+            Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
+        }
+        [Fact]
+        public void Job56VAppNetworks()
+        {
+            OrgWithVdcAndCatalog("j56");
+            _host.Run("New-OrgNetwork -Name j56org -Org j56 -Routed -ExternalNetwork ext2 -NetworkPool pool2 -Gateway 10.1.0.1 -Netmask 255.255.0.0 | Out-Null");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j56vdc -Name j56t | Out-Null; New-CIVApp -Name j56app -VAppTemplate j56t -OrgVdc j56vdc | Out-Null");
+            _host.Run("Get-CIVApp j56app | New-CIVAppNetwork -Direct -ParentOrgNetwork j56org | Out-Null");
+            _host.Run("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -ParentOrgNetwork j56org -Gateway 192.168.5.1 -Netmask 255.255.255.0 -StaticIPPool '192.168.5.10-192.168.5.20' | Out-Null");
+            Assert.Equal(new[] { "j56org:Direct:10.1.0.1", "j56r:Routed:192.168.5.1", "net0:Isolated:" },
+                Names("Get-CIVAppNetwork -VApp j56app | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.ConnectionType):$($_.Gateway)\" }"));
+            Assert.Equal(new[] { "j56r:chg:8.8.8.8" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -Description chg -PrimaryDns 8.8.8.8 | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
+            Assert.Equal(new[] { "False:False" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -NatEnabled $false -FirewallEnabled $false | ForEach-Object { \"$($_.NatEnabled):$($_.FirewallEnabled)\" }"));
+            Assert.Contains("already exists", Error("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -Gateway 10.9.0.1 -Netmask 255.255.0.0"));
+            Assert.Contains("in use by VM", Error("Get-CIVAppNetwork net0 -VApp j56app | Remove-CIVAppNetwork -Confirm:$false"));
+            _host.Run("Get-CIVAppNetwork j56org, j56r | Remove-CIVAppNetwork -Confirm:$false");
+            Assert.Equal(new[] { "net0" }, Names("Get-CIVAppNetwork -VApp j56app | ForEach-Object Name"));
+        }
+
+        [Fact]
+        public void Job57VMsAndNetworkAdapters()
+        {
+            OrgWithVdcAndCatalog("j57");
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j57vdc -Name j57t | Out-Null; New-CIVApp -Name j57app -VAppTemplate j57t -OrgVdc j57vdc | Out-Null");
+            Assert.Equal(new[] { "vm1:2:1024", "vm2:1:512" }, Names("Get-CIVM -VApp j57app | ForEach-Object { \"$($_.Name):$($_.CpuCount):$($_.MemoryMB)\" }"));
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVM -VApp j57app | Start-CIVM -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "Suspended" }, Names("Get-CIVM -VApp j57app -Name vm1 | Suspend-CIVM -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVM -VApp j57app -Name vm1 | Start-CIVM -Confirm:$false | Out-Null; Get-CIVM -VApp j57app | Restart-CIVM -Confirm:$false | Restart-CIVMGuest -Confirm:$false | ForEach-Object Status"));
+            Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Names("Get-CIVM -VApp j57app -Name vm1 | Stop-CIVMGuest -Confirm:$false | ForEach-Object Status; Get-CIVM -VApp j57app -Name vm2 | Stop-CIVM -Confirm:$false | ForEach-Object Status"));
+            Assert.Contains("not deployed", Error("Get-CIVM -VApp j57app -Name vm2 | Stop-CIVM -Confirm:$false"));
+            _host.Run("Get-CIVApp j57app | New-CIVAppNetwork -Routed -Name j57r -Gateway 10.7.0.1 -Netmask 255.255.255.0 -StaticIPPool '10.7.0.10-10.7.0.20' | Out-Null");
+            Assert.Equal(new[] { "vm1:net0:Dhcp", "vm2:net0:Dhcp" }, Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddressAllocationMode)\" }"));
+            Assert.Equal(new[] { "vm1:j57r:10.7.0.10", "vm2:j57r:10.7.0.11" },
+                Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j57r -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddress)\" }"));
+            Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
+        }
+        [Fact]
+        public void Job53UsersRolesAndAccessControlRules()
+        {
+            OrgWithVdcAndCatalog("j53");
+            // No command makes users: they are made through the org's view.
+            _host.Run("$org = Get-Org j53 | Get-CIView; foreach ($n in 'j53alice', 'j53bob') { $u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = $n; $u.FullName = \"$n full\"; $u.Password = 'pw'; $u.IsEnabled = $true; $org.CreateUser($u) | Out-Null }");
+            Assert.Equal(new[] { "j53alice:j53:j53alice full", "j53bob:j53:j53bob full" }, Names("Get-CIUser -Org j53 | ForEach-Object { \"$($_.Name):$($_.Org.Name):$($_.FullName)\" }"));
+            Assert.Equal(new[] { "j53alice", "j53bob" }, Names("Get-CIUser -Role 'vApp User' j53* | ForEach-Object Name"));
+            Assert.Equal(new[] { "vApp Author:False", "vApp User:False" }, Names("Get-CIRole 'vApp*' | ForEach-Object { \"$($_.Name):$($_.ReadOnly)\" }"));
+            _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j53vdc -Name j53t | Out-Null; New-CIVApp -Name j53app -VAppTemplate j53t -OrgVdc j53vdc | Out-Null");
+            _host.Run("New-CIAccessControlRule -Entity j53app -User j53alice -AccessLevel ReadWrite -Confirm:$false | Out-Null; New-CIAccessControlRule -Entity j53app -User j53bob -AccessLevel Read -Confirm:$false | Out-Null");
+            _host.Run("New-CIAccessControlRule -Entity j53cat -EveryoneInOrg -AccessLevel Read -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "j53alice:ReadWrite", "j53bob:Read" }, Names("Get-CIAccessControlRule -Entity j53app | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
+            Assert.Equal(new[] { "j53:Read" }, Names("Get-CIAccessControlRule -Entity j53cat | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
+            Assert.Equal(new[] { "FullControl", "FullControl" }, Names("Get-CIAccessControlRule -Entity j53app | Set-CIAccessControlRule -AccessLevel FullControl -Confirm:$false | ForEach-Object AccessLevel"));
+            Assert.Contains("Could not find CIObject with name 'nosuch'", Error("Get-CIAccessControlRule -Entity j53app -User nosuch"));
+            _host.Run("Get-CIAccessControlRule -Entity j53app -User j53alice | Remove-CIAccessControlRule -Confirm:$false; Get-CIAccessControlRule -Entity j53cat | Remove-CIAccessControlRule -Confirm:$false");
+            Assert.Equal(new[] { "j53bob" }, Names("Get-CIAccessControlRule -Entity j53app | ForEach-Object { $_.User.Name }"));
+            Assert.Empty(_host.Run("Get-CIAccessControlRule -Entity j53cat"));
+        }
+    }
+}
