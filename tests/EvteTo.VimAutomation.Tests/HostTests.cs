@@ -135,7 +135,7 @@ namespace EvteTo.VimAutomation.Tests
         {
             using var host = new ModuleHost();
             host.Run("Connect-VIServer esx-host-6a -User root -Password p | Out-Null; Connect-VIServer esx-host-6b -User root -Password p | Out-Null");
-            Assert.Equal(new[] { "esx-host-6a", "esx-host-6b" }, Strings(host.Run("Get-VMHostService | Where-Object Key -eq ntpd | ForEach-Object { $_.VMHost.Name } | Sort-Object")));
+            Assert.Equal(new[] { "esx-host-6a", "esx-host-6b" }, Strings(host.Run("Get-VMHostService -Server esx-host-6a,esx-host-6b | Where-Object Key -eq ntpd | ForEach-Object { $_.VMHost.Name } | Sort-Object")));
             Assert.Equal(new[] { "esx-host-6b" }, Strings(host.Run("Get-VMHostFirewallDefaultPolicy -Server esx-host-6b | ForEach-Object { $_.VMHost.Name }")));
             host.Run("Connect-VIServer vc-host-6 -User u -Password p | Out-Null; Get-VMHostService -Server vc-host-6", out var noHost);
             Assert.Contains("Value cannot be found for the mandatory parameter VMHost", noHost.Single().ToString());
