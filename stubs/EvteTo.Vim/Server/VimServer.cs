@@ -31,7 +31,8 @@
 //   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
-//   objects' state at that time (Perf.cs); events are those its state changes raised.
+//   objects' state at that time (Perf.cs); events are those its state changes raised: each task, each entity a task or a
+//   Create/Register call makes, and the direct changes listed in Events.cs (roles, permissions, fields, alarms, settings).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   calls go to "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one; its
 //   ServiceUrl stays the URL it was given), and
@@ -209,6 +210,7 @@ namespace EvteTo.Vim.Server
             _callerKey = sessionKey;
             var obj = Get(moRef);
             var result = Dispatch(obj, method, args);
+            RaiseChangeEvent(obj, method, args, result);
             Monitor.PulseAll(_lock);
             return PropertyPath.Clone(result);
          }
