@@ -56,10 +56,10 @@ namespace EvteTo.Vim.Server
       {
          var net = Net(ns);
          var sw = Switch(net, vswitchName);
-         sw.Spec = (HostVirtualSwitchSpec)Merge(sw.Spec ?? new HostVirtualSwitchSpec(), spec);
+         sw.Spec = spec;
          if (spec.NumPorts > 0) { sw.NumPorts = spec.NumPorts; sw.NumPortsAvailable = spec.NumPorts - 8; }
          if (spec.Mtu != null) sw.Mtu = spec.Mtu;
-         if (spec.Bridge != null) Set(sw, "pnic", BridgeNics(net, spec));
+         Set(sw, "pnic", BridgeNics(net, spec));
          NetworkChanged(ns);
       }
 
@@ -102,8 +102,8 @@ namespace EvteTo.Vim.Server
          var pg = PortGroup(net, pgName);
          var oldSwitch = Switch(net, pg.Spec.VswitchName);
          var newSwitch = Switch(net, portgrp.VswitchName ?? pg.Spec.VswitchName);
-         pg.Spec = (HostPortGroupSpec)Merge(pg.Spec, portgrp);
-         pg.Spec.VlanId = portgrp.VlanId;
+         portgrp.VswitchName = portgrp.VswitchName ?? pg.Spec.VswitchName;
+         pg.Spec = portgrp;
          pg.Vswitch = newSwitch.Key;
          if (oldSwitch != newSwitch) { oldSwitch.Portgroup = oldSwitch.Portgroup.Where(k => k != pg.Key).ToArray(); newSwitch.Portgroup = Append(newSwitch.Portgroup, pg.Key).ToArray(); }
          if (pgName != pg.Spec.Name)
@@ -176,6 +176,8 @@ namespace EvteTo.Vim.Server
       {
          var vnic = Vnic(Net(ns).Vnic, device);
          vnic.Spec = (HostVirtualNicSpec)Merge(vnic.Spec ?? new HostVirtualNicSpec(), nic);
+         // There is no DHCP server behind the stand-in: an address taken by DHCP stays empty.
+         if (nic.Ip != null && nic.Ip.Dhcp) { vnic.Spec.Ip.Dhcp = true; vnic.Spec.Ip.IpAddress = nic.Ip.IpAddress ?? ""; vnic.Spec.Ip.SubnetMask = nic.Ip.SubnetMask ?? ""; }
          NetworkChanged(ns);
       }
 
@@ -213,6 +215,7 @@ namespace EvteTo.Vim.Server
 
       internal void HostNetworkSystem_UpdateDnsConfig(HostNetworkSystem ns, HostDnsConfig config)
       {
+         if (config.Dhcp && !string.IsNullOrEmpty((string)Val(config, "virtualNicDevice"))) Vnic(Net(ns).Vnic, (string)Val(config, "virtualNicDevice"));
          Net(ns).DnsConfig = (HostDnsConfig)Merge(Net(ns).DnsConfig ?? new HostDnsConfig(), config);
          Net(ns).DnsConfig.Dhcp = config.Dhcp;
          NetworkChanged(ns);
@@ -237,7 +240,9 @@ namespace EvteTo.Vim.Server
          {
             var op = Convert.ToString(Val(change, "changeOperation"));
             var route = Val(change, "route") ?? change;
-            routes.RemoveAll(r => Equals(Val(r, "network"), Val(route, "network")) && Equals(Val(r, "prefixLength"), Val(route, "prefixLength")));
+            var removed = routes.RemoveAll(r => Equals(Val(r, "network"), Val(route, "network")) && Equals(Val(r, "prefixLength"), Val(route, "prefixLength")));
+            if (op == "add" && removed > 0) throw ExistsFault("The route to " + Val(route, "network") + "/" + Val(route, "prefixLength"));
+            if (op == "remove" && removed == 0) throw NotFoundFault("The route to " + Val(route, "network") + "/" + Val(route, "prefixLength"));
             if (op != "remove") routes.Add(route);
          }
          Set(Net(ns), "routeTableInfo.ipRoute", routes);
@@ -272,12 +277,14 @@ namespace EvteTo.Vim.Server
       {
          Vnic(Net((HostNetworkSystem)Get(HostOf(vs).ConfigManager.NetworkSystem)).Vnic, device);
          vs.NetConfig.SelectedVnic = "key-vim.host.VirtualNic-" + device;
+         Set(NicTypeConfig((HostVirtualNicManager)Get(HostOf(vs).ConfigManager.VirtualNicManager), "vmotion"), "selectedVnic", new[] { vs.NetConfig.SelectedVnic });
          SyncHostManagers(HostOf(vs));
       }
 
       internal void HostVMotionSystem_DeselectVnic(HostVMotionSystem vs)
       {
          vs.NetConfig.SelectedVnic = null;
+         Set(NicTypeConfig((HostVirtualNicManager)Get(HostOf(vs).ConfigManager.VirtualNicManager), "vmotion"), "selectedVnic", new string[0]);
          SyncHostManagers(HostOf(vs));
       }
 
@@ -296,6 +303,7 @@ namespace EvteTo.Vim.Server
          var selected = ((Val(config, "selectedVnic") as string[]) ?? new string[0]).ToList();
          if (!selected.Contains(key)) selected.Add(key);
          Set(config, "selectedVnic", selected.ToArray());
+         if (nicType == "vmotion") ((HostVMotionSystem)Get(HostOf(m).ConfigManager.VmotionSystem)).NetConfig.SelectedVnic = key;
          SyncHostManagers(HostOf(m));
       }
 
@@ -303,6 +311,7 @@ namespace EvteTo.Vim.Server
       {
          var config = NicTypeConfig(m, nicType);
          Set(config, "selectedVnic", ((Val(config, "selectedVnic") as string[]) ?? new string[0]).Where(k => k != "key-vim.host.VirtualNic-" + device).ToArray());
+         if (nicType == "vmotion") ((HostVMotionSystem)Get(HostOf(m).ConfigManager.VmotionSystem)).NetConfig.SelectedVnic = null;
          SyncHostManagers(HostOf(m));
       }
 
@@ -643,7 +652,8 @@ namespace EvteTo.Vim.Server
 
       internal void HostStorageSystem_SetMultipathLunPolicy(HostStorageSystem ss, string lunId, HostMultipathInfoLogicalUnitPolicy policy)
       {
-         Set(Lun(ss, lunId), "policy", policy);
+         // Only the fixed policy has a preferred path.
+         Set(Lun(ss, lunId), "policy", policy is HostMultipathInfoFixedLogicalUnitPolicy && !(policy.Policy ?? "").ToLowerInvariant().EndsWith("fixed") ? new HostMultipathInfoLogicalUnitPolicy { Policy = policy.Policy } : policy);
          SyncHostManagers(HostOf(ss));
       }
 
@@ -674,11 +684,11 @@ namespace EvteTo.Vim.Server
             var name = (string)Val(disk, "canonicalName");
             var used = _vmfsDisks.Contains(HostOf(ss).MoRef.Value + "/" + name);
             HostDiskPartitionInfo stored;
-            if (_partitions.TryGetValue(name, out stored)) return stored;
+            if (_partitions.TryGetValue(HostOf(ss).MoRef.Value + "/" + name, out stored)) return stored;
             var blocks = Convert.ToInt64(Val(disk, "capacity.block") ?? 0L);
             var total = Make<HostDiskDimensionsLba>("blockSize", 512, "block", blocks);
             var partitions = used ? new[] { Make<HostDiskPartitionAttributes>("partition", 1, "type", "vmfs", "startSector", 2048L, "endSector", blocks - 1) } : new HostDiskPartitionAttributes[0];
-            return Make<HostDiskPartitionInfo>("deviceName", p, "spec", Make<HostDiskPartitionSpec>("partitionFormat", "gpt", "totalSectors", blocks, "partition", partitions),
+            return Make<HostDiskPartitionInfo>("deviceName", p, "spec", Make<HostDiskPartitionSpec>("partitionFormat", "gpt", "totalSectors", blocks, "chs", Chs(blocks), "partition", partitions),
                "layout", Make<HostDiskPartitionLayout>("total", total, "partition", used ? new[] { Make<HostDiskPartitionBlockRange>("partition", 1, "type", "vmfs", "start", Make<HostDiskDimensionsLba>("blockSize", 512, "block", 2048L), "end", Make<HostDiskDimensionsLba>("blockSize", 512, "block", blocks - 1)) } : new HostDiskPartitionBlockRange[0]));
          }).ToArray();
       }
@@ -689,6 +699,7 @@ namespace EvteTo.Vim.Server
       {
          var info = HostStorageSystem_RetrieveDiskPartitionInfo(ss, new[] { devicePath })[0];
          Set(info, "layout", layout);
+         Set(info, "spec", SpecOfLayout(info.Spec, layout));
          Set(info, "spec.partitionFormat", partitionFormat ?? "gpt");
          return info;
       }
@@ -697,7 +708,8 @@ namespace EvteTo.Vim.Server
       {
          var info = HostStorageSystem_RetrieveDiskPartitionInfo(ss, new[] { devicePath })[0];
          Set(info, "spec", spec);
-         _partitions[(string)Val(Disk(ss, devicePath), "canonicalName")] = info;
+         foreach (var block in info.Layout.Partition ?? new HostDiskPartitionBlockRange[0]) block.Type = ((spec.Partition ?? new HostDiskPartitionAttributes[0]).FirstOrDefault(a => a.Partition == block.Partition) ?? new HostDiskPartitionAttributes { Type = block.Type }).Type;
+         _partitions[HostOf(ss).MoRef.Value + "/" + (string)Val(Disk(ss, devicePath), "canonicalName")] = info;
       }
 
       internal HostVmfsVolume HostStorageSystem_FormatVmfs(HostStorageSystem ss, HostVmfsSpec createSpec)

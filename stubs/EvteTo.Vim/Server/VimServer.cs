@@ -7,6 +7,9 @@
 //   holding one standalone host of that name.
 //   A name that starts with "vc20" is a server of API version 2.0 (where creating and removing statistics intervals is offered).
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
+//   A host leaves a cluster (into another cluster or a folder) only in maintenance mode. It enters maintenance or standby
+//   only without powered-on VMs, but in a fully automated DRS cluster they move to another usable host of the cluster.
+//   esxcli system.syslog.config keeps the remote log host in the host's advanced option Syslog.global.logHost.
 // - Login: the user name must not be empty. A user the server does not know yet becomes known with the password it logs
 //   in with (or the one given when a host account of that name is created); a known user must give that same password.
 //   Anything else is an InvalidLogin fault. Each login makes a new session; its key comes back as the session cookie.
@@ -29,6 +32,18 @@
 //   named after its file.
 // - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
 //   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
+// - A host's network and storage derive their parts from its state (HostNetwork.cs, HostStorage.cs): a port group's teaming
+//   policy is its switch's where it sets none; the route table holds the default gateway, the networks of static VMkernel
+//   addresses and the static routes; the SCSI topologies follow the LUN paths. A host has a spare disk to format as VMFS.
+// - A VM powered on from a .vmx path other than the one it was last powered on from (its files were moved, e.g. by a
+//   relocation to another datastore) has a pending question "moved or copied?" (Cancel / I moved it / I copied it) until
+//   answered: copied gives it a new uuid, Cancel powers it off.
+// - The guest of a VM is the folder <temp>/vixcom-guests/<its .vmx path, other chars than letters, digits, '-', '.', '_'
+//   made '_'> (the one the VixCOM stand-in uses), emptied when a VM is created. Guest operations map guest paths into it;
+//   programs run to their end on this machine through /bin/sh in that folder; file transfers go through one-time URLs of
+//   the loopback endpoint. While the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk;
+//   a Linux guest then also shows its cards in its folder as sys/class/net/eth<n>/address (the guest scripts read them),
+//   and its tools report the static address of etc/sysconfig/network-scripts/ifcfg-eth<n> as that card's IP address.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
 //   objects' state at that time (Perf.cs); events are those its state changes raised: each task, each entity a task or a
@@ -391,6 +406,7 @@ namespace EvteTo.Vim.Server
          }
          var si = obj as ServiceInstance;
          if (si != null) si.ServerClock = DateTime.UtcNow;
+         if (obj is VirtualMachine) GuestAddresses((VirtualMachine)obj);
          var browser = obj as HostDatastoreBrowser;
          var owner = browser == null ? null : All<ComputeResource>().FirstOrDefault(c => c.EnvironmentBrowser != null && browser.MoRef.Equals(((EnvironmentBrowser)Get(c.EnvironmentBrowser)).DatastoreBrowser));
          if (owner != null) browser.Datastore = owner.Datastore;

@@ -30,13 +30,13 @@ namespace EvteTo.Vim.Server
       internal ManagedObjectReference Folder_CreateVM(Folder folder, VirtualMachineConfigSpec config, ManagedObjectReference pool, ManagedObjectReference host)
       {
          CheckChildType(folder, "VirtualMachine");
-         return NewVm(folder, config, Get<ResourcePool>(pool), host).MoRef;
+         return NewGuest(NewVm(folder, config, Get<ResourcePool>(pool), host)).MoRef;
       }
 
       internal ManagedObjectReference ResourcePool_CreateChildVM(ResourcePool pool, VirtualMachineConfigSpec config, ManagedObjectReference host)
       {
          var folder = pool is VirtualApp && ((VirtualApp)pool).ParentFolder != null ? (Folder)Get(((VirtualApp)pool).ParentFolder) : null;
-         return NewVm(folder, config, pool, host).MoRef;
+         return NewGuest(NewVm(folder, config, pool, host)).MoRef;
       }
 
       private ComputeResource OwnerOf(ResourcePool pool)
@@ -238,6 +238,7 @@ namespace EvteTo.Vim.Server
       internal void RefreshVm(VirtualMachine vm)
       {
          if (vm.Summary == null) vm.Summary = new VirtualMachineSummary();
+         VmAllocation(vm);
          Set(vm.Summary, "vm", vm.MoRef);
          Set(vm.Summary, "runtime", vm.Runtime);
          foreach (var g in new[] { "guestId", "guestFullName", "toolsStatus", "ipAddress", "hostName" }) Set(vm.Summary, "guest." + g, Val(vm.Guest, g));
@@ -284,6 +285,7 @@ namespace EvteTo.Vim.Server
          Set(vm.Runtime, "bootTime", DateTime.UtcNow);
          Set(vm.Guest, "guestState", "running");
          GuestToolsState(vm);
+         AskIfMoved(vm);
          RefreshVm(vm);
       }
 
@@ -468,7 +470,7 @@ namespace EvteTo.Vim.Server
       internal void VirtualMachine_AnswerVM(VirtualMachine vm, string questionId, string answerChoice)
       {
          if (vm.Runtime.Question == null || !Equals(Val(vm.Runtime.Question, "id"), questionId)) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "questionId"), "No pending question " + questionId + ".");
-         vm.Runtime.Question = null;
+         Answer(vm, answerChoice);
       }
 
       /// <summary>VMs whose guest has the tools (installed from the mounted installer).</summary>
@@ -483,6 +485,7 @@ namespace EvteTo.Vim.Server
          Set(vm.Guest, "toolsRunningStatus", running ? "guestToolsRunning" : "guestToolsNotRunning");
          Set(vm.Guest, "toolsVersionStatus", installed ? "guestToolsCurrent" : "guestToolsNotInstalled");
          Set(vm.Guest, "hostName", running ? vm.Name : null);
+         GuestReport(vm, running);
       }
 
       internal void VirtualMachine_MountToolsInstaller(VirtualMachine vm)

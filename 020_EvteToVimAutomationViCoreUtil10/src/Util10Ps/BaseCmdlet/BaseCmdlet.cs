@@ -60,6 +60,14 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
+      /// The default connections (for the parameter binder).
+      /// </summary>
+      internal List<VIConnection> DefaultConnections
+      {
+         get { return TryGetDefaultConnectionList(); }
+      }
+
+      /// <summary>
       /// The clients of the default connections.
       /// </summary>
       protected VIAutomation[] DefaultClientList
@@ -254,6 +262,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             }
             else
             {
+               // The results are converted as the tasks end: the objects they change are read afresh.
+               InvalidateAffectedObjects(client);
                CoreServiceFactory.CoreService.TaskService.WaitForTask(taskList,
                   (task, result, writeResultToScreen) => TaskProgress(task, result, writeResultToScreen, connectionId, client));
             }
