@@ -78,6 +78,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("the last trigger cannot be removed", last.Single().ToString());
             host.Run("Get-AlarmAction -AlarmDefinition $a | Remove-AlarmAction -Confirm:$false");
             Assert.Empty(host.Run("Get-AlarmAction -AlarmDefinition $a"));
+            host.Run("New-Datacenter DC1 -Location (Get-Folder -NoRecursion) | Out-Null");
+            Assert.Equal(4, host.Run("Get-AlarmDefinition -Entity DC1").Count);
             host.Run("Get-AlarmDefinition nosuch", out var notFound);
             Assert.Contains("AlarmDefinition with Name 'nosuch' was not found", notFound.First().ToString());
         }

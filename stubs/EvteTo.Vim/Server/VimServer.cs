@@ -406,6 +406,7 @@ namespace EvteTo.Vim.Server
          }
          var si = obj as ServiceInstance;
          if (si != null) si.ServerClock = DateTime.UtcNow;
+         if (obj is ManagedEntity) ((ManagedEntity)obj).DeclaredAlarmState = DeclaredAlarms((ManagedEntity)obj);
          if (obj is VirtualMachine) GuestAddresses((VirtualMachine)obj);
          var browser = obj as HostDatastoreBrowser;
          var owner = browser == null ? null : All<ComputeResource>().FirstOrDefault(c => c.EnvironmentBrowser != null && browser.MoRef.Equals(((EnvironmentBrowser)Get(c.EnvironmentBrowser)).DatastoreBrowser));
