@@ -265,11 +265,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             if (Client.ConnectivityService.GetApiInfo().ApiType == ApiType.VISDK)
             {
                 // Walks the list backwards so RemoveAt does not shift entries that are still to be
-                // visited. On a VISDK connection this drops every host whose Client is this
-                // worker's own client, so the list can end up empty.
+                // visited. On a VISDK connection this drops every host of another server (as
+                // Get-LogType does), so the list can end up empty.
                 for (int index = hostList.Count - 1; index >= 0; index--)
                 {
-                    if (Client == ((Interop.V1.VIObjectCoreInterop)hostList[index]).Client)
+                    if (Client != ((Interop.V1.VIObjectCoreInterop)hostList[index]).Client)
                     {
                         hostList.RemoveAt(index);
                     }

@@ -58,6 +58,8 @@ namespace EvteTo.VimAutomation.Tests
             var files = host.Run($"(Get-Log -Bundle -DestinationPath '{dir}').Data.FullName; Get-Log -Bundle -VMHost $h -DestinationPath '{dir}' | ForEach-Object {{ $_.Data.FullName }}").Select(o => o.ToString()).ToArray();
             Assert.Equal(2, files.Length);
             Assert.All(files, f => Assert.True(new System.IO.FileInfo(f).Length > 0));
+            Assert.Contains(files, f => System.IO.Path.GetFileName(f).Contains("host1"));
+            Assert.Contains("VirtualMachine vm2 created", host.Run("(Get-Log -VMHost $h -Key events).Entries -join '|'").Single().ToString());
             host.Run("Get-Log -Key nosuch", out var notFound);
             Assert.Contains("Log 'nosuch' was not found", notFound.First().ToString());
         }

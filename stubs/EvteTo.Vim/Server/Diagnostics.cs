@@ -52,7 +52,9 @@ namespace EvteTo.Vim.Server
          if (host != null) Get<HostSystem>(host);
          if (key == "events")
          {
-            return _events.Where(e => host == null || host.Equals(_eventEntity[e]))
+            // A host's log holds the events of the host, of its compute resource and of the VMs on it.
+            var own = host == null ? null : new HashSet<ManagedObjectReference>(All<VirtualMachine>().Where(v => host.Equals(Val(v, "runtime.host"))).Select(v => v.MoRef)) { host, Get<HostSystem>(host).Parent };
+            return _events.Where(e => host == null || (_eventEntity[e] != null && own.Contains(_eventEntity[e])))
                .Select(e => e.CreatedTime.ToString("o") + " " + _eventText[e]).ToList();
          }
          if (key == "tasks")
