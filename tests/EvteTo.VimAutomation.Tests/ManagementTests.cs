@@ -117,6 +117,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Set-Annotation -Entity $vm1,$vm2 -CustomAttribute Owner -Value alice | Out-Null; Set-Annotation -Entity $h -CustomAttribute Budget -Value 100 | Out-Null");
             host.Run("New-CustomField -Entity $vm1 -Name Dept -Value RD 3>$null | Out-Null; Set-CustomField -Entity $vm2 -Name Dept -Value Sales 3>$null | Out-Null");
             Assert.Equal(new[] { "vm1:Owner=alice", "vm1:Dept=RD", "vm2:Owner=alice", "vm2:Dept=Sales", "host1:Budget=100" }, host.Run("$vm1,$vm2,$h | Get-Annotation | Where-Object Value | ForEach-Object { '{0}:{1}={2}' -f $_.AnnotatedEntity.Name, $_.Name, $_.Value }").Select(o => o.ToString()).ToArray());
+            Assert.Equal("100", host.Run("(Get-Annotation -Entity $h -Name 'Bud*').Value").Single().ToString());
             Assert.Equal(new[] { "RD", "Sales" }, host.Run("Get-VM vm1,vm2 | ForEach-Object { $_.CustomFields['Dept'] }").Select(o => o.ToString()).ToArray());
 
             host.Run("Remove-CustomField -Entity $vm1 -Name Dept -Confirm:$false 3>$null | Out-Null; Remove-CustomAttribute -CustomAttribute Owner,Budget -Confirm:$false");

@@ -31,11 +31,20 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps
       }
 
       /// <summary>
-      /// The items whose property matches one of the patterns (all items when there are none).
+      /// The items whose property matches one of the patterns (all items when there are none); with
+      /// reportErrorIfNotFound, each pattern without wildcards that matches nothing is reported.
       /// </summary>
-      public static IEnumerable<T> FilterStream<T>(IEnumerable<T> stream, string propertyName, IEnumerable<string> patterns, bool exactMatch = false)
+      public static IEnumerable<T> FilterStream<T>(IEnumerable<T> stream, string propertyName, IEnumerable<string> patterns, bool reportErrorIfNotFound = false)
       {
-         return SdkCommonUtil.FilterStream(stream, propertyName, patterns, exactMatch);
+         if (!reportErrorIfNotFound)
+         {
+            return SdkCommonUtil.FilterStream(stream, propertyName, patterns);
+         }
+         return SdkCommonUtil.FilterStream(stream, new SdkCommonUtil.ItemFilterField<T>(item =>
+            {
+               object value = item == null || item.GetType().GetProperty(propertyName) == null ? null : item.GetType().GetProperty(propertyName).GetValue(item, null);
+               return value == null ? null : value.ToString();
+            }), patterns, pattern => string.Format("No item with {0} '{1}' was found.", propertyName, pattern));
       }
 
       /// <summary>
