@@ -47,6 +47,9 @@ namespace EvteTo.VimAutomation.Tests
 
             Assert.Equal(new[] { "Task PowerOnVM on vm1 completed", "VirtualMachine vm1 created by task CreateVM", "VirtualMachine vm2 created by task CreateVM" },
                 host.Run("Get-VIEvent -Entity $vm1,$vm2 | ForEach-Object FullFormattedMessage").Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "Datacenter DC1 created" }, host.Run("Get-VIEvent -Entity $dc | ForEach-Object FullFormattedMessage").Select(o => o.ToString()).ToArray());
+            host.Run("New-VIRole -Name Ops | Out-Null");
+            Assert.Equal("Role Ops created", host.Run("(Get-VIEvent -MaxSamples 1).FullFormattedMessage").Single().ToString());
             Assert.Equal(new[] { "events", "tasks" }, host.Run("Get-LogType -VMHost $h | ForEach-Object Key").Select(o => o.ToString()).ToArray());
             Assert.Contains("ComputeResource host1 created by task AddStandaloneHost", host.Run("(Get-Log -Key events).Entries -join '|'").Single().ToString());
 
@@ -55,6 +58,8 @@ namespace EvteTo.VimAutomation.Tests
             var files = host.Run($"(Get-Log -Bundle -DestinationPath '{dir}').Data.FullName; Get-Log -Bundle -VMHost $h -DestinationPath '{dir}' | ForEach-Object {{ $_.Data.FullName }}").Select(o => o.ToString()).ToArray();
             Assert.Equal(2, files.Length);
             Assert.All(files, f => Assert.True(new System.IO.FileInfo(f).Length > 0));
+            Assert.Contains(files, f => System.IO.Path.GetFileName(f).Contains("host1"));
+            Assert.Contains("VirtualMachine vm2 created", host.Run("(Get-Log -VMHost $h -Key events).Entries -join '|'").Single().ToString());
             host.Run("Get-Log -Key nosuch", out var notFound);
             Assert.Contains("Log 'nosuch' was not found", notFound.First().ToString());
         }
@@ -75,6 +80,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("the last trigger cannot be removed", last.Single().ToString());
             host.Run("Get-AlarmAction -AlarmDefinition $a | Remove-AlarmAction -Confirm:$false");
             Assert.Empty(host.Run("Get-AlarmAction -AlarmDefinition $a"));
+            host.Run("New-Datacenter DC1 -Location (Get-Folder -NoRecursion) | Out-Null");
+            Assert.Equal(4, host.Run("Get-AlarmDefinition -Entity DC1").Count);
             host.Run("Get-AlarmDefinition nosuch", out var notFound);
             Assert.Contains("AlarmDefinition with Name 'nosuch' was not found", notFound.First().ToString());
         }
@@ -110,6 +117,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Set-Annotation -Entity $vm1,$vm2 -CustomAttribute Owner -Value alice | Out-Null; Set-Annotation -Entity $h -CustomAttribute Budget -Value 100 | Out-Null");
             host.Run("New-CustomField -Entity $vm1 -Name Dept -Value RD 3>$null | Out-Null; Set-CustomField -Entity $vm2 -Name Dept -Value Sales 3>$null | Out-Null");
             Assert.Equal(new[] { "vm1:Owner=alice", "vm1:Dept=RD", "vm2:Owner=alice", "vm2:Dept=Sales", "host1:Budget=100" }, host.Run("$vm1,$vm2,$h | Get-Annotation | Where-Object Value | ForEach-Object { '{0}:{1}={2}' -f $_.AnnotatedEntity.Name, $_.Name, $_.Value }").Select(o => o.ToString()).ToArray());
+            Assert.Equal("100", host.Run("(Get-Annotation -Entity $h -Name 'Bud*').Value").Single().ToString());
             Assert.Equal(new[] { "RD", "Sales" }, host.Run("Get-VM vm1,vm2 | ForEach-Object { $_.CustomFields['Dept'] }").Select(o => o.ToString()).ToArray());
 
             host.Run("Remove-CustomField -Entity $vm1 -Name Dept -Confirm:$false 3>$null | Out-Null; Remove-CustomAttribute -CustomAttribute Owner,Budget -Confirm:$false");
