@@ -53,14 +53,12 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Util
         public RecentServerManager(string serverGroup)
         {
             _serversFileName = GetServerGroupFileName(serverGroup);
-            // When APPDATA is unset or empty, the file goes under %TEMP% instead, so the list
-            // still persists for the session's machine user.
-            if (String.IsNullOrEmpty(Environment.GetEnvironmentVariable("appdata")))
-                _serversFilePath = Environment.ExpandEnvironmentVariables(
-                    @"%TEMP%\EvteTo\PowerCLI\" + _serversFileName);
-            else
-                _serversFilePath = Environment.ExpandEnvironmentVariables( 
-                    @"%APPDATA%\EvteTo\PowerCLI\"+_serversFileName);
+            // When APPDATA is unset or empty, the file goes under the temporary folder instead, so
+            // the list still persists for the session's machine user. The path is joined with the
+            // platform's separator (TEMP and APPDATA are unset on Linux).
+            string appData = Environment.GetEnvironmentVariable("appdata");
+            _serversFilePath = Path.Combine(String.IsNullOrEmpty(appData) ? Path.GetTempPath() : appData,
+                "EvteTo", "PowerCLI", _serversFileName);
         }
 
         /// <summary>
