@@ -1,7 +1,7 @@
 // Stand-in of the CI server, written from the client code's calls: a loopback REST endpoint under /api/ that answers with
 // XML of the cloud schema classes, computed from the inventory it keeps in memory (State.cs).
-// Start: CIServer [--port N] [--http] --user NAME --password PASSWORD [--provider-vdc NAME] [--external-network NAME] [--network-pool NAME] [--vim-server NAME=INSTANCEUUID];
-// it prints "CIServer listening on <url>".
+// Start: CIServer [--port N] [--http] --user NAME --password PASSWORD [--provider-vdc NAME] [--external-network NAME] [--network-pool NAME] [--vim-server NAME=INSTANCEUUID]
+// [--vim-object MOREF=NAME] (the name a vCenter gives the object of that reference, e.g. a datastore added to a provider VDC); it prints "CIServer listening on <url>".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,8 +77,9 @@ namespace CIServer
                     case "--external-network": seeds.Add(("extnet", v)); break;
                     case "--network-pool": seeds.Add(("netpool", v)); break;
                     case "--vim-server": seeds.Add(("vimserver", v)); break;
+                    case "--vim-object": string[] named = v.Split('=', 2); Provider.VimNames[named[0]] = named.Length > 1 ? named[1] : named[0]; break;
                     default:
-                        Console.Error.WriteLine("usage: CIServer [--port N] [--http] --user NAME --password PASSWORD [--provider-vdc NAME] [--external-network NAME] [--network-pool NAME] [--vim-server NAME=INSTANCEUUID]");
+                        Console.Error.WriteLine("usage: CIServer [--port N] [--http] --user NAME --password PASSWORD [--provider-vdc NAME] [--external-network NAME] [--network-pool NAME] [--vim-server NAME=INSTANCEUUID] [--vim-object MOREF=NAME]");
                         return 2;
                 }
             }

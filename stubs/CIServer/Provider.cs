@@ -114,7 +114,7 @@ namespace CIServer
             return Math.Max(0, N(r.EndAddress) - N(r.StartAddress) + 1);
         }
 
-        /// <summary>Names of vCenter objects by their reference, as the client tells them (the datastore name it looks the result up by).</summary>
+        /// <summary>Names of vCenter objects by their reference (--vim-object): the stand-in does not reach the vCenter.</summary>
         public static readonly Dictionary<string, string> VimNames = new Dictionary<string, string>();
 
         public static object Render(Item it, string level, Item user)

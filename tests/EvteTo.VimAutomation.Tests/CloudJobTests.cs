@@ -225,3 +225,34 @@ namespace EvteTo.VimAutomation.Tests
         }
     }
 }
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>The cloud commands that reach a Vim server: a CI stand-in told of the in-process Vim server (its instance uuid) and of its datastore names.</summary>
+    public class CloudVimJobTests
+    {
+        [Fact]
+        public void ImportVMsAndAddDatastoresFromTheVimServer()
+        {
+            using var host = new ModuleHost();
+            host.Host.Answer = "Accept Once";
+            host.Run("Connect-VIServer vc-cloudvim -User u -Password p | Out-Null; $dc = New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("$h = Add-VMHost -Name host1 -Location $dc -User root -Password pw -Force; New-VM -Name cvm1 -VMHost $h | Out-Null; New-VM -Name cvm2 -VMHost $h | Out-Null");
+            string uuid = host.Run("$global:DefaultVIServer.InstanceUuid")[0].ToString();
+            string datastores = string.Join(" ", host.Run("Get-Datastore | ForEach-Object { '--vim-object \"' + $_.Id.Split('-', 2)[1] + '=' + $_.Name + '\"' }").Select(o => o.ToString()));
+            using var server = new StandIn("CIServer", $"--port 0 --user admin --password secret --provider-vdc pvdc1 --vim-server vc-cloudvim={uuid} {datastores}");
+            host.Run($"Connect-CIServer 127.0.0.1 -Port {new Uri(server.Url).Port} -User admin -Password secret | Out-Null");
+            host.Run("New-Org -Name vo -FullName VO | Out-Null; New-OrgVdc -Name vovdc -Org vo -ProviderVdc pvdc1 -AllocationModelPayAsYouGo -VMCpuCoreMHz 1000 | Out-Null");
+
+            Assert.Equal(new[] { "cvm2:cvm2", "va1:cvm1" }, host.Run("Get-VM cvm1 | Import-CIVApp -OrgVdc vovdc -Name va1 -Confirm:$false | Out-Null; Get-VM cvm2 | Import-CIVApp -OrgVdc vovdc -Confirm:$false | Out-Null; Get-CIVApp | Sort-Object Name | ForEach-Object { $_.Name + ':' + (Get-CIVM -VApp $_).Name }").Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "cvm2", "vt1" }, host.Run("Get-VM cvm1 | Import-CIVAppTemplate -OrgVdc vovdc -Name vt1 -Confirm:$false | Out-Null; Get-VM cvm2 | Import-CIVAppTemplate -OrgVdc vovdc -Confirm:$false | Out-Null; Get-CIVAppTemplate | Sort-Object Name | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("Get-VM cvm1 | Import-CIVApp -OrgVdc vovdc -Name va1 -Confirm:$false", out var duplicate);
+            Assert.Contains("already in use", duplicate.Single().ToString());
+
+            string[] added = host.Run("Get-Datastore | Add-CIDatastore -ProviderVdc pvdc1 -Confirm:$false | ForEach-Object Name").Select(o => o.ToString()).ToArray();
+            Assert.Equal(host.Run("Get-Datastore | ForEach-Object Name").Select(o => o.ToString()).ToArray(), added);
+            Assert.Equal(added.Append("pvdc1-datastore").OrderBy(n => n), host.Run("Get-ProviderVdc pvdc1 | Get-CIDatastore | ForEach-Object Name").Select(o => o.ToString()).OrderBy(n => n));
+            host.Run("Disconnect-CIServer * -Confirm:$false; Disconnect-VIServer * -Confirm:$false", out _);
+        }
+    }
+}
