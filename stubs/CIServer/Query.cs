@@ -269,8 +269,8 @@ namespace CIServer
                     v["status"] = Status(it); v["isDeployed"] = it.Deployed; v["isInMaintenanceMode"] = false; v["isPublic"] = false;
                     v["numberOfVMs"] = VApps.Vms(it).Count();
                     var facts = VApps.Vms(it).Select(VApps.VmFacts).ToList();
-                    long mhz = ((AdminVdcType)it.Parent.Body).VCpuInMhzSpecified ? ((AdminVdcType)it.Parent.Body).VCpuInMhz : 1000;
-                    v["cpuAllocationMhz"] = facts.Sum(f => f.TryGetValue("numberOfCpus", out var n) ? (int)n : 0) * mhz;
+                    // A vApp record counts its VMs' virtual CPUs under this name (the client shows it as the CPU count).
+                    v["cpuAllocationMhz"] = facts.Sum(f => f.TryGetValue("numberOfCpus", out var n) ? (int)n : 0);
                     v["memoryAllocationMB"] = facts.Sum(f => f.TryGetValue("memoryMB", out var n) ? (int)n : 0);
                     v["storageKB"] = 0;
                     break;
