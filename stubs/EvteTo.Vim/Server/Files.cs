@@ -30,7 +30,7 @@ namespace EvteTo.Vim.Server
          if (All<Datastore>().Any(d => d.Name == name && (dc == null || DatacenterOf(d) == dc))) throw Faults.Raise(Make<DuplicateName>("name", name), "The datastore " + name + " already exists.");
       }
 
-      internal Datastore CreateVmfs(HostSystem host, string name, string diskName, object extent)
+      internal Datastore CreateVmfs(HostSystem host, string name, string diskName, object extent, int majorVersion = 5, int blockSizeMb = 1)
       {
          CheckDatastoreName(host, name);
          var ss = (HostStorageSystem)Get(host.ConfigManager.StorageSystem);
@@ -43,7 +43,7 @@ namespace EvteTo.Vim.Server
          }
          var capacity = Convert.ToInt64(Val(disk, "capacity.block") ?? 0L) * 512;
          var uuid = Guid.NewGuid().ToString("N").Substring(0, 8) + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-         var volume = Make<HostVmfsVolume>("name", name, "type", "VMFS", "capacity", capacity, "blockSizeMb", 1, "majorVersion", 5, "version", "5.58", "uuid", uuid,
+         var volume = Make<HostVmfsVolume>("name", name, "type", "VMFS", "capacity", capacity, "blockSizeMb", blockSizeMb, "majorVersion", majorVersion, "version", majorVersion + ".58", "uuid", uuid,
             "extent", new[] { Make<HostScsiDiskPartition>("diskName", diskName, "partition", 1) });
          var url = "ds:///vmfs/volumes/" + uuid + "/";
          var ds = NewDatastore(name, "VMFS", url, capacity, host);
@@ -57,7 +57,7 @@ namespace EvteTo.Vim.Server
       internal ManagedObjectReference HostDatastoreSystem_CreateVmfsDatastore(HostDatastoreSystem dss, VmfsDatastoreCreateSpec spec)
       {
          var extent = Val(spec, "vmfs.extent") ?? (spec.Extent != null && spec.Extent.Length > 0 ? spec.Extent[0] : null);
-         return CreateVmfs(HostOf(dss), (string)Val(spec, "vmfs.volumeName"), Val(extent, "diskName") as string, extent).MoRef;
+         return CreateVmfs(HostOf(dss), (string)Val(spec, "vmfs.volumeName"), Val(extent, "diskName") as string, extent, Convert.ToInt32(Val(spec, "vmfs.majorVersion") ?? 5), Convert.ToInt32(Val(spec, "vmfs.blockSizeMb") ?? 1)).MoRef;
       }
 
       internal VmfsDatastoreOption[] HostDatastoreSystem_QueryVmfsDatastoreCreateOptions(HostDatastoreSystem dss, string devicePath, int? vmfsMajorVersion)
@@ -88,6 +88,8 @@ namespace EvteTo.Vim.Server
       internal ManagedObjectReference HostDatastoreSystem_CreateNasDatastore(HostDatastoreSystem dss, HostNasVolumeSpec spec)
       {
          var host = HostOf(dss);
+         var shared = SharedNas(host, spec);
+         if (shared != null) return shared.MoRef;
          CheckDatastoreName(host, spec.LocalPath);
          if (string.IsNullOrEmpty(spec.RemoteHost) || string.IsNullOrEmpty(spec.RemotePath)) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "remoteHost"), "The NFS server and path are required.");
          var url = "netfs://" + spec.RemoteHost + "/" + spec.RemotePath.TrimStart('/');
@@ -95,6 +97,7 @@ namespace EvteTo.Vim.Server
          var ds = NewDatastore(spec.LocalPath, "NFS", url, capacity, host);
          Set(ds, "info", Make<NasDatastoreInfo>("name", spec.LocalPath, "url", url, "freeSpace", capacity, "nas", Make<HostNasVolume>("name", spec.LocalPath, "type", "NFS", "capacity", capacity, "remoteHost", spec.RemoteHost, "remotePath", spec.RemotePath)));
          Set(ds.Summary, "multipleHostAccess", true);
+         Set(ds.Host[0], "mountInfo.accessMode", spec.AccessMode ?? "readWrite");
          AttachDatastore(host, ds);
          return ds.MoRef;
       }
@@ -103,6 +106,7 @@ namespace EvteTo.Vim.Server
       {
          var host = HostOf(dss);
          var ds = Get<Datastore>(datastore);
+         if (!(host.Datastore ?? new ManagedObjectReference[0]).Contains(ds.MoRef)) throw Faults.Raise(new NotFound(), "The datastore " + ds.Name + " is not mounted on host " + host.Name + ".");
          if ((ds.Vm ?? new ManagedObjectReference[0]).Any(v => Exists(v) && host.MoRef.Equals(((VirtualMachine)Get(v)).Runtime.Host)))
          {
             throw Faults.Raise(Make<ResourceInUse>("name", ds.Name), "The datastore " + ds.Name + " holds virtual machines of the host.");
@@ -140,7 +144,7 @@ namespace EvteTo.Vim.Server
             throw Faults.Raise(new InvalidState(), "The datastore holds powered on virtual machines.");
          }
          Set(ds.Summary, "maintenanceMode", "inMaintenance");
-         return new StoragePlacementResult();
+         return Make<StoragePlacementResult>("task", CompletedTask(ds, "DatastoreEnterMaintenanceMode"));
       }
 
       internal void Datastore_DatastoreExitMaintenanceMode(Datastore ds)
@@ -201,6 +205,7 @@ namespace EvteTo.Vim.Server
          {
             if (move) Files(sds).Remove(f.Key);
             Files(dds)[dst + f.Key.Substring(src.Length)] = f.Value;
+            CopyContent(sds, f.Key, dds, dst + f.Key.Substring(src.Length), move);
          }
          UpdateFreeSpace(sds);
          UpdateFreeSpace(dds);
@@ -222,7 +227,7 @@ namespace EvteTo.Vim.Server
          var ds = FileDatastore(name, datacenter, out path);
          var items = Files(ds).Keys.Where(k => k.TrimEnd('/').Equals(path, StringComparison.OrdinalIgnoreCase) || IsUnder(k, path)).ToList();
          if (items.Count == 0) throw Faults.Raise(Make<FileNotFound>("file", name), "The file " + name + " was not found.");
-         foreach (var k in items) Files(ds).Remove(k);
+         foreach (var k in items) { Files(ds).Remove(k); DeleteContent(ds, k); }
          UpdateFreeSpace(ds);
       }
 

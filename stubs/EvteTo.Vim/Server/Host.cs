@@ -150,7 +150,7 @@ namespace EvteTo.Vim.Server
          if (cr is ClusterComputeResource) RefreshDasHostStates((ClusterComputeResource)cr);
       }
 
-      /// <summary>A stand-in host: two physical NICs, vSwitch0 with a VM port group and a management port group, a local disk with a datastore, storage adapters, services, firewall rules and a time zone.</summary>
+      /// <summary>A stand-in host: two physical NICs, vSwitch0 with a VM port group and a management port group, a local disk with a datastore and a spare one, storage adapters, services, firewall rules and a time zone.</summary>
       private HostSystem NewHost(HostConnectSpec spec, bool connected)
       {
          var name = (string)Val(spec, "hostName");
@@ -163,7 +163,7 @@ namespace EvteTo.Vim.Server
          host.Hardware = Make<HostHardwareInfo>("systemInfo", Make<HostSystemInfo>("vendor", "EvteTo", "model", "Stand-in host", "uuid", hostUuid), "cpuInfo", Make<HostCpuInfo>("numCpuPackages", 1, "numCpuCores", 4, "numCpuThreads", 8, "hz", 2400000000L), "memorySize", 16L * 1024 * 1024 * 1024);
          host.Summary = Make<HostListSummary>("host", host.MoRef, "runtime", host.Runtime, "overallStatus", ManagedEntityStatus.green, "hardware", Make<HostHardwareSummary>("vendor", "EvteTo", "model", "Stand-in host", "uuid", hostUuid, "memorySize", host.Hardware.MemorySize, "cpuModel", "Stand-in CPU", "cpuMhz", 2400, "numCpuPkgs", 1, "numCpuCores", 4, "numCpuThreads", 8, "numNics", 2, "numHBAs", 2), "config", Make<HostConfigSummary>("name", name, "port", Val(spec, "port") is int ? (int)Val(spec, "port") : 443, "product", product), "quickStats", Make<HostListSummaryQuickStats>("overallCpuUsage", 0, "overallMemoryUsage", 0, "uptime", 0));
 
-         // Storage: one local disk on one adapter, and an iSCSI adapter with no targets.
+         // Storage: one local disk on one adapter (a spare disk joins it below), and an iSCSI adapter with no targets.
          var diskName = "mpx.vmhba1:C0:T0:L0";
          var disk = Make<HostScsiDisk>("key", "key-vim.host.ScsiDisk-" + id, "uuid", Guid.NewGuid().ToString("N"), "canonicalName", diskName, "displayName", "Local disk (" + diskName + ")",
             "deviceName", "/vmfs/devices/disks/" + diskName, "devicePath", "/vmfs/devices/disks/" + diskName, "lunType", "disk", "vendor", "EvteTo", "model", "Stand-in disk",
@@ -179,7 +179,9 @@ namespace EvteTo.Vim.Server
             "scsiLun", new ScsiLun[] { disk }, "softwareInternetScsiEnabled", true,
             "multipathInfo", Make<HostMultipathInfo>("lun", new[] { Make<HostMultipathInfoLogicalUnit>("key", "key-vim.host.MultipathInfo.LogicalUnit-" + diskName, "id", disk.Uuid, "lun", disk.Key,
                "path", new[] { Make<HostMultipathInfoPath>("key", "key-vim.host.MultipathInfo.Path-vmhba1:C0:T0:L0", "name", "vmhba1:C0:T0:L0", "pathState", "active", "state", "active", "isWorkingPath", true, "adapter", "key-vim.host.ParallelScsiHba-vmhba1", "lun", "key-vim.host.MultipathInfo.LogicalUnit-" + diskName) },
-               "policy", Make<HostMultipathInfoFixedLogicalUnitPolicy>("policy", "VMW_PSP_FIXED", "prefer", "vmhba1:C0:T0:L0")) }));
+               "policy", Make<HostMultipathInfoFixedLogicalUnitPolicy>("policy", "fixed", "prefer", "vmhba1:C0:T0:L0")) }));
+
+         AddSpareDisk(storage, id);
 
          // Network: two physical NICs on vSwitch0, with a VM port group and the management network.
          var pnics = new[] { "vmnic0", "vmnic1" }.Select((n, i) => Make<PhysicalNic>("key", "key-vim.host.PhysicalNic-" + n, "device", n, "pci", "00:0" + (i + 3) + ".0", "driver", "standin_net",
@@ -219,12 +221,12 @@ namespace EvteTo.Vim.Server
          var services = new[] { "DCUI:Direct Console UI:true", "TSM:ESXi Shell:false", "TSM-SSH:SSH:false", "ntpd:NTP Daemon:false", "vpxa:vpxa:true" }.Select(s =>
          {
             var p = s.Split(':');
-            return Make<HostService>("key", p[0], "label", p[1], "required", p[0] == "vpxa", "uninstallable", false, "running", p[2] == "true", "policy", p[2] == "true" ? "on" : "off", "ruleset", new string[0]);
+            return Make<HostService>("key", p[0], "label", p[1], "required", p[0] == "vpxa", "uninstallable", false, "running", p[2] == "true", "policy", p[2] == "true" ? "on" : "off", "ruleset", p[0] == "TSM-SSH" ? new[] { "sshServer" } : p[0] == "ntpd" ? new[] { "ntpClient" } : new string[0]);
          }).ToArray();
          var rulesets = new[] { "sshServer:SSH Server:false:inbound:22", "sshClient:SSH Client:false:outbound:22", "ntpClient:NTP Client:false:outbound:123", "vpxHeartbeats:vCenter heartbeats:true:outbound:902", "webAccess:Web Access:true:inbound:80" }.Select(s =>
          {
             var p = s.Split(':');
-            return Make<HostFirewallRuleset>("key", p[0], "label", p[1], "required", p[2] == "true", "enabled", p[2] == "true" || p[0] == "webAccess",
+            return Make<HostFirewallRuleset>("key", p[0], "label", p[1], "required", p[2] == "true", "enabled", p[2] == "true" || p[0] == "webAccess", "service", p[0] == "sshServer" ? "TSM-SSH" : p[0] == "ntpClient" ? "ntpd" : null,
                "rule", new[] { Make<HostFirewallRule>("port", int.Parse(p[4]), "direction", p[3] == "inbound" ? HostFirewallRuleDirection.inbound : HostFirewallRuleDirection.outbound, "protocol", p[0] == "ntpClient" ? "udp" : "tcp") });
          }).ToArray();
          var firewall = Make<HostFirewallInfo>("defaultPolicy", Make<HostFirewallDefaultPolicy>("incomingBlocked", true, "outgoingBlocked", true), "ruleset", rulesets);
@@ -247,7 +249,7 @@ namespace EvteTo.Vim.Server
          m.ServiceSystem = AddHostManager(new HostServiceSystem { ServiceInfo = serviceInfo }, "serviceSystem", id).MoRef;
          m.FirewallSystem = AddHostManager(new HostFirewallSystem { FirewallInfo = firewall }, "firewallSystem", id).MoRef;
          m.DateTimeSystem = AddHostManager(new HostDateTimeSystem { DateTimeInfo = dateTime }, "dateTimeSystem", id).MoRef;
-         m.DiagnosticSystem = AddHostManager(new HostDiagnosticSystem(), "diagnosticSystem", id).MoRef;
+         m.DiagnosticSystem = AddHostManager(NewDiagnosticSystem(id, diskName), "diagnosticSystem", id).MoRef;
          m.AutoStartManager = AddHostManager(new HostAutoStartManager { Config = autoStart }, "autoStartManager", id).MoRef;
          m.SnmpSystem = AddHostManager(new HostSnmpSystem { Configuration = Make<HostSnmpConfigSpec>("enabled", false, "port", 161, "readOnlyCommunities", new string[0], "trapTargets", new HostSnmpDestination[0]) }, "snmpSystem", id).MoRef;
          m.PatchManager = AddHostManager(new HostPatchManager(), "patchManager", id).MoRef;
@@ -256,7 +258,7 @@ namespace EvteTo.Vim.Server
          m.AuthenticationManager = AddHostManager(new HostAuthenticationManager { Info = authInfo }, "authenticationManager", id).MoRef;
          m.VmotionSystem = AddHostManager(new HostVMotionSystem { NetConfig = Make<HostVMotionNetConfig>("candidateVnic", new[] { network.Vnic[0].Key }) }, "vmotionSystem", id).MoRef;
          m.VirtualNicManager = AddHostManager(new HostVirtualNicManager { Info = vnicInfo }, "virtualNicManager", id).MoRef;
-         m.AdvancedOption = AddHostManager(new OptionManager { Setting = new OptionValue[0] }, "advancedOption", id).MoRef;
+         m.AdvancedOption = AddHostManager(new OptionManager { Setting = HostAdvancedOptions(name) }, "advancedOption", id).MoRef;
          Set(m, "accountManager", AddHostManager(new HostLocalAccountManager(), "accountManager", id).MoRef);
          var ad = AddHostManager(new HostActiveDirectoryAuthentication(), "activeDirectoryAuthentication", id);
          ((HostAuthenticationManager)Get(m.AuthenticationManager)).SupportedStore = new[] { ad.MoRef };
@@ -286,9 +288,11 @@ namespace EvteTo.Vim.Server
       {
          var m = host.ConfigManager;
          var ns = (HostNetworkSystem)Get(m.NetworkSystem);
+         ComputeHostNetwork(host, ns.NetworkInfo);
          ns.DnsConfig = (HostDnsConfig)Val(ns.NetworkInfo, "dnsConfig");
          ns.IpRouteConfig = (HostIpRouteConfig)Val(ns.NetworkInfo, "ipRouteConfig");
          var ss = (HostStorageSystem)Get(m.StorageSystem);
+         ComputeHostStorage(ss.StorageDeviceInfo);
          Set(host.Config, "network", ns.NetworkInfo);
          Set(host.Config, "storageDevice", ss.StorageDeviceInfo);
          Set(host.Config, "fileSystemVolume", ss.FileSystemVolumeInfo);
@@ -366,7 +370,7 @@ namespace EvteTo.Vim.Server
       internal void HostSystem_EnterMaintenanceMode(HostSystem host, int timeout, bool? evacuatePoweredOffVms)
       {
          if (host.Runtime.InMaintenanceMode == true) throw Faults.Raise(new InvalidState(), "The host is already in maintenance mode.");
-         if (PoweredOnVms(host).Any()) throw Faults.Raise(new InvalidState(), "The host has powered on virtual machines.");
+         Evacuate(host, evacuatePoweredOffVms == true);
          host.Runtime.InMaintenanceMode = true;
          HostRuntimeChanged(host);
       }
@@ -380,7 +384,8 @@ namespace EvteTo.Vim.Server
 
       internal void HostSystem_PowerDownHostToStandBy(HostSystem host, int timeoutSec, bool? evacuatePoweredOffVms)
       {
-         if (PoweredOnVms(host).Any()) throw Faults.Raise(new InvalidState(), "The host has powered on virtual machines.");
+         if (!Equals(Val(host.Runtime, "powerState"), HostSystemPowerState.poweredOn)) throw Faults.Raise(new InvalidState(), "The host is not powered on.");
+         Evacuate(host, evacuatePoweredOffVms == true);
          Set(host.Runtime, "powerState", HostSystemPowerState.standBy);
          HostRuntimeChanged(host);
       }

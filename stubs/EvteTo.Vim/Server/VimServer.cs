@@ -6,6 +6,9 @@
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
 //   holding one standalone host of that name.
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
+//   A host leaves a cluster (into another cluster or a folder) only in maintenance mode. It enters maintenance or standby
+//   only without powered-on VMs, but in a fully automated DRS cluster they move to another usable host of the cluster.
+//   esxcli system.syslog.config keeps the remote log host in the host's advanced option Syslog.global.logHost.
 // - Login: the user name must not be empty. A user the server does not know yet becomes known with the password it logs
 //   in with (or the one given when a host account of that name is created); a known user must give that same password.
 //   Anything else is an InvalidLogin fault. Each login makes a new session; its key comes back as the session cookie.
@@ -18,10 +21,26 @@
 // - DRS runs when a cluster is reconfigured, when its recommendations are refreshed and after one is applied: with DRS on,
 //   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM;
 //   fully automated DRS moves the VMs itself.
+// - A host's firmware configuration bundles are files under <temp>/vim-server-stand-in/<server>/firmware/<host id>/ (downloads:
+//   backups, upload: what a restore sends), served on a loopback endpoint (HostAdmin: HTTP and HTTPS on one port, uploads need
+//   basic credentials with a user name); a restore needs maintenance mode and applies the uploaded bundle.
+// - On a host reached directly the user directory is the host's: the users who log in (with the description and shell access
+//   of their host account) and its groups; removing a host account forgets that user's password.
+// - Patches install only in maintenance mode: a web location is fetched into <temp>/vim-server-stand-in/<server>/patches/<host
+//   id>/, a host location (/vmfs/volumes/<datastore>/<path>) must be a file of that datastore; each becomes the bulletin
+//   named after its file.
+// - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
+//   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
+// - A host's network and storage derive their parts from its state (HostNetwork.cs, HostStorage.cs): a port group's teaming
+//   policy is its switch's where it sets none; the route table holds the default gateway, the networks of static VMkernel
+//   addresses and the static routes; the SCSI topologies follow the LUN paths. A host has a spare disk to format as VMFS.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
+// - Datastore files: the server knows each file by path and size; the bytes of those written over HTTP (PUT on the endpoint's
+//   "/folder/<path>?dcPath=..&dsName=..", GET reads them back) are kept in a folder under the temp dir, one per server, and follow
+//   the file manager's copy, move and delete. A file known only by its size (VM files) reads as empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,6 +95,7 @@ namespace EvteTo.Vim.Server
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);
+         if (HostAgent) _content.AccountManager = new ManagedObjectReference("HostLocalAccountManager", "accountManager-" + All<HostSystem>().Single().MoRef.Value);
       }
 
       private bool HostAgent { get { return Name.StartsWith("esx", StringComparison.OrdinalIgnoreCase); } }

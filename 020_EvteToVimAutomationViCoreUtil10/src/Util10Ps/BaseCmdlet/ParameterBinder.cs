@@ -13,7 +13,7 @@ using VMHost = EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VMHost;
 namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 {
    /// <summary>
-   /// Binds the object parameters the user did not give (those still holding a default value): a
+   /// Binds the object parameters the user did not give (those still holding a default value, or null for a mandatory one): a
    /// ProviderContext parameter takes the object at the current inventory provider location, a
    /// VmHostContextParameter the host above that location; the others become null, which is an
    /// error for a mandatory ViParameter.
@@ -72,14 +72,12 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       {
          foreach (PropertyInfo property in Cmdlet.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
          {
-            if (!property.IsDefined(typeof(ParameterAttribute), true) || !property.CanRead || !property.CanWrite ||
-                property.GetIndexParameters().Length > 0 || property.PropertyType.IsValueType)
-            {
-               continue;
-            }
-            // A mandatory object parameter left unset is taken from the location like a default value.
-            object current = property.GetValue(Cmdlet, null);
-            if (!IsDefaultValue(current) && !(current == null && IsMandatory(property)))
+            // A mandatory parameter left null (it has no default value) is not given either; nor is a
+            // host the cmdlet takes from its context only (a VmHostContextParameter that is no parameter).
+            bool hostFromContext = !property.IsDefined(typeof(ParameterAttribute), true) && property.IsDefined(typeof(VmHostContextParameterAttribute), true);
+            if (!(property.IsDefined(typeof(ParameterAttribute), true) || hostFromContext) || !property.CanRead || !property.CanWrite ||
+                property.GetIndexParameters().Length > 0 || property.PropertyType.IsValueType ||
+                !(IsDefaultValue(property.GetValue(Cmdlet, null)) || property.GetValue(Cmdlet, null) == null && (IsMandatory(property) || hostFromContext)))
             {
                continue;
             }

@@ -18,7 +18,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         /// </summary>
         public static DriveRegistry InventoryDrives
         {
-            get { return _inventoryDrives; }
+            get { return _inventoryDrives.GetValue(RunspaceKey, key => new DriveRegistry()); }
         }
 
         /// <summary>
@@ -27,8 +27,19 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         /// </summary>
         public static DriveRegistry DatastoreDrives
         {
-            get { return _datastoreDrives; }
+            get { return _datastoreDrives.GetValue(RunspaceKey, key => new DriveRegistry()); }
         }
+
+        /// <summary>
+        /// PowerShell gives every runspace its own drives (each one makes the default drives), so each
+        /// runspace has its own registries; calls made outside a runspace share one.
+        /// </summary>
+        private static object RunspaceKey
+        {
+            get { return (object)System.Management.Automation.Runspaces.Runspace.DefaultRunspace ?? _noRunspace; }
+        }
+
+        private static readonly object _noRunspace = new object();
 
         /// <summary>
         /// Registers a new drive with the registry.
@@ -119,12 +130,12 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             {
                 // Appending a separator to both sides makes the match stop at a whole path
                 // segment. With root "\VC1", the path "\VC1\Folder" matches but "\VC10" does not.
-                if ((path + "\\").StartsWith(viDrive.InventoryRoot + "\\"))
+                if ((path + "\\").StartsWith(viDrive.Root + "\\"))
                 {
                     driveInfo = viDrive;
                     break;
                 }
-                else if (viDrive.InventoryRoot == "\\")
+                else if (viDrive.Root == "\\")
                 {
                     backup = viDrive;
                 }
@@ -180,14 +191,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         }
 
         /// <summary>
-        /// Static member holding the registry for the Inventory Providers drives.
+        /// Static member holding the registry for the Inventory Providers drives (one per runspace).
         /// </summary>
-        private static DriveRegistry _inventoryDrives = new DriveRegistry();
+        private static System.Runtime.CompilerServices.ConditionalWeakTable<object, DriveRegistry> _inventoryDrives = new System.Runtime.CompilerServices.ConditionalWeakTable<object, DriveRegistry>();
 
         /// <summary>
-        /// Static member holding the registry for the Datastore Pronvider's drives.
+        /// Static member holding the registry for the Datastore Pronvider's drives (one per runspace).
         /// </summary>
-        private static DriveRegistry _datastoreDrives = new DriveRegistry();
+        private static System.Runtime.CompilerServices.ConditionalWeakTable<object, DriveRegistry> _datastoreDrives = new System.Runtime.CompilerServices.ConditionalWeakTable<object, DriveRegistry>();
 
         /// <summary>
         /// The registered drives.

@@ -10,22 +10,17 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
     {
         public VimProviderDriveInfo(string name, ProviderInfo provider,
             string root, string description, PSCredential credential)
-            : base(name, provider, PlatformRoot(root), description, credential)
+            : base(name, provider, System.IO.Path.DirectorySeparatorChar == '/' && root != null ? root.Replace('\\', '/') : root, description, credential)
         { }
 
         /// <summary>
-        /// The root as the inventory paths write it ("\" between segments). Outside Windows the
-        /// drive's Root uses "/", so that PowerShell does not take it for a file system path when it
-        /// makes paths relative to it (Set-Location, relative paths).
+        /// The drive root with "\" separators, as the provider's paths have them. Where "/" is the
+        /// system's separator PowerShell is given the root with "/" (a root starting with "\" would be
+        /// taken for a file system path there).
         /// </summary>
-        public string InventoryRoot
+        public new string Root
         {
-            get { return Root.Replace('/', '\\'); }
-        }
-
-        private static string PlatformRoot(string root)
-        {
-            return root == null || System.IO.Path.DirectorySeparatorChar == '\\' ? root : root.Replace('\\', '/');
+            get { return base.Root.Replace('/', '\\'); }
         }
 
         /// <summary>
@@ -67,9 +62,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         public string GetRelativePath(string path)
         {
             string relativePath = string.Empty;
-            if (!path.Equals(InventoryRoot, StringComparison.OrdinalIgnoreCase))
+            if (!path.Equals(Root, StringComparison.OrdinalIgnoreCase))
             {
-                string foldersLayer = InventoryRoot.TrimEnd('\\') + '\\';
+                string foldersLayer = Root.TrimEnd('\\') + '\\';
                 // The path is taken to start with Root; for Root "\a" and path "\a\b\c", the
                 // result is "\b\c".
                 relativePath = path.Substring(foldersLayer.Length).TrimStart('\\');
@@ -84,7 +79,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
         /// </summary>
         protected string GetRootIventoryItemPath()
         {
-            string rootSubPath = InventoryRoot.TrimStart('\\');
+            string rootSubPath = Root.TrimStart('\\');
             string[] subPaths = rootSubPath.Split('\\');
             string resultPath = '\\'.ToString();
             if (subPaths.Length > 0)
