@@ -353,6 +353,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Service
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop CopyVApp(VAppInterop vAppToCopy, string name, VIContainerInterop location, VMHostInterop destinationHost, DatastoreInterop datastore, bool runAsynch);
       VAppInterop SetVApp(VAppInterop target, string name, int? numCpuShares, long? cpuReservationMhz, bool? cpuExpandableReservation, long? cpuLimitMhz, SharesLevel? cpuSharesLevel, int? numMemShares, long? memReservationMB, bool? memExpandableReservation, long? memLimitMB, SharesLevel? memSharesLevel);
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop RemoveVApp(VAppInterop vApp, bool deleteFromDisk, bool shouldRunAsync);
+      EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop StartVApp(VAppInterop vApp, bool runAsync);
       EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop StopVApp(VAppInterop vApp, bool force, bool runAsynch);
    }
 

@@ -392,14 +392,14 @@ namespace EvteTo.Vim.Server
 
       internal void VirtualApp_PowerOnVApp(VirtualApp app)
       {
-         if (Equals(Val(app.Summary, "vAppState"), "started")) throw Faults.Raise(new InvalidState(), "The vApp is already started.");
+         if (Convert.ToString(Val(app.Summary, "vAppState")) == "started") throw Faults.Raise(new InvalidState(), "The vApp is already started.");
          foreach (var vm in VAppVms(app).Where(v => v.Runtime.PowerState != VirtualMachinePowerState.poweredOn)) VirtualMachine_PowerOnVM(vm, null);
          Set(app.Summary, "vAppState", "started");
       }
 
       internal void VirtualApp_PowerOffVApp(VirtualApp app, bool force)
       {
-         if (!Equals(Val(app.Summary, "vAppState"), "started")) throw Faults.Raise(new InvalidState(), "The vApp is not started.");
+         if (Convert.ToString(Val(app.Summary, "vAppState")) != "started") throw Faults.Raise(new InvalidState(), "The vApp is not started.");
          foreach (var vm in VAppVms(app).Where(v => v.Runtime.PowerState != VirtualMachinePowerState.poweredOff)) VirtualMachine_PowerOffVM(vm);
          Set(app.Summary, "vAppState", "stopped");
       }

@@ -34,7 +34,11 @@ namespace EvteTo.Vim.Server
       private static readonly XNamespace Ovf = "http://schemas.dmtf.org/ovf/envelope/1";
       private static readonly XNamespace Rasd = "http://schemas.dmtf.org/wbem/wscim/1/cim-schema/2/CIM_ResourceAllocationSettingData";
 
-      private XElement VirtualSystem(VirtualMachine vm)
+      // A disk of an exported VM is the lease device "/<vm>/<disk key>"; the descriptor refers to the file the client
+      // wrote for that device. An imported VM's n-th disk with a file is the lease device of import key "/<vm index>/<n>".
+      private static string DiskDevice(VirtualMachine vm, VirtualDevice disk) { return "/" + vm.MoRef.Value + "/" + disk.Key; }
+
+      private XElement VirtualSystem(VirtualMachine vm, Dictionary<string, OvfFile> files, XElement references, XElement disks)
       {
          var devices = (Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0];
          var items = new List<XElement>
@@ -44,7 +48,16 @@ namespace EvteTo.Vim.Server
          };
          foreach (var disk in devices.OfType<VirtualDisk>())
          {
-            items.Add(new XElement(Ovf + "Item", new XElement(Rasd + "ElementName", Val(disk, "deviceInfo.label") ?? "Hard disk"), new XElement(Rasd + "ResourceType", 17), new XElement(Rasd + "VirtualQuantity", Convert.ToInt64(Val(disk, "capacityInKB") ?? 0L))));
+            var item = new XElement(Ovf + "Item", new XElement(Rasd + "ElementName", Val(disk, "deviceInfo.label") ?? "Hard disk"), new XElement(Rasd + "ResourceType", 17), new XElement(Rasd + "VirtualQuantity", Convert.ToInt64(Val(disk, "capacityInKB") ?? 0L)));
+            OvfFile file;
+            if (files.TryGetValue(DiskDevice(vm, disk), out file))
+            {
+               var id = "file" + (references.Elements().Count() + 1);
+               references.Add(new XElement(Ovf + "File", new XAttribute(Ovf + "id", id), new XAttribute(Ovf + "href", file.Path), new XAttribute(Ovf + "size", file.Size)));
+               disks.Add(new XElement(Ovf + "Disk", new XAttribute(Ovf + "diskId", "vmdisk" + (disks.Elements().Count() + 1)), new XAttribute(Ovf + "fileRef", id), new XAttribute(Ovf + "capacity", Convert.ToInt64(Val(disk, "capacityInKB") ?? 0L) * 1024)));
+               item.Add(new XElement(Rasd + "HostResource", "ovf:/disk/vmdisk" + disks.Elements().Count()));
+            }
+            items.Add(item);
          }
          foreach (var nic in devices.OfType<VirtualEthernetCard>())
          {
@@ -60,11 +73,13 @@ namespace EvteTo.Vim.Server
          var entity = Get(obj);
          var vms = entity is VirtualMachine ? new[] { (VirtualMachine)entity } : entity is VirtualApp ? VAppVms((VirtualApp)entity).ToArray() : new VirtualMachine[0];
          if (vms.Length == 0) throw Faults.Raise(new NotSupported(), "Only virtual machines and vApps can be exported.");
+         var files = ((cdp == null ? null : cdp.OvfFiles) ?? new OvfFile[0]).Where(f => f.DeviceId != null).GroupBy(f => f.DeviceId).ToDictionary(g => g.Key, g => g.First());
+         XElement references = new XElement(Ovf + "References"), disks = new XElement(Ovf + "DiskSection");
          object content = entity is VirtualApp
-            ? new XElement(Ovf + "VirtualSystemCollection", new XAttribute(Ovf + "id", ((VirtualApp)entity).Name), vms.Select(VirtualSystem))
-            : VirtualSystem(vms[0]);
+            ? new XElement(Ovf + "VirtualSystemCollection", new XAttribute(Ovf + "id", ((VirtualApp)entity).Name), vms.Select(v => VirtualSystem(v, files, references, disks)).ToList())
+            : VirtualSystem(vms[0], files, references, disks);
          var networks = vms.SelectMany(v => ((Val(v.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0]).OfType<VirtualEthernetCard>().Select(n => Val(n, "backing.deviceName") as string)).Where(n => n != null).Distinct();
-         var doc = new XElement(Ovf + "Envelope", new XAttribute(XNamespace.Xmlns + "ovf", Ovf), new XAttribute(XNamespace.Xmlns + "rasd", Rasd),
+         var doc = new XElement(Ovf + "Envelope", new XAttribute(XNamespace.Xmlns + "ovf", Ovf), new XAttribute(XNamespace.Xmlns + "rasd", Rasd), references, disks,
             new XElement(Ovf + "NetworkSection", networks.Select(n => new XElement(Ovf + "Network", new XAttribute(Ovf + "name", n)))), content);
          return Make<OvfCreateDescriptorResult>("ovfDescriptor", doc.ToString(), "includeImageFiles", false);
       }
@@ -92,7 +107,7 @@ namespace EvteTo.Vim.Server
          return new OvfValidateHostResult();
       }
 
-      private VirtualMachineConfigSpec ImportConfig(XElement system, string dsName)
+      private VirtualMachineConfigSpec ImportConfig(XElement doc, XElement system, string dsName, int vmIndex, List<OvfFileItem> fileItems)
       {
          var items = system.Descendants(Ovf + "Item").ToList();
          Func<int, IEnumerable<XElement>> of = t => items.Where(i => (int?)i.Element(Rasd + "ResourceType") == t);
@@ -101,6 +116,13 @@ namespace EvteTo.Vim.Server
          int unit = 0, key = -101;
          foreach (var d in of(17))
          {
+            var diskId = ((string)d.Element(Rasd + "HostResource") ?? "").Replace("ovf:/disk/", "");
+            var disk = doc.Descendants(Ovf + "Disk").FirstOrDefault(x => (string)x.Attribute(Ovf + "diskId") == diskId);
+            var file = disk == null ? null : doc.Descendants(Ovf + "File").FirstOrDefault(x => (string)x.Attribute(Ovf + "id") == (string)disk.Attribute(Ovf + "fileRef"));
+            if (file != null)
+            {
+               fileItems.Add(Make<OvfFileItem>("deviceId", "/" + vmIndex + "/" + unit, "path", (string)file.Attribute(Ovf + "href"), "size", (long?)file.Attribute(Ovf + "size") ?? -1L, "create", true));
+            }
             changes.Add(Make<VirtualDeviceConfigSpec>("operation", VirtualDeviceConfigSpecOperation.add, "fileOperation", VirtualDeviceConfigSpecFileOperation.create,
                "device", Make<VirtualDisk>("key", key--, "controllerKey", -100, "unitNumber", unit++, "capacityInKB", (long?)d.Element(Rasd + "VirtualQuantity") ?? 0L, "backing", Make<VirtualDiskFlatVer2BackingInfo>("fileName", "[" + dsName + "]", "diskMode", "persistent"))));
          }
@@ -123,30 +145,44 @@ namespace EvteTo.Vim.Server
          var entityName = Val(cisp, "entityName") as string;
          var collection = doc.Element(Ovf + "VirtualSystemCollection");
          ImportSpec spec;
+         var fileItems = new List<OvfFileItem>();
          if (collection != null)
          {
             var app = Make<VirtualAppImportSpec>("name", entityName ?? (string)collection.Attribute(Ovf + "id"), "resourcePoolSpec", DefaultResourceConfig(),
-               "child", collection.Elements(Ovf + "VirtualSystem").Select(s => (ImportSpec)Make<VirtualMachineImportSpec>("configSpec", ImportConfig(s, dsName))).ToArray());
+               "child", collection.Elements(Ovf + "VirtualSystem").Select((s, i) => (ImportSpec)Make<VirtualMachineImportSpec>("configSpec", ImportConfig(doc, s, dsName, i, fileItems))).ToArray());
             spec = app;
          }
          else
          {
             var system = doc.Element(Ovf + "VirtualSystem");
             if (system == null) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "ovfDescriptor"), "The OVF descriptor has no virtual system.");
-            var config = ImportConfig(system, dsName);
+            var config = ImportConfig(doc, system, dsName, 0, fileItems);
             if (entityName != null) config.Name = entityName;
             spec = Make<VirtualMachineImportSpec>("configSpec", config);
          }
-         return Make<OvfCreateImportSpecResult>("importSpec", spec, "fileItem", new OvfFileItem[0]);
+         return Make<OvfCreateImportSpecResult>("importSpec", spec, "fileItem", fileItems.ToArray());
       }
 
       // ---- NFC leases: the entities are made (or read) at once; the lease is ready ----
 
-      private HttpNfcLease NewLease(ManagedObjectReference entity)
+      private HttpNfcLease NewLease(ManagedObjectReference entity, bool import)
       {
          var lease = Add(new HttpNfcLease { State = HttpNfcLeaseState.ready, InitializeProgress = 100 }, "session[" + _callerKey + "]");
-         lease.Info = Make<HttpNfcLeaseInfo>("lease", lease.MoRef, "entity", entity, "deviceUrl", new HttpNfcLeaseDeviceUrl[0], "leaseTimeout", 300);
+         // Each disk is read (export) or written (import) as its datastore file, over the endpoint's "/folder/" URLs.
+         var e = Get(entity);
+         var vms = e is VirtualApp ? VAppVms((VirtualApp)e).ToList() : new List<VirtualMachine> { (VirtualMachine)e };
+         var urls = vms.SelectMany((vm, i) => ((Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0]).OfType<VirtualDisk>().Select((disk, n) =>
+            Make<HttpNfcLeaseDeviceUrl>("key", DiskDevice(vm, disk), "importKey", import ? "/" + i + "/" + n : null, "disk", true, "url", FileUrl(vm, (string)Val(disk, "backing.fileName"))))).ToArray();
+         lease.Info = Make<HttpNfcLeaseInfo>("lease", lease.MoRef, "entity", entity, "deviceUrl", urls, "leaseTimeout", 300);
          return lease;
+      }
+
+      private string FileUrl(VirtualMachine vm, string dsPath)
+      {
+         string dsName, path;
+         SplitDsPath(dsPath, out dsName, out path);
+         var dc = DatacenterOf(vm);
+         return _endpoint.Url.Substring(0, _endpoint.Url.Length - "sdk".Length) + "folder/" + Uri.EscapeDataString(path).Replace("%2F", "/") + "?dcPath=" + Uri.EscapeDataString(dc == null ? "" : dc.Name) + "&dsName=" + Uri.EscapeDataString(dsName);
       }
 
       private ManagedObjectReference Import(ImportSpec spec, ResourcePool pool, ManagedObjectReference folder, ManagedObjectReference host)
@@ -169,19 +205,19 @@ namespace EvteTo.Vim.Server
 
       internal ManagedObjectReference ResourcePool_ImportVApp(ResourcePool pool, ImportSpec spec, ManagedObjectReference folder, ManagedObjectReference host)
       {
-         return NewLease(Import(spec, pool, folder, host)).MoRef;
+         return NewLease(Import(spec, pool, folder, host), true).MoRef;
       }
 
       internal ManagedObjectReference VirtualMachine_ExportVm(VirtualMachine vm)
       {
          if (vm.Runtime.PowerState != VirtualMachinePowerState.poweredOff) throw PowerFault(vm, VirtualMachinePowerState.poweredOff);
-         return NewLease(vm.MoRef).MoRef;
+         return NewLease(vm.MoRef, false).MoRef;
       }
 
       internal ManagedObjectReference VirtualApp_ExportVApp(VirtualApp app)
       {
          if (VAppVms(app).Any(v => v.Runtime.PowerState != VirtualMachinePowerState.poweredOff)) throw Faults.Raise(new InvalidState(), "The vApp has powered on virtual machines.");
-         return NewLease(app.MoRef).MoRef;
+         return NewLease(app.MoRef, false).MoRef;
       }
 
       private static void LeaseOpen(HttpNfcLease lease)

@@ -119,7 +119,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 
       /// <summary>
       /// The work of cmdlets without their own: Remove-* removes the objects, Move-* moves them to
-      /// the Destination parameter, Wait-Tools waits for the tools of the VMs.
+      /// the Destination parameter, Start-VApp starts the vApps, Wait-Tools waits for the tools of the VMs.
       /// </summary>
       protected virtual List<TaskInterop> DoWork(List<VIObjectCoreInterop> moList)
       {
@@ -167,6 +167,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             case VerbsCommon.Move:
                VIContainerInterop destination = Sdk.Util10.MoHelper.ConvertToVersion<VIContainerInterop>(GetParameter("Destination"));
                return client.InventoryService.MoveInventory((InventoryItemInterop)mo, destination, ShouldRunAsync);
+            case VerbsLifecycle.Start:
+               return client.VappService.StartVApp((Interop.V1.Inventory.VAppInterop)mo, ShouldRunAsync);
             case VerbsLifecycle.Wait:
                int timeout = GetParameter("TimeoutSeconds") is int ? (int)GetParameter("TimeoutSeconds") : -1;
                string hostUser = GetParameter("HostUser") as string;

@@ -1426,6 +1426,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
             throw _client.ErrorService.ConvertRawServerException("Client20_VAppServiceImpl_SetVApp_UpdateConfigurationFailed", soapException);
          }
+         // The vApp is read afresh, with its new name and settings.
+         _client.MoCacheService.InvalidateCacheByType(typeof(VAppInterop));
          return new VAppImpl(target.Uid);
       }
 

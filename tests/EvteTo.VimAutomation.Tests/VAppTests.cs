@@ -1,0 +1,71 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 39-40: vApps with OVF export and import, and OS customization specs with their NIC mappings.</summary>
+    public class VAppTests
+    {
+        [Fact]
+        public void VAppsAreManagedAndExportedVAppsImportBack()
+        {
+            using var host = new ModuleHost();
+            var dir = Path.Combine(Path.GetTempPath(), "vapp-tests-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                host.Run("Connect-VIServer vc-vapp-1 -User u -Password p | Out-Null; $dc = New-Datacenter DC -Location (Get-Folder -NoRecursion); " +
+                         "$h = Add-VMHost esx-vapp-a -Location $dc -User root -Password x -Force; New-VApp -Name A1 -Location $h | Out-Null; New-VApp -Name A2 -Location $h | Out-Null; " +
+                         "New-VM -Name v1 -VMHost $h -ResourcePool A1 -DiskMB 10 | Out-Null; New-VM -Name v2 -VMHost $h -ResourcePool A1 -DiskMB 20 | Out-Null");
+
+                Assert.Equal("A3", host.Run("Set-VApp -VApp A2 -Name A3 | ForEach-Object Name").Single().ToString());
+                host.Run("Move-VApp A3 -Destination A1 | Out-Null");
+                Assert.Equal("Started", host.Run("Start-VApp A1 | ForEach-Object { $_.Status.ToString() }").Single().ToString());
+                Assert.Equal("PoweredOn", host.Run("(Get-VM v1).PowerState.ToString()").Single().ToString());
+                host.Run("Start-VApp A1", out var started);
+                Assert.Contains("already started", started.Single().ToString());
+                host.Run("Stop-VApp A1 -Confirm:$false | Out-Null");
+
+                var files = host.Run($"Export-VApp -VApp A1 -Destination '{dir}' | ForEach-Object Name").Select(o => o.ToString()).ToArray();
+                Assert.Contains("A1.ovf", files);
+                host.Run("Remove-VApp A1 -DeletePermanently -Confirm:$false");
+                Assert.Empty(host.Run("Get-VApp"));
+
+                host.Run($"Import-VApp -Source '{Path.Combine(dir, "A1", "A1.ovf")}' -VMHost esx-vapp-a -Name B1 | Out-Null");
+                Assert.Equal(new[] { "v1 10240", "v2 20480" }, host.Run("Get-VM -Location B1 | Sort-Object Name | ForEach-Object { \"$($_.Name) $($_.HardDisks[0].CapacityKB)\" }").Select(o => o.ToString()).ToArray());
+                host.Run("Get-VApp nosuch", out var notFound);
+                Assert.Contains("VApp with Name 'nosuch' was not found", notFound.Single().ToString());
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void CustomizationSpecsAndTheirNicMappings()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-vapp-2 -User u -Password p | Out-Null");
+            // The code creates and changes specs only in a 32-bit process; on this 64-bit host they are made through the API view.
+            host.Run("New-OSCustomizationSpec -Name S0 -OSType Linux -Domain example.com", out var bits);
+            Assert.Contains("32-bit", bits.Single().ToString());
+            host.Run("$m = Get-View -Id 'CustomizationSpecManager-CustomizationSpecManager'; foreach ($n in 'L1', 'L2') { " +
+                     "$item = New-Object EvteTo.Vim.CustomizationSpecItem; $item.Info = New-Object EvteTo.Vim.CustomizationSpecInfo -Property @{ Name = $n; Type = 'Linux' }; " +
+                     "$ip = New-Object EvteTo.Vim.CustomizationIPSettings -Property @{ Ip = (New-Object EvteTo.Vim.CustomizationDhcpIpGenerator) }; " +
+                     "$item.Spec = New-Object EvteTo.Vim.CustomizationSpec -Property @{ Identity = (New-Object EvteTo.Vim.CustomizationLinuxPrep -Property @{ Domain = 'example.com'; HostName = (New-Object EvteTo.Vim.CustomizationVirtualMachineName) }); " +
+                     "GlobalIPSettings = (New-Object EvteTo.Vim.CustomizationGlobalIPSettings); NicSettingMap = @(New-Object EvteTo.Vim.CustomizationAdapterMapping -Property @{ Adapter = $ip }) }; $m.CreateCustomizationSpec($item) }");
+
+            Assert.Equal(new[] { "L1", "L2" }, host.Run("Get-OSCustomizationSpec | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("New-OSCustomizationNicMapping -Spec L1 -IpMode UseStaticIP -IpAddress 10.0.0.5 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1 | Out-Null");
+            host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 1 | Set-OSCustomizationNicMapping -IpMode UseStaticIP -IpAddress 10.0.0.4 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1 | Out-Null");
+            host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 2 | Remove-OSCustomizationNicMapping -Confirm:$false");
+            Assert.Equal("1 UseStaticIP 10.0.0.4", host.Run("Get-OSCustomizationNicMapping -Spec L1 | ForEach-Object { \"$($_.Position) $($_.IPMode) $($_.IPAddress)\" }").Single().ToString());
+            host.Run("Remove-OSCustomizationSpec L2 -Confirm:$false");
+            Assert.Equal("L1", host.Run("Get-OSCustomizationSpec | ForEach-Object Name").Single().ToString());
+            host.Run("Get-OSCustomizationSpec nosuch", out var notFound);
+            Assert.Contains("'nosuch' was not found", notFound.Single().ToString());
+        }
+    }
+}
