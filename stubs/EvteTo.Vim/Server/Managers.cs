@@ -62,7 +62,7 @@ namespace EvteTo.Vim.Server
          };
          var counters = new List<PerfCounterInfo>();
          int id = 1;
-         foreach (var c in new[] { "cpu.usage.average:percent", "cpu.usagemhz.average:megaHertz", "mem.usage.average:percent", "mem.consumed.average:kiloBytes", "disk.usage.average:kiloBytesPerSecond", "net.usage.average:kiloBytesPerSecond" })
+         foreach (var c in new[] { "cpu.usage.average:percent", "cpu.usagemhz.average:megaHertz", "mem.usage.average:percent", "mem.consumed.average:kiloBytes", "disk.usage.average:kiloBytesPerSecond", "net.usage.average:kiloBytesPerSecond", "sys.uptime.latest:second", "mem.active.average:kiloBytes", "mem.granted.average:kiloBytes", "mem.vmmemctl.average:kiloBytes", "net.transmitted.average:kiloBytesPerSecond", "net.received.average:kiloBytesPerSecond", "disk.read.average:kiloBytesPerSecond", "disk.write.average:kiloBytesPerSecond" })
          {
             var p = c.Split(':', '.');
             counters.Add(Make<PerfCounterInfo>("key", id++, "groupInfo", Make<ElementDescription>("key", p[0], "label", p[0], "summary", p[0]), "nameInfo", Make<ElementDescription>("key", p[1], "label", p[1], "summary", p[1]),
@@ -82,6 +82,7 @@ namespace EvteTo.Vim.Server
 
          var cfm = Mgr<CustomFieldsManager>();
          cfm.Field = new CustomFieldDef[0];
+         Mgr<HostProfileManager>().Profile = Mgr<HostProfileManager>().Profile ?? new ManagedObjectReference[0];
          var csm = Mgr<CustomizationSpecManager>();
          csm.Info = new CustomizationSpecInfo[0];
          var key = new byte[128];
@@ -261,13 +262,16 @@ namespace EvteTo.Vim.Server
 
       // ---- events ----
 
-      internal void AddEvent(string message, ManagedObjectReference entity)
+      internal void AddEvent(string message, ManagedObjectReference entity, string category = "info")
       {
          var e = Make<Event>("key", _events.Count + 1, "chainId", _events.Count + 1, "createdTime", DateTime.UtcNow, "userName", _caller == null ? null : _caller.UserName, "fullFormattedMessage", message);
          _events.Add(e);
          _eventEntity[e] = entity;
          _eventText[e] = (_caller == null ? "" : _caller.UserName + ": ") + message;
+         _eventCategory[e] = category;
       }
+
+      private readonly Dictionary<Event, string> _eventCategory = new Dictionary<Event, string>();
 
       private readonly Dictionary<Event, ManagedObjectReference> _eventEntity = new Dictionary<Event, ManagedObjectReference>();
       private readonly Dictionary<Event, string> _eventText = new Dictionary<Event, string>();
@@ -299,6 +303,8 @@ namespace EvteTo.Vim.Server
          if (end != null) events = events.Where(e => e.CreatedTime <= end);
          var users = filter == null ? null : Val(filter, "userName.userList") as string[];
          if (users != null && users.Length > 0) events = events.Where(e => users.Contains(Val(e, "userName") as string));
+         var categories = filter == null ? null : filter.Category;
+         if (categories != null && categories.Length > 0) events = events.Where(e => categories.Contains(_eventCategory[e]));
          return events.ToList();
       }
 
@@ -390,13 +396,6 @@ namespace EvteTo.Vim.Server
          return Make<PerfProviderSummary>("entity", entity, "currentSupported", live, "summarySupported", true, "refreshRate", live ? 20 : -1);
       }
 
-      /// <summary>No samples have been collected by this stand-in, so every query has no values.</summary>
-      internal PerfEntityMetricBase[] PerformanceManager_QueryPerf(PerformanceManager pm, PerfQuerySpec[] querySpec)
-      {
-         foreach (var q in querySpec ?? new PerfQuerySpec[0]) Get((ManagedObjectReference)Val(q, "entity"));
-         return new PerfEntityMetricBase[0];
-      }
-
       // ---- customization specs ----
 
       private CustomizationSpecItem Spec(string name)
@@ -478,6 +477,7 @@ namespace EvteTo.Vim.Server
 
       internal UserSearchResult[] UserDirectory_RetrieveUserGroups(UserDirectory ud, string domain, string searchStr, string belongsToGroup, string belongsToUser, bool exactMatch, bool findUsers, bool findGroups)
       {
+         if (HostAgent) return HostAccountsFound(searchStr, belongsToGroup, belongsToUser, exactMatch, findUsers, findGroups);
          var result = new List<UserSearchResult>();
          if (findUsers)
          {
@@ -588,15 +588,13 @@ namespace EvteTo.Vim.Server
 
       // ---- host profiles and compliance ----
 
-      private readonly Dictionary<ManagedObjectReference, string> _profileXml = new Dictionary<ManagedObjectReference, string>();
-
       internal ManagedObjectReference HostProfileManager_CreateProfile(HostProfileManager hpm, ProfileCreateSpec createSpec)
       {
          var name = (string)Val(createSpec, "name");
          if (All<HostProfile>().Any(p => p.Name == name)) throw Faults.Raise(Make<DuplicateName>("name", name), "The profile " + name + " already exists.");
          var profile = Add(new HostProfile { Name = name, Entity = new ManagedObjectReference[0], Config = Make<ProfileConfigInfo>("name", name, "annotation", Val(createSpec, "annotation"), "enabled", true) }, "hostprofile");
          profile.ReferenceHost = Val(createSpec, "host") as ManagedObjectReference;
-         _profileXml[profile.MoRef] = Val(createSpec, "profileConfigString") as string;
+         KeepProfileSettings(profile, profile.ReferenceHost, Val(createSpec, "profileConfigString") as string);
          hpm.Profile = With(hpm.Profile, profile.MoRef);
          return profile.MoRef;
       }
@@ -630,39 +628,6 @@ namespace EvteTo.Vim.Server
          var hpm = Mgr<HostProfileManager>();
          hpm.Profile = Without(hpm.Profile, profile.MoRef);
          Remove(profile.MoRef);
-      }
-
-      internal string HostProfile_ExportProfile(HostProfile profile)
-      {
-         string xml;
-         _profileXml.TryGetValue(profile.MoRef, out xml);
-         return xml ?? "<hostProfile><name>" + System.Security.SecurityElement.Escape(profile.Name) + "</name><annotation>" + System.Security.SecurityElement.Escape(Val(profile.Config, "annotation") as string ?? "") + "</annotation><referenceHost>" + profile.ReferenceHost + "</referenceHost></hostProfile>";
-      }
-
-      internal ProfileExecuteResult HostProfile_ExecuteHostProfile(HostProfile profile, ManagedObjectReference host, ProfileDeferredPolicyOptionParameter[] deferredParam)
-      {
-         Get<HostSystem>(host);
-         return Make<ProfileExecuteResult>("status", "success", "configSpec", new HostConfigSpec());
-      }
-
-      internal void HostProfileManager_ApplyHostConfig(HostProfileManager hpm, ManagedObjectReference host, HostConfigSpec configSpec, ProfileDeferredPolicyOptionParameter[] userInput)
-      {
-         var h = Get<HostSystem>(host);
-         if (h.Runtime.InMaintenanceMode != true) throw Faults.Raise(new InvalidState(), "The host must be in maintenance mode.");
-      }
-
-      /// <summary>An entity complies when the profile associated with it has it as reference or has no reference host.</summary>
-      internal ComplianceResult[] ProfileComplianceManager_CheckCompliance(ProfileComplianceManager pcm, ManagedObjectReference[] profile, ManagedObjectReference[] entity)
-      {
-         var result = new List<ComplianceResult>();
-         foreach (var p in (profile ?? All<HostProfile>().Select(x => x.MoRef).ToArray()).Select(r => Get<HostProfile>(r)))
-         {
-            foreach (var e in entity ?? p.Entity ?? new ManagedObjectReference[0])
-            {
-               result.Add(Make<ComplianceResult>("profile", p.MoRef, "entity", e, "complianceStatus", "compliant", "checkTime", DateTime.UtcNow, "failure", new ComplianceFailure[0]));
-            }
-         }
-         return result.ToArray();
       }
 
       internal ComplianceResult[] ProfileComplianceManager_QueryComplianceStatus(ProfileComplianceManager pcm, ManagedObjectReference[] profile, ManagedObjectReference[] entity)

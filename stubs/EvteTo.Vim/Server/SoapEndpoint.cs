@@ -1,4 +1,4 @@
-// Stand-in for the Vim server: its loopback SOAP endpoint for the internal API (licence data, esxtop, linked servers), answering from the same state through the System.Web.Services replacement; written from the callers in this project.
+// Stand-in for the Vim server: its loopback SOAP endpoint for the internal API (licence data, esxtop, linked servers), answering from the same state through the System.Web.Services replacement, datastore files over HTTP (DatastoreHttp) and guest file transfers (GET/PUT /guestFile, VmGuest); written from the callers in this project.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -97,6 +97,24 @@ namespace EvteTo.Vim.Server
          var response = context.Response;
          try
          {
+            if (Uri.UnescapeDataString(context.Request.Url.AbsolutePath).StartsWith("/folder/", StringComparison.Ordinal))
+            {
+               _server.AnswerFile(context);
+               return;
+            }
+            if (context.Request.Url.AbsolutePath == "/guestFile")
+            {
+               _server.GuestFileTransfer(context);
+               return;
+            }
+            // Log bundles the server wrote are downloaded from "/downloads/<file>".
+            var bundle = context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath.StartsWith("/downloads/") ? _server.BundleFile(Uri.UnescapeDataString(context.Request.Url.AbsolutePath.Substring(11))) : null;
+            if (bundle != null)
+            {
+               response.ContentType = "application/octet-stream";
+               using (var file = File.OpenRead(bundle)) { response.ContentLength64 = file.Length; file.CopyTo(response.OutputStream); }
+               return;
+            }
             if (context.Request.HttpMethod != "POST")
             {
                response.StatusCode = 405;

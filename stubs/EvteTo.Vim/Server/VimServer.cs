@@ -5,7 +5,11 @@
 //   with only the root folder and the managers (with the system roles, four alarm definitions and four statistics intervals).
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
 //   holding one standalone host of that name.
+//   A name that starts with "vc20" is a server of API version 2.0 (where creating and removing statistics intervals is offered).
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
+//   A host leaves a cluster (into another cluster or a folder) only in maintenance mode. It enters maintenance or standby
+//   only without powered-on VMs, but in a fully automated DRS cluster they move to another usable host of the cluster.
+//   esxcli system.syslog.config keeps the remote log host in the host's advanced option Syslog.global.logHost.
 // - Login: the user name must not be empty. A user the server does not know yet becomes known with the password it logs
 //   in with (or the one given when a host account of that name is created); a known user must give that same password.
 //   Anything else is an InvalidLogin fault. Each login makes a new session; its key comes back as the session cookie.
@@ -13,10 +17,43 @@
 //   (NotAuthenticated fault otherwise). Logout ends the caller's session.
 // - A VM's guest gets the tools when the tools installer is mounted; they run while that VM is powered on (guest power
 //   operations and guest operations need them).
+// - A cluster with HA on has its first five connected hosts primary, the others secondary; its HA slots come from the
+//   reservations of its powered-on VMs and the size of its hosts.
+// - DRS runs when a cluster is reconfigured, when its recommendations are refreshed and after one is applied: with DRS on,
+//   enabled VM-VM rules broken by powered-on VMs give migration recommendations (Drs.cs); applying one moves the VM;
+//   fully automated DRS moves the VMs itself.
+// - A host's firmware configuration bundles are files under <temp>/vim-server-stand-in/<server>/firmware/<host id>/ (downloads:
+//   backups, upload: what a restore sends), served on a loopback endpoint (HostAdmin: HTTP and HTTPS on one port, uploads need
+//   basic credentials with a user name); a restore needs maintenance mode and applies the uploaded bundle.
+// - On a host reached directly the user directory is the host's: the users who log in (with the description and shell access
+//   of their host account) and its groups; removing a host account forgets that user's password.
+// - Patches install only in maintenance mode: a web location is fetched into <temp>/vim-server-stand-in/<server>/patches/<host
+//   id>/, a host location (/vmfs/volumes/<datastore>/<path>) must be a file of that datastore; each becomes the bulletin
+//   named after its file.
+// - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
+//   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
+// - A host's network and storage derive their parts from its state (HostNetwork.cs, HostStorage.cs): a port group's teaming
+//   policy is its switch's where it sets none; the route table holds the default gateway, the networks of static VMkernel
+//   addresses and the static routes; the SCSI topologies follow the LUN paths. A host has a spare disk to format as VMFS.
+// - A VM powered on from a .vmx path other than the one it was last powered on from (its files were moved, e.g. by a
+//   relocation to another datastore) has a pending question "moved or copied?" (Cancel / I moved it / I copied it) until
+//   answered: copied gives it a new uuid, Cancel powers it off.
+// - The guest of a VM is the folder <temp>/vixcom-guests/<its .vmx path, other chars than letters, digits, '-', '.', '_'
+//   made '_'> (the one the VixCOM stand-in uses), emptied when a VM is created. Guest operations map guest paths into it;
+//   programs run to their end on this machine through /bin/sh in that folder; file transfers go through one-time URLs of
+//   the loopback endpoint. While the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk;
+//   a Linux guest then also shows its cards in its folder as sys/class/net/eth<n>/address (the guest scripts read them),
+//   and its tools report the static address of etc/sysconfig/network-scripts/ifcfg-eth<n> as that card's IP address.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
+// - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
+//   objects' state at that time (Perf.cs); events are those its state changes raised.
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
-//   service URL becomes "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one), and
+//   calls go to "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one; its
+//   ServiceUrl stays the URL it was given), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
+// - Datastore files: the server knows each file by path and size; the bytes of those written over HTTP (PUT on the endpoint's
+//   "/folder/<path>?dcPath=..&dsName=..", GET reads them back) are kept in a folder under the temp dir, one per server, and follow
+//   the file manager's copy, move and delete. A file known only by its size (VM files) reads as empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,9 +105,11 @@ namespace EvteTo.Vim.Server
          gom.ProcessManager = AddFixed(new GuestProcessManager(), "guestOperationsProcessManager").MoRef;
          _content.GuestOperationsManager = gom.MoRef;
          si.Content = _content;
+         if (Name.StartsWith("vc20", StringComparison.OrdinalIgnoreCase)) _content.About.ApiVersion = "2.0";
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);
+         if (HostAgent) _content.AccountManager = new ManagedObjectReference("HostLocalAccountManager", "accountManager-" + All<HostSystem>().Single().MoRef.Value);
       }
 
       private bool HostAgent { get { return Name.StartsWith("esx", StringComparison.OrdinalIgnoreCase); } }
@@ -239,7 +278,10 @@ namespace EvteTo.Vim.Server
                task.Info.State = TaskInfoState.error;
                task.Info.Error = new LocalizedMethodFault { Fault = new SystemError { Reason = e.Message }, LocalizedMessage = e.Message };
             }
-            AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef);
+            AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef, task.Info.State == TaskInfoState.success ? "info" : "error");
+            // A task that makes an entity raises an event on it as well.
+            var made = task.Info.Result as ManagedObjectReference;
+            if (made != null && !made.Equals(obj.MoRef) && Exists(made) && Get(made) is ManagedEntity) AddEvent(made.Type + " " + ((ManagedEntity)Get(made)).Name + " created by task " + method, made);
             PropertyPath.SetValue(task.Info, "progress", 100);
             PropertyPath.SetValue(task.Info, "completeTime", DateTime.UtcNow);
             Monitor.PulseAll(_lock);
@@ -362,6 +404,7 @@ namespace EvteTo.Vim.Server
          }
          var si = obj as ServiceInstance;
          if (si != null) si.ServerClock = DateTime.UtcNow;
+         if (obj is VirtualMachine) GuestAddresses((VirtualMachine)obj);
          var browser = obj as HostDatastoreBrowser;
          var owner = browser == null ? null : All<ComputeResource>().FirstOrDefault(c => c.EnvironmentBrowser != null && browser.MoRef.Equals(((EnvironmentBrowser)Get(c.EnvironmentBrowser)).DatastoreBrowser));
          if (owner != null) browser.Datastore = owner.Datastore;

@@ -60,6 +60,14 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
+      /// The default connections (for the parameter binder).
+      /// </summary>
+      internal List<VIConnection> DefaultConnections
+      {
+         get { return TryGetDefaultConnectionList(); }
+      }
+
+      /// <summary>
       /// The clients of the default connections.
       /// </summary>
       protected VIAutomation[] DefaultClientList
@@ -198,6 +206,15 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
+      /// Objects of a type extended with New-VIProperty go out with their extension properties.
+      /// </summary>
+      protected override object PrepareOutput(object output)
+      {
+         object value = output is PSObject ? ((PSObject)output).BaseObject : output;
+         return value != null && CustomizationMetadataRepository.IsTypeExtended(value.GetType()) ? CustomizationMetadataRepository.WrapObject(value) : output;
+      }
+
+      /// <summary>
       /// Writes an output object of the connection; by default to the pipeline.
       /// </summary>
       protected virtual void DoWrite(object obj, string connectionId)
@@ -247,6 +264,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             }
             else
             {
+               // The results are converted as the tasks end: the objects they change are read afresh.
+               InvalidateAffectedObjects(client);
                CoreServiceFactory.CoreService.TaskService.WaitForTask(taskList,
                   (task, result, writeResultToScreen) => TaskProgress(task, result, writeResultToScreen, connectionId, client));
             }

@@ -1,0 +1,160 @@
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Jobs 26-33: virtual machines, their power, questions, guests and resources against the in-process Vim stand-in.</summary>
+    public class VmTests
+    {
+        /// <summary>A datacenter with two hosts, vm1 and vm2 on host1, vm3 on host2.</summary>
+        private static ModuleHost Inventory(string server)
+        {
+            var host = new ModuleHost();
+            host.Run("Connect-VIServer " + server + " -User u -Password p | Out-Null; $dc = New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion)");
+            host.Run("$h1 = Add-VMHost -Name host1 -Location $dc -User root -Password pw -Force; $h2 = Add-VMHost -Name host2 -Location $dc -User root -Password pw -Force");
+            host.Run("New-VM -Name vm1 -VMHost $h1 | Out-Null; New-VM -Name vm2 -VMHost $h1 | Out-Null; New-VM -Name vm3 -VMHost $h2 | Out-Null");
+            return host;
+        }
+
+        private static string[] Lines(System.Collections.ObjectModel.Collection<System.Management.Automation.PSObject> output)
+        {
+            return output.Select(o => o.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void GetVMFiltersByNameLocationDatastoreAndId()
+        {
+            using var host = Inventory("vc-vm-1");
+
+            Assert.Equal(new[] { "vm3" }, Lines(host.Run("Get-VM -Location host2 | ForEach-Object Name")));
+            Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Get-VM -Datastore (Get-VMHost host1 | Get-Datastore) | Sort-Object Name | ForEach-Object Name")));
+            Assert.Equal(new[] { "vm2" }, Lines(host.Run("Get-VM -Id (Get-VM vm2).Id | ForEach-Object Name")));
+            // Obsolete members read while Get-VM is still writing (down the pipeline) have their values.
+            Assert.Equal(new[] { "host1:1" }, Lines(host.Run("Get-VM vm1 | ForEach-Object { $_.Host.Name + ':' + $_.HardDisks.Count }")));
+            host.Run("Get-VM nosuch", out var errors);
+            Assert.Contains("VM with Name 'nosuch' was not found", errors.Single().ToString());
+        }
+
+        [Fact]
+        public void VMsAreCreatedChangedMovedAndRemovedByName()
+        {
+            using var host = Inventory("vc-vm-2");
+
+            Assert.Equal(new[] { "2:512" }, Lines(host.Run("New-VM -Name vm4 -VMHost host2 -MemoryMB 512 -NumCpu 2 | ForEach-Object { '' + $_.NumCpu + ':' + $_.MemoryMB }")));
+            host.Run("Set-VM vm1,vm2 -MemoryMB 1024 -Notes hello -Confirm:$false | Out-Null; Set-VM vm4 -Name vm5 -Confirm:$false | Out-Null");
+            // Move-VM writes the VMs as they are after the move.
+            Assert.Equal(new[] { "vm1=host2", "vm2=host2" }, Lines(host.Run("Move-VM vm1,vm2 -Destination host2 -Confirm:$false | ForEach-Object { $_.Name + '=' + $_.VMHost.Name }")));
+            host.Run("Remove-VM vm3 -Confirm:$false; Remove-VM vm5 -DeletePermanently -Confirm:$false");
+
+            Assert.Equal(new[] { "vm1=1024:hello", "vm2=1024:hello" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.MemoryMB + ':' + $_.Notes }")));
+            host.Run("Set-VM vm2 -Name vm1 -Confirm:$false", out var errors);
+            Assert.Contains("The name 'vm1' already exists", errors.Single().ToString());
+        }
+
+        [Fact]
+        public void VMsArePoweredAndTheirPendingQuestionIsAnswered()
+        {
+            using var host = Inventory("vc-vm-3");
+
+            Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Lines(host.Run("Start-VM vm1,vm2 | ForEach-Object PowerState")));
+            Assert.Equal(new[] { "Suspended" }, Lines(host.Run("Suspend-VM vm1 -Confirm:$false | ForEach-Object PowerState")));
+            Assert.Equal(new[] { "PoweredOn" }, Lines(host.Run("Restart-VM vm2 -Confirm:$false | ForEach-Object PowerState")));
+            Assert.Equal(new[] { "PowerOnVM_Task" }, Lines(host.Run("(Start-VM vm3 -RunAsync).Name")));
+            Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Lines(host.Run("Stop-VM vm1,vm2 -Confirm:$false | ForEach-Object PowerState")));
+            // Kill powers the VM off, deletes its files and takes it out of the inventory.
+            host.Run("Stop-VM vm3 -Kill -Confirm:$false");
+            Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object Name")));
+            host.Run("Stop-VM vm2 -Confirm:$false", out var errors);
+            Assert.Contains("cannot be performed in the current state (poweredOff)", errors.Single().ToString());
+
+            // Files moved to another datastore: the next power-on asks whether the VM was moved or copied.
+            host.Run("$ds = Get-VMHost host2 | Get-Datastore; Move-VM vm1,vm2 -Datastore $ds -Confirm:$false | Out-Null; $uuid = (Get-VM vm1).ExtensionData.Config.Uuid; Start-VM vm1,vm2 | Out-Null");
+            Assert.Equal(new[] { "vm1:I copied it", "vm2:I copied it" }, Lines(host.Run("Get-VMQuestion | Sort-Object VM | ForEach-Object { $_.VM.Name + ':' + $_.DefaultOption.Label }")));
+            host.Run("Get-VMQuestion -VM vm1 | Set-VMQuestion -DefaultOption -Confirm:$false; Get-VMQuestion -VM vm2 | Set-VMQuestion -Option Cancel -Confirm:$false");
+            Assert.Empty(host.Run("Get-VMQuestion"));
+            Assert.Equal(new[] { "True:PoweredOn:PoweredOff" }, Lines(host.Run("'' + ($uuid -ne (Get-VM vm1).ExtensionData.Config.Uuid) + ':' + (Get-VM vm1).PowerState + ':' + (Get-VM vm2).PowerState")));
+        }
+        [Fact]
+        public void GuestsWithRunningToolsAreReadRestartedSuspendedAndShutDown()
+        {
+            using var host = Inventory("vc-vm-4");
+            host.Run("Start-VM vm1,vm2,vm3 | Out-Null; Mount-Tools vm1,vm2");
+
+            Assert.Equal(new[] { "vm1=windowsGuest:1:1", "vm2=windowsGuest:1:1" }, Lines(host.Run("Get-VMGuest vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.GuestFamily + ':' + $_.Nics.Count + ':' + $_.Disks.Count }")));
+            host.Run("Restart-VMGuest vm1 -Confirm:$false | Out-Null; Suspend-VMGuest vm2 -Confirm:$false | Out-Null; Shutdown-VMGuest vm1 -Confirm:$false | Out-Null");
+
+            Assert.Equal(new[] { "vm1=PoweredOff", "vm2=Suspended", "vm3=PoweredOn" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.PowerState }")));
+            host.Run("Shutdown-VMGuest vm3 -Confirm:$false", out var errors);
+            Assert.Contains("tools are not running", errors.Single().ToString());
+        }
+
+        [Fact]
+        public void ToolsAreMountedWaitedForUpdatedAndDismounted()
+        {
+            using var host = Inventory("vc-vm-5");
+            host.Run("Start-VM vm1,vm2 | Out-Null");
+
+            host.Run("Mount-Tools vm1,vm2");
+            Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Wait-Tools -VM vm1,vm2 -TimeoutSeconds 5 | Sort-Object Name | ForEach-Object Name")));
+            host.Run("Update-Tools vm1,vm2 -NoReboot; Dismount-Tools vm1,vm2");
+
+            Assert.Equal(new[] { "toolsOk:guestToolsCurrent", "toolsOk:guestToolsCurrent" }, Lines(host.Run("Get-VM vm1,vm2 | ForEach-Object { '' + $_.ExtensionData.Guest.ToolsStatus + ':' + $_.ExtensionData.Guest.ToolsVersionStatus }")));
+            host.Run("Stop-VM vm2 -Confirm:$false | Out-Null; Mount-Tools vm2", out var errors);
+            Assert.Contains("current state (poweredOff)", errors.Single().ToString());
+        }
+
+        [Fact]
+        public void ScriptsRunAndFilesAreCopiedInTheGuestFolder()
+        {
+            using var host = Inventory("vc-vm-6");
+            host.Run("New-VM -Name lx1 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; New-VM -Name lx2 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; Start-VM lx1,lx2 | Out-Null; Mount-Tools lx1,lx2");
+            var local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vc-vm-6-" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(local);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(local, "in.txt"), "from host");
+
+            host.Run("Copy-VMGuestFile -Source '" + local + "/in.txt' -Destination /home/ -VM lx1,lx2 -LocalToGuest -GuestUser root -GuestPassword pw");
+            var output = Lines(host.Run("Invoke-VMScript -VM lx1,lx2 -ScriptText 'cat home/in.txt; echo out > out.txt; exit 2' -ScriptType Bash -GuestUser root -GuestPassword pw | ForEach-Object { $_.ExitCode.ToString() + ':' + $_.ScriptOutput.Trim() }"));
+            host.Run("Copy-VMGuestFile -Source /out.txt -Destination '" + local + "/' -VM lx2 -GuestToLocal -GuestUser root -GuestPassword pw");
+
+            Assert.Equal(new[] { "2:from host", "2:from host" }, output);
+            Assert.Equal("out", System.IO.File.ReadAllText(System.IO.Path.Combine(local, "out.txt")).Trim());
+            host.Run("Copy-VMGuestFile -Source /nosuch.txt -Destination '" + local + "/' -VM lx1 -GuestToLocal -GuestUser root -GuestPassword pw", out var errors);
+            Assert.Contains("File '/nosuch.txt' does not exist", errors.Single().ToString());
+            System.IO.Directory.Delete(local, true);
+        }
+        [Fact]
+        public void ResourceAllocationAndStartPoliciesAreReadAndSet()
+        {
+            using var host = Inventory("vc-vm-7");
+
+            host.Run("Get-VMResourceConfiguration vm1,vm2 | Set-VMResourceConfiguration -CpuReservationMhz 500 -MemLimitMB 200 -CpuSharesLevel High | Out-Null");
+            host.Run("Get-VMResourceConfiguration vm2 | Set-VMResourceConfiguration -Disk (Get-HardDisk -VM vm2) -DiskSharesLevel Low | Out-Null");
+            Assert.Equal(new[] { "vm1=500:200:2000:Normal", "vm2=500:200:2000:Low" }, Lines(host.Run("Get-VMResourceConfiguration vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.CpuReservationMhz + ':' + $_.MemLimitMB + ':' + $_.NumCpuShares + ':' + $_.DiskResourceConfiguration[0].DiskSharesLevel }")));
+
+            host.Run("Get-VMStartPolicy -VM vm1 | Set-VMStartPolicy -StartAction PowerOn", out var errors);
+            Assert.Contains("auto-start manager of host", errors.Single().ToString());
+            host.Run("Get-VMHostStartPolicy -VMHost host1,host2 | Set-VMHostStartPolicy -Enabled:$true -StartDelay 60 | Out-Null");
+            host.Run("Get-VMStartPolicy -VM vm1,vm2 | Set-VMStartPolicy -StartAction PowerOn -StartDelay 30 | Out-Null");
+            Assert.Equal(new[] { "True:60", "True:60" }, Lines(host.Run("Get-VMHostStartPolicy -VMHost host1,host2 | ForEach-Object { '' + $_.Enabled + ':' + $_.StartDelay }")));
+            Assert.Equal(new[] { "vm1=PowerOn:30", "vm2=PowerOn:30", "vm3=None:60" }, Lines(host.Run("Get-VMStartPolicy -VM vm1,vm2,vm3 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction + ':' + $_.StartDelay }")));
+        }
+        [Fact]
+        public void GuestInterfacesAndRoutesAreReadAndSetByTheGuestScripts()
+        {
+            using var host = Inventory("vc-vm-8");
+            host.Run("New-VM -Name lx1 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; New-VM -Name lx2 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; Start-VM lx1,lx2 | Out-Null; Mount-Tools lx1,lx2; $c = @{ GuestUser = 'root'; GuestPassword = 'pw' }");
+
+            host.Run("Get-VMGuestNetworkInterface -VM lx1 @c | Set-VMGuestNetworkInterface -IPPolicy Static -Ip 192.168.1.10 -Netmask 255.255.255.0 -Gateway 192.168.1.1 @c | Out-Null");
+            host.Run("Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -IPPolicy Static -Ip 10.1.1.5 -Netmask 255.255.0.0 -Gateway 10.1.1.1 @c | Out-Null");
+            Assert.Equal(new[] { "lx1=eth0:Static:192.168.1.10:Network adapter 1", "lx2=eth0:Static:10.1.1.5:Network adapter 1" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx1,lx2 @c | ForEach-Object { $_.VM.Name + '=' + $_.Name + ':' + $_.IPPolicy + ':' + $_.Ip + ':' + $_.NetworkAdapter.Name }")));
+            Assert.Equal(new[] { "192.168.1.10", "10.1.1.5" }, Lines(host.Run("Get-VMGuest lx1,lx2 | ForEach-Object { $_.IPAddress }")));
+
+            host.Run("New-VMGuestRoute -VM lx1 -Destination 10.0.0.0 -Netmask 255.0.0.0 -Gateway 192.168.1.254 @c | Out-Null; New-VMGuestRoute -VM lx2 -Destination 172.16.0.0 -Netmask 255.240.0.0 -Gateway 10.1.1.254 -Interface eth0 @c | Out-Null");
+            Assert.Equal(new[] { "lx1=10.0.0.0/255.0.0.0>192.168.1.254", "lx2=172.16.0.0/255.240.0.0>10.1.1.254" }, Lines(host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | ForEach-Object { $_.VM.Name + '=' + $_.Destination + '/' + $_.Netmask + '>' + $_.Gateway }")));
+            host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | Remove-VMGuestRoute @c -Confirm:$false");
+            Assert.Equal(new[] { "4:0" }, Lines(host.Run("$r = @(Get-VMGuestRoute -VM lx1,lx2 @c); '' + $r.Count + ':' + @($r | Where-Object Persistent).Count")));
+            host.Run("New-VMGuestRoute -VM lx2 -Destination 172.17.0.0 -Netmask 255.255.0.0 -Gateway 9.9.9.9 @c", out var errors);
+            Assert.Contains("No network interface of the guest reaches the gateway 9.9.9.9", errors.Single().ToString());
+        }
+    }
+}
