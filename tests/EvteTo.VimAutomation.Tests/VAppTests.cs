@@ -8,16 +8,20 @@ namespace EvteTo.VimAutomation.Tests
     public class VAppTests
     {
         [Fact]
-        public void VAppsAreManagedAndExportedVAppsImportBack()
+        public void VAppsAreManagedAndExportedVAppsImportBackWithTheirDisks()
         {
             using var host = new ModuleHost();
             var dir = Path.Combine(Path.GetTempPath(), "vapp-tests-" + System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {
+                var disk = Path.Combine(dir, "disk.bin");
+                File.WriteAllBytes(disk, Enumerable.Range(0, 3000).Select(i => (byte)(i * 7)).ToArray());
                 host.Run("Connect-VIServer vc-vapp-1 -User u -Password p | Out-Null; $dc = New-Datacenter DC -Location (Get-Folder -NoRecursion); " +
-                         "$h = Add-VMHost esx-vapp-a -Location $dc -User root -Password x -Force; New-VApp -Name A1 -Location $h | Out-Null; New-VApp -Name A2 -Location $h | Out-Null; " +
-                         "New-VM -Name v1 -VMHost $h -ResourcePool A1 -DiskMB 10 | Out-Null; New-VM -Name v2 -VMHost $h -ResourcePool A1 -DiskMB 20 | Out-Null");
+                         "$h = Add-VMHost esx-vapp-a -Location $dc -User root -Password x -Force; New-Datastore -Nfs -Name nfs1 -Path /vols/a -NfsHost nfs.example -VMHost $h | Out-Null; " +
+                         "New-VApp -Name A1 -Location $h | Out-Null; New-VApp -Name A2 -Location $h | Out-Null; " +
+                         "New-VM -Name v1 -VMHost $h -ResourcePool A1 -Datastore nfs1 -DiskMB 10 | Out-Null; New-VM -Name v2 -VMHost $h -ResourcePool A1 -Datastore nfs1 -DiskMB 20 | Out-Null");
+                host.Run($"Copy-DatastoreItem '{disk}' vmstore:\\DC\\nfs1\\v1\\v1.vmdk");
 
                 Assert.Equal("A3", host.Run("Set-VApp -VApp A2 -Name A3 | ForEach-Object Name").Single().ToString());
                 host.Run("Move-VApp A3 -Destination A1 | Out-Null");
@@ -28,14 +32,16 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("Stop-VApp A1 -Confirm:$false | Out-Null");
 
                 var files = host.Run($"Export-VApp -VApp A1 -Destination '{dir}' | ForEach-Object Name").Select(o => o.ToString()).ToArray();
-                Assert.Contains("A1.ovf", files);
+                Assert.Equal(new[] { "A1.mf", "A1.ovf", "A1_disk0.vmdk", "A1_disk1.vmdk" }, files.OrderBy(f => f, System.StringComparer.Ordinal).ToArray());
                 host.Run("Remove-VApp A1 -DeletePermanently -Confirm:$false");
                 Assert.Empty(host.Run("Get-VApp"));
 
-                host.Run($"Import-VApp -Source '{Path.Combine(dir, "A1", "A1.ovf")}' -VMHost esx-vapp-a -Name B1 | Out-Null");
+                host.Run($"Import-VApp -Source '{Path.Combine(dir, "A1", "A1.ovf")}' -VMHost esx-vapp-a -Datastore nfs1 -Name B1 | Out-Null");
                 Assert.Equal(new[] { "v1 10240", "v2 20480" }, host.Run("Get-VM -Location B1 | Sort-Object Name | ForEach-Object { \"$($_.Name) $($_.HardDisks[0].CapacityKB)\" }").Select(o => o.ToString()).ToArray());
-                host.Run("Get-VApp nosuch", out var notFound);
-                Assert.Contains("VApp with Name 'nosuch' was not found", notFound.Single().ToString());
+                host.Run($"Copy-DatastoreItem vmstore:\\DC\\nfs1\\v1\\v1.vmdk '{Path.Combine(dir, "back.bin")}'");
+                Assert.Equal(File.ReadAllBytes(disk), File.ReadAllBytes(Path.Combine(dir, "back.bin")));
+                host.Run("Import-VApp -Source nosuch.ovf -VMHost esx-vapp-a", out var noFile);
+                Assert.Contains("doesn't exist", noFile.Single().ToString());
             }
             finally
             {

@@ -149,21 +149,65 @@ namespace EvteTo.Vim.Server
       private HttpNfcLease NewLease(ManagedObjectReference entity, bool import)
       {
          var lease = Add(new HttpNfcLease { State = HttpNfcLeaseState.ready, InitializeProgress = 100 }, "session[" + _callerKey + "]");
-         // Each disk is read (export) or written (import) as its datastore file, over the endpoint's "/folder/" URLs.
+         // Each disk is read (export) or written (import) as its datastore file at "/nfc/<lease>/<vm>-<n>.vmdk" of the endpoint.
          var e = Get(entity);
          var vms = e is VirtualApp ? VAppVms((VirtualApp)e).ToList() : new List<VirtualMachine> { (VirtualMachine)e };
          var urls = vms.SelectMany((vm, i) => ((Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0]).OfType<VirtualDisk>().Select((disk, n) =>
-            Make<HttpNfcLeaseDeviceUrl>("key", DiskDevice(vm, disk), "importKey", import ? "/" + i + "/" + n : null, "disk", true, "url", FileUrl(vm, (string)Val(disk, "backing.fileName"))))).ToArray();
+            Make<HttpNfcLeaseDeviceUrl>("key", DiskDevice(vm, disk), "importKey", import ? "/" + i + "/" + n : null, "disk", true, "url", NfcUrl(lease, vm, n, (string)Val(disk, "backing.fileName"))))).ToArray();
          lease.Info = Make<HttpNfcLeaseInfo>("lease", lease.MoRef, "entity", entity, "deviceUrl", urls, "leaseTimeout", 300);
          return lease;
       }
 
-      private string FileUrl(VirtualMachine vm, string dsPath)
+      private readonly Dictionary<string, Tuple<HttpNfcLease, Datastore, string>> _nfcFiles = new Dictionary<string, Tuple<HttpNfcLease, Datastore, string>>();
+
+      private string NfcUrl(HttpNfcLease lease, VirtualMachine vm, int n, string dsPath)
       {
          string dsName, path;
          SplitDsPath(dsPath, out dsName, out path);
-         var dc = DatacenterOf(vm);
-         return _endpoint.Url.Substring(0, _endpoint.Url.Length - "sdk".Length) + "folder/" + Uri.EscapeDataString(path).Replace("%2F", "/") + "?dcPath=" + Uri.EscapeDataString(dc == null ? "" : dc.Name) + "&dsName=" + Uri.EscapeDataString(dsName);
+         var urlPath = "/nfc/" + Uri.EscapeDataString(lease.MoRef.Value) + "/" + Uri.EscapeDataString(vm.Name + "-" + n) + ".vmdk";
+         _nfcFiles[urlPath] = Tuple.Create(lease, DatastoreByName(dsName, DatacenterOf(vm)), path);
+         return _endpoint.Url.Substring(0, _endpoint.Url.Length - "/sdk".Length) + urlPath;
+      }
+
+      /// <summary>
+      /// A disk of a ready lease: GET gives the bytes of its datastore file, PUT or POST writes them (201, with their SHA-1). The lease's URL
+      /// is its ticket: 404 for an unknown one or a lease that is no longer ready.
+      /// </summary>
+      internal void AnswerNfc(System.Net.HttpListenerContext context)
+      {
+         Tuple<HttpNfcLease, Datastore, string> disk;
+         string file;
+         lock (_lock)
+         {
+            if (!_nfcFiles.TryGetValue(context.Request.Url.AbsolutePath, out disk) || disk.Item1.State != HttpNfcLeaseState.ready || disk.Item2 == null)
+            {
+               context.Response.StatusCode = 404;
+               return;
+            }
+            file = ContentPath(disk.Item2, disk.Item3);
+         }
+         if (context.Request.HttpMethod == "GET")
+         {
+            context.Response.ContentType = "application/octet-stream";
+            var bytes = System.IO.File.Exists(file) ? System.IO.File.ReadAllBytes(file) : new byte[0];
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            return;
+         }
+         System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+         using (var output = System.IO.File.Create(file)) context.Request.InputStream.CopyTo(output);
+         // The answer tells the SHA-1 of what arrived (lower-case hex), for the client to check.
+         using (var sha1 = System.Security.Cryptography.SHA1.Create())
+         using (var input = System.IO.File.OpenRead(file))
+         {
+            context.Response.Headers["x-content-sha1"] = string.Concat(sha1.ComputeHash(input).Select(b => b.ToString("x2")));
+         }
+         lock (_lock)
+         {
+            Files(disk.Item2)[disk.Item3] = new System.IO.FileInfo(file).Length;
+            UpdateFreeSpace(disk.Item2);
+         }
+         context.Response.StatusCode = 201;
       }
 
       private ManagedObjectReference Import(ImportSpec spec, ResourcePool pool, ManagedObjectReference folder, ManagedObjectReference host)

@@ -102,6 +102,11 @@ namespace EvteTo.Vim.Server
                _server.AnswerFile(context);
                return;
             }
+            if (context.Request.Url.AbsolutePath.StartsWith("/nfc/", StringComparison.Ordinal))
+            {
+               _server.AnswerNfc(context);
+               return;
+            }
             if (context.Request.Url.AbsolutePath == "/guestFile")
             {
                _server.GuestFileTransfer(context);

@@ -24,10 +24,17 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Tar
       }
 
       /// <summary>
-      /// Moves to the next entry (skipping the rest of the current one); false at the end.
+      /// Moves to the next entry (skipping the rest of the current one); false at the end. An entry that
+      /// was only looked at (its data neither read nor skipped with ProcessEntry) stays the current one,
+      /// e.g. the entry after the descriptor when it is no manifest.
       /// </summary>
       public bool MoveNextEntry()
       {
+         if (_current != null && !_current.Taken)
+         {
+            _current.Taken = true;
+            return true;
+         }
          TarEntry entry = _input.GetNextEntry();
          _current = entry == null ? null : new CustomTarEntry(entry, _input);
          return _current != null;
@@ -42,6 +49,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Tar
          {
             return;
          }
+         entry.Taken = true;
          var buffer = new byte[64 * 1024];
          while (_input.Read(buffer, 0, buffer.Length) > 0)
          {
@@ -84,10 +92,16 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Tar
       }
 
       /// <summary>
+      /// Whether the entry's data was read or skipped, or the entry was moved to again.
+      /// </summary>
+      internal bool Taken { get; set; }
+
+      /// <summary>
       /// The entry's data; closing it leaves the archive open.
       /// </summary>
       public Stream GetStream()
       {
+         Taken = true;
          return new EntryStream(_input, _entry.Size);
       }
 
