@@ -36,7 +36,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(host.Run("Get-Folder -Location F1 -NoRecursion"));
             host.Run("Get-Folder nosuch", out var notFound);
             Assert.Contains("Folder with Name 'nosuch' was not found", notFound.First().ToString());
-            // A drive of its own on this server's root (the default vi: drive is registered once per process).
+            // A drive of its own on this server's root.
             host.Run("New-PSDrive -Name vcfolders -PSProvider VimInventory -Root '\\' -Location $root | Out-Null; New-Datacenter DC1 -Location F1 | Out-Null");
             Assert.Equal(new[] { "DC1" }, host.Run("Get-ChildItem vcfolders:\\F1 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             Assert.Contains("vm", host.Run("Get-ChildItem vcfolders:\\F1\\DC1 | ForEach-Object Name").Select(o => o.ToString()));
