@@ -67,6 +67,18 @@ namespace EvteTo.VimAutomation.Tests
         }
 
         [Fact]
+        public void DatastoreDrivesAreBrowsedFromTheirRootsWithOrWithoutASeparator()
+        {
+            using var host = Connect("vc-q3-1");
+            host.Run("New-Item -ItemType Directory vmstore:\\DC1\\nfs1\\sub | Out-Null");
+            Assert.Equal(new[] { "DC1", "vc-q3-1@443", "DC1", "vc-q3-1@443" }, Lines(host, "'vmstore:\\','vmstores:\\','vi:\\','vis:\\' | % { (Get-ChildItem $_ | % Name | ? { $_ -notlike 'vc-*' -or $_ -like 'vc-q3-1*' }) -join ',' }"));
+            Assert.Equal(new[] { "vmstore:/DC1/nfs1", "sub", "vmstore:/DC1", "vmstores:/vc-q3-1@443/DC1", "nfs1,nfs2", "vis:/vc-q3-1@443/DC1", "vis:/vc-q3-1@443" }, Lines(host,
+                "cd vmstore:; cd DC1; cd nfs1; $pwd.Path; (dir | % Name) -join ','; cd ..; $pwd.Path; cd vmstores:; cd vc-q3-1@443/DC1; $pwd.Path; (dir | ? Name -like nfs* | % Name) -join ','; cd vis:; cd vc-q3-1@443/DC1; $pwd.Path; cd ..; $pwd.Path"));
+            host.Run("Get-ChildItem vmstore:\\nosuch\\", out var missing);
+            Assert.Contains("Cannot find path", missing.Single().ToString());
+        }
+
+        [Fact]
         public void FilesCopiedIntoInsideAndOutOfADatastoreComeBackByteForByte()
         {
             using var host = Connect("vc-ds-3");
