@@ -119,10 +119,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
                     rootPath = InventoryViewService.MakePath(InventoryViewService.MakePath("\\", vIServer.Name), vIFolder.Name);
                     rootObject = vIFolder;
                 }
-                else if (rootObject is VIContainerInterop)
+                else if (rootObject is VIContainerInterop || rootObject is ViCore.Interop.V1.DatastoreManagement.DatastoreInterop)
                 {
-                    // For a container the owning server is found by connection id; if none is
-                    // found the path and object are left unchanged.
+                    // For a container or a datastore the owning server is found by connection id;
+                    // if none is found the path and object are left unchanged.
                     VIServerInterop vIServer = ViCoreServiceFactory.ViCoreService.ClientManager.GetServerByConnectionId(rootObject.Client.ConnectionId);
                     if (vIServer != null)
                     {
@@ -130,8 +130,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
                         {
                             vIServer = (VIServerInterop)vIServer.Client.InventoryService.Wrap(vIServer);
                         }
-                        // Containers are addressed by id, not name, giving "\\server\\id".
-                        rootPath = InventoryViewService.MakePath(InventoryViewService.MakePath("\\", vIServer.Name), ((VIContainer)rootObject).Id);
+                        // Containers and datastores are addressed by id, not name, giving "\\server\\id".
+                        rootPath = InventoryViewService.MakePath(InventoryViewService.MakePath("\\", vIServer.Name), ((ViCore.Interop.V1.VIObjectInterop)rootObject).Id);
                     }
                 }
             }

@@ -109,8 +109,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
          {
             throw ExceptionHelper.CreateClientSideException("Core_InventoryProvider_NewDrive_InvalidRoot", ErrorCategory.InvalidArgument, null, null, typeof(PathException), ResourceHelper.ResourceService, null);
          }
-         // A server or container may rewrite both the location and the root path; a datastore is
-         // the root item itself.
+         // A server rewrites both the location and the root path; a container or a datastore is
+         // the root item itself, under its own root path.
          GetPSDrivePathAndLocation(ref location, ref rootPath);
          return new DatastoreDriveInfo(requestedDrive.Name, requestedDrive.Provider, rootPath, requestedDrive.Description,
                                        requestedDrive.Credential, location);
