@@ -112,6 +112,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run(snmp + " | Set-VMHostSnmp -TargetHost trap.example -TargetPort 162 -TargetCommunity public -AddTarget | Test-VMHostSnmp | Out-Null");
             Assert.Equal(new[] { "esx-host-4a:True:public:trap.example", "esx-host-4b:True:public:trap.example" },
                 Strings(host.Run(snmp + " | Sort-Object { $_.VMHost.Name } | ForEach-Object { \"$($_.VMHost.Name):$($_.Enabled):$($_.ReadOnlyCommunities):$($_.TrapTargets[0].HostName)\" }")));
+            host.Run(snmp + " | Set-VMHostSnmp -TargetHost trap.example -TargetPort 162 -TargetCommunity public -RemoveTarget | Out-Null");
+            Assert.Equal(new[] { "0", "0" }, Strings(host.Run(snmp + " | ForEach-Object { \"$($_.TrapTargets.Count)\" }")));
         }
 
         [Fact]
@@ -133,7 +135,7 @@ namespace EvteTo.VimAutomation.Tests
         {
             using var host = new ModuleHost();
             host.Run("Connect-VIServer esx-host-6a -User root -Password p | Out-Null; Connect-VIServer esx-host-6b -User root -Password p | Out-Null");
-            Assert.Equal(new[] { "esx-host-6a", "esx-host-6b" }, Strings(host.Run("Get-VMHostService | Where-Object Key -eq ntpd | ForEach-Object { $_.VMHost.Name } | Sort-Object")));
+            Assert.Equal(new[] { "esx-host-6a", "esx-host-6b" }, Strings(host.Run("Get-VMHostService -Server esx-host-6a,esx-host-6b | Where-Object Key -eq ntpd | ForEach-Object { $_.VMHost.Name } | Sort-Object")));
             Assert.Equal(new[] { "esx-host-6b" }, Strings(host.Run("Get-VMHostFirewallDefaultPolicy -Server esx-host-6b | ForEach-Object { $_.VMHost.Name }")));
             host.Run("Connect-VIServer vc-host-6 -User u -Password p | Out-Null; Get-VMHostService -Server vc-host-6", out var noHost);
             Assert.Contains("Value cannot be found for the mandatory parameter VMHost", noHost.Single().ToString());

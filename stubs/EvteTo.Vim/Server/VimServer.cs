@@ -46,7 +46,8 @@
 //   and its tools report the static address of etc/sysconfig/network-scripts/ifcfg-eth<n> as that card's IP address.
 // - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
 // - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
-//   objects' state at that time (Perf.cs); events are those its state changes raised.
+//   objects' state at that time (Perf.cs); events are those its state changes raised: each task, each entity a task or a
+//   Create/Register call makes, and the direct changes listed in Events.cs (roles, permissions, fields, alarms, settings).
 // - Connect also starts the server's loopback SOAP endpoint for the internal API (SoapEndpoint, InternalApi): the client's
 //   calls go to "http://127.0.0.1:port/sdk" (the URL's port when free and not privileged, else a free one; its
 //   ServiceUrl stays the URL it was given), and
@@ -237,6 +238,7 @@ namespace EvteTo.Vim.Server
             _callerKey = sessionKey;
             var obj = Get(moRef);
             var result = Dispatch(obj, method, args);
+            RaiseChangeEvent(obj, method, args, result);
             Monitor.PulseAll(_lock);
             return PropertyPath.Clone(result);
          }
@@ -419,6 +421,7 @@ namespace EvteTo.Vim.Server
          }
          var si = obj as ServiceInstance;
          if (si != null) si.ServerClock = DateTime.UtcNow;
+         if (obj is ManagedEntity) ((ManagedEntity)obj).DeclaredAlarmState = DeclaredAlarms((ManagedEntity)obj);
          if (obj is VirtualMachine) GuestAddresses((VirtualMachine)obj);
          var browser = obj as HostDatastoreBrowser;
          var owner = browser == null ? null : All<ComputeResource>().FirstOrDefault(c => c.EnvironmentBrowser != null && browser.MoRef.Equals(((EnvironmentBrowser)Get(c.EnvironmentBrowser)).DatastoreBrowser));
