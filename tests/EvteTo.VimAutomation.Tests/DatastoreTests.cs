@@ -71,7 +71,7 @@ namespace EvteTo.VimAutomation.Tests
         {
             using var host = Connect("vc-q3-1");
             host.Run("New-Item -ItemType Directory vmstore:\\DC1\\nfs1\\sub | Out-Null");
-            Assert.Equal(new[] { "DC1", "vc-q3-1@443", "DC1", "vc-q3-1@443" }, Lines(host, "'vmstore:\\','vmstores:\\','vi:\\','vis:\\' | % { (Get-ChildItem $_ | % Name | ? { $_ -notlike 'vc-*' -or $_ -like 'vc-q3-1*' }) -join ',' }"));
+            Assert.Equal(new[] { "DC1", "vc-q3-1@443", "DC1", "vc-q3-1@443" }, Lines(host, "'vmstore:\\','vmstores:\\','vi:\\','vis:\\' | % { (Get-ChildItem $_ | % Name | ? { $_ -notlike '*@*' -or $_ -like 'vc-q3-1@*' }) -join ',' }"));
             Assert.Equal(new[] { "vmstore:/DC1/nfs1", "sub", "vmstore:/DC1", "vmstores:/vc-q3-1@443/DC1", "nfs1,nfs2", "vis:/vc-q3-1@443/DC1", "vis:/vc-q3-1@443" }, Lines(host,
                 "cd vmstore:; cd DC1; cd nfs1; $pwd.Path; (dir | % Name) -join ','; cd ..; $pwd.Path; cd vmstores:; cd vc-q3-1@443/DC1; $pwd.Path; (dir | ? Name -like nfs* | % Name) -join ','; cd vis:; cd vc-q3-1@443/DC1; $pwd.Path; cd ..; $pwd.Path"));
             host.Run("Get-ChildItem vmstore:\\nosuch\\", out var missing);
@@ -84,7 +84,7 @@ namespace EvteTo.VimAutomation.Tests
             using var host = Connect("vc-q3-2");
             host.Run("New-Item -ItemType Directory vmstore:\\DC1\\nfs1\\a | Out-Null; New-Item -ItemType Directory vmstore:\\DC1\\nfs2\\b | Out-Null");
             host.Run("New-PSDrive -Name ds1 -PSProvider VimDatastore -Root \\ -Datastore (Get-Datastore nfs1) | Out-Null; New-PSDrive -Name ds2 -PSProvider VimDatastore -Root \\ -Datastore (Get-Datastore nfs2) | Out-Null");
-            Assert.Equal(new[] { "a", "b", "vc-q3-2@443" }, Lines(host, "'ds1:\\','ds2:\\','vmstores:\\' | % { (Get-ChildItem $_ | % Name | ? { $_ -notlike 'vc-*' -or $_ -like 'vc-q3-2*' }) -join ',' }"));
+            Assert.Equal(new[] { "a", "b", "vc-q3-2@443" }, Lines(host, "'ds1:\\','ds2:\\','vmstores:\\' | % { (Get-ChildItem $_ | % Name | ? { $_ -notlike '*@*' -or $_ -like 'vc-q3-2@*' }) -join ',' }"));
             Assert.Equal(new[] { "ds2:/b", "ds2:/", "c" }, Lines(host, "cd ds2:\\b; $pwd.Path; cd ..; $pwd.Path; New-Item -ItemType Directory ds1:\\a\\c | Out-Null; Get-ChildItem vmstore:\\DC1\\nfs1\\a | % Name"));
             host.Run("New-PSDrive -Name ds3 -PSProvider VimDatastore -Root \\ -Datastore $dc", out var notDatastore);
             Assert.Contains("The location type is not valid", notDatastore.Single().ToString());
