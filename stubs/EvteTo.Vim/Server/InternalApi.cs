@@ -160,6 +160,7 @@ namespace EvteTo.Vim.Server
       {
          var m = (I51.ManagedObjectReference)moRef;
          var value = m == null || m.Value == null || !m.Value.StartsWith(prefix) ? null : m.Value.Substring(prefix.Length);
+         if (HostAgent && m != null && m.Value == "ha-dynamic-type-manager") value = All<HostSystem>().Single().MoRef.Value;
          var host = value == null ? null : Get(new ManagedObjectReference("HostSystem", value)) as HostSystem;
          if (host == null) throw Faults.Raise(Faults.With(new ManagedObjectNotFound(), "obj", moRef), "No host for " + (m == null ? null : m.Value) + ".");
          return host;

@@ -237,9 +237,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          object result = null;
          var esxCliMmeMoRef = _dtmCache.GetMmeMoRef(dtmId);
-         // A null executor reference means the target is reached through a vCenter connection, so
-         // the request is posted as raw SOAP to the server's /sdk endpoint; otherwise the host's
-         // internal method executer runs it.
+         // A null executor reference means a host reached directly (GetDtmId(null) records none), so
+         // the request is posted as raw SOAP to the session's /sdk endpoint; otherwise (through
+         // vCenter) the host's internal method executer runs it.
          if (esxCliMmeMoRef == null)
          {
             // VC: resort to direct invocation with SOAP
@@ -604,7 +604,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          string methodNameForInvoking,
          List<KeyValuePair<string, string>> parameters)
       {
-         var serverUrl = String.Format("https://{0}/sdk", _client.ServerUri);
+         // The URL the session talks to, as for the internal API (ServerUri is "port@host", no address).
+         var serverUrl = _client.ConnectivityService.ViNetClient.VimService.Url;
          var serverObject = (HttpWebRequest)WebRequest.Create(serverUrl);
          serverObject.ContentType = "text/xml; charset=utf-8";
          serverObject.Method = "POST";
