@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 13/22: esxcli and the syslog server on hosts reached directly, against the in-process Vim stand-in.</summary>
+    /// <summary>Jobs 13/22 and 33: esxcli and the syslog server on hosts reached directly, and unique VM start orders, against the in-process Vim stand-in.</summary>
     public class HostGapTests
     {
         private static string[] Strings(System.Collections.ObjectModel.Collection<System.Management.Automation.PSObject> output)
@@ -22,6 +22,16 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("log1:1514", host.Run("(Get-EsxCli -VMHost (Get-VMHost -Server esx-q1-1)).system.syslog.config.get().RemoteHost").Single().ToString());
             host.Run("Set-VMHostSysLogServer -VMHost (Get-VMHost -Server esx-q1-1) -SysLogServer 'log1:x'", out var noPort);
             Assert.Contains("Specify a port", noPort.First().ToString());
+        }
+
+        [Fact]
+        public void StartOrdersOfVmsOnAHostStayUnique()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-q1-3 -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion); Add-VMHost h1 -Location $dc -User root -Password x -Force | Out-Null");
+            host.Run("'v1','v2','v3' | ForEach-Object { New-VM -Name $_ -VMHost h1 | Out-Null }; Get-VMHostStartPolicy -VMHost h1 | Set-VMHostStartPolicy -Enabled:$true | Out-Null");
+            host.Run("Get-VMStartPolicy -VM v1 | Set-VMStartPolicy -StartAction PowerOn -StartOrder 1 | Out-Null; Get-VMStartPolicy -VM v2 | Set-VMStartPolicy -StartAction PowerOn -StartOrder 1 | Out-Null; Get-VMStartPolicy -VM v3 | Set-VMStartPolicy -StartAction PowerOn -StartOrder 2 | Out-Null");
+            Assert.Equal(new[] { "v1=3", "v2=1", "v3=2" }, Strings(host.Run("Get-VMStartPolicy -VM v1,v2,v3 | Sort-Object { $_.VM.Name } | ForEach-Object { $_.VM.Name + '=' + $_.StartOrder }")));
         }
     }
 }

@@ -496,6 +496,9 @@ namespace EvteTo.Vim.Server
             var key = Val(info, "key") as ManagedObjectReference;
             Get<VirtualMachine>(key);
             list.RemoveAll(x => Equals(Val(x, "key"), key));
+            // Orders stay unique: an entry put at an order already held moves that one and those after it down by one.
+            var order = Val(info, "startOrder") as int?;
+            if (order > 0 && list.Any(x => Equals(Val(x, "startOrder"), order))) foreach (var x in list.Where(x => (int)Val(x, "startOrder") >= order)) Set(x, "startOrder", (int)Val(x, "startOrder") + 1);
             if (!Equals(Val(info, "startAction"), "none") || !Equals(Val(info, "stopAction"), "none")) list.Add(info);
          }
          Set(am.Config, "powerInfo", list);

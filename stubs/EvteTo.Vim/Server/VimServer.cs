@@ -53,6 +53,7 @@
 //   ServiceUrl stays the URL it was given), and
 //   the session cookie holds for both names. It answers from the same state and sessions; faults carry <XFault> details.
 //   A host reached directly takes esxcli as plain SOAP (urn:vim25) there too, its "ha-dynamic-type-manager" being its own (EsxCliSoap).
+// - A host's auto-start orders stay unique: an entry put at an order held moves that one and those after it down by one.
 // - Datastore files: the server knows each file by path and size; the bytes of those written over HTTP (PUT on the endpoint's
 //   "/folder/<path>?dcPath=..&dsName=..", GET reads them back) are kept in a folder under the temp dir, one per server, and follow
 //   the file manager's copy, move and delete. A file known only by its size (VM files) reads as empty.
