@@ -20,7 +20,8 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
    /// names given for object parameters, splits the input objects by connection (or takes the
    /// -Server / default connections), runs DoWork (or the worker of a ParallelConnectionExecutor)
    /// per connection, and waits for the tasks returned unless the cmdlet runs async, writing the
-   /// tasks' results. Parameter values are restored after each record.
+   /// tasks' results. Parameter values are restored after each record; EndProcessing (where the
+   /// not-found checks run) sees them as the last record left them.
    /// </summary>
    public abstract class BaseCmdlet : ErrorCallbackCmdletBase
    {
@@ -136,6 +137,12 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
             TryValidateParameterList_OnBeginProcessing();
             BeginProcessingErrorHandled();
          });
+      }
+
+      protected override void EndProcessing()
+      {
+         _parameterBackupHelper.RestoreProcessedProperties();
+         base.EndProcessing();
       }
 
       protected override void ProcessRecordErrorHandled()

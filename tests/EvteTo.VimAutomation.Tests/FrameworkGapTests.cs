@@ -1,0 +1,20 @@
+using System.Linq;
+using Xunit;
+
+namespace EvteTo.VimAutomation.Tests
+{
+    /// <summary>Framework rules (018/020) the Get-* cmdlets rest on: not-found reports.</summary>
+    public class FrameworkGapTests
+    {
+        [Fact]
+        public void NotFoundCheckSeesTheDefaultsTheRecordSet()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-q2-1 -User u -Password p | Out-Null");
+            // No switch given: the record defaults to users, and EndProcessing checks the ids among them.
+            var found = host.Run("Get-VIAccount -Id nobody,u", out var notFound);
+            Assert.Equal(new[] { "u" }, found.Select(o => o.Properties["Id"].Value.ToString()).ToArray());
+            Assert.Equal("VIAccount with Id 'nobody' was not found using the specified filter(s).", notFound.Single().ToString());
+        }
+    }
+}
