@@ -16,5 +16,17 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "u" }, found.Select(o => o.Properties["Id"].Value.ToString()).ToArray());
             Assert.Equal("VIAccount with Id 'nobody' was not found using the specified filter(s).", notFound.Single().ToString());
         }
+
+        [Fact]
+        public void UnknownNameTheServiceFilterReportsIsReportedOnce()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-q2-2 -User u -Password p | Out-Null; Connect-VIServer vc-q2-3 -User u -Password p | Out-Null");
+            host.Run("New-CustomAttribute -Name Owner -Server vc-q2-2 | Out-Null; New-CustomAttribute -Name Owner -Server vc-q2-3 | Out-Null");
+            // Both connections' name filters and the cmdlet's own check miss 'nosuch': one error.
+            var found = host.Run("Get-CustomAttribute nosuch,Owner | ForEach-Object Name", out var notFound);
+            Assert.Equal(new[] { "Owner", "Owner" }, found.Select(o => o.ToString()).ToArray());
+            Assert.Equal("No item with Name 'nosuch' was found.", notFound.Single().ToString());
+        }
     }
 }

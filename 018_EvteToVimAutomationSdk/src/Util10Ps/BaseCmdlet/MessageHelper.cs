@@ -24,6 +24,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       private readonly List<string> _nonTerminatingErrorIds = new List<string>();
       private readonly List<string> _terminatingErrorIds = new List<string>();
       private readonly HashSet<string> _writtenObsoleteWarnings = new HashSet<string>();
+      private readonly HashSet<string> _filterNotFoundValues = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
       private int _warningsSent;
 
       public MessageHelper(Cmdlet cmdlet, ParameterBackupHelper parameterBackupHelper)
@@ -80,8 +81,23 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          get { return _warningsSent; }
       }
 
+      /// <summary>
+      /// Whether a name filter of a service (CommonUtil.FilterStream) already reported the value as
+      /// matching nothing.
+      /// </summary>
+      public bool IsReportedNotFoundByFilter(object value)
+      {
+         return value != null && _filterNotFoundValues.Contains(value.ToString());
+      }
+
       public void WriteNonTerminatingError(VimException ex)
       {
+         // A value the name filters report on several connections is written once.
+         if (ex.ErrorId == "Core_CommonUtil_FilterStream_ObjectNotFound" && ex.TargetObject != null &&
+             !_filterNotFoundValues.Add(ex.TargetObject.ToString()))
+         {
+            return;
+         }
          _nonTerminatingErrorIds.Add(ex.ErrorId);
          _writeError(PsExceptionHelper.VimExceptionToErrorRecord(ex));
       }

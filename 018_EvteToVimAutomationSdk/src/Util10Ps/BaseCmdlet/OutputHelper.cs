@@ -59,7 +59,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
 
       /// <summary>
       /// Reports each value without wildcards that matches the property (Name when null) of none of
-      /// the outputs.
+      /// the outputs (and that no service's name filter reported already).
       /// </summary>
       public void ReportErrorIfNotFound(IEnumerable values, PropertyInfo property, IEnumerable outputs)
       {
@@ -107,7 +107,10 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
                continue;
             }
             WildcardPattern matcher = new WildcardPattern(pattern, WildcardOptions.IgnoreCase);
-            if (!outputValues.Any(outputValue => outputValue != null && matcher.IsMatch(outputValue)))
+            // A value a service's name filter already reported is not reported twice.
+            ErrorCallbackCmdletBase cmdlet = _cmdlet as ErrorCallbackCmdletBase;
+            if (!outputValues.Any(outputValue => outputValue != null && matcher.IsMatch(outputValue)) &&
+                (cmdlet == null || !cmdlet.MessageHelper.IsReportedNotFoundByFilter(value)))
             {
                WriteNotFoundError(propertyName, value);
             }
