@@ -28,5 +28,19 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "Owner", "Owner" }, found.Select(o => o.ToString()).ToArray());
             Assert.Equal("No item with Name 'nosuch' was found.", notFound.Single().ToString());
         }
+
+        [Fact]
+        public void UnknownNameOfAMandatoryParameterIsSkippedAndAnEmptyParameterStopsTheRecord()
+        {
+            using var host = new ModuleHost();
+            host.Run("Connect-VIServer vc-q2-4 -User u -Password p | Out-Null; $r = Get-Folder -NoRecursion; 'f1', 'f2' | ForEach-Object { New-Folder $_ -Location $r } | Out-Null");
+            // The name transformation is not Critical: the unknown name is reported and the others are worked on.
+            host.Run("Remove-Folder -Folder f1,nosuch -Confirm:$false", out var skipped);
+            Assert.Equal("Could not find Folder with name 'nosuch'.", skipped.Single().ToString());
+            Assert.Equal(new[] { "f2" }, host.Run("Get-Folder -Location $r -NoRecursion | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            // Left with no object, the mandatory ViParameter stops the record as well.
+            host.Run("Remove-Folder -Folder nosuch -Confirm:$false", out var stopped);
+            Assert.Equal(new[] { "Could not find Folder with name 'nosuch'.", "No objects were found for the parameter 'Folder'." }, stopped.Select(e => e.ToString()).ToArray());
+        }
     }
 }
