@@ -146,11 +146,11 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Get-VMGuestNetworkInterface -VM lx1 @c | Set-VMGuestNetworkInterface -IPPolicy Static -Ip 192.168.1.10 -Netmask 255.255.255.0 -Gateway 192.168.1.1 @c | Out-Null");
             host.Run("Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -IPPolicy Static -Ip 10.1.1.5 -Netmask 255.255.0.0 -Gateway 10.1.1.1 @c | Out-Null");
-            Assert.Equal(new[] { "lx1=eth0:Static:192.168.1.10:Network adapter 1", "lx2=eth0:Static:10.1.1.5:Network adapter 1" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx1,lx2 @c | ForEach-Object { $_.VM.Name + '=' + $_.Name + ':' + $_.IPPolicy + ':' + $_.Ip + ':' + $_.NetworkAdapter.Name }")));
-            Assert.Equal(new[] { "192.168.1.10", "10.1.1.5" }, Lines(host.Run("Get-VMGuest lx1,lx2 | ForEach-Object { $_.IPAddress }")));
+            Assert.Equal(new[] { "lx1=eth0:Static:192.168.1.10:Network adapter 1", "lx2=eth0:Static:10.1.1.5:Network adapter 1" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx1,lx2 @c | ForEach-Object { $_.VM.Name + '=' + $_.Name + ':' + $_.IPPolicy + ':' + $_.Ip + ':' + $_.NetworkAdapter.Name } | Sort-Object")));
+            Assert.Equal(new[] { "lx1 192.168.1.10", "lx2 10.1.1.5" }, Lines(host.Run("Get-VMGuest lx1,lx2 | ForEach-Object { $_.VM.Name + ' ' + $_.IPAddress } | Sort-Object")));
 
             host.Run("New-VMGuestRoute -VM lx1 -Destination 10.0.0.0 -Netmask 255.0.0.0 -Gateway 192.168.1.254 @c | Out-Null; New-VMGuestRoute -VM lx2 -Destination 172.16.0.0 -Netmask 255.240.0.0 -Gateway 10.1.1.254 -Interface eth0 @c | Out-Null");
-            Assert.Equal(new[] { "lx1=10.0.0.0/255.0.0.0>192.168.1.254", "lx2=172.16.0.0/255.240.0.0>10.1.1.254" }, Lines(host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | ForEach-Object { $_.VM.Name + '=' + $_.Destination + '/' + $_.Netmask + '>' + $_.Gateway }")));
+            Assert.Equal(new[] { "lx1=10.0.0.0/255.0.0.0>192.168.1.254", "lx2=172.16.0.0/255.240.0.0>10.1.1.254" }, Lines(host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | ForEach-Object { $_.VM.Name + '=' + $_.Destination + '/' + $_.Netmask + '>' + $_.Gateway } | Sort-Object")));
             host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | Remove-VMGuestRoute @c -Confirm:$false");
             Assert.Equal(new[] { "4:0" }, Lines(host.Run("$r = @(Get-VMGuestRoute -VM lx1,lx2 @c); '' + $r.Count + ':' + @($r | Where-Object Persistent).Count")));
             host.Run("New-VMGuestRoute -VM lx2 -Destination 172.17.0.0 -Netmask 255.255.0.0 -Gateway 9.9.9.9 @c", out var errors);
