@@ -134,6 +134,13 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       {
          RunErrorHandled(() =>
          {
+            // Without pipeline input every parameter is known now: names are resolved before the begin
+            // checks, which may read the objects (e.g. Move-Template's destination).
+            if (!MyInvocation.ExpectingInput)
+            {
+               _obnSelector.ResolveParameters();
+               CheckViParameters();
+            }
             TryValidateParameterList_OnBeginProcessing();
             BeginProcessingErrorHandled();
          });
