@@ -42,6 +42,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "SCSI controller 0" }, Lines(host.Run("Get-ScsiController -VM vm2 | ForEach-Object Name")));
             Assert.Equal(new[] { "vm1_1.vmdk:3145728", "vm2_1.vmdk:2097152" }, Lines(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] copies\" | Sort-Object Filename | ForEach-Object { (Split-Path $_.Filename -Leaf) + ':' + $_.CapacityKB }")));
             Assert.Empty(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] vm2\""));
+            Assert.Equal(new[] { "3145728" }, Lines(host.Run("Get-HardDisk -Path \"vmstore:\\DC1\\$($ds.Name)\\copies\\vm1_1.vmdk\" | ForEach-Object CapacityKB")));
             host.Run("Get-HardDisk -VM vm1 -Name 'Hard disk 2' | Set-HardDisk -CapacityGB 1 -Confirm:$false", out var smaller);
             Assert.Contains("The new size 1048576 KB must be larger than the current size 3145728 KB", smaller.Single().ToString());
         }

@@ -44,8 +44,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework
             return ToDatastoreItem(inputObject);
          }
          ProviderInfo provider;
-         foreach (string providerPath in engineIntrinsics.SessionState.Path.GetResolvedProviderPathFromPSPath(path, out provider))
+         foreach (string resolvedPath in engineIntrinsics.SessionState.Path.GetResolvedProviderPathFromPSPath(path, out provider))
          {
+            // The provider's own paths have "\" between segments, also where PowerShell gives them with "/".
+            string providerPath = resolvedPath.Replace('/', '\\');
             VimProviderDriveInfo drive = DriveRegistry.DatastoreDrives.GetDriveByPath(providerPath);
             if (drive != null)
             {
