@@ -216,6 +216,7 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run("New-CIAccessControlRule -Entity j53app -User j53alice -AccessLevel ReadWrite -Confirm:$false | Out-Null; New-CIAccessControlRule -Entity j53app -User j53bob -AccessLevel Read -Confirm:$false | Out-Null");
             _host.Run("New-CIAccessControlRule -Entity j53cat -EveryoneInOrg -AccessLevel Read -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "j53alice:ReadWrite", "j53bob:Read" }, Names("Get-CIAccessControlRule -Entity j53app | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
+            Assert.Equal(new[] { "vApp User", "vApp User" }, Names("Get-CIUser j53alice, j53bob | Get-CIRole | ForEach-Object Name"));
             Assert.Equal(new[] { "j53:Read" }, Names("Get-CIAccessControlRule -Entity j53cat | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
             Assert.Equal(new[] { "FullControl", "FullControl" }, Names("Get-CIAccessControlRule -Entity j53app | Set-CIAccessControlRule -AccessLevel FullControl -Confirm:$false | ForEach-Object AccessLevel"));
             Assert.Contains("Could not find CIObject with name 'nosuch'", Error("Get-CIAccessControlRule -Entity j53app -User nosuch"));
