@@ -462,6 +462,8 @@ namespace CIServer
                     network = Child(i, "Connection")?.Value ?? "none", NetworkConnectionIndex = index++, IsConnected = true, MACAddress = Mac(), IpAddressAllocationMode = "DHCP",
                 }).ToArray();
                 Section<NetworkConnectionSectionType>(vm).NetworkConnection = nics;
+                // The first NIC is the primary one.
+                if (nics.Length > 0) { Section<NetworkConnectionSectionType>(vm).PrimaryNetworkConnectionIndex = 0; Section<NetworkConnectionSectionType>(vm).PrimaryNetworkConnectionIndexSpecified = true; }
                 Item tvm = Add("tvm", Child(vs, "Name")?.Value ?? Attr(vs, "id") ?? "vm" + (systems.IndexOf(vs) + 1), template, vm);
                 tvm.Description = Child(Child(vs, "AnnotationSection"), "Annotation")?.Value;
             }

@@ -205,6 +205,7 @@ namespace EvteTo.VimAutomation.Tests
         }
         [Fact]
         public void Job53UsersRolesAndAccessControlRules()
+            Assert.Equal(new[] { "vm1:True", "vm2:True" }, Names("Get-CIVAppNetwork j57r | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.Primary)\" }"));
         {
             OrgWithVdcAndCatalog("j53");
             // No command makes users: they are made through the org's view.

@@ -166,7 +166,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             // Retrieve vApp view
             CloudClient viewClient = Client.ConnectivityService.ViewClient;
             // The vApp is fetched once per network and used for all of its VMs.
-            VApp vAppView = (VApp) viewClient.GetView(network.VApp.Id);
+            VApp vAppView = (VApp) viewClient.GetView(network.VApp.Href);
 
             // Retrieve network name
             string networkName = network.Name;
