@@ -85,7 +85,8 @@ namespace CIServer
                     values["href"] = Href(subject, admin ? "admin" : "user");
                     values["id"] = Urn(subject);
                     var text = values.Where(kv => kv.Value != null).ToDictionary(kv => kv.Key, kv => Text(kv.Value), StringComparer.OrdinalIgnoreCase);
-                    if (filter(text)) rows.Add((it, values, text));
+                    // A vApp joined to one org network by two of its networks is one relation.
+                    if (filter(text) && !(relation && rows.Any(x => x.Item.Parent == subject && x.Text.GetValueOrDefault("orgNetwork") == text.GetValueOrDefault("orgNetwork")))) rows.Add((it, values, text));
                 }
             }
             string sortAsc = r.Query.TryGetValue("sortAsc", out var sa) ? sa : null, sortDesc = r.Query.TryGetValue("sortDesc", out var sd) ? sd : null;

@@ -183,6 +183,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("already exists", Error("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -Gateway 10.9.0.1 -Netmask 255.255.0.0"));
             Assert.Contains("in use by VM", Error("Get-CIVAppNetwork net0 -VApp j56app | Remove-CIVAppNetwork -Confirm:$false"));
             _host.Run("Get-CIVAppNetwork j56org, j56r | Remove-CIVAppNetwork -Confirm:$false");
+            Assert.Equal(new[] { "j56org", "j56r" }, Names("Get-OrgNetwork j56org | Get-CIVAppNetwork | Sort-Object Name | ForEach-Object Name"));
             Assert.Equal(new[] { "net0" }, Names("Get-CIVAppNetwork -VApp j56app | ForEach-Object Name"));
         }
 
