@@ -479,6 +479,7 @@ namespace CIServer
             Item it = Own(r, "vapp", "vm");
             var targets = it.Kind == "vapp" ? Vms(it).Prepend(it).ToList() : new List<Item> { it };
             bool running = it.Kind == "vapp" ? Vms(it).Any(v => v.Status == On) || it.Status == On : it.Status == On;
+            if (operation == "undeploy" && !targets.Any(t => t.Deployed)) throw new ApiError(400, "BAD_REQUEST", "The " + it.Kind + " \"" + it.Name + "\" is not deployed.");
             switch (action)
             {
                 case "powerOn":
@@ -502,7 +503,6 @@ namespace CIServer
             if (operation == "deploy") foreach (Item t in targets) t.Deployed = true;
             if (operation == "undeploy")
             {
-                if (!targets.Any(t => t.Deployed)) throw new ApiError(400, "BAD_REQUEST", "The " + it.Kind + " \"" + it.Name + "\" is not deployed.");
                 foreach (Item t in targets) { t.Deployed = false; if (t.Status == On) t.Status = Off; }
             }
             if (it.Kind == "vm" && it.Parent.Kind == "vapp")
