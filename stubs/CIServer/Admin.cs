@@ -464,6 +464,9 @@ namespace CIServer
                     });
                 case "netpool":
                     e = (EntityType)it.Body;
+                    // The networks made on a pool count as its used networks.
+                    e.GetType().GetProperty("UsedNetworksCount")?.SetValue(e, Items.Values.Count(x => (x.Kind == "orgnet" || x.Kind == "vappnet") && x.Refs.Contains(it)));
+                    e.GetType().GetProperty("UsedNetworksCountSpecified")?.SetValue(e, true);
                     return Decorate(e, it, level, user, new List<LinkType>());
                 case "orgnet":
                 {
