@@ -162,9 +162,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "Suspended" }, Names("Get-CIVApp j55a | Suspend-CIVApp -Confirm:$false | ForEach-Object Status"));
+            Assert.Contains("not deployed", Error("Get-CIVApp j55a | Stop-CIVApp -Confirm:$false"));
             Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Names("Get-CIVApp j55b | Stop-CIVAppGuest -Confirm:$false | ForEach-Object Status; Get-CIVApp j55a | Set-CIVApp -DiscardSuspendedState | ForEach-Object Status"));
             Assert.Contains("not deployed", Error("Get-CIVApp j55b | Stop-CIVApp -Confirm:$false"));
-            Assert.Contains("not deployed", Error("Get-CIVApp j55a | Stop-CIVApp -Confirm:$false"));
             Assert.Equal(new[] { "vm1:0:PowerOn", "vm2:1:PowerOn" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StartAction)\" }"));
             _host.Run("Get-CIVApp j55a | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 3 -StopAction GuestShutdown | Out-Null");
             Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
@@ -183,10 +183,10 @@ namespace EvteTo.VimAutomation.Tests
                 Names("Get-CIVAppNetwork -VApp j56app | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.ConnectionType):$($_.Gateway)\" }"));
             Assert.Equal(new[] { "j56r:chg:8.8.8.8" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -Description chg -PrimaryDns 8.8.8.8 | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
             Assert.Equal(new[] { "False:False" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -NatEnabled $false -FirewallEnabled $false | ForEach-Object { \"$($_.NatEnabled):$($_.FirewallEnabled)\" }"));
+            Assert.Equal(new[] { "j56org", "j56r" }, Names("Get-OrgNetwork j56org | Get-CIVAppNetwork | Sort-Object Name | ForEach-Object Name"));
             Assert.Contains("already exists", Error("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -Gateway 10.9.0.1 -Netmask 255.255.0.0"));
             Assert.Contains("in use by VM", Error("Get-CIVAppNetwork net0 -VApp j56app | Remove-CIVAppNetwork -Confirm:$false"));
             _host.Run("Get-CIVAppNetwork j56org, j56r | Remove-CIVAppNetwork -Confirm:$false");
-            Assert.Equal(new[] { "j56org", "j56r" }, Names("Get-OrgNetwork j56org | Get-CIVAppNetwork | Sort-Object Name | ForEach-Object Name"));
             Assert.Equal(new[] { "net0" }, Names("Get-CIVAppNetwork -VApp j56app | ForEach-Object Name"));
         }
 
@@ -205,23 +205,23 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:net0:Dhcp", "vm2:net0:Dhcp" }, Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddressAllocationMode)\" }"));
             Assert.Equal(new[] { "vm1:j57r:10.7.0.10", "vm2:j57r:10.7.0.11" },
                 Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j57r -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddress)\" }"));
+            Assert.Equal(new[] { "vm1:True", "vm2:True" }, Names("Get-CIVAppNetwork j57r | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.Primary)\" }"));
             Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
         }
         [Fact]
         public void Job53UsersRolesAndAccessControlRules()
-            Assert.Equal(new[] { "vm1:True", "vm2:True" }, Names("Get-CIVAppNetwork j57r | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.Primary)\" }"));
         {
             OrgWithVdcAndCatalog("j53");
             // No command makes users: they are made through the org's view.
             _host.Run("$org = Get-Org j53 | Get-CIView; foreach ($n in 'j53alice', 'j53bob') { $u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = $n; $u.FullName = \"$n full\"; $u.Password = 'pw'; $u.IsEnabled = $true; $org.CreateUser($u) | Out-Null }");
             Assert.Equal(new[] { "j53alice:j53:j53alice full", "j53bob:j53:j53bob full" }, Names("Get-CIUser -Org j53 | ForEach-Object { \"$($_.Name):$($_.Org.Name):$($_.FullName)\" }"));
             Assert.Equal(new[] { "j53alice", "j53bob" }, Names("Get-CIUser -Role 'vApp User' j53* | ForEach-Object Name"));
+            Assert.Equal(new[] { "vApp User", "vApp User" }, Names("Get-CIUser j53alice, j53bob | Get-CIRole | ForEach-Object Name"));
             Assert.Equal(new[] { "vApp Author:False", "vApp User:False" }, Names("Get-CIRole 'vApp*' | ForEach-Object { \"$($_.Name):$($_.ReadOnly)\" }"));
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j53vdc -Name j53t | Out-Null; New-CIVApp -Name j53app -VAppTemplate j53t -OrgVdc j53vdc | Out-Null");
             _host.Run("New-CIAccessControlRule -Entity j53app -User j53alice -AccessLevel ReadWrite -Confirm:$false | Out-Null; New-CIAccessControlRule -Entity j53app -User j53bob -AccessLevel Read -Confirm:$false | Out-Null");
             _host.Run("New-CIAccessControlRule -Entity j53cat -EveryoneInOrg -AccessLevel Read -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "j53alice:ReadWrite", "j53bob:Read" }, Names("Get-CIAccessControlRule -Entity j53app | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
-            Assert.Equal(new[] { "vApp User", "vApp User" }, Names("Get-CIUser j53alice, j53bob | Get-CIRole | ForEach-Object Name"));
             Assert.Equal(new[] { "j53:Read" }, Names("Get-CIAccessControlRule -Entity j53cat | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
             Assert.Equal(new[] { "FullControl", "FullControl" }, Names("Get-CIAccessControlRule -Entity j53app | Set-CIAccessControlRule -AccessLevel FullControl -Confirm:$false | ForEach-Object AccessLevel"));
             Assert.Contains("Could not find CIObject with name 'nosuch'", Error("Get-CIAccessControlRule -Entity j53app -User nosuch"));
