@@ -211,6 +211,10 @@ namespace CIServer
                     break;
                 case "pvdc":
                     v["status"] = "READY"; v["isDeleted"] = false; v["numberOfVdcs"] = OfKind("vdc").Count(x => x.Refs.Contains(it));
+                    var cap = new ProviderVdcType(); Provider.Fill(it, cap); v["numberOfDatastores"] = Provider.Datastores(it).Count();
+                    v["cpuAllocationMhz"] = cap.ComputeCapacity.Cpu.Allocation; v["cpuLimitMhz"] = cap.ComputeCapacity.Cpu.Total; v["cpuUsedMhz"] = cap.ComputeCapacity.Cpu.Used;
+                    v["memoryAllocationMB"] = cap.ComputeCapacity.Memory.Allocation; v["memoryLimitMB"] = cap.ComputeCapacity.Memory.Total; v["memoryUsedMB"] = cap.ComputeCapacity.Memory.Used;
+                    v["storageAllocationMB"] = cap.StorageCapacity.Allocation; v["storageLimitMB"] = cap.StorageCapacity.Total; v["storageUsedMB"] = cap.StorageCapacity.Used;
                     break;
                 case "vimserver":
                     var vc = (VimServerType)it.Body;

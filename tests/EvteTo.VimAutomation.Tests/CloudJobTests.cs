@@ -82,6 +82,7 @@ namespace EvteTo.VimAutomation.Tests
         {
             Assert.Equal(new[] { "vApp Author", "vApp User" }, Names("Search-Cloud Role -Name 'vApp*' | ForEach-Object Name"));
             Assert.Equal(new[] { "pvdc1", "pvdc2" }, Names("Search-Cloud ProviderVdc -Filter 'isEnabled==true' | ForEach-Object Name"));
+            Assert.Equal(new[] { "1:24000:65536" }, Names("Search-Cloud ProviderVdc -Name pvdc1 | ForEach-Object { \"$($_.NumberOfDatastores):$($_.CpuLimitMhz):$($_.MemoryLimitMB)\" }"));
             Assert.Equal(new[] { "Catalog Author", "Console Access Only" }, Names("Search-Cloud Role -Filter 'name==C*' | Get-CIView | ForEach-Object Name"));
             Assert.EndsWith("/api/admin/org/" + Names("(Get-Org System).Id")[0].Split(':').Last(),
                 Names("Get-CIView -Id (Get-Org System).Id -ViewLevel Admin | ForEach-Object Href")[0]);
