@@ -464,6 +464,9 @@ namespace CIServer
                     });
                 case "netpool":
                     e = (EntityType)it.Body;
+                    // The networks made on a pool count as its used networks.
+                    e.GetType().GetProperty("UsedNetworksCount")?.SetValue(e, Items.Values.Count(x => (x.Kind == "orgnet" || x.Kind == "vappnet") && x.Refs.Contains(it)));
+                    e.GetType().GetProperty("UsedNetworksCountSpecified")?.SetValue(e, true);
                     return Decorate(e, it, level, user, new List<LinkType>());
                 case "orgnet":
                 {
@@ -502,7 +505,7 @@ namespace CIServer
                 {
                     var u = CopyAs<UserType>(it.Body);
                     u.IsEnabled = it.Enabled; u.IsEnabledSpecified = true; u.Password = null;
-                    u.Role = Ref(RoleOf(it), "admin");
+                    u.Role = Ref(RoleOf(it), "admin"); u.IsGroupRole = RoleOf(it) == null; u.IsGroupRoleSpecified = true;
                     u.GroupReferences = new GroupsListType { GroupReference = OfKind("group").Where(g => g.Refs.Contains(it)).Select(g => Ref(g, "admin")).ToArray() };
                     return Decorate(u, it, level, user, new List<LinkType> { Link("up", Href(it.Parent, "admin"), Media(it.Parent, "admin")) });
                 }

@@ -85,7 +85,8 @@ namespace CIServer
                     values["href"] = Href(subject, admin ? "admin" : "user");
                     values["id"] = Urn(subject);
                     var text = values.Where(kv => kv.Value != null).ToDictionary(kv => kv.Key, kv => Text(kv.Value), StringComparer.OrdinalIgnoreCase);
-                    if (filter(text)) rows.Add((it, values, text));
+                    // A vApp joined to one org network by two of its networks is one relation.
+                    if (filter(text) && !(relation && rows.Any(x => x.Item.Parent == subject && x.Text.GetValueOrDefault("orgNetwork") == text.GetValueOrDefault("orgNetwork")))) rows.Add((it, values, text));
                 }
             }
             string sortAsc = r.Query.TryGetValue("sortAsc", out var sa) ? sa : null, sortDesc = r.Query.TryGetValue("sortDesc", out var sd) ? sd : null;
@@ -210,6 +211,10 @@ namespace CIServer
                     break;
                 case "pvdc":
                     v["status"] = "READY"; v["isDeleted"] = false; v["numberOfVdcs"] = OfKind("vdc").Count(x => x.Refs.Contains(it));
+                    var cap = new ProviderVdcType(); Provider.Fill(it, cap); v["numberOfDatastores"] = Provider.Datastores(it).Count();
+                    v["cpuAllocationMhz"] = cap.ComputeCapacity.Cpu.Allocation; v["cpuLimitMhz"] = cap.ComputeCapacity.Cpu.Total; v["cpuUsedMhz"] = cap.ComputeCapacity.Cpu.Used;
+                    v["memoryAllocationMB"] = cap.ComputeCapacity.Memory.Allocation; v["memoryLimitMB"] = cap.ComputeCapacity.Memory.Total; v["memoryUsedMB"] = cap.ComputeCapacity.Memory.Used;
+                    v["storageAllocationMB"] = cap.StorageCapacity.Allocation; v["storageLimitMB"] = cap.StorageCapacity.Total; v["storageUsedMB"] = cap.StorageCapacity.Used;
                     break;
                 case "vimserver":
                     var vc = (VimServerType)it.Body;

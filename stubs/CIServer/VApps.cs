@@ -462,6 +462,8 @@ namespace CIServer
                     network = Child(i, "Connection")?.Value ?? "none", NetworkConnectionIndex = index++, IsConnected = true, MACAddress = Mac(), IpAddressAllocationMode = "DHCP",
                 }).ToArray();
                 Section<NetworkConnectionSectionType>(vm).NetworkConnection = nics;
+                // The first NIC is the primary one.
+                if (nics.Length > 0) { Section<NetworkConnectionSectionType>(vm).PrimaryNetworkConnectionIndex = 0; Section<NetworkConnectionSectionType>(vm).PrimaryNetworkConnectionIndexSpecified = true; }
                 Item tvm = Add("tvm", Child(vs, "Name")?.Value ?? Attr(vs, "id") ?? "vm" + (systems.IndexOf(vs) + 1), template, vm);
                 tvm.Description = Child(Child(vs, "AnnotationSection"), "Annotation")?.Value;
             }
@@ -477,6 +479,7 @@ namespace CIServer
             Item it = Own(r, "vapp", "vm");
             var targets = it.Kind == "vapp" ? Vms(it).Prepend(it).ToList() : new List<Item> { it };
             bool running = it.Kind == "vapp" ? Vms(it).Any(v => v.Status == On) || it.Status == On : it.Status == On;
+            if (operation == "undeploy" && !targets.Any(t => t.Deployed)) throw new ApiError(400, "BAD_REQUEST", "The " + it.Kind + " \"" + it.Name + "\" is not deployed.");
             switch (action)
             {
                 case "powerOn":
@@ -500,7 +503,6 @@ namespace CIServer
             if (operation == "deploy") foreach (Item t in targets) t.Deployed = true;
             if (operation == "undeploy")
             {
-                if (!targets.Any(t => t.Deployed)) throw new ApiError(400, "BAD_REQUEST", "The " + it.Kind + " \"" + it.Name + "\" is not deployed.");
                 foreach (Item t in targets) { t.Deployed = false; if (t.Status == On) t.Status = Off; }
             }
             if (it.Kind == "vm" && it.Parent.Kind == "vapp")

@@ -82,6 +82,7 @@ namespace EvteTo.VimAutomation.Tests
         {
             Assert.Equal(new[] { "vApp Author", "vApp User" }, Names("Search-Cloud Role -Name 'vApp*' | ForEach-Object Name"));
             Assert.Equal(new[] { "pvdc1", "pvdc2" }, Names("Search-Cloud ProviderVdc -Filter 'isEnabled==true' | ForEach-Object Name"));
+            Assert.Equal(new[] { "1:24000:65536" }, Names("Search-Cloud ProviderVdc -Name pvdc1 | ForEach-Object { \"$($_.NumberOfDatastores):$($_.CpuLimitMhz):$($_.MemoryLimitMB)\" }"));
             Assert.Equal(new[] { "Catalog Author", "Console Access Only" }, Names("Search-Cloud Role -Filter 'name==C*' | Get-CIView | ForEach-Object Name"));
             Assert.EndsWith("/api/admin/org/" + Names("(Get-Org System).Id")[0].Split(':').Last(),
                 Names("Get-CIView -Id (Get-Org System).Id -ViewLevel Admin | ForEach-Object Href")[0]);
@@ -121,10 +122,12 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "pool1", "pool2" }, Names("Get-NetworkPool | ForEach-Object Name"));
             _host.Run("New-Org -Name j52 -FullName J52 | Out-Null");
             _host.Run("New-OrgNetwork -Name j52d -Org j52 -Direct -ExternalNetwork ext1 | Out-Null");
+            int used = int.Parse(Names("(Get-NetworkPool pool1).UsedNetworksCount")[0]);
             _host.Run("New-OrgNetwork -Name j52i -Org j52 -Internal -NetworkPool pool1 -Gateway 10.0.0.1 -Netmask 255.255.255.0 -StaticIPPool '10.0.0.10-10.0.0.20' | Out-Null");
             _host.Run("New-OrgNetwork -Name j52r -Org j52 -Routed -ExternalNetwork ext2 -NetworkPool pool2 -Gateway 10.1.0.1 -Netmask 255.255.0.0 | Out-Null");
             Assert.Equal(new[] { "j52d:Direct:ext1", "j52i:Isolated:", "j52r:Routed:ext2" },
                 Names("Get-OrgNetwork -Org j52 | ForEach-Object { \"$($_.Name):$($_.NetworkType):$($_.ExternalNetwork.Name)\" }"));
+            Assert.Equal((used + 1).ToString(), Names("(Get-NetworkPool pool1).UsedNetworksCount")[0]);
             Assert.Equal(new[] { "j52i:chg", "j52r:chg" }, Names("Get-OrgNetwork j52i, j52r | Set-OrgNetwork -Description chg | ForEach-Object { \"$($_.Name):$($_.Description)\" }"));
             Assert.Equal("8.8.8.8", Names("Get-OrgNetwork j52r | Set-OrgNetwork -PrimaryDns 8.8.8.8 | ForEach-Object PrimaryDns")[0]);
             Assert.Contains("not applicable", Error("Get-OrgNetwork j52i | Set-OrgNetwork -PrimaryDns 8.8.4.4"));
@@ -160,6 +163,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "Suspended" }, Names("Get-CIVApp j55a | Suspend-CIVApp -Confirm:$false | ForEach-Object Status"));
+            Assert.Contains("not deployed", Error("Get-CIVApp j55a | Stop-CIVApp -Confirm:$false"));
             Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Names("Get-CIVApp j55b | Stop-CIVAppGuest -Confirm:$false | ForEach-Object Status; Get-CIVApp j55a | Set-CIVApp -DiscardSuspendedState | ForEach-Object Status"));
             Assert.Contains("not deployed", Error("Get-CIVApp j55b | Stop-CIVApp -Confirm:$false"));
             Assert.Equal(new[] { "vm1:0:PowerOn", "vm2:1:PowerOn" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StartAction)\" }"));
@@ -180,6 +184,7 @@ namespace EvteTo.VimAutomation.Tests
                 Names("Get-CIVAppNetwork -VApp j56app | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.ConnectionType):$($_.Gateway)\" }"));
             Assert.Equal(new[] { "j56r:chg:8.8.8.8" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -Description chg -PrimaryDns 8.8.8.8 | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
             Assert.Equal(new[] { "False:False" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -NatEnabled $false -FirewallEnabled $false | ForEach-Object { \"$($_.NatEnabled):$($_.FirewallEnabled)\" }"));
+            Assert.Equal(new[] { "j56org", "j56r" }, Names("Get-OrgNetwork j56org | Get-CIVAppNetwork | Sort-Object Name | ForEach-Object Name"));
             Assert.Contains("already exists", Error("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -Gateway 10.9.0.1 -Netmask 255.255.0.0"));
             Assert.Contains("in use by VM", Error("Get-CIVAppNetwork net0 -VApp j56app | Remove-CIVAppNetwork -Confirm:$false"));
             _host.Run("Get-CIVAppNetwork j56org, j56r | Remove-CIVAppNetwork -Confirm:$false");
@@ -201,6 +206,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:net0:Dhcp", "vm2:net0:Dhcp" }, Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddressAllocationMode)\" }"));
             Assert.Equal(new[] { "vm1:j57r:10.7.0.10", "vm2:j57r:10.7.0.11" },
                 Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j57r -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddress)\" }"));
+            Assert.Equal(new[] { "vm1:True", "vm2:True" }, Names("Get-CIVAppNetwork j57r | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.Primary)\" }"));
             Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
         }
         [Fact]
@@ -211,6 +217,7 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run("$org = Get-Org j53 | Get-CIView; foreach ($n in 'j53alice', 'j53bob') { $u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = $n; $u.FullName = \"$n full\"; $u.Password = 'pw'; $u.IsEnabled = $true; $org.CreateUser($u) | Out-Null }");
             Assert.Equal(new[] { "j53alice:j53:j53alice full", "j53bob:j53:j53bob full" }, Names("Get-CIUser -Org j53 | ForEach-Object { \"$($_.Name):$($_.Org.Name):$($_.FullName)\" }"));
             Assert.Equal(new[] { "j53alice", "j53bob" }, Names("Get-CIUser -Role 'vApp User' j53* | ForEach-Object Name"));
+            Assert.Equal(new[] { "vApp User", "vApp User" }, Names("Get-CIUser j53alice, j53bob | Get-CIRole | ForEach-Object Name"));
             Assert.Equal(new[] { "vApp Author:False", "vApp User:False" }, Names("Get-CIRole 'vApp*' | ForEach-Object { \"$($_.Name):$($_.ReadOnly)\" }"));
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j53vdc -Name j53t | Out-Null; New-CIVApp -Name j53app -VAppTemplate j53t -OrgVdc j53vdc | Out-Null");
             _host.Run("New-CIAccessControlRule -Entity j53app -User j53alice -AccessLevel ReadWrite -Confirm:$false | Out-Null; New-CIAccessControlRule -Entity j53app -User j53bob -AccessLevel Read -Confirm:$false | Out-Null");
