@@ -25,6 +25,8 @@ namespace EvteTo.VimAutomation.Tests
 
                 Assert.Equal("A3", host.Run("Set-VApp -VApp A2 -Name A3 | ForEach-Object Name").Single().ToString());
                 host.Run("Move-VApp A3 -Destination A1 | Out-Null");
+                host.Run("Add-VMHost esx-vapp-b -Location $dc -User root -Password x -Force | Out-Null; Move-VApp A1 -Destination esx-vapp-b", out var otherHost);
+                Assert.Contains("only within its own cluster or host", otherHost.Single().ToString());
                 Assert.Equal("Started", host.Run("Start-VApp A1 | ForEach-Object { $_.Status.ToString() }").Single().ToString());
                 Assert.Equal("PoweredOn", host.Run("(Get-VM v1).PowerState.ToString()").Single().ToString());
                 host.Run("Start-VApp A1", out var started);
