@@ -72,6 +72,7 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("$a | Set-AlarmDefinition -Description changed -ActionRepeatMinutes 10 | Out-Null; $a | ForEach-Object { New-AlarmAction -AlarmDefinition $_ -Email -To ops@example.com -Subject hi } | Out-Null");
             Assert.Equal(new[] { "changed:10", "changed:10" }, host.Run("Get-AlarmDefinition 'Virtual machine*' | ForEach-Object { '{0}:{1}' -f $_.Description, $_.ActionRepeatMinutes }").Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "vc-mgmt-3", "vc-mgmt-3" }, host.Run("Get-AlarmAction -AlarmDefinition $a | ForEach-Object { $_.Client.ConnectionId -replace '.*@|:.*' }").Select(o => o.ToString()).ToArray());
             host.Run("Get-AlarmAction -AlarmDefinition $a[0] -ActionType SendEmail | New-AlarmActionTrigger -StartStatus Green -EndStatus Yellow | Out-Null");
             Assert.Equal(new[] { "Yellow>Red", "Green>Yellow" }, host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | ForEach-Object { '{0}>{1}' -f $_.StartStatus, $_.EndStatus }").Select(o => o.ToString()).ToArray());
             host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | Select-Object -First 1 | Remove-AlarmActionTrigger -Confirm:$false");

@@ -34,6 +34,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
          _actionType = actionType;
          _alarmDefinition = alarmDefinition;
          _trigger = trigger;
+         _connectionId = DistinguishedName.GetConnectionDn(uid);
          // Captures the alarm version current at construction, so later edits to the alarm leave
          // this value unchanged.
          _alarmVersion = ObjectVersionService.GetVersion(alarmDefinition.Uid);
@@ -52,8 +53,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
          // The definition is a lazy object; building the action does not contact the server.
          _alarmDefinition = MoServiceImpl.CreateSmartLazyMo<AlarmDefinitionInterop>(alarmDefinitionUid);
          _trigger = trigger;
-         // This overload derives the connection from the uid; the other overload leaves the
-         // connection id null, so Client looks up a null id.
          _connectionId = DistinguishedName.GetConnectionDn(uid);
 
          // An alarm with no registered version is treated as version 0 rather than being
