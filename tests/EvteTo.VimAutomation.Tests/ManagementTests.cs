@@ -152,8 +152,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1", "vm2" }, host.Run("Get-View -ViewType VirtualMachine | Get-VIObjectByVIView | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             Assert.Equal(2, host.Run("Get-VM").Count);
 
-            host.Run("New-VIProperty -Name HwVersion -ObjectType VirtualMachine -ValueFromExtensionProperty 'Config.Version' | Out-Null; New-VIProperty -Name NumVMs -ObjectType VMHost -Value { param($x) @(Get-VM -Location $x).Count } | Out-Null");
-            Assert.Equal(new[] { "vm1:vmx-08", "vm2:vmx-08", "host1:2" }, host.Run("@(Get-VM; Get-VMHost) | ForEach-Object { '{0}:{1}{2}' -f $_.Name, $_.HwVersion, $_.NumVMs }").Select(o => o.ToString()).ToArray());
+            host.Run("New-VIProperty -Name HwVersion -ObjectType VirtualMachine -ValueFromExtensionProperty 'Config.Version' | Out-Null; New-VIProperty -Name NumVMs -ObjectType VMHost -Value { param($x) $x.Name + '=' + @(Get-VM -Location $x).Count } | Out-Null");
+            Assert.Equal(new[] { "vm1:vmx-08", "vm2:vmx-08", "host1:host1=2" }, host.Run("@(Get-VM; Get-VMHost) | ForEach-Object { '{0}:{1}{2}' -f $_.Name, $_.HwVersion, $_.NumVMs }").Select(o => o.ToString()).ToArray());
             host.Run("Get-VIProperty -Name HwVersion | Remove-VIProperty");
             Assert.Equal(new[] { "NumVMs" }, host.Run("Get-VIProperty | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             host.Run("Get-View -Id VirtualMachine-vm-999", out var notFound);

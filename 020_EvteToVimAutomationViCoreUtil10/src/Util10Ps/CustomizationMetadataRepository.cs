@@ -182,7 +182,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps
             }
             ScriptBlock script = property.Value as ScriptBlock;
             wrapped.Properties.Add(script != null
-               ? (PSPropertyInfo)new PSScriptProperty(property.Name, script)
+               // The script gets the object as $args[0] (as New-VIProperty says).
+               ? (PSPropertyInfo)new PSScriptProperty(property.Name, ScriptBlock.Create("& {" + script + "} $this"))
                : new PSNoteProperty(property.Name, GetExtensionDataValue(obj, (string)property.Value)));
          }
          return wrapped;
