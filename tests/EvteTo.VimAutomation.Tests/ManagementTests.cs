@@ -48,6 +48,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "Task PowerOnVM on vm1 completed", "VirtualMachine vm1 created by task CreateVM", "VirtualMachine vm2 created by task CreateVM" },
                 host.Run("Get-VIEvent -Entity $vm1,$vm2 | ForEach-Object FullFormattedMessage").Select(o => o.ToString()).ToArray());
             Assert.Equal(new[] { "Datacenter DC1 created" }, host.Run("Get-VIEvent -Entity $dc | ForEach-Object FullFormattedMessage").Select(o => o.ToString()).ToArray());
+            Assert.Contains("added by task AddStandaloneHost", host.Run("Get-VIEvent -Entity (Get-VMHost) | ForEach-Object FullFormattedMessage").Select(o => o.ToString()).First());
             host.Run("New-VIRole -Name Ops | Out-Null");
             Assert.Equal("Role Ops created", host.Run("(Get-VIEvent -MaxSamples 1).FullFormattedMessage").Single().ToString());
             Assert.Equal(new[] { "events", "tasks" }, host.Run("Get-LogType -VMHost $h | ForEach-Object Key").Select(o => o.ToString()).ToArray());

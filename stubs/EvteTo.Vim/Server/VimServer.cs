@@ -299,6 +299,9 @@ namespace EvteTo.Vim.Server
             // A task that makes an entity raises an event on it as well.
             var made = task.Info.Result as ManagedObjectReference;
             if (made != null && !made.Equals(obj.MoRef) && Exists(made) && Get(made) is ManagedEntity) AddEvent(made.Type + " " + ((ManagedEntity)Get(made)).Name + " created by task " + method, made);
+            // A standalone host comes with its compute resource: the host gets the event of its adding too.
+            var resource = made != null && Exists(made) ? Get(made) as ComputeResource : null;
+            if (resource != null && resource.Host != null) foreach (var h in resource.Host) AddEvent("HostSystem " + ((ManagedEntity)Get(h)).Name + " added by task " + method, h);
             PropertyPath.SetValue(task.Info, "progress", 100);
             PropertyPath.SetValue(task.Info, "completeTime", DateTime.UtcNow);
             Monitor.PulseAll(_lock);
