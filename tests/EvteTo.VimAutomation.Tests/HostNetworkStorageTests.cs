@@ -62,6 +62,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHostNetworkAdapter -VMHost $a -Physical -Name vmnic1 | Set-VMHostNetworkAdapter -BitRatePerSecMb 100 -Duplex Half -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "10.0.1.6 9000" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmk1 | ForEach-Object { \"$($_.IP) $($_.Mtu)\" }"));
             Assert.Equal(new[] { "100 False" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmnic1 | ForEach-Object { \"$($_.BitRatePerSec) $($_.FullDuplex)\" }"));
+            Assert.Equal(4, Strings(host, "Get-VMHostNetworkAdapter -VMKernel | ForEach-Object Mac").Distinct().Count());
             host.Run("Get-VMHostNetworkAdapter -VMHost $b -Name vmk1 | Remove-VMHostNetworkAdapter -Confirm:$false");
             Assert.Equal(new[] { "vmk0" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $b -VMKernel | ForEach-Object Name"));
 

@@ -153,7 +153,7 @@ namespace EvteTo.Vim.Server
          int n = 0;
          while (all.Any(v => v.Device == prefix + n)) n++;
          var device = prefix + n;
-         if (nic.Mac == null) nic.Mac = string.Format("00:50:56:7f:{0:x2}:{1:x2}", _nextId & 0xff, n);
+         if (nic.Mac == null) nic.Mac = string.Format("00:50:56:7f:{0:x2}:{1:x2}", int.Parse(HostOf(ns).MoRef.Value.Split('-').Last()) & 0xff, n);
          if (nic.Mtu == null) nic.Mtu = 1500;
          var vnic = new HostVirtualNic { Device = device, Key = "key-vim.host.VirtualNic-" + device, Portgroup = portgroup, Spec = nic };
          if (console) net.ConsoleVnic = Append(net.ConsoleVnic, vnic).ToArray(); else net.Vnic = Append(net.Vnic, vnic).ToArray();
