@@ -82,6 +82,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("The route to 192.168.10.0/24 already exists", exists.Single().ToString());
             host.Run("Get-VMHostNetworkAdapter -VMHost $a -Name nosuch", out var notFound);
             Assert.Contains("VMHostNetworkAdapter with Name 'nosuch' was not found", notFound.Single().ToString());
+            host.Run("Get-VMHostNetwork -VMHost $a | Set-VMHostNetwork -DnsFromDhcp $true -DnsAddress 10.0.0.9", out var conflict);
+            Assert.Contains("The DHCP parameters conflict", conflict.Single().ToString());
         }
 
         [Fact]

@@ -213,7 +213,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
          if (!DnsFromDhcp && DnsDhcpDevice != null)
          {
             throw ExceptionHelper.MakeDistributedTerminatingError<VimException>(
-                     ExceptionHelper.CreateClientSideException(
+                     ViCore.Util10.ExceptionHelper.CreateClientSideException(
                      "Core_SetVmHostNetwork_TryValidateParameterList_OnBeginProcessing_ConflictingDnsDhcpDevice",
                      ErrorCategory.InvalidArgument));
          }
@@ -224,7 +224,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
          {
             if (_consoleV6Gateway != null || _consoleV6GatewayDevice != null || _vmKernelV6Gateway != null)
             {
-               throw ExceptionHelper.CreateClientSideException(
+               throw ViCore.Util10.ExceptionHelper.CreateClientSideException(
                   "Core_SetVMHostNetwork_TryValidateParameterList_OnProcessRecord_IPv6Disabled",
                   ErrorCategory.InvalidArgument,
                   null,
@@ -277,7 +277,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
                    SearchDomain != null)
                {
                   throw ExceptionHelper.MakeDistributedTerminatingError<VimException>(
-                     ExceptionHelper.CreateClientSideException(
+                     ViCore.Util10.ExceptionHelper.CreateClientSideException(
                      "Core_SetVmHostNetwork_TryValidateParameterList_OnBeginProcessing_ConflictingDhcpParameters",
                      ErrorCategory.InvalidArgument));
                }
