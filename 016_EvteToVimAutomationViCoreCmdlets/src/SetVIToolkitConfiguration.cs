@@ -220,7 +220,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                            _displayDeprecationWarnings,
                            _invalidCertificateActionSpecified ? (BadCertificateAction?)_invalidCertificateAction : null,
                            _webOperationTimeoutSecondsSpecified ? (int?)_webOperationTimeoutSeconds : null,
-                           settingScope));
+                           settingScope), true);
 
             //In single server mode only the first default server is kept.
             if (_defaultServerModeSpecified)

@@ -40,7 +40,7 @@ namespace EvteTo.VimAutomation.Tests
         {
             using var host = new ModuleHost();
             // A setting that leaves the other tests' connections alone (settings are kept for the whole process).
-            host.Run("Set-PowerCLIConfiguration -WebOperationTimeoutSeconds 45 -Scope User -Confirm:$false | Out-Null");
+            Assert.Equal("User", host.Run("Set-PowerCLIConfiguration -WebOperationTimeoutSeconds 45 -Scope User -Confirm:$false | Where-Object Scope -eq User | ForEach-Object Scope").Single().ToString());
 
             Assert.Equal("45", host.Run("(Get-PowerCLIConfiguration -Scope User).WebOperationTimeoutSeconds").Single().ToString());
             Assert.Contains("Name=\"WebOperationTimeoutSeconds\" Value=\"45\"",
