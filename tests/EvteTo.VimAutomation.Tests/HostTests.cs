@@ -23,7 +23,7 @@ namespace EvteTo.VimAutomation.Tests
         public void HostsAreAddedSetToEachStateMovedAndRemoved()
         {
             using var host = TwoHosts("vc-host-1");
-            Assert.Equal(new[] { "host1:True", "host2:False" }, Strings(host.Run("Get-VMHost | Sort-Object Name | ForEach-Object { $_.Name + ':' + $_.IsStandalone }")));
+            Assert.Equal(new[] { "host1:True:WithVM", "host2:False:InHostDatastore" }, Strings(host.Run("Get-VMHost | Sort-Object Name | ForEach-Object { $_.Name + ':' + $_.IsStandalone + ':' + $_.VMSwapfilePolicy }")));
 
             // No obsolete-property warning: the user never read State.
             var output = host.Run("Set-VMHost host1,host2 -State Maintenance 3>&1 | ForEach-Object { \"$_\" }");

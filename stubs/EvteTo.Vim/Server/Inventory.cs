@@ -119,6 +119,7 @@ namespace EvteTo.Vim.Server
          cr.Host = new ManagedObjectReference[0];
          cr.Datastore = new ManagedObjectReference[0];
          cr.Network = new ManagedObjectReference[0];
+         cr.ConfigurationEx = new ComputeResourceConfigInfo { VmSwapPlacement = "vmDirectory" };
          Add(cr, prefix);
          Attach(cr, folder);
          var pool = Add(new ResourcePool { Name = "Resources", Owner = cr.MoRef, Parent = cr.MoRef, ChildResourcePool = new ManagedObjectReference[0], Vm = new ManagedObjectReference[0], Config = DefaultResourceConfig() }, "resgroup");
