@@ -199,7 +199,7 @@ namespace EvteTo.Vim.Server
             "vnic", new[] { Make<HostVirtualNic>("device", "vmk0", "key", "key-vim.host.VirtualNic-vmk0", "portgroup", "Management Network", "port", "key-vim.host.PortGroup.Port-1",
                "spec", Make<HostVirtualNicSpec>("mac", string.Format("00:50:56:7f:{0:x2}:00", _nextId & 0xff), "mtu", 1500, "ip", Make<HostIpConfig>("dhcp", true, "ipAddress", "", "subnetMask", ""))) },
             "consoleVnic", new HostVirtualNic[0],
-            "dnsConfig", Make<HostDnsConfig>("dhcp", true, "hostName", name.Split('.')[0], "domainName", name.Contains(".") ? name.Substring(name.IndexOf('.') + 1) : "", "address", new string[0], "searchDomain", new string[0]),
+            "dnsConfig", Make<HostDnsConfig>("dhcp", true, "virtualNicDevice", "vmk0", "hostName", name.Split('.')[0], "domainName", name.Contains(".") ? name.Substring(name.IndexOf('.') + 1) : "", "address", new string[0], "searchDomain", new string[0]),
             "ipRouteConfig", Make<HostIpRouteConfig>("defaultGateway", "", "gatewayDevice", "vmk0"),
             "routeTableInfo", Make<HostIpRouteTableInfo>("ipRoute", new object[0]));
 
