@@ -170,21 +170,20 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             return foundItem;
         }
 
-        private static VIContainerInterop ApplyCaseSensitiveNameFilter(List<VIObjectInterop> itemList, string itemName)
+        private static VIObjectInterop ApplyCaseSensitiveNameFilter(List<VIObjectInterop> itemList, string itemName)
         {
             /*
              * In VI Api search is case insensitive, in PowerCLI we want case sensitive search
              */
-            VIContainerInterop matchingItem = null;
+            VIObjectInterop matchingItem = null;
             if (itemList.Count > 0)
             {
                 foreach (VIObjectInterop item in itemList)
                 {
-                    // Only containers can match, so a leaf with the exact name still gives null
-                    // and ends the path walk.
-                    if (item.Name.Equals(itemName) && (item is VIContainerInterop))
+                    // A leaf (a VM, a host) matches too; the path walk ends below it.
+                    if (item.Name.Equals(itemName))
                     {
-                        matchingItem = (VIContainerInterop)item;
+                        matchingItem = item;
                         break;
                     }
                 }

@@ -273,7 +273,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
       {
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
-            // The path is passed through without normalization, unlike RemoveItem.
+            path = InventoryViewPath.Normalize(path);
             InventoryViewService.RenameItem(path, newName);
          }
       }
@@ -336,7 +336,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
       protected override void MoveItem(string path, string destination)
       {
          // Runs without the error callback scope that the other entry points use.
-         InventoryViewService.MoveItem(path, destination);
+         InventoryViewService.MoveItem(InventoryViewPath.Normalize(path), InventoryViewPath.Normalize(destination));
       }
 
       #endregion
