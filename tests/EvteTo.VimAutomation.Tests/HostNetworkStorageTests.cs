@@ -62,9 +62,11 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHostNetworkAdapter -VMHost $a -Physical -Name vmnic1 | Set-VMHostNetworkAdapter -BitRatePerSecMb 100 -Duplex Half -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "10.0.1.6 9000" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmk1 | ForEach-Object { \"$($_.IP) $($_.Mtu)\" }"));
             Assert.Equal(new[] { "100 False" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmnic1 | ForEach-Object { \"$($_.BitRatePerSec) $($_.FullDuplex)\" }"));
+            Assert.Equal(4, Strings(host, "Get-VMHostNetworkAdapter -VMKernel | ForEach-Object Mac").Distinct().Count());
             host.Run("Get-VMHostNetworkAdapter -VMHost $b -Name vmk1 | Remove-VMHostNetworkAdapter -Confirm:$false");
             Assert.Equal(new[] { "vmk0" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $b -VMKernel | ForEach-Object Name"));
 
+            Assert.Equal("True vmk0", host.Run("$n = Get-VMHostNetwork -VMHost $a; \"$($n.DnsFromDhcp) $($n.DnsDhcpDevice)\"").Single().ToString());
             host.Run("Get-VMHost | Get-VMHostNetwork | Set-VMHostNetwork -DnsAddress 10.0.0.1,10.0.0.2 -DomainName lab.local -VMKernelGateway 10.0.0.254 -DnsFromDhcp $false | Out-Null");
             host.Run("Get-VMHostNetwork -VMHost $b | Set-VMHostNetwork -HostName esxb2 | Out-Null");
             Assert.Equal(new[] { "esx-a.lab.local 10.0.0.1 10.0.0.2 10.0.0.254", "esxb2.lab.local 10.0.0.1 10.0.0.2 10.0.0.254" },
@@ -81,6 +83,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("The route to 192.168.10.0/24 already exists", exists.Single().ToString());
             host.Run("Get-VMHostNetworkAdapter -VMHost $a -Name nosuch", out var notFound);
             Assert.Contains("VMHostNetworkAdapter with Name 'nosuch' was not found", notFound.Single().ToString());
+            host.Run("Get-VMHostNetwork -VMHost $a | Set-VMHostNetwork -DnsFromDhcp $true -DnsAddress 10.0.0.9", out var conflict);
+            Assert.Contains("The DHCP parameters conflict", conflict.Single().ToString());
         }
 
         [Fact]
