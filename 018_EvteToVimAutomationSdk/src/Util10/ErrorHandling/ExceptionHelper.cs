@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Management.Automation;
 using System.Reflection;
@@ -154,18 +155,23 @@ namespace EvteTo.VimAutomation.Sdk.Util10.ErrorHandling
             return new ViError(errorId, errorCategory, message, VimExceptionSeverity.Error, targetObject,
                innerException, null, connectionId);
          }
-         // Other types take the eight common arguments first, as VimException does; any further
-         // parameters get their default values.
+         // Other types take the common arguments by their names, as VimException names them (some
+         // leave out the severity); any further parameters get their default values.
          ConstructorInfo constructor = exceptionType.GetConstructors()[0];
          ParameterInfo[] parameters = constructor.GetParameters();
-         object[] common = { errorId, errorCategory, message, VimExceptionSeverity.Error, targetObject,
-            innerException, null, connectionId };
+         Dictionary<string, object> common = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+         {
+            { "errorId", errorId }, { "errorCategory", errorCategory }, { "message", message },
+            { "severity", VimExceptionSeverity.Error }, { "targetObject", targetObject },
+            { "innerException", innerException }, { "recommendedAction", null }, { "connectionId", connectionId }
+         };
          object[] values = new object[parameters.Length];
          for (int i = 0; i < parameters.Length; i++)
          {
             Type parameterType = parameters[i].ParameterType;
-            values[i] = i < common.Length
-               ? common[i]
+            object value;
+            values[i] = common.TryGetValue(parameters[i].Name, out value)
+               ? value
                : (parameterType.IsValueType ? Activator.CreateInstance(parameterType) : null);
          }
          return (VimException)constructor.Invoke(values);
