@@ -120,6 +120,12 @@ namespace EvteTo.Vim.Server
                return;
             }
          }
+         WriteContent(file, response);
+      }
+
+      /// <summary>Answers with the bytes kept in the file (none for a file known only by its size).</summary>
+      private static void WriteContent(string file, HttpListenerResponse response)
+      {
          response.ContentType = "application/octet-stream";
          if (!File.Exists(file))
          {

@@ -188,19 +188,18 @@ namespace EvteTo.Vim.Server
          }
          if (context.Request.HttpMethod == "GET")
          {
-            context.Response.ContentType = "application/octet-stream";
-            var bytes = System.IO.File.Exists(file) ? System.IO.File.ReadAllBytes(file) : new byte[0];
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            WriteContent(file, context.Response);
             return;
          }
          System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
-         using (var output = System.IO.File.Create(file)) context.Request.InputStream.CopyTo(output);
-         // The answer tells the SHA-1 of what arrived (lower-case hex), for the client to check.
+         // The answer tells the SHA-1 of what arrived (lower-case hex), for the client to check: hashed as it is written.
          using (var sha1 = System.Security.Cryptography.SHA1.Create())
-         using (var input = System.IO.File.OpenRead(file))
          {
-            context.Response.Headers["x-content-sha1"] = string.Concat(sha1.ComputeHash(input).Select(b => b.ToString("x2")));
+            using (var output = new System.Security.Cryptography.CryptoStream(System.IO.File.Create(file), sha1, System.Security.Cryptography.CryptoStreamMode.Write))
+            {
+               context.Request.InputStream.CopyTo(output);
+            }
+            context.Response.Headers["x-content-sha1"] = string.Concat(sha1.Hash.Select(b => b.ToString("x2")));
          }
          lock (_lock)
          {
