@@ -33,6 +33,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("conn-stored|su|True", stored.Single().ToString());
             host.Run("Disconnect-VIServer nosuch -Confirm:$false", out var notFound);
             Assert.Contains("Could not find VIServer with name 'nosuch'", notFound.Single().ToString());
+            // Single mode: a new connection replaces the default servers (Multiple again after: settings are process-wide).
+            Assert.Equal("conn-single", host.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Single -Scope Session -Confirm:$false | Out-Null; Connect-VIServer conn-single -User u -Password p | Out-Null; " +
+                "$global:DefaultVIServers.Name -join ','; Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null").Single().ToString());
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Management.Automation;
 using System.Management.Automation.Host;
 using EvteTo.VimAutomation.ViCore.Interop.V1;
 using EvteTo.VimAutomation.ViCore.Types.V1;
+using EvteTo.VimAutomation.ViCore.Util10;
 
 namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 {
@@ -47,7 +48,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 
       /// <summary>
       /// Puts the servers first in $global:DefaultVIServers (a server of the same Uid is replaced) and
-      /// makes the last of them $global:DefaultVIServer.
+      /// makes the last of them $global:DefaultVIServer. In Single mode (DefaultVIServerMode) they
+      /// replace the servers there.
       /// </summary>
       public static void AddServerToDefaultVIServersPSVariables(List<VIServerInterop> servers, SessionState sessionState, PSHost host)
       {
@@ -63,7 +65,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
                defaultServers.Add(servers[i]);
             }
          }
-         foreach (VIServerInterop server in GetDefaultVISeversFromPSVariable(sessionState) ?? new VIServerInterop[0])
+         foreach (VIServerInterop server in (SettingsManager.AllowMultipleServerConnections ? GetDefaultVISeversFromPSVariable(sessionState) : null) ?? new VIServerInterop[0])
          {
             if (!defaultServers.Any(s => IsSameServer(s, server)))
             {
