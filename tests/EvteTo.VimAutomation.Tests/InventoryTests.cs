@@ -18,7 +18,7 @@ namespace EvteTo.VimAutomation.Tests
             var names = host.Run("Wait-Task -Task $tasks | Sort-Object Name | ForEach-Object { $_.Name }");
             Assert.Equal(new[] { "vm1", "vm2" }, names.Select(o => o.ToString()).ToArray());
             Assert.Equal(new[] { "CreateVM_Task", "CreateVM_Task" }, host.Run("$tasks | ForEach-Object { $_.Name }").Select(o => o.ToString()).ToArray());
-            var created = host.Run("Get-Task -Server $s -Status Success | Where-Object Name -eq CreateVM_Task");
+            var created = host.Run("Get-Task -Server vc-tasks -Status Success | Where-Object Name -eq CreateVM_Task");
             Assert.Equal(2, created.Count);
 
             host.Run("Get-Task -Server $s -Status Success | Where-Object Name -eq CreateVM_Task | Stop-Task -Confirm:$false", out var errors);

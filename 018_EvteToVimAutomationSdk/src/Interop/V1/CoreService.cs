@@ -142,14 +142,16 @@ namespace EvteTo.VimAutomation.Sdk.Interop.V1
       }
 
       /// <summary>
-      /// The wrapper class registered for the interface type; null when none.
+      /// The wrapper class registered for the interface type (orDerived: else one registered for an
+      /// interface derived from it); null when none.
       /// </summary>
-      public Type GetWrapperType(Type wrappedInterfaceType)
+      public Type GetWrapperType(Type wrappedInterfaceType, bool orDerived = false)
       {
          lock (_wrapperTypes)
          {
             Type result;
-            return _wrapperTypes.TryGetValue(wrappedInterfaceType, out result) ? result : null;
+            return _wrapperTypes.TryGetValue(wrappedInterfaceType, out result) ? result : !orDerived ? null
+               : _wrapperTypes.Where(p => wrappedInterfaceType.IsAssignableFrom(p.Key)).Select(p => p.Value).FirstOrDefault();
          }
       }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Management.Automation;
 using EvteTo.VimAutomation.Sdk.Interop.V1;
 
@@ -66,7 +67,8 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       }
 
       /// <summary>
-      /// The wrapper for the name; null when none of the types has a wrapper class.
+      /// The wrapper for the name; null when none of the types has a wrapper class. A type without
+      /// one of its own takes that of a type derived from it (VIConnection: a server's).
       /// </summary>
       public object WrapName(string name)
       {
@@ -78,7 +80,8 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
                return Activator.CreateInstance(wrapperType, name);
             }
          }
-         return null;
+         Type derivedWrapperType = _types.Select(type => CoreServiceFactory.CoreService.GetWrapperType(type, true)).FirstOrDefault(t => t != null);
+         return derivedWrapperType != null ? Activator.CreateInstance(derivedWrapperType, name) : null;
       }
 
       private static object Unwrap(object value)

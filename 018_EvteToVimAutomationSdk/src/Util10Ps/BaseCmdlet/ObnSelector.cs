@@ -92,6 +92,11 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          Type[] types = attribute.Types != null && attribute.Types.Length > 0 ? attribute.Types : new[] { elementType };
          List<NamedObjectInterop> found = CoreServiceFactory.CoreService.GetObn(connectionIds, names, types, contextList,
             attribute.ContextRelationName);
+         if (types.Contains(typeof(VIConnection)))
+         {
+            // No provider answers VIConnection itself: any connection of the name (a Vim or a CI server).
+            found.AddRange(CoreServiceFactory.CoreService.ConnectionService.ConnectionList.OfType<NamedObjectInterop>());
+         }
 
          List<object> result = new List<object>();
          foreach (object item in items)
