@@ -19,7 +19,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("cd nosuch", out var notFound);
             Assert.Contains("Cannot find path", notFound.Single().ToString());
             Assert.Equal("vi:/DC1/vm", host.Run("$pwd.Path").Single().ToString());
-            host.Run("Push-Location /; Add-VMHost h1 -Location DC1 -User root -Password x -Force | Out-Null; New-VM -Name vm1 -VMHost h1 | Out-Null; Pop-Location");
+            host.Run("Add-VMHost h1 -Location DC1 -User root -Password x -Force | Out-Null; New-VM -Name vm1 -VMHost h1 | Out-Null"); // here: a folder is no pool
             Assert.Equal(new[] { "True", "vm1", "F2:vm1" }, host.Run("Test-Path vm1; (Get-Item vm1).Name; Move-Item vm1 F1; Rename-Item F1 F2; \"F2:$((dir F2).Name)\"").Select(o => o.ToString()).ToArray());
         }
     }

@@ -91,6 +91,9 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             if (context != null)
             {
                contextObject = GetLocationObject(context.AcceptableType ?? GetElementType(property.PropertyType), context.SearchUp);
+               // Without an acceptable type, the object must be one the parameter takes by name (a folder is no resource pool).
+               ObnArgumentTransformationAttribute obn = property.GetCustomAttributes(typeof(ObnArgumentTransformationAttribute), true).OfType<ObnArgumentTransformationAttribute>().FirstOrDefault();
+               contextObject = context.AcceptableType == null && obn != null && obn.Types.Length > 0 && !obn.Types.Any(t => t.IsInstanceOfType(contextObject)) ? null : contextObject;
             }
             if (contextObject == null && property.IsDefined(typeof(VmHostContextParameterAttribute), true) &&
                 ShouldBindHostContextParameter())
