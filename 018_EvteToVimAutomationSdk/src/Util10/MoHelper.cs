@@ -46,11 +46,18 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       }
 
       /// <summary>
-      /// Splits an object id of the form "Type-Value" at its first dash.
+      /// Splits an object id of the form "Type-Value" at its first dash; an id without a dash is a
+      /// bare value without a type (as InteropHelper writes a reference without a type back).
       /// </summary>
       public static void GetTypeAndValueById(string id, out string type, out string value)
       {
          int dash = id == null ? -1 : id.IndexOf('-');
+         if (id != null && dash < 0)
+         {
+            type = null;
+            value = id;
+            return;
+         }
          if (dash <= 0 || dash == id.Length - 1)
          {
             throw new ArgumentException(String.Format("'{0}' is not an object id of the form Type-Value.", id), "id");

@@ -51,7 +51,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
          String entityUId,
          AdvancedSettingType? type,
          VIAutomation client)
-         : base(String.Format("{0}Setting-{1}", type.ToString(), name), name, "AdvancedSetting", client)
+         : base(client.ConnectionId, name, "AdvancedSetting", client)
       {
          // With type Host and name "Mem.Foo" the id is "HostSetting-Mem.Foo"; a null type gives
          // "Setting-Mem.Foo".
