@@ -237,7 +237,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                      }
                      // A failed task is reported as non-terminating and its cluster is left out of
                      // the output.
-                     if (task.State == Sdk.Types.V1.TaskState.failed)
+                     if (task.State == Sdk.Types.V1.TaskState.Error)
                      {
                         VimException ex = ExceptionHelper.CreateServerWrapperException(
                            "Core_MoveCluster_DoWork_ErrorMessage", Sdk.Types.V1.ErrorHandling.VimException.ErrorCategory.NotSpecified, cluster,

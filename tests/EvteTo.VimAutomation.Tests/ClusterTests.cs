@@ -20,6 +20,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("True 2 PowerOff InHostDatastore False", host.Run("$c = Get-Cluster CL1; \"$($c.HAEnabled) $($c.HAFailoverLevel) $($c.HAIsolationResponse) $($c.VMSwapfilePolicy) $($c.DrsEnabled)\"").Single().ToString());
             Assert.Equal("True Manual F1", host.Run("$c = Get-Cluster CL3; \"$($c.DrsEnabled) $($c.DrsAutomationLevel) $($c.ParentFolder.Name)\"").Single().ToString());
             Assert.Equal(new[] { "esx1", "esx2" }, host.Run("Get-HAPrimaryVMHost -Cluster CL1 | ForEach-Object Name").Select(o => o.ToString()).OrderBy(n => n).ToArray());
+            Assert.Empty(host.Run("New-Cluster CL3 -Location $dc | Move-Cluster -Destination F1", out var taken));
+            Assert.Contains("The name 'CL3' already exists", taken.Single().ToString());
             host.Run("Remove-Cluster CL3 -Confirm:$false");
             Assert.Equal(new[] { "CL1" }, host.Run("Get-Cluster | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             host.Run("Set-Cluster CL1 -HAEnabled $false -HAFailoverLevel 1 -Confirm:$false", out var mistake);
@@ -69,6 +71,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Remove-ResourcePool RP3 -Confirm:$false");
             Assert.Equal("RP1", host.Run("(Get-VM vm1).ResourcePool.Name").Single().ToString());
             Assert.Equal(new[] { "Resources", "RP1" }, host.Run("Get-ResourcePool | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("New-ResourcePool -Location CL1 -Name RP4 -CpuSharesLevel Custom", out var noCount);
+            Assert.Contains("Specify NumCpuShares", noCount.Single().ToString());
+            host.Run("New-ResourcePool -Location CL1 -Name RP4 -MemSharesLevel High -NumMemShares 10", out var memCount);
+            Assert.Contains("NumMemShares can be used only", memCount.Single().ToString());
             host.Run("Move-ResourcePool RP1 -Destination RP1", out var mistake);
             Assert.Contains("A resource pool cannot be moved into itself", mistake.First().ToString());
             host.Run("Get-ResourcePool nosuch", out var notFound);

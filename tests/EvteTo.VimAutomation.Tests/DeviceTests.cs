@@ -142,10 +142,12 @@ namespace EvteTo.VimAutomation.Tests
             using var host = Inventory("vc-dev-6");
             // USB devices come onto VMs through the API (with a USB controller): no command adds them.
             host.Run("foreach ($v in Get-VM vm1,vm2) { $spec = New-Object EvteTo.Vim.VirtualMachineConfigSpec; $c = New-Object EvteTo.Vim.VirtualDeviceConfigSpec; $c.Operation = 'add'; $c.Device = New-Object EvteTo.Vim.VirtualUSBController; $c.Device.Key = -1; " +
-                "$u = New-Object EvteTo.Vim.VirtualDeviceConfigSpec; $u.Operation = 'add'; $u.Device = New-Object EvteTo.Vim.VirtualUSB; $u.Device.Key = -2; $u.Device.ControllerKey = -1; $spec.DeviceChange = @($c, $u); $v.ExtensionData.ReconfigVM($spec) }");
-            Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Get-UsbDevice -VM vm1,vm2 | ForEach-Object { $_.Parent.Name }")));
+                "$u = New-Object EvteTo.Vim.VirtualDeviceConfigSpec; $u.Operation = 'add'; $u.Device = New-Object EvteTo.Vim.VirtualUSB; $u.Device.Key = -2; $u.Device.ControllerKey = -1; $w = New-Object EvteTo.Vim.VirtualDeviceConfigSpec; $w.Operation = 'add'; $w.Device = New-Object EvteTo.Vim.VirtualUSB; $w.Device.Key = -3; $w.Device.ControllerKey = -1; $spec.DeviceChange = @($c, $u, $w); $v.ExtensionData.ReconfigVM($spec) }");
+            Assert.Equal(new[] { "vm1", "vm1", "vm2", "vm2" }, Lines(host.Run("Get-UsbDevice -VM vm1,vm2 | ForEach-Object { $_.Parent.Name }")));
+            host.Run("Get-UsbDevice -VM vm1 | Select-Object -First 1 | Remove-UsbDevice -Confirm:$false");
+            Assert.Equal(new[] { "9001" }, Lines(host.Run("Get-UsbDevice -VM vm1 | ForEach-Object { $_.Id -replace '.*/' }")));
             host.Run("Get-UsbDevice -VM vm1 | Remove-UsbDevice -Confirm:$false");
-            Assert.Equal(new[] { "vm2" }, Lines(host.Run("Get-UsbDevice -VM vm1,vm2 | ForEach-Object { $_.Parent.Name }")));
+            Assert.Equal(new[] { "vm2", "vm2" }, Lines(host.Run("Get-UsbDevice -VM vm1,vm2 | ForEach-Object { $_.Parent.Name }")));
 
             // The host passes through its spare disk (SCSI) and its SCSI adapter (PCI).
             Assert.Equal(new[] { "/vmfs/devices/disks/mpx.vmhba1:C0:T1:L0", "Stand-in SCSI adapter Enabled" }, Lines(host.Run("Get-PassthroughDevice -VMHost host1 | ForEach-Object { \"$($_.Name) $($_.State)\".Trim() }")));

@@ -102,6 +102,8 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("$p = @(New-VIPermission -Entity $dc -Principal alice -Role Ops; New-VIPermission -Entity $f -Principal alice -Role Ops); $p = $p | Set-VIPermission -Role ReadOnly -Propagate:$false");
             Assert.Equal(new[] { "DC1:ReadOnly:False", "F1:ReadOnly:False" }, host.Run("$p | ForEach-Object { '{0}:{1}:{2}' -f $_.Entity.Name, $_.Role, $_.Propagate }").Select(o => o.ToString()).ToArray());
+            host.Run("Add-VMHost h1 -Location $dc -User root -Password x -Force | Out-Null; $h = New-VIPermission -Entity (Get-VMHost h1) -Principal alice -Role Ops -Propagate:$false; $p += $h");
+            Assert.Equal("h1:ReadOnly:False", host.Run("$h | Set-VIPermission -Role ReadOnly | ForEach-Object { '{0}:{1}:{2}' -f $_.Entity.Name, $_.Role, $_.Propagate }").Single().ToString());
             host.Run("$p | Remove-VIPermission -Confirm:$false; Remove-VIRole -Role Ops,Ops3 -Confirm:$false");
             Assert.Equal(new[] { "Administrators" }, host.Run("(Get-View -Id AuthorizationManager-AuthorizationManager).RetrieveAllPermissions() | ForEach-Object Principal").Select(o => o.ToString()).ToArray());
             Assert.DoesNotContain("Ops", host.Run("(Get-View -Id AuthorizationManager-AuthorizationManager).RoleList | ForEach-Object Name").Select(o => o.ToString()));

@@ -330,10 +330,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             throw Util10.NewInvalidArgument("Client20_VmHostServiceImpl_UpdateResourceConfigSpec_NumCpuSharesRequiresCustomSharesLevel", "cpuSharesLevel");
          }
 
-         if (memSharesLevel != null && memSharesLevel != SharesLevel.custom
-             && numMemShares != null)
+         if (cpuSharesLevel != null && cpuSharesLevel == SharesLevel.custom
+             && numCpuShares == null)
          {
-            throw Util10.NewInvalidArgument("Client20_VmHostServiceImpl_UpdateResourceConfigSpec_CustomSharesLevelRequiresNumCpuShares", "memSharesLevel");
+            throw Util10.NewInvalidArgument("Client20_VmHostServiceImpl_UpdateResourceConfigSpec_CustomSharesLevelRequiresNumCpuShares", "cpuSharesLevel");
          }
 
          if (memSharesLevel != null && memSharesLevel != SharesLevel.custom
@@ -477,8 +477,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                ResourceHelper.ResourceService, null);
          }
 
-         if (memSharesLevel != null && memSharesLevel != SharesLevel.custom
-             && numMemShares != null)
+         if (cpuSharesLevel != null && cpuSharesLevel == SharesLevel.custom
+             && numCpuShares == null)
          {
             throw EvteTo.VimAutomation.Sdk.Util10.ErrorHandling.ExceptionHelper.CreateClientSideException(
                "Client20_VmHostServiceImpl_UpdateResourceConfigSpec40_CustomSharesLevelRequiresNumCpuShares", ErrorCategory.InvalidArgument, null, null, typeof(ViError),

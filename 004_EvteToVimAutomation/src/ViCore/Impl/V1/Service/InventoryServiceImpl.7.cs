@@ -79,8 +79,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                try
                {
                   // A failure for one entity is reported through ProcessError and the loop goes
-                  // on, so one bad id does not stop the rest.
-                  rawpermissionlist.AddRange(authorizationManager.RetrieveEntityPermissions(InteropHelper.ConvertToMoRef(entityId), true));
+                  // on, so one bad id does not stop the rest. The entity's permissions are read
+                  // where they are written: the last reference, e.g. a standalone host's parent.
+                  var entityRefs = TryValidatePermissionEntityId(entityId);
+                  rawpermissionlist.AddRange(authorizationManager.RetrieveEntityPermissions(entityRefs[entityRefs.Count - 1], true));
                }
                catch (Exception ex)
                {
@@ -208,7 +210,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
             // Returns the first permission on the entity with the same principal and kind. Returns
             // null if none is found.
-            if (p.Principal.Equals(permission.Principal, StringComparison.OrdinalIgnoreCase) && p.IsGroup == permission.IsGroup)
+            if (p.EntityId == permission.EntityId && p.Principal.Equals(permission.Principal, StringComparison.OrdinalIgnoreCase) && p.IsGroup == permission.IsGroup)
             {
                refreshed = p;
                break;

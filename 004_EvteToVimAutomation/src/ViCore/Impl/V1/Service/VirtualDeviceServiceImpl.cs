@@ -270,9 +270,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   {
                      if (vmUsb.Key == usbDevice.ControllerKey)
                      {
-                        // This uses the same last-device rule as the SCSI case, but here only the
-                        // controller spec is queued. The USB device gets no spec of its own,
-                        // because the continue below skips the generic remove.
+                        // This uses the same last-device rule as the SCSI case; the device's own
+                        // remove spec follows below.
                         if (vmUsb.Device.Length == 1 && vmUsb.Device[0] == usbDevice.Key)
                         {
                            // This is the last device of the controller. Need to remove both controller and the device
@@ -284,11 +283,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         break;
                      }
                   }
-                  // Skipping the generic remove here means a USB device whose controller still
-                  // holds other devices produces no spec at all.
-                  continue;
                }
-               else
                {
                   VMapi.VirtualDeviceConfigSpec recSpec = new VMapi.VirtualDeviceConfigSpec();
                   recSpec.Operation = VMapi.VirtualDeviceConfigSpecOperation.remove;
