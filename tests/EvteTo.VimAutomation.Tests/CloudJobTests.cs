@@ -157,8 +157,11 @@ namespace EvteTo.VimAutomation.Tests
         {
             OrgWithVdcAndCatalog("j55");
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j55vdc -Name j55t | Out-Null");
+            _host.Run("$u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = 'j55u'; $u.Password = 'pw'; $u.IsEnabled = $true; (Get-Org j55 | Get-CIView).CreateUser($u) | Out-Null");
             _host.Run("New-CIVApp -Name j55a -VAppTemplate j55t -OrgVdc j55vdc -StorageLease ([TimeSpan]::FromDays(3)) | Out-Null; New-CIVApp -Name j55b -VApp j55a -OrgVdc j55vdc | Out-Null");
             Assert.Equal(new[] { "j55a:PoweredOff:3", "j55b:PoweredOff:" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.StorageLease.Days)\" }"));
+            // The System administrator owns no tenant vApp: the org's user does.
+            Assert.Equal(new[] { "j55a:j55u", "j55b:j55u" }, Names("Get-CIVApp -Owner j55u | ForEach-Object { \"$($_.Name):$($_.Owner)\" }"));
             Assert.Equal(new[] { "chg", "chg" }, Names("Get-CIVApp j55a, j55b | Set-CIVApp -Description chg | ForEach-Object Description"));
             Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
