@@ -222,6 +222,7 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j53vdc -Name j53t | Out-Null; New-CIVApp -Name j53app -VAppTemplate j53t -OrgVdc j53vdc | Out-Null");
             _host.Run("New-CIAccessControlRule -Entity j53app -User j53alice -AccessLevel ReadWrite -Confirm:$false | Out-Null; New-CIAccessControlRule -Entity j53app -User j53bob -AccessLevel Read -Confirm:$false | Out-Null");
             _host.Run("New-CIAccessControlRule -Entity j53cat -EveryoneInOrg -AccessLevel Read -Confirm:$false | Out-Null");
+            Assert.Contains("mandatory parameter User", Error("New-CIAccessControlRule -Entity j53app -AccessLevel Read -Confirm:$false"));
             Assert.Equal(new[] { "j53alice:ReadWrite", "j53bob:Read" }, Names("Get-CIAccessControlRule -Entity j53app | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
             Assert.Equal(new[] { "j53:Read" }, Names("Get-CIAccessControlRule -Entity j53cat | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
             Assert.Equal(new[] { "FullControl", "FullControl" }, Names("Get-CIAccessControlRule -Entity j53app | Set-CIAccessControlRule -AccessLevel FullControl -Confirm:$false | ForEach-Object AccessLevel"));

@@ -32,6 +32,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-Datastore -Vmfs -VMHost $h1 -Name vmfs1 -Path (Get-ScsiLun -VMHost $h1)[0].CanonicalName -WarningAction 0 | Out-Null");
             Assert.Equal(new[] { "nfs1", "nfs2", "vmfs1" }, Lines(host, "Get-Datastore -VMHost $h1 | Sort-Object Name | % Name"));
             Assert.Contains("nfs1", Lines(host, "Get-Datastore -VMHost $h2 | % Name"));
+            // A 5.1 host makes VMFS 3 with its larger block sizes when asked for it.
+            Assert.Equal(new[] { "vmfs3:3.58" }, Lines(host, "Get-Datastore -VMHost $h2 | ? Type -eq VMFS | Remove-Datastore -VMHost $h2 -Confirm:$false; " +
+                "New-Datastore -Vmfs -FileSystemVersion 3 -BlockSizeMB 8 -VMHost $h2 -Name vmfs3 -Path (Get-ScsiLun -VMHost $h2)[0].CanonicalName -WarningAction 0 | % { $_.Name + ':' + $_.FileSystemVersion }"));
 
             Assert.Equal(new[] { "nfs1b:True:50", "nfs2:True:50" }, Lines(host,
                 "Set-Datastore -Datastore nfs1 -Name nfs1b | Out-Null; Get-Datastore nfs1b,nfs2 | Set-Datastore -StorageIOControlEnabled $true -CongestionThresholdMillisecond 50 | % { '{0}:{1}:{2}' -f $_.Name, $_.StorageIOControlEnabled, $_.CongestionThresholdMillisecond }"));

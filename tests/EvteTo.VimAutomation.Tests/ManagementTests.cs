@@ -157,6 +157,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:vmx-08", "vm2:vmx-08", "host1:host1=2" }, host.Run("@(Get-VM; Get-VMHost) | ForEach-Object { '{0}:{1}{2}' -f $_.Name, $_.HwVersion, $_.NumVMs }").Select(o => o.ToString()).ToArray());
             host.Run("Get-VIProperty -Name HwVersion | Remove-VIProperty");
             Assert.Equal(new[] { "NumVMs" }, host.Run("Get-VIProperty | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            Assert.Equal("NumVMs", host.Run("Get-VIProperty -ObjectType VMHost | ForEach-Object Name").Single().ToString());
             host.Run("Get-View -Id VirtualMachine-vm-999", out var notFound);
             Assert.Contains("View of object 'VirtualMachine-vm-999' was not found", notFound.First().ToString());
             host.Run("Remove-VIProperty -Name NumVMs -ObjectType VMHost");

@@ -66,6 +66,7 @@ namespace EvteTo.VimAutomation.Tests
                      "GlobalIPSettings = (New-Object EvteTo.Vim.CustomizationGlobalIPSettings); NicSettingMap = @(New-Object EvteTo.Vim.CustomizationAdapterMapping -Property @{ Adapter = $ip }) }; $m.CreateCustomizationSpec($item) }");
 
             Assert.Equal(new[] { "L1", "L2" }, host.Run("Get-OSCustomizationSpec | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            Assert.Equal("L2", host.Run("Get-OSCustomizationSpec -Id (Get-OSCustomizationSpec L2).Id | ForEach-Object Name").Single().ToString());
             host.Run("New-OSCustomizationNicMapping -Spec L1 -IpMode UseStaticIP -IpAddress 10.0.0.5 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1 | Out-Null");
             host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 1 | Set-OSCustomizationNicMapping -IpMode UseStaticIP -IpAddress 10.0.0.4 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1 | Out-Null");
             host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 2 | Remove-OSCustomizationNicMapping -Confirm:$false");

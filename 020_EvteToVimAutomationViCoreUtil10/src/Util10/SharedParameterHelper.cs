@@ -511,14 +511,24 @@ namespace EvteTo.VimAutomation.ViCore.Util10
             throw HostArgumentError("Common_SharedParameterHelper_AssertVmfsVersionIsSupportedByHost_NotSupported",
                string.Format("The host '{0}' does not support the file system version {1}.", host.Name, vmfsVersion), host);
          }
+         _vmfsVersionAsked = vmfsVersion;
       }
 
       /// <summary>
-      /// Block sizes of 1, 2, 4 and 8 MB; hosts of version 5 and later take 1 MB only.
+      /// The VMFS version last asserted above, taken by the block size check that follows it.
+      /// </summary>
+      [ThreadStatic]
+      private static Version _vmfsVersionAsked;
+
+      /// <summary>
+      /// Block sizes of 1, 2, 4 and 8 MB; VMFS 5 and later take 1 MB only. The VMFS version is the one just
+      /// asserted above, or else the host's default (5 on hosts of version 5 and later).
       /// </summary>
       public static void AssertBlockSizeIsSupportedByHost(int blockSizeMb, Inventory.VMHost host)
       {
-         bool valid = ParseVersion(host.Version).Major >= 5
+         Version vmfsVersion = _vmfsVersionAsked ?? ParseVersion(host.Version);
+         _vmfsVersionAsked = null;
+         bool valid = vmfsVersion.Major >= 5
             ? blockSizeMb == 1
             : blockSizeMb == 1 || blockSizeMb == 2 || blockSizeMb == 4 || blockSizeMb == 8;
          if (!valid)

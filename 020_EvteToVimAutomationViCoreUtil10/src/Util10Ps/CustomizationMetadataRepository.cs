@@ -95,7 +95,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps
                      VimExceptionSeverity.Error, name);
                }
                properties[name] = new ExtensionProperty(name, value, valueText, hintPath);
-               result.Add(ViCoreServiceFactory.ViCoreService.CreateVIProperty(name, type.FullName, type.FullName, valueText));
+               result.Add(ViCoreServiceFactory.ViCoreService.CreateVIProperty(name, type.Name, type.Name, valueText));
             }
          }
          return result.ToArray();
@@ -116,7 +116,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps
                {
                   if (name == null || name.Length == 0 || Sdk.Util10.CommonUtil.MatchAny(name, pair.Value.Name))
                   {
-                     result.Add(ViCoreServiceFactory.ViCoreService.CreateVIProperty(pair.Value.Name, type.FullName, pair.Key.FullName, pair.Value.ValueText));
+                     result.Add(ViCoreServiceFactory.ViCoreService.CreateVIProperty(pair.Value.Name, type.Name, pair.Key.Name, pair.Value.ValueText));
                   }
                }
             }

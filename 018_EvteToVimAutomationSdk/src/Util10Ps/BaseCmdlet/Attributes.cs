@@ -90,8 +90,8 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
 
    /// <summary>
    /// How the cmdlet treats a parameter resolved by name: Mandatory (or Critical) parameters that
-   /// were given but resolve to no object stop the cmdlet; ParameterSetName limits the rule to one
-   /// parameter set.
+   /// were given but resolve to no object stop the cmdlet, and so do Mandatory ones left unset;
+   /// ParameterSetName limits the rule to one parameter set.
    /// </summary>
    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = true)]
    public class ViParameterAttribute : Attribute

@@ -158,7 +158,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          try
          {
             _obnSelector.ResolveParameters();
-            CheckViParameters();
+            CheckViParameters(true);
             SimplifyIdParameter();
             if (!TryValidateParameterListEx_OnProcessRecord())
             {
@@ -422,25 +422,28 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
 
       /// <summary>
       /// A ViParameter (Mandatory or Critical) that was given but resolved to no object stops the
-      /// cmdlet.
+      /// cmdlet; so does a Mandatory one of the parameter set left unset, checked once the record is
+      /// bound (its value may come from the pipeline).
       /// </summary>
-      private void CheckViParameters()
+      private void CheckViParameters(bool recordBound = false)
       {
          foreach (PropertyInfo property in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
          {
+            bool given = MyInvocation.BoundParameters.ContainsKey(property.Name);
             foreach (ViParameterAttribute attribute in property.GetCustomAttributes(typeof(ViParameterAttribute), true))
             {
                if (!(attribute.Mandatory || attribute.Critical) ||
                    (attribute.ParameterSetName != null && attribute.ParameterSetName != ParameterSetName) ||
-                   !MyInvocation.BoundParameters.ContainsKey(property.Name))
+                   !given && !(recordBound && attribute.Mandatory && property.GetCustomAttributes(typeof(ParameterAttribute), true).OfType<ParameterAttribute>()
+                      .Any(parameter => parameter.ParameterSetName == ParameterAttribute.AllParameterSets || parameter.ParameterSetName == ParameterSetName)))
                {
                   continue;
                }
                object value = property.GetValue(this, null);
                if (CommonUtil.IsEmpty(value))
                {
-                  throw new VimException("Core_BaseCmdlet_ViParameterEmpty", ErrorCategory.InvalidArgument,
-                     string.Format("No objects were found for the parameter '{0}'.", property.Name),
+                  throw new VimException(given ? "Core_BaseCmdlet_ViParameterEmpty" : "Core_BaseCmdlet_ViParameterMissing", ErrorCategory.InvalidArgument,
+                     string.Format(given ? "No objects were found for the parameter '{0}'." : "Value cannot be found for the mandatory parameter {0}.", property.Name),
                      VimExceptionSeverity.Terminating, property.Name);
                }
             }

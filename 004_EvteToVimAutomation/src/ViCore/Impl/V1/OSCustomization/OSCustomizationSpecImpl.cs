@@ -11,8 +11,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization
 {
    /// <summary>
    /// An OS customization spec: a persistent one read from a server (its CustomizationSpecItem is
-   /// the extension data) or a non-persistent one kept in the client-side registry. Uid and Id are
-   /// built from the connection and the name, so they follow a rename.
+   /// the extension data) or a non-persistent one kept in the client-side registry. Uid is built
+   /// from the connection and the name, and Id is its short form (the name), so they follow a rename.
    /// </summary>
    public class OSCustomizationSpecImpl : VersionedObjectImpl, OSCustomizationSpecInterop
    {
@@ -104,7 +104,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization
 
       public string Id
       {
-         get { return Uid; }
+         get { return DistinguishedName.GetRdnValue(Uid); }
       }
 
       public string Name { get; internal set; }
