@@ -45,6 +45,10 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "3145728" }, Lines(host.Run("Get-HardDisk -Path \"vmstore:\\DC1\\$($ds.Name)\\copies\\vm1_1.vmdk\" | ForEach-Object CapacityKB")));
             host.Run("Get-HardDisk -VM vm1 -Name 'Hard disk 2' | Set-HardDisk -CapacityGB 1 -Confirm:$false", out var smaller);
             Assert.Contains("The new size 1048576 KB must be larger than the current size 3145728 KB", smaller.Single().ToString());
+            // On a host reached directly the copy has the format asked for, and keeps it as a file no VM uses.
+            host.Run("Connect-VIServer esx-dev-1 -User root -Password p | Out-Null; New-VM -Name e1 -DiskMB 10 -Server esx-dev-1 | Out-Null; $eds = Get-Datastore -Server esx-dev-1");
+            host.Run("Get-HardDisk -VM e1 | Copy-HardDisk -DestinationPath \"[$($eds.Name)] c/\" -DestinationStorageFormat Thin | Out-Null");
+            Assert.Equal(new[] { "Thin" }, Lines(host.Run("Get-HardDisk -Datastore $eds -DatastorePath \"[$($eds.Name)] c\" | ForEach-Object StorageFormat")));
         }
 
         [Fact]
@@ -88,6 +92,7 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(2, host.Run("Get-ChildItem \"vmstore:\\DC1\\$($ds.Name)\\iso\\*.flp\"").Count);
                 host.Run("Get-CDDrive -VM vm1 | Set-CDDrive -IsoPath \"[$($ds.Name)] iso/nosuch.iso\" -Confirm:$false", out var missing);
                 Assert.Contains("iso/nosuch.iso was not found", missing.First().ToString());
+                Assert.Equal(new[] { "/dev/cdrom" }, Lines(host.Run("New-CDDrive -VM vm2 -HostDevice /dev/cdrom | ForEach-Object HostDevice")));
             }
             finally
             {

@@ -66,13 +66,17 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Connect-VIServer esx-hadm-1 -User root -Password p | Out-Null");
             host.Run("New-VMHostAccount -Server esx-hadm-1 -Id alice -Password 'Pw1!' -Description Alice | Out-Null; New-VMHostAccount -Server esx-hadm-1 -Id bob -Password 'Pw1!' -Description Bob -GrantShellAccess | Out-Null");
             host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id alice,bob | Set-VMHostAccount -Description changed -Password 'Pw2!' | Out-Null; Get-VMHostAccount -Server esx-hadm-1 -Id bob | Remove-VMHostAccount -Confirm:$false");
-            Assert.Equal(new[] { "alice:changed:False", "root:root:True" }, Strings(host.Run("Get-VMHostAccount -Server esx-hadm-1 | Sort-Object Id | ForEach-Object { $_.Id + ':' + $_.Description + ':' + $_.ShellAccessEnabled }")));
+            host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id root | Set-VMHostAccount -Description admin | Out-Null");
+            Assert.Equal(new[] { "alice:changed:False", "root:admin:True" }, Strings(host.Run("Get-VMHostAccount -Server esx-hadm-1 | Sort-Object Id | ForEach-Object { $_.Id + ':' + $_.Description + ':' + $_.ShellAccessEnabled }")));
             // The new password is the one alice logs in with.
             Assert.Equal("alice", host.Run("(Connect-VIServer esx-hadm-1 -User alice -Password 'Pw2!').User").Single().ToString());
             host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id bob", out var notFound);
             Assert.Contains("VMHostAccount with Id 'bob' was not found", notFound.First().ToString());
             host.Run("New-VMHostAccount -Server vc-hadm-2 -Id carol -Password x", out var notDirect);
             Assert.Contains("only when connected directly to a host", notDirect.First().ToString());
+            // A host of API 5.0 has groups.
+            host.Run("Connect-VIServer esx50-hadm -User root -Password p | Out-Null; New-VMHostAccount -Server esx50-hadm -GroupAccount -Id ops -AssignUsers root | Out-Null");
+            Assert.Equal(new[] { "ops:root" }, Strings(host.Run("Get-VMHostAccount -Server esx50-hadm -Group | ForEach-Object { $_.Id + ':' + ($_.Users -join ',') }")));
 
             host.Run("Get-VMHostAuthentication -VMHost h1,h2 -Server vc-hadm-2 | Set-VMHostAuthentication -JoinDomain -Domain corp.local -User admin -Password pw -Confirm:$false | Out-Null");
             host.Run("Get-VMHostAuthentication -VMHost h1 -Server vc-hadm-2 | Set-VMHostAuthentication -LeaveDomain -Confirm:$false | Out-Null");

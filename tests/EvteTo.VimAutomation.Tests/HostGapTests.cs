@@ -22,6 +22,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("log1:1514", host.Run("(Get-EsxCli -VMHost (Get-VMHost -Server esx-q1-1)).system.syslog.config.get().RemoteHost").Single().ToString());
             host.Run("Set-VMHostSysLogServer -VMHost (Get-VMHost -Server esx-q1-1) -SysLogServer 'log1:x'", out var noPort);
             Assert.Contains("Specify a port", noPort.First().ToString());
+            // Help of any element; optional parameters may be left out.
+            Assert.Equal(new[] { "get", "loghost reset" }, Strings(host.Run("$c = Get-EsxCli -VMHost (Get-VMHost -Server esx-q1-2); $c.system.hostname.help().Method -join ' '; ($c.system.syslog.config.help('set').Param | ForEach-Object Name) -join ' '")));
+            Assert.Equal("udp://loghost:514", host.Run("$c.system.syslog.config.set('udp://loghost:514', $null) | Out-Null; $c.system.syslog.config.get().RemoteHost").Single().ToString());
         }
 
         [Fact]

@@ -104,6 +104,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-IScsiHbaTarget -Address 10.0.0.50:3260 | Set-IScsiHbaTarget -ChapType Preferred -ChapName cu -ChapPassword cp | Out-Null");
             host.Run("Get-IScsiHbaTarget -Address 10.0.0.51:3261 | Remove-IScsiHbaTarget -Confirm:$false");
             Assert.Equal(new[] { "10.0.0.50:3260 Send Chap:Preferred" }, Strings(host, "Get-IScsiHbaTarget | ForEach-Object { \"$($_.Name) $($_.Type) $($_.AuthenticationProperties)\" }"));
+            // A target inheriting CHAP (a new one does) shows the adapter's.
+            host.Run("Get-IScsiHbaTarget -Address 10.0.0.50:3260 | Set-IScsiHbaTarget -InheritChap:$true | Out-Null; New-IScsiHbaTarget -IScsiHba (Get-VMHostHba -VMHost $b -Type IScsi) -Address 10.0.0.52 -Type Send -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "10.0.0.50:3260 Required u True", "10.0.0.52:3260 Required u True" }, Strings(host, "Get-IScsiHbaTarget | Sort-Object Name | ForEach-Object { $p = $_.AuthenticationProperties; \"$($_.Name) $($p.ChapType) $($p.ChapName) $($p.ChapInherited)\" }"));
 
             host.Run("Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | Set-ScsiLun -MultipathPolicy RoundRobin | Out-Null");
             Assert.Equal(new[] { "RoundRobin False", "RoundRobin False" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | ForEach-Object { \"$($_.MultipathPolicy) $((Get-ScsiLunPath -ScsiLun $_).Preferred)\" }"));

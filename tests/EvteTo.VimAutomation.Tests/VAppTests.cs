@@ -44,6 +44,15 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(File.ReadAllBytes(disk), File.ReadAllBytes(Path.Combine(dir, "back.bin")));
                 host.Run("Import-VApp -Source nosuch.ovf -VMHost esx-vapp-a", out var noFile);
                 Assert.Contains("doesn't exist", noFile.Single().ToString());
+                // Without -Name the OVF's own name is taken; an import failing on a name leaves no vApp; names are unique beside each other.
+                var ovf = Path.Combine(dir, "A1", "A1.ovf");
+                host.Run($"Import-VApp -Source '{ovf}' -VMHost esx-vapp-a -Datastore nfs1", out var taken);
+                Assert.Contains("The name 'v1' already exists", taken.Single().ToString());
+                host.Run("New-VApp -Name B1 -Location esx-vapp-a", out var twice);
+                Assert.Contains("The name 'B1' already exists", twice.Single().ToString());
+                Assert.Equal("B1", host.Run("Get-VApp | ForEach-Object Name").Single().ToString());
+                host.Run("Remove-VApp B1 -DeletePermanently -Confirm:$false");
+                Assert.Equal("A1 Thin Thin", host.Run($"Import-VApp -Source '{ovf}' -VMHost esx-vapp-a -Datastore nfs1 -DiskStorageFormat Thin | ForEach-Object {{ $_.Name + ' ' + ((Get-VM -Location $_ | Get-HardDisk | ForEach-Object StorageFormat) -join ' ') }}").Single().ToString());
             }
             finally
             {

@@ -88,6 +88,7 @@ namespace EvteTo.Vim.Server
          var ds = DatastoreByName(dsName, dc);
          if (ds == null || !_datastoreFiles[ds.MoRef].ContainsKey(path)) return;
          if (device == null && fileOp == "destroy") _datastoreFiles[ds.MoRef].Remove(path);
+         else if (device == null) _thinDiskFiles["[" + ds.Name + "] " + path] = Equals(Val(old, "backing.thinProvisioned"), true);
          else if (device is VirtualDisk) _datastoreFiles[ds.MoRef][path] = ((VirtualDisk)device).CapacityInKB * 1024;
          UpdateFreeSpace(ds);
       }
@@ -178,13 +179,15 @@ namespace EvteTo.Vim.Server
       }
 
       /// <summary>A disk file found by a search: its backing type, thin provisioning and controller type are those of the VM disk
-      /// that uses it (a flat disk when none does).</summary>
+      /// that uses it (a flat disk of the type it keeps when none does).</summary>
       private FileInfo DescribeDisk(Datastore ds, string dir, FileInfo file)
       {
          var info = file as VmDiskFileInfo;
          if (info == null) return file;
          var path = "[" + ds.Name + "] " + (dir == "" ? "" : dir + "/") + file.Path;
          info.DiskType = typeof(VirtualDiskFlatVer2BackingInfo).Name;
+         bool thin;
+         if (_thinDiskFiles.TryGetValue(path, out thin)) info.Thin = thin;
          foreach (var vm in All<VirtualMachine>())
          {
             var devices = (Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0];

@@ -306,16 +306,29 @@ namespace EvteTo.Vim.Server
          return size;
       }
 
-      /// <summary>The task's result is the copy's name (its callers read it).</summary>
+      /// <summary>Whether a disk file is thin, by its path "[datastore] path", while no VM uses it: the type it was copied in, or that of the VM disk it was taken from.</summary>
+      private readonly Dictionary<string, bool> _thinDiskFiles = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+
+      private string DiskPath(string name, ManagedObjectReference datacenter)
+      {
+         string path;
+         return "[" + FileDatastore(name, datacenter, out path).Name + "] " + path;
+      }
+
+      /// <summary>The task's result is the copy's name (its callers read it). The copy has the disk type its spec asks for (preallocated without one).</summary>
       internal string VirtualDiskManager_CopyVirtualDisk(VirtualDiskManager m, string sourceName, ManagedObjectReference sourceDatacenter, string destName, ManagedObjectReference destDatacenter, VirtualDiskSpec destSpec, bool? force)
       {
          CopyFiles(sourceName, sourceDatacenter, destName, destDatacenter, force == true, false);
+         _thinDiskFiles[DiskPath(destName, destDatacenter ?? sourceDatacenter)] = destSpec != null && destSpec.DiskType == "thin";
          return destName;
       }
 
       internal void VirtualDiskManager_MoveVirtualDisk(VirtualDiskManager m, string sourceName, ManagedObjectReference sourceDatacenter, string destName, ManagedObjectReference destDatacenter, bool? force)
       {
          CopyFiles(sourceName, sourceDatacenter, destName, destDatacenter, force == true, true);
+         bool thin;
+         if (_thinDiskFiles.TryGetValue(DiskPath(sourceName, sourceDatacenter), out thin)) _thinDiskFiles[DiskPath(destName, destDatacenter ?? sourceDatacenter)] = thin;
+         _thinDiskFiles.Remove(DiskPath(sourceName, sourceDatacenter));
       }
 
       internal void VirtualDiskManager_DeleteVirtualDisk(VirtualDiskManager m, string name, ManagedObjectReference datacenter)
@@ -323,6 +336,7 @@ namespace EvteTo.Vim.Server
          Datastore ds; string path;
          DiskFile(name, datacenter, out ds, out path);
          Files(ds).Remove(path);
+         _thinDiskFiles.Remove("[" + ds.Name + "] " + path);
          UpdateFreeSpace(ds);
       }
 
@@ -355,6 +369,9 @@ namespace EvteTo.Vim.Server
          return All<ComputeResource>().FirstOrDefault(c => eb.MoRef.Equals(c.EnvironmentBrowser));
       }
 
+      /// <summary>The CD-ROM drive each host has, that its VMs can use as a host device.</summary>
+      private const string HostCdrom = "/dev/cdrom";
+
       internal ConfigTarget EnvironmentBrowser_QueryConfigTarget(EnvironmentBrowser eb, ManagedObjectReference host)
       {
          var cr = OwnerOfBrowser(eb);
@@ -364,7 +381,7 @@ namespace EvteTo.Vim.Server
          return Make<ConfigTarget>("numCpus", hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuCores", hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numNumaNodes", hosts.Length,
             "datastore", datastores.Select(d => Make<VirtualMachineDatastoreInfo>("name", d.Name, "datastore", d.Summary, "mode", "readWrite", "maxFileSize", 2199023255552L)).ToArray(),
             "network", networks.Select(n => Make<VirtualMachineNetworkInfo>("name", n.Name, "network", n.Summary)).ToArray(),
-            "cdRom", new VirtualMachineCdromInfo[0], "scsiPassthrough", ScsiPassthroughTargets(hosts), "pciPassthrough", PciPassthroughTargets(hosts), "distributedVirtualPortgroup", new DistributedVirtualPortgroupInfo[0], "distributedVirtualSwitch", new DistributedVirtualSwitchInfo[0],
+            "cdRom", hosts.Length == 0 ? new VirtualMachineCdromInfo[0] : new[] { Make<VirtualMachineCdromInfo>("name", HostCdrom) }, "scsiPassthrough", ScsiPassthroughTargets(hosts), "pciPassthrough", PciPassthroughTargets(hosts), "distributedVirtualPortgroup", new DistributedVirtualPortgroupInfo[0], "distributedVirtualSwitch", new DistributedVirtualSwitchInfo[0],
             "maxMemMBOptimalPerf", hosts.Length == 0 ? 0 : (int)(Convert.ToInt64(Val(hosts[0], "hardware.memorySize") ?? 0L) / 1048576));
       }
 

@@ -88,7 +88,7 @@ namespace EvteTo.Vim.Server
          return new OvfValidateHostResult();
       }
 
-      private VirtualMachineConfigSpec ImportConfig(XElement doc, XElement system, string dsName, int vmIndex, List<OvfFileItem> fileItems)
+      private VirtualMachineConfigSpec ImportConfig(XElement doc, XElement system, string dsName, int vmIndex, List<OvfFileItem> fileItems, string provisioning)
       {
          var items = system.Descendants(Ovf + "Item").ToList();
          Func<int, IEnumerable<XElement>> of = t => items.Where(i => (int?)i.Element(Rasd + "ResourceType") == t);
@@ -105,7 +105,8 @@ namespace EvteTo.Vim.Server
                fileItems.Add(Make<OvfFileItem>("deviceId", "/" + vmIndex + "/" + unit, "path", (string)file.Attribute(Ovf + "href"), "size", (long?)file.Attribute(Ovf + "size") ?? -1L, "create", true));
             }
             changes.Add(Make<VirtualDeviceConfigSpec>("operation", VirtualDeviceConfigSpecOperation.add, "fileOperation", VirtualDeviceConfigSpecFileOperation.create,
-               "device", Make<VirtualDisk>("key", key--, "controllerKey", -100, "unitNumber", unit++, "capacityInKB", (long?)d.Element(Rasd + "VirtualQuantity") ?? 0L, "backing", Make<VirtualDiskFlatVer2BackingInfo>("fileName", "[" + dsName + "]", "diskMode", "persistent"))));
+               "device", Make<VirtualDisk>("key", key--, "controllerKey", -100, "unitNumber", unit++, "capacityInKB", (long?)d.Element(Rasd + "VirtualQuantity") ?? 0L, "backing", Make<VirtualDiskFlatVer2BackingInfo>("fileName", "[" + dsName + "]", "diskMode", "persistent",
+                  "thinProvisioned", provisioning == "thin" || provisioning == "sparse" || provisioning == "twoGbMaxExtentSparse", "eagerlyScrub", provisioning == "eagerZeroedThick"))));
          }
          foreach (var n in of(10))
          {
@@ -123,21 +124,25 @@ namespace EvteTo.Vim.Server
          var doc = ParseOvf(ovfDescriptor);
          Get<ResourcePool>(resourcePool);
          var dsName = Get<Datastore>(datastore).Name;
+         // An empty entity name means the OVF's own name.
          var entityName = Val(cisp, "entityName") as string;
+         if (entityName == "") entityName = null;
+         // The disks take the provisioning asked for (thick without one).
+         var provisioning = Val(cisp, "diskProvisioning") as string;
          var collection = doc.Element(Ovf + "VirtualSystemCollection");
          ImportSpec spec;
          var fileItems = new List<OvfFileItem>();
          if (collection != null)
          {
             var app = Make<VirtualAppImportSpec>("name", entityName ?? (string)collection.Attribute(Ovf + "id"), "resourcePoolSpec", DefaultResourceConfig(),
-               "child", collection.Elements(Ovf + "VirtualSystem").Select((s, i) => (ImportSpec)Make<VirtualMachineImportSpec>("configSpec", ImportConfig(doc, s, dsName, i, fileItems))).ToArray());
+               "child", collection.Elements(Ovf + "VirtualSystem").Select((s, i) => (ImportSpec)Make<VirtualMachineImportSpec>("configSpec", ImportConfig(doc, s, dsName, i, fileItems, provisioning))).ToArray());
             spec = app;
          }
          else
          {
             var system = doc.Element(Ovf + "VirtualSystem");
             if (system == null) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "ovfDescriptor"), "The OVF descriptor has no virtual system.");
-            var config = ImportConfig(doc, system, dsName, 0, fileItems);
+            var config = ImportConfig(doc, system, dsName, 0, fileItems, provisioning);
             if (entityName != null) config.Name = entityName;
             spec = Make<VirtualMachineImportSpec>("configSpec", config);
          }
@@ -219,10 +224,19 @@ namespace EvteTo.Vim.Server
          }
          var appRef = ResourcePool_CreateVApp(pool, (string)Val(spec, "name"), (ResourceConfigSpec)Val(spec, "resourcePoolSpec"), (VAppConfigSpec)Val(spec, "vAppConfigSpec"), folder);
          var app = Get<VirtualApp>(appRef);
-         foreach (var child in (Val(spec, "child") as ImportSpec[]) ?? new ImportSpec[0])
+         try
          {
-            var vm = Import(child, app, folder, host);
-            Set(Get(vm), "parentVApp", appRef);
+            foreach (var child in (Val(spec, "child") as ImportSpec[]) ?? new ImportSpec[0])
+            {
+               var vm = Import(child, app, folder, host);
+               Set(Get(vm), "parentVApp", appRef);
+            }
+         }
+         catch (VimException)
+         {
+            // A failed import leaves nothing behind.
+            VirtualApp_Destroy(app);
+            throw;
          }
          return appRef;
       }

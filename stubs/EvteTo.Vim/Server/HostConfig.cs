@@ -40,7 +40,7 @@ namespace EvteTo.Vim.Server
             new CliCommand { Type = "vim.EsxCLI.system.syslog.config", Method = "get", Result = "vim.EsxCLI.system.syslog.config.get.Config",
                Fields = new[] { "RemoteHost" }, Call = (s, h, a) => new[] { new object[] { s.LogHost(h) } } },
             new CliCommand { Type = "vim.EsxCLI.system.syslog.config", Method = "set", Result = "boolean",
-               Params = new[] { "loghost", "reset" }, Call = (s, h, a) => new[] { new object[] { s.SetLogHost(h, a) } } },
+               Params = new[] { "loghost?", "reset?" }, Call = (s, h, a) => new[] { new object[] { s.SetLogHost(h, a) } } },
          };
       }
 

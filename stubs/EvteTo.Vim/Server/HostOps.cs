@@ -430,10 +430,16 @@ namespace EvteTo.Vim.Server
          KeepShellAccess(am, user);
       }
 
+      /// <summary>A user of the host: one with a host account or, on a host reached directly, one who logs in (as its user directory lists them).</summary>
+      private bool HostUserExists(HostLocalAccountManager am, string userName)
+      {
+         return HostBag(HostOf(am), "users").ContainsKey(userName) || (HostAgent && _users.ContainsKey(userName));
+      }
+
       internal void HostLocalAccountManager_UpdateUser(HostLocalAccountManager am, HostAccountSpec user)
       {
          var users = HostBag(HostOf(am), "users");
-         if (!users.ContainsKey(user.Id)) throw NotFoundFault("The user " + user.Id);
+         if (!HostUserExists(am, user.Id)) throw NotFoundFault("The user " + user.Id);
          if (user.Description != null) users[user.Id] = user.Description;
          if (user.Password != null) _users[user.Id] = user.Password;
          KeepShellAccess(am, user);
@@ -441,7 +447,8 @@ namespace EvteTo.Vim.Server
 
       internal void HostLocalAccountManager_RemoveUser(HostLocalAccountManager am, string userName)
       {
-         if (!HostBag(HostOf(am), "users").Remove(userName)) throw NotFoundFault("The user " + userName);
+         if (!HostUserExists(am, userName)) throw NotFoundFault("The user " + userName);
+         HostBag(HostOf(am), "users").Remove(userName);
          if (HostAgent) _users.Remove(userName);
          foreach (var key in HostBag(HostOf(am), "members").Keys.Where(k => k.StartsWith(userName + "/")).ToList()) HostBag(HostOf(am), "members").Remove(key);
       }
@@ -460,7 +467,7 @@ namespace EvteTo.Vim.Server
 
       internal void HostLocalAccountManager_AssignUserToGroup(HostLocalAccountManager am, string user, string group)
       {
-         if (!HostBag(HostOf(am), "users").ContainsKey(user)) throw NotFoundFault("The user " + user);
+         if (!HostUserExists(am, user)) throw NotFoundFault("The user " + user);
          if (!HostBag(HostOf(am), "groups").ContainsKey(group)) throw NotFoundFault("The group " + group);
          var members = HostBag(HostOf(am), "members");
          if (members.ContainsKey(user + "/" + group)) throw ExistsFault(user + " in " + group);

@@ -8,7 +8,8 @@ namespace EvteTo.Vim.Server
    {
       /// <summary>
       /// The SCSI and plug-store topologies follow the paths of the LUNs (a path "vmhbaN:Cc:Tt:Ll" is LUN l of target t on
-      /// channel c of adapter vmhbaN); an iSCSI adapter states which authentication it can set.
+      /// channel c of adapter vmhbaN); an iSCSI adapter states which authentication it can set, and its targets (a new one
+      /// inherits) show its CHAP and mutual CHAP settings where they inherit them.
       /// </summary>
       internal static void ComputeHostStorage(HostStorageDeviceInfo info)
       {
@@ -19,6 +20,25 @@ namespace EvteTo.Vim.Server
             {
                ChapAuthSettable = true, MutualChapSettable = hba.IsSoftwareBased, TargetChapSettable = hba.IsSoftwareBased, TargetMutualChapSettable = hba.IsSoftwareBased
             };
+            var own = hba.AuthenticationProperties ?? new HostInternetScsiHbaAuthenticationProperties();
+            foreach (var target in ((Val(hba, "configuredSendTarget") as Array) ?? new object[0]).Cast<object>().Concat(((Val(hba, "configuredStaticTarget") as Array) ?? new object[0]).Cast<object>()))
+            {
+               var props = (HostInternetScsiHbaAuthenticationProperties)Val(target, "authenticationProperties") ?? new HostInternetScsiHbaAuthenticationProperties { ChapInherited = true, MutualChapInherited = true };
+               if (props.ChapInherited == true)
+               {
+                  props.ChapAuthEnabled = own.ChapAuthEnabled;
+                  props.ChapAuthenticationType = own.ChapAuthenticationType;
+                  props.ChapName = own.ChapName;
+                  props.ChapSecret = own.ChapSecret;
+               }
+               if (props.MutualChapInherited == true)
+               {
+                  props.MutualChapAuthenticationType = own.MutualChapAuthenticationType;
+                  props.MutualChapName = own.MutualChapName;
+                  props.MutualChapSecret = own.MutualChapSecret;
+               }
+               Set(target, "authenticationProperties", props);
+            }
          }
          var paths = (Val(info, "multipathInfo.lun") as HostMultipathInfoLogicalUnit[] ?? new HostMultipathInfoLogicalUnit[0])
             .SelectMany(lu => (lu.Path ?? new HostMultipathInfoPath[0]).Select(p => new { Lun = lu.Lun, Name = p.Name, Parts = (p.Name ?? "").Split(':') }))

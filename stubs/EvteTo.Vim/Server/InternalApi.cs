@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Xml.Linq;
 using I49 = InternalVimApi_49;
 using I51 = InternalVimApi_51;
 
@@ -128,16 +129,17 @@ namespace EvteTo.Vim.Server
 
       // ---- esxcli: a dynamic type manager and a method executer per host ----
 
-      /// <summary>One esxcli command: its managed type and method, and the data type of what it returns (fields "Name" or "Name[]" for lists of strings;
-      /// no fields: a plain value); a command with parameters (string) runs Call with the arguments given.</summary>
+      /// <summary>One esxcli command: its managed type and method, and the data type of what it returns (fields "Name" or "Name[]" for lists of strings,
+      /// "Name:type" for data of another type, given as XElements; no fields: a plain value); a command with parameters (string; "name?" for an
+      /// optional one) runs Call with the arguments given. Its object is "ha-cli-handler-..." after its type, unless it names another (Moid).</summary>
       private sealed class CliCommand
       {
-         public string Type, Method, Result;
+         public string Type, Method, Result, Moid;
          public bool Many;
          public string[] Fields, Params;
          public Func<VimServer, HostSystem, IEnumerable<object[]>> Rows;
          public Func<VimServer, HostSystem, IDictionary<string, string>, IEnumerable<object[]>> Call;
-         public string Id { get { return "ha-cli-handler-" + Type.Substring("vim.EsxCLI.".Length).Replace('.', '-'); } }
+         public string Id { get { return Moid ?? "ha-cli-handler-" + Type.Substring("vim.EsxCLI.".Length).Replace('.', '-'); } }
          public string Wsdl(string name) { return char.ToUpperInvariant(name[0]) + name.Substring(1).Replace(".", string.Empty); }
       }
 
@@ -153,7 +155,28 @@ namespace EvteTo.Vim.Server
             Fields = new[] { "HostName", "DomainName", "FullyQualifiedDomainName" }, Rows = (s, h) => s.CliHostName(h) },
          new CliCommand { Type = "vim.EsxCLI.system.version", Method = "get", Result = "vim.EsxCLI.system.version.get.Version",
             Fields = new[] { "Product", "Version", "Build" }, Rows = (s, h) => new[] { new[] { Val(h, "config.product.name"), Val(h, "config.product.version"), Val(h, "config.product.build") } } },
+         new CliCommand { Moid = "ha-dynamic-type-manager-local-cli-cliinfo", Type = "vim.CLIInfo", Method = "FetchCLIInfo", Result = "vim.CLIInfo.Info", Params = new[] { "typeName" },
+            Fields = new[] { "name", "displayName", "help", "method:vim.CLIInfo.Method[]" }, Call = (s, h, a) => CliHelp(a) },
       }.Concat(HostConfigCli()).ToArray();
+
+      /// <summary>The data types of the esxcli help besides the results of the commands (fields as in CliCommand).</summary>
+      private static readonly Dictionary<string, string[]> s_cliHelpTypes = new Dictionary<string, string[]>
+      {
+         { "vim.CLIInfo.Method", new[] { "name", "displayName", "help", "param:vim.CLIInfo.Param[]", "hints:vim.KeyValue[]", "ret:vim.CLIInfo.Param" } },
+         { "vim.CLIInfo.Param", new[] { "name", "displayName", "help", "default", "constraint[]", "aliases[]" } },
+      };
+
+      /// <summary>The help of an esxcli namespace ("vim.EsxCLI.system.hostname"): its commands with their parameters, as this table declares them.</summary>
+      private static IEnumerable<object[]> CliHelp(IDictionary<string, string> arguments)
+      {
+         string type;
+         arguments.TryGetValue("typeName", out type);
+         if (type == null || !type.StartsWith("vim.EsxCLI.") || !s_cli.Any(c => c.Type == type || c.Type.StartsWith(type + "."))) throw Faults.Raise(new NotFound(), "The esxcli namespace " + type + " is not known.");
+         var words = "esxcli " + type.Substring("vim.EsxCLI.".Length).Replace('.', ' ');
+         var methods = s_cli.Where(c => c.Type == type).Select(c => new XElement("method", new XElement("name", c.Method), new XElement("displayName", c.Method), new XElement("help", words + " " + c.Method),
+            (c.Params ?? new string[0]).Select(p => new XElement("param", new XElement("name", p.TrimEnd('?')), new XElement("displayName", p.TrimEnd('?')), new XElement("help", p.EndsWith("?") ? "optional" : "required"))))).ToArray();
+         return new[] { new object[] { type, type.Substring(type.LastIndexOf('.') + 1), words, methods } };
+      }
 
       /// <summary>The host of a host reference, or of a "dtm-"/"mme-" reference made for it.</summary>
       private HostSystem HostOfCli(object moRef, string prefix)
@@ -175,13 +198,15 @@ namespace EvteTo.Vim.Server
             {
                name = g.Key, wsdlName = g.First().Wsdl(g.Key), version = "vim25/5.0",
                method = g.Select(c => new I51.DynamicTypeMgrMethodTypeInfo { name = c.Method, wsdlName = c.Wsdl(c.Type) + char.ToUpperInvariant(c.Method[0]) + c.Method.Substring(1), version = "vim25/5.0",
-                  paramTypeInfo = c.Params == null ? null : c.Params.Select(p => new I51.DynamicTypeMgrParamTypeInfo { name = p, type = "string", version = "vim25/5.0" }).ToArray(),
+                  paramTypeInfo = c.Params == null ? null : c.Params.Select(p => new I51.DynamicTypeMgrParamTypeInfo { name = p.TrimEnd('?'), type = "string", version = "vim25/5.0",
+                     annotation = p.EndsWith("?") ? new[] { new I51.DynamicTypeMgrAnnotation { name = "optional" } } : null }).ToArray(),
                   returnTypeInfo = new I51.DynamicTypeMgrParamTypeInfo { name = "result", type = c.Result + (c.Many ? "[]" : string.Empty), version = "vim25/5.0" } }).ToArray()
             }).ToArray(),
-            dataTypeInfo = commands.Where(c => c.Fields != null && (string.IsNullOrEmpty(typeSubstr) || c.Result.Contains(typeSubstr))).Select(c => new I51.DynamicTypeMgrDataTypeInfo
+            dataTypeInfo = commands.Where(c => c.Fields != null && (string.IsNullOrEmpty(typeSubstr) || c.Result.Contains(typeSubstr))).Select(c => new KeyValuePair<string, string[]>(c.Result, c.Fields))
+               .Concat(s_cliHelpTypes.Where(t => string.IsNullOrEmpty(typeSubstr) || t.Key.Contains(typeSubstr))).Select(t => new I51.DynamicTypeMgrDataTypeInfo
             {
-               name = c.Result, wsdlName = c.Wsdl(c.Result), version = "vim25/5.0",
-               property = c.Fields.Select(f => new I51.DynamicTypeMgrPropertyTypeInfo { name = f.TrimEnd('[', ']'), type = f.EndsWith("[]") ? "string[]" : "string", version = "vim25/5.0" }).ToArray()
+               name = t.Key, wsdlName = char.ToUpperInvariant(t.Key[0]) + t.Key.Substring(1).Replace(".", string.Empty), version = "vim25/5.0",
+               property = t.Value.Select(f => new I51.DynamicTypeMgrPropertyTypeInfo { name = f.Split(':')[0].TrimEnd('[', ']'), type = f.Contains(':') ? f.Split(':')[1] : f.EndsWith("[]") ? "string[]" : "string", version = "vim25/5.0" }).ToArray()
             }).ToArray()
          };
       }
@@ -199,7 +224,8 @@ namespace EvteTo.Vim.Server
             if (command.Many) xml.Append("<DataObject>");
             for (int i = 0; i < command.Fields.Length; i++)
             {
-               var name = command.Fields[i].TrimEnd('[', ']');
+               var name = command.Fields[i].Split(':')[0].TrimEnd('[', ']');
+               if (row[i] is XElement[]) { foreach (var e in (XElement[])row[i]) xml.Append(e.ToString(SaveOptions.DisableFormatting)); continue; }
                var items = row[i] is string[] ? (string[])row[i] : new[] { Convert.ToString(row[i], CultureInfo.InvariantCulture) };
                foreach (var item in items) xml.Append('<').Append(name).Append('>').Append(System.Security.SecurityElement.Escape(item ?? string.Empty)).Append("</").Append(name).Append('>');
             }

@@ -284,12 +284,17 @@ namespace EvteTo.Vim.Server
 
       // ---- resource pools ----
 
-      internal ManagedObjectReference ResourcePool_CreateResourcePool(ResourcePool parent, string name, ResourceConfigSpec spec)
+      private void CheckNewPoolName(ResourcePool parent, string name)
       {
          if ((parent.ChildResourcePool ?? new ManagedObjectReference[0]).Select(r => (ManagedEntity)Get(r)).Any(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)))
          {
             throw Faults.Raise(Make<DuplicateName>("name", name), "The name '" + name + "' already exists.");
          }
+      }
+
+      internal ManagedObjectReference ResourcePool_CreateResourcePool(ResourcePool parent, string name, ResourceConfigSpec spec)
+      {
+         CheckNewPoolName(parent, name);
          var pool = Add(new ResourcePool { Name = name, Parent = parent.MoRef, Owner = parent.Owner, ChildResourcePool = new ManagedObjectReference[0], Vm = new ManagedObjectReference[0], Config = WithLevelShares(spec) ?? DefaultResourceConfig() }, "resgroup");
          parent.ChildResourcePool = With(parent.ChildResourcePool, pool.MoRef);
          return pool.MoRef;
@@ -297,6 +302,9 @@ namespace EvteTo.Vim.Server
 
       internal ManagedObjectReference ResourcePool_CreateVApp(ResourcePool parent, string name, ResourceConfigSpec resSpec, VAppConfigSpec configSpec, ManagedObjectReference vmFolder)
       {
+         // Its name is unique beside it: among the pools of its parent and the entities of its folder.
+         if (vmFolder != null) CheckNewName(Get<Folder>(vmFolder), name);
+         CheckNewPoolName(parent, name);
          var app = Add(new VirtualApp { Name = name, Parent = parent.MoRef, Owner = parent.Owner, ChildResourcePool = new ManagedObjectReference[0], Vm = new ManagedObjectReference[0], Config = resSpec ?? DefaultResourceConfig(), ParentFolder = vmFolder, Summary = new VirtualAppSummary() }, "resgroup-v");
          Set(app.Summary, "name", name);
          Set(app.Summary, "vAppState", "stopped");

@@ -136,8 +136,8 @@ namespace EvteTo.Vim.Server
             // The service contents of InternalVimApi_49 hold more references (property collector, service manager).
             var protocol = s_ops51.Contains(operation) && operation != "RetrieveServiceContent" && operation != "RetrieveInternalContent" ? s_api51 : s_api49;
             string reply;
-            // esxcli of a host reached directly comes as plain SOAP in urn:vim25 (EsxCliSoap).
-            if (operation.StartsWith("VimEsxCLI", StringComparison.Ordinal)) { response.StatusCode = _server.RunCliSoap(sessionKey, body, out reply); output = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(reply)); }
+            // esxcli of a host reached directly (and its help) comes as plain SOAP in urn:vim25 (EsxCliSoap).
+            if (operation.StartsWith("VimEsxCLI", StringComparison.Ordinal) || operation.StartsWith("VimCLIInfo", StringComparison.Ordinal)) { response.StatusCode = _server.RunCliSoap(sessionKey, body, out reply); output = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(reply)); }
             else response.StatusCode = protocol.ProcessRequest(body, output, (method, args) => Run(sessionKey, method.Name, args));
             response.ContentType = "text/xml; charset=utf-8";
             response.ContentLength64 = output.Length;

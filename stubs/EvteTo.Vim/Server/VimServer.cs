@@ -6,6 +6,7 @@
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
 //   holding one standalone host of that name.
 //   A name that starts with "vc20" is a server of API version 2.0 (where creating and removing statistics intervals is offered).
+//   A name that starts with "esx50" is a host reached directly of API version 5.0 (where host groups are offered).
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
 //   A host leaves a cluster (into another cluster or a folder) only in maintenance mode. It enters maintenance or standby
 //   only without powered-on VMs, but in a fully automated DRS cluster they move to another usable host of the cluster.
@@ -63,7 +64,8 @@
 //   with fileOperation destroy; a CD or floppy image must be a file of its datastore (a new floppy image is a 1.44 MB file);
 //   USB devices go with their USB controller; an inflated disk file makes its VM disks thick; relocating with disk locators moves those disks' files. A datastore search with
 //   queries finds only files of their kinds (by extension); a disk file found has the backing type, thin provisioning and
-//   controller type of the VM disk that uses it (flat when none does).
+//   controller type of the VM disk that uses it (when none does: flat, thin or not as the disk manager copied it or as the VM
+//   disk it was removed from was); a VM disk added on such a file takes that type. Each host has one CD-ROM drive, /dev/cdrom, that its VMs can use as a host device.
 // - A template's configuration file is its .vmtx (marking a VM as template renames it, marking it back as VM renames it to
 //   .vmx); a clone's disks take the format its spec's location asks for (transform or disk locators) (Templates.cs).
 // - Snapshots: each has a state file (.vmsn) in the VM's folder and file layout, holding the memory when taken with the memory
@@ -122,6 +124,7 @@ namespace EvteTo.Vim.Server
          _content.GuestOperationsManager = gom.MoRef;
          si.Content = _content;
          if (Name.StartsWith("vc20", StringComparison.OrdinalIgnoreCase)) _content.About.ApiVersion = "2.0";
+         if (Name.StartsWith("esx50", StringComparison.OrdinalIgnoreCase)) _content.About.ApiVersion = "5.0";
          foreach (var obj in _objects.Values) _managers[obj.GetType()] = obj;
          InitManagers();
          if (HostAgent) Folder_AddStandaloneHost(Get<Folder>(Get<Datacenter>(Folder_CreateDatacenter(_rootFolder, "ha-datacenter")).HostFolder), Make<HostConnectSpec>("hostName", name, "userName", "root"), null, true, null);

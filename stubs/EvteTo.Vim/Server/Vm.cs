@@ -160,6 +160,9 @@ namespace EvteTo.Vim.Server
                Set(device, "backing.fileName", "[" + dsName + "] " + vm.Name + "/" + baseName + ".vmdk");
             }
             if (device is VirtualDisk && fileOp == "create") AddDiskFile(vm, (VirtualDisk)device, dc);
+            // An existing disk file taken into a VM keeps its type.
+            bool thin;
+            if (device is VirtualDisk && op == "add" && fileOp != "create" && _thinDiskFiles.TryGetValue(fileName ?? "", out thin)) Set(device, "backing.thinProvisioned", thin);
             Set(device, "deviceInfo.label", Val(device, "deviceInfo.label") ?? DeviceLabel(device, devices));
             Set(device, "deviceInfo.summary", Val(device, "deviceInfo.summary") ?? DeviceLabel(device, devices));
          }
