@@ -77,6 +77,8 @@ namespace EvteTo.VimAutomation.Tests
             // A host of API 5.0 has groups.
             host.Run("Connect-VIServer esx50-hadm -User root -Password p | Out-Null; New-VMHostAccount -Server esx50-hadm -GroupAccount -Id ops -AssignUsers root | Out-Null");
             Assert.Equal(new[] { "ops:root" }, Strings(host.Run("Get-VMHostAccount -Server esx50-hadm -Group | ForEach-Object { $_.Id + ':' + ($_.Users -join ',') }")));
+            host.Run("Get-VMHostAccount -Server esx50-hadm -Group ops | Set-VMHostAccount -UnassignUsers root -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "ops:" }, Strings(host.Run("Get-VMHostAccount -Server esx50-hadm -Group | ForEach-Object { $_.Id + ':' + ($_.Users -join ',') }")));
 
             host.Run("Get-VMHostAuthentication -VMHost h1,h2 -Server vc-hadm-2 | Set-VMHostAuthentication -JoinDomain -Domain corp.local -User admin -Password pw -Confirm:$false | Out-Null");
             host.Run("Get-VMHostAuthentication -VMHost h1 -Server vc-hadm-2 | Set-VMHostAuthentication -LeaveDomain -Confirm:$false | Out-Null");

@@ -174,11 +174,12 @@ namespace EvteTo.VimAutomation.Sdk.Util10
       }
 
       /// <summary>
-      /// The distinct items of both sequences.
+      /// The distinct items that both sequences hold (its caller, Set-VMHostAccount, asks whether a
+      /// name is both assigned and unassigned).
       /// </summary>
       public static List<T> Union<T>(IEnumerable<T> first, IEnumerable<T> second)
       {
-         return (first ?? new T[0]).Union(second ?? new T[0]).ToList();
+         return (first ?? new T[0]).Intersect(second ?? new T[0]).ToList();
       }
 
       /// <summary>
