@@ -49,12 +49,16 @@ namespace CIServer
                 return;
             }
             object body = kind == "pvdc" ? new VELLATROProviderVdcType { IsEnabled = true, IsEnabledSpecified = true, HighestSupportedHardwareVersion = "vmx-08" }
-                : kind == "extnet" ? new VELLATROExternalNetworkType { Configuration = new NetworkConfigurationType { FenceMode = "isolated" } }
+                : kind == "extnet" ? new VELLATROExternalNetworkType { Configuration = new NetworkConfigurationType { FenceMode = "isolated", IpScope = Subnet(OfKind("extnet").Count() + 1) } }
                 : (object)new FencePoolType();
             Item it = Add(kind, name, null, body);
             if (kind == "pvdc") { it.Refs.AddRange(OfKind("netpool").Concat(OfKind("extnet"))); Provider.Seed(it); }
             else foreach (Item p in OfKind("pvdc")) p.Refs.Add(it);
         }
+
+        /// <summary>The addresses of the n-th seeded external network: a subnet of its own, its gateway also its DNS server, and a static pool.</summary>
+        static IpScopeType Subnet(int n) => new IpScopeType { IsInherited = false, Gateway = $"172.16.{n}.1", Netmask = "255.255.255.0", Dns1 = $"172.16.{n}.1",
+            IpRanges = new IpRangesType { IpRange = new[] { new IpRangeType { StartAddress = $"172.16.{n}.100", EndAddress = $"172.16.{n}.199" } } } };
 
         public static Item RoleOf(Item user) => user?.Refs.FirstOrDefault(r => r.Kind == "role");
         public static bool IsSysAdmin(Item user) => OrgOf(user) == SystemOrg && RoleOf(user)?.Name == SysAdminRole;

@@ -182,15 +182,16 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run("New-OrgNetwork -Name j56org -Org j56 -Routed -ExternalNetwork ext2 -NetworkPool pool2 -Gateway 10.1.0.1 -Netmask 255.255.0.0 | Out-Null");
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j56vdc -Name j56t | Out-Null; New-CIVApp -Name j56app -VAppTemplate j56t -OrgVdc j56vdc | Out-Null");
             _host.Run("Get-CIVApp j56app | New-CIVAppNetwork -Direct -ParentOrgNetwork j56org | Out-Null");
+            _host.Run("New-OrgNetwork -Name j56d -Org j56 -Direct -ExternalNetwork ext2 | Out-Null; New-CIVAppNetwork -VApp j56app -Direct -ParentOrgNetwork j56d | Out-Null");
             _host.Run("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -ParentOrgNetwork j56org -Gateway 192.168.5.1 -Netmask 255.255.255.0 -StaticIPPool '192.168.5.10-192.168.5.20' | Out-Null");
-            Assert.Equal(new[] { "j56org:Direct:10.1.0.1", "j56r:Routed:192.168.5.1", "net0:Isolated:" },
+            Assert.Equal(new[] { "j56d:Direct:172.16.2.1", "j56org:Direct:10.1.0.1", "j56r:Routed:192.168.5.1", "net0:Isolated:" },
                 Names("Get-CIVAppNetwork -VApp j56app | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.ConnectionType):$($_.Gateway)\" }"));
             Assert.Equal(new[] { "j56r:chg:8.8.8.8" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -Description chg -PrimaryDns 8.8.8.8 | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
             Assert.Equal(new[] { "False:False" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -NatEnabled $false -FirewallEnabled $false | ForEach-Object { \"$($_.NatEnabled):$($_.FirewallEnabled)\" }"));
             Assert.Equal(new[] { "j56org", "j56r" }, Names("Get-OrgNetwork j56org | Get-CIVAppNetwork | Sort-Object Name | ForEach-Object Name"));
             Assert.Contains("already exists", Error("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -Gateway 10.9.0.1 -Netmask 255.255.0.0"));
             Assert.Contains("in use by VM", Error("Get-CIVAppNetwork net0 -VApp j56app | Remove-CIVAppNetwork -Confirm:$false"));
-            _host.Run("Get-CIVAppNetwork j56org, j56r | Remove-CIVAppNetwork -Confirm:$false");
+            _host.Run("Get-CIVAppNetwork j56org, j56r, j56d | Remove-CIVAppNetwork -Confirm:$false");
             Assert.Equal(new[] { "net0" }, Names("Get-CIVAppNetwork -VApp j56app | ForEach-Object Name"));
         }
 
