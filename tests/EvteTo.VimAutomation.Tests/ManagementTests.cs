@@ -109,6 +109,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.DoesNotContain("Ops", host.Run("(Get-View -Id AuthorizationManager-AuthorizationManager).RoleList | ForEach-Object Name").Select(o => o.ToString()));
             host.Run("New-VIRole -Name Admin", out var duplicate);
             Assert.Contains("A role named 'Admin' already exists", duplicate.First().ToString());
+            host.Run("Disconnect-VIServer * -Confirm:$false; Connect-VIServer esx-mgmt-4 -User root -Password p | Out-Null; New-VMHostAccount -Id bob -Password 'Pw1!' | Out-Null");
+            Assert.Equal(new[] { "bob", "bob", "root" }, host.Run("Get-VIAccount -Id bob | ForEach-Object Id; 'bob','root' | ForEach-Object { (New-VIPermission -Entity (Get-VMHost) -Principal $_ -Role Admin).Principal }").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]

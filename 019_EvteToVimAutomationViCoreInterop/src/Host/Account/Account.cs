@@ -10,7 +10,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Account
    {
    }
 
-   public interface HostUserAccountInterop : HostUserAccount, VIObjectCoreInterop, HostAccountInterop, PermissionManagement.VIAccountInterop
+   public interface HostUserAccountInterop : HostUserAccount, VIObjectCoreInterop, HostAccountInterop, PermissionManagement.VIUserAccountInterop
    {
    }
 }

@@ -130,9 +130,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                 // Require group support if connected to an ESX host and searching across all domains.
                 // Domain is always empty on ESX, so this works out.
-                if (isConnectedToEsx && groups)
+                if (isConnectedToEsx && groups && !users)
                 {
-                    // Group searches across all domains on an ESX session go through the host
+                    // Group-only searches across all domains on an ESX session go through the host
                     // group version check first.
                     TryValidateEsxVersionSupportsGroups();
                 }
