@@ -6,7 +6,7 @@ namespace EvteTo.VimAutomation.ViCore.Interop.V1.Host.Account
    {
    }
 
-   public interface HostGroupAccountInterop : HostGroupAccount, VIObjectCoreInterop, HostAccountInterop, PermissionManagement.VIAccountInterop
+   public interface HostGroupAccountInterop : HostGroupAccount, VIObjectCoreInterop, HostAccountInterop, PermissionManagement.VIGroupAccountInterop
    {
    }
 
