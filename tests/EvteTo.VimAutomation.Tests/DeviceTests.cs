@@ -109,6 +109,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-Snapshot -VM vm1 -Name s1b | Remove-Snapshot -Confirm:$false; Get-Snapshot -VM vm2 | Remove-Snapshot -RemoveChildren -Confirm:$false");
 
             Assert.Equal(new[] { "vm1 s2 " }, Lines(host.Run("Get-Snapshot -VM vm1,vm2 | ForEach-Object { \"$($_.VM.Name) $($_.Name) $($_.Description)\" }")));
+            // The removed snapshots' files are gone from the datastore.
+            Assert.Equal(new[] { "1" }, Lines(host.Run("'' + @(Get-ChildItem \"vmstore:\\DC1\\$($ds.Name)\\vm1\",\"vmstore:\\DC1\\$($ds.Name)\\vm2\" | Where-Object Name -like *.vmsn).Count")));
             host.Run("Get-Snapshot -VM vm1 -Name nosuch", out var unknown);
             Assert.Contains("Snapshot with Name 'nosuch' was not found", unknown.Single().ToString());
         }

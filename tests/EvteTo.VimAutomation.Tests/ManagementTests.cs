@@ -23,6 +23,8 @@ namespace EvteTo.VimAutomation.Tests
             var mhz = host.Run("Get-Stat -Entity vm1,vm2,host1 -Stat cpu.usagemhz.average -Realtime -MaxSamples 1 | ForEach-Object { '{0}={1}' -f $_.Entity.Name, $_.Value }");
             Assert.Equal(new[] { "vm1=2400", "vm2=0", "host1=2400" }, mhz.Select(o => o.ToString()).ToArray());
             Assert.Contains("sys.uptime.latest", host.Run("Get-StatType -Entity vm1,host1").Select(o => o.ToString()));
+            // A VM's uptime counts from its boot.
+            Assert.True(System.Convert.ToDouble(host.Run("Start-Sleep 1; (Get-Stat -Entity vm1 -Stat sys.uptime.latest -Realtime -MaxSamples 1).Value").Single().BaseObject) >= 1);
 
             host.Run("Get-StatInterval 'Past day','Past week' | Set-StatInterval -StorageTimeSecs 1209600 -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "1209600", "1209600", "2592000" }, host.Run("Get-StatInterval -SamplingPeriodSecs 300,1800,7200 | ForEach-Object StorageTimeSecs").Select(o => o.ToString()).ToArray());

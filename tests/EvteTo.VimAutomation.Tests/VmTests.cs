@@ -58,7 +58,8 @@ namespace EvteTo.VimAutomation.Tests
 
             Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Lines(host.Run("Start-VM vm1,vm2 | ForEach-Object PowerState")));
             Assert.Equal(new[] { "Suspended" }, Lines(host.Run("Suspend-VM vm1 -Confirm:$false | ForEach-Object PowerState")));
-            Assert.Equal(new[] { "PoweredOn" }, Lines(host.Run("Restart-VM vm2 -Confirm:$false | ForEach-Object PowerState")));
+            Assert.Equal(new[] { "PoweredOn" }, Lines(host.Run("$boot = (Get-VM vm2).ExtensionData.Runtime.BootTime; Restart-VM vm2 -Confirm:$false | ForEach-Object PowerState")));
+            Assert.Equal(new[] { "True" }, Lines(host.Run("'' + ((Get-VM vm2).ExtensionData.Runtime.BootTime -gt $boot)")));
             Assert.Equal(new[] { "PowerOnVM_Task" }, Lines(host.Run("(Start-VM vm3 -RunAsync).Name")));
             Assert.Equal(new[] { "PoweredOff", "PoweredOff" }, Lines(host.Run("Stop-VM vm1,vm2 -Confirm:$false | ForEach-Object PowerState")));
             // Kill powers the VM off, deletes its files and takes it out of the inventory.
@@ -81,7 +82,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Start-VM vm1,vm2,vm3 | Out-Null; Mount-Tools vm1,vm2");
 
             Assert.Equal(new[] { "vm1=windowsGuest:1:1", "vm2=windowsGuest:1:1" }, Lines(host.Run("Get-VMGuest vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.GuestFamily + ':' + $_.Nics.Count + ':' + $_.Disks.Count }")));
-            host.Run("Restart-VMGuest vm1 -Confirm:$false | Out-Null; Suspend-VMGuest vm2 -Confirm:$false | Out-Null; Shutdown-VMGuest vm1 -Confirm:$false | Out-Null");
+            host.Run("$boot = (Get-VM vm1).ExtensionData.Runtime.BootTime; Restart-VMGuest vm1 -Confirm:$false | Out-Null; $rebooted = '' + ((Get-VM vm1).ExtensionData.Runtime.BootTime -gt $boot)");
+            host.Run("Suspend-VMGuest vm2 -Confirm:$false | Out-Null; Shutdown-VMGuest vm1 -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "True" }, Lines(host.Run("$rebooted")));
 
             Assert.Equal(new[] { "vm1=PoweredOff", "vm2=Suspended", "vm3=PoweredOn" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.PowerState }")));
             host.Run("Shutdown-VMGuest vm3 -Confirm:$false", out var errors);
@@ -98,7 +101,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1", "vm2" }, Lines(host.Run("Wait-Tools -VM vm1,vm2 -TimeoutSeconds 5 | Sort-Object Name | ForEach-Object Name")));
             host.Run("Update-Tools vm1,vm2 -NoReboot; Dismount-Tools vm1,vm2");
 
-            Assert.Equal(new[] { "toolsOk:guestToolsCurrent", "toolsOk:guestToolsCurrent" }, Lines(host.Run("Get-VM vm1,vm2 | ForEach-Object { '' + $_.ExtensionData.Guest.ToolsStatus + ':' + $_.ExtensionData.Guest.ToolsVersionStatus }")));
+            Assert.Equal(new[] { "toolsOk:guestToolsCurrent:False", "toolsOk:guestToolsCurrent:False" }, Lines(host.Run("Get-VM vm1,vm2 | ForEach-Object { '' + $_.ExtensionData.Guest.ToolsStatus + ':' + $_.ExtensionData.Guest.ToolsVersionStatus + ':' + $_.ExtensionData.Runtime.ToolsInstallerMounted }")));
             host.Run("Stop-VM vm2 -Confirm:$false | Out-Null; Mount-Tools vm2", out var errors);
             Assert.Contains("current state (poweredOff)", errors.Single().ToString());
         }

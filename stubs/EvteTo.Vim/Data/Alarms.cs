@@ -5,7 +5,11 @@ namespace EvteTo.Vim
    public class AlarmAction : DynamicData { }
    public class AlarmInfo : AlarmSpec
    {
+      public ManagedObjectReference Alarm { get; set; }
+      public System.DateTime CreationTime { get; set; }
       public ManagedObjectReference Entity { get; set; }
+      public string Key { get; set; }
+      public System.DateTime LastModifiedTime { get; set; }
    }
    public class AlarmSpec : DynamicData
    {
@@ -17,7 +21,11 @@ namespace EvteTo.Vim
    }
    public class AlarmState : DynamicData
    {
+      public bool? Acknowledged { get; set; }
       public ManagedObjectReference Alarm { get; set; }
+      public ManagedObjectReference Entity { get; set; }
+      public string Key { get; set; }
+      public ManagedEntityStatus OverallStatus { get; set; }
    }
    public class AlarmTriggeringAction : AlarmAction
    {

@@ -8,6 +8,7 @@ namespace EvteTo.Vim
    public class ClusterAction : Action
    {
       public ManagedObjectReference Target { get; set; }
+      public string Type { get; set; }
    }
    public class ClusterAffinityRuleSpec : ClusterRuleInfo
    {
@@ -30,6 +31,7 @@ namespace EvteTo.Vim
       public ClusterDasConfigInfo DasConfig { get; set; }
       public ClusterDrsConfigInfo DrsConfig { get; set; }
       public ClusterGroupInfo[] Group { get; set; }
+      public ClusterRuleInfo[] Rule { get; set; }
    }
    public class ClusterConfigSpec : DynamicData
    {
@@ -103,6 +105,7 @@ namespace EvteTo.Vim
       public DrsBehavior? DefaultVmBehavior { get; set; }
       public bool? Enabled { get; set; }
       public OptionValue[] Option { get; set; }
+      public int? VmotionRate { get; set; }
    }
    public class ClusterDrsFaults : DynamicData
    {
@@ -155,8 +158,11 @@ namespace EvteTo.Vim
       public ClusterAction[] Action { get; set; }
       public string Key { get; set; }
       public int Rating { get; set; }
+      public string Reason { get; set; }
       public string ReasonText { get; set; }
       public ManagedObjectReference Target { get; set; }
+      public System.DateTime Time { get; set; }
+      public string Type { get; set; }
    }
    public class ClusterRuleInfo : DynamicData
    {
@@ -198,6 +204,7 @@ namespace EvteTo.Vim
    {
       public HttpNfcLeaseDeviceUrl[] DeviceUrl { get; set; }
       public ManagedObjectReference Entity { get; set; }
+      public ManagedObjectReference Lease { get; set; }
       public int LeaseTimeout { get; set; }
       public long TotalDiskCapacityInKB { get; set; }
    }
@@ -219,6 +226,7 @@ namespace EvteTo.Vim
    public class OvfCreateDescriptorResult : DynamicData
    {
       public LocalizedMethodFault[] Error { get; set; }
+      public bool? IncludeImageFiles { get; set; }
       public string OvfDescriptor { get; set; }
       public LocalizedMethodFault[] Warning { get; set; }
    }
@@ -260,6 +268,8 @@ namespace EvteTo.Vim
    }
    public class OvfParseDescriptorResult : DynamicData
    {
+      public long? ApproximateFlatDeploymentSize { get; set; }
+      public string DefaultEntityName { get; set; }
       public LocalizedMethodFault[] Error { get; set; }
       public bool VirtualApp { get; set; }
    }
@@ -409,9 +419,11 @@ namespace EvteTo.Vim
    {
       public ImportSpec[] Child { get; set; }
       public string Name { get; set; }
+      public ResourceConfigSpec ResourcePoolSpec { get; set; }
    }
    public class VirtualAppSummary : DynamicData
    {
+      public string Name { get; set; }
       public VirtualAppVAppState? VAppState { get; set; }
    }
    public class VirtualMachineImportSpec : ImportSpec

@@ -8,9 +8,14 @@ namespace EvteTo.Vim
       public string Build { get; set; }
       public string FullName { get; set; }
       public string InstanceUuid { get; set; }
+      public string LicenseProductName { get; set; }
+      public string LicenseProductVersion { get; set; }
+      public string LocaleBuild { get; set; }
+      public string LocaleVersion { get; set; }
       public string Name { get; set; }
       public string OsType { get; set; }
       public string ProductLineId { get; set; }
+      public string Vendor { get; set; }
       public string Version { get; set; }
    }
    public class BoolOption : OptionType { }
@@ -32,6 +37,7 @@ namespace EvteTo.Vim
       public int Key { get; set; }
       public string ManagedObjectType { get; set; }
       public string Name { get; set; }
+      public string Type { get; set; }
    }
    public class CustomFieldStringValue : CustomFieldValue
    {
@@ -157,6 +163,7 @@ namespace EvteTo.Vim
    }
    public class PropertyFilterUpdate : DynamicData
    {
+      public ManagedObjectReference Filter { get; set; }
       public MissingObject[] MissingSet { get; set; }
       public ObjectUpdate[] ObjectSet { get; set; }
    }
@@ -215,15 +222,20 @@ namespace EvteTo.Vim
    public class TaskInfo : DynamicData
    {
       public bool Cancelable { get; set; }
+      public bool Cancelled { get; set; }
       public System.DateTime? CompleteTime { get; set; }
       public string DescriptionId { get; set; }
       public ManagedObjectReference Entity { get; set; }
+      public string EntityName { get; set; }
       public LocalizedMethodFault Error { get; set; }
+      public string Key { get; set; }
       public string Name { get; set; }
       public int? Progress { get; set; }
+      public System.DateTime QueueTime { get; set; }
       public object Result { get; set; }
       public System.DateTime? StartTime { get; set; }
       public TaskInfoState State { get; set; }
+      public ManagedObjectReference Task { get; set; }
    }
    public class TraversalSpec : SelectionSpec
    {

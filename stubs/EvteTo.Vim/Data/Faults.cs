@@ -1,7 +1,11 @@
 // Stand-in for the EvteTo.Vim client library's data objects: written from its callers in this project.
 namespace EvteTo.Vim
 {
-   public class DuplicateName : VimFault { }
+   public class DuplicateName : VimFault
+   {
+      public string Name { get; set; }
+      public ManagedObjectReference Object { get; set; }
+   }
    public class GuestAuthenticationChallenge : VimFault
    {
       public GuestAuthentication ServerChallenge { get; set; }
@@ -9,7 +13,10 @@ namespace EvteTo.Vim
    }
    public class InvalidArgument : RuntimeFault { }
    public class InvalidLogin : VimFault { }
-   public class InvalidName : VimFault { }
+   public class InvalidName : VimFault
+   {
+      public string Name { get; set; }
+   }
    public class InvalidProfileReferenceHost : VimFault { }
    public class InvalidState : VimFault { }
    public class LocalizedMethodFault : DynamicData

@@ -98,17 +98,25 @@ namespace EvteTo.Vim
    }
    public class HostConfigInfo : DynamicData
    {
+      public HostAuthenticationManagerInfo AuthenticationManagerInfo { get; set; }
       public HostAutoStartManagerConfig AutoStart { get; set; }
       public HostDateTimeInfo DateTimeInfo { get; set; }
+      public HostFileSystemVolumeInfo FileSystemVolume { get; set; }
+      public HostFirewallInfo Firewall { get; set; }
+      public ManagedObjectReference Host { get; set; }
       public HostHyperThreadScheduleInfo HyperThread { get; set; }
       public ManagedObjectReference LocalSwapDatastore { get; set; }
       public HostNetworkInfo Network { get; set; }
+      public OptionValue[] Option { get; set; }
       public AboutInfo Product { get; set; }
       public HostServiceInfo Service { get; set; }
+      public HostStorageDeviceInfo StorageDevice { get; set; }
       public HostVirtualNicManagerInfo VirtualNicManagerInfo { get; set; }
+      public HostVMotionInfo Vmotion { get; set; }
    }
    public class HostConfigManager : DynamicData
    {
+      public ManagedObjectReference AccountManager { get; set; }
       public ManagedObjectReference AdvancedOption { get; set; }
       public ManagedObjectReference AuthenticationManager { get; set; }
       public ManagedObjectReference AutoStartManager { get; set; }
@@ -144,10 +152,17 @@ namespace EvteTo.Vim
    {
       public long Hz { get; set; }
       public short NumCpuCores { get; set; }
+      public short NumCpuPackages { get; set; }
+      public short NumCpuThreads { get; set; }
    }
    public class HostCpuPackage : DynamicData
    {
+      public long? BusHz { get; set; }
       public string Description { get; set; }
+      public long Hz { get; set; }
+      public short Index { get; set; }
+      public short[] ThreadId { get; set; }
+      public string Vendor { get; set; }
    }
    public class HostHardwareInfo : DynamicData
    {
@@ -155,25 +170,42 @@ namespace EvteTo.Vim
       public HostCpuPackage[] CpuPkg { get; set; }
       public long MemorySize { get; set; }
       public HostPciDevice[] PciDevice { get; set; }
+      public HostSystemInfo SystemInfo { get; set; }
    }
    public class HostHardwareSummary : DynamicData
    {
+      public int CpuMhz { get; set; }
+      public string CpuModel { get; set; }
+      public long MemorySize { get; set; }
       public string Model { get; set; }
+      public short NumCpuCores { get; set; }
+      public short NumCpuPkgs { get; set; }
+      public short NumCpuThreads { get; set; }
+      public int NumHBAs { get; set; }
+      public int NumNics { get; set; }
+      public string Uuid { get; set; }
       public string Vendor { get; set; }
    }
    public class HostHyperThreadScheduleInfo : DynamicData
    {
       public bool Active { get; set; }
+      public bool Available { get; set; }
+      public bool Config { get; set; }
    }
    public class HostListSummary : DynamicData
    {
+      public HostConfigSummary Config { get; set; }
       public HostHardwareSummary Hardware { get; set; }
+      public ManagedObjectReference Host { get; set; }
+      public ManagedEntityStatus OverallStatus { get; set; }
       public HostListSummaryQuickStats QuickStats { get; set; }
+      public HostRuntimeInfo Runtime { get; set; }
    }
    public class HostListSummaryQuickStats : DynamicData
    {
       public int? OverallCpuUsage { get; set; }
       public int? OverallMemoryUsage { get; set; }
+      public int? Uptime { get; set; }
    }
    public class HostPatchManagerPatchManagerOperationSpec : DynamicData { }
    public class HostPatchManagerResult : DynamicData
@@ -236,11 +268,16 @@ namespace EvteTo.Vim
    {
       public ElementDescription GroupInfo { get; set; }
       public int Key { get; set; }
+      public int? Level { get; set; }
       public ElementDescription NameInfo { get; set; }
       public string RollupType { get; set; }
+      public string StatsType { get; set; }
       public ElementDescription UnitInfo { get; set; }
    }
-   public class PerfEntityMetricBase : DynamicData { }
+   public class PerfEntityMetricBase : DynamicData
+   {
+      public ManagedObjectReference Entity { get; set; }
+   }
    public class PerfEntityMetricCSV : PerfEntityMetricBase
    {
       public string SampleInfoCSV { get; set; }
@@ -248,7 +285,10 @@ namespace EvteTo.Vim
    }
    public class PerfInterval : DynamicData
    {
+      public bool Enabled { get; set; }
+      public int Key { get; set; }
       public int Length { get; set; }
+      public int? Level { get; set; }
       public string Name { get; set; }
       public int SamplingPeriod { get; set; }
    }
@@ -272,7 +312,9 @@ namespace EvteTo.Vim
    public class PerfProviderSummary : DynamicData
    {
       public bool CurrentSupported { get; set; }
+      public ManagedObjectReference Entity { get; set; }
       public int? RefreshRate { get; set; }
+      public bool SummarySupported { get; set; }
    }
    public class PerfQuerySpec : DynamicData
    {
@@ -303,6 +345,8 @@ namespace EvteTo.Vim
    public class ProfileConfigInfo : DynamicData
    {
       public string Annotation { get; set; }
+      public bool Enabled { get; set; }
+      public string Name { get; set; }
    }
    public class ProfileCreateSpec : DynamicData
    {

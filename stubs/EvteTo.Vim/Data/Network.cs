@@ -176,6 +176,12 @@ namespace EvteTo.Vim
    public class HostNicFailureCriteria : DynamicData
    {
       public bool? CheckBeacon { get; set; }
+      public bool? CheckDuplex { get; set; }
+      public bool? CheckErrorPercent { get; set; }
+      public string CheckSpeed { get; set; }
+      public bool? FullDuplex { get; set; }
+      public int? Percentage { get; set; }
+      public int? Speed { get; set; }
    }
    public class HostNicOrderPolicy : DynamicData
    {
@@ -188,6 +194,7 @@ namespace EvteTo.Vim
       public HostNicOrderPolicy NicOrder { get; set; }
       public bool? NotifySwitches { get; set; }
       public string Policy { get; set; }
+      public bool? ReversePolicy { get; set; }
       public bool? RollingOrder { get; set; }
    }
    public class HostNtpConfig : DynamicData
@@ -256,6 +263,7 @@ namespace EvteTo.Vim
    {
       public string Device { get; set; }
       public string Key { get; set; }
+      public string Port { get; set; }
       public string Portgroup { get; set; }
       public HostVirtualNicSpec Spec { get; set; }
    }
@@ -277,6 +285,7 @@ namespace EvteTo.Vim
       public string Name { get; set; }
       public int NumPorts { get; set; }
       public int NumPortsAvailable { get; set; }
+      public string[] Pnic { get; set; }
       public string[] Portgroup { get; set; }
       public HostVirtualSwitchSpec Spec { get; set; }
    }
@@ -310,10 +319,13 @@ namespace EvteTo.Vim
    public class PhysicalNic : DynamicData
    {
       public string Device { get; set; }
+      public string Driver { get; set; }
       public string Key { get; set; }
       public PhysicalNicLinkInfo LinkSpeed { get; set; }
       public string Mac { get; set; }
+      public string Pci { get; set; }
       public PhysicalNicSpec Spec { get; set; }
+      public PhysicalNicLinkInfo[] ValidLinkSpecification { get; set; }
       public bool WakeOnLanSupported { get; set; }
    }
    public class PhysicalNicLinkInfo : DynamicData
@@ -328,6 +340,8 @@ namespace EvteTo.Vim
    }
    public class VirtualNicManagerNetConfig : DynamicData
    {
+      public HostVirtualNic[] CandidateVnic { get; set; }
+      public bool MultiSelectAllowed { get; set; }
       public string NicType { get; set; }
       public string[] SelectedVnic { get; set; }
    }

@@ -3,10 +3,19 @@ namespace EvteTo.Vim
 {
    public class DatastoreCapability : DynamicData
    {
+      public bool DirectoryHierarchySupported { get; set; }
+      public bool PerFileThinProvisioningSupported { get; set; }
+      public bool RawDiskMappingsSupported { get; set; }
       public bool StorageIORMSupported { get; set; }
    }
    public class DatastoreHostMount : DynamicData { public ManagedObjectReference Key { get; set; } public HostMountInfo MountInfo { get; set; } }
-   public class DatastoreInfo : DynamicData { }
+   public class DatastoreInfo : DynamicData
+   {
+      public long FreeSpace { get; set; }
+      public long MaxFileSize { get; set; }
+      public string Name { get; set; }
+      public string Url { get; set; }
+   }
    public class DatastoreSummary : DynamicData
    {
       public bool Accessible { get; set; }
@@ -14,8 +23,10 @@ namespace EvteTo.Vim
       public ManagedObjectReference Datastore { get; set; }
       public long FreeSpace { get; set; }
       public string MaintenanceMode { get; set; }
+      public bool? MultipleHostAccess { get; set; }
       public string Name { get; set; }
       public string Type { get; set; }
+      public long? Uncommitted { get; set; }
       public string Url { get; set; }
    }
    public class FileInfo : DynamicData
@@ -85,7 +96,9 @@ namespace EvteTo.Vim
    }
    public class HostDiskPartitionBlockRange : DynamicData
    {
+      public HostDiskDimensionsLba End { get; set; }
       public int? Partition { get; set; }
+      public HostDiskDimensionsLba Start { get; set; }
       public string Type { get; set; }
    }
    public class HostDiskPartitionInfo : DynamicData
@@ -103,6 +116,7 @@ namespace EvteTo.Vim
    {
       public HostDiskDimensionsChs Chs { get; set; }
       public HostDiskPartitionAttributes[] Partition { get; set; }
+      public string PartitionFormat { get; set; }
       public long? TotalSectors { get; set; }
    }
    public class HostFibreChannelHba : HostHostBusAdapter
@@ -130,6 +144,7 @@ namespace EvteTo.Vim
    public class HostFileSystemVolumeInfo : DynamicData
    {
       public HostFileSystemMountInfo[] MountInfo { get; set; }
+      public string[] VolumeTypeList { get; set; }
    }
    public class HostHostBusAdapter : DynamicData
    {
@@ -199,7 +214,9 @@ namespace EvteTo.Vim
    }
    public class HostMountInfo : DynamicData
    {
+      public bool? Accessible { get; set; }
       public string AccessMode { get; set; }
+      public bool? Mounted { get; set; }
       public string Path { get; set; }
    }
    public class HostMultipathInfo : DynamicData
@@ -224,12 +241,16 @@ namespace EvteTo.Vim
    }
    public class HostMultipathInfoPath : DynamicData
    {
+      public string Adapter { get; set; }
+      public bool? IsWorkingPath { get; set; }
+      public string Key { get; set; }
+      public string Lun { get; set; }
       public string Name { get; set; }
       public string PathState { get; set; }
       public string State { get; set; }
       public HostTargetTransport Transport { get; set; }
    }
-   public class HostNasVolume : DynamicData
+   public class HostNasVolume : HostFileSystemVolume
    {
       public string RemoteHost { get; set; }
       public string RemotePath { get; set; }
@@ -259,6 +280,8 @@ namespace EvteTo.Vim
    {
       public HostDiskDimensionsLba Capacity { get; set; }
       public string DevicePath { get; set; }
+      public bool? LocalDisk { get; set; }
+      public bool? Ssd { get; set; }
    }
    public class HostScsiDiskPartition : DynamicData
    {
@@ -272,15 +295,20 @@ namespace EvteTo.Vim
    public class HostScsiTopologyInterface : DynamicData
    {
       public string Adapter { get; set; }
+      public string Key { get; set; }
       public HostScsiTopologyTarget[] Target { get; set; }
    }
    public class HostScsiTopologyLun : DynamicData
    {
+      public string Key { get; set; }
+      public int Lun { get; set; }
       public string ScsiLun { get; set; }
    }
    public class HostScsiTopologyTarget : DynamicData
    {
+      public string Key { get; set; }
       public HostScsiTopologyLun[] Lun { get; set; }
+      public int Target { get; set; }
    }
    public class HostStorageDeviceInfo : DynamicData
    {
@@ -301,8 +329,13 @@ namespace EvteTo.Vim
    }
    public class HostVmfsVolume : HostFileSystemVolume
    {
+      public int BlockSizeMb { get; set; }
       public HostScsiDiskPartition[] Extent { get; set; }
+      public int MajorVersion { get; set; }
+      public int MaxBlocks { get; set; }
+      public string Uuid { get; set; }
       public string Version { get; set; }
+      public bool VmfsUpgradable { get; set; }
    }
    public class IsoImageFileInfo : FileInfo { }
    public class IsoImageFileQuery : FileQuery { }
@@ -313,9 +346,11 @@ namespace EvteTo.Vim
    public class ScsiLun : HostDevice
    {
       public string CanonicalName { get; set; }
+      public string DisplayName { get; set; }
       public string Key { get; set; }
       public string LunType { get; set; }
       public string Model { get; set; }
+      public string[] OperationalState { get; set; }
       public string SerialNumber { get; set; }
       public string Uuid { get; set; }
       public string Vendor { get; set; }
@@ -327,11 +362,15 @@ namespace EvteTo.Vim
    }
    public class VirtualMachineFileInfo : DynamicData
    {
+      public string LogDirectory { get; set; }
+      public string SnapshotDirectory { get; set; }
+      public string SuspendDirectory { get; set; }
       public string VmPathName { get; set; }
    }
    public class VirtualMachineFileLayoutExFileInfo : DynamicData
    {
       public int Key { get; set; }
+      public string Name { get; set; }
       public long Size { get; set; }
       public string Type { get; set; }
    }
@@ -369,6 +408,7 @@ namespace EvteTo.Vim
    public class VmfsDatastoreBaseOption : DynamicData
    {
       public HostDiskPartitionLayout Layout { get; set; }
+      public HostScsiDiskPartition VmfsExtent { get; set; }
    }
    public class VmfsDatastoreCreateSpec : VmfsDatastoreSpec
    {

@@ -7,8 +7,11 @@ namespace EvteTo.Vim
       public VirtualMachineDatastoreInfo[] Datastore { get; set; }
       public DistributedVirtualPortgroupInfo[] DistributedVirtualPortgroup { get; set; }
       public DistributedVirtualSwitchInfo[] DistributedVirtualSwitch { get; set; }
+      public int MaxMemMBOptimalPerf { get; set; }
       public VirtualMachineNetworkInfo[] Network { get; set; }
+      public int? NumCpuCores { get; set; }
       public int NumCpus { get; set; }
+      public int? NumNumaNodes { get; set; }
       public VirtualMachinePciPassthroughInfo[] PciPassthrough { get; set; }
       public VirtualMachineScsiPassthroughInfo[] ScsiPassthrough { get; set; }
    }
@@ -56,11 +59,16 @@ namespace EvteTo.Vim
    }
    public class GuestOsDescriptor : DynamicData
    {
+      public string FullName { get; set; }
       public string Id { get; set; }
+      public int RecommendedDiskSizeMB { get; set; }
       public string RecommendedEthernetCard { get; set; }
+      public int RecommendedMemMB { get; set; }
       public string RecommendedSCSIController { get; set; }
       public string[] SupportedDiskControllerList { get; set; }
       public string[] SupportedEthernetCard { get; set; }
+      public int SupportedMaxCPUs { get; set; }
+      public int SupportedMaxMemMB { get; set; }
    }
    public class GuestPosixFileAttributes : GuestFileAttributes
    {
@@ -234,6 +242,7 @@ namespace EvteTo.Vim
    {
       public VirtualDevice[] Device { get; set; }
       public int MemoryMB { get; set; }
+      public int? NumCoresPerSocket { get; set; }
       public int NumCPU { get; set; }
    }
    public class VirtualHardwareOption : DynamicData
@@ -262,6 +271,7 @@ namespace EvteTo.Vim
    public class VirtualMachineConfigInfo : DynamicData
    {
       public string Annotation { get; set; }
+      public string ChangeVersion { get; set; }
       public VirtualMachineAffinityInfo CpuAffinity { get; set; }
       public ResourceAllocationInfo CpuAllocation { get; set; }
       public OptionValue[] ExtraConfig { get; set; }
@@ -280,8 +290,11 @@ namespace EvteTo.Vim
    public class VirtualMachineConfigOption : DynamicData
    {
       public VirtualDevice[] DefaultDevice { get; set; }
+      public string Description { get; set; }
+      public int GuestOSDefaultIndex { get; set; }
       public GuestOsDescriptor[] GuestOSDescriptor { get; set; }
       public VirtualHardwareOption HardwareOptions { get; set; }
+      public string Version { get; set; }
    }
    public class VirtualMachineConfigSpec : DynamicData
    {
@@ -303,15 +316,26 @@ namespace EvteTo.Vim
    }
    public class VirtualMachineConfigSummary : DynamicData
    {
+      public string Annotation { get; set; }
       public FaultToleranceConfigInfo FtInfo { get; set; }
+      public string GuestFullName { get; set; }
+      public string GuestId { get; set; }
+      public string InstanceUuid { get; set; }
+      public int? MemorySizeMB { get; set; }
       public string Name { get; set; }
+      public int? NumCpu { get; set; }
+      public int? NumEthernetCards { get; set; }
+      public int? NumVirtualDisks { get; set; }
       public bool Template { get; set; }
+      public string Uuid { get; set; }
       public string VmPathName { get; set; }
    }
    public class VirtualMachineDatastoreInfo : DynamicData
    {
       public DatastoreSummary Datastore { get; set; }
+      public long MaxFileSize { get; set; }
       public string Mode { get; set; }
+      public string Name { get; set; }
    }
    public class VirtualMachineFileLayout : DynamicData
    {
@@ -322,6 +346,7 @@ namespace EvteTo.Vim
       public VirtualMachineFileLayoutExDiskLayout[] Disk { get; set; }
       public VirtualMachineFileLayoutExFileInfo[] File { get; set; }
       public VirtualMachineFileLayoutExSnapshotLayout[] Snapshot { get; set; }
+      public System.DateTime Timestamp { get; set; }
    }
    public class VirtualMachineFileLayoutExDiskLayout : DynamicData
    {
@@ -346,6 +371,14 @@ namespace EvteTo.Vim
    {
       public string HtSharing { get; set; }
    }
+   public class VirtualMachineGuestSummary : DynamicData
+   {
+      public string GuestFullName { get; set; }
+      public string GuestId { get; set; }
+      public string HostName { get; set; }
+      public string IpAddress { get; set; }
+      public VirtualMachineToolsStatus? ToolsStatus { get; set; }
+   }
    public class VirtualMachineNetworkInfo : DynamicData
    {
       public string Name { get; set; }
@@ -355,6 +388,11 @@ namespace EvteTo.Vim
    {
       public HostPciDevice PciDevice { get; set; }
       public string SystemId { get; set; }
+   }
+   public class VirtualMachineQuickStats : DynamicData
+   {
+      public int? GuestMemoryUsage { get; set; }
+      public int? OverallCpuUsage { get; set; }
    }
    public class VirtualMachineQuestionInfo : DynamicData
    {
@@ -379,10 +417,12 @@ namespace EvteTo.Vim
    }
    public class VirtualMachineRuntimeInfo : DynamicData
    {
+      public System.DateTime? BootTime { get; set; }
       public VirtualMachineConnectionState ConnectionState { get; set; }
       public ManagedObjectReference Host { get; set; }
       public VirtualMachinePowerState PowerState { get; set; }
       public VirtualMachineQuestionInfo Question { get; set; }
+      public bool ToolsInstallerMounted { get; set; }
    }
    public class VirtualMachineScsiPassthroughInfo : DynamicData
    {
@@ -401,22 +441,31 @@ namespace EvteTo.Vim
       public VirtualMachineSnapshotTree[] ChildSnapshotList { get; set; }
       public System.DateTime CreateTime { get; set; }
       public string Description { get; set; }
+      public int? Id { get; set; }
       public string Name { get; set; }
       public bool Quiesced { get; set; }
       public bool? ReplaySupported { get; set; }
       public ManagedObjectReference Snapshot { get; set; }
       public VirtualMachinePowerState State { get; set; }
+      public ManagedObjectReference Vm { get; set; }
    }
    public class VirtualMachineStorageInfo : DynamicData { }
    public class VirtualMachineStorageSummary : DynamicData
    {
       public long Committed { get; set; }
+      public System.DateTime Timestamp { get; set; }
       public long Uncommitted { get; set; }
+      public long Unshared { get; set; }
    }
    public class VirtualMachineSummary : DynamicData
    {
       public VirtualMachineConfigSummary Config { get; set; }
+      public VirtualMachineGuestSummary Guest { get; set; }
+      public ManagedEntityStatus OverallStatus { get; set; }
+      public VirtualMachineQuickStats QuickStats { get; set; }
+      public VirtualMachineRuntimeInfo Runtime { get; set; }
       public VirtualMachineStorageSummary Storage { get; set; }
+      public ManagedObjectReference Vm { get; set; }
    }
    public class VirtualPCIPassthrough : VirtualDevice { }
    public class VirtualPCIPassthroughDeviceBackingInfo : VirtualDeviceDeviceBackingInfo
