@@ -61,7 +61,7 @@ namespace EvteTo.Vim.Server
       internal GuestAuthentication GuestAuthManager_AcquireCredentialsInGuest(GuestAuthManager m, ManagedObjectReference vm, GuestAuthentication requestedAuth, long? sessionID) { GuestVm(vm, requestedAuth); return requestedAuth; }
       internal void GuestAuthManager_ReleaseCredentialsInGuest(GuestAuthManager m, ManagedObjectReference vm, GuestAuthentication auth) { GuestVm(vm, auth); }
 
-      /// <summary>A folder lists "." and its entries; a file lists itself.</summary>
+      /// <summary>A folder lists "." and its entries; a file lists itself; only names matching the pattern (when given) are listed.</summary>
       internal GuestListFileInfo GuestFileManager_ListFilesInGuest(GuestFileManager m, ManagedObjectReference vm, GuestAuthentication auth, string filePath, int? index, int? maxResults, string matchPattern)
       {
          var local = GuestPath(GuestVm(vm, auth), filePath);
@@ -72,6 +72,7 @@ namespace EvteTo.Vim.Server
                .Concat(Directory.GetDirectories(local).OrderBy(d => d).Select(d => Make<GuestFileInfo>("path", System.IO.Path.GetFileName(d), "type", "directory")))
                .Concat(Directory.GetFiles(local).OrderBy(f => f).Select(f => Make<GuestFileInfo>("path", System.IO.Path.GetFileName(f), "type", "file"))).ToArray();
          else throw GuestFileNotFound(filePath);
+         if (!string.IsNullOrEmpty(matchPattern)) files = files.Where(f => System.Text.RegularExpressions.Regex.IsMatch(f.Path, matchPattern)).ToArray();
          var all = files.Skip(index ?? 0).ToArray();
          var page = maxResults.HasValue ? all.Take(maxResults.Value).ToArray() : all;
          return Make<GuestListFileInfo>("files", page, "remaining", all.Length - page.Length);
