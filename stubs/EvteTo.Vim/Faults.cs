@@ -60,6 +60,8 @@ namespace EvteTo.Vim
       public string File { get; set; }
    }
 
+   public class RequestCanceled : RuntimeFault { }
+
    public class InvalidPowerState : InvalidState
    {
       public VirtualMachinePowerState? RequestedState { get; set; }

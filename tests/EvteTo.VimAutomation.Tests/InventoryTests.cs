@@ -24,6 +24,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-Task -Server $s -Status Success | Where-Object Name -eq CreateVM_Task | Stop-Task -Confirm:$false", out var errors);
             Assert.Equal(2, errors.Length);
             Assert.All(errors, e => Assert.Contains("cannot be cancelled", e.ToString()));
+            // A clone still copies its disks after New-VM returns: stopped, it ends cancelled and makes no VM.
+            host.Run("New-VM -Name vm3 -VM vm1 -VMHost $h -RunAsync | Stop-Task -Confirm:$false; Start-Sleep 1");
+            Assert.Equal(new[] { "Error:True", "vm1,vm2" }, host.Run("Get-Task -Server $s | Where-Object Name -eq CloneVM_Task | ForEach-Object { '' + $_.State + ':' + $_.ExtensionData.Info.Cancelled }; (Get-VM | Sort-Object Name | ForEach-Object Name) -join ','").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]

@@ -493,9 +493,16 @@ namespace EvteTo.Vim.Server
          return result.ToArray();
       }
 
+      /// <summary>A running, cancelable task ends at once in error (RequestCanceled); its method is not run.</summary>
       internal void Task_CancelTask(Task task)
       {
-         throw Faults.Raise(new InvalidState(), "The task has already completed and cannot be cancelled.");
+         if (task.Info.State != TaskInfoState.running) throw Faults.Raise(new InvalidState(), "The task has already completed and cannot be cancelled.");
+         if (!task.Info.Cancelable) throw Faults.Raise(new NotSupported(), "The task cannot be cancelled.");
+         task.Info.State = TaskInfoState.error;
+         task.Info.Error = new LocalizedMethodFault { Fault = new RequestCanceled(), LocalizedMessage = "The task was canceled by a user." };
+         task.Info.Cancelled = true;
+         task.Info.CompleteTime = DateTime.UtcNow;
+         AddEvent("Task " + task.Info.Name.Replace("_Task", "") + " on " + task.Info.EntityName + " failed: " + task.Info.Error.LocalizedMessage, task.Info.Entity, "error");
       }
 
       // ---- storage DRS ----

@@ -44,7 +44,8 @@
 //   the loopback endpoint. While the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk;
 //   a Linux guest then also shows its cards in its folder as sys/class/net/eth<n>/address (the guest scripts read them),
 //   and its tools report the static address of etc/sysconfig/network-scripts/ifcfg-eth<n> as that card's IP address.
-// - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault).
+// - "*_Task" methods run at once as tasks: the task object ends in state success (with the result) or error (with the fault);
+//   a clone (CloneVM_Task) is still running, cancelable, for a second after its call returns, and runs only then.
 // - Statistics are sampled from the server's start, every sampling period up to now, each value computed from the
 //   objects' state at that time (Perf.cs); events are those its state changes raised: each task, each entity a task or a
 //   Create/Register call makes, and the direct changes listed in Events.cs (roles, permissions, fields, alarms, settings).
@@ -270,7 +271,11 @@ namespace EvteTo.Vim.Server
          throw Faults.Raise(new MethodNotFound { Receiver = obj.MoRef, Method = method }, "The method " + method + " is not supported on " + obj.MoRef.Type + ".");
       }
 
-      /// <summary>Runs a method as a task that completes before this returns; the task reference comes back.</summary>
+      // Long operations (a clone copies its disks) are still running when their call returns: they can be cancelled until they end.
+      private static readonly HashSet<string> s_longTasks = new HashSet<string> { "CloneVM" };
+      private const int LongTaskMilliseconds = 1000;
+
+      /// <summary>Runs a method as a task that completes before this returns (a long one a while later); the task reference comes back.</summary>
       internal ManagedObjectReference InvokeTask(string sessionKey, ManagedObjectReference moRef, string method, object[] args)
       {
          lock (_lock)
@@ -279,34 +284,57 @@ namespace EvteTo.Vim.Server
             _callerKey = sessionKey;
             var obj = Get(moRef);
             var task = NewTask(obj, method);
-            try
+            if (s_longTasks.Contains(method))
             {
-               var result = Dispatch(obj, method, args);
-               task.Info.State = TaskInfoState.success;
-               task.Info.Result = result;
+               task.Info.Cancelable = true;
+               var caller = _caller;
+               args = args.Select(PropertyPath.Clone).ToArray();
+               System.Threading.Tasks.Task.Delay(LongTaskMilliseconds).ContinueWith(_ =>
+               {
+                  lock (_lock)
+                  {
+                     if (task.Info.State != TaskInfoState.running) return;
+                     _caller = caller;
+                     _callerKey = sessionKey;
+                     RunTask(task, obj, method, args);
+                  }
+               });
+               return task.MoRef;
             }
-            catch (VimException e)
-            {
-               task.Info.State = TaskInfoState.error;
-               task.Info.Error = new LocalizedMethodFault { Fault = e.MethodFault, LocalizedMessage = e.Message };
-            }
-            catch (Exception e)
-            {
-               task.Info.State = TaskInfoState.error;
-               task.Info.Error = new LocalizedMethodFault { Fault = new SystemError { Reason = e.Message }, LocalizedMessage = e.Message };
-            }
-            AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef, task.Info.State == TaskInfoState.success ? "info" : "error");
-            // A task that makes an entity raises an event on it as well.
-            var made = task.Info.Result as ManagedObjectReference;
-            if (made != null && !made.Equals(obj.MoRef) && Exists(made) && Get(made) is ManagedEntity) AddEvent(made.Type + " " + ((ManagedEntity)Get(made)).Name + " created by task " + method, made);
-            // A standalone host comes with its compute resource: the host gets the event of its adding too.
-            var resource = made != null && Exists(made) ? Get(made) as ComputeResource : null;
-            if (resource != null && resource.Host != null) foreach (var h in resource.Host) AddEvent("HostSystem " + ((ManagedEntity)Get(h)).Name + " added by task " + method, h);
-            PropertyPath.SetValue(task.Info, "progress", 100);
-            PropertyPath.SetValue(task.Info, "completeTime", DateTime.UtcNow);
-            Monitor.PulseAll(_lock);
+            RunTask(task, obj, method, args);
             return task.MoRef;
          }
+      }
+
+      /// <summary>Runs the method of a task and ends the task with its result or fault.</summary>
+      private void RunTask(Task task, ViewBase obj, string method, object[] args)
+      {
+         try
+         {
+            var result = Dispatch(obj, method, args);
+            task.Info.State = TaskInfoState.success;
+            task.Info.Result = result;
+         }
+         catch (VimException e)
+         {
+            task.Info.State = TaskInfoState.error;
+            task.Info.Error = new LocalizedMethodFault { Fault = e.MethodFault, LocalizedMessage = e.Message };
+         }
+         catch (Exception e)
+         {
+            task.Info.State = TaskInfoState.error;
+            task.Info.Error = new LocalizedMethodFault { Fault = new SystemError { Reason = e.Message }, LocalizedMessage = e.Message };
+         }
+         AddEvent("Task " + method + " on " + (obj is ManagedEntity ? ((ManagedEntity)obj).Name : obj.MoRef.ToString()) + (task.Info.State == TaskInfoState.success ? " completed" : " failed: " + task.Info.Error.LocalizedMessage), obj.MoRef, task.Info.State == TaskInfoState.success ? "info" : "error");
+         // A task that makes an entity raises an event on it as well.
+         var made = task.Info.Result as ManagedObjectReference;
+         if (made != null && !made.Equals(obj.MoRef) && Exists(made) && Get(made) is ManagedEntity) AddEvent(made.Type + " " + ((ManagedEntity)Get(made)).Name + " created by task " + method, made);
+         // A standalone host comes with its compute resource: the host gets the event of its adding too.
+         var resource = made != null && Exists(made) ? Get(made) as ComputeResource : null;
+         if (resource != null && resource.Host != null) foreach (var h in resource.Host) AddEvent("HostSystem " + ((ManagedEntity)Get(h)).Name + " added by task " + method, h);
+         PropertyPath.SetValue(task.Info, "progress", 100);
+         PropertyPath.SetValue(task.Info, "completeTime", DateTime.UtcNow);
+         Monitor.PulseAll(_lock);
       }
 
       /// <summary>Runs a method as a task and hands back its result, or throws its fault.</summary>
@@ -316,6 +344,7 @@ namespace EvteTo.Vim.Server
          lock (_lock)
          {
             var info = ((Task)Get(taskRef)).Info;
+            while (info.State == TaskInfoState.running) Monitor.Wait(_lock);
             if (info.State == TaskInfoState.error) throw Faults.Raise(info.Error.Fault, info.Error.LocalizedMessage);
             return PropertyPath.Clone(info.Result);
          }
