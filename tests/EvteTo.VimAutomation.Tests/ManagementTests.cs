@@ -53,6 +53,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("added by task AddStandaloneHost", host.Run("Get-VIEvent -Entity (Get-VMHost) | ForEach-Object FullFormattedMessage").Select(o => o.ToString()).First());
             host.Run("New-VIRole -Name Ops | Out-Null");
             Assert.Equal("Role Ops created", host.Run("(Get-VIEvent -MaxSamples 1).FullFormattedMessage").Single().ToString());
+            Assert.Equal("Role Ops created", host.Run("(Get-VIEvent -Start (Get-Date).AddHours(-1) -MaxSamples 1).FullFormattedMessage").Single().ToString());
             Assert.Equal(new[] { "events", "tasks" }, host.Run("Get-LogType -VMHost $h | ForEach-Object Key").Select(o => o.ToString()).ToArray());
             Assert.Contains("ComputeResource host1 created by task AddStandaloneHost", host.Run("(Get-Log -Key events).Entries -join '|'").Single().ToString());
 

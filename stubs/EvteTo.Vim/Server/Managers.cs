@@ -300,7 +300,8 @@ namespace EvteTo.Vim.Server
          var begin = filter == null ? null : Val(filter, "time.beginTime") as DateTime?;
          var end = filter == null ? null : Val(filter, "time.endTime") as DateTime?;
          if (begin != null) events = events.Where(e => e.CreatedTime >= begin);
-         if (end != null) events = events.Where(e => e.CreatedTime <= end);
+         // An unset end time (DateTime.MinValue) bounds nothing.
+         if (end != null && end > DateTime.MinValue) events = events.Where(e => e.CreatedTime <= end);
          var users = filter == null ? null : Val(filter, "userName.userList") as string[];
          if (users != null && users.Length > 0) events = events.Where(e => users.Contains(Val(e, "userName") as string));
          var categories = filter == null ? null : filter.Category;
