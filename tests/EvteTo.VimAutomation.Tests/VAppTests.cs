@@ -66,6 +66,8 @@ namespace EvteTo.VimAutomation.Tests
                      "GlobalIPSettings = (New-Object EvteTo.Vim.CustomizationGlobalIPSettings); NicSettingMap = @(New-Object EvteTo.Vim.CustomizationAdapterMapping -Property @{ Adapter = $ip }) }; $m.CreateCustomizationSpec($item) }");
 
             Assert.Equal(new[] { "L1", "L2" }, host.Run("Get-OSCustomizationSpec | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            // Passwords are encrypted (as New-OSCustomizationSpec does in a 32-bit process) with the server's key, a certificate.
+            Assert.Equal("128", host.Run("Add-Type -Path (Join-Path (Get-Module EvteTo.VimAutomation).ModuleBase CryptoSupport.dll); '' + [Convert]::FromBase64String([CryptoSupport.Encrypter]::Encrypt([byte[]]($m.EncryptionKey | ForEach-Object { [byte]($_ -band 255) }), 'pw')).Length").Single().ToString());
             host.Run("New-OSCustomizationNicMapping -Spec L1 -IpMode UseStaticIP -IpAddress 10.0.0.5 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1 | Out-Null");
             host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 1 | Set-OSCustomizationNicMapping -IpMode UseStaticIP -IpAddress 10.0.0.4 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1 | Out-Null");
             host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 2 | Remove-OSCustomizationNicMapping -Confirm:$false");

@@ -12,6 +12,7 @@ namespace EvteTo.Vim.Server
       private readonly List<Event> _events = new List<Event>();
       private readonly Dictionary<string, CustomizationSpecItem> _specs = new Dictionary<string, CustomizationSpecItem>(StringComparer.OrdinalIgnoreCase);
       private int _nextKey = 100;
+      private RSA _specKey;
 
       partial void InitManagers()
       {
@@ -85,9 +86,13 @@ namespace EvteTo.Vim.Server
          Mgr<HostProfileManager>().Profile = Mgr<HostProfileManager>().Profile ?? new ManagedObjectReference[0];
          var csm = Mgr<CustomizationSpecManager>();
          csm.Info = new CustomizationSpecInfo[0];
-         var key = new byte[128];
-         RandomNumberGenerator.Fill(key);
-         csm.EncryptionKey = key.Select(b => (sbyte)b).ToArray();
+         // The encryption key is the DER bytes of a certificate whose RSA private key the server keeps.
+         _specKey = RSA.Create(1024);
+         using (var cert = new System.Security.Cryptography.X509Certificates.CertificateRequest("CN=Vim server stand-in", _specKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+            .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)))
+         {
+            csm.EncryptionKey = cert.RawData.Select(b => (sbyte)b).ToArray();
+         }
       }
 
       private static AuthorizationRole NewRole(int id, string name, string[] privileges)
