@@ -12,6 +12,7 @@ namespace EvteTo.Vim.Server
       private readonly List<Event> _events = new List<Event>();
       private readonly Dictionary<string, CustomizationSpecItem> _specs = new Dictionary<string, CustomizationSpecItem>(StringComparer.OrdinalIgnoreCase);
       private int _nextKey = 100;
+      private RSA _specKey;
 
       partial void InitManagers()
       {
@@ -85,9 +86,13 @@ namespace EvteTo.Vim.Server
          Mgr<HostProfileManager>().Profile = Mgr<HostProfileManager>().Profile ?? new ManagedObjectReference[0];
          var csm = Mgr<CustomizationSpecManager>();
          csm.Info = new CustomizationSpecInfo[0];
-         var key = new byte[128];
-         RandomNumberGenerator.Fill(key);
-         csm.EncryptionKey = key.Select(b => (sbyte)b).ToArray();
+         // The encryption key is the DER bytes of a certificate whose RSA private key the server keeps.
+         _specKey = RSA.Create(1024);
+         using (var cert = new System.Security.Cryptography.X509Certificates.CertificateRequest("CN=Vim server stand-in", _specKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+            .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)))
+         {
+            csm.EncryptionKey = cert.RawData.Select(b => (sbyte)b).ToArray();
+         }
       }
 
       private static AuthorizationRole NewRole(int id, string name, string[] privileges)
@@ -300,7 +305,8 @@ namespace EvteTo.Vim.Server
          var begin = filter == null ? null : Val(filter, "time.beginTime") as DateTime?;
          var end = filter == null ? null : Val(filter, "time.endTime") as DateTime?;
          if (begin != null) events = events.Where(e => e.CreatedTime >= begin);
-         if (end != null) events = events.Where(e => e.CreatedTime <= end);
+         // An unset end time (DateTime.MinValue) bounds nothing.
+         if (end != null && end > DateTime.MinValue) events = events.Where(e => e.CreatedTime <= end);
          var users = filter == null ? null : Val(filter, "userName.userList") as string[];
          if (users != null && users.Length > 0) events = events.Where(e => users.Contains(Val(e, "userName") as string));
          var categories = filter == null ? null : filter.Category;
@@ -493,9 +499,16 @@ namespace EvteTo.Vim.Server
          return result.ToArray();
       }
 
+      /// <summary>A running, cancelable task ends at once in error (RequestCanceled); its method is not run.</summary>
       internal void Task_CancelTask(Task task)
       {
-         throw Faults.Raise(new InvalidState(), "The task has already completed and cannot be cancelled.");
+         if (task.Info.State != TaskInfoState.running) throw Faults.Raise(new InvalidState(), "The task has already completed and cannot be cancelled.");
+         if (!task.Info.Cancelable) throw Faults.Raise(new NotSupported(), "The task cannot be cancelled.");
+         task.Info.State = TaskInfoState.error;
+         task.Info.Error = new LocalizedMethodFault { Fault = new RequestCanceled(), LocalizedMessage = "The task was canceled by a user." };
+         task.Info.Cancelled = true;
+         task.Info.CompleteTime = DateTime.UtcNow;
+         AddEvent("Task " + task.Info.Name.Replace("_Task", "") + " on " + task.Info.EntityName + " failed: " + task.Info.Error.LocalizedMessage, task.Info.Entity, "error");
       }
 
       // ---- storage DRS ----
