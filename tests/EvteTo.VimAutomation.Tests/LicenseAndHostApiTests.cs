@@ -40,6 +40,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Connect-VIServer vc-hostapi -User u -Password p | Out-Null");
             host.Run("$h = Add-VMHost -Name host7 -Location (New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion)) -User root -Password pw -Force");
             var name = host.Run("$esxcli = Get-EsxCli -VMHost $h; $esxcli.system.hostname.get().HostName");
+            var results = host.Run("$esxcli.network.nic.list() | Select-Object Name,Speed | ForEach-Object { \"$($_.Name):$($_.Speed)\" }; " +
+                                   "$v = $esxcli.system.version.get(); \"$($v.Version) $($v.GetType().Name)\"");
             host.Run("Get-EsxTop -Counter", out var toVC);
             Assert.Contains("only when connected directly to a host", toVC.Single().ToString());
 
@@ -47,6 +49,7 @@ namespace EvteTo.VimAutomation.Tests
             var nics = host.Run("Get-EsxTop -Server $esx -CounterName PNIC | ForEach-Object { $_.NicName }");
 
             Assert.Equal("host7", name.Single().ToString());
+            Assert.Equal(new[] { "vmnic0:1000", "vmnic1:1000", "5.1.0 EsxCliObjectImpl" }, results.Select(o => o.ToString()).ToArray());
             Assert.Equal(new[] { "vmnic0", "vmnic1" }, nics.Select(o => o.ToString()).ToArray());
             Assert.Contains("PNIC", host.Run("Get-EsxTop -Server $esx -Counter | ForEach-Object { $_.Name }").Select(o => o.ToString()));
             host.Run("Get-EsxTop -Server $esx -Counter nosuch", out var notFound);
