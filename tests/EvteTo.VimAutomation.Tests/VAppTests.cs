@@ -86,6 +86,11 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("L1", host.Run("Get-OSCustomizationSpec | ForEach-Object Name").Single().ToString());
             host.Run("Get-OSCustomizationSpec nosuch", out var notFound);
             Assert.Contains("'nosuch' was not found", notFound.Single().ToString());
+            // A session spec and a server spec both named Rho: each is found by its own Id, and an edit by the session spec's Id lands on it.
+            host.Run("$m.DuplicateCustomizationSpec('L1', 'Rho'); $n = [NullString]::Value; $s = [EvteTo.VimAutomation.ViCore.Interop.V1.ViCoreServiceFactory]::ViCoreService; " +
+                     "$local = $s.NewCustomizationSpec($n, $null, $false, $false, 'local', $null, $null, 'example.com', $n, $n, $n, $null, 'Rho', $n, $null, $n, 'Linux', $n, $n, $n, $null, $null, 'NonPersistent', $null); " +
+                     "$null = $s.SetCustomizationSpec($local.Id, $n, $null, $n, $null, $null, $null, 'edited', $null, $null, $n, $n, $n, $n, $null, $n, $null, $n, $null, $n, $n, $n, $n, $null, $null, (Get-OSCustomizationSpec L1).Client)");
+            Assert.Equal(new[] { "Persistent Persistent ", "NonPersistent NonPersistent edited" }, host.Run("Get-OSCustomizationSpec Rho | ForEach-Object { \"$($_.Type) $((Get-OSCustomizationSpec -Id $_.Id).Type) $($_.Description)\" }; $s.RemoveCustomizationSpec($local) | Out-Null").Select(o => o.ToString()).ToArray());
         }
     }
 }

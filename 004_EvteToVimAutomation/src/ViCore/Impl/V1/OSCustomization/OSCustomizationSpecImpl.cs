@@ -12,7 +12,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization
    /// <summary>
    /// An OS customization spec: a persistent one read from a server (its CustomizationSpecItem is
    /// the extension data) or a non-persistent one kept in the client-side registry. Uid is built
-   /// from the connection and the name, and Id is its short form (the name), so they follow a rename.
+   /// from the connection, the type and the name, and Id is its short form (type-name), so they follow a rename.
    /// </summary>
    public class OSCustomizationSpecImpl : VersionedObjectImpl, OSCustomizationSpecInterop
    {
@@ -98,7 +98,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.OSCustomization
          get
          {
             return _uid ?? DistinguishedName.AppendRdn(_client != null ? _client.ConnectionId : DistinguishedName.LocalRootDn,
-                                                       DnKeyListViCore.OSCustomizationSpec, Name);
+                                                       DnKeyListViCore.OSCustomizationSpec, Type + "-" + Name);
          }
       }
 
