@@ -359,7 +359,7 @@ namespace CIServer
             Unique(vdc, "vapp", p?.name);
             Item vapp = Add("vapp", p.name, vdc, new VAppType());
             vapp.Description = p.Description;
-            vapp.Refs.AddRange(OwnerIn(vdc, r.User));
+            vapp.Refs.Add(r.User);
             var ncs = p.InstantiationParams?.Items?.OfType<NetworkConfigSectionType>().FirstOrDefault();
             foreach (Item source in sources)
             {
@@ -376,11 +376,6 @@ namespace CIServer
             return Created(r, vapp, operation);
         }
 
-        /// <summary>The owner of a new vApp or template: an owner is in its org, so a creator from another org (the System
-        /// administrator) leaves it to the org's first user; none while the org has no user.</summary>
-        static IEnumerable<Item> OwnerIn(Item vdc, Item creator)
-            => OrgOf(creator) == OrgOf(vdc) ? new[] { creator } : Children(OrgOf(vdc), "user").Take(1);
-
         static Item CopyVm(Item vm, Item parent)
         {
             Item copy = Add(parent.Kind == "template" ? "tvm" : "vm", vm.Name, parent, Clone((VmType)vm.Body));
@@ -396,7 +391,7 @@ namespace CIServer
             Unique(vdc, "template", name);
             Item t = Add("template", name, vdc, new VAppTemplateType());
             t.Description = description;
-            t.Refs.AddRange(OwnerIn(vdc, r.User));
+            t.Refs.Add(r.User);
             foreach (Item vm in vms.ToList()) CopyVm(vm, t);
             foreach (Item src in vms.Select(v => v.Parent).Distinct().ToList())
                 foreach (Item n in Children(src, "vappnet")) Add("vappnet", n.Name, t, Clone((VAppNetworkConfigurationType)n.Body));

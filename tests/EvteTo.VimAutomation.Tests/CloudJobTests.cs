@@ -145,6 +145,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "d2", "d2" }, Names("Get-CIVAppTemplate j54t1, j54t2 | Set-CIVAppTemplate -Description d2 | ForEach-Object Description"));
             _host.Run("New-CIVApp -Name j54app -VAppTemplate j54t1 -OrgVdc j54vdc | New-CIVAppTemplate -Name j54cap -OrgVdc j54vdc -Catalog j54cat | Out-Null");
             Assert.Equal(new[] { "j54cap:j54cat" }, Names("Get-CIVAppTemplate j54cap | ForEach-Object { \"$($_.Name):$($_.Catalog.Name)\" }"));
+            Assert.Equal(new[] { "j54cap", "j54t1", "j54t2" }, Names("Get-CIVAppTemplate -Owner admin | Where-Object Name -like j54* | Sort-Object Name | ForEach-Object Name"));
             _host.Run("$vdc = Get-OrgVdc j54vdc | Get-CIView; foreach ($n in 'j54iso', 'j54flp') { $m = New-Object EvteTo.VimAutomation.Cloud.Views.Media; $m.Name = $n; $m.ImageType = $(if ($n -eq 'j54iso') { 'iso' } else { 'floppy' }); $m.Size = 1024; $vdc.CreateMedia($m) | Out-Null }");
             Assert.Equal(new[] { "j54flp:Floppy", "j54iso:Iso" }, Names("Get-Media j54* | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.MediaType)\" }"));
             Assert.Contains("was not found", Error($"Import-CIVAppTemplate -SourcePath '{_ovf}.none' -OrgVdc j54vdc -Name j54t3"));
@@ -160,8 +161,7 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run("$u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = 'j55u'; $u.Password = 'pw'; $u.IsEnabled = $true; (Get-Org j55 | Get-CIView).CreateUser($u) | Out-Null");
             _host.Run("New-CIVApp -Name j55a -VAppTemplate j55t -OrgVdc j55vdc -StorageLease ([TimeSpan]::FromDays(3)) | Out-Null; New-CIVApp -Name j55b -VApp j55a -OrgVdc j55vdc | Out-Null");
             Assert.Equal(new[] { "j55a:PoweredOff:3", "j55b:PoweredOff:" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.StorageLease.Days)\" }"));
-            // The System administrator owns no tenant vApp: the org's user does.
-            Assert.Equal(new[] { "j55a:j55u", "j55b:j55u" }, Names("Get-CIVApp -Owner j55u | ForEach-Object { \"$($_.Name):$($_.Owner)\" }"));
+            Assert.Equal(new[] { "j55a:admin", "j55b:admin" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Owner)\" }"));
             Assert.Equal(new[] { "chg", "chg" }, Names("Get-CIVApp j55a, j55b | Set-CIVApp -Description chg | ForEach-Object Description"));
             Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
