@@ -241,7 +241,7 @@ namespace CIServer
                     if (pool != null) { v["networkPool"] = Href(pool, "ext"); v["networkPoolName"] = pool.Name; }
                     if (it.Kind == "vappnet")
                     {
-                        var config = ((VAppNetworkConfigurationType)it.Body).Configuration;
+                        var config = VApps.Scoped(VApps.Clone(((VAppNetworkConfigurationType)it.Body).Configuration));
                         v["vApp"] = Href(it.Parent); v["vAppName"] = it.Parent.Name; v["configurationType"] = config?.FenceMode;
                         if (config?.ParentNetwork?.href is string parentHref) { v["orgNetwork"] = parentHref; v["orgNetworkName"] = config.ParentNetwork.name; }
                         if (config?.IpScope is IpScopeType s2) { v["gateway"] = s2.Gateway; v["netmask"] = s2.Netmask; v["dns1"] = s2.Dns1; v["dns2"] = s2.Dns2; v["dnsSuffix"] = s2.DnsSuffix; v["isIpScopeInherited"] = s2.IsInherited; }

@@ -30,7 +30,7 @@ namespace CIServer
 
         static Item FindOrNull(string href) { try { return FindByHref(href); } catch (ApiError) { return null; } }
 
-        static T Clone<T>(T o) where T : class
+        public static T Clone<T>(T o) where T : class
         {
             if (o == null) return null;
             var s = new XmlSerializer(o.GetType());
@@ -779,7 +779,7 @@ namespace CIServer
         }
 
         /// <summary>A vApp network's configuration as shown: a network bridged to its parent has the parent's addresses, one with none set an empty scope.</summary>
-        static NetworkConfigurationType Scoped(NetworkConfigurationType c)
+        public static NetworkConfigurationType Scoped(NetworkConfigurationType c)
         {
             c = c ?? new NetworkConfigurationType { FenceMode = "isolated" };
             if (c.FenceMode == "bridged" && c.ParentNetwork?.href != null && FindOrNull(c.ParentNetwork.href)?.Body is NetworkType parent && parent.Configuration?.IpScope != null)

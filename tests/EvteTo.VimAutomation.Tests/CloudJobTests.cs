@@ -183,6 +183,7 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j56vdc -Name j56t | Out-Null; New-CIVApp -Name j56app -VAppTemplate j56t -OrgVdc j56vdc | Out-Null");
             _host.Run("Get-CIVApp j56app | New-CIVAppNetwork -Direct -ParentOrgNetwork j56org | Out-Null");
             _host.Run("New-OrgNetwork -Name j56d -Org j56 -Direct -ExternalNetwork ext2 | Out-Null; New-CIVAppNetwork -VApp j56app -Direct -ParentOrgNetwork j56d | Out-Null");
+            Assert.Equal(new[] { "j56d:x:172.16.2.1" }, Names("Get-CIVAppNetwork j56d | Set-CIVAppNetwork -Description x | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
             _host.Run("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -ParentOrgNetwork j56org -Gateway 192.168.5.1 -Netmask 255.255.255.0 -StaticIPPool '192.168.5.10-192.168.5.20' | Out-Null");
             Assert.Equal(new[] { "j56d:Direct:172.16.2.1", "j56org:Direct:10.1.0.1", "j56r:Routed:192.168.5.1", "net0:Isolated:" },
                 Names("Get-CIVAppNetwork -VApp j56app | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.ConnectionType):$($_.Gateway)\" }"));
