@@ -193,6 +193,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("in use by VM", Error("Get-CIVAppNetwork net0 -VApp j56app | Remove-CIVAppNetwork -Confirm:$false"));
             _host.Run("Get-CIVAppNetwork j56org, j56r, j56d | Remove-CIVAppNetwork -Confirm:$false");
             Assert.Equal(new[] { "net0" }, Names("Get-CIVAppNetwork -VApp j56app | ForEach-Object Name"));
+            _host.Run("New-CIVAppNetwork -VApp nosuchvapp -Direct -ParentOrgNetwork j56d", out var noVApp);
+            Assert.Contains("Could not find CIVApp with name 'nosuchvapp'", noVApp[0].ToString());
         }
 
         [Fact]

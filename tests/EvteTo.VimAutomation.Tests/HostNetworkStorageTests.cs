@@ -49,6 +49,10 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("vSwitch1 already exists", exists.Single().ToString());
             host.Run("Get-VirtualPortGroup -Name nosuch", out var notFound);
             Assert.Contains("VirtualPortGroup with Name 'nosuch' was not found", notFound.Single().ToString());
+
+            // With a second server connected, a NIC name is looked up on its host's server alone.
+            host.Run("Connect-VIServer esx-hns-1 -User root -Password p | Out-Null; $e = Get-VMHost -Server esx-hns-1; New-VirtualSwitch -VMHost $a -Name vSwitch2 -Nic vmnic1 | Out-Null; New-VirtualSwitch -VMHost $e -Name vSwitch2 -Nic vmnic1 | Out-Null");
+            Assert.Equal(new[] { "vmnic1", "vmnic1" }, Strings(host, "Get-VirtualSwitch -VMHost $a, $e -Name vSwitch2 | ForEach-Object Nic"));
         }
 
         [Fact]

@@ -86,8 +86,11 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
             return;
          }
 
-         List<string> connectionIds = GetLookupConnectionIds(elementType);
          IList<object> contextList = GetContext(attribute.ContextPrincipalName);
+         // A name looked up beside context objects (or their Uids) is on their connections alone.
+         List<string> connectionIds = contextList == null ? new List<string>() : contextList.Select(c => c is VIObjectCore ? ((VIObjectCore)c).Uid : c as string)
+            .Where(DistinguishedName.IsDistinguishedName).Select(uid => uid.GetConnectionDn()).Distinct().ToList();
+         connectionIds = connectionIds.Count > 0 ? connectionIds : GetLookupConnectionIds(elementType);
          List<string> names = wrappers.Select(w => w.String).ToList();
          Type[] types = attribute.Types != null && attribute.Types.Length > 0 ? attribute.Types : new[] { elementType };
          List<NamedObjectInterop> found = CoreServiceFactory.CoreService.GetObn(connectionIds, names, types, contextList,
@@ -184,7 +187,8 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          object contextValue = contextProperty != null ? contextProperty.GetValue(_cmdlet, null) : null;
          if (contextValue == null)
          {
-            return null;
+            // A context given but not found leaves no object to look the name up beside.
+            return _cmdlet.MyInvocation.BoundParameters.ContainsKey(contextPrincipalName) ? new List<object>() : null;
          }
          if (contextValue is Array)
          {
