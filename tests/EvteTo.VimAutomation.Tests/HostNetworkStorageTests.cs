@@ -53,6 +53,7 @@ namespace EvteTo.VimAutomation.Tests
             // With a second server connected, a NIC name is looked up on its host's server alone.
             host.Run("Connect-VIServer esx-hns-1 -User root -Password p | Out-Null; $e = Get-VMHost -Server esx-hns-1; New-VirtualSwitch -VMHost $a -Name vSwitch2 -Nic vmnic1 | Out-Null; New-VirtualSwitch -VMHost $e -Name vSwitch2 -Nic vmnic1 | Out-Null");
             Assert.Equal(new[] { "vmnic1", "vmnic1" }, Strings(host, "Get-VirtualSwitch -VMHost $a, $e -Name vSwitch2 | ForEach-Object Nic"));
+            Assert.Equal(new[] { "vmnic1" }, Strings(host, "Get-VirtualSwitch -VMHost $e -Name vSwitch2 | Get-NicTeamingPolicy | Set-NicTeamingPolicy -MakeNicStandby vmnic1 | ForEach-Object StandbyNic"));
         }
 
         [Fact]

@@ -87,9 +87,14 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          }
 
          IList<object> contextList = GetContext(attribute.ContextPrincipalName);
-         // A name looked up beside context objects (or their Uids) is on their connections alone.
-         List<string> connectionIds = contextList == null ? new List<string>() : contextList.Select(c => c is VIObjectCore ? ((VIObjectCore)c).Uid : c as string)
-            .Where(DistinguishedName.IsDistinguishedName).Select(uid => uid.GetConnectionDn()).Distinct().ToList();
+         // A name looked up beside context objects (or their Uids) is on their connections alone; bare ids
+         // name no server, so then on those of the objects the cmdlet was given.
+         List<string> connectionIds = ConnectionIdsOf(contextList ?? new List<object>());
+         if (connectionIds.Count == 0 && contextList != null && contextList.Count > 0)
+         {
+            connectionIds = ConnectionIdsOf(_cmdlet.MyInvocation.BoundParameters.Values
+               .SelectMany(v => v is IEnumerable && !(v is string) ? ((IEnumerable)v).Cast<object>() : new[] { v }));
+         }
          connectionIds = connectionIds.Count > 0 ? connectionIds : GetLookupConnectionIds(elementType);
          List<string> names = wrappers.Select(w => w.String).ToList();
          Type[] types = attribute.Types != null && attribute.Types.Length > 0 ? attribute.Types : new[] { elementType };
@@ -175,6 +180,12 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
             connections = _cmdlet.GetDefaultConnectionList();
          }
          return connections == null ? new List<string>() : connections.Where(c => c != null).Select(c => c.Id).ToList();
+      }
+
+      private static List<string> ConnectionIdsOf(IEnumerable<object> objects)
+      {
+         return objects.Select(c => c is PSObject ? ((PSObject)c).BaseObject : c).Select(c => c is VIObjectCore ? ((VIObjectCore)c).Uid : c as string)
+            .Where(DistinguishedName.IsDistinguishedName).Select(uid => uid.GetConnectionDn()).Distinct().ToList();
       }
 
       private IList<object> GetContext(string contextPrincipalName)
