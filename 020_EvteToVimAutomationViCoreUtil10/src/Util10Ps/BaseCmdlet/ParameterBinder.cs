@@ -98,7 +98,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             if (contextObject == null && property.IsDefined(typeof(VmHostContextParameterAttribute), true) &&
                 ShouldBindHostContextParameter())
             {
-               contextObject = GetLocationObject(typeof(VMHost), true) ?? GetDirectConnectionHosts();
+               contextObject = GetLocationObject(typeof(VMHost), true) ?? GetDirectConnectionHosts(IsMandatory(property) || hostFromContext);
             }
             object value = ToParameterValue(contextObject, property.PropertyType);
             if (value == null && IsMandatory(property))
@@ -154,9 +154,10 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
 
       /// <summary>
       /// The hosts of the direct host connections the cmdlet works on: those of its Server parameter
-      /// (objects or names), else the default servers; null when there are none.
+      /// (objects or names), else the default servers; null when there are none, or when a host not
+      /// needed would keep the cmdlet off the other servers it works on.
       /// </summary>
-      private VMHost[] GetDirectConnectionHosts()
+      private VMHost[] GetDirectConnectionHosts(bool hostNeeded)
       {
          BaseCmdlet cmdlet = Cmdlet as BaseCmdlet;
          if (cmdlet == null)
@@ -164,9 +165,14 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             return null;
          }
          List<VIConnection> connected = CoreServiceFactory.CoreService.ConnectionService.ConnectionList ?? new List<VIConnection>();
-         VMHost[] hosts = (cmdlet.ConnectionListFromParameter ?? cmdlet.DefaultConnections)
+         List<EvteTo.VimAutomation.ViCore.Types.V1.VIServer> servers = (cmdlet.ConnectionListFromParameter ?? cmdlet.DefaultConnections)
             .Select(c => c is StringWrapper ? connected.FirstOrDefault(k => string.Equals(k.Name, ((StringWrapper)c).String, StringComparison.OrdinalIgnoreCase)) : c)
-            .OfType<EvteTo.VimAutomation.ViCore.Types.V1.VIServer>().Where(server => server.ProductLine == "embeddedEsx")
+            .OfType<EvteTo.VimAutomation.ViCore.Types.V1.VIServer>().ToList();
+         if (!hostNeeded && servers.Any(server => server.ProductLine != "embeddedEsx"))
+         {
+            return null;
+         }
+         VMHost[] hosts = servers.Where(server => server.ProductLine == "embeddedEsx")
             .Select(server => EvteTo.VimAutomation.ViCore.Interop.V1.ViCoreServiceFactory.ViCoreService.ClientManager.TryGetClientByConnectionId(server.Id)).Where(client => client != null)
             .SelectMany(client => client.InventoryService.GetVMHost()).Cast<VMHost>().ToArray();
          return hosts.Length > 0 ? hosts : null;
