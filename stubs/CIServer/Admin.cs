@@ -257,7 +257,7 @@ namespace CIServer
             KindInfo k = Kinds[it.Kind];
             bool pathFits = new[] { k.UserPath, k.AdminPath, k.ExtPath }.Any(p => p != null && (p == prefix || p.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) && p.Substring(prefix.Length).EndsWith("-")));
             if (!pathFits && r.Segs[r.Segs.Length - 1] != "metadata") throw new ApiError(404, "RESOURCE_NOT_FOUND", "No " + it.Kind + " at this address.");
-            if (!Visible(r.User, it) || r.Level == "admin" && !IsAdmin(r.User) || r.Level == "ext" && !IsSysAdmin(r.User))
+            if (!Visible(r.User, it) || r.Level == "admin" && !IsAdmin(r.User) && !(it == r.User && r.Method == "GET") || r.Level == "ext" && !IsSysAdmin(r.User))
                 throw new ApiError(403, "ACCESS_TO_RESOURCE_IS_FORBIDDEN", "No access to entity \"" + Urn(it) + "\".");
             return it;
         }

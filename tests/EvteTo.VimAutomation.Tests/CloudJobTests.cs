@@ -158,7 +158,7 @@ namespace EvteTo.VimAutomation.Tests
         {
             OrgWithVdcAndCatalog("j55");
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j55vdc -Name j55t | Out-Null");
-            _host.Run("$u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = 'j55u'; $u.Password = 'pw'; $u.IsEnabled = $true; (Get-Org j55 | Get-CIView).CreateUser($u) | Out-Null");
+            _host.Run("$u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = 'j55u'; $u.Password = 'pw'; $u.IsEnabled = $true; $u.Role = New-Object EvteTo.VimAutomation.Cloud.Views.Reference; $u.Role.Href = (Get-CIRole 'vApp Author').Href; (Get-Org j55 | Get-CIView).CreateUser($u) | Out-Null");
             _host.Run("New-CIVApp -Name j55a -VAppTemplate j55t -OrgVdc j55vdc -StorageLease ([TimeSpan]::FromDays(3)) | Out-Null; New-CIVApp -Name j55b -VApp j55a -OrgVdc j55vdc | Out-Null");
             Assert.Equal(new[] { "j55a:PoweredOff:3", "j55b:PoweredOff:" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.StorageLease.Days)\" }"));
             Assert.Equal(new[] { "j55a:admin", "j55b:admin" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Owner)\" }"));
@@ -174,6 +174,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
             _host.Run("Get-CIVApp j55a, j55b | Remove-CIVApp -Confirm:$false");
             Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
+            Assert.Equal(new[] { "j55c" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j55 -User j55u -Password pw; New-CIVApp -Name j55c -VAppTemplate j55t -OrgVdc j55vdc -Server $s | Out-Null; Get-CIVApp -Owner j55u -Server $s | ForEach-Object Name; Disconnect-CIServer $s -Confirm:$false"));
         }
         [Fact]
         public void Job56VAppNetworks()
