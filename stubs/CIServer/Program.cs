@@ -147,6 +147,7 @@ namespace CIServer
                 req.Level = req.Segs.Length > 1 && req.Segs[0] == "admin" ? (req.Segs[1] == "extension" ? "ext" : "admin") : "user";
                 lock (State.Lock)
                 {
+                    State.BaseUrl = context.Request.Scheme + "://" + context.Request.Host + "/api/"; // hrefs on the host name the client called
                     result = Dispatch(req, context);
                 }
             }

@@ -23,6 +23,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-Org nosuch", out var notFound);
             Assert.Contains("nosuch", notFound.Single().ToString());
 
+            Assert.Equal(new[] { "bylocalhost" }, host.Run($"Connect-CIServer localhost -Port {port} -User admin -Password secret | Out-Null; New-Org -Name bylocalhost -FullName x -Server localhost | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             host.Run("Disconnect-CIServer * -Confirm:$false");
             Assert.Equal(0, (int)host.Run("@($global:DefaultCIServers).Count")[0].BaseObject);
 
