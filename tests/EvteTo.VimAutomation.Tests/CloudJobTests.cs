@@ -87,6 +87,13 @@ namespace EvteTo.VimAutomation.Tests
             Assert.EndsWith("/api/admin/org/" + Names("(Get-Org System).Id")[0].Split(':').Last(),
                 Names("Get-CIView -Id (Get-Org System).Id -ViewLevel Admin | ForEach-Object Href")[0]);
             Assert.Contains("Bad filter", Error("Search-Cloud Organization -Filter 'name=bad'"));
+            using (var second = new StandIn("CIServer", "--port 0 --user admin --password secret"))
+            {
+                _host.Run($"$s2 = Connect-CIServer localhost -Port {new Uri(second.Url).Port} -User admin -Password secret");
+                Assert.Equal(new[] { "System", "System" }, Names("$o = Get-Org System -Server $s2; Get-CIView -Id $o.Id, $o.Href | ForEach-Object Name"));
+                Assert.Contains("No object with ID", Error("Get-CIView -Id urn:vcloud:org:00000000-0000-0000-0000-000000000001"));
+                _host.Run("Disconnect-CIServer $s2 -Confirm:$false");
+            }
         }
         [Fact]
         public void Job50Orgs()

@@ -38,7 +38,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
       {
          foreach (string idOrHref in idList)
          {
-            SchemaConvertable view = GetView(idOrHref, viewLevel);
+            SchemaConvertable view = GetView(idOrHref, viewLevel, true);
             if (view != null)
             {
                yield return view;
@@ -46,20 +46,29 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
          }
       }
 
-      private SchemaConvertable GetView(string idOrHref, CIViewLevel? viewLevel)
+      private SchemaConvertable GetView(string idOrHref, CIViewLevel? viewLevel, bool skipForbidden = false)
       {
          try
          {
             CloudClient viewClient = Client.ConnectivityService.ViewClient;
             Uri uri;
-            return Uri.TryCreate(idOrHref, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+            bool isHref = Uri.TryCreate(idOrHref, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+            if (isHref && skipForbidden && Uri.Compare(uri, viewClient.RestClient.BaseAddress, UriComponents.SchemeAndServer, UriFormat.Unescaped, StringComparison.OrdinalIgnoreCase) != 0)
+            {
+               return null; // the href of another server
+            }
+            return isHref
                ? viewClient.GetView(idOrHref)
                : viewClient.GetView(idOrHref, viewLevel);
          }
-         catch (Exception ex)
+         catch (Exception ex) when (!(skipForbidden && ex is Views.Exceptions.CloudException cloudException && ExceptionUtil.IsAccessViolationException(cloudException)))
          {
             ExceptionUtil.ProcessCloudError(ex, "CloudImpl_ViewServiceImpl_GetCiView", Client.ConnectionId);
             return null;
+         }
+         catch (Views.Exceptions.CloudException)
+         {
+            return null; // an id or href this server does not hold: the caller reports what no server found
          }
       }
    }
