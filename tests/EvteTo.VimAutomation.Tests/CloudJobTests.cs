@@ -179,7 +179,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:0:PowerOn", "vm2:1:PowerOn" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StartAction)\" }"));
             _host.Run("Get-CIVApp j55a | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 3 -StopAction GuestShutdown | Out-Null");
             Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
-            _host.Run("Get-CIVApp j55a, j55b | Remove-CIVApp -Confirm:$false");
+            Assert.Equal(new[] { "j55w" }, Names("New-CIVApp -Name j55w -VAppTemplate j55t -OrgVdc j55vdc -RunAsync | Wait-Task | ForEach-Object Name"));
+            _host.Run("Get-CIVApp j55a, j55b, j55w | Remove-CIVApp -Confirm:$false");
             Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
             Assert.Equal(new[] { "j55c" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j55 -User j55u -Password pw; New-CIVApp -Name j55c -VAppTemplate j55t -OrgVdc j55vdc -Server $s | Out-Null; Get-CIVApp -Owner j55u -Server $s | ForEach-Object Name; Disconnect-CIServer $s -Confirm:$false"));
         }

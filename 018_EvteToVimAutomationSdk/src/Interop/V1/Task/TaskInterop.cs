@@ -7,7 +7,7 @@ namespace EvteTo.VimAutomation.Sdk.Interop.V1.Task
    /// <summary>
    /// Interop side of a task (server-side or client-side).
    /// </summary>
-   public interface TaskInterop : VIObjectInterop
+   public interface TaskInterop : VIObjectInterop, EvteTo.VimAutomation.Sdk.Types.V1.Task
    {
       TaskState State { get; }
 
