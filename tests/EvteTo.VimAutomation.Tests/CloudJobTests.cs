@@ -182,7 +182,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j55w" }, Names("New-CIVApp -Name j55w -VAppTemplate j55t -OrgVdc j55vdc -RunAsync | Wait-Task | ForEach-Object Name"));
             _host.Run("Get-CIVApp j55a, j55b, j55w | Remove-CIVApp -Confirm:$false");
             Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
-            Assert.Equal(new[] { "j55c" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j55 -User j55u -Password pw; New-CIVApp -Name j55c -VAppTemplate j55t -OrgVdc j55vdc -Server $s | Out-Null; Get-CIVApp -Owner j55u -Server $s | ForEach-Object Name; Disconnect-CIServer $s -Confirm:$false"));
+            Assert.Equal(new[] { "j55c", "vm1:2", "vm2:2" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j55 -User j55u -Password pw; New-CIVApp -Name j55c -VAppTemplate j55t -OrgVdc j55vdc -Server $s | Out-Null; Get-CIVApp -Owner j55u -Server $s | ForEach-Object Name; " +
+                "Get-CIVApp j55c -Server $s | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 2 | ForEach-Object { $_.VMName + ':' + $_.Group }; Disconnect-CIServer $s -Confirm:$false"));
         }
         [Fact]
         public void Job56VAppNetworks()

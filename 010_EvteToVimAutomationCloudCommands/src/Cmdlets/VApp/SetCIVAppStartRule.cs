@@ -92,12 +92,19 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets.VApp
          return true;
       }
 
+      protected override void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
+      {
+         moList = MoHelper.ConvertToVersion<VIObjectCoreInterop>(StartRule);
+         parameterName = "StartRule";
+         isServerParameterObnOnly = false;
+      }
+
       protected override List<TaskInterop> DoWork(CIClient client, List<VIObjectCoreInterop> moList)
       {
          var tasks = new List<TaskInterop>();
          // Each rule is handled on its own, so a failure on one rule is reported as a
          // non-terminating error and the remaining rules still run.
-         foreach (var instance in StartRule)
+         foreach (var instance in moList)
          {
             var interopInstance = MoHelper.ConvertToVersion<CIVAppStartRuleInterop>(instance);
             try
