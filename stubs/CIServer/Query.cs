@@ -76,7 +76,7 @@ namespace CIServer
             {
                 bool relation = info.Record == "VAppOrgNetworkRelationRecord";
                 foreach (Item it in OfKind(info.Kind).Where(i => Admin.Visible(r.User, i) && (i.Kind != "org" || i == OrgOf(r.User) || Admin.IsSysAdmin(r.User))
-                    && (i.Kind != "vappnet" || i.Parent.Kind == "vapp")))
+                    && (i.Kind != "vappnet" || i.Parent.Kind == "vapp") && (i.Kind != "user" || i == r.User || Admin.IsSysAdmin(r.User) || Admin.RoleOf(r.User)?.Name == Admin.OrgAdminRole)))
                 {
                     var values = Values(it, admin);
                     // A vApp-to-org-network relation record stands for the vApp.
