@@ -50,7 +50,7 @@ namespace CIServer
             }
             object body = kind == "pvdc" ? new VELLATROProviderVdcType { IsEnabled = true, IsEnabledSpecified = true, HighestSupportedHardwareVersion = "vmx-08" }
                 : kind == "extnet" ? new VELLATROExternalNetworkType { Configuration = new NetworkConfigurationType { FenceMode = "isolated", IpScope = Subnet(OfKind("extnet").Count() + 1) } }
-                : (object)new FencePoolType();
+                : (object)new FencePoolType { FenceIdCount = 1000 }; // a pool of 1000 isolated networks
             Item it = Add(kind, name, null, body);
             if (kind == "pvdc") { it.Refs.AddRange(OfKind("netpool").Concat(OfKind("extnet"))); Provider.Seed(it); }
             else foreach (Item p in OfKind("pvdc")) p.Refs.Add(it);
