@@ -40,6 +40,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-PSDrive -Name vcfolders -PSProvider VimInventory -Root '\\' -Location $root | Out-Null; New-Datacenter DC1 -Location F1 | Out-Null");
             Assert.Equal(new[] { "DC1" }, host.Run("Get-ChildItem vcfolders:\\F1 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             Assert.Contains("vm", host.Run("Get-ChildItem vcfolders:\\F1\\DC1 | ForEach-Object Name").Select(o => o.ToString()));
+            // A folder moves only into one of its kind; a datacenter's own folders stay.
+            host.Run("New-Folder F4 -Location $root | Out-Null; Move-Folder -Folder F4 -Destination (Get-Folder vm); Get-Folder vm | Remove-Folder -Confirm:$false", out var refused);
+            Assert.True(refused.Length == 2 && refused[0].ToString().Contains("of another kind") && refused[1].ToString().Contains("cannot be moved or removed"), string.Join("|", refused.Select(e => e.ToString())));
+            Assert.Equal("Datacenters:1", host.Run("'{0}:{1}' -f (Get-Folder F4).Parent.Name, @(Get-Folder vm).Count").Single().ToString());
         }
     }
 }

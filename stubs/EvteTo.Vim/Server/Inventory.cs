@@ -42,6 +42,12 @@ namespace EvteTo.Vim.Server
          }
       }
 
+      /// <summary>A datacenter's own folders (vm, host, datastore, network) are neither moved nor removed.</summary>
+      private void CheckNotDatacenterFolder(ManagedEntity entity)
+      {
+         if (entity is Folder && entity.Parent != null && Exists(entity.Parent) && Get(entity.Parent) is Datacenter) throw Faults.Raise(new NotSupported(), "The folder " + entity.Name + " of a datacenter cannot be moved or removed.");
+      }
+
       /// <summary>Puts an entity into a folder (or other parent), taking it out of its old parent.</summary>
       internal void Attach(ManagedEntity entity, ViewBase parent)
       {
@@ -370,6 +376,8 @@ namespace EvteTo.Vim.Server
             {
                throw Faults.Raise(new NotSupported(), "A folder cannot be moved into itself.");
             }
+            if (entity.MoRef.Type == "Folder" && !((Folder)entity).ChildType.SequenceEqual(folder.ChildType)) throw Faults.Raise(new NotSupported(), "The folder " + folder.Name + " cannot contain the folder " + entity.Name + " of another kind.");
+            CheckNotDatacenterFolder(entity);
             CheckNewName(folder, entity.Name, entity.MoRef);
             if (entity is HostSystem && Get(entity.Parent) is ClusterComputeResource)
             {
@@ -389,6 +397,7 @@ namespace EvteTo.Vim.Server
       internal void ManagedEntity_Destroy(ManagedEntity entity)
       {
          if (entity.MoRef.Equals(_rootFolder.MoRef)) throw Faults.Raise(new NotSupported(), "The root folder cannot be removed.");
+         CheckNotDatacenterFolder(entity);
          var vm = entity as VirtualMachine;
          if (vm != null && vm.Runtime != null && vm.Runtime.PowerState != VirtualMachinePowerState.poweredOff)
          {
@@ -408,6 +417,7 @@ namespace EvteTo.Vim.Server
 
       internal void Folder_UnregisterAndDestroy(Folder folder)
       {
+         CheckNotDatacenterFolder(folder);
          foreach (var vm in Descendants(folder).OfType<VirtualMachine>()) UnregisterVm(vm);
          DestroyTree(folder);
       }

@@ -8,6 +8,7 @@
 //   A name that starts with "vc20" is a server of API version 2.0 (where creating and removing statistics intervals is offered).
 //   A name that starts with "esx50" is a host reached directly of API version 5.0 (where host groups are offered).
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
+//   A folder moves only into a folder of its own kind; a datacenter's own folders are neither moved nor removed.
 //   A host leaves a cluster (into another cluster or a folder) only in maintenance mode. It enters maintenance or standby
 //   only without powered-on VMs, but in a fully automated DRS cluster they move to another usable host of the cluster.
 //   esxcli system.syslog.config keeps the remote log host in the host's advanced option Syslog.global.logHost.
