@@ -133,6 +133,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(host.Run("Get-CustomAttribute"));
             host.Run("Set-Annotation -Entity $vm1 -CustomAttribute nosuch -Value x", out var notFound);
             Assert.Contains("Annotation 'nosuch' was not found", notFound.First().ToString());
+            // A name is unique among the attributes of one type, on rename as on create.
+            host.Run("New-CustomAttribute -Name Site -TargetType VMHost | Out-Null; New-CustomAttribute -Name Zone -TargetType VirtualMachine | Set-CustomAttribute -Name Site | Out-Null");
+            Assert.Equal(new[] { "Site:VMHost", "Site:VirtualMachine" }, host.Run("Get-CustomAttribute | ForEach-Object { '{0}:{1}' -f $_.Name, $_.TargetType }").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]

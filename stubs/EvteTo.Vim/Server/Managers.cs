@@ -222,7 +222,7 @@ namespace EvteTo.Vim.Server
       internal void CustomFieldsManager_RenameCustomFieldDef(CustomFieldsManager cfm, int key, string name)
       {
          var field = Field(cfm, key);
-         if (cfm.Field.Any(f => f.Key != key && f.Name == name)) throw Faults.Raise(Make<DuplicateName>("name", name), "The name '" + name + "' already exists.");
+         if (cfm.Field.Any(f => f.Key != key && f.Name == name && (f.ManagedObjectType == null || field.ManagedObjectType == null || f.ManagedObjectType == field.ManagedObjectType))) throw Faults.Raise(Make<DuplicateName>("name", name), "The name '" + name + "' already exists.");
          field.Name = name;
          RefreshFields(cfm);
       }
