@@ -28,6 +28,7 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Get-StatInterval 'Past day','Past week' | Set-StatInterval -StorageTimeSecs 1209600 -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "1209600", "1209600", "2592000" }, host.Run("Get-StatInterval -SamplingPeriodSecs 300,1800,7200 | ForEach-Object StorageTimeSecs").Select(o => o.ToString()).ToArray());
+            Assert.Equal("60", host.Run("(Set-StatInterval -Interval 'Past day' -SamplingPeriodSecs 60 -Confirm:$false).SamplingPeriodSecs").Single().ToString());
             host.Run("Get-StatInterval nosuch", out var notFound);
             Assert.Contains("Stat interval with name 'nosuch' was not found", notFound.First().ToString());
 
