@@ -152,6 +152,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "custom.a=9", "guest.x=9", "das.isolationaddress1=9" }, host.Run("@(Get-AdvancedSetting -Entity $s -Name custom.a; Get-AdvancedSetting -Entity $vm1; Get-AdvancedSetting -Entity $c) | ForEach-Object { '{0}={1}' -f $_.Name, $_.Value }").Select(o => o.ToString()).ToArray());
             host.Run("New-AdvancedSetting -Entity $s -Name event.maxAge -Value 3 -Confirm:$false", out var exists);
             Assert.Contains("Option 'event.maxAge' already exists", exists.First().ToString());
+            host.Run("Get-AdvancedSetting -Entity $h -Name Mem.ShareScanTime | Set-AdvancedSetting -Value abc -Confirm:$false", out var notInt);
+            Assert.Contains("Value of 'Mem.ShareScanTime' of type 'String' cannot be converted to 'Int32'", notInt.Single().ToString());
             // A server name without '-' (the README's localhost).
             Assert.Equal("event.maxAge=4", host.Run("$n = Connect-VIServer mgmtsix -User u -Password p; Get-AdvancedSetting -Entity $n -Name event.maxAge | Set-AdvancedSetting -Value 4 -Confirm:$false | % { '{0}={1}' -f $_.Name, $_.Value }").Single().ToString());
         }

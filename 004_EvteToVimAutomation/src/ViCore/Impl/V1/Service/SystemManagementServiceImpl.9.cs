@@ -103,7 +103,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                      ResourceHelper.ResourceService,
                      null,
                      optionData.Key,
-                     optionData.Value.GetType().Name,
+                     value.GetType().Name,
                      dataType.Name);
                }
             }
