@@ -21,6 +21,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("vi:/DC1/vm", host.Run("$pwd.Path").Single().ToString());
             host.Run("Add-VMHost h1 -Location DC1 -User root -Password x -Force | Out-Null; New-VM -Name vm1 -VMHost h1 | Out-Null"); // here: a folder is no pool
             Assert.Equal(new[] { "True", "vm1", "F2:vm1" }, host.Run("Test-Path vm1; (Get-Item vm1).Name; Move-Item vm1 F1; Rename-Item F1 F2; \"F2:$((dir F2).Name)\"").Select(o => o.ToString()).ToArray());
+            // A renamed or moved item is no longer found under its old path.
+            Assert.Equal(new[] { "False", "False" }, host.Run("Rename-Item F2 F3; Test-Path F2; Move-Item F3/vm1 .; Test-Path F3/vm1").Select(o => o.ToString()).ToArray());
         }
     }
 }

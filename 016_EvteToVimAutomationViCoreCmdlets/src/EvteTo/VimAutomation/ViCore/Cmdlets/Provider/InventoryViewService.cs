@@ -281,6 +281,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
                     client.TaskService.WaitForTask(task, Util10.ExceptionHelper.ErrorReportingProgressCallback);
                 }
             }
+            _currentInternalPath = null;
         }
 
         /// <summary>
@@ -327,6 +328,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
                     ResourceHelper.ResourceService,
                     null);
             }
+            _currentInternalPath = null;
         }
 
         public static void RemoveItem(string path, bool recurse)
@@ -363,6 +365,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             {
                 item.Client.TaskService.WaitForTask(task, Util10.ExceptionHelper.ErrorReportingProgressCallback);
             }
+            _currentInternalPath = null;
         }
 
         private static VIContainerInterop GetMoveDestination(string destination, VimProviderDriveInfo driveInfo)
