@@ -54,6 +54,10 @@ namespace EvteTo.VimAutomation.Tests
             var report = host.Run($"Get-ErrorReport -ProblemDescription d -ProblemScriptTimeoutSeconds 20 -Destination '{destination}' " +
                                   "-ProblemScript { Get-PowerCLIVersion } -DontIncludeServerLogs").Single().BaseObject as FileInfo;
             Assert.True(report != null && report.Exists && report.DirectoryName == destination);
+            // Without deprecation warnings a cmdlet's own obsolete warning is not written (the session setting is set back after).
+            Assert.Equal("0", host.Run("Connect-VIServer conn-settings -User u -Password p | Out-Null; $h = Add-VMHost h1 -Location (New-Datacenter DC1 -Location (Get-Folder -NoRecursion)) -User root -Password p -Force; " +
+                "Set-PowerCLIConfiguration -DisplayDeprecationWarnings $false -Scope Session -Confirm:$false | Out-Null; $x = Get-VMHostAdvancedConfiguration -VMHost $h -Name Mem.ShareScanTime 3>&1; @($x | Where-Object { \"$_\" -like 'This cmdlet is obsolete*' }).Count; " +
+                "Set-PowerCLIConfiguration -DisplayDeprecationWarnings $true -Scope Session -Confirm:$false | Out-Null; Disconnect-VIServer conn-settings -Confirm:$false").Single().ToString());
             host.Run("Set-PowerCLIConfiguration -Confirm:$false", out var invalid);
             Assert.Contains("The specified arguments are not valid.", invalid.Single().ToString());
         }

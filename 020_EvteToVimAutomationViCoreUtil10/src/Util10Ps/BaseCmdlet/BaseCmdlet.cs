@@ -100,6 +100,11 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          return servers == null ? new List<VIConnection>() : servers.Cast<VIConnection>().ToList();
       }
 
+      protected override bool DisplayObsoleteWarnings
+      {
+         get { return SettingsManager.DisplayObsoleteWarnings; }
+      }
+
       protected override void ProcessRecordErrorHandled()
       {
          RunWithoutObsoleteWarnings(_parameterBinder.BindParameters);
