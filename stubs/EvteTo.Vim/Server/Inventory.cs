@@ -418,6 +418,7 @@ namespace EvteTo.Vim.Server
       internal void Folder_UnregisterAndDestroy(Folder folder)
       {
          CheckNotDatacenterFolder(folder);
+         foreach (var vm in Descendants(folder).OfType<VirtualMachine>()) if (vm.Runtime.PowerState != VirtualMachinePowerState.poweredOff) throw PowerFault(vm, VirtualMachinePowerState.poweredOff);
          foreach (var vm in Descendants(folder).OfType<VirtualMachine>()) UnregisterVm(vm);
          DestroyTree(folder);
       }
