@@ -28,6 +28,7 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Get-StatInterval 'Past day','Past week' | Set-StatInterval -StorageTimeSecs 1209600 -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "1209600", "1209600", "2592000" }, host.Run("Get-StatInterval -SamplingPeriodSecs 300,1800,7200 | ForEach-Object StorageTimeSecs").Select(o => o.ToString()).ToArray());
+            Assert.Equal("60", host.Run("(Set-StatInterval -Interval 'Past day' -SamplingPeriodSecs 60 -Confirm:$false).SamplingPeriodSecs").Single().ToString());
             host.Run("Get-StatInterval nosuch", out var notFound);
             Assert.Contains("Stat interval with name 'nosuch' was not found", notFound.First().ToString());
 
@@ -133,6 +134,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(host.Run("Get-CustomAttribute"));
             host.Run("Set-Annotation -Entity $vm1 -CustomAttribute nosuch -Value x", out var notFound);
             Assert.Contains("Annotation 'nosuch' was not found", notFound.First().ToString());
+            // A name is unique among the attributes of one type, on rename as on create.
+            host.Run("New-CustomAttribute -Name Site -TargetType VMHost | Out-Null; New-CustomAttribute -Name Zone -TargetType VirtualMachine | Set-CustomAttribute -Name Site | Out-Null");
+            Assert.Equal(new[] { "Site:VMHost", "Site:VirtualMachine" }, host.Run("Get-CustomAttribute | ForEach-Object { '{0}:{1}' -f $_.Name, $_.TargetType }").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]
@@ -148,6 +152,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "custom.a=9", "guest.x=9", "das.isolationaddress1=9" }, host.Run("@(Get-AdvancedSetting -Entity $s -Name custom.a; Get-AdvancedSetting -Entity $vm1; Get-AdvancedSetting -Entity $c) | ForEach-Object { '{0}={1}' -f $_.Name, $_.Value }").Select(o => o.ToString()).ToArray());
             host.Run("New-AdvancedSetting -Entity $s -Name event.maxAge -Value 3 -Confirm:$false", out var exists);
             Assert.Contains("Option 'event.maxAge' already exists", exists.First().ToString());
+            host.Run("Get-AdvancedSetting -Entity $h -Name Mem.ShareScanTime | Set-AdvancedSetting -Value abc -Confirm:$false", out var notInt);
+            Assert.Contains("Value of 'Mem.ShareScanTime' of type 'String' cannot be converted to 'Int32'", notInt.Single().ToString());
             // A server name without '-' (the README's localhost).
             Assert.Equal("event.maxAge=4", host.Run("$n = Connect-VIServer mgmtsix -User u -Password p; Get-AdvancedSetting -Entity $n -Name event.maxAge | Set-AdvancedSetting -Value 4 -Confirm:$false | % { '{0}={1}' -f $_.Name, $_.Value }").Single().ToString());
         }
