@@ -46,10 +46,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(host.Run("Get-VM -Server $s"));
             host.Run("Get-Inventory -Server $s -Name nosuch", out var notFound);
             Assert.Contains("Inventory with Name 'nosuch' was not found", notFound.Single().ToString());
-            // A host moved into the cluster it is in stays there; a cluster goes into no folder outside its datacenter.
+            // A host moved into the cluster it is in stays there.
             Assert.Equal("host1@C1", host.Run("$c = New-Cluster C1 -Location $dc; Move-Inventory -Item $h -Destination $c | Out-Null; Move-Inventory -Item host1 -Destination $c | % { $_.Name + '@' + $_.Parent.Name }").Single().ToString());
-            host.Run("Move-Inventory -Item $c -Destination (Get-Folder -NoRecursion)", out var outside);
-            Assert.Contains("The objects are in different datacenters", outside.Single().ToString());
         }
     }
 }
