@@ -169,6 +169,11 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(new[] { "P1", "P3" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name")));
                 host.Run("Test-VMHostProfileCompliance -VMHost h2", out var detached);
                 Assert.Contains("Host 'h2' has no associated host profile", detached.First().ToString());
+
+                // With a host reached directly also connected, the import goes to the reference host's server only.
+                host.Run("Connect-VIServer esx-hadm-4 -User root -Password p | Out-Null; Import-VMHostProfile -FilePath '" + file + "' -Name P4 -ReferenceHost h2", out var otherServer);
+                Assert.Contains("is on a different server", otherServer.First().ToString());
+                Assert.Equal(new[] { "P1", "P3", "P4" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name | Sort-Object")));
             }
             finally
             {

@@ -605,6 +605,7 @@ namespace EvteTo.Vim.Server
       {
          var name = (string)Val(createSpec, "name");
          if (All<HostProfile>().Any(p => p.Name == name)) throw Faults.Raise(Make<DuplicateName>("name", name), "The profile " + name + " already exists.");
+         if (Val(createSpec, "validatorHost") is ManagedObjectReference validator) Get<HostSystem>(validator);
          var profile = Add(new HostProfile { Name = name, Entity = new ManagedObjectReference[0], Config = Make<ProfileConfigInfo>("name", name, "annotation", Val(createSpec, "annotation"), "enabled", true) }, "hostprofile");
          profile.ReferenceHost = Val(createSpec, "host") as ManagedObjectReference;
          KeepProfileSettings(profile, profile.ReferenceHost, Val(createSpec, "profileConfigString") as string);
