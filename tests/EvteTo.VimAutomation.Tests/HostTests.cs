@@ -43,6 +43,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("VMHost with Name 'nosuch' was not found", notFound.First().ToString());
             host.Run("Add-VMHost host2 -Location DC1 -User root -Password x -Force", out var duplicate);
             Assert.Contains("'host2' is already managed", duplicate.First().ToString());
+            host.Run("Connect-VIServer esx-host-1 -User root -Password p | Out-Null; Add-VMHost host3 -Location (Get-Datacenter -Server esx-host-1) -User root -Password x -Force", out var direct);
+            Assert.Contains("cannot manage other hosts", direct.First().ToString());
+            Assert.Single(host.Run("Get-VMHost -Server esx-host-1"));
         }
 
         [Fact]

@@ -75,6 +75,7 @@ namespace EvteTo.Vim.Server
       private void CheckHostSpec(string name)
       {
          if (string.IsNullOrEmpty(name)) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "hostName"), "No host name.");
+         if (HostAgent && All<HostSystem>().Any()) throw Faults.Raise(new NotSupported(), "A host reached directly cannot manage other hosts.");
          if (FindHostByName(name) != null) throw Faults.Raise(new AlreadyExists { Name = name }, "The host " + name + " is already managed by this server.");
       }
 

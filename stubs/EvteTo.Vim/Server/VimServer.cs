@@ -4,7 +4,7 @@
 // - VimClient.Connect binds to the server named by the host of the service URL; the first connect to a name creates it
 //   with only the root folder and the managers (with the system roles, four alarm definitions and four statistics intervals).
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
-//   holding one standalone host of that name.
+//   holding one standalone host of that name (it adds no other host).
 //   A name that starts with "vc20" is a server of API version 2.0 (where creating and removing statistics intervals is offered).
 //   A name that starts with "esx50" is a host reached directly of API version 5.0 (where host groups are offered).
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
