@@ -118,6 +118,9 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | Set-ScsiLun -MultipathPolicy RoundRobin | Out-Null");
             Assert.Equal(new[] { "RoundRobin False", "RoundRobin False" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | ForEach-Object { \"$($_.MultipathPolicy) $((Get-ScsiLunPath -ScsiLun $_).Preferred)\" }"));
+            Assert.Equal(new[] { "5 100", "5 100" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | Set-ScsiLun -CommandsToSwitchPath 5 -BlocksToSwitchPath 100 | ForEach-Object { \"$($_.CommandsToSwitchPath) $($_.BlocksToSwitchPath)\" }"));
+            host.Run("Get-ScsiLun -VMHost $a -CanonicalName mpx.vmhba1:C0:T1:L0 | Set-ScsiLun -CommandsToSwitchPath 5", out var notRoundRobin);
+            Assert.Equal("The device mpx.vmhba1:C0:T1:L0 does not use the round robin path selection policy.", notRoundRobin.Single().ToString());
             host.Run("Get-ScsiLun -VMHost $a -CanonicalName mpx.vmhba1:C0:T0:L0 | Get-ScsiLunPath | Set-ScsiLunPath -Preferred | Out-Null");
             Assert.Equal(new[] { "Fixed Active True", "RoundRobin Active False" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | ForEach-Object { $p = Get-ScsiLunPath -ScsiLun $_; \"$($_.MultipathPolicy) $($p.State) $($p.Preferred)\" }"));
 

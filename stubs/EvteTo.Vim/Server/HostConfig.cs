@@ -1,5 +1,5 @@
 // Stand-in for the Vim server (in-process): the host's syslog server as esxcli (system.syslog.config) reads and sets it,
-// kept in the host's advanced option Syslog.global.logHost; a host's VMs leaving it for maintenance or standby; written from
+// kept in the host's advanced option Syslog.global.logHost; the round robin limits of its LUNs (storage.nmp.psp.roundrobin.deviceconfig); a host's VMs leaving it for maintenance or standby; written from
 // the callers in this project.
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +32,7 @@ namespace EvteTo.Vim.Server
          foreach (var vm in vms) { MoveVmToHost(vm, target); RefreshVm(vm); }
       }
 
-      /// <summary>The esxcli commands of the host configuration: get and set of the syslog configuration.</summary>
+      /// <summary>The esxcli commands of the host configuration: get and set of the syslog configuration and of the round robin limits of a LUN.</summary>
       private static CliCommand[] HostConfigCli()
       {
          return new[]
@@ -41,6 +41,10 @@ namespace EvteTo.Vim.Server
                Fields = new[] { "RemoteHost" }, Call = (s, h, a) => new[] { new object[] { s.LogHost(h) } } },
             new CliCommand { Type = "vim.EsxCLI.system.syslog.config", Method = "set", Result = "boolean",
                Params = new[] { "loghost?", "reset?" }, Call = (s, h, a) => new[] { new object[] { s.SetLogHost(h, a) } } },
+            new CliCommand { Type = "vim.EsxCLI.storage.nmp.psp.roundrobin.deviceconfig", Method = "get", Result = "vim.EsxCLI.storage.nmp.psp.roundrobin.deviceconfig.get.DeviceConfig",
+               Fields = new[] { "Device", "ByteLimit", "IOOperationLimit", "LimitType" }, Params = new[] { "device" }, Call = (s, h, a) => new[] { s.RoundRobinConfig(h, a) } },
+            new CliCommand { Type = "vim.EsxCLI.storage.nmp.psp.roundrobin.deviceconfig", Method = "set", Result = "boolean",
+               Params = new[] { "device", "type?", "iops?", "bytes?" }, Call = (s, h, a) => { s.RoundRobinConfig(h, a); return new[] { new object[] { true } }; } },
          };
       }
 
@@ -78,6 +82,18 @@ namespace EvteTo.Vim.Server
          }
          OptionManager_UpdateOptions(AdvancedOptions(host), new[] { new OptionValue { Key = SyslogLogHostOption, Value = value } });
          return true;
+      }
+
+      /// <summary>The path switching limits of a LUN using round robin (set: of the type given, iops or bytes); 1000 I/Os and 10 MB when none was set.</summary>
+      private object[] RoundRobinConfig(HostSystem host, IDictionary<string, string> arguments)
+      {
+         string device, type, value;
+         arguments.TryGetValue("device", out device);
+         if (!((string)Val(Lun((HostStorageSystem)Get(host.ConfigManager.StorageSystem), device ?? string.Empty), "policy.policy") ?? string.Empty).ToLowerInvariant().EndsWith("rr"))
+            throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "device"), "The device " + device + " does not use the round robin path selection policy.");
+         var config = HostBag(host, "roundrobin/" + device);
+         if (arguments.TryGetValue("type", out type) && arguments.TryGetValue(type, out value)) { config[type] = value; config["type"] = type == "iops" ? "Iops" : "Bytes"; }
+         return new object[] { device, config.TryGetValue("bytes", out value) ? value : "10485760", config.TryGetValue("iops", out value) ? value : "1000", config.TryGetValue("type", out value) ? value : "Default" };
       }
    }
 }

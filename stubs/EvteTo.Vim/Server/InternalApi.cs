@@ -85,7 +85,10 @@ namespace EvteTo.Vim.Server
                   HostOfCli(args[0], "dtm-");
                   return new object[] { CliTypeInfo(((I51.DynamicTypeMgrTypeFilterSpec)args[1] ?? new I51.DynamicTypeMgrTypeFilterSpec()).typeSubstr) };
                case "ExecuteSoap":
-                  return new object[] { ExecuteCli(HostOfCli(args[0], "mme-"), (string)args[1], (string)args[3], args.Length > 4 ? args[4] as Array : null) };
+                  // A command that fails answers with the fault in its result, as the method executer does.
+                  var cliHost = HostOfCli(args[0], "mme-");
+                  try { return new object[] { ExecuteCli(cliHost, (string)args[1], (string)args[3], args.Length > 4 ? args[4] as Array : null) }; }
+                  catch (VimException e) { return new object[] { new I51.ReflectManagedMethodExecuterSoapResult { fault = new I51.ReflectManagedMethodExecuterSoapFault { faultMsg = e.Message } } }; }
             }
             throw Faults.Raise(new NotSupported(), "The operation " + operation + " is not supported by this server.");
          }
