@@ -47,7 +47,7 @@ namespace EvteTo.Vim.Server
          catch (VimException e)
          {
             reply = text.Append("<soapenv:Fault><faultcode>ServerFaultCode</faultcode><faultstring>").Append(SecurityElement.Escape(e.Message))
-               .Append("</faultstring></soapenv:Fault></soapenv:Body></soapenv:Envelope>").ToString();
+               .Append("</faultstring><detail><VimEsxCLICLIFaultFault xmlns=\"urn:vim25\"><errMsg>").Append(SecurityElement.Escape(e.Message)).Append("</errMsg></VimEsxCLICLIFaultFault></detail></soapenv:Fault></soapenv:Body></soapenv:Envelope>").ToString();
             return 500;
          }
       }
