@@ -49,6 +49,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("vSwitch1 already exists", exists.Single().ToString());
             host.Run("Get-VirtualPortGroup -Name nosuch", out var notFound);
             Assert.Contains("VirtualPortGroup with Name 'nosuch' was not found", notFound.Single().ToString());
+            host.Run("Get-VirtualPortGroup -VMHost $a -Name PG2 | Set-VirtualPortGroup -Name 'VM Network'", out var taken);
+            Assert.Contains("VM Network already exists", taken.Single().ToString());
+            Assert.Equal(new[] { "Management Network", "PG2", "VM Network" }, Strings(host, "Get-VirtualPortGroup -VMHost $a | ForEach-Object Name | Sort-Object"));
 
             // With a second server connected, a NIC name is looked up on its host's server alone.
             host.Run("Connect-VIServer esx-hns-1 -User root -Password p | Out-Null; $e = Get-VMHost -Server esx-hns-1; New-VirtualSwitch -VMHost $a -Name vSwitch2 -Nic vmnic1 | Out-Null; New-VirtualSwitch -VMHost $e -Name vSwitch2 -Nic vmnic1 | Out-Null");

@@ -100,6 +100,7 @@ namespace EvteTo.Vim.Server
       {
          var net = Net(ns);
          var pg = PortGroup(net, pgName);
+         if (portgrp.Name != pgName && net.Portgroup.Any(p => p.Spec.Name == portgrp.Name)) throw ExistsFault(portgrp.Name);
          var oldSwitch = Switch(net, pg.Spec.VswitchName);
          var newSwitch = Switch(net, portgrp.VswitchName ?? pg.Spec.VswitchName);
          portgrp.VswitchName = portgrp.VswitchName ?? pg.Spec.VswitchName;
