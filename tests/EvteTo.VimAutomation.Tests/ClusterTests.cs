@@ -81,6 +81,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("A resource pool cannot be moved into itself", mistake.First().ToString());
             host.Run("Get-ResourcePool nosuch", out var notFound);
             Assert.Contains("ResourcePool with Name 'nosuch' was not found", notFound.First().ToString());
+            host.Run("New-ResourcePool -Location CL1 -Name RP5 | Out-Null; Set-ResourcePool RP5 -Name RP1", out var taken);
+            Assert.Contains("The name 'RP1' already exists", taken.Single().ToString());
+            Assert.Equal(new[] { "Resources", "RP1", "RP5" }, host.Run("Get-ResourcePool | ForEach-Object Name").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]

@@ -315,6 +315,7 @@ namespace EvteTo.Vim.Server
 
       internal void ResourcePool_UpdateConfig(ResourcePool pool, string name, ResourceConfigSpec config)
       {
+         if (!string.IsNullOrEmpty(name) && !string.Equals(name, pool.Name, StringComparison.OrdinalIgnoreCase) && Get(pool.Parent) is ResourcePool) CheckNewPoolName((ResourcePool)Get(pool.Parent), name);
          if (!string.IsNullOrEmpty(name)) pool.Name = name;
          if (config != null) pool.Config = WithLevelShares((ResourceConfigSpec)Merge(pool.Config ?? new ResourceConfigSpec(), config));
       }
