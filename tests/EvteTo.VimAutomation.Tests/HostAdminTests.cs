@@ -170,6 +170,9 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("Test-VMHostProfileCompliance -VMHost h2", out var detached);
                 Assert.Contains("Host 'h2' has no associated host profile", detached.First().ToString());
 
+                host.Run("Get-VMHostProfile P3 | Set-VMHostProfile -Name P1", out var taken);
+                Assert.Contains("The profile P1 already exists", taken.Single().ToString());
+
                 // With a host reached directly also connected, the import goes to the reference host's server only.
                 host.Run("Connect-VIServer esx-hadm-4 -User root -Password p | Out-Null; Import-VMHostProfile -FilePath '" + file + "' -Name P4 -ReferenceHost h2", out var otherServer);
                 Assert.Contains("is on a different server", otherServer.First().ToString());

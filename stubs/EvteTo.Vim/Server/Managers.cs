@@ -622,6 +622,7 @@ namespace EvteTo.Vim.Server
       internal void HostProfile_UpdateHostProfile(HostProfile profile, HostProfileConfigSpec config)
       {
          var name = Val(config, "name") as string;
+         if (name != null && name != profile.Name && All<HostProfile>().Any(p => p.Name == name)) throw Faults.Raise(Make<DuplicateName>("name", name), "The profile " + name + " already exists.");
          if (name != null) { profile.Name = name; Set(profile.Config, "name", name); }
          var annotation = Val(config, "annotation") as string;
          if (annotation != null) Set(profile.Config, "annotation", annotation);
