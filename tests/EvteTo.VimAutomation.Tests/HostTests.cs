@@ -39,6 +39,8 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Remove-VMHost host1 -Confirm:$false");
             Assert.Equal(new[] { "host2" }, Strings(host.Run("Get-VMHost | ForEach-Object Name")));
+            // The local datastore of the removed host goes with it.
+            Assert.Equal(Strings(host.Run("Get-Datastore -VMHost host2 | ForEach-Object Name")), Strings(host.Run("Get-Datastore | ForEach-Object Name")));
             host.Run("Get-VMHost nosuch", out var notFound);
             Assert.Contains("VMHost with Name 'nosuch' was not found", notFound.First().ToString());
             host.Run("Add-VMHost host2 -Location DC1 -User root -Password x -Force", out var duplicate);

@@ -422,6 +422,8 @@ namespace EvteTo.Vim.Server
             if (e is VirtualMachine) UnregisterVm((VirtualMachine)e);
             else if (e is HostSystem) RemoveHostFrom(e.Parent != null && Exists(e.Parent) ? Get(e.Parent) as ComputeResource : null, (HostSystem)e);
          }
+         // A host that goes unmounts its datastores; one no other host mounts goes with it.
+         foreach (var h in gone.OfType<HostSystem>()) foreach (var ds in (h.Datastore ?? new ManagedObjectReference[0]).ToList()) HostDatastoreSystem_RemoveDatastore((HostDatastoreSystem)Get(h.ConfigManager.DatastoreSystem), ds);
          Detach(entity);
          if (entity.Parent != null && Exists(entity.Parent))
          {
