@@ -169,6 +169,11 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(new[] { "P1", "P3" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name")));
                 host.Run("Test-VMHostProfileCompliance -VMHost h2", out var detached);
                 Assert.Contains("Host 'h2' has no associated host profile", detached.First().ToString());
+                // A removed host leaves the profiles it was associated with and the reference of.
+                host.Run("Remove-VMHost h1 -Confirm:$false");
+                host.Run("Test-VMHostProfileCompliance -Profile P1", out var noEntity);
+                Assert.Contains("Host profile 'P1' has no associated entity", noEntity.Single().ToString());
+                Assert.Equal("", host.Run("\"$((Get-VMHostProfile P1).ReferenceHostId)\"").Single().ToString());
 
                 host.Run("Get-VMHostProfile P3 | Set-VMHostProfile -Name P1", out var taken);
                 Assert.Contains("The profile P1 already exists", taken.Single().ToString());

@@ -424,6 +424,12 @@ namespace EvteTo.Vim.Server
          }
          // A host that goes unmounts its datastores; one no other host mounts goes with it.
          foreach (var h in gone.OfType<HostSystem>()) foreach (var ds in (h.Datastore ?? new ManagedObjectReference[0]).ToList()) HostDatastoreSystem_RemoveDatastore((HostDatastoreSystem)Get(h.ConfigManager.DatastoreSystem), ds);
+         // Host profiles lose what goes: their associations with it and it as their reference host.
+         foreach (var p in All<HostProfile>())
+         {
+            p.Entity = (p.Entity ?? new ManagedObjectReference[0]).Where(r => !gone.Any(g => g.MoRef.Equals(r))).ToArray();
+            if (gone.Any(g => g.MoRef.Equals(p.ReferenceHost))) p.ReferenceHost = null;
+         }
          Detach(entity);
          if (entity.Parent != null && Exists(entity.Parent))
          {
