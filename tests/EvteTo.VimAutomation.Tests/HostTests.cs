@@ -25,6 +25,7 @@ namespace EvteTo.VimAutomation.Tests
             using var host = TwoHosts("vc-host-1");
             Assert.Equal(new[] { "host1:True:WithVM", "host2:False:InHostDatastore" }, Strings(host.Run("Get-VMHost | Sort-Object Name | ForEach-Object { $_.Name + ':' + $_.IsStandalone + ':' + $_.VMSwapfilePolicy }")));
 
+            host.Run("New-VM -Name vm1 -VMHost host1 | Out-Null");
             // No obsolete-property warning: the user never read State.
             var output = host.Run("Set-VMHost host1,host2 -State Maintenance 3>&1 | ForEach-Object { \"$_\" }");
             Assert.Equal(new[] { "host1", "host2" }, Strings(output));
@@ -39,6 +40,7 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Remove-VMHost host1 -Confirm:$false");
             Assert.Equal(new[] { "host2" }, Strings(host.Run("Get-VMHost | ForEach-Object Name")));
+            Assert.Empty(host.Run("Get-VM"));
             // The local datastore of the removed host goes with it.
             Assert.Equal(Strings(host.Run("Get-Datastore -VMHost host2 | ForEach-Object Name")), Strings(host.Run("Get-Datastore | ForEach-Object Name")));
             host.Run("Get-VMHost nosuch", out var notFound);
