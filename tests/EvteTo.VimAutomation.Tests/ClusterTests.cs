@@ -28,6 +28,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("cannot be set when HA is being disabled", mistake.First().ToString());
             host.Run("Get-Cluster nosuch", out var notFound);
             Assert.Contains("Cluster with Name 'nosuch' was not found", notFound.First().ToString());
+            host.Run("Connect-VIServer esx-cl-1 -User root -Password p | Out-Null; Move-Cluster CL1 -Destination (Get-Folder host -Server esx-cl-1)", out var otherServer);
+            Assert.Contains("'host' is on another server", otherServer.Single().ToString());
         }
 
         [Fact]
@@ -79,6 +81,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("A resource pool cannot be moved into itself", mistake.First().ToString());
             host.Run("Get-ResourcePool nosuch", out var notFound);
             Assert.Contains("ResourcePool with Name 'nosuch' was not found", notFound.First().ToString());
+            host.Run("New-ResourcePool -Location CL1 -Name RP5 | Out-Null; Set-ResourcePool RP5 -Name RP1", out var taken);
+            Assert.Contains("The name 'RP1' already exists", taken.Single().ToString());
+            Assert.Equal(new[] { "Resources", "RP1", "RP5" }, host.Run("Get-ResourcePool | ForEach-Object Name").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]

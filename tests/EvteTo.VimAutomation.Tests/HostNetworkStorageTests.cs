@@ -49,6 +49,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("vSwitch1 already exists", exists.Single().ToString());
             host.Run("Get-VirtualPortGroup -Name nosuch", out var notFound);
             Assert.Contains("VirtualPortGroup with Name 'nosuch' was not found", notFound.Single().ToString());
+            host.Run("Get-VirtualPortGroup -VMHost $a -Name PG2 | Set-VirtualPortGroup -Name 'VM Network'", out var taken);
+            Assert.Contains("VM Network already exists", taken.Single().ToString());
+            Assert.Equal(new[] { "Management Network", "PG2", "VM Network" }, Strings(host, "Get-VirtualPortGroup -VMHost $a | ForEach-Object Name | Sort-Object"));
 
             // With a second server connected, a NIC name is looked up on its host's server alone.
             host.Run("Connect-VIServer esx-hns-1 -User root -Password p | Out-Null; $e = Get-VMHost -Server esx-hns-1; New-VirtualSwitch -VMHost $a -Name vSwitch2 -Nic vmnic1 | Out-Null; New-VirtualSwitch -VMHost $e -Name vSwitch2 -Nic vmnic1 | Out-Null");
@@ -118,6 +121,9 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | Set-ScsiLun -MultipathPolicy RoundRobin | Out-Null");
             Assert.Equal(new[] { "RoundRobin False", "RoundRobin False" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | ForEach-Object { \"$($_.MultipathPolicy) $((Get-ScsiLunPath -ScsiLun $_).Preferred)\" }"));
+            Assert.Equal(new[] { "5 100", "5 100" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | Set-ScsiLun -CommandsToSwitchPath 5 -BlocksToSwitchPath 100 | ForEach-Object { \"$($_.CommandsToSwitchPath) $($_.BlocksToSwitchPath)\" }"));
+            host.Run("Get-ScsiLun -VMHost $a -CanonicalName mpx.vmhba1:C0:T1:L0 | Set-ScsiLun -CommandsToSwitchPath 5", out var notRoundRobin);
+            Assert.Equal("The device mpx.vmhba1:C0:T1:L0 does not use the round robin path selection policy.", notRoundRobin.Single().ToString());
             host.Run("Get-ScsiLun -VMHost $a -CanonicalName mpx.vmhba1:C0:T0:L0 | Get-ScsiLunPath | Set-ScsiLunPath -Preferred | Out-Null");
             Assert.Equal(new[] { "Fixed Active True", "RoundRobin Active False" }, Strings(host, "Get-VMHost | Get-ScsiLun -CanonicalName mpx.vmhba1:C0:T0:L0 | ForEach-Object { $p = Get-ScsiLunPath -ScsiLun $_; \"$($_.MultipathPolicy) $($p.State) $($p.Preferred)\" }"));
 

@@ -321,6 +321,7 @@ namespace EvteTo.Vim.Server
 
       internal void ResourcePool_UpdateConfig(ResourcePool pool, string name, ResourceConfigSpec config)
       {
+         if (!string.IsNullOrEmpty(name) && !string.Equals(name, pool.Name, StringComparison.OrdinalIgnoreCase) && Get(pool.Parent) is ResourcePool) CheckNewPoolName((ResourcePool)Get(pool.Parent), name);
          if (!string.IsNullOrEmpty(name)) pool.Name = name;
          if (config != null) pool.Config = WithLevelShares((ResourceConfigSpec)Merge(pool.Config ?? new ResourceConfigSpec(), config));
       }
@@ -427,10 +428,20 @@ namespace EvteTo.Vim.Server
       private void DestroyTree(ManagedEntity entity)
       {
          var gone = Descendants(entity).OfType<ManagedEntity>().Concat(new[] { entity }).ToList();
+         // The VMs of a host that goes go with it.
+         gone.AddRange(gone.OfType<HostSystem>().SelectMany(h => (h.Vm ?? new ManagedObjectReference[0]).Where(Exists).Select(v => (ManagedEntity)Get(v))).Except(gone).ToList());
          foreach (var e in gone)
          {
             if (e is VirtualMachine) UnregisterVm((VirtualMachine)e);
             else if (e is HostSystem) RemoveHostFrom(e.Parent != null && Exists(e.Parent) ? Get(e.Parent) as ComputeResource : null, (HostSystem)e);
+         }
+         // A host that goes unmounts its datastores; one no other host mounts goes with it.
+         foreach (var h in gone.OfType<HostSystem>()) foreach (var ds in (h.Datastore ?? new ManagedObjectReference[0]).ToList()) HostDatastoreSystem_RemoveDatastore((HostDatastoreSystem)Get(h.ConfigManager.DatastoreSystem), ds);
+         // Host profiles lose what goes: their associations with it and it as their reference host.
+         foreach (var p in All<HostProfile>())
+         {
+            p.Entity = (p.Entity ?? new ManagedObjectReference[0]).Where(r => !gone.Any(g => g.MoRef.Equals(r))).ToArray();
+            if (gone.Any(g => g.MoRef.Equals(p.ReferenceHost))) p.ReferenceHost = null;
          }
          Detach(entity);
          if (entity.Parent != null && Exists(entity.Parent))

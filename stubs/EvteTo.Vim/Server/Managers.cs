@@ -606,6 +606,7 @@ namespace EvteTo.Vim.Server
       {
          var name = (string)Val(createSpec, "name");
          if (All<HostProfile>().Any(p => p.Name == name)) throw Faults.Raise(Make<DuplicateName>("name", name), "The profile " + name + " already exists.");
+         if (Val(createSpec, "validatorHost") is ManagedObjectReference validator) Get<HostSystem>(validator);
          var profile = Add(new HostProfile { Name = name, Entity = new ManagedObjectReference[0], Config = Make<ProfileConfigInfo>("name", name, "annotation", Val(createSpec, "annotation"), "enabled", true) }, "hostprofile");
          profile.ReferenceHost = Val(createSpec, "host") as ManagedObjectReference;
          KeepProfileSettings(profile, profile.ReferenceHost, Val(createSpec, "profileConfigString") as string);
@@ -622,6 +623,7 @@ namespace EvteTo.Vim.Server
       internal void HostProfile_UpdateHostProfile(HostProfile profile, HostProfileConfigSpec config)
       {
          var name = Val(config, "name") as string;
+         if (name != null && name != profile.Name && All<HostProfile>().Any(p => p.Name == name)) throw Faults.Raise(Make<DuplicateName>("name", name), "The profile " + name + " already exists.");
          if (name != null) { profile.Name = name; Set(profile.Config, "name", name); }
          var annotation = Val(config, "annotation") as string;
          if (annotation != null) Set(profile.Config, "annotation", annotation);
