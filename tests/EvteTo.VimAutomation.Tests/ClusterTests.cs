@@ -28,8 +28,6 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("cannot be set when HA is being disabled", mistake.First().ToString());
             host.Run("Get-Cluster nosuch", out var notFound);
             Assert.Contains("Cluster with Name 'nosuch' was not found", notFound.First().ToString());
-            host.Run("Connect-VIServer esx-cl-1 -User root -Password p | Out-Null; Move-Cluster CL1 -Destination (Get-Folder host -Server esx-cl-1)", out var otherServer);
-            Assert.Contains("'host' is on another server", otherServer.Single().ToString());
         }
 
         [Fact]

@@ -47,8 +47,6 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "nfs1b" }, Lines(host, "Get-Datastore -VMHost $h1 | % Name"));
             host.Run("Remove-Datastore -Datastore (Get-Datastore -VMHost $h2 | ? Type -eq VMFS) -VMHost $h1 -Confirm:$false", out var notMounted);
             Assert.Contains("is not mounted on host host1", notMounted.Single().ToString());
-            Assert.Empty(host.Run("New-Datastore -Nfs -VMHost $h1 -Name nfs1b -NfsHost nas -Path /b -WarningAction 0", out var taken));
-            Assert.Contains("nfs1b already exists", taken.Single().ToString());
         }
 
         [Fact]

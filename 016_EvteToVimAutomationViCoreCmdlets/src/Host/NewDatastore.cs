@@ -223,8 +223,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
             {
                DatastoreInterop datastore = null;
 
-               // If neither set name matches, or the creation fails, datastore stays null and
-               // nothing is written to the pipeline.
+               // If neither set name matches, datastore stays null and null is written to the
+               // pipeline.
                if (ParameterSetName == NFS_PARAMETER_SET)
                {
                   datastore = client.StorageService.NewNfsDatastore(currentVMHost, _name, _nfsHost, _path, _readOnly);
@@ -234,10 +234,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
                   datastore = client.StorageService.NewVmfsDatastore(currentVMHost, _name, _path, _blockSizeMb, vmfsVersion);
                }
 
-               if (datastore != null)
-               {
-                  WriteObject(datastore);
-               }
+               WriteObject(datastore);
             }
          }
 

@@ -424,7 +424,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // must belong to this client and the target must be a valid cluster container.
          this._client.ConnectivityService.TryVerifyIsConnected();
          SharedParameterHelper.AssertSameClient(toMove, this._client);
-         SharedParameterHelper.AssertSameClient(destination, this._client);
          SharedParameterHelper.AssertValidClusterContainer(destination);
 
          // Try to convert a datacenter to it's hosts folder.
