@@ -40,6 +40,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1 Hard disk 1 [ds2] vm1/vm1.vmdk 1048576", "vm1 Hard disk 2 Thin 3145728", "vm2 Hard disk 1 [ds2] vm2/vm2.vmdk 2097152", "vm2 Hard disk 2 Thick 3145728" },
                 Lines(host.Run("Get-HardDisk -VM vm1,vm2 | ForEach-Object { $_.Parent.Name + ' ' + $_.Name + ' ' + $(if ($_.Name -eq 'Hard disk 1') { $_.Filename } else { $_.StorageFormat }) + ' ' + $_.CapacityKB }")));
             Assert.Equal(new[] { "SCSI controller 0" }, Lines(host.Run("Get-ScsiController -VM vm2 | ForEach-Object Name")));
+            // A VM's first controller, replaced by one of another type, is written back.
+            Assert.Equal(new[] { "VirtualLsiLogic" }, Lines(host.Run("Get-ScsiController -VM vm2 | Set-ScsiController -Type VirtualLsiLogic | ForEach-Object Type")));
             Assert.Equal(new[] { "vm1_1.vmdk:3145728", "vm2_1.vmdk:2097152" }, Lines(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] copies\" | Sort-Object Filename | ForEach-Object { (Split-Path $_.Filename -Leaf) + ':' + $_.CapacityKB }")));
             Assert.Empty(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] vm2\""));
             Assert.Equal(new[] { "3145728" }, Lines(host.Run("Get-HardDisk -Path \"vmstore:\\DC1\\$($ds.Name)\\copies\\vm1_1.vmdk\" | ForEach-Object CapacityKB")));

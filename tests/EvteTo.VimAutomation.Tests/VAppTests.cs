@@ -50,6 +50,9 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Contains("The name 'v1' already exists", taken.Single().ToString());
                 host.Run("New-VApp -Name B1 -Location esx-vapp-a", out var twice);
                 Assert.Contains("The name 'B1' already exists", twice.Single().ToString());
+                host.Run("New-VApp -Name B2 -Location esx-vapp-a | Set-VApp -Name B1", out var renamed);
+                Assert.Contains("The name 'B1' already exists", renamed.Single().ToString());
+                host.Run("Remove-VApp B2 -Confirm:$false");
                 Assert.Equal("B1", host.Run("Get-VApp | ForEach-Object Name").Single().ToString());
                 host.Run("Remove-VApp B1 -DeletePermanently -Confirm:$false");
                 Assert.Equal("A1 Thin Thin", host.Run($"Import-VApp -Source '{ovf}' -VMHost esx-vapp-a -Datastore nfs1 -DiskStorageFormat Thin | ForEach-Object {{ $_.Name + ' ' + ((Get-VM -Location $_ | Get-HardDisk | ForEach-Object StorageFormat) -join ' ') }}").Single().ToString());

@@ -315,6 +315,12 @@ namespace EvteTo.Vim.Server
 
       internal void ResourcePool_UpdateConfig(ResourcePool pool, string name, ResourceConfigSpec config)
       {
+         if (!string.IsNullOrEmpty(name) && !string.Equals(name, pool.Name, StringComparison.OrdinalIgnoreCase))
+         {
+            // A new name is unique beside it, as at creation.
+            if (Get(pool.Parent) is ResourcePool parent) CheckNewPoolName(parent, name);
+            if (pool is VirtualApp app && app.ParentFolder != null) CheckNewName(Get<Folder>(app.ParentFolder), name);
+         }
          if (!string.IsNullOrEmpty(name)) pool.Name = name;
          if (config != null) pool.Config = WithLevelShares((ResourceConfigSpec)Merge(pool.Config ?? new ResourceConfigSpec(), config));
       }

@@ -145,7 +145,7 @@ namespace EvteTo.Vim.Server
             }
             else
             {
-               if (device.Key <= 0 || devices.Any(d => d.Key == device.Key)) { var key = NewDeviceKey(device, devices); keyMap[device.Key] = key; device.Key = key; }
+               var key = NewDeviceKey(device, devices); keyMap[device.Key] = key; device.Key = key;
                devices.Add(device);
             }
             var fileOp = Convert.ToString(Val(change, "fileOperation"));
