@@ -160,6 +160,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "4:0" }, Lines(host.Run("$r = @(Get-VMGuestRoute -VM lx1,lx2 @c); '' + $r.Count + ':' + @($r | Where-Object Persistent).Count")));
             host.Run("New-VMGuestRoute -VM lx2 -Destination 172.17.0.0 -Netmask 255.255.0.0 -Gateway 9.9.9.9 @c", out var errors);
             Assert.Contains("No network interface of the guest reaches the gateway 9.9.9.9", errors.Single().ToString());
+            host.Run("New-VMGuestRoute -VM lx2 -Destination 172.17.0.0 -Netmask 255.255.0.0 -Gateway 10.1.1.254 -Interface eth9 @c", out var noInterface);
+            Assert.Contains("The guest has no network interface eth9", noInterface.Single().ToString());
         }
     }
 }
