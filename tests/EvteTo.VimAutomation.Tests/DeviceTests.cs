@@ -51,6 +51,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Connect-VIServer esx-dev-1 -User root -Password p | Out-Null; New-VM -Name e1 -DiskMB 10 -Server esx-dev-1 | Out-Null; $eds = Get-Datastore -Server esx-dev-1");
             host.Run("Get-HardDisk -VM e1 | Copy-HardDisk -DestinationPath \"[$($eds.Name)] c/\" -DestinationStorageFormat Thin | Out-Null");
             Assert.Equal(new[] { "Thin" }, Lines(host.Run("Get-HardDisk -Datastore $eds -DatastorePath \"[$($eds.Name)] c\" | ForEach-Object StorageFormat")));
+            // Datastores of both servers: each server searches its own.
+            Assert.Equal(new[] { "c/e1.vmdk" }, Lines(host.Run("Get-HardDisk -Datastore $ds,$eds -DatastorePath \"[$($eds.Name)] c\" | ForEach-Object { $_.Filename -replace '^\\[.*\\] ' }")));
         }
 
         [Fact]

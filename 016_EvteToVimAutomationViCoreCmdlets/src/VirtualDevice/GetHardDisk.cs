@@ -289,9 +289,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
             // instead of matching nothing.
             IEnumerable<HardDiskInterop> result = Client.VirtualDeviceService.GetVirtualHardDisk(
             objectsId.Count > 0 ? objectsId : null, null, escapedId,
-            MoHelper.ConvertToVersion<DatastoreInterop>(_datastore),
+            _datastore == null ? null : moList.FindAll(item => item is DatastoreInterop).ConvertAll(item => (DatastoreInterop)item),
              _datastorePath != null ? new List<string>(_datastorePath) : null,
-            MoHelper.ConvertToVersion<DatastoreItemInterop>(_path),
+            _path == null ? null : moList.FindAll(item => item is DatastoreItemInterop).ConvertAll(item => (DatastoreItemInterop)item),
              (_diskType != null ? new List<ViCore.Types.V1.VirtualDevice.DiskType>(_diskType) : null),
              _name);
 
