@@ -53,6 +53,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "Thin" }, Lines(host.Run("Get-HardDisk -Datastore $eds -DatastorePath \"[$($eds.Name)] c\" | ForEach-Object StorageFormat")));
             // Datastores of both servers: each server searches its own.
             Assert.Equal(new[] { "c/e1.vmdk" }, Lines(host.Run("Get-HardDisk -Datastore $ds,$eds -DatastorePath \"[$($eds.Name)] c\" | ForEach-Object { $_.Filename -replace '^\\[.*\\] ' }")));
+            // A raw disk names the host's LUN it maps.
+            Assert.Equal(new[] { "mpx.vmhba1:C0:T1:L0" }, Lines(host.Run("New-HardDisk -VM e1 -DiskType RawPhysical -DeviceName /vmfs/devices/disks/mpx.vmhba1:C0:T1:L0 | ForEach-Object ScsiCanonicalName")));
         }
 
         [Fact]

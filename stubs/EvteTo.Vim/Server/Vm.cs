@@ -163,6 +163,9 @@ namespace EvteTo.Vim.Server
             // An existing disk file taken into a VM keeps its type.
             bool thin;
             if (device is VirtualDisk && op == "add" && fileOp != "create" && _thinDiskFiles.TryGetValue(fileName ?? "", out thin)) Set(device, "backing.thinProvisioned", thin);
+            // A raw disk mapping names the LUN of the host's device it maps.
+            if (device.Backing is VirtualDiskRawDiskMappingVer1BackingInfo rdm && rdm.LunUuid == null)
+               rdm.LunUuid = (((HostStorageSystem)Get(((HostSystem)Get(vm.Runtime.Host)).ConfigManager.StorageSystem)).StorageDeviceInfo.ScsiLun ?? new ScsiLun[0]).Where(l => l.DeviceName == rdm.DeviceName).Select(l => l.Uuid).FirstOrDefault();
             Set(device, "deviceInfo.label", Val(device, "deviceInfo.label") ?? DeviceLabel(device, devices));
             Set(device, "deviceInfo.summary", Val(device, "deviceInfo.summary") ?? DeviceLabel(device, devices));
          }
