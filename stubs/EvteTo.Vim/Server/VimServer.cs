@@ -63,7 +63,7 @@
 //   key of its kind (controllers: base + bus number, so a replaced controller keeps its key) and the first free unit on its
 //   controller (a SCSI controller sits on unit 7); an edit changes only what it sets. A disk's file follows its capacity and goes
 //   with fileOperation destroy; a CD or floppy image must be a file of its datastore (a new floppy image is a 1.44 MB file);
-//   USB devices go with their USB controller; an inflated disk file makes its VM disks thick; relocating with disk locators moves those disks' files. A datastore search with
+//   USB devices go with their USB controller; a raw disk mapping takes the uuid of the host LUN it names; an inflated disk file makes its VM disks thick; relocating with disk locators moves those disks' files. A datastore search with
 //   queries finds only files of their kinds (by extension); a disk file found has the backing type, thin provisioning and
 //   controller type of the VM disk that uses it (when none does: flat, thin or not as the disk manager copied it or as the VM
 //   disk it was removed from was); a VM disk added on such a file takes that type. Each host has one CD-ROM drive, /dev/cdrom, that its VMs can use as a host device.
