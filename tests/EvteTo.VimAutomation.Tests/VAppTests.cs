@@ -29,6 +29,7 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Contains("only within its own cluster or host", otherHost.Single().ToString());
                 Assert.Equal("Started", host.Run("Start-VApp A1 | ForEach-Object { $_.Status.ToString() }").Single().ToString());
                 Assert.Equal("PoweredOn", host.Run("(Get-VM v1).PowerState.ToString()").Single().ToString());
+                Assert.Equal("Started", host.Run("(Get-VApp A3).Status.ToString()").Single().ToString());
                 host.Run("Start-VApp A1", out var started);
                 Assert.Contains("already started", started.Single().ToString());
                 host.Run("Stop-VApp A1 -Confirm:$false | Out-Null");

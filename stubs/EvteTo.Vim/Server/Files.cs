@@ -419,14 +419,15 @@ namespace EvteTo.Vim.Server
       {
          if (Convert.ToString(Val(app.Summary, "vAppState")) == "started") throw Faults.Raise(new InvalidState(), "The vApp is already started.");
          foreach (var vm in VAppVms(app).Where(v => v.Runtime.PowerState != VirtualMachinePowerState.poweredOn)) VirtualMachine_PowerOnVM(vm, null);
-         Set(app.Summary, "vAppState", "started");
+         // The vApps inside it start and stop with it.
+         foreach (var a in Descendants(app).OfType<VirtualApp>().Append(app)) Set(a.Summary, "vAppState", "started");
       }
 
       internal void VirtualApp_PowerOffVApp(VirtualApp app, bool force)
       {
          if (Convert.ToString(Val(app.Summary, "vAppState")) != "started") throw Faults.Raise(new InvalidState(), "The vApp is not started.");
          foreach (var vm in VAppVms(app).Where(v => v.Runtime.PowerState != VirtualMachinePowerState.poweredOff)) VirtualMachine_PowerOffVM(vm);
-         Set(app.Summary, "vAppState", "stopped");
+         foreach (var a in Descendants(app).OfType<VirtualApp>().Append(app)) Set(a.Summary, "vAppState", "stopped");
       }
 
       internal void VirtualApp_unregisterVApp(VirtualApp app)
