@@ -49,6 +49,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1=1024:hello", "vm2=1024:hello" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.MemoryMB + ':' + $_.Notes }")));
             host.Run("Set-VM vm2 -Name vm1 -Confirm:$false", out var errors);
             Assert.Contains("The name 'vm1' already exists", errors.Single().ToString());
+            host.Run("New-Cluster C1 -Location DC1 -DrsEnabled | Out-Null; Move-VM vm1 -Destination C1 -Confirm:$false", out var drs);
+            Assert.Contains("VM 'vm1' must be powered on to move into this DRS cluster", drs.Single().ToString());
         }
 
         [Fact]
