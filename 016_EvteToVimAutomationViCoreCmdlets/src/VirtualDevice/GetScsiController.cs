@@ -146,9 +146,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
 
          try
          {
+            // Only the disks of this connection's VMs (a disk's Uid starts with its VM's).
+            List<HardDiskInterop> hardDiskList = _hardDiskList.FindAll(disk => virtualMachineList.Exists(uid => disk.Uid.StartsWith(uid)));
             IEnumerable<ScsiControllerInterop> scsiControllerList = Client.VirtualDeviceService.GetScsiController(
                virtualMachineList, _id,
-               _hardDiskList.Count > 0 ? _hardDiskList : null,
+               hardDiskList.Count > 0 ? hardDiskList : null,
                null, _name);
 
             foreach (VirtualDeviceInterop scsiController in scsiControllerList)
