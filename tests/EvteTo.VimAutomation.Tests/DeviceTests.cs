@@ -55,6 +55,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "c/e1.vmdk" }, Lines(host.Run("Get-HardDisk -Datastore $ds,$eds -DatastorePath \"[$($eds.Name)] c\" | ForEach-Object { $_.Filename -replace '^\\[.*\\] ' }")));
             // A raw disk names the host's LUN it maps.
             Assert.Equal(new[] { "mpx.vmhba1:C0:T1:L0" }, Lines(host.Run("New-HardDisk -VM e1 -DiskType RawPhysical -DeviceName /vmfs/devices/disks/mpx.vmhba1:C0:T1:L0 | ForEach-Object ScsiCanonicalName")));
+            Assert.Equal(new[] { "e1 SCSI controller 0", "vm1 SCSI controller 0" }, Lines(host.Run("Get-ScsiController -HardDisk (Get-HardDisk -VM vm1,e1 -Name 'Hard disk 1') | ForEach-Object { $_.Parent.Name + ' ' + $_.Name } | Sort-Object")));
+            // Each disk onto a new controller: the one on the freed bus 0 is SCSI controller 0.
+            Assert.Equal(new[] { "SCSI controller 0", "SCSI controller 1" }, Lines(host.Run("Get-HardDisk -VM e1 | New-ScsiController -Type ParaVirtual | Out-Null; Get-ScsiController -VM e1 | ForEach-Object Name | Sort-Object")));
         }
 
         [Fact]

@@ -201,7 +201,8 @@ namespace EvteTo.Vim.Server
          var kind = device is VirtualDisk ? "Hard disk" : device is VirtualEthernetCard ? "Network adapter" : device is VirtualCdrom ? "CD/DVD drive" : device is VirtualFloppy ? "Floppy drive" :
             device is VirtualSCSIController ? "SCSI controller" : device is VirtualIDEController ? "IDE" : device.GetType().Name;
          int index = devices.Where(d => d.GetType() == device.GetType() || (device is VirtualEthernetCard && d is VirtualEthernetCard) || (device is VirtualSCSIController && d is VirtualSCSIController)).ToList().IndexOf(device);
-         return kind + " " + (device is VirtualSCSIController || device is VirtualIDEController ? index : index + 1);
+         // A controller is named by its bus number.
+         return kind + " " + (device is VirtualSCSIController || device is VirtualIDEController ? ((VirtualController)device).BusNumber : index + 1);
       }
 
       private void AddDiskFile(VirtualMachine vm, VirtualDisk disk, Datacenter dc)
