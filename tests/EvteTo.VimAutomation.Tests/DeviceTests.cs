@@ -40,6 +40,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1 Hard disk 1 [ds2] vm1/vm1.vmdk 1048576", "vm1 Hard disk 2 Thin 3145728", "vm2 Hard disk 1 [ds2] vm2/vm2.vmdk 2097152", "vm2 Hard disk 2 Thick 3145728" },
                 Lines(host.Run("Get-HardDisk -VM vm1,vm2 | ForEach-Object { $_.Parent.Name + ' ' + $_.Name + ' ' + $(if ($_.Name -eq 'Hard disk 1') { $_.Filename } else { $_.StorageFormat }) + ' ' + $_.CapacityKB }")));
             Assert.Equal(new[] { "SCSI controller 0" }, Lines(host.Run("Get-ScsiController -VM vm2 | ForEach-Object Name")));
+            // A VM's first controller, replaced by one of another type, is written back.
+            Assert.Equal(new[] { "VirtualLsiLogic" }, Lines(host.Run("Get-ScsiController -VM vm2 | Set-ScsiController -Type VirtualLsiLogic | ForEach-Object Type")));
             Assert.Equal(new[] { "vm1_1.vmdk:3145728", "vm2_1.vmdk:2097152" }, Lines(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] copies\" | Sort-Object Filename | ForEach-Object { (Split-Path $_.Filename -Leaf) + ':' + $_.CapacityKB }")));
             Assert.Empty(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] vm2\""));
             Assert.Equal(new[] { "3145728" }, Lines(host.Run("Get-HardDisk -Path \"vmstore:\\DC1\\$($ds.Name)\\copies\\vm1_1.vmdk\" | ForEach-Object CapacityKB")));
@@ -49,6 +51,13 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Connect-VIServer esx-dev-1 -User root -Password p | Out-Null; New-VM -Name e1 -DiskMB 10 -Server esx-dev-1 | Out-Null; $eds = Get-Datastore -Server esx-dev-1");
             host.Run("Get-HardDisk -VM e1 | Copy-HardDisk -DestinationPath \"[$($eds.Name)] c/\" -DestinationStorageFormat Thin | Out-Null");
             Assert.Equal(new[] { "Thin" }, Lines(host.Run("Get-HardDisk -Datastore $eds -DatastorePath \"[$($eds.Name)] c\" | ForEach-Object StorageFormat")));
+            // Datastores of both servers: each server searches its own.
+            Assert.Equal(new[] { "c/e1.vmdk" }, Lines(host.Run("Get-HardDisk -Datastore $ds,$eds -DatastorePath \"[$($eds.Name)] c\" | ForEach-Object { $_.Filename -replace '^\\[.*\\] ' }")));
+            // A raw disk names the host's LUN it maps.
+            Assert.Equal(new[] { "mpx.vmhba1:C0:T1:L0" }, Lines(host.Run("New-HardDisk -VM e1 -DiskType RawPhysical -DeviceName /vmfs/devices/disks/mpx.vmhba1:C0:T1:L0 | ForEach-Object ScsiCanonicalName")));
+            Assert.Equal(new[] { "e1 SCSI controller 0", "vm1 SCSI controller 0" }, Lines(host.Run("Get-ScsiController -HardDisk (Get-HardDisk -VM vm1,e1 -Name 'Hard disk 1') | ForEach-Object { $_.Parent.Name + ' ' + $_.Name } | Sort-Object")));
+            // Each disk onto a new controller: the one on the freed bus 0 is SCSI controller 0.
+            Assert.Equal(new[] { "SCSI controller 0", "SCSI controller 1" }, Lines(host.Run("Get-HardDisk -VM e1 | New-ScsiController -Type ParaVirtual | Out-Null; Get-ScsiController -VM e1 | ForEach-Object Name | Sort-Object")));
         }
 
         [Fact]

@@ -29,6 +29,7 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Contains("only within its own cluster or host", otherHost.Single().ToString());
                 Assert.Equal("Started", host.Run("Start-VApp A1 | ForEach-Object { $_.Status.ToString() }").Single().ToString());
                 Assert.Equal("PoweredOn", host.Run("(Get-VM v1).PowerState.ToString()").Single().ToString());
+                Assert.Equal("Started", host.Run("(Get-VApp A3).Status.ToString()").Single().ToString());
                 host.Run("Start-VApp A1", out var started);
                 Assert.Contains("already started", started.Single().ToString());
                 host.Run("Stop-VApp A1 -Confirm:$false | Out-Null");
@@ -50,6 +51,9 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Contains("The name 'v1' already exists", taken.Single().ToString());
                 host.Run("New-VApp -Name B1 -Location esx-vapp-a", out var twice);
                 Assert.Contains("The name 'B1' already exists", twice.Single().ToString());
+                host.Run("New-VApp -Name B2 -Location esx-vapp-a | Set-VApp -Name B1", out var renamed);
+                Assert.Contains("The name 'B1' already exists", renamed.Single().ToString());
+                host.Run("Remove-VApp B2 -Confirm:$false");
                 Assert.Equal("B1", host.Run("Get-VApp | ForEach-Object Name").Single().ToString());
                 host.Run("Remove-VApp B1 -DeletePermanently -Confirm:$false");
                 Assert.Equal("A1 Thin Thin", host.Run($"Import-VApp -Source '{ovf}' -VMHost esx-vapp-a -Datastore nfs1 -DiskStorageFormat Thin | ForEach-Object {{ $_.Name + ' ' + ((Get-VM -Location $_ | Get-HardDisk | ForEach-Object StorageFormat) -join ' ') }}").Single().ToString());

@@ -49,6 +49,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1=1024:hello", "vm2=1024:hello" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.MemoryMB + ':' + $_.Notes }")));
             host.Run("Set-VM vm2 -Name vm1 -Confirm:$false", out var errors);
             Assert.Contains("The name 'vm1' already exists", errors.Single().ToString());
+            host.Run("New-Cluster C1 -Location DC1 -DrsEnabled | Out-Null; Move-VM vm1 -Destination C1 -Confirm:$false", out var drs);
+            Assert.Contains("VM 'vm1' must be powered on to move into this DRS cluster", drs.Single().ToString());
         }
 
         [Fact]
@@ -160,6 +162,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "4:0" }, Lines(host.Run("$r = @(Get-VMGuestRoute -VM lx1,lx2 @c); '' + $r.Count + ':' + @($r | Where-Object Persistent).Count")));
             host.Run("New-VMGuestRoute -VM lx2 -Destination 172.17.0.0 -Netmask 255.255.0.0 -Gateway 9.9.9.9 @c", out var errors);
             Assert.Contains("No network interface of the guest reaches the gateway 9.9.9.9", errors.Single().ToString());
+            host.Run("New-VMGuestRoute -VM lx2 -Destination 172.17.0.0 -Netmask 255.255.0.0 -Gateway 10.1.1.254 -Interface eth9 @c", out var noInterface);
+            Assert.Contains("The guest has no network interface eth9", noInterface.Single().ToString());
         }
     }
 }

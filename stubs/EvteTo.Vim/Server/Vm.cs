@@ -145,7 +145,7 @@ namespace EvteTo.Vim.Server
             }
             else
             {
-               if (device.Key <= 0 || devices.Any(d => d.Key == device.Key)) { var key = NewDeviceKey(device, devices); keyMap[device.Key] = key; device.Key = key; }
+               var key = NewDeviceKey(device, devices); keyMap[device.Key] = key; device.Key = key;
                devices.Add(device);
             }
             var fileOp = Convert.ToString(Val(change, "fileOperation"));
@@ -163,6 +163,9 @@ namespace EvteTo.Vim.Server
             // An existing disk file taken into a VM keeps its type.
             bool thin;
             if (device is VirtualDisk && op == "add" && fileOp != "create" && _thinDiskFiles.TryGetValue(fileName ?? "", out thin)) Set(device, "backing.thinProvisioned", thin);
+            // A raw disk mapping names the LUN of the host's device it maps.
+            if (device.Backing is VirtualDiskRawDiskMappingVer1BackingInfo rdm && rdm.LunUuid == null)
+               rdm.LunUuid = (((HostStorageSystem)Get(((HostSystem)Get(vm.Runtime.Host)).ConfigManager.StorageSystem)).StorageDeviceInfo.ScsiLun ?? new ScsiLun[0]).Where(l => l.DeviceName == rdm.DeviceName).Select(l => l.Uuid).FirstOrDefault();
             Set(device, "deviceInfo.label", Val(device, "deviceInfo.label") ?? DeviceLabel(device, devices));
             Set(device, "deviceInfo.summary", Val(device, "deviceInfo.summary") ?? DeviceLabel(device, devices));
          }
@@ -198,7 +201,8 @@ namespace EvteTo.Vim.Server
          var kind = device is VirtualDisk ? "Hard disk" : device is VirtualEthernetCard ? "Network adapter" : device is VirtualCdrom ? "CD/DVD drive" : device is VirtualFloppy ? "Floppy drive" :
             device is VirtualSCSIController ? "SCSI controller" : device is VirtualIDEController ? "IDE" : device.GetType().Name;
          int index = devices.Where(d => d.GetType() == device.GetType() || (device is VirtualEthernetCard && d is VirtualEthernetCard) || (device is VirtualSCSIController && d is VirtualSCSIController)).ToList().IndexOf(device);
-         return kind + " " + (device is VirtualSCSIController || device is VirtualIDEController ? index : index + 1);
+         // A controller is named by its bus number.
+         return kind + " " + (device is VirtualSCSIController || device is VirtualIDEController ? ((VirtualController)device).BusNumber : index + 1);
       }
 
       private void AddDiskFile(VirtualMachine vm, VirtualDisk disk, Datacenter dc)
