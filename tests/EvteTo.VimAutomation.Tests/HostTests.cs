@@ -27,7 +27,7 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("New-VM -Name vm1 -VMHost host1 | Out-Null");
             // No obsolete-property warning: the user never read State.
-            var output = host.Run("Set-VMHost host1,host2 -State Maintenance 3>&1 | ForEach-Object { \"$_\" }");
+            var output = host.Run("Set-VMHost host1,host2 -State Maintenance 3>&1 | ForEach-Object { \"$_\" } | Sort-Object");
             Assert.Equal(new[] { "host1", "host2" }, Strings(output));
             host.Run("Set-VMHost host1,host2 -State Disconnected | Out-Null");
             Assert.Equal(new[] { "Disconnected", "Disconnected" }, Strings(host.Run("Get-VMHost | ForEach-Object { \"$($_.ConnectionState)\" }")));
