@@ -49,6 +49,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(host.Run("Get-DrsRecommendation -Cluster CL1 -Refresh"));
             host.Run("Get-DrsRule -Cluster CL1 -Name apart | Remove-DrsRule -Confirm:$false");
             Assert.Equal(new[] { "together" }, host.Run("Get-DrsRule -Cluster CL1 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            host.Run("Stop-VM vm2 -Confirm:$false | Out-Null; Remove-VM vm2 -DeletePermanently -Confirm:$false");
+            Assert.Equal("1", host.Run("Get-DrsRule -Cluster CL1 -Name together | ForEach-Object { $_.VMIds.Count }").Single().ToString());
             host.Run("New-DrsRule -Cluster CL1 -Name one -KeepTogether $true -VM vm1 -WarningAction SilentlyContinue", out var mistake);
             Assert.Contains("A DRS rule must name at least two virtual machines", mistake.First().ToString());
             host.Run("Get-DrsRule -Cluster CL1 -Name nosuch", out var notFound);

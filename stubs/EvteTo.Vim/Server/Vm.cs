@@ -412,6 +412,9 @@ namespace EvteTo.Vim.Server
             if (e is Network) ((Network)e).Vm = Without(((Network)e).Vm, vm.MoRef);
          }
          foreach (var snap in All<VirtualMachineSnapshot>().Where(s => vm.MoRef.Equals(s.Vm))) Remove(snap.MoRef);
+         foreach (var c in All<ClusterComputeResource>())
+            foreach (var x in ((Val(c.Configuration, "rule") as Array) ?? new object[0]).Cast<object>().Concat(((Val(c.ConfigurationEx, "group") as Array) ?? new object[0]).Cast<object>()))
+               if (Val(x, "vm") is ManagedObjectReference[]) Set(x, "vm", Without((ManagedObjectReference[])Val(x, "vm"), vm.MoRef));
          Remove(vm.MoRef);
       }
 
