@@ -28,6 +28,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("cannot be set when HA is being disabled", mistake.First().ToString());
             host.Run("Get-Cluster nosuch", out var notFound);
             Assert.Contains("Cluster with Name 'nosuch' was not found", notFound.First().ToString());
+            // A host reached directly makes no clusters.
+            host.Run("Connect-VIServer esx-cl-1 -User root -Password p | Out-Null; New-Cluster CL4 -Location (Get-Datacenter -Server esx-cl-1) -Server esx-cl-1", out var direct);
+            Assert.Contains("no folders or clusters", direct.Single().ToString());
         }
 
         [Fact]

@@ -67,6 +67,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Remove-DatastoreCluster DSC1,DSC3 -Confirm:$false");
             Assert.Empty(host.Run("Get-DatastoreCluster"));
             Assert.Equal(new[] { "nfs1:datastore", "nfs2:datastore" }, Lines(host, "Get-Datastore nfs1,nfs2 | % { $_.Name + ':' + $_.ParentFolder.Name }"));
+            // A host reached directly makes no datastore clusters.
+            host.Run("Connect-VIServer esx-ds-2 -User root -Password p | Out-Null; New-DatastoreCluster -Name DSC4 -Location (Get-Datacenter -Server esx-ds-2) -Server esx-ds-2", out var direct);
+            Assert.Contains("no folders or clusters", direct.Single().ToString());
         }
 
         [Fact]

@@ -20,6 +20,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "DC1" }, host.Run("Get-Datacenter | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             host.Run("Get-Datacenter nosuch", out var notFound);
             Assert.Contains("Datacenter with Name 'nosuch' was not found", notFound.First().ToString());
+            // A host reached directly keeps its one datacenter.
+            host.Run("Connect-VIServer esx-dc-1 -User root -Password p | Out-Null; New-Datacenter DC4 -Location (Get-Folder -NoRecursion -Server esx-dc-1) -Server esx-dc-1", out var direct);
+            Assert.Contains("host reached directly has one datacenter", direct.Single().ToString());
         }
 
         [Fact]
@@ -47,6 +50,9 @@ namespace EvteTo.VimAutomation.Tests
             // A folder is not removed while a VM in it is powered on.
             host.Run("$h = Add-VMHost h1 -Location DC1 -User root -Password p -Force; $g = New-Folder G1 -Location (Get-Folder vm); New-VM -Name v1 -VMHost $h -Location $g | Start-VM | Out-Null; Remove-Folder $g -Confirm:$false", out var poweredOn);
             Assert.True(poweredOn.Length == 1 && host.Run("(Get-VM v1).Folder.Name").Single().ToString() == "G1", string.Join("|", poweredOn.Select(e => e.ToString())));
+            // A host reached directly makes no folders.
+            host.Run("Connect-VIServer esx-folders-1 -User root -Password p | Out-Null; New-Folder F5 -Location (Get-Folder vm -Server esx-folders-1) -Server esx-folders-1", out var direct);
+            Assert.Contains("no folders or clusters", direct.Single().ToString());
         }
     }
 }

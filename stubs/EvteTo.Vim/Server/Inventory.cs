@@ -34,6 +34,8 @@ namespace EvteTo.Vim.Server
          if (twin != null) throw Faults.Raise(Make<DuplicateName>("name", name, "object", twin.MoRef), "The name '" + name + "' already exists.");
       }
 
+      private static VimException DirectHostFault() { return Faults.Raise(new NotSupported(), "A host reached directly has one datacenter and no folders or clusters of its own."); }
+
       private void CheckChildType(Folder folder, string type)
       {
          if (folder.ChildType == null || !folder.ChildType.Contains(type))
@@ -86,12 +88,14 @@ namespace EvteTo.Vim.Server
 
       internal ManagedObjectReference Folder_CreateFolder(Folder folder, string name)
       {
+         if (HostAgent) throw DirectHostFault();
          CheckNewName(folder, name);
          return NewFolder(name, folder, "group-" + folder.MoRef.Value.Split('-')[1].Substring(0, 1), folder.ChildType).MoRef;
       }
 
       internal ManagedObjectReference Folder_CreateDatacenter(Folder folder, string name)
       {
+         if (HostAgent && All<Datacenter>().Any()) throw DirectHostFault();
          CheckChildType(folder, "Datacenter");
          CheckNewName(folder, name);
          var dc = Add(new Datacenter { Name = name, Datastore = new ManagedObjectReference[0], Network = new ManagedObjectReference[0], OverallStatus = ManagedEntityStatus.green }, "datacenter");
@@ -107,6 +111,7 @@ namespace EvteTo.Vim.Server
       /// <summary>A datastore cluster with storage DRS off (manual behavior) and the default balance thresholds.</summary>
       internal ManagedObjectReference Folder_CreateStoragePod(Folder folder, string name)
       {
+         if (HostAgent) throw DirectHostFault();
          CheckChildType(folder, "StoragePod");
          CheckNewName(folder, name);
          var pod = Add(new StoragePod { Name = name, ChildType = new[] { "Datastore" }, ChildEntity = new ManagedObjectReference[0], OverallStatus = ManagedEntityStatus.green }, "group-p");
@@ -153,6 +158,7 @@ namespace EvteTo.Vim.Server
 
       internal ManagedObjectReference Folder_CreateCluster(Folder folder, string name, ClusterConfigSpec spec)
       {
+         if (HostAgent) throw DirectHostFault();
          CheckChildType(folder, "ComputeResource");
          CheckNewName(folder, name);
          var cluster = NewComputeResource(Make<ClusterComputeResource>("configuration", new ClusterConfigInfo(), "recommendation", new ClusterRecommendation[0]), folder, name, "domain-c");
@@ -164,6 +170,7 @@ namespace EvteTo.Vim.Server
 
       internal ManagedObjectReference Folder_CreateClusterEx(Folder folder, string name, ClusterConfigSpecEx spec)
       {
+         if (HostAgent) throw DirectHostFault();
          CheckChildType(folder, "ComputeResource");
          CheckNewName(folder, name);
          var cluster = NewComputeResource(Make<ClusterComputeResource>("configuration", new ClusterConfigInfo(), "recommendation", new ClusterRecommendation[0]), folder, name, "domain-c");

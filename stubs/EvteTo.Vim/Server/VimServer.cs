@@ -4,7 +4,7 @@
 // - VimClient.Connect binds to the server named by the host of the service URL; the first connect to a name creates it
 //   with only the root folder and the managers (with the system roles, four alarm definitions and four statistics intervals).
 //   A name that starts with "esx" is a host reached directly (apiType HostAgent): it is made with datacenter "ha-datacenter"
-//   holding one standalone host of that name (it adds no other host).
+//   holding one standalone host of that name (it adds no other host and makes no other datacenter, nor folders or clusters).
 //   A name that starts with "vc20" is a server of API version 2.0 (where creating and removing statistics intervals is offered).
 //   A name that starts with "esx50" is a host reached directly of API version 5.0 (where host groups are offered).
 //   All further state comes from the calls made to it. Adding a host needs a host name and a non-empty user name.
@@ -35,7 +35,7 @@
 // - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
 //   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
 // - A host's network and storage derive their parts from its state (HostNetwork.cs, HostStorage.cs): a port group's teaming
-//   policy is its switch's where it sets none; the route table holds the default gateway, the networks of static VMkernel
+//   policy is its switch's where it sets none; a physical NIC bridges at most one standard switch; the route table holds the default gateway, the networks of static VMkernel
 //   addresses and the static routes; the SCSI topologies follow the LUN paths. A host has a spare disk to format as VMFS.
 // - A VM powered on from a .vmx path other than the one it was last powered on from (its files were moved, e.g. by a
 //   relocation to another datastore) has a pending question "moved or copied?" (Cancel / I moved it / I copied it) until
