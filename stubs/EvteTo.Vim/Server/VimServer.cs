@@ -35,7 +35,7 @@
 // - A host profile holds the advanced options of its reference host when made (or of the exported profile it is imported
 //   from) but Misc.HostName, whose value it requires as input to apply; a host complies when it has each option's value.
 // - A host's network and storage derive their parts from its state (HostNetwork.cs, HostStorage.cs): a port group's teaming
-//   policy is its switch's where it sets none; a physical NIC bridges at most one standard switch; the route table holds the default gateway, the networks of static VMkernel
+//   policy is its switch's where it sets none; the route table holds the default gateway, the networks of static VMkernel
 //   addresses and the static routes; the SCSI topologies follow the LUN paths. A host has a spare disk to format as VMFS.
 // - A VM powered on from a .vmx path other than the one it was last powered on from (its files were moved, e.g. by a
 //   relocation to another datastore) has a pending question "moved or copied?" (Cancel / I moved it / I copied it) until
