@@ -152,6 +152,7 @@ namespace CIServer
                 var net = (OrgNetworkType)b;
                 if (net.Configuration?.ParentNetwork?.href != null) it.Refs.Add(FindByHref(net.Configuration.ParentNetwork.href, "extnet"));
                 if (net.NetworkPool?.href != null) it.Refs.Add(FindByHref(net.NetworkPool.href, "netpool"));
+                PoolInSubnet(net);
             }));
             Program.Route("POST", "admin/org/{id}/catalogs", r => CreateInOrg(r, "catalog", r.Read<AdminCatalogType>(), (it, b) => it.Refs.Add(r.User)));
             Program.Route("POST", "admin/org/{id}/users", r => CreateInOrg(r, "user", r.Read<UserType>(), (it, b) =>
@@ -257,7 +258,7 @@ namespace CIServer
             KindInfo k = Kinds[it.Kind];
             bool pathFits = new[] { k.UserPath, k.AdminPath, k.ExtPath }.Any(p => p != null && (p == prefix || p.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) && p.Substring(prefix.Length).EndsWith("-")));
             if (!pathFits && r.Segs[r.Segs.Length - 1] != "metadata") throw new ApiError(404, "RESOURCE_NOT_FOUND", "No " + it.Kind + " at this address.");
-            if (!Visible(r.User, it) || r.Level == "admin" && !IsAdmin(r.User) && !(it == r.User && r.Method == "GET") || r.Level == "ext" && !IsSysAdmin(r.User))
+            if (!Visible(r.User, it) || r.Level == "admin" && !IsAdmin(r.User) && !((it == r.User || it.Kind == "role" || it.Kind == "right") && r.Method == "GET") || r.Level == "ext" && !IsSysAdmin(r.User))
                 throw new ApiError(403, "ACCESS_TO_RESOURCE_IS_FORBIDDEN", "No access to entity \"" + Urn(it) + "\".");
             return it;
         }
@@ -326,7 +327,7 @@ namespace CIServer
         {
             KindInfo k = Kinds[it.Kind];
             if (k.UserPath != null) yield return "user";
-            if (k.AdminPath != null && IsAdmin(user)) yield return "admin";
+            if (k.AdminPath != null && (IsAdmin(user) || it.Kind == "role" || it.Kind == "right")) yield return "admin";
             if (k.ExtPath != null && IsSysAdmin(user)) yield return "ext";
         }
 
@@ -578,6 +579,7 @@ namespace CIServer
                     r.Status = 202;
                     return Task("vdcUpdateVdc", it, r.User);
                 case "orgnet":
+                    PoolInSubnet((NetworkType)body);
                     it.Body = body;
                     r.Status = 202;
                     return Task("networkUpdateNetwork", it, r.User);
@@ -609,6 +611,16 @@ namespace CIServer
                     it.Body = body;
                     return Render(it, r.Level, r.User);
             }
+        }
+
+        /// <summary>Refuses a network whose static IP pool lies outside the subnet of its gateway and netmask.</summary>
+        static void PoolInSubnet(NetworkType net)
+        {
+            IpScopeType s = net.Configuration?.IpScope;
+            static long N(string a) => System.Net.IPAddress.TryParse(a, out var ip) ? ip.GetAddressBytes().Aggregate(0L, (n, b) => n * 256 + b) : -1;
+            long mask = N(s?.Netmask), subnet = N(s?.Gateway) & mask;
+            if (mask >= 0 && (s.IpRanges?.IpRange ?? new IpRangeType[0]).Any(x => (N(x.StartAddress) & mask) != subnet || (N(x.EndAddress) & mask) != subnet))
+                throw new ApiError(400, "BAD_REQUEST", "The static IP pool of network " + net.name + " is not in the subnet of gateway " + s.Gateway + " and netmask " + s.Netmask + ".");
         }
 
         static object Delete(Req r, Item it)

@@ -236,7 +236,7 @@ namespace CIServer
                     if (it.Kind == "orgnet" && it.Refs.FirstOrDefault(x => x.Kind == "extnet") is Item linked) v["linkNetworkName"] = linked.Name;
                     // Addresses of the static pool, and those handed out of it.
                     v["numberOfIps"] = (scope?.IpRanges?.IpRange ?? new IpRangeType[0]).Sum(r => Provider.Count(r));
-                    v["numberOfUsedIps"] = scope?.AllocatedIpAddresses?.IpAddress?.Length ?? 0;
+                    v["numberOfUsedIps"] = VApps.UsedAddresses(it);
                     Item pool = it.Refs.FirstOrDefault(x => x.Kind == "netpool");
                     if (pool != null) { v["networkPool"] = Href(pool, "ext"); v["networkPoolName"] = pool.Name; }
                     if (it.Kind == "vappnet")

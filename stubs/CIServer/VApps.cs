@@ -604,9 +604,10 @@ namespace CIServer
 
         static string FreeAddress(Item vm, string network)
         {
-            var scope = Scoped(((VAppNetworkConfigurationType)Children(vm.Parent, "vappnet").First(n => n.Name == network).Body).Configuration).IpScope;
-            var used = Vms(vm.Parent).Where(v => v != vm).SelectMany(v => Section<NetworkConnectionSectionType>((VmType)v.Body)?.NetworkConnection ?? new NetworkConnectionType[0])
-                .Where(n => n.network == network).Select(n => n.IpAddress).ToHashSet();
+            Item net = Children(vm.Parent, "vappnet").First(n => n.Name == network);
+            var scope = Scoped(((VAppNetworkConfigurationType)net.Body).Configuration).IpScope;
+            // Taken are the addresses other VMs hold of the network whose pool this is (one a vApp network is bridged to is shared by other vApps).
+            var used = Holders(Chain(net).Last()).Where(h => h.Vm != vm).Select(h => h.Nic.IpAddress).ToHashSet();
             foreach (var range in scope.IpRanges?.IpRange ?? new IpRangeType[0])
             {
                 byte[] start = System.Net.IPAddress.Parse(range.StartAddress).GetAddressBytes();
@@ -618,6 +619,23 @@ namespace CIServer
                 }
             }
             throw new ApiError(400, "BAD_REQUEST", "The network " + network + " has no free address in its static pool.");
+        }
+
+        /// <summary>The NICs of VMs that hold an address on a network: those on a vApp network that is it or is bridged to it (directly or through a bridged org network).</summary>
+        static IEnumerable<(Item Vm, NetworkConnectionType Nic)> Holders(Item network) => OfKind("vm").Where(vm => vm.Parent.Kind == "vapp")
+            .SelectMany(vm => (Section<NetworkConnectionSectionType>((VmType)vm.Body)?.NetworkConnection ?? new NetworkConnectionType[0])
+                .Where(n => n.IpAddress != null && Chain(Children(vm.Parent, "vappnet").FirstOrDefault(x => x.Name == n.network)).Contains(network)).Select(n => (vm, n)));
+
+        public static int UsedAddresses(Item network) => Holders(network).Count();
+
+        static IEnumerable<Item> Chain(Item net)
+        {
+            while (net != null)
+            {
+                yield return net;
+                var c = net.Body is VAppNetworkConfigurationType v ? v.Configuration : (net.Body as NetworkType)?.Configuration;
+                net = c?.FenceMode != "bridged" ? null : net.Kind == "vappnet" ? FindOrNull(c.ParentNetwork?.href) : net.Refs.FirstOrDefault(x => x.Kind == "extnet");
+            }
         }
 
         static object SectionOf(Item it, Type type, bool withLinks)

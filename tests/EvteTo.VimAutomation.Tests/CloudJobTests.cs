@@ -132,11 +132,19 @@ namespace EvteTo.VimAutomation.Tests
             int used = int.Parse(Names("(Get-NetworkPool pool1).UsedNetworksCount")[0]);
             _host.Run("New-OrgNetwork -Name j52i -Org j52 -Internal -NetworkPool pool1 -Gateway 10.0.0.1 -Netmask 255.255.255.0 -StaticIPPool '10.0.0.10-10.0.0.20' | Out-Null");
             _host.Run("New-OrgNetwork -Name j52r -Org j52 -Routed -ExternalNetwork ext2 -NetworkPool pool2 -Gateway 10.1.0.1 -Netmask 255.255.0.0 | Out-Null");
+            Assert.Contains("not in the subnet", Error("New-OrgNetwork -Name j52x -Org j52 -Internal -NetworkPool pool1 -Gateway 10.0.0.1 -Netmask 255.255.255.0 -StaticIPPool '10.9.0.10-10.9.0.20'"));
             Assert.Equal(new[] { "j52d:Direct:ext1", "j52i:Isolated:", "j52r:Routed:ext2" },
                 Names("Get-OrgNetwork -Org j52 | ForEach-Object { \"$($_.Name):$($_.NetworkType):$($_.ExternalNetwork.Name)\" }"));
             Assert.Equal(new[] { (used + 1).ToString(), "1000" }, Names("Get-NetworkPool pool1 | ForEach-Object { $_.UsedNetworksCount; $_.TotalNetworksCount }"));
+            // VMs of two vApps on the direct network draw addresses of ext1.
+            int ips = int.Parse(Names("(Get-ExternalNetwork ext1).UsedIpCount")[0]);
+            _host.Run($"New-OrgVdc -Name j52vdc -Org j52 -ProviderVdc pvdc1 -AllocationModelPayAsYouGo -VMCpuCoreMHz 1000 | Out-Null; Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j52vdc -Name j52t | Out-Null");
+            _host.Run("foreach ($a in 'j52a', 'j52b') { New-CIVApp -Name $a -VAppTemplate j52t -OrgVdc j52vdc | Out-Null; $n = Get-CIVApp $a | New-CIVAppNetwork -Direct -ParentOrgNetwork j52d; Get-CIVM -VApp $a | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork $n -IPAddressAllocationMode Pool -Confirm:$false | Out-Null }");
+            Assert.Equal(new[] { (ips + 4).ToString(), "4" }, Names("(Get-ExternalNetwork ext1).UsedIpCount; (Get-CIVApp j52a, j52b | Get-CIVM | Get-CINetworkAdapter | Sort-Object IPAddress -Unique).Count"));
+            _host.Run("Get-CIVApp j52a, j52b | Remove-CIVApp -Confirm:$false");
             Assert.Equal(new[] { "j52i:chg", "j52r:chg" }, Names("Get-OrgNetwork j52i, j52r | Set-OrgNetwork -Description chg | ForEach-Object { \"$($_.Name):$($_.Description)\" }"));
             Assert.Equal("8.8.8.8", Names("Get-OrgNetwork j52r | Set-OrgNetwork -PrimaryDns 8.8.8.8 | ForEach-Object PrimaryDns")[0]);
+            Assert.Contains("not in the subnet", Error("Get-OrgNetwork j52r | Set-OrgNetwork -StaticIPPool '10.9.0.1-10.9.0.2'"));
             Assert.Contains("not applicable", Error("Get-OrgNetwork j52i | Set-OrgNetwork -PrimaryDns 8.8.4.4"));
             _host.Run("Get-OrgNetwork -Org j52 | Remove-OrgNetwork -Confirm:$false");
             Assert.Empty(_host.Run("Get-OrgNetwork -Org j52"));
@@ -235,7 +243,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j53alice:j53:j53alice full", "j53bob:j53:j53bob full" }, Names("Get-CIUser -Org j53 | ForEach-Object { \"$($_.Name):$($_.Org.Name):$($_.FullName)\" }"));
             Assert.Equal(new[] { "j53alice", "j53bob" }, Names("Get-CIUser -Role 'vApp User' j53* | ForEach-Object Name"));
             Assert.Equal(new[] { "vApp User", "vApp User" }, Names("Get-CIUser j53alice, j53bob | Get-CIRole | ForEach-Object Name"));
-            Assert.Equal(new[] { "j53alice" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j53 -User j53alice -Password pw; Get-CIUser -Server $s | ForEach-Object Name; Disconnect-CIServer $s -Confirm:$false"));
+            Assert.Equal(new[] { "j53alice", "vApp User", "True" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j53 -User j53alice -Password pw; Get-CIUser -Server $s | ForEach-Object Name; " +
+                "Get-CIUser -Server $s | Get-CIRole -Server $s | ForEach-Object Name; @(Get-CIRole -Server $s).Count -eq @(Search-Cloud Role -Server $s).Count; Disconnect-CIServer $s -Confirm:$false"));
             Assert.Equal(new[] { "vApp Author:False", "vApp User:False" }, Names("Get-CIRole 'vApp*' | ForEach-Object { \"$($_.Name):$($_.ReadOnly)\" }"));
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j53vdc -Name j53t | Out-Null; New-CIVApp -Name j53app -VAppTemplate j53t -OrgVdc j53vdc | Out-Null");
             _host.Run("New-CIAccessControlRule -Entity j53app -User j53alice -AccessLevel ReadWrite -Confirm:$false | Out-Null; New-CIAccessControlRule -Entity j53app -User j53bob -AccessLevel Read -Confirm:$false | Out-Null");
