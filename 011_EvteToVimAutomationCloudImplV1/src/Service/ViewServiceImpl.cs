@@ -61,14 +61,14 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                ? viewClient.GetView(idOrHref)
                : viewClient.GetView(idOrHref, viewLevel);
          }
-         catch (Exception ex) when (!(skipForbidden && ex is Views.Exceptions.CloudException cloudException && ExceptionUtil.IsAccessViolationException(cloudException)))
+         catch (Exception ex)
          {
-            ExceptionUtil.ProcessCloudError(ex, "CloudImpl_ViewServiceImpl_GetCiView", Client.ConnectionId);
+            // An id or href this server does not hold is skipped: the caller reports what no server found.
+            if (!(skipForbidden && ex is Views.Exceptions.CloudException cloudException && ExceptionUtil.IsAccessViolationException(cloudException)))
+            {
+               ExceptionUtil.ProcessCloudError(ex, "CloudImpl_ViewServiceImpl_GetCiView", Client.ConnectionId);
+            }
             return null;
-         }
-         catch (Views.Exceptions.CloudException)
-         {
-            return null; // an id or href this server does not hold: the caller reports what no server found
          }
       }
    }
