@@ -109,12 +109,21 @@ namespace Spring.Http.Client
             Exception failure = null;
             using (var done = new ManualResetEventSlim())
             {
-               callerCalls.Add(() =>
+               Action call = () =>
                {
                   try { valid = callback(settings, certificate, chain, errors); }
                   catch (Exception ex) { failure = ex; }
                   finally { done.Set(); }
-               });
+               };
+               // A pooled connection may finish its handshake after its request was served by
+               // another one; with no sender waiting, the check is answered here.
+               bool queued;
+               lock (callerCalls)
+               {
+                  queued = !callerCalls.IsAddingCompleted;
+                  if (queued) callerCalls.Add(call);
+               }
+               if (!queued) call();
                done.Wait();
             }
             if (failure != null)
@@ -125,7 +134,7 @@ namespace Spring.Http.Client
          };
          var timeout = new CancellationTokenSource(settings.Timeout == Timeout.Infinite ? Timeout.InfiniteTimeSpan : TimeSpan.FromMilliseconds(settings.Timeout));
          var send = Task.Run(() => client.Send(message, HttpCompletionOption.ResponseHeadersRead, timeout.Token));
-         send.ContinueWith(_ => callerCalls.CompleteAdding());
+         send.ContinueWith(_ => { lock (callerCalls) callerCalls.CompleteAdding(); });
          foreach (Action call in callerCalls.GetConsumingEnumerable())
          {
             call();

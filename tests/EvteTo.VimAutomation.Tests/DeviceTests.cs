@@ -58,6 +58,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "e1 SCSI controller 0", "vm1 SCSI controller 0" }, Lines(host.Run("Get-ScsiController -HardDisk (Get-HardDisk -VM vm1,e1 -Name 'Hard disk 1') | ForEach-Object { $_.Parent.Name + ' ' + $_.Name } | Sort-Object")));
             // Each disk onto a new controller: the one on the freed bus 0 is SCSI controller 0.
             Assert.Equal(new[] { "SCSI controller 0", "SCSI controller 1" }, Lines(host.Run("Get-HardDisk -VM e1 | New-ScsiController -Type ParaVirtual | Out-Null; Get-ScsiController -VM e1 | ForEach-Object Name | Sort-Object")));
+            // Piped disks: each record gives its own disk's controller.
+            Assert.Equal(new[] { "SCSI controller 0", "SCSI controller 1" }, Lines(host.Run("Get-HardDisk -VM e1 | Get-ScsiController | ForEach-Object Name | Sort-Object")));
         }
 
         [Fact]

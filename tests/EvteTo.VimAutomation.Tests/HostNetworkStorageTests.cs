@@ -60,6 +60,9 @@ namespace EvteTo.VimAutomation.Tests
             // With no host given, the switches and port groups of both servers' hosts.
             Assert.Equal(new[] { "esx-a", "esx-b", "esx-hns-1" }, Strings(host, "Get-VirtualSwitch -Name vSwitch0 | ForEach-Object { $_.VMHost.Name } | Sort-Object"));
             Assert.Equal(new[] { "esx-a", "esx-b", "esx-hns-1" }, Strings(host, "Get-VirtualPortGroup -Name 'VM Network' | ForEach-Object { $_.VirtualSwitch.VMHost.Name } | Sort-Object"));
+            // A switch name beside hosts of both servers is looked up on each server beside its own host.
+            Assert.Equal(new[] { "Management Network", "Management Network", "PG2", "VM Network", "VM Network" }, host.Run("Get-VirtualPortGroup -VMHost $a, $e -VirtualSwitch vSwitch0 | ForEach-Object Name | Sort-Object", out var bothServers).Select(o => o.ToString()).ToArray());
+            Assert.Empty(bothServers);
         }
 
         [Fact]

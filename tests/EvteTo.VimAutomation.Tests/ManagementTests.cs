@@ -176,6 +176,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-View -Id VirtualMachine-vm-999", out var notFound);
             Assert.Contains("View of object 'VirtualMachine-vm-999' was not found", notFound.First().ToString());
             host.Run("Remove-VIProperty -Name NumVMs -ObjectType VMHost");
+            // A host as search root holds its VMs alone.
+            host.Run("$h2 = Add-VMHost -Name host2 -Location DC1 -User root -Password pw -Force; New-VM -Name vm3 -VMHost $h2 | Out-Null");
+            Assert.Equal(new[] { "vm3" }, host.Run("Get-View -ViewType VirtualMachine -SearchRoot $h2.ExtensionData.MoRef | ForEach-Object Name").Select(o => o.ToString()).ToArray());
         }
     }
 }

@@ -51,6 +51,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("The name 'vm1' already exists", errors.Single().ToString());
             host.Run("New-Cluster C1 -Location DC1 -DrsEnabled | Out-Null; Move-VM vm1 -Destination C1 -Confirm:$false", out var drs);
             Assert.Contains("VM 'vm1' must be powered on to move into this DRS cluster", drs.Single().ToString());
+            // Powered on, they go onto the cluster's host.
+            host.Run("Add-VMHost -Name host3 -Location C1 -User root -Password pw -Force | Out-Null; Start-VM vm1,vm2 | Out-Null; Move-VM vm1,vm2 -Destination C1 -Confirm:$false | Out-Null");
+            Assert.Equal(new[] { "vm1=host3", "vm2=host3" }, Lines(host.Run("Get-Cluster C1 | Get-VM | ForEach-Object { $_.Name + '=' + $_.VMHost.Name } | Sort-Object")));
         }
 
         [Fact]

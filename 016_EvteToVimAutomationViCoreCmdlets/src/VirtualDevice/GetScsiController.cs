@@ -37,6 +37,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
       {
          // Unlike the base version, this does not fail early, because hard disks alone can supply
          // the owners.
+         _hardDiskList.Clear();
          List<VIObjectCoreInterop> moListTemp = GetDispachableMoList();
 
          if (_hardDisk != null)

@@ -303,6 +303,8 @@ namespace EvteTo.Vim.Server
          if (cr != null) return (cr.Host ?? new ManagedObjectReference[0]).Concat(new[] { cr.ResourcePool });
          var rp = obj as ResourcePool;
          if (rp != null) return (rp.ChildResourcePool ?? new ManagedObjectReference[0]).Concat(rp.Vm ?? new ManagedObjectReference[0]);
+         var host = obj as HostSystem;
+         if (host != null) return host.Vm ?? new ManagedObjectReference[0];
          return new ManagedObjectReference[0];
       }
 

@@ -587,6 +587,18 @@ namespace EvteTo.Vim.Server
             MoveVmToHost(vm, host);
             if (poolRef == null && vm.ResourcePool != null && OwnerOf((ResourcePool)Get(vm.ResourcePool)) != Get(host.Parent)) poolRef = ((ComputeResource)Get(host.Parent)).ResourcePool;
          }
+         else if (poolRef != null)
+         {
+            // A pool of another compute resource places the VM on a usable host of that resource.
+            var owner = OwnerOf(Get<ResourcePool>(poolRef));
+            var hosts = owner != null ? owner.Host ?? new ManagedObjectReference[0] : null;
+            if (hosts != null && !hosts.Contains(vm.Runtime.Host))
+            {
+               var host = hosts.Where(Exists).Select(Get<HostSystem>).FirstOrDefault(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true);
+               if (host == null) throw Faults.Raise(new InvalidState(), "There is no host to run the virtual machine on.");
+               MoveVmToHost(vm, host);
+            }
+         }
          if (poolRef != null) ResourcePool_MoveIntoResourcePool(Get<ResourcePool>(poolRef), new[] { vm.MoRef });
          if (dsRef != null)
          {

@@ -98,8 +98,12 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          connectionIds = connectionIds.Count > 0 ? connectionIds : GetLookupConnectionIds(elementType);
          List<string> names = wrappers.Select(w => w.String).ToList();
          Type[] types = attribute.Types != null && attribute.Types.Length > 0 ? attribute.Types : new[] { elementType };
-         List<NamedObjectInterop> found = CoreServiceFactory.CoreService.GetObn(connectionIds, names, types, contextList,
-            attribute.ContextRelationName);
+         // With context objects on several connections, each connection is asked beside its own alone.
+         List<string> contextConnectionIds = ConnectionIdsOf(contextList ?? new List<object>());
+         List<NamedObjectInterop> found = contextConnectionIds.Count > 1
+            ? contextConnectionIds.SelectMany(id => CoreServiceFactory.CoreService.GetObn(new List<string> { id }, names, types,
+               contextList.Where(c => ConnectionIdsOf(new[] { c }).Contains(id)).ToList(), attribute.ContextRelationName)).ToList()
+            : CoreServiceFactory.CoreService.GetObn(connectionIds, names, types, contextList, attribute.ContextRelationName);
          if (types.Contains(typeof(VIConnection)))
          {
             // No provider answers VIConnection itself: any connection of the name (a Vim or a CI server).
