@@ -35,9 +35,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
 
       protected override void GetMoListFromCmdletParameter(out IList<EvteTo.VimAutomation.Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
+         // Each pipeline record works on its own disks.
+         _hardDiskList.Clear();
          // Unlike the base version, this does not fail early, because hard disks alone can supply
          // the owners.
-         _hardDiskList.Clear();
          List<VIObjectCoreInterop> moListTemp = GetDispachableMoList();
 
          if (_hardDisk != null)
