@@ -133,6 +133,8 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Set-VMHost host1 -State Maintenance -Evacuate | Out-Null");
             Assert.Equal("host2", host.Run("(Get-VM vm1).VMHost.Name").Single().ToString());
+            // A host's CPU and memory use is that of its running VMs.
+            Assert.Equal(new[] { "host1:0:0", "host2:2400:256" }, Strings(host.Run("Get-VMHost host1,host2 | Sort-Object Name | ForEach-Object { '{0}:{1}:{2}' -f $_.Name, $_.CpuUsageMhz, $_.MemoryUsageMB }")));
             host.Run("Set-VMHost host3 -State Maintenance", out var poweredOn);
             Assert.Contains("Host 'host3' has powered-on VMs", poweredOn.Single().ToString());
         }

@@ -269,8 +269,19 @@ namespace EvteTo.Vim.Server
          Set(vm.Summary, "storage.uncommitted", 0L);
          Set(vm.Summary, "storage.unshared", committed);
          Set(vm.Summary, "storage.timestamp", DateTime.UtcNow);
-         Set(vm.Summary, "quickStats.overallCpuUsage", vm.Runtime.PowerState == VirtualMachinePowerState.poweredOn ? 100 : 0);
+         // A running VM uses all its CPUs, as its statistics read; its host's use is its running VMs' sum.
+         Set(vm.Summary, "quickStats.overallCpuUsage", vm.Runtime.PowerState == VirtualMachinePowerState.poweredOn ? Num(vm, "config.hardware.numCPU") * (int)HostMhz(vm.Runtime.Host) : 0);
          Set(vm.Summary, "quickStats.guestMemoryUsage", 0);
+         RefreshHostStats(vm.Runtime.Host);
+      }
+
+      private void RefreshHostStats(ManagedObjectReference hostRef)
+      {
+         if (hostRef == null || !Exists(hostRef)) return;
+         var host = (HostSystem)Get(hostRef);
+         var running = (host.Vm ?? new ManagedObjectReference[0]).Where(Exists).Select(Get<VirtualMachine>).Where(v => v.Runtime.PowerState == VirtualMachinePowerState.poweredOn).ToList();
+         Set(host.Summary, "quickStats.overallCpuUsage", running.Sum(v => Num(v, "summary.quickStats.overallCpuUsage")));
+         Set(host.Summary, "quickStats.overallMemoryUsage", running.Sum(v => Num(v, "config.hardware.memoryMB")));
       }
 
       // ---- power ----
@@ -391,7 +402,7 @@ namespace EvteTo.Vim.Server
 
       private void MoveVmToHost(VirtualMachine vm, HostSystem host)
       {
-         if (vm.Runtime.Host != null && Exists(vm.Runtime.Host)) { var old = (HostSystem)Get(vm.Runtime.Host); old.Vm = Without(old.Vm, vm.MoRef); }
+         if (vm.Runtime.Host != null && Exists(vm.Runtime.Host)) { var old = (HostSystem)Get(vm.Runtime.Host); old.Vm = Without(old.Vm, vm.MoRef); RefreshHostStats(old.MoRef); }
          vm.Runtime.Host = host.MoRef;
          host.Vm = With(host.Vm, vm.MoRef);
       }
