@@ -64,10 +64,10 @@ namespace EvteTo.VimAutomation.Cloud.Types.V1
 
    public enum OrgVdcStatus
    {
-      Unrecognized,
-      NotReady,
-      Ready,
-      FailedCreation
+      Unrecognized = 3,
+      NotReady = 0,
+      Ready = 1,
+      FailedCreation = -1
    }
 
    public enum ProviderVdcStatus

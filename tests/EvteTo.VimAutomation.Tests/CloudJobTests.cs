@@ -116,6 +116,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j51a:pvdc1:pool1", "j51b:pvdc2:" }, Names("Get-OrgVdc -Org j51 | ForEach-Object { \"$($_.Name):$($_.ProviderVdc.Name):$($_.NetworkPool.Name)\" }"));
             Assert.Equal("2", Names("(Get-ProviderVdc pvdc2).CpuAllocatedGHz")[0]);
             Assert.Equal(new[] { "pvdc1-datastore", "pvdc2-datastore" }, Names("Get-ProviderVdc | Get-CIDatastore | ForEach-Object Name"));
+            _host.Run("$u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = 'j51u'; $u.Password = 'pw'; $u.IsEnabled = $true; (Get-Org j51 | Get-CIView).CreateUser($u) | Out-Null");
+            Assert.Equal(new[] { "j51a:Ready", "j51b:Ready" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j51 -User j51u -Password pw; Get-OrgVdc -Server $s | ForEach-Object { \"$($_.Name):$($_.Status)\" }; Disconnect-CIServer $s -Confirm:$false"));
             Assert.Equal(new[] { "False:20", "False:20" }, Names("Get-OrgVdc -Org j51 | Set-OrgVdc -Enabled:$false -VMMaxCount 20 | ForEach-Object { \"$($_.Enabled):$($_.VMMaxCount)\" }"));
             Assert.Contains("The CPU allocation is not valid", Error("New-OrgVdc -Name j51c -Org j51 -ProviderVdc pvdc1 -AllocationModelReservationPool -CpuAllocationGHz -1 -MemoryAllocationGB 4 -StorageAllocationGB 10"));
             _host.Run("Get-OrgVdc -Org j51 | Remove-OrgVdc -Confirm:$false");
