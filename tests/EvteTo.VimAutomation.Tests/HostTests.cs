@@ -38,6 +38,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Move-VMHost host2 -Destination DC1 | Out-Null");
             Assert.Equal(new[] { "host1:CL1", "host2:host" }, Strings(host.Run("Get-VMHost | Sort-Object Name | ForEach-Object { $_.Name + ':' + $_.Parent.Name }")));
 
+            // The confirmation names the operation.
+            Assert.Equal("What if: Performing the operation \"Remove-VMHost\" on target \"host1\".", host.Run("$f = New-TemporaryFile; Start-Transcript $f | Out-Null; Remove-VMHost host1 -WhatIf; Stop-Transcript | Out-Null; (Get-Content $f) -match '^What if'").Single().ToString());
             host.Run("Remove-VMHost host1 -Confirm:$false");
             Assert.Equal(new[] { "host2" }, Strings(host.Run("Get-VMHost | ForEach-Object Name")));
             Assert.Empty(host.Run("Get-VM"));

@@ -146,7 +146,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          foreach (VIObjectCoreInterop mo in moList)
          {
             string name = mo is Sdk.Types.V1.NamedObject ? ((Sdk.Types.V1.NamedObject)mo).Name : ((SdkVIObjectCoreInterop)mo).Uid;
-            if (!ShouldProcess(name, _opName))
+            if (!ShouldProcess(name, _opName ?? MyInvocation.MyCommand.Name))
             {
                continue;
             }
