@@ -18,6 +18,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("F1", host.Run("(Get-Datacenter DC1).ParentFolder.Name").Single().ToString());
             host.Run("Remove-Datacenter DC3 -Confirm:$false");
             Assert.Equal(new[] { "DC1" }, host.Run("Get-Datacenter | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            // Two hosts, or two clusters, of one datacenter give it once.
+            host.Run("'h1', 'h2' | ForEach-Object { Add-VMHost $_ -Location DC1 -User root -Password p -Force | Out-Null }; New-Cluster C1 -Location DC1 | Out-Null; New-Cluster C2 -Location DC1 | Out-Null");
+            Assert.Equal(new[] { "DC1", "DC1" }, host.Run("Get-Datacenter -VMHost h1,h2; Get-Datacenter -Cluster C1,C2").Select(o => o.ToString()).ToArray());
             host.Run("Get-Datacenter nosuch", out var notFound);
             Assert.Contains("Datacenter with Name 'nosuch' was not found", notFound.First().ToString());
             // A host reached directly keeps its one datacenter.

@@ -223,7 +223,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                {
                   // The first entry returned is taken as the cluster's datacenter.
                   var containingDcMo = this.GetDatacenterMoByCluster(cluster);
-                  hashedDcList.Add(containingDcMo[0].Obj);
+                  if (!hashedDcList.Exists(dc => dc.Value == containingDcMo[0].Obj.Value)) hashedDcList.Add(containingDcMo[0].Obj);
                }
                catch (VimException.VimException e)
                {
@@ -255,7 +255,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                try
                {
                   var containingDcMo = this.GetDatacenterMoByVmHost(host);
-                  hashedDcList.Add(containingDcMo[0].Obj);
+                  if (!hashedDcList.Exists(dc => dc.Value == containingDcMo[0].Obj.Value)) hashedDcList.Add(containingDcMo[0].Obj);
                }
                catch (VimException.VimException e)
                {
