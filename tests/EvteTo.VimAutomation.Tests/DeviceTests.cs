@@ -104,6 +104,8 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("Get-CDDrive -VM vm1 | Set-CDDrive -IsoPath \"[$($ds.Name)] iso/nosuch.iso\" -Confirm:$false", out var missing);
                 Assert.Contains("iso/nosuch.iso was not found", missing.First().ToString());
                 Assert.Equal(new[] { "/dev/cdrom" }, Lines(host.Run("New-CDDrive -VM vm2 -HostDevice /dev/cdrom | ForEach-Object HostDevice")));
+                // A drive set to start connected is connected once its VM powers on.
+                Assert.Equal(new[] { "True" }, Lines(host.Run("Get-CDDrive -VM vm1 -Name 'CD/DVD drive 2' | Set-CDDrive -StartConnected:$true -Confirm:$false | Out-Null; Start-VM vm1 | Out-Null; Get-CDDrive -VM vm1 -Name 'CD/DVD drive 2' | ForEach-Object { $_.ConnectionState.Connected }")));
             }
             finally
             {

@@ -292,6 +292,8 @@ namespace EvteTo.Vim.Server
          if (vm.Runtime.PowerState == VirtualMachinePowerState.poweredOn) throw PowerFault(vm, VirtualMachinePowerState.poweredOn);
          var current = (HostSystem)Get(vm.Runtime.Host);
          if (current.Runtime.InMaintenanceMode == true || current.Runtime.ConnectionState != HostSystemConnectionState.connected) throw Faults.Raise(new InvalidState(), "The host " + current.Name + " cannot run virtual machines now.");
+         // From power-off, the devices set to start connected connect (the others do not).
+         if (vm.Runtime.PowerState == VirtualMachinePowerState.poweredOff) foreach (var d in (Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0]) if (d.Connectable != null) d.Connectable.Connected = d.Connectable.StartConnected;
          vm.Runtime.PowerState = VirtualMachinePowerState.poweredOn;
          Set(vm.Runtime, "bootTime", DateTime.UtcNow);
          Set(vm.Guest, "guestState", "running");
