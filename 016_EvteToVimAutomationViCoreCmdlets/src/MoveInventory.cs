@@ -158,7 +158,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                       }
                       // Only reached after the wait succeeded, so the list holds items known to
                       // have moved, as the task read them back after the move.
-                      _movedItemList.Add(task?.Result as InventoryItemInterop ?? subject);
+                      _movedItemList.Add(task?.Result as InventoryItemInterop ?? (subject is ClusterInterop ? client.InventoryService.GetCluster(new[] { subject.Id }, null, null, true, null, null)[0] : subject));
                   }
               }
               catch (SdrsDisabledOnDatastoreClusterException) 

@@ -48,6 +48,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("Inventory with Name 'nosuch' was not found", notFound.Single().ToString());
             // A host moved into the cluster it is in stays there.
             Assert.Equal("host1@C1", host.Run("$c = New-Cluster C1 -Location $dc; Move-Inventory -Item $h -Destination $c | Out-Null; Move-Inventory -Item host1 -Destination $c | % { $_.Name + '@' + $_.Parent.Name }").Single().ToString());
+            // A moved cluster is written in its new folder.
+            Assert.Equal("C1@F2", host.Run("$f2 = New-Folder -Name F2 -Location (Get-Folder host); Move-Inventory -Item C1 -Destination $f2 | % { $_.Name + '@' + $_.ParentFolder.Name }").Single().ToString());
         }
     }
 }
