@@ -148,6 +148,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Connect-VIServer esx-host-6a -User root -Password p | Out-Null; Connect-VIServer esx-host-6b -User root -Password p | Out-Null");
             Assert.Equal(new[] { "esx-host-6a", "esx-host-6b" }, Strings(host.Run("Get-VMHostService -Server esx-host-6a,esx-host-6b | Where-Object Key -eq ntpd | ForEach-Object { $_.VMHost.Name } | Sort-Object")));
             Assert.Equal(new[] { "esx-host-6b" }, Strings(host.Run("Get-VMHostFirewallDefaultPolicy -Server esx-host-6b | ForEach-Object { $_.VMHost.Name }")));
+            // A host reached directly has the API version of its server.
+            Assert.Equal("5.0", host.Run("Connect-VIServer esx50-host-6 -User root -Password p | Out-Null; (Get-VMHost -Server esx50-host-6).ApiVersion").Single().ToString());
             host.Run("Connect-VIServer vc-host-6 -User u -Password p | Out-Null; Get-VMHostService -Server vc-host-6", out var noHost);
             Assert.Contains("Value cannot be found for the mandatory parameter VMHost", noHost.Single().ToString());
         }
