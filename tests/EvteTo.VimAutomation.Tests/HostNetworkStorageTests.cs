@@ -80,7 +80,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHostNetworkAdapter -VMHost $b -Name vmk1 | Remove-VMHostNetworkAdapter -Confirm:$false");
             Assert.Equal(new[] { "vmk0" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $b -VMKernel | ForEach-Object Name"));
 
-            Assert.Equal("True vmk0", host.Run("$n = Get-VMHostNetwork -VMHost $a; \"$($n.DnsFromDhcp) $($n.DnsDhcpDevice)\"").Single().ToString());
+            Assert.Equal("True vmk0 False", host.Run("$n = Get-VMHostNetwork -VMHost $a; \"$($n.DnsFromDhcp) $($n.DnsDhcpDevice) $($n.IPv6Enabled)\"").Single().ToString());
             host.Run("Get-VMHost | Get-VMHostNetwork | Set-VMHostNetwork -DnsAddress 10.0.0.1,10.0.0.2 -DomainName lab.local -VMKernelGateway 10.0.0.254 -DnsFromDhcp $false | Out-Null");
             host.Run("Get-VMHostNetwork -VMHost $b | Set-VMHostNetwork -HostName esxb2 | Out-Null");
             Assert.Equal(new[] { "esx-a.lab.local 10.0.0.1 10.0.0.2 10.0.0.254", "esxb2.lab.local 10.0.0.1 10.0.0.2 10.0.0.254" },

@@ -202,7 +202,7 @@ namespace EvteTo.Vim.Server
             "consoleVnic", new HostVirtualNic[0],
             "dnsConfig", Make<HostDnsConfig>("dhcp", true, "virtualNicDevice", "vmk0", "hostName", name.Split('.')[0], "domainName", name.Contains(".") ? name.Substring(name.IndexOf('.') + 1) : "", "address", new string[0], "searchDomain", new string[0]),
             "ipRouteConfig", Make<HostIpRouteConfig>("defaultGateway", "", "gatewayDevice", "vmk0"),
-            "routeTableInfo", Make<HostIpRouteTableInfo>("ipRoute", new object[0]));
+            "routeTableInfo", Make<HostIpRouteTableInfo>("ipRoute", new object[0]), "ipV6Enabled", false);
 
          // Local datastore on the local disk, and the VM Network as an inventory network.
          var dsName = "datastore1 (" + id.Split('-')[1] + ")";
