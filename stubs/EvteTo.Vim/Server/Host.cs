@@ -159,7 +159,7 @@ namespace EvteTo.Vim.Server
          var vmfsUuid = Guid.NewGuid().ToString("N").Substring(0, 8) + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
          var host = Add(new HostSystem { Name = name, OverallStatus = ManagedEntityStatus.green, Vm = new ManagedObjectReference[0] }, "host");
          var id = host.MoRef.Value;
-         var product = Make<AboutInfo>("name", "Host stand-in", "fullName", "Host stand-in 5.1.0 build-1", "vendor", "EvteTo", "version", "5.1.0", "build", "1", "localeVersion", "INTL", "localeBuild", "000", "osType", "vmnix-x86", "productLineId", "embeddedEsx", "apiType", "HostAgent", "apiVersion", "5.1", "licenseProductName", "Host stand-in", "licenseProductVersion", "5.0");
+         var product = Make<AboutInfo>("name", "Host stand-in", "fullName", "Host stand-in 5.1.0 build-1", "vendor", "EvteTo", "version", "5.1.0", "build", "1", "localeVersion", "INTL", "localeBuild", "000", "osType", "vmnix-x86", "productLineId", "embeddedEsx", "apiType", "HostAgent", "apiVersion", HostAgent ? _content.About.ApiVersion : "5.1", "licenseProductName", "Host stand-in", "licenseProductVersion", "5.0");
          host.Runtime = Make<HostRuntimeInfo>("connectionState", connected ? HostSystemConnectionState.connected : HostSystemConnectionState.disconnected, "powerState", HostSystemPowerState.poweredOn, "bootTime", DateTime.UtcNow);
          host.Hardware = Make<HostHardwareInfo>("systemInfo", Make<HostSystemInfo>("vendor", "EvteTo", "model", "Stand-in host", "uuid", hostUuid), "cpuInfo", Make<HostCpuInfo>("numCpuPackages", 1, "numCpuCores", 4, "numCpuThreads", 8, "hz", 2400000000L), "memorySize", 16L * 1024 * 1024 * 1024);
          host.Summary = Make<HostListSummary>("host", host.MoRef, "runtime", host.Runtime, "overallStatus", ManagedEntityStatus.green, "hardware", Make<HostHardwareSummary>("vendor", "EvteTo", "model", "Stand-in host", "uuid", hostUuid, "memorySize", host.Hardware.MemorySize, "cpuModel", "Stand-in CPU", "cpuMhz", 2400, "numCpuPkgs", 1, "numCpuCores", 4, "numCpuThreads", 8, "numNics", 2, "numHBAs", 2), "config", Make<HostConfigSummary>("name", name, "port", Val(spec, "port") is int ? (int)Val(spec, "port") : 443, "product", product), "quickStats", Make<HostListSummaryQuickStats>("overallCpuUsage", 0, "overallMemoryUsage", 0, "uptime", 0));
@@ -202,7 +202,7 @@ namespace EvteTo.Vim.Server
             "consoleVnic", new HostVirtualNic[0],
             "dnsConfig", Make<HostDnsConfig>("dhcp", true, "virtualNicDevice", "vmk0", "hostName", name.Split('.')[0], "domainName", name.Contains(".") ? name.Substring(name.IndexOf('.') + 1) : "", "address", new string[0], "searchDomain", new string[0]),
             "ipRouteConfig", Make<HostIpRouteConfig>("defaultGateway", "", "gatewayDevice", "vmk0"),
-            "routeTableInfo", Make<HostIpRouteTableInfo>("ipRoute", new object[0]));
+            "routeTableInfo", Make<HostIpRouteTableInfo>("ipRoute", new object[0]), "ipV6Enabled", false);
 
          // Local datastore on the local disk, and the VM Network as an inventory network.
          var dsName = "datastore1 (" + id.Split('-')[1] + ")";
