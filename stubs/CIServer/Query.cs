@@ -249,7 +249,9 @@ namespace CIServer
                     break;
                 case "catalog":
                     var c = (CatalogType)it.Body;
-                    v["isPublished"] = c.IsPublished; v["isShared"] = c.IsPublished;
+                    v["isPublished"] = c.IsPublished;
+                    // Shared (as the client counts a vApp shared): with everyone in the org or with some users or groups.
+                    v["isShared"] = it.Access != null && (it.Access.IsSharedToEveryone || it.Access.AccessSettings?.AccessSetting?.Length > 0);
                     v["numberOfTemplates"] = v["numberOfVAppTemplates"] = Children(it, "catalogitem").Count(ci => ci.Refs.FirstOrDefault()?.Kind == "template");
                     v["numberOfMedia"] = Children(it, "catalogitem").Count(ci => ci.Refs.FirstOrDefault()?.Kind == "media");
                     break;
