@@ -510,6 +510,7 @@ namespace CIServer
                 {
                     var u = CopyAs<UserType>(it.Body);
                     u.IsEnabled = it.Enabled; u.IsEnabledSpecified = true; u.Password = null;
+                    u.StoredVmQuotaSpecified = u.DeployedVmQuotaSpecified = true; // a user always has its quotas (0: unlimited)
                     u.Role = Ref(RoleOf(it), "admin"); u.IsGroupRole = RoleOf(it) == null; u.IsGroupRoleSpecified = true;
                     u.GroupReferences = new GroupsListType { GroupReference = OfKind("group").Where(g => g.Refs.Contains(it)).Select(g => Ref(g, "admin")).ToArray() };
                     return Decorate(u, it, level, user, new List<LinkType> { Link("up", Href(it.Parent, "admin"), Media(it.Parent, "admin")) });

@@ -245,7 +245,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j53alice:j53:j53alice full", "j53bob:j53:j53bob full" }, Names("Get-CIUser -Org j53 | ForEach-Object { \"$($_.Name):$($_.Org.Name):$($_.FullName)\" }"));
             Assert.Equal(new[] { "j53alice", "j53bob" }, Names("Get-CIUser -Role 'vApp User' j53* | ForEach-Object Name"));
             Assert.Equal(new[] { "vApp User", "vApp User" }, Names("Get-CIUser j53alice, j53bob | Get-CIRole | ForEach-Object Name"));
-            Assert.Equal(new[] { "j53alice", "vApp User", "True" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j53 -User j53alice -Password pw; Get-CIUser -Server $s | ForEach-Object Name; " +
+            Assert.Equal(new[] { "j53alice:0", "vApp User", "True" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j53 -User j53alice -Password pw; Get-CIUser -Server $s | ForEach-Object { \"$($_.Name):$($_.StoredVMQuota)\" }; " +
                 "Get-CIUser -Server $s | Get-CIRole -Server $s | ForEach-Object Name; @(Get-CIRole -Server $s).Count -eq @(Search-Cloud Role -Server $s).Count; Disconnect-CIServer $s -Confirm:$false"));
             Assert.Equal(new[] { "vApp Author:False", "vApp User:False" }, Names("Get-CIRole 'vApp*' | ForEach-Object { \"$($_.Name):$($_.ReadOnly)\" }"));
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j53vdc -Name j53t | Out-Null; New-CIVApp -Name j53app -VAppTemplate j53t -OrgVdc j53vdc | Out-Null");
