@@ -245,7 +245,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j53alice:j53:j53alice full", "j53bob:j53:j53bob full" }, Names("Get-CIUser -Org j53 | ForEach-Object { \"$($_.Name):$($_.Org.Name):$($_.FullName)\" }"));
             Assert.Equal(new[] { "j53alice", "j53bob" }, Names("Get-CIUser -Role 'vApp User' j53* | ForEach-Object Name"));
             Assert.Equal(new[] { "vApp User", "vApp User" }, Names("Get-CIUser j53alice, j53bob | Get-CIRole | ForEach-Object Name"));
-            Assert.Equal(new[] { "j53alice", "vApp User", "True" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j53 -User j53alice -Password pw; Get-CIUser -Server $s | ForEach-Object Name; " +
+            Assert.Equal(new[] { "j53alice:0", "vApp User", "True" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j53 -User j53alice -Password pw; Get-CIUser -Server $s | ForEach-Object { \"$($_.Name):$($_.StoredVMQuota)\" }; " +
                 "Get-CIUser -Server $s | Get-CIRole -Server $s | ForEach-Object Name; @(Get-CIRole -Server $s).Count -eq @(Search-Cloud Role -Server $s).Count; Disconnect-CIServer $s -Confirm:$false"));
             Assert.Equal(new[] { "vApp Author:False", "vApp User:False" }, Names("Get-CIRole 'vApp*' | ForEach-Object { \"$($_.Name):$($_.ReadOnly)\" }"));
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j53vdc -Name j53t | Out-Null; New-CIVApp -Name j53app -VAppTemplate j53t -OrgVdc j53vdc | Out-Null");
@@ -253,6 +253,7 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run("New-CIAccessControlRule -Entity j53cat -EveryoneInOrg -AccessLevel Read -Confirm:$false | Out-Null");
             Assert.Contains("mandatory parameter User", Error("New-CIAccessControlRule -Entity j53app -AccessLevel Read -Confirm:$false"));
             Assert.Equal(new[] { "j53alice:ReadWrite", "j53bob:Read" }, Names("Get-CIAccessControlRule -Entity j53app | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
+            Assert.Equal(new[] { "True" }, Names("(Get-Catalog j53cat).Shared"));
             Assert.Equal(new[] { "j53:Read" }, Names("Get-CIAccessControlRule -Entity j53cat | ForEach-Object { \"$($_.User.Name):$($_.AccessLevel)\" }"));
             Assert.Equal(new[] { "FullControl", "FullControl" }, Names("Get-CIAccessControlRule -Entity j53app | Set-CIAccessControlRule -AccessLevel FullControl -Confirm:$false | ForEach-Object AccessLevel"));
             Assert.Contains("Could not find CIObject with name 'nosuch'", Error("Get-CIAccessControlRule -Entity j53app -User nosuch"));
