@@ -122,6 +122,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1 s1  False", "vm1 s2 s1 True", "vm2 s1  True" }, Lines(host.Run("Get-Snapshot -VM vm1,vm2 | ForEach-Object { \"$($_.VM.Name) $($_.Name) $($_.ParentSnapshot.Name) $($_.IsCurrent)\" }")));
             // A snapshot with the memory of a powered-on VM holds its memory (256 MB).
             Assert.True((decimal)host.Run("(Get-Snapshot -VM vm1 -Name s2).SizeMB").Single().BaseObject > 256m);
+            // The VM's used space holds its snapshots' files too.
+            Assert.True((decimal)host.Run("(Get-VM vm1).UsedSpaceGB").Single().BaseObject > 1.25m);
             host.Run("Get-Snapshot -VM vm1,vm2 -Name s1 | Set-Snapshot -Name s1b -Description changed | Out-Null");
             Assert.Equal(new[] { "vm1 PoweredOff" }, Lines(host.Run("Set-VM vm1 -Snapshot s1b -Confirm:$false | ForEach-Object { \"$($_.Name) $($_.PowerState)\" }")));
             host.Run("Get-Snapshot -VM vm1 -Name s1b | Remove-Snapshot -Confirm:$false; Get-Snapshot -VM vm2 | Remove-Snapshot -RemoveChildren -Confirm:$false");

@@ -25,6 +25,7 @@ namespace EvteTo.Vim.Server
          layout.Snapshot = (layout.Snapshot ?? new VirtualMachineFileLayoutExSnapshotLayout[0]).Concat(new[] { new VirtualMachineFileLayoutExSnapshotLayout { Key = snap.MoRef, DataKey = key, Disk = new VirtualMachineFileLayoutExDiskLayout[0] } }).ToArray();
          _datastoreFiles[ds.MoRef][name] = size;
          UpdateFreeSpace(ds);
+         RefreshVm(vm);
       }
 
       /// <summary>The state files of removed snapshots leave the layout and the datastore.</summary>
@@ -43,6 +44,7 @@ namespace EvteTo.Vim.Server
             }
             layout.Snapshot = layout.Snapshot.Where(l => l != s).ToArray();
          }
+         RefreshVm(vm);
       }
    }
 }

@@ -264,7 +264,7 @@ namespace EvteTo.Vim.Server
          Set(vm.Summary, "overallStatus", ManagedEntityStatus.green);
          Set(vm.Guest, "guestId", Val(vm.Config, "guestId"));
          Set(vm.Guest, "guestFullName", Val(vm.Config, "guestFullName") ?? Val(vm.Config, "guestId"));
-         var committed = devices.OfType<VirtualDisk>().Sum(d => Convert.ToInt64(Val(d, "capacityInKB") ?? 0L) * 1024);
+         var committed = devices.OfType<VirtualDisk>().Sum(d => Convert.ToInt64(Val(d, "capacityInKB") ?? 0L) * 1024) + ((Val(vm.LayoutEx, "file") as VirtualMachineFileLayoutExFileInfo[]) ?? new VirtualMachineFileLayoutExFileInfo[0]).Sum(f => f.Size);
          Set(vm.Summary, "storage.committed", committed);
          Set(vm.Summary, "storage.uncommitted", 0L);
          Set(vm.Summary, "storage.unshared", committed);
