@@ -126,6 +126,8 @@ namespace EvteTo.VimAutomation.Tests
 
             Assert.Equal(new[] { "2:from host", "2:from host" }, output);
             Assert.Equal("out", System.IO.File.ReadAllText(System.IO.Path.Combine(local, "out.txt")).Trim());
+            // The guest's disk has the copied files' bytes less free.
+            Assert.Equal(new[] { "True" }, Lines(host.Run("(Get-VMGuest lx1).Disks | ForEach-Object { '' + ($_.Capacity - $_.FreeSpace -ge 9) }")));
             // Only the file named is copied, not the other entries of its folder.
             Assert.Equal(new[] { "in.txt", "out.txt" }, System.IO.Directory.GetFileSystemEntries(local).Select(System.IO.Path.GetFileName).OrderBy(n => n).ToArray());
             host.Run("Copy-VMGuestFile -Source /nosuch.txt -Destination '" + local + "/' -VM lx1 -GuestToLocal -GuestUser root -GuestPassword pw", out var errors);

@@ -214,9 +214,11 @@ namespace EvteTo.Vim.Server
          return new[] { "linux", "rhel", "centos", "ubuntu", "debian", "sles", "suse", "oracle", "fedora", "mandrake", "mandriva", "redhat", "turbo", "asianux", "otherlinux", "other24x", "other26x" }.Any(id.StartsWith) ? "linuxGuest" : "otherGuest";
       }
 
-      /// <summary>The running tools of a Linux guest report the static address in its ifcfg-eth&lt;n&gt; file as the IP of card n.</summary>
+      /// <summary>The running tools of a Linux guest report the static address in its ifcfg-eth&lt;n&gt; file as the IP of card n; of each guest disk, its capacity less the files under its path as free.</summary>
       private void GuestAddresses(VirtualMachine vm)
       {
+         foreach (var d in (Val(vm.Guest, "disk") as GuestDiskInfo[]) ?? new GuestDiskInfo[0])
+            d.FreeSpace = Math.Max(0, (d.Capacity ?? 0) - (Directory.Exists(GuestPath(vm, d.DiskPath)) ? new DirectoryInfo(GuestPath(vm, d.DiskPath)).EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length) : 0));
          var nics = Val(vm.Guest, "net") as GuestNicInfo[];
          if (nics == null || nics.Length == 0 || GuestFamily((string)Val(vm.Config, "guestId")) != "linuxGuest") return;
          for (int i = 0; i < nics.Length; i++)
