@@ -25,6 +25,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
    public class ParameterBinder
    {
       private readonly ParameterHelper _parameterHelper;
+      // The values bound for the last record: still held, they are bound anew (a -Server of the next record has other hosts).
+      private readonly Dictionary<PropertyInfo, object> _bound = new Dictionary<PropertyInfo, object>();
 
       public ParameterBinder(ParameterHelper parameterHelper)
       {
@@ -81,7 +83,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
             bool hostFromContext = !property.IsDefined(typeof(ParameterAttribute), true) && property.IsDefined(typeof(VmHostContextParameterAttribute), true);
             if (!(property.IsDefined(typeof(ParameterAttribute), true) || hostFromContext) || !property.CanRead || !property.CanWrite ||
                 property.GetIndexParameters().Length > 0 || property.PropertyType.IsValueType ||
-                !(IsDefaultValue(property.GetValue(Cmdlet, null)) || property.GetValue(Cmdlet, null) == null && (IsMandatory(property) || hostFromContext)))
+                !(IsDefaultValue(property.GetValue(Cmdlet, null)) || property.GetValue(Cmdlet, null) == null && (IsMandatory(property) || hostFromContext) ||
+                  _bound.TryGetValue(property, out object bound) && ReferenceEquals(bound, property.GetValue(Cmdlet, null))))
             {
                continue;
             }
@@ -108,6 +111,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
                   VimExceptionSeverity.Terminating, property.Name);
             }
             property.SetValue(Cmdlet, value, null);
+            _bound[property] = value;
          }
       }
 
