@@ -73,6 +73,12 @@ namespace EvteTo.VimAutomation.Tests
         public void AlarmDefinitionsActionsAndTriggersChange()
         {
             using var host = new ModuleHost();
+            // Servers read at once: every server's alarms, no error.
+            using (var other = new ModuleHost())
+            {
+                Assert.Equal(48, other.Run("Get-AlarmDefinition -Server (1..12 | ForEach-Object { Connect-VIServer vc-mgmt-3$_ -User u -Password p })", out var many).Count);
+                Assert.Empty(many);
+            }
             host.Run("Connect-VIServer vc-mgmt-3 -User u -Password p | Out-Null; $a = Get-AlarmDefinition 'Virtual machine CPU usage','Virtual machine memory usage'");
 
             host.Run("$a | Set-AlarmDefinition -Description changed -ActionRepeatMinutes 10 | Out-Null; $a | ForEach-Object { New-AlarmAction -AlarmDefinition $_ -Email -To ops@example.com -Subject hi } | Out-Null");

@@ -9,10 +9,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         #region Private Fields
 
         /// <summary>
-        /// The static Dictionary and counter have no locking, so calls must not run concurrently.
+        /// The map is shared by the per-server work that runs in parallel, so it is a concurrent one.
         /// </summary>
         private static ulong _nextVersion;
-        private static readonly Dictionary<string, ulong> _idToVersionMapping;
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, ulong> _idToVersionMapping;
 
         #endregion
 
@@ -21,7 +21,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         static ObjectVersionService()
         {
             _nextVersion = 0UL;
-            _idToVersionMapping = new Dictionary<string, ulong>();
+            _idToVersionMapping = new System.Collections.Concurrent.ConcurrentDictionary<string, ulong>();
         }
 
         #endregion
