@@ -54,6 +54,8 @@ namespace EvteTo.VimAutomation.Tests
             // Powered on, they go onto the cluster's host.
             host.Run("Add-VMHost -Name host3 -Location C1 -User root -Password pw -Force | Out-Null; Start-VM vm1,vm2 | Out-Null; Move-VM vm1,vm2 -Destination C1 -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "vm1=host3", "vm2=host3" }, Lines(host.Run("Get-Cluster C1 | Get-VM | ForEach-Object { $_.Name + '=' + $_.VMHost.Name } | Sort-Object")));
+            // Moved between pools by pipeline, each VM written shows the pool it went into.
+            Assert.Equal(new[] { "RP1", "RP1", "Resources", "Resources", "RP1", "RP1" }, Lines(host.Run("New-ResourcePool -Name RP1 -Location C1 | Out-Null; foreach ($p in 'RP1', 'Resources', 'RP1') { Get-VM vm1,vm2 | Move-VM -Destination (Get-ResourcePool $p -Location C1) | ForEach-Object { $_.ResourcePool.Name } }")));
         }
 
         [Fact]

@@ -712,6 +712,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service.Vm
          {
             var moveIntoResourcePoolMoref = InteropHelper.ConvertToMoRef(managedEntity.Id);
             resourcePool.MoveIntoResourcePool(new [] {moveIntoResourcePoolMoref});
+            // The VM read after the move (on the task's thread) comes from the server, not from the cache.
+            _client.MoCacheService.InvalidateCacheByType(typeof(VirtualMachineInterop));
          }
          catch (Exception error)
          {
