@@ -1,5 +1,5 @@
 // Stand-in for the VixCOM guest-operations library, written from its callers in 004 (VixHelper, RunScriptInGuestHelper, VixComGuestFileSystem, WaitToolsTaskImpl).
-// The guest of a VM is the folder <temp>/vixcom-guests/<VM path given to OpenVM, each char other than letter, digit, '-', '.', '_' made '_'>.
+// The guest of a VM is the folder <temp>/vixcom-guests/<host connected to:VM path given to OpenVM, each char other than letter, digit, '-', '.', '_' made '_'>.
 // Guest paths map into that folder: '\' counts as '/', a drive "C:" becomes the folder "C", ".." stops at the folder; a relative
 // path is relative to it. Programs run on this machine (path as given, or a name on PATH) through /bin/sh -c, with that folder as
 // working folder; what they print goes where their command line sends it. Nothing reaches a network: Connect only records the host.
@@ -129,7 +129,7 @@ namespace VixCOM
       public IJob OpenVM(string vmxFilePathName, object jobDoneCallback)
       {
          if (!_connected) return Job.Of(VixLibClass.NotConnected);
-         return Job.Run(() => Job.Of(VixLibClass.Handle, new Vm(vmxFilePathName)));
+         return Job.Run(() => Job.Of(VixLibClass.Handle, new Vm(new Uri(Name).Host + ":" + vmxFilePathName)));
       }
 
       public void Disconnect() { _connected = false; }

@@ -40,7 +40,7 @@
 // - A VM powered on from a .vmx path other than the one it was last powered on from (its files were moved, e.g. by a
 //   relocation to another datastore) has a pending question "moved or copied?" (Cancel / I moved it / I copied it) until
 //   answered: copied gives it a new uuid, Cancel powers it off.
-// - The guest of a VM is the folder <temp>/vixcom-guests/<its .vmx path, other chars than letters, digits, '-', '.', '_'
+// - The guest of a VM is the folder <temp>/vixcom-guests/<server name:its .vmx path, other chars than letters, digits, '-', '.', '_'
 //   made '_'> (the one the VixCOM stand-in uses), emptied when a VM is created. Guest operations map guest paths into it;
 //   programs run to their end on this machine through /bin/sh in that folder; file transfers go through one-time URLs of
 //   the loopback endpoint. While the tools run the guest reports its family (from the guest id), a NIC per ethernet card and a disk per virtual disk;

@@ -13,24 +13,24 @@ namespace EvteTo.Vim.Server
    {
       // ---- the guest: a folder on this machine, the same one the VixCOM stand-in uses for the VM ----
 
-      /// <summary>The guest folder of a VM: &lt;temp&gt;/vixcom-guests/&lt;.vmx path, each char other than letter, digit, '-', '.', '_' made '_'&gt;.</summary>
-      private static string GuestRoot(VirtualMachine vm)
+      /// <summary>The guest folder of a VM: &lt;temp&gt;/vixcom-guests/&lt;server name:.vmx path, each char other than letter, digit, '-', '.', '_' made '_'&gt;.</summary>
+      private string GuestRoot(VirtualMachine vm)
       {
          var name = new StringBuilder();
-         foreach (char c in (string)Val(vm.Config, "files.vmPathName") ?? "")
+         foreach (char c in Name.ToLowerInvariant() + ":" + (string)Val(vm.Config, "files.vmPathName"))
             name.Append(char.IsLetterOrDigit(c) || c == '-' || c == '.' || c == '_' ? c : '_');
          return Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vixcom-guests", name.ToString())).FullName;
       }
 
       /// <summary>A VM made new has an empty guest: what a former VM of that .vmx path left in the folder goes.</summary>
-      private static VirtualMachine NewGuest(VirtualMachine vm)
+      private VirtualMachine NewGuest(VirtualMachine vm)
       {
          Directory.Delete(GuestRoot(vm), true);
          return vm;
       }
 
       /// <summary>A guest path in the guest folder: '\' counts as '/', a drive "C:" is the folder "C", ".." stops at the folder.</summary>
-      private static string GuestPath(VirtualMachine vm, string guestPath)
+      private string GuestPath(VirtualMachine vm, string guestPath)
       {
          var parts = new List<string>();
          string path = (guestPath ?? "").Replace('\\', '/');
