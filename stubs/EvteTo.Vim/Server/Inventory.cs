@@ -440,8 +440,6 @@ namespace EvteTo.Vim.Server
       private void DestroyTree(ManagedEntity entity)
       {
          var gone = Descendants(entity).OfType<ManagedEntity>().Concat(new[] { entity }).ToList();
-         // The VMs of a host that goes go with it.
-         gone.AddRange(gone.OfType<HostSystem>().SelectMany(h => (h.Vm ?? new ManagedObjectReference[0]).Where(Exists).Select(v => (ManagedEntity)Get(v))).Except(gone).ToList());
          foreach (var e in gone)
          {
             if (e is VirtualMachine) UnregisterVm((VirtualMachine)e);
