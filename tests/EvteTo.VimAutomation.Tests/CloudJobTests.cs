@@ -147,7 +147,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j52i:chg", "j52r:chg" }, Names("Get-OrgNetwork j52i, j52r | Set-OrgNetwork -Description chg | ForEach-Object { \"$($_.Name):$($_.Description)\" }"));
             Assert.Equal("8.8.8.8", Names("Get-OrgNetwork j52r | Set-OrgNetwork -PrimaryDns 8.8.8.8 | ForEach-Object PrimaryDns")[0]);
             Assert.Contains("not in the subnet", Error("Get-OrgNetwork j52r | Set-OrgNetwork -StaticIPPool '10.9.0.1-10.9.0.2'"));
-            Assert.Contains("DNS and IP pool settings are not applicable on isolated organization network 'j52i'", Error("Get-OrgNetwork j52i | Set-OrgNetwork -PrimaryDns 8.8.4.4"));
+            Assert.Equal("8.8.4.4", Names("Get-OrgNetwork j52i | Set-OrgNetwork -PrimaryDns 8.8.4.4 | ForEach-Object PrimaryDns")[0]);
+            Assert.Contains("DNS and IP pool settings are not applicable on direct organization network 'j52d'", Error("Get-OrgNetwork j52d | Set-OrgNetwork -PrimaryDns 8.8.4.4"));
             _host.Run("Get-OrgNetwork -Org j52 | Remove-OrgNetwork -Confirm:$false");
             Assert.Empty(_host.Run("Get-OrgNetwork -Org j52"));
         }

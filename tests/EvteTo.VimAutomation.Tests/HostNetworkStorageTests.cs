@@ -63,6 +63,10 @@ namespace EvteTo.VimAutomation.Tests
             // A switch name beside hosts of both servers is looked up on each server beside its own host.
             Assert.Equal(new[] { "Management Network", "Management Network", "PG2", "VM Network", "VM Network" }, host.Run("Get-VirtualPortGroup -VMHost $a, $e -VirtualSwitch vSwitch0 | ForEach-Object Name | Sort-Object", out var bothServers).Select(o => o.ToString()).ToArray());
             Assert.Empty(bothServers);
+            // With no host given, a switch name is looked up on every server, and a direct host's server gives its host.
+            Assert.Equal(new[] { "Management Network", "Management Network", "Management Network", "VM Network", "VM Network", "VM Network" }, host.Run("Get-VirtualPortGroup -VirtualSwitch vSwitch0 | ForEach-Object Name | Sort-Object", out var noHost).Select(o => o.ToString()).ToArray());
+            Assert.Empty(noHost);
+            Assert.Equal(new[] { "esx-hns-1 vmnic0" }, Strings(host, "New-VirtualSwitch -Name vSwitch3 -Nic vmnic0 -Server esx-hns-1 | ForEach-Object { \"$($_.VMHost.Name) $($_.Nic)\" }"));
         }
 
         [Fact]

@@ -131,12 +131,12 @@ namespace EvteTo.VimAutomation.Tests
             using var host = new ModuleHost();
             host.Run("Connect-VIServer vc-host-5 -User u -Password p | Out-Null; $dc = New-Datacenter DC1 -Location (Get-Folder -NoRecursion)");
             host.Run("$cl = New-Cluster CL1 -Location $dc -DrsEnabled -DrsAutomationLevel FullyAutomated; Add-VMHost host1 -Location $cl -User root -Password x -Force | Out-Null; Add-VMHost host2 -Location $cl -User root -Password x -Force | Out-Null");
-            host.Run("Add-VMHost host3 -Location $dc -User root -Password x -Force | Out-Null; New-VM -Name vm1 -VMHost host1 | Start-VM | Out-Null; New-VM -Name vm3 -VMHost host3 | Start-VM | Out-Null");
+            host.Run("Add-VMHost host3 -Location $dc -User root -Password x -Force | Out-Null; New-VM -Name vm1 -VMHost host1 | Start-VM | Out-Null; New-VM -Name vm3 -VMHost host3 -NumCpu 4 | Start-VM | Out-Null; New-VM -Name vm4 -VMHost host3 -NumCpu 2 | Start-VM | Out-Null");
 
             host.Run("Set-VMHost host1 -State Maintenance -Evacuate | Out-Null");
             Assert.Equal("host2", host.Run("(Get-VM vm1).VMHost.Name").Single().ToString());
-            // A host's CPU and memory use is that of its running VMs.
-            Assert.Equal(new[] { "host1:0:0", "host2:2400:256" }, Strings(host.Run("Get-VMHost host1,host2 | Sort-Object Name | ForEach-Object { '{0}:{1}:{2}' -f $_.Name, $_.CpuUsageMhz, $_.MemoryUsageMB }")));
+            // A host's CPU and memory use is that of its running VMs, its CPU use up to its capacity (4 cores at 2400 MHz).
+            Assert.Equal(new[] { "host1:0:0", "host2:2400:256", "host3:9600:512" }, Strings(host.Run("Get-VMHost host1,host2,host3 | Sort-Object Name | ForEach-Object { '{0}:{1}:{2}' -f $_.Name, $_.CpuUsageMhz, $_.MemoryUsageMB }")));
             host.Run("Set-VMHost host3 -State Maintenance", out var poweredOn);
             Assert.Contains("Host 'host3' has powered-on VMs", poweredOn.Single().ToString());
         }

@@ -18,10 +18,11 @@ namespace EvteTo.VimAutomation.Tests
         public void StatisticsAreComputedFromTheObjectsAndIntervalsChange()
         {
             using var host = Inventory("vc-mgmt-1");
-            host.Run("$vm1 = Start-VM $vm1");
+            host.Run("$vm1 = Start-VM $vm1; Get-VMResourceConfiguration $vm2 | Set-VMResourceConfiguration -CpuLimitMhz 1000 | Out-Null; Start-VM $vm2 | Out-Null");
 
+            // A VM's CPU use is bounded by its limit.
             var mhz = host.Run("Get-Stat -Entity vm1,vm2,host1 -Stat cpu.usagemhz.average -Realtime -MaxSamples 1 | ForEach-Object { '{0}={1}' -f $_.Entity.Name, $_.Value }");
-            Assert.Equal(new[] { "vm1=2400", "vm2=0", "host1=2400" }, mhz.Select(o => o.ToString()).ToArray());
+            Assert.Equal(new[] { "vm1=2400", "vm2=1000", "host1=3400" }, mhz.Select(o => o.ToString()).ToArray());
             Assert.Contains("sys.uptime.latest", host.Run("Get-StatType -Entity vm1,host1").Select(o => o.ToString()));
             // A VM's uptime counts from its boot.
             Assert.True(System.Convert.ToDouble(host.Run("Start-Sleep 1; (Get-Stat -Entity vm1 -Stat sys.uptime.latest -Realtime -MaxSamples 1).Value").Single().BaseObject) >= 1);

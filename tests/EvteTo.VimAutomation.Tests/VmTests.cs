@@ -117,7 +117,7 @@ namespace EvteTo.VimAutomation.Tests
         public void ScriptsRunAndFilesAreCopiedInTheGuestFolder()
         {
             using var host = Inventory("vc-vm-6");
-            host.Run("New-VM -Name lx1 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; New-VM -Name lx2 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; Start-VM lx1,lx2 | Out-Null; Mount-Tools lx1,lx2");
+            host.Run("New-VM -Name lx1 -VMHost host1 -GuestId rhel6_64Guest -DiskMB 100,100 | Out-Null; New-VM -Name lx2 -VMHost host1 -GuestId rhel6_64Guest | Out-Null; Start-VM lx1,lx2 | Out-Null; Mount-Tools lx1,lx2");
             var local = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vc-vm-6-" + System.Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(local);
             System.IO.File.WriteAllText(System.IO.Path.Combine(local, "in.txt"), "from host");
@@ -129,7 +129,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "2:from host", "2:from host" }, output);
             Assert.Equal("out", System.IO.File.ReadAllText(System.IO.Path.Combine(local, "out.txt")).Trim());
             // The guest's disk has the copied files' bytes less free.
-            Assert.Equal(new[] { "True" }, Lines(host.Run("(Get-VMGuest lx1).Disks | ForEach-Object { '' + ($_.Capacity - $_.FreeSpace -ge 9) }")));
+            Assert.Equal(new[] { "True", "False" }, Lines(host.Run("(Get-VMGuest lx1).Disks | ForEach-Object { '' + ($_.Capacity - $_.FreeSpace -ge 9) }")));
+            // A file is on the disk of the longest path it begins with.
+            Assert.Equal(new[] { "0", "9" }, Lines(host.Run("$free = (Get-VMGuest lx1).Disks[0].FreeSpace; Copy-VMGuestFile -Source '" + local + "/in.txt' -Destination /disk1/ -VM lx1 -LocalToGuest -GuestUser root -GuestPassword pw; $d = (Get-VMGuest lx1).Disks; $free - $d[0].FreeSpace; $d[1].Capacity - $d[1].FreeSpace")));
             // Only the file named is copied, not the other entries of its folder.
             Assert.Equal(new[] { "in.txt", "out.txt" }, System.IO.Directory.GetFileSystemEntries(local).Select(System.IO.Path.GetFileName).OrderBy(n => n).ToArray());
             host.Run("Copy-VMGuestFile -Source /nosuch.txt -Destination '" + local + "/' -VM lx1 -GuestToLocal -GuestUser root -GuestPassword pw", out var errors);

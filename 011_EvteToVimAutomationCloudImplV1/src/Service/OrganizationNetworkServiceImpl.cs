@@ -1118,9 +1118,10 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
       {
          if (orgNetwork == null) throw new ArgumentNullException("orgNetwork");
 
-         if (orgNetwork.NetworkType == OrgNetworkType.Isolated)
+         if (orgNetwork.NetworkType == OrgNetworkType.Direct)
          {
-            // Isolated networks reject the DNS and IP pool settings. IPAddress.None marks a DNS
+            // Direct networks take their IP settings from their external network, so they reject
+            // the DNS and IP pool settings. IPAddress.None marks a DNS
             // server as "not given", so only null, a real address or a non-null pool counts as an
             // attempt to change them. A non-null dnsSuffix counts too, and the first one found
             // throws InvalidArgument.

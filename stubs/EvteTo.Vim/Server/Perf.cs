@@ -62,7 +62,7 @@ namespace EvteTo.Vim.Server
          var pool = entity as ResourcePool;
          if (pool != null && pool.Owner != null && Exists(pool.Owner)) hosts = Descendants(Get(pool.Owner)).OfType<HostSystem>().ToList();
          var running = vms.Where(v => v.Runtime != null && v.Runtime.PowerState == VirtualMachinePowerState.poweredOn && (Val(v, "runtime.bootTime") as DateTime? ?? t) <= t).ToList();
-         long mhz = running.Sum(v => (long)Num(v, "config.hardware.numCPU") * HostMhz(Val(v, "runtime.host") as ManagedObjectReference));
+         long mhz = running.GroupBy(v => Val(v, "runtime.host") as ManagedObjectReference).Sum(g => Math.Min(g.Sum(VmCpuMhz), HostCapacityMhz(g.Key)));
          long memKb = running.Sum(v => (long)Num(v, "config.hardware.memoryMB") * 1024);
          long configuredMhz = vm != null ? Num(vm, "config.hardware.numCPU") * HostMhz(Val(vm, "runtime.host") as ManagedObjectReference) : hosts.Sum(h => (long)Num(h, "hardware.cpuInfo.numCpuCores") * HostMhz(h.MoRef));
          long configuredKb = vm != null ? Num(vm, "config.hardware.memoryMB") * 1024L : hosts.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L) / 1024);
@@ -82,6 +82,20 @@ namespace EvteTo.Vim.Server
       private long HostMhz(ManagedObjectReference host)
       {
          return host == null || !Exists(host) ? 0 : Convert.ToInt64(Val(Get(host), "hardware.cpuInfo.hz") ?? 0L) / 1000000;
+      }
+
+      /// <summary>A host's CPU capacity: its cores at its speed; what its VMs use is bounded by it.</summary>
+      private long HostCapacityMhz(ManagedObjectReference host)
+      {
+         return host == null || !Exists(host) ? 0 : Num(Get(host), "hardware.cpuInfo.numCpuCores") * HostMhz(host);
+      }
+
+      /// <summary>A running VM uses all its CPUs at its host's speed, up to its CPU limit (-1: none).</summary>
+      private long VmCpuMhz(VirtualMachine vm)
+      {
+         long limit = Convert.ToInt64(Val(vm, "config.cpuAllocation.limit") ?? -1L);
+         long mhz = Num(vm, "config.hardware.numCPU") * HostMhz(vm.Runtime.Host);
+         return limit >= 0 ? Math.Min(mhz, limit) : mhz;
       }
    }
 }

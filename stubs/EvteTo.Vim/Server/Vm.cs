@@ -269,8 +269,8 @@ namespace EvteTo.Vim.Server
          Set(vm.Summary, "storage.uncommitted", 0L);
          Set(vm.Summary, "storage.unshared", committed);
          Set(vm.Summary, "storage.timestamp", DateTime.UtcNow);
-         // A running VM uses all its CPUs, as its statistics read; its host's use is its running VMs' sum.
-         Set(vm.Summary, "quickStats.overallCpuUsage", vm.Runtime.PowerState == VirtualMachinePowerState.poweredOn ? Num(vm, "config.hardware.numCPU") * (int)HostMhz(vm.Runtime.Host) : 0);
+         // A running VM's use is as its statistics read; its host's use is its running VMs' sum, up to the host's capacity.
+         Set(vm.Summary, "quickStats.overallCpuUsage", vm.Runtime.PowerState == VirtualMachinePowerState.poweredOn ? (int)VmCpuMhz(vm) : 0);
          Set(vm.Summary, "quickStats.guestMemoryUsage", 0);
          RefreshHostStats(vm.Runtime.Host);
       }
@@ -280,7 +280,7 @@ namespace EvteTo.Vim.Server
          if (hostRef == null || !Exists(hostRef)) return;
          var host = (HostSystem)Get(hostRef);
          var running = (host.Vm ?? new ManagedObjectReference[0]).Where(Exists).Select(Get<VirtualMachine>).Where(v => v.Runtime.PowerState == VirtualMachinePowerState.poweredOn).ToList();
-         Set(host.Summary, "quickStats.overallCpuUsage", running.Sum(v => Num(v, "summary.quickStats.overallCpuUsage")));
+         Set(host.Summary, "quickStats.overallCpuUsage", (int)Math.Min(running.Sum(v => Num(v, "summary.quickStats.overallCpuUsage")), HostCapacityMhz(hostRef)));
          Set(host.Summary, "quickStats.overallMemoryUsage", running.Sum(v => Num(v, "config.hardware.memoryMB")));
       }
 

@@ -214,11 +214,16 @@ namespace EvteTo.Vim.Server
          return new[] { "linux", "rhel", "centos", "ubuntu", "debian", "sles", "suse", "oracle", "fedora", "mandrake", "mandriva", "redhat", "turbo", "asianux", "otherlinux", "other24x", "other26x" }.Any(id.StartsWith) ? "linuxGuest" : "otherGuest";
       }
 
-      /// <summary>The running tools of a Linux guest report the static address in its ifcfg-eth&lt;n&gt; file as the IP of card n; of each guest disk, its capacity less the files under its path as free.</summary>
+      /// <summary>The running tools of a Linux guest report the static address in its ifcfg-eth&lt;n&gt; file as the IP of card n; of each guest disk, its capacity less the files on it as free (a file is on the disk of the longest path it begins with).</summary>
       private void GuestAddresses(VirtualMachine vm)
       {
-         foreach (var d in (Val(vm.Guest, "disk") as GuestDiskInfo[]) ?? new GuestDiskInfo[0])
-            d.FreeSpace = Math.Max(0, (d.Capacity ?? 0) - (Directory.Exists(GuestPath(vm, d.DiskPath)) ? new DirectoryInfo(GuestPath(vm, d.DiskPath)).EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length) : 0));
+         var disks = (Val(vm.Guest, "disk") as GuestDiskInfo[]) ?? new GuestDiskInfo[0];
+         foreach (var d in disks)
+         {
+            var root = GuestPath(vm, d.DiskPath);
+            var inner = disks.Select(o => GuestPath(vm, o.DiskPath) + System.IO.Path.DirectorySeparatorChar).Where(o => o.Length > root.Length + 1 && o.StartsWith(root + System.IO.Path.DirectorySeparatorChar)).ToList();
+            d.FreeSpace = Math.Max(0, (d.Capacity ?? 0) - (Directory.Exists(root) ? new DirectoryInfo(root).EnumerateFiles("*", SearchOption.AllDirectories).Where(f => !inner.Any(f.FullName.StartsWith)).Sum(f => f.Length) : 0));
+         }
          var nics = Val(vm.Guest, "net") as GuestNicInfo[];
          if (nics == null || nics.Length == 0 || GuestFamily((string)Val(vm.Config, "guestId")) != "linuxGuest") return;
          for (int i = 0; i < nics.Length; i++)

@@ -200,6 +200,12 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          }
          PropertyInfo contextProperty = _cmdlet.GetType().GetProperty(contextPrincipalName, BindingFlags.Public | BindingFlags.Instance);
          object contextValue = contextProperty != null ? contextProperty.GetValue(_cmdlet, null) : null;
+         // A placeholder default (the context parameter not given) is no context object.
+         if (contextValue is EvteTo.VimAutomation.Sdk.Util10.Surrogate.DefaultValue || (contextValue is Array
+            && ((IEnumerable)contextValue).Cast<object>().All(c => c is EvteTo.VimAutomation.Sdk.Util10.Surrogate.DefaultValue)))
+         {
+            contextValue = null;
+         }
          if (contextValue == null)
          {
             // A context given but not found leaves no object to look the name up beside.

@@ -105,6 +105,16 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          get { return SettingsManager.DisplayObsoleteWarnings; }
       }
 
+      protected override void BeginProcessing()
+      {
+         // Without pipeline input names are resolved at the start, beside the hosts the binder fills in.
+         if (!MyInvocation.ExpectingInput)
+         {
+            RunErrorHandled(() => RunWithoutObsoleteWarnings(_parameterBinder.BindParameters));
+         }
+         base.BeginProcessing();
+      }
+
       protected override void ProcessRecordErrorHandled()
       {
          RunWithoutObsoleteWarnings(_parameterBinder.BindParameters);

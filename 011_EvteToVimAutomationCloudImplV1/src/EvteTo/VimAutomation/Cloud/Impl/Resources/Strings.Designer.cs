@@ -398,7 +398,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to DNS and IP pool settings are not applicable on isolated organization network &apos;{0}&apos;..
+        ///   Looks up a localized string similar to DNS and IP pool settings are not applicable on direct organization network &apos;{0}&apos;..
         /// </summary>
         internal static string CloudImpl_OrgNetworkService_TryValidateUpdateOrgNetworkParams_ParameterNotApplicable {
             get {
