@@ -145,9 +145,10 @@ namespace EvteTo.Vim.Server
       private void RefreshComputeSummary(ComputeResource cr)
       {
          var hosts = (cr.Host ?? new ManagedObjectReference[0]).Select(h => (HostSystem)Get(h)).ToList();
-         cr.Summary = Make<ComputeResourceSummary>("numHosts", hosts.Count, "numEffectiveHosts", hosts.Count(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true), "totalCpu", hosts.Sum(h => (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Num(h, "hardware.cpuInfo.numCpuCores")), "totalMemory", hosts.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L)), "numCpuCores", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuThreads", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "overallStatus", ManagedEntityStatus.green);
-         cr.Summary.EffectiveCpu = cr.Summary.TotalCpu;
-         cr.Summary.EffectiveMemory = cr.Summary.TotalMemory / 1048576;
+         var effective = hosts.Where(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true && !Equals(Val(h.Runtime, "powerState"), HostSystemPowerState.standBy)).ToList();
+         cr.Summary = Make<ComputeResourceSummary>("numHosts", hosts.Count, "numEffectiveHosts", effective.Count, "totalCpu", hosts.Sum(h => (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Num(h, "hardware.cpuInfo.numCpuCores")), "totalMemory", hosts.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L)), "numCpuCores", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuThreads", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "overallStatus", ManagedEntityStatus.green);
+         cr.Summary.EffectiveCpu = effective.Sum(h => (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Num(h, "hardware.cpuInfo.numCpuCores"));
+         cr.Summary.EffectiveMemory = effective.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L)) / 1048576;
          if (cr is ClusterComputeResource) RefreshDasHostStates((ClusterComputeResource)cr);
       }
 
