@@ -13,6 +13,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Connect-VIServer vc-dc -User u -Password p | Out-Null; $root = Get-Folder -NoRecursion");
             host.Run("New-Datacenter DC1 -Location $root | Out-Null; New-Datacenter DC2 -Location $root | Out-Null; New-Folder F1 -Location $root | Out-Null");
 
+            // A path not found once is found once its datacenter is made.
+            Assert.Equal(new[] { "False", "True" }, host.Run("Test-Path vis:\\vc-dc@443\\DC9; New-Datacenter DC9 -Location $root | Out-Null; Test-Path vis:\\vc-dc@443\\DC9; Remove-Datacenter DC9 -Confirm:$false").Select(o => o.ToString()).ToArray());
             host.Run("Set-Datacenter DC2 -Name DC3 | Out-Null; Move-Datacenter DC1 -Destination F1 | Out-Null");
 
             Assert.Equal("F1", host.Run("(Get-Datacenter DC1).ParentFolder.Name").Single().ToString());

@@ -130,7 +130,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             // The cache is reused only when the requested path lies at or under the cached path
             // and belongs to the same connection as the root. Otherwise a same-named path on
             // another server would resolve to the wrong object.
-            if (_currentInternalPath != null && InventoryViewPath.IsParentChild(
+            if (_currentInternalPath != null && _currentPathMo != null && InventoryViewPath.IsParentChild(
                 _currentInternalPath, internalPath, true) && _currentPathMo.Client.ConnectionId ==
                 DistinguishedName.GetConnectionDn(rootUid))
             {
