@@ -34,6 +34,10 @@ namespace EvteTo.VimAutomation.Tests
             // A host reached directly makes no clusters.
             host.Run("Connect-VIServer esx-cl-1 -User root -Password p | Out-Null; New-Cluster CL4 -Location (Get-Datacenter -Server esx-cl-1) -Server esx-cl-1", out var direct);
             Assert.Contains("no folders or clusters", direct.Single().ToString());
+            // A folder of another server (with the same id) is no destination.
+            host.Run("$other = Connect-VIServer vc-cl-1b -User u -Password p; $h = Get-Folder host -Server $other -Location (New-Datacenter DC1 -Location (Get-Folder -NoRecursion -Server $other) -Server $other)");
+            host.Run("Move-Cluster (Get-Cluster CL1 -Server vc-cl-1) -Destination $h", out var otherServer);
+            Assert.Contains("different datacenters", otherServer.Single().ToString());
         }
 
         [Fact]

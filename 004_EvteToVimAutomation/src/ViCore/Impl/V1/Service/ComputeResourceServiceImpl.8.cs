@@ -302,7 +302,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          {
          DatacenterInterop vmHostDatacenter = ContainerGetter<DatacenterInterop>.GetMoParentByType(viObject1);
          DatacenterInterop vmDatacenter = ContainerGetter<DatacenterInterop>.GetMoParentByType(viObject2);
-         if (vmHostDatacenter.Id != vmDatacenter.Id)
+         if (vmHostDatacenter.Uid != vmDatacenter.Uid)
             {
             throw new InvalidArgument("Client20_VmHostServiceImpl_AssertSameDatacenter_DifferentDatacenters", ErrorCategory.InvalidArgument, Resources.Strings.Client20_VmHostServiceImpl_AssertSameDatacenter_DifferentDatacenters, VimExceptionSeverity.Error, null, null, null, _client.ConnectionId, null, null, null, null, null);
             }
