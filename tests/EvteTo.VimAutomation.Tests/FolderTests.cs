@@ -52,6 +52,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-Folder F4 -Location $root | Out-Null; Move-Folder -Folder F4 -Destination (Get-Folder vm); Get-Folder vm | Remove-Folder -Confirm:$false", out var refused);
             Assert.True(refused.Length == 2 && refused[0].ToString().Contains("of another kind") && refused[1].ToString().Contains("cannot be moved or removed"), string.Join("|", refused.Select(e => e.ToString())));
             Assert.Equal("Datacenters:1", host.Run("'{0}:{1}' -f (Get-Folder F4).Parent.Name, @(Get-Folder vm).Count").Single().ToString());
+            // Into a datacenter, a host folder goes to its host folder; a folder of datacenters is refused.
+            host.Run("New-Folder HF -Location (Get-Folder host) | Out-Null; Move-Folder -Folder HF -Destination DC1 | Out-Null; Move-Folder -Folder F4 -Destination DC1", out var intoDatacenter);
+            Assert.True(intoDatacenter.Length == 1 && intoDatacenter[0].ToString().Contains("A folder of datacenters cannot be moved into a datacenter") && host.Run("(Get-Folder HF).Parent.Name").Single().ToString() == "host", string.Join("|", intoDatacenter.Select(e => e.ToString())));
             // A folder is not removed while a VM in it is powered on.
             host.Run("$h = Add-VMHost h1 -Location DC1 -User root -Password p -Force; $g = New-Folder G1 -Location (Get-Folder vm); New-VM -Name v1 -VMHost $h -Location $g | Start-VM | Out-Null; Remove-Folder $g -Confirm:$false", out var poweredOn);
             Assert.True(poweredOn.Length == 1 && host.Run("(Get-VM v1).Folder.Name").Single().ToString() == "G1", string.Join("|", poweredOn.Select(e => e.ToString())));

@@ -113,11 +113,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       public InventoryMO.VIContainerInterop GetAdjustedMoveDestination(Type moType, VIObjectInterop mo, InventoryMO.VIContainerInterop unadjustedDestination)
       {
          InventoryMO.VIContainerInterop adjustedDestination;
-         // A folder is relocated only when it holds VMs or datacenters. The cast runs only after
+         // A folder is relocated only when it holds VMs or hosts and clusters. The cast runs only after
          // the interface check succeeds, because && short-circuits, so a non-folder mo never
          // reaches it.
          bool isFolder = moType.GetInterface(typeof(InventoryMO.FolderInterop).FullName) != null && 
-            (((InventoryMO.FolderInterop)mo).Type == FolderType.VM || ((InventoryMO.FolderInterop)mo).Type == FolderType.Datacenter);
+            (((InventoryMO.FolderInterop)mo).Type == FolderType.VM || ((InventoryMO.FolderInterop)mo).Type == FolderType.HostAndCluster);
 
          // VMs, datastores and VM or datacenter folders cannot sit directly under a host, cluster
          // or datacenter. Such a destination is swapped for its matching system child container,
@@ -170,7 +170,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          else if (parent is InventoryMO.DatacenterInterop)
          { 
             // Within a datacenter, the target folder depends on what is being moved: VMs,
-            // templates and vApps go to "vm", datacenter-type folders go to "host", and datastores
+            // templates and vApps go to "vm", host and cluster folders go to "host", and datastores
             // go to "datastore". Any other object type leaves systemFolders null and ends in the
             // exception below.
             if (mo is InventoryMO.FolderInterop)
@@ -179,7 +179,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                {
                   systemFolders = GetChildFolderByName("vm", parent);
                }
-               else if (((InventoryMO.FolderInterop)mo).Type == FolderType.Datacenter)
+               else if (((InventoryMO.FolderInterop)mo).Type == FolderType.HostAndCluster)
                {
                   systemFolders = GetChildFolderByName("host", parent);
                }

@@ -442,8 +442,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 					_client.ConnectionId);
 			}
 
-			// Check folder and destination will be in the same folder type.
-			if (folder.Type == FolderType.HostAndCluster &&
+			// Check folder and destination will be in the same folder type: a datacenter holds no folder of datacenters.
+			if (folder.Type == FolderType.Datacenter &&
 				destination is DatacenterInterop)
 			{
 				throw ExceptionHelper.CreateClientSideException(
