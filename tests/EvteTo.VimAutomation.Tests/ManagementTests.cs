@@ -130,6 +130,8 @@ namespace EvteTo.VimAutomation.Tests
             using var host = Inventory("vc-mgmt-5");
             host.Run("New-CustomAttribute -Name Owner -TargetType VirtualMachine | Out-Null; New-CustomAttribute -Name Cost | Out-Null; Set-CustomAttribute -CustomAttribute Cost -Name Budget | Out-Null");
             Assert.Equal(new[] { "Owner:VirtualMachine", "Budget:" }, host.Run("Get-CustomAttribute | ForEach-Object { '{0}:{1}' -f $_.Name, $_.TargetType }").Select(o => o.ToString()).ToArray());
+            // -Id keeps the attributes of those keys or Uids.
+            Assert.Equal(new[] { "Budget", "Owner" }, host.Run("(Get-CustomAttribute -Id (Get-CustomAttribute Budget).Key).Name; (Get-CustomAttribute -Id (Get-CustomAttribute Owner).Uid).Name").Select(o => o.ToString()).ToArray());
 
             host.Run("Set-Annotation -Entity $vm1,$vm2 -CustomAttribute Owner -Value alice | Out-Null; Set-Annotation -Entity $h -CustomAttribute Budget -Value 100 | Out-Null");
             host.Run("New-CustomField -Entity $vm1 -Name Dept -Value RD 3>$null | Out-Null; Set-CustomField -Entity $vm2 -Name Dept -Value Sales 3>$null | Out-Null");

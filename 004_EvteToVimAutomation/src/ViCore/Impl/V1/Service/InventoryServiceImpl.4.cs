@@ -530,6 +530,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 }
             }
 
+            // An id is an attribute's key or its Uid.
+            if (!Sdk.Util10.CommonUtil.IsEmpty(idFilter))
+            {
+                items = items.FindAll(item => idFilter.Contains(item.Key.ToString()) || idFilter.Contains(item.Uid));
+            }
+
             // Passing true makes the name filter report names that matched nothing once
             // enumeration finishes.
             if (!Sdk.Util10.CommonUtil.IsEmpty(name))
