@@ -121,6 +121,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run(snmp + " | Set-VMHostSnmp -TargetHost trap.example -TargetPort 162 -TargetCommunity public -AddTarget | Test-VMHostSnmp | Out-Null");
             Assert.Equal(new[] { "esx-host-4a:True:public:trap.example", "esx-host-4b:True:public:trap.example" },
                 Strings(host.Run(snmp + " | Sort-Object { $_.VMHost.Name } | ForEach-Object { \"$($_.VMHost.Name):$($_.Enabled):$($_.ReadOnlyCommunities):$($_.TrapTargets[0].HostName)\" }")));
+            // A criterion left out of -RemoveTarget matches any value: the port alone picks the target.
+            host.Run(snmp + " | Set-VMHostSnmp -TargetHost trap2.example -TargetPort 1162 -TargetCommunity private -AddTarget | Set-VMHostSnmp -TargetPort 1162 -RemoveTarget | Out-Null");
             host.Run(snmp + " | Set-VMHostSnmp -TargetHost trap.example -TargetPort 162 -TargetCommunity public -RemoveTarget | Out-Null");
             Assert.Equal(new[] { "0", "0" }, Strings(host.Run(snmp + " | ForEach-Object { \"$($_.TrapTargets.Count)\" }")));
         }

@@ -271,8 +271,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          trapTargetList.RemoveAll(
             delegate(VimApi.HostSnmpDestination current)
             {
-               bool communityMatch = targetCommunity.Equals(current.Community);
-               bool hostNameMatch = targetHost.Equals(current.HostName);
+               bool communityMatch = targetCommunity == null || targetCommunity.Equals(current.Community);
+               bool hostNameMatch = targetHost == null || targetHost.Equals(current.HostName);
                bool portMatch =
                   (targetPort.HasValue
                      ? targetPort.Value.Equals(current.Port)
