@@ -78,6 +78,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "10.0.0.5 True" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmk1 | ForEach-Object { \"$($_.IP) $($_.VMotionEnabled)\" }"));
             host.Run("Get-VMHostNetworkAdapter -VMHost $a -Name vmk1 | Set-VMHostNetworkAdapter -IP 10.0.1.6 -SubnetMask 255.255.0.0 -Mtu 9000 -Confirm:$false | Out-Null");
             host.Run("Get-VMHostNetworkAdapter -VMHost $a -Physical -Name vmnic1 | Set-VMHostNetworkAdapter -BitRatePerSecMb 100 -Duplex Half -Confirm:$false | Out-Null");
+            host.Run("Get-VMHostNetworkAdapter -VMHost $a -Physical -Name vmnic1 | Set-VMHostNetworkAdapter -Confirm:$false", out var nothingToSet);
+            Assert.Contains("Specify at least one parameter to change", nothingToSet.Single().ToString());
             Assert.Equal(new[] { "10.0.1.6 9000" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmk1 | ForEach-Object { \"$($_.IP) $($_.Mtu)\" }"));
             Assert.Equal(new[] { "100 False" }, Strings(host, "Get-VMHostNetworkAdapter -VMHost $a -Name vmnic1 | ForEach-Object { \"$($_.BitRatePerSec) $($_.FullDuplex)\" }"));
             Assert.Equal(4, Strings(host, "Get-VMHostNetworkAdapter -VMKernel | ForEach-Object Mac").Distinct().Count());

@@ -305,7 +305,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
             else
             {
                if ((!string.IsNullOrEmpty(_duplex) && _bitRatePerSecMb == 0) ||
-                   (string.IsNullOrEmpty(_duplex) && _bitRatePerSecMb != 0))
+                   string.IsNullOrEmpty(_duplex))
                {
                   throw new ParameterBindingException(ResourceHelper.ResourceService.GetString(
                       "Core_SetVMHostNetworkAdapter_TryValidateParameterList_InsufficientParameters"));
