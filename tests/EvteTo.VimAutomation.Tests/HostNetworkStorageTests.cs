@@ -57,6 +57,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Connect-VIServer esx-hns-1 -User root -Password p | Out-Null; $e = Get-VMHost -Server esx-hns-1; New-VirtualSwitch -VMHost $a -Name vSwitch2 -Nic vmnic1 | Out-Null; New-VirtualSwitch -VMHost $e -Name vSwitch2 -Nic vmnic1 | Out-Null");
             Assert.Equal(new[] { "vmnic1", "vmnic1" }, Strings(host, "Get-VirtualSwitch -VMHost $a, $e -Name vSwitch2 | ForEach-Object Nic"));
             Assert.Equal(new[] { "vmnic1" }, Strings(host, "Get-VirtualSwitch -VMHost $e -Name vSwitch2 | Get-NicTeamingPolicy | Set-NicTeamingPolicy -MakeNicStandby vmnic1 | ForEach-Object StandbyNic"));
+            // The same-named NICs of several hosts, each for its own switch, are given for one role only.
+            Assert.Equal(new[] { "vmnic1", "vmnic1" }, Strings(host, "Get-VirtualSwitch -VMHost $a, $e -Name vSwitch2 | Get-NicTeamingPolicy | Set-NicTeamingPolicy -MakeNicActive (Get-VMHostNetworkAdapter -VMHost $a, $e -Name vmnic1) | ForEach-Object ActiveNic"));
             // With no host given, the switches and port groups of both servers' hosts.
             Assert.Equal(new[] { "esx-a", "esx-b", "esx-hns-1" }, Strings(host, "Get-VirtualSwitch -Name vSwitch0 | ForEach-Object { $_.VMHost.Name } | Sort-Object"));
             Assert.Equal(new[] { "esx-a", "esx-b", "esx-hns-1" }, Strings(host, "Get-VirtualPortGroup -Name 'VM Network' | ForEach-Object { $_.VirtualSwitch.VMHost.Name } | Sort-Object"));

@@ -804,7 +804,7 @@ namespace EvteTo.VimAutomation.ViCore.Util10
          HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
          foreach (IEnumerable<object> list in lists.Where(l => l != null))
          {
-            foreach (object nic in list.Where(n => n != null))
+            foreach (object nic in list.Where(n => n != null).GroupBy(NameOf, StringComparer.OrdinalIgnoreCase).Select(g => g.First()))
             {
                string name = NameOf(nic);
                if (!names.Add(name))
