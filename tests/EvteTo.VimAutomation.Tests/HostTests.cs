@@ -51,6 +51,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("'host2' is already managed", duplicate.First().ToString());
             host.Run("Connect-VIServer esx-host-1 -User root -Password p | Out-Null; Add-VMHost host3 -Location (Get-Datacenter -Server esx-host-1) -User root -Password x -Force", out var direct);
             Assert.Contains("cannot manage other hosts", direct.First().ToString());
+            host.Run("Get-VMHost -Server esx-host-1 | Remove-VMHost -Confirm:$false", out var self);
+            Assert.Contains("cannot remove itself", self.Single().ToString());
             Assert.Single(host.Run("Get-VMHost -Server esx-host-1"));
         }
 
