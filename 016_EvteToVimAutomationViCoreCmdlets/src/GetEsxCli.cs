@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Management.Automation;
 using EvteTo.VimAutomation.Sdk.Types.V1;
 
@@ -135,7 +136,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          {
             foreach (VIServerInterop viServerInterop in connections)
             {
-               if (viServerInterop.Client.ConnectivityService.GetApiInfo().ApiType == ApiType.VirtualCenter)
+               // A host object given from another default connection keeps its own connection.
+               if (viServerInterop.Client.ConnectivityService.GetApiInfo().ApiType == ApiType.VirtualCenter ||
+                   _vmHost != null && _vmHost.Any(host => !ParameterBinder.IsDefaultValue(host) && !(host is Sdk.Interop.V1.StringWrapper) &&
+                      EvteTo.VimAutomation.Sdk.Types.V1.DistinguishedName.GetConnectionDn(host.Uid) == viServerInterop.Id))
                {
                   retVal.Add(viServerInterop);
                }

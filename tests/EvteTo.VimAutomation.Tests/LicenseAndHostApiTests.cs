@@ -54,6 +54,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("PNIC", host.Run("Get-EsxTop -Server $esx -Counter | ForEach-Object { $_.Name }").Select(o => o.ToString()));
             host.Run("Get-EsxTop -Server $esx -Counter nosuch", out var notFound);
             Assert.Contains("No item with Name 'nosuch' was found", notFound.Single().ToString());
+            // With both servers default, a host object of the direct host keeps its own server.
+            host.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; Connect-VIServer vc-hostapi -User u -Password p | Out-Null");
+            Assert.Equal(new[] { "esx-hostapi", "host7" }, host.Run("Get-VMHost | Get-EsxCli | ForEach-Object { \"$($_.VMHost)\" } | Sort-Object").Select(o => o.ToString()).ToArray());
         }
     }
 }
