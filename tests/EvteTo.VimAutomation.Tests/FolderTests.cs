@@ -28,6 +28,8 @@ namespace EvteTo.VimAutomation.Tests
             // A host reached directly keeps its one datacenter.
             host.Run("Connect-VIServer esx-dc-1 -User root -Password p | Out-Null; New-Datacenter DC4 -Location (Get-Folder -NoRecursion -Server esx-dc-1) -Server esx-dc-1", out var direct);
             Assert.Contains("host reached directly has one datacenter", direct.Single().ToString());
+            host.Run("Get-Datacenter -Server esx-dc-1 | Remove-Datacenter -Confirm:$false", out var removed);
+            Assert.True(removed.Length == 1 && host.Run("Get-VMHost -Server esx-dc-1").Count == 1, string.Join("|", removed.Select(e => e.ToString())));
         }
 
         [Fact]

@@ -410,7 +410,7 @@ namespace EvteTo.Vim.Server
       internal void ManagedEntity_Destroy(ManagedEntity entity)
       {
          if (entity.MoRef.Equals(_rootFolder.MoRef)) throw Faults.Raise(new NotSupported(), "The root folder cannot be removed.");
-         if (HostAgent && (entity is HostSystem || entity is ComputeResource)) throw Faults.Raise(new NotSupported(), "A host reached directly cannot remove itself.");
+         if (HostAgent && (entity is HostSystem || entity is ComputeResource || entity is Datacenter)) throw Faults.Raise(new NotSupported(), "A host reached directly cannot remove itself.");
          CheckNotDatacenterFolder(entity);
          var vm = entity as VirtualMachine;
          if (vm != null && vm.Runtime != null && vm.Runtime.PowerState != VirtualMachinePowerState.poweredOff)
