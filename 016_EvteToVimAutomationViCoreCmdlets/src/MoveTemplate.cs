@@ -89,8 +89,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
         {
             base.TryValidateParameterList_OnBeginProcessing();
             Exception failCause;
-            // Check if destination is an existing managed object
-            if (!((EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop)_destination).Client.MoService.IsMoExisting(_destination.Id, out failCause))
+            // Check if destination is an existing managed object (a name given beside piped templates is looked up with each record)
+            if (_destination is EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop && !((EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop)_destination).Client.MoService.IsMoExisting(_destination.Id, out failCause))
             {
                 // The server's own failure cause is thrown so the user sees why the destination
                 // lookup failed, and processing stops before any record.

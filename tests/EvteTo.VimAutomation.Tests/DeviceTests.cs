@@ -144,6 +144,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-Template -VM vm1 -Name t1 -Location (Get-Datacenter DC1) | Out-Null; New-Template -Template t1 -Name t2 -Location (Get-Datacenter DC1) -VMHost host1 -Datastore $ds -DiskStorageFormat Thin | Out-Null");
             host.Run("Set-Template -Template t2 -Name t3 | Out-Null; Move-Template -Template t1,t3 -Destination TF | Out-Null");
             Assert.Equal(new[] { "t1 TF", "t3 TF" }, Lines(host.Run("Get-Template -Location TF | Sort-Object Name | ForEach-Object { $_.Name + ' ' + (Get-View $_.ExtensionData.Parent).Name }")));
+            // Piped templates move to a destination given by name.
+            Assert.Equal(new[] { "vm" }, Lines(host.Run("Get-Template t3 | Move-Template -Destination vm | Out-Null; (Get-View (Get-Template t3).ExtensionData.Parent).Name")));
             host.Run("Set-Template -Template t3 -ToVM | Out-Null; New-VM -Name vm3 -Template t1 -VMHost host1 | Out-Null");
             host.Run("Remove-Template -Template t1 -DeletePermanently -Confirm:$false");
 
