@@ -47,6 +47,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "3145728" }, Lines(host.Run("Get-HardDisk -Path \"vmstore:\\DC1\\$($ds.Name)\\copies\\vm1_1.vmdk\" | ForEach-Object CapacityKB")));
             host.Run("Get-HardDisk -VM vm1 -Name 'Hard disk 2' | Set-HardDisk -CapacityGB 1 -Confirm:$false", out var smaller);
             Assert.Contains("The new size 1048576 KB must be larger than the current size 3145728 KB", smaller.Single().ToString());
+            // A new disk on a datastore cluster goes on a datastore of it.
+            Assert.Equal(new[] { "[ds2] vm1/vm1_2.vmdk" }, Lines(host.Run("New-DatastoreCluster -Name dsc1 -Location DC1 | Set-DatastoreCluster -SdrsAutomationLevel Manual | Out-Null; Get-Datastore ds2 | Move-Datastore -Destination dsc1 | Out-Null; New-HardDisk -VM vm1 -CapacityGB 1 -Datastore dsc1 | ForEach-Object Filename")));
             // On a host reached directly the copy has the format asked for, and keeps it as a file no VM uses.
             host.Run("Connect-VIServer esx-dev-1 -User root -Password p | Out-Null; New-VM -Name e1 -DiskMB 10 -Server esx-dev-1 | Out-Null; $eds = Get-Datastore -Server esx-dev-1");
             host.Run("Get-HardDisk -VM e1 | Copy-HardDisk -DestinationPath \"[$($eds.Name)] c/\" -DestinationStorageFormat Thin | Out-Null");

@@ -562,6 +562,18 @@ namespace EvteTo.Vim.Server
                else VirtualMachine_RelocateVM(vm, relocate, null);
                Set(result, "vm", Val(result, "vm") ?? vm.MoRef);
             }
+            else if (type == "reconfigure")
+            {
+               // The new disks of an existing VM go on the datastore picked.
+               var config = (VirtualMachineConfigSpec)Val(spec, "configSpec");
+               foreach (var change in (VirtualDeviceConfigSpec[])Val(config, "deviceChange") ?? new VirtualDeviceConfigSpec[0])
+               {
+                  if (Val(change, "device") is VirtualDisk && Convert.ToString(Val(change, "fileOperation")) == "create") Set(change, "device.backing.fileName", "[" + ds.Name + "]");
+               }
+               var vm = Get<VirtualMachine>((ManagedObjectReference)Val(spec, "vm"));
+               VirtualMachine_ReconfigVM(vm, config);
+               Set(result, "vm", vm.MoRef);
+            }
          }
          return result;
       }
