@@ -558,6 +558,8 @@ namespace EvteTo.Vim.Server
                var vm = Get<VirtualMachine>((ManagedObjectReference)Val(spec, "vm"));
                var relocate = (VirtualMachineRelocateSpec)Val(spec, "relocateSpec") ?? new VirtualMachineRelocateSpec();
                Set(relocate, "datastore", ds.MoRef);
+               // A clone goes on the datastore picked too.
+               if (type == "clone") Set(spec, "cloneSpec.location.datastore", ds.MoRef);
                if (type == "clone") Set(result, "vm", VirtualMachine_CloneVM(vm, (ManagedObjectReference)Val(spec, "folder"), (string)Val(spec, "cloneName"), (VirtualMachineCloneSpec)Val(spec, "cloneSpec")));
                else VirtualMachine_RelocateVM(vm, relocate, null);
                Set(result, "vm", Val(result, "vm") ?? vm.MoRef);
