@@ -156,6 +156,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMStartPolicy -VM vm1,vm2 | Set-VMStartPolicy -StartAction PowerOn -StartDelay 30 | Out-Null");
             Assert.Equal(new[] { "True:60", "True:60" }, Lines(host.Run("Get-VMHostStartPolicy -VMHost host1,host2 | ForEach-Object { '' + $_.Enabled + ':' + $_.StartDelay }")));
             Assert.Equal(new[] { "vm1=PowerOn:30", "vm2=PowerOn:30", "vm3=None:60" }, Lines(host.Run("Get-VMStartPolicy -VM vm1,vm2,vm3 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction + ':' + $_.StartDelay }")));
+            // A VM moved to another host or removed leaves its host's auto-start order.
+            Assert.Equal(new[] { "vm1=None", "vm3=None" }, Lines(host.Run("Move-VM vm1 -Destination host2 | Out-Null; Remove-VM vm2 -Confirm:$false; Get-VMStartPolicy -VMHost host1,host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction } | Sort-Object")));
         }
         [Fact]
         public void GuestInterfacesAndRoutesAreReadAndSetByTheGuestScripts()

@@ -404,9 +404,21 @@ namespace EvteTo.Vim.Server
 
       private void MoveVmToHost(VirtualMachine vm, HostSystem host)
       {
-         if (vm.Runtime.Host != null && Exists(vm.Runtime.Host)) { var old = (HostSystem)Get(vm.Runtime.Host); old.Vm = Without(old.Vm, vm.MoRef); RefreshHostStats(old.MoRef); }
+         if (vm.Runtime.Host != null && Exists(vm.Runtime.Host)) { var old = (HostSystem)Get(vm.Runtime.Host); old.Vm = Without(old.Vm, vm.MoRef); RefreshHostStats(old.MoRef); if (!old.MoRef.Equals(host.MoRef)) LeaveAutoStart(old, vm); }
          vm.Runtime.Host = host.MoRef;
          host.Vm = With(host.Vm, vm.MoRef);
+      }
+
+      /// <summary>A VM that leaves a host leaves the host's auto-start order.</summary>
+      private void LeaveAutoStart(HostSystem host, VirtualMachine vm)
+      {
+         var manager = host.ConfigManager == null ? null : host.ConfigManager.AutoStartManager;
+         if (manager == null || !Exists(manager)) return;
+         var am = (HostAutoStartManager)Get(manager);
+         var list = ((Val(am.Config, "powerInfo") as Array) ?? new object[0]).Cast<object>().ToList();
+         if (list.RemoveAll(x => vm.MoRef.Equals(Val(x, "key"))) == 0) return;
+         Set(am.Config, "powerInfo", list);
+         SyncHostManagers(host);
       }
 
       /// <summary>Takes a VM out of the inventory; its files stay on the datastores.</summary>
@@ -416,7 +428,7 @@ namespace EvteTo.Vim.Server
          if (vmx != null) _vmxFiles[vmx] = vm.Config;
          Detach(vm);
          if (vm.ResourcePool != null && Exists(vm.ResourcePool)) { var pool = (ResourcePool)Get(vm.ResourcePool); pool.Vm = Without(pool.Vm, vm.MoRef); }
-         if (vm.Runtime != null && vm.Runtime.Host != null && Exists(vm.Runtime.Host)) { var host = (HostSystem)Get(vm.Runtime.Host); host.Vm = Without(host.Vm, vm.MoRef); }
+         if (vm.Runtime != null && vm.Runtime.Host != null && Exists(vm.Runtime.Host)) { var host = (HostSystem)Get(vm.Runtime.Host); host.Vm = Without(host.Vm, vm.MoRef); LeaveAutoStart(host, vm); }
          foreach (var r in (vm.Datastore ?? new ManagedObjectReference[0]).Concat(vm.Network ?? new ManagedObjectReference[0]))
          {
             if (!Exists(r)) continue;
