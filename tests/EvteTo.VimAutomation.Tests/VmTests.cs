@@ -158,6 +158,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1=PowerOn:30", "vm2=PowerOn:30", "vm3=None:60" }, Lines(host.Run("Get-VMStartPolicy -VM vm1,vm2,vm3 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction + ':' + $_.StartDelay }")));
             // A VM moved to another host or removed leaves its host's auto-start order.
             Assert.Equal(new[] { "vm1=None", "vm3=None" }, Lines(host.Run("Move-VM vm1 -Destination host2 | Out-Null; Remove-VM vm2 -Confirm:$false; Get-VMStartPolicy -VMHost host1,host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction } | Sort-Object")));
+            // So does one made a template.
+            Assert.Equal(new[] { "vm3=None" }, Lines(host.Run("Get-VMStartPolicy -VM vm1 | Set-VMStartPolicy -StartAction PowerOn | Out-Null; Set-VM vm1 -ToTemplate -Confirm:$false | Out-Null; Get-VMStartPolicy -VMHost host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction }")));
         }
         [Fact]
         public void GuestInterfacesAndRoutesAreReadAndSetByTheGuestScripts()

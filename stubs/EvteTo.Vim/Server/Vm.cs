@@ -387,6 +387,8 @@ namespace EvteTo.Vim.Server
          RenameConfigFile(vm, ".vmtx");
          if (vm.ResourcePool != null && Exists(vm.ResourcePool)) { var pool = (ResourcePool)Get(vm.ResourcePool); pool.Vm = Without(pool.Vm, vm.MoRef); }
          vm.ResourcePool = null;
+         // A template is not started with its host.
+         if (vm.Runtime.Host != null && Exists(vm.Runtime.Host)) LeaveAutoStart((HostSystem)Get(vm.Runtime.Host), vm);
          RefreshVm(vm);
       }
 
