@@ -39,6 +39,9 @@ namespace EvteTo.Vim.Server
          return NewGuest(NewVm(folder, config, pool, host)).MoRef;
       }
 
+      /// <summary>The folder of the VM being created, while its devices are added.</summary>
+      private string _newVmFolder;
+
       private ComputeResource OwnerOf(ResourcePool pool)
       {
          return pool.Owner != null && Exists(pool.Owner) ? Get(pool.Owner) as ComputeResource : null;
@@ -75,13 +78,17 @@ namespace EvteTo.Vim.Server
          if (pool is VirtualApp) vm.ParentVApp = pool.MoRef;
          host.Vm = With(host.Vm, vm.MoRef);
          AddDefaultDevices(vm, config);
-         ApplyConfigSpec(vm, config, dc);
+         // The files of a new VM go in a folder of its name, or name_1, name_2 ... while other files hold that one.
+         var vmFolder = name;
+         for (int i = 1; _datastoreFiles.Values.Any(files => files.Keys.Any(k => k.StartsWith(vmFolder + "/") || k.Contains("/" + vmFolder + "/"))); i++) vmFolder = name + "_" + i;
+         _newVmFolder = vmFolder;
+         try { ApplyConfigSpec(vm, config, dc); } finally { _newVmFolder = null; }
          var vmx = (string)Val(vm.Config, "files.vmPathName");
          string dsName, path;
          if (!SplitDsPath(vmx, out dsName, out path) || string.IsNullOrEmpty(path) || path.EndsWith("/"))
          {
             var dsDefault = dsName ?? (host.Datastore != null && host.Datastore.Length > 0 ? ((Datastore)Get(host.Datastore[0])).Name : "");
-            Set(vm.Config, "files.vmPathName", "[" + dsDefault + "] " + (string.IsNullOrEmpty(path) ? "" : path.TrimEnd('/') + "/") + name + "/" + name + ".vmx");
+            Set(vm.Config, "files.vmPathName", "[" + dsDefault + "] " + (string.IsNullOrEmpty(path) ? "" : path.TrimEnd('/') + "/") + vmFolder + "/" + name + ".vmx");
          }
          AddVmFiles(vm, dc);
          RefreshVm(vm);
@@ -157,7 +164,7 @@ namespace EvteTo.Vim.Server
                string ds2, ignored;
                if (SplitDsPath(fileName, out ds2, out ignored) && ds2 != "") dsName = ds2;
                var baseName = vm.Name + (devices.OfType<VirtualDisk>().Count() > 1 ? "_" + (devices.OfType<VirtualDisk>().Count() - 1) : "");
-               Set(device, "backing.fileName", "[" + dsName + "] " + vm.Name + "/" + baseName + ".vmdk");
+               Set(device, "backing.fileName", "[" + dsName + "] " + (_newVmFolder ?? vm.Name) + "/" + baseName + ".vmdk");
             }
             if (device is VirtualDisk && fileOp == "create") AddDiskFile(vm, (VirtualDisk)device, dc);
             // An existing disk file taken into a VM keeps its type.
