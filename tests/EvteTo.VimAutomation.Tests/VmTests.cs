@@ -42,6 +42,8 @@ namespace EvteTo.VimAutomation.Tests
 
             Assert.Equal(new[] { "2:512" }, Lines(host.Run("New-VM -Name vm4 -VMHost host2 -MemoryMB 512 -NumCpu 2 | ForEach-Object { '' + $_.NumCpu + ':' + $_.MemoryMB }")));
             host.Run("Set-VM vm1,vm2 -MemoryMB 1024 -Notes hello -Confirm:$false | Out-Null; Set-VM vm4 -Name vm5 -Confirm:$false | Out-Null");
+            // A new VM named as vm5 once was gets its own folder, not vm5's.
+            Assert.Equal(new[] { "vm4_1/vm4.vmdk" }, Lines(host.Run("New-VM -Name vm4 -VMHost host2 -DiskMB 10 | Get-HardDisk | ForEach-Object { $_.Filename -replace '^\\[.*\\] ' }; Remove-VM vm4 -DeletePermanently -Confirm:$false")));
             // Move-VM writes the VMs as they are after the move.
             Assert.Equal(new[] { "vm1=host2", "vm2=host2" }, Lines(host.Run("Move-VM vm1,vm2 -Destination host2 -Confirm:$false | ForEach-Object { $_.Name + '=' + $_.VMHost.Name } | Sort-Object")));
             host.Run("Remove-VM vm3 -Confirm:$false; Remove-VM vm5 -DeletePermanently -Confirm:$false");
@@ -49,6 +51,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1=1024:hello", "vm2=1024:hello" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.MemoryMB + ':' + $_.Notes }")));
             host.Run("Set-VM vm2 -Name vm1 -Confirm:$false", out var errors);
             Assert.Contains("The name 'vm1' already exists", errors.Single().ToString());
+            // A clone into a datastore cluster goes on a datastore of it.
+            Assert.Equal(new[] { "[nfs1] vm6/vm6.vmdk" }, Lines(host.Run("New-Datastore -VMHost host1 -Name nfs1 -Nfs -NfsHost n1 -Path /e | Out-Null; New-DatastoreCluster -Name DSC1 -Location DC1 | Set-DatastoreCluster -SdrsAutomationLevel Manual | Out-Null; Get-Datastore nfs1 | Move-Datastore -Destination DSC1 | Out-Null; New-VM -Name vm6 -VM vm1 -VMHost host1 -Datastore DSC1 | Get-HardDisk | ForEach-Object Filename")));
+            host.Run("Remove-VM vm6 -DeletePermanently -Confirm:$false");
             host.Run("New-Cluster C1 -Location DC1 -DrsEnabled | Out-Null; Move-VM vm1 -Destination C1 -Confirm:$false", out var drs);
             Assert.Contains("VM 'vm1' must be powered on to move into this DRS cluster", drs.Single().ToString());
             // Powered on, they go onto the cluster's host.
@@ -153,6 +158,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMStartPolicy -VM vm1,vm2 | Set-VMStartPolicy -StartAction PowerOn -StartDelay 30 | Out-Null");
             Assert.Equal(new[] { "True:60", "True:60" }, Lines(host.Run("Get-VMHostStartPolicy -VMHost host1,host2 | ForEach-Object { '' + $_.Enabled + ':' + $_.StartDelay }")));
             Assert.Equal(new[] { "vm1=PowerOn:30", "vm2=PowerOn:30", "vm3=None:60" }, Lines(host.Run("Get-VMStartPolicy -VM vm1,vm2,vm3 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction + ':' + $_.StartDelay }")));
+            // A VM moved to another host or removed leaves its host's auto-start order.
+            Assert.Equal(new[] { "vm1=None", "vm3=None" }, Lines(host.Run("Move-VM vm1 -Destination host2 | Out-Null; Remove-VM vm2 -Confirm:$false; Get-VMStartPolicy -VMHost host1,host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction } | Sort-Object")));
+            // So does one made a template.
+            Assert.Equal(new[] { "vm3=None" }, Lines(host.Run("Get-VMStartPolicy -VM vm1 | Set-VMStartPolicy -StartAction PowerOn | Out-Null; Set-VM vm1 -ToTemplate -Confirm:$false | Out-Null; Get-VMStartPolicy -VMHost host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction }")));
         }
         [Fact]
         public void GuestInterfacesAndRoutesAreReadAndSetByTheGuestScripts()

@@ -558,9 +558,23 @@ namespace EvteTo.Vim.Server
                var vm = Get<VirtualMachine>((ManagedObjectReference)Val(spec, "vm"));
                var relocate = (VirtualMachineRelocateSpec)Val(spec, "relocateSpec") ?? new VirtualMachineRelocateSpec();
                Set(relocate, "datastore", ds.MoRef);
+               // A clone goes on the datastore picked too.
+               if (type == "clone") Set(spec, "cloneSpec.location.datastore", ds.MoRef);
                if (type == "clone") Set(result, "vm", VirtualMachine_CloneVM(vm, (ManagedObjectReference)Val(spec, "folder"), (string)Val(spec, "cloneName"), (VirtualMachineCloneSpec)Val(spec, "cloneSpec")));
                else VirtualMachine_RelocateVM(vm, relocate, null);
                Set(result, "vm", Val(result, "vm") ?? vm.MoRef);
+            }
+            else if (type == "reconfigure")
+            {
+               // The new disks of an existing VM go on the datastore picked.
+               var config = (VirtualMachineConfigSpec)Val(spec, "configSpec");
+               foreach (var change in (VirtualDeviceConfigSpec[])Val(config, "deviceChange") ?? new VirtualDeviceConfigSpec[0])
+               {
+                  if (Val(change, "device") is VirtualDisk && Convert.ToString(Val(change, "fileOperation")) == "create") Set(change, "device.backing.fileName", "[" + ds.Name + "]");
+               }
+               var vm = Get<VirtualMachine>((ManagedObjectReference)Val(spec, "vm"));
+               VirtualMachine_ReconfigVM(vm, config);
+               Set(result, "vm", vm.MoRef);
             }
          }
          return result;
