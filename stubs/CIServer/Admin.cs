@@ -574,7 +574,9 @@ namespace CIServer
                 case "vdc":
                     var vdc = (AdminVdcType)body;
                     if (vdc.IsEnabledSpecified) it.Enabled = vdc.IsEnabled;
-                    if (vdc.NetworkPoolReference?.href != null) { it.Refs.RemoveAll(x => x.Kind == "netpool"); it.Refs.Add(FindByHref(vdc.NetworkPoolReference.href, "netpool")); }
+                    // The body is the whole VDC: one without a network pool reference has its pool detached.
+                    it.Refs.RemoveAll(x => x.Kind == "netpool");
+                    if (vdc.NetworkPoolReference?.href != null) it.Refs.Add(FindByHref(vdc.NetworkPoolReference.href, "netpool"));
                     vdc.ProviderVdcReference = null; vdc.NetworkPoolReference = null;
                     it.Body = vdc;
                     r.Status = 202;

@@ -117,7 +117,10 @@ namespace CIServer
             {
                 var p = r.Read<CaptureVAppParamsType>();
                 Item source = FindByHref(p?.Source?.href, "vapp");
-                return NewTemplate(r, p?.name, p?.Description, Vms(source));
+                var result = (VAppTemplateType)NewTemplate(r, p?.name, p?.Description, Vms(source));
+                // The template keeps the customization section it is captured with (Customize on instantiate).
+                if (p?.Items?.OfType<CustomizationSectionType>().FirstOrDefault() is CustomizationSectionType custom) SetSection(Find(result.id, "template").Body, custom);
+                return result;
             });
             Program.Route("POST", "vdc/{id}/action/uploadVAppTemplate", r =>
             {
@@ -182,6 +185,7 @@ namespace CIServer
                 VAppTemplateType result;
                 try { result = (VAppTemplateType)NewTemplate(r, p.name, p.Description, new[] { source }, "importSingletonTemplate"); }
                 finally { Remove(source); }
+                ((VAppTemplateType)Find(result.id, "template").Body).goldMaster = p.goldMaster;
                 if (p.Catalog?.href != null) AddToCatalog(FindByHref(p.Catalog.href, "catalog"), Find(result.id, "template"));
                 return result;
             });
@@ -484,7 +488,9 @@ namespace CIServer
             {
                 case "powerOn":
                     if (it.Kind == "vapp" && !Vms(it).Any()) throw new ApiError(400, "BAD_REQUEST", "The vApp " + it.Name + " has no VMs to power on.");
-                    foreach (Item t in targets) { t.Status = On; t.Deployed = true; }
+                    // A vApp starts the VMs whose start rule says powerOn; one with start action none stays as it is.
+                    var rules = it.Kind == "vapp" ? Section<StartupSection_Type>(it.Body)?.Item : null;
+                    foreach (Item t in targets) { if (t.Kind == it.Kind || rules?.FirstOrDefault(x => x.id == t.Name)?.startAction != "none") t.Status = On; t.Deployed = true; }
                     break;
                 case "powerOff": case "shutdown": case "suspend": case "reset": case "reboot":
                     if (operation != "undeploy" && !running)
@@ -585,14 +591,16 @@ namespace CIServer
         static void SetNics(Item vm, NetworkConnectionSectionType section)
         {
             var nics = section.NetworkConnection ?? new NetworkConnectionType[0];
+            var before = Section<NetworkConnectionSectionType>((VmType)vm.Body)?.NetworkConnection ?? new NetworkConnectionType[0];
             foreach (var nic in nics)
             {
                 if (!string.IsNullOrEmpty(nic.network) && nic.network != "none" && vm.Parent.Kind == "vapp" && !Children(vm.Parent, "vappnet").Any(n => n.Name == nic.network))
                     throw new ApiError(400, "BAD_REQUEST", "The vApp " + vm.Parent.Name + " has no network named " + nic.network + ".");
                 if (string.IsNullOrEmpty(nic.MACAddress)) nic.MACAddress = Mac();
-                // A NIC on a pool takes the first free address of its network's static pool; one on DHCP or none holds no fixed address.
+                // A NIC on a pool takes the first free address of its network's static pool (again when it comes to the pool or to another network); one on DHCP or none holds no fixed address.
                 string mode = nic.IpAddressAllocationMode?.ToUpperInvariant();
-                if (mode == "POOL" && string.IsNullOrEmpty(nic.IpAddress) && vm.Parent.Kind == "vapp")
+                var was = before.FirstOrDefault(o => o.NetworkConnectionIndex == nic.NetworkConnectionIndex);
+                if (mode == "POOL" && (string.IsNullOrEmpty(nic.IpAddress) || was == null || was.network != nic.network || was.IpAddressAllocationMode?.ToUpperInvariant() != "POOL") && vm.Parent.Kind == "vapp")
                     nic.IpAddress = FreeAddress(vm, nic.network);
                 else if (mode == "DHCP" || mode == "NONE") nic.IpAddress = null;
             }
@@ -742,7 +750,10 @@ namespace CIServer
                     {
                         Owner = Owner(it), deployed = it.Deployed, deployedSpecified = true, status = StatusOf(it), InMaintenanceMode = false, InMaintenanceModeSpecified = true,
                         Children = new VAppChildrenType { Vm = Vms(it).Select(vm => (VmType)Render(vm, "user", user)).ToArray() },
-                        Items = new[] { SectionOf(it, typeof(LeaseSettingsSectionType), true), SectionOf(it, typeof(StartupSection_Type), true), SectionOf(it, typeof(NetworkConfigSectionType), true) },
+                        Items = new[] { SectionOf(it, typeof(LeaseSettingsSectionType), true), SectionOf(it, typeof(StartupSection_Type), true),
+                            // The OVF list of the vApp's networks by name (what Get-CIVApp -OrgNetwork matches).
+                            new NetworkSection_Type { Info = new Msg_Type { Value = "The list of logical networks" }, Network = Children(it, "vappnet").Select(n => new NetworkSection_TypeNetwork { name = n.Name, Description = new Msg_Type { Value = n.Description ?? "" } }).ToArray() },
+                            SectionOf(it, typeof(NetworkConfigSectionType), true) },
                     };
                     AddPowerLinks(it, links);
                     links.Add(Link("recompose", Href(it) + "/action/recomposeVApp", V + "recomposeVAppParams+xml"));
@@ -774,7 +785,8 @@ namespace CIServer
                     var t = CopyAs<VAppTemplateType>(it.Body);
                     t.Owner = Owner(it); t.status = it.Status;
                     t.Children = new VAppTemplateChildrenType { Vm = Vms(it).Select(vm => (VAppTemplateType)Render(vm, "user", user)).ToArray() };
-                    t.Items = new[] { SectionOf(it, typeof(NetworkConfigSectionType), true), SectionOf(it, typeof(LeaseSettingsSectionType), true) };
+                    t.Items = new[] { SectionOf(it, typeof(NetworkConfigSectionType), true), SectionOf(it, typeof(LeaseSettingsSectionType), true),
+                        Section<CustomizationSectionType>(it.Body) ?? new CustomizationSectionType { Info = new Msg_Type { Value = "VApp template customization section" }, CustomizeOnInstantiate = false } };
                     links.Add(Link("down", Href(it) + "/owner", V + "owner+xml"));
                     return Admin.Decorate(t, it, "user", user, links);
                 }

@@ -119,6 +119,8 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run("$u = New-Object EvteTo.VimAutomation.Cloud.Views.User; $u.Name = 'j51u'; $u.Password = 'pw'; $u.IsEnabled = $true; (Get-Org j51 | Get-CIView).CreateUser($u) | Out-Null");
             Assert.Equal(new[] { "j51a:Ready", "j51b:Ready" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j51 -User j51u -Password pw; Get-OrgVdc -Server $s | ForEach-Object { \"$($_.Name):$($_.Status)\" }; Disconnect-CIServer $s -Confirm:$false"));
             Assert.Equal(new[] { "False:20", "False:20" }, Names("Get-OrgVdc -Org j51 | Set-OrgVdc -Enabled:$false -VMMaxCount 20 | ForEach-Object { \"$($_.Enabled):$($_.VMMaxCount)\" }"));
+            Assert.Equal(new[] { "True" }, Names("Get-OrgVdc j51a | Set-OrgVdc -NetworkPool $null | Out-Null; $null -eq (Get-OrgVdc j51a).NetworkPool"));
+            Assert.Contains("Invalid value \"$null\" for parameter \"StorageAllocationGB\"", Error("Get-OrgVdc j51b | Set-OrgVdc -StorageAllocationGB $null"));
             Assert.Contains("The CPU allocation is not valid", Error("New-OrgVdc -Name j51c -Org j51 -ProviderVdc pvdc1 -AllocationModelReservationPool -CpuAllocationGHz -1 -MemoryAllocationGB 4 -StorageAllocationGB 10"));
             _host.Run("Get-OrgVdc -Org j51 | Remove-OrgVdc -Confirm:$false");
             Assert.Empty(_host.Run("Get-OrgVdc -Org j51"));
@@ -161,8 +163,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j54t1:Resolved:j54cat", "j54t2:Resolved:" }, Names("Get-CIVAppTemplate j54* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.Catalog.Name)\" }"));
             Assert.Equal(new[] { "j54cat:1" }, Names("Get-Catalog j54cat | ForEach-Object { \"$($_.Name):$($_.VAppTemplateCount)\" }"));
             Assert.Equal(new[] { "d2", "d2" }, Names("Get-CIVAppTemplate j54t1, j54t2 | Set-CIVAppTemplate -Description d2 | ForEach-Object Description"));
-            _host.Run("New-CIVApp -Name j54app -VAppTemplate j54t1 -OrgVdc j54vdc | New-CIVAppTemplate -Name j54cap -OrgVdc j54vdc -Catalog j54cat | Out-Null");
-            Assert.Equal(new[] { "j54cap:j54cat" }, Names("Get-CIVAppTemplate j54cap | ForEach-Object { \"$($_.Name):$($_.Catalog.Name)\" }"));
+            _host.Run("New-CIVApp -Name j54app -VAppTemplate j54t1 -OrgVdc j54vdc | New-CIVAppTemplate -Name j54cap -OrgVdc j54vdc -Catalog j54cat -CustomizeOnInstantiate | Out-Null");
+            Assert.Equal(new[] { "j54cap:j54cat:True", "j54t1:j54cat:False" }, Names("Get-CIVAppTemplate j54cap, j54t1 | ForEach-Object { \"$($_.Name):$($_.Catalog.Name):$($_.CustomizeOnInstantiate)\" }"));
             Assert.Equal(new[] { "j54cap", "j54t1", "j54t2" }, Names("Get-CIVAppTemplate -Owner admin | Where-Object Name -like j54* | Sort-Object Name | ForEach-Object Name"));
             _host.Run("$vdc = Get-OrgVdc j54vdc | Get-CIView; foreach ($n in 'j54iso', 'j54flp') { $m = New-Object EvteTo.VimAutomation.Cloud.Views.Media; $m.Name = $n; $m.ImageType = $(if ($n -eq 'j54iso') { 'iso' } else { 'floppy' }); $m.Size = 1024; $vdc.CreateMedia($m) | Out-Null }");
             Assert.Equal(new[] { "j54flp:Floppy", "j54iso:Iso" }, Names("Get-Media j54* | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.MediaType)\" }"));
@@ -181,6 +183,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j55a:PoweredOff:3", "j55b:PoweredOff:" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Status):$($_.StorageLease.Days)\" }"));
             Assert.Equal(new[] { "j55a:admin", "j55b:admin" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Owner)\" }"));
             Assert.Equal(new[] { "chg", "chg" }, Names("Get-CIVApp j55a, j55b | Set-CIVApp -Description chg | ForEach-Object Description"));
+            Assert.Equal(new[] { "j55a" }, Names("New-OrgNetwork -Name j55n -Org j55 -Direct -ExternalNetwork ext1 | Out-Null; Get-CIVApp j55a | New-CIVAppNetwork -Direct -ParentOrgNetwork j55n | Out-Null; Get-CIVApp -OrgNetwork j55n | ForEach-Object Name"));
             Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "Suspended" }, Names("Get-CIVApp j55a | Suspend-CIVApp -Confirm:$false | ForEach-Object Status"));
@@ -190,6 +193,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:0:PowerOn", "vm2:1:PowerOn" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StartAction)\" }"));
             _host.Run("Get-CIVApp j55a | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 3 -StopAction GuestShutdown | Out-Null");
             Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
+            Assert.Equal(new[] { "vm1:PoweredOn", "vm2:PoweredOff" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | Where-Object VMName -eq vm2 | Set-CIVAppStartRule -StartAction None | Out-Null; Get-CIVApp j55a | Start-CIVApp -Confirm:$false | Get-CIVM | ForEach-Object { $_.Name + ':' + $_.Status }; Get-CIVApp j55a | Stop-CIVApp -Confirm:$false | Out-Null"));
             Assert.Equal(new[] { "j55w" }, Names("New-CIVApp -Name j55w -VAppTemplate j55t -OrgVdc j55vdc -RunAsync | Wait-Task | ForEach-Object Name"));
             _host.Run("Get-CIVApp j55a, j55b, j55w | Remove-CIVApp -Confirm:$false");
             Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
@@ -235,6 +239,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:j57r:10.7.0.10", "vm2:j57r:10.7.0.11" },
                 Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j57r -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddress)\" }"));
             Assert.Equal(new[] { "vm1:True", "vm2:True" }, Names("Get-CIVAppNetwork j57r | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.Primary)\" }"));
+            Assert.Equal(new[] { "Pool:10.7.0.10" }, Names("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -IPAddressAllocationMode Manual -IPAddress 10.7.0.50 -Confirm:$false | Set-CINetworkAdapter -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.IPAddressAllocationMode):$($_.IPAddress)\" }"));
             Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
         }
         [Fact]
@@ -285,6 +290,7 @@ namespace EvteTo.VimAutomation.Tests
 
             Assert.Equal(new[] { "cvm2:cvm2", "va1:cvm1" }, host.Run("Get-VM cvm1 | Import-CIVApp -OrgVdc vovdc -Name va1 -Confirm:$false | Out-Null; Get-VM cvm2 | Import-CIVApp -OrgVdc vovdc -Confirm:$false | Out-Null; Get-CIVApp | Sort-Object Name | ForEach-Object { $_.Name + ':' + (Get-CIVM -VApp $_).Name }").Select(o => o.ToString()).ToArray());
             Assert.Equal(new[] { "cvm2", "vt1" }, host.Run("Get-VM cvm1 | Import-CIVAppTemplate -OrgVdc vovdc -Name vt1 -Confirm:$false | Out-Null; Get-VM cvm2 | Import-CIVAppTemplate -OrgVdc vovdc -Confirm:$false | Out-Null; Get-CIVAppTemplate | Sort-Object Name | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            Assert.Equal("True", host.Run("Get-VM cvm2 | Import-CIVAppTemplate -OrgVdc vovdc -Name vt2 -GoldMaster -Confirm:$false | Out-Null; (Get-CIVAppTemplate vt2).IsGoldMaster")[0].ToString());
             host.Run("Get-VM cvm1 | Import-CIVApp -OrgVdc vovdc -Name va1 -Confirm:$false", out var duplicate);
             Assert.Contains("already in use", duplicate.Single().ToString());
 

@@ -389,7 +389,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid value &quot;{0}&quot; for parameter &quot;{1}&quot; with &quot;{2}&quot; AllocationModel. Specify the value &quot;{3}&quot; instead..
+        ///   Looks up a localized string similar to Invalid value &quot;{3}&quot; for parameter &quot;{0}&quot; on organization vDC &apos;{2}&apos; with &quot;{1}&quot; AllocationModel..
         /// </summary>
         internal static string CloudImpl_OrganizationVdcServiceImpl_SetOrgVdc_InvalidSettingValueAllocModel {
             get {
