@@ -601,7 +601,7 @@ namespace CIServer
                 string mode = nic.IpAddressAllocationMode?.ToUpperInvariant();
                 var was = before.FirstOrDefault(o => o.NetworkConnectionIndex == nic.NetworkConnectionIndex);
                 if (mode == "POOL" && (string.IsNullOrEmpty(nic.IpAddress) || was == null || was.network != nic.network || was.IpAddressAllocationMode?.ToUpperInvariant() != "POOL") && vm.Parent.Kind == "vapp")
-                    nic.IpAddress = FreeAddress(vm, nic.network);
+                    nic.IpAddress = FreeAddress(vm, nic.network, nics.Where(n => n != nic).Select(n => n.IpAddress));
                 else if (mode == "DHCP" || mode == "NONE") nic.IpAddress = null;
             }
             if (nics.Select(n => n.NetworkConnectionIndex).Distinct().Count() != nics.Length)
@@ -610,12 +610,13 @@ namespace CIServer
             SetSection((VmType)vm.Body, section);
         }
 
-        static string FreeAddress(Item vm, string network)
+        static string FreeAddress(Item vm, string network, IEnumerable<string> ownOthers)
         {
             Item net = Children(vm.Parent, "vappnet").First(n => n.Name == network);
             var scope = Scoped(((VAppNetworkConfigurationType)net.Body).Configuration).IpScope;
             // Taken are the addresses other VMs hold of the network whose pool this is (one a vApp network is bridged to is shared by other vApps).
-            var used = Holders(Chain(net).Last()).Where(h => h.Vm != vm).Select(h => h.Nic.IpAddress).ToHashSet();
+            // The VM's own other NICs (as the request gives them) hold theirs too.
+            var used = Holders(Chain(net).Last()).Where(h => h.Vm != vm).Select(h => h.Nic.IpAddress).Concat(ownOthers).ToHashSet();
             foreach (var range in scope.IpRanges?.IpRange ?? new IpRangeType[0])
             {
                 byte[] start = System.Net.IPAddress.Parse(range.StartAddress).GetAddressBytes();

@@ -240,6 +240,8 @@ namespace EvteTo.VimAutomation.Tests
                 Names("Get-CIVM -VApp j57app | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j57r -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.VM.Name):$($_.VAppNetwork.Name):$($_.IPAddress)\" }"));
             Assert.Equal(new[] { "vm1:True", "vm2:True" }, Names("Get-CIVAppNetwork j57r | Get-CINetworkAdapter | ForEach-Object { \"$($_.VM.Name):$($_.Primary)\" }"));
             Assert.Equal(new[] { "Pool:10.7.0.10" }, Names("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -IPAddressAllocationMode Manual -IPAddress 10.7.0.50 -Confirm:$false | Set-CINetworkAdapter -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.IPAddressAllocationMode):$($_.IPAddress)\" }"));
+            Assert.Equal(new[] { "0:10.7.0.11", "1:10.7.0.12" }, Names("$s = (Get-CIVM -VApp j57app -Name vm2 | Get-CIView).GetNetworkConnectionSection(); $n = New-Object EvteTo.VimAutomation.Cloud.Views.NetworkConnection; $n.Network = 'j57r'; $n.NetworkConnectionIndex = 1; $n.IsConnected = $true; $n.IpAddressAllocationMode = 'POOL'; $s.NetworkConnection += $n; $s.UpdateServerData(); " +
+                "Get-CIVM -VApp j57app -Name vm2 | Get-CINetworkAdapter | ForEach-Object { \"$($_.Index):$($_.IPAddress)\" }"));
             Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
         }
         [Fact]
