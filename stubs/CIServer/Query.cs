@@ -265,7 +265,8 @@ namespace CIServer
                     }
                     break;
                 case "template":
-                    v["status"] = "RESOLVED"; v["isDeployed"] = false; v["isGoldMaster"] = ((VAppTemplateType)it.Body).goldMaster; v["storageKB"] = 0;
+                    // A template whose upload has not finished is unresolved (status 0).
+                    v["status"] = it.Status == 0 ? "UNRESOLVED" : "RESOLVED"; v["isDeployed"] = false; v["isGoldMaster"] = ((VAppTemplateType)it.Body).goldMaster; v["storageKB"] = 0;
                     if (!v.ContainsKey("isPublished")) v["isPublished"] = false;
                     break;
                 case "media":

@@ -168,8 +168,10 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j54cap", "j54t1", "j54t2" }, Names("Get-CIVAppTemplate -Owner admin | Where-Object Name -like j54* | Sort-Object Name | ForEach-Object Name"));
             _host.Run("$vdc = Get-OrgVdc j54vdc | Get-CIView; foreach ($n in 'j54iso', 'j54flp') { $m = New-Object EvteTo.VimAutomation.Cloud.Views.Media; $m.Name = $n; $m.ImageType = $(if ($n -eq 'j54iso') { 'iso' } else { 'floppy' }); $m.Size = 1024; $vdc.CreateMedia($m) | Out-Null }");
             Assert.Equal(new[] { "j54flp:Floppy", "j54iso:Iso" }, Names("Get-Media j54* | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.MediaType)\" }"));
+            Assert.Equal(new[] { "Unresolved", "Resolved" }, Names("$p = New-Object EvteTo.VimAutomation.Cloud.Views.UploadVAppTemplateParams; $p.Name = 'j54up'; (Get-OrgVdc j54vdc | Get-CIView).UploadVAppTemplate($p) | Out-Null; " +
+                $"(Get-CIVAppTemplate j54up).Status; (Get-CIVAppTemplate j54up | Import-CIVAppTemplate -ResumeUpload -SourcePath '{_ovf}').Status"));
             Assert.Contains("was not found", Error($"Import-CIVAppTemplate -SourcePath '{_ovf}.none' -OrgVdc j54vdc -Name j54t3"));
-            _host.Run("Get-CIVAppTemplate j54t2, j54cap | Remove-CIVAppTemplate -Confirm:$false");
+            _host.Run("Get-CIVAppTemplate j54t2, j54cap, j54up | Remove-CIVAppTemplate -Confirm:$false");
             Assert.Equal(new[] { "j54t1" }, Names("Get-CIVAppTemplate j54* | ForEach-Object Name"));
         }
 
