@@ -152,8 +152,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 
          if (AdvancedOption != null)
          {
-            // Move options are supported only when relocating to datastore cluster.
-            if (AdvancedOption.Length > 0 && Datastore != null && !(Datastore is DatastoreCluster))
+            // Move options are supported only when relocating to datastore cluster (a name given beside piped VMs is looked up with each record).
+            if (AdvancedOption.Length > 0 && Datastore is VIObjectCoreInterop && !(Datastore is DatastoreCluster))
             {
                throw ExceptionHelper.NewInvalidArgument("ViCore_MoveVm_TryValidateParameterList_OnBeginProcessing_AdvancedOptionsOnlyAcceptableWithDatastoreCluster", "AdvancedOption");
             }

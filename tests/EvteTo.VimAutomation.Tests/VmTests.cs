@@ -54,6 +54,8 @@ namespace EvteTo.VimAutomation.Tests
             // A clone into a datastore cluster goes on a datastore of it.
             Assert.Equal(new[] { "[nfs1] vm6/vm6.vmdk" }, Lines(host.Run("New-Datastore -VMHost host1 -Name nfs1 -Nfs -NfsHost n1 -Path /e | Out-Null; New-DatastoreCluster -Name DSC1 -Location DC1 | Set-DatastoreCluster -SdrsAutomationLevel Manual | Out-Null; Get-Datastore nfs1 | Move-Datastore -Destination DSC1 | Out-Null; New-VM -Name vm6 -VM vm1 -VMHost host1 -Datastore DSC1 | Get-HardDisk | ForEach-Object Filename")));
             host.Run("Remove-VM vm6 -DeletePermanently -Confirm:$false");
+            // Piped VMs move with a rule into a datastore cluster given by name.
+            Assert.Equal(new[] { "nfs1", "nfs1" }, Lines(host.Run("$r = New-Object EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.SdrsVMAntiAffinityRule -ArgumentList (,[EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VirtualMachine[]](Get-VM vm1,vm2)); Get-VM vm1,vm2 | Move-VM -Datastore DSC1 -AdvancedOption $r | Get-Datastore | ForEach-Object Name")));
             host.Run("New-Cluster C1 -Location DC1 -DrsEnabled | Out-Null; Move-VM vm1 -Destination C1 -Confirm:$false", out var drs);
             Assert.Contains("VM 'vm1' must be powered on to move into this DRS cluster", drs.Single().ToString());
             // Powered on, they go onto the cluster's host.
