@@ -36,6 +36,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("LoadBalanceIP True", host.Run("$p = Get-VirtualPortGroup -VMHost $a -Name 'VM Network' | Get-NicTeamingPolicy; \"$($p.LoadBalancingPolicy) $($p.IsLoadBalancingInherited)\"").Single().ToString());
             host.Run("Get-VirtualPortGroup -VMHost $a -Name 'VM Network' | Get-NicTeamingPolicy | Set-NicTeamingPolicy -LoadBalancingPolicy LoadBalanceSrcMac | Out-Null");
             Assert.Equal("LoadBalanceSrcMac False", host.Run("$p = Get-VirtualPortGroup -VMHost $a -Name 'VM Network' | Get-NicTeamingPolicy; \"$($p.LoadBalancingPolicy) $($p.IsLoadBalancingInherited)\"").Single().ToString());
+            // A port group's own order starts from the one it inherited: the NICs not named keep their places.
+            Assert.Equal("vmnic0 |  | vmnic1", host.Run("$p = Get-VirtualPortGroup -VMHost $a -Name 'VM Network' | Get-NicTeamingPolicy | Set-NicTeamingPolicy -MakeNicUnused vmnic1; \"$($p.ActiveNic) | $($p.StandbyNic) | $($p.UnusedNic)\"").Single().ToString());
 
             // A VM's port groups and switches are those its network adapters connect to.
             host.Run("New-VM -VMHost $a -Name vm1 -NetworkName PG2 -DiskMB 10 | Out-Null");

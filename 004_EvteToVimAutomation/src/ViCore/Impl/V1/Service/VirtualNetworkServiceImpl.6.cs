@@ -421,7 +421,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // where they were.
             if (spec.Policy.NicTeaming.NicOrder == null)
             {
-               spec.Policy.NicTeaming.NicOrder = new HostNicOrderPolicy();
+               spec.Policy.NicTeaming.NicOrder = computedPolicy.NicTeaming.NicOrder ?? new HostNicOrderPolicy();
             }
 
             // Active nics
