@@ -59,6 +59,11 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(host.Run("Get-DrsRecommendation -Cluster CL1 -Refresh"));
             host.Run("Get-DrsRule -Cluster CL1 -Name apart | Remove-DrsRule -Confirm:$false");
             Assert.Equal(new[] { "together" }, host.Run("Get-DrsRule -Cluster CL1 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            // An anti-affinity rule of three VMs conflicts with the affinity rule holding two of them, whatever their places.
+            host.Run("New-DrsRule -Cluster CL1 -Name apart3 -KeepTogether $false -VM vm3,vm1,vm2 | Out-Null", out var conflict);
+            Assert.Contains("conflicts with existing rule(s): together", conflict.Single().ToString());
+            host.Run("New-DrsRule -Cluster CL1 -Name keep2 -KeepTogether $true -VM vm1,vm2 | Out-Null", out var conflict2);
+            Assert.Contains("apart3", conflict2.Single().ToString());
             host.Run("Stop-VM vm2 -Confirm:$false | Out-Null; Remove-VM vm2 -DeletePermanently -Confirm:$false");
             Assert.Equal("1", host.Run("Get-DrsRule -Cluster CL1 -Name together | ForEach-Object { $_.VMIds.Count }").Single().ToString());
             host.Run("New-DrsRule -Cluster CL1 -Name one -KeepTogether $true -VM vm1 -WarningAction SilentlyContinue", out var mistake);

@@ -255,7 +255,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                      if (rule.Type == ResourceSchedulingRuleType.VMAffinity)
                      {
                         var affinityVmIds = ((DrsVMAffinityRule)rule).VMIds;
-                        hasConflict = vmList.Count > 1 && Array.IndexOf(affinityVmIds, vmList[0]) >= 0 && Array.IndexOf(affinityVmIds, vmList[1]) >= 0;
+                        hasConflict = vmList.FindAll(id => Array.IndexOf(affinityVmIds, id) >= 0).Count > 1;
                      }
                      else
                      {
@@ -318,11 +318,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          Boolean hasConflict = false;
          List<String> vmIds = new List<String>(rule.VMIds);
 
-         // Only the first two VM ids are checked, and only both being in the existing list is a
-         // conflict; with fewer than two ids it is never a conflict.
+         // Two or more of the rule's VM ids in the existing list are a conflict; with fewer than
+         // two ids it is never a conflict.
          if (vmIds.Count > 1)
          {
-            hasConflict = affinityRuleVMList.Contains(vmIds[0]) && affinityRuleVMList.Contains(vmIds[1]);
+            hasConflict = vmIds.FindAll(affinityRuleVMList.Contains).Count > 1;
          }
 
          return hasConflict;
