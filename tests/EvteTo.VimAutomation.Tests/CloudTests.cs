@@ -29,6 +29,13 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run($"Connect-CIServer 127.0.0.1 -Port {port} -User admin -Password wrong", out var refused);
             Assert.Contains("Invalid user name or password", refused.Single().ToString());
+
+            // With InvalidCertificateAction Warn the certificate errors are written once, with no empty warning beside them.
+            using var second = new StandIn("CIServer", "--port 0 --user admin --password secret");
+            string[] warnings = host.Run("Set-PowerCLIConfiguration -InvalidCertificateAction Warn -Scope Session -Confirm:$false | Out-Null; " +
+                $"Connect-CIServer 127.0.0.1 -Port {new Uri(second.Url).Port} -User admin -Password secret -WarningVariable w | Out-Null; Disconnect-CIServer * -Confirm:$false; " +
+                "Set-PowerCLIConfiguration -InvalidCertificateAction Prompt -Scope Session -Confirm:$false | Out-Null; $w | ForEach-Object { \"$($_.Message)\".Trim() }").Select(o => o.ToString()).ToArray();
+            Assert.NotEmpty(Assert.Single(warnings));
         }
     }
 }

@@ -679,14 +679,15 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                             badCertificateAction = BadCertificateAction.Prompt;
                         }
 
-                        // With Ignore, the warning written is an empty string rather than the list
+                        // With Ignore, the warning is an empty string rather than the list
                         // of errors.
                         if (badCertificateAction != BadCertificateAction.Ignore)
                         {
                             warningMessage = sslPolicyErrorsStringBuilder.ToString();
                         }
 
-                        Mediator.WriteValidationWarning(warningMessage);
+                        // The callback writes it (Warn, Fail) or shows it with the prompt.
+                        WarningMessage = warningMessage;
                         proceedOnValidateCertificateFailed =
                           SharedCertificateHelper.PromptForInvalidCertificateActionCallback(badCertificateAction,
                               this);
