@@ -18,7 +18,7 @@ namespace EvteTo.Vim.Server
          foreach (var host in (cluster.Host ?? new ManagedObjectReference[0]).Where(Exists).Select(h => (HostSystem)Get(h)))
          {
             if (host.Runtime == null) continue;
-            var connected = host.Runtime.ConnectionState == HostSystemConnectionState.connected && host.Runtime.InMaintenanceMode != true && !Equals(Val(host.Runtime, "powerState"), HostSystemPowerState.standBy);
+            var connected = IsEffective(host);
             host.Runtime.DasHostState = !haOn ? null : Make<ClusterDasFdmHostState>("state", connected && primaries++ < MaxDasPrimaryHosts ? ClusterDasFdmAvailabilityState.primary.ToString() : connected ? "secondary" : "hostDown");
          }
       }
@@ -41,7 +41,7 @@ namespace EvteTo.Vim.Server
          var slotMem = vms.Select(v => Convert.ToInt32(Val(v, "config.memoryAllocation.reservation") ?? 0L)).DefaultIfEmpty(0).Max();
          var slotCpus = Math.Max(1, vms.Select(v => Convert.ToInt32(Val(v, "config.hardware.numCPU") ?? 1)).DefaultIfEmpty(1).Max());
          var perHost = (cluster.Host ?? new ManagedObjectReference[0]).Where(Exists).Select(h => (HostSystem)Get(h))
-            .Where(h => h.Runtime != null && h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true && !Equals(Val(h.Runtime, "powerState"), HostSystemPowerState.standBy))
+            .Where(IsEffective)
             .Select(h =>
             {
                var cpu = (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Convert.ToInt32(Val(h, "hardware.cpuInfo.numCpuCores") ?? 0);

@@ -142,10 +142,16 @@ namespace EvteTo.Vim.Server
          RefreshComputeSummary(cr);
       }
 
+      /// <summary>Whether a host counts in its cluster's capacity and HA: connected, not in maintenance mode, not in standby.</summary>
+      private static bool IsEffective(HostSystem h)
+      {
+         return h.Runtime != null && h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true && !Equals(Val(h.Runtime, "powerState"), HostSystemPowerState.standBy);
+      }
+
       private void RefreshComputeSummary(ComputeResource cr)
       {
          var hosts = (cr.Host ?? new ManagedObjectReference[0]).Select(h => (HostSystem)Get(h)).ToList();
-         var effective = hosts.Where(h => h.Runtime.ConnectionState == HostSystemConnectionState.connected && h.Runtime.InMaintenanceMode != true && !Equals(Val(h.Runtime, "powerState"), HostSystemPowerState.standBy)).ToList();
+         var effective = hosts.Where(IsEffective).ToList();
          cr.Summary = Make<ComputeResourceSummary>("numHosts", hosts.Count, "numEffectiveHosts", effective.Count, "totalCpu", hosts.Sum(h => (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Num(h, "hardware.cpuInfo.numCpuCores")), "totalMemory", hosts.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L)), "numCpuCores", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "numCpuThreads", (short)hosts.Sum(h => Num(h, "hardware.cpuInfo.numCpuCores")), "overallStatus", ManagedEntityStatus.green);
          cr.Summary.EffectiveCpu = effective.Sum(h => (int)(Convert.ToInt64(Val(h, "hardware.cpuInfo.hz") ?? 0L) / 1000000) * Num(h, "hardware.cpuInfo.numCpuCores"));
          cr.Summary.EffectiveMemory = effective.Sum(h => Convert.ToInt64(Val(h, "hardware.memorySize") ?? 0L)) / 1048576;
