@@ -38,6 +38,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("$other = Connect-VIServer vc-cl-1b -User u -Password p; $h = Get-Folder host -Server $other -Location (New-Datacenter DC1 -Location (Get-Folder -NoRecursion -Server $other) -Server $other)");
             host.Run("Move-Cluster (Get-Cluster CL1 -Server vc-cl-1) -Destination $h", out var otherServer);
             Assert.Contains("different datacenters", otherServer.Single().ToString());
+            // Nor is that server's datacenter (it is not swapped for the host folder of the cluster's own server).
+            host.Run("Move-Cluster (Get-Cluster CL1 -Server vc-cl-1) -Destination F1 | Out-Null; Move-Cluster (Get-Cluster CL1 -Server vc-cl-1) -Destination (Get-Datacenter DC1 -Server $other)", out var otherDatacenter);
+            Assert.Contains("different datacenters", otherDatacenter.Single().ToString());
+            Assert.Equal("F1", host.Run("(Get-Cluster CL1 -Server vc-cl-1).ParentFolder.Name").Single().ToString());
         }
 
         [Fact]

@@ -436,7 +436,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             ContainerGetter<FolderInterop> containerGetter = new ContainerGetter<FolderInterop>();
             // A datacenter cannot hold a cluster directly, so it is swapped for its host folder.
             destination = EvteTo.VimAutomation.Sdk.Util10.CommonUtil.CollectStreamToList(containerGetter.Get(
-               this._client,
+               (VimClient)((EvteTo.VimAutomation.ViCore.Interop.V1.VIObjectCoreInterop)destination).Client,
                new List<VIObjectInterop>(new VIObjectInterop[] { destination }),
                false,
                null,
