@@ -49,6 +49,11 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("The new size 1048576 KB must be larger than the current size 3145728 KB", smaller.Single().ToString());
             // A new disk on a datastore cluster goes on a datastore of it.
             Assert.Equal(new[] { "[ds2] vm1/vm1_2.vmdk" }, Lines(host.Run("New-DatastoreCluster -Name dsc1 -Location DC1 | Set-DatastoreCluster -SdrsAutomationLevel Manual | Out-Null; Get-Datastore ds2 | Move-Datastore -Destination dsc1 | Out-Null; New-HardDisk -VM vm1 -CapacityGB 1 -Datastore dsc1 | ForEach-Object Filename")));
+            // Beside a second cluster and a lone datastore with more free space, the disk still goes in the cluster named; an empty cluster is refused.
+            host.Run("New-Datastore -VMHost host1 -Name nfsL -Nfs -NfsHost nfs1 -Path /exports/l | Out-Null; New-Datastore -VMHost host1 -Name nfsQ -Nfs -NfsHost nfs1 -Path /exports/q | Out-Null; New-DatastoreCluster -Name dsc2 -Location DC1 | Out-Null; New-DatastoreCluster -Name dscE -Location DC1 | Out-Null; Get-Datastore nfsQ | Move-Datastore -Destination dsc2 | Out-Null");
+            Assert.Equal(new[] { "[ds2] vm1/vm1_3.vmdk" }, Lines(host.Run("New-HardDisk -VM vm1 -CapacityGB 1 -Datastore dsc1 | ForEach-Object Filename")));
+            host.Run("New-HardDisk -VM vm1 -CapacityGB 1 -Datastore dscE", out var noMember);
+            Assert.Contains("No datastore can take the placement.", noMember.Single().ToString());
             // On a host reached directly the copy has the format asked for, and keeps it as a file no VM uses.
             host.Run("Connect-VIServer esx-dev-1 -User root -Password p | Out-Null; New-VM -Name e1 -DiskMB 10 -Server esx-dev-1 | Out-Null; $eds = Get-Datastore -Server esx-dev-1");
             host.Run("Get-HardDisk -VM e1 | Copy-HardDisk -DestinationPath \"[$($eds.Name)] c/\" -DestinationStorageFormat Thin | Out-Null");

@@ -516,7 +516,7 @@ namespace EvteTo.Vim.Server
 
       internal StoragePlacementResult StorageResourceManager_RecommendDatastores(StorageResourceManager srm, StoragePlacementSpec spec)
       {
-         var pod = Val(spec, "podSelectionSpec.storagePod") as ManagedObjectReference;
+         var pod = Val(spec, "podSelectionSpec.storagePod") as ManagedObjectReference ?? ((Val(spec, "podSelectionSpec.initialVmConfig") as VmPodConfigForPlacement[]) ?? new VmPodConfigForPlacement[0]).Select(c => c.StoragePod).FirstOrDefault(r => r != null);
          var stores = pod != null ? (Get<StoragePod>(pod).ChildEntity ?? new ManagedObjectReference[0]).Select(r => Get<Datastore>(r)) : All<Datastore>();
          var best = stores.OrderByDescending(d => Convert.ToInt64(Val(d.Summary, "freeSpace") ?? 0L)).FirstOrDefault();
          if (best == null) throw Faults.Raise(new NotFound(), "No datastore can take the placement.");
