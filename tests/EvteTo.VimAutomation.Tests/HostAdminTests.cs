@@ -39,6 +39,9 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(new[] { "maxLun=64", "maxLun=64" }, Strings(host.Run("Get-VMHostModule -VMHost h1,h2 -Name vmfs3 | ForEach-Object Options")));
                 host.Run("Get-VMHostModule -VMHost h1 -Name nosuch", out var noModule);
                 Assert.Contains("The module nosuch was not found", noModule.First().ToString());
+                // An unknown -Server is named as such, not as a missing host.
+                host.Run("'Get-VMHostModule','Get-VMHostAdvancedConfiguration','Get-EsxCli','Get-VMHostNetwork' | ForEach-Object { & $_ -Server nosuchsrv -WarningAction SilentlyContinue }", out var noServer);
+                Assert.Equal(Enumerable.Repeat("Could not find VIServer with name 'nosuchsrv'.", 4), noServer.Select(e => e.ToString()));
 
                 // Diagnostic partitions: activate the inactive one.
                 host.Run("Get-VMHostDiagnosticPartition -VMHost h1 -All | Where-Object { -not $_.Active } | Set-VMHostDiagnosticPartition -Active $true -Confirm:$false | Out-Null");

@@ -110,7 +110,8 @@ namespace EvteTo.VimAutomation.ViCore.Util10Ps.BaseCmdlet
          // Without pipeline input names are resolved at the start, beside the hosts the binder fills in.
          if (!MyInvocation.ExpectingInput)
          {
-            RunErrorHandled(() => RunWithoutObsoleteWarnings(_parameterBinder.BindParameters));
+            // A value not found yet (-Server names are not resolved) is sought again for the record.
+            RunErrorHandled(() => RunWithoutObsoleteWarnings(() => { try { _parameterBinder.BindParameters(); } catch (VimException) { } }));
          }
          base.BeginProcessing();
       }
