@@ -143,6 +143,12 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             throw new InvalidArgument("Core_MoveVm_TryValidateParameterList_InvalidArgument", ErrorCategory.InvalidArgument, Strings.Core_MoveVm_TryValidateParameterList_InvalidArgument, VimExceptionSeverity.Error);
          }
 
+         // A datastore name given beside piped VMs is known only now: the begin check runs on what it resolves to.
+         if (AdvancedOption != null && AdvancedOption.Length > 0 && _datastore != null && !(_datastore is DatastoreCluster))
+         {
+            throw ExceptionHelper.NewInvalidArgument("ViCore_MoveVm_TryValidateParameterList_OnBeginProcessing_AdvancedOptionsOnlyAcceptableWithDatastoreCluster", "AdvancedOption");
+         }
+
          return true;
       }
 

@@ -56,6 +56,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Remove-VM vm6 -DeletePermanently -Confirm:$false");
             // Piped VMs move with a rule into a datastore cluster given by name.
             Assert.Equal(new[] { "nfs1", "nfs1" }, Lines(host.Run("$r = New-Object EvteTo.VimAutomation.ViCore.Types.V1.DatastoreManagement.SdrsVMAntiAffinityRule -ArgumentList (,[EvteTo.VimAutomation.ViCore.Types.V1.Inventory.VirtualMachine[]](Get-VM vm1,vm2)); Get-VM vm1,vm2 | Move-VM -Datastore DSC1 -AdvancedOption $r | Get-Datastore | ForEach-Object Name")));
+            // A plain datastore given by name beside piped VMs is refused with a rule, as when given alone: no VM moves.
+            host.Run("Get-VM vm1,vm2 | Move-VM -Datastore (Get-VMHost host1 | Get-Datastore | Where-Object Name -ne nfs1).Name -AdvancedOption $r", out var plain);
+            Assert.Contains("Advanced options can be used only with a datastore cluster", plain.Single().ToString());
+            Assert.Equal(new[] { "nfs1", "nfs1" }, Lines(host.Run("Get-VM vm1,vm2 | ForEach-Object { ($_ | Get-Datastore).Name }")));
             host.Run("New-Cluster C1 -Location DC1 -DrsEnabled | Out-Null; Move-VM vm1 -Destination C1 -Confirm:$false", out var drs);
             Assert.Contains("VM 'vm1' must be powered on to move into this DRS cluster", drs.Single().ToString());
             // Powered on, they go onto the cluster's host.
