@@ -34,6 +34,15 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
    [Cmdlet(VerbsCommon.Get, "CustomAttribute", ConfirmImpact = ConfirmImpact.None)]
    public class GetCustomAttribute : BaseCmdlet, ParallelConnectionExecutor
    {
+      /// <summary>
+      /// Keeps ids unsimplified: an id is a key or a Uid, and a Uid matches its own server's
+      /// attribute alone.
+      /// </summary>
+      public GetCustomAttribute()
+      {
+         _uidDispatchHelper.SimplifyIds = false;
+      }
+
       #region Parameters
 
       /// <summary>

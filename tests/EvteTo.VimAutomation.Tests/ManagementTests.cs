@@ -146,6 +146,10 @@ namespace EvteTo.VimAutomation.Tests
             // A name is unique among the attributes of one type, on rename as on create.
             host.Run("New-CustomAttribute -Name Site -TargetType VMHost | Out-Null; New-CustomAttribute -Name Zone -TargetType VirtualMachine | Set-CustomAttribute -Name Site | Out-Null");
             Assert.Equal(new[] { "Site:VMHost", "Site:VirtualMachine" }, host.Run("Get-CustomAttribute | ForEach-Object { '{0}:{1}' -f $_.Name, $_.TargetType }").Select(o => o.ToString()).ToArray());
+            // With two servers, a Uid gives its own server's attribute alone; a key gives the attribute of that key on each.
+            host.Run("Disconnect-VIServer * -Confirm:$false; Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; Connect-VIServer vc-mgmt-5a -User u -Password p | Out-Null; Connect-VIServer vc-mgmt-5b -User u -Password p | Out-Null");
+            host.Run("New-CustomAttribute -Name Rack -Server vc-mgmt-5a | Out-Null; New-CustomAttribute -Name Site -Server vc-mgmt-5b | Out-Null");
+            Assert.Equal(new[] { "Site", "Rack,Site" }, host.Run("(Get-CustomAttribute -Id (Get-CustomAttribute -Server vc-mgmt-5b).Uid).Name -join ','; (Get-CustomAttribute -Id (Get-CustomAttribute -Server vc-mgmt-5b).Key | Sort-Object Name).Name -join ','").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]
