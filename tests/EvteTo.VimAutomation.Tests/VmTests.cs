@@ -44,6 +44,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Set-VM vm1,vm2 -MemoryMB 1024 -Notes hello -Confirm:$false | Out-Null; Set-VM vm4 -Name vm5 -Confirm:$false | Out-Null");
             // A new VM named as vm5 once was gets its own folder, not vm5's.
             Assert.Equal(new[] { "vm4_1/vm4.vmdk" }, Lines(host.Run("New-VM -Name vm4 -VMHost host2 -DiskMB 10 | Get-HardDisk | ForEach-Object { $_.Filename -replace '^\\[.*\\] ' }; Remove-VM vm4 -DeletePermanently -Confirm:$false")));
+            // On host1's datastore, which holds no vm4 folder, it gets vm4 itself.
+            Assert.Equal(new[] { "vm4/vm4.vmdk" }, Lines(host.Run("New-VM -Name vm4 -VMHost host1 -DiskMB 10 | Get-HardDisk | ForEach-Object { $_.Filename -replace '^\\[.*\\] ' }; Remove-VM vm4 -DeletePermanently -Confirm:$false")));
             // Move-VM writes the VMs as they are after the move.
             Assert.Equal(new[] { "vm1=host2", "vm2=host2" }, Lines(host.Run("Move-VM vm1,vm2 -Destination host2 -Confirm:$false | ForEach-Object { $_.Name + '=' + $_.VMHost.Name } | Sort-Object")));
             host.Run("Remove-VM vm3 -Confirm:$false; Remove-VM vm5 -DeletePermanently -Confirm:$false");

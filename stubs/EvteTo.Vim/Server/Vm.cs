@@ -78,9 +78,12 @@ namespace EvteTo.Vim.Server
          if (pool is VirtualApp) vm.ParentVApp = pool.MoRef;
          host.Vm = With(host.Vm, vm.MoRef);
          AddDefaultDevices(vm, config);
-         // The files of a new VM go in a folder of its name, or name_1, name_2 ... while other files hold that one.
+         // The files of a new VM go in a folder of its name, or name_1, name_2 ... while other files on the datastore that takes them hold that one.
+         string filesDsName, ignoredPath;
+         SplitDsPath((string)Val(config, "files.vmPathName"), out filesDsName, out ignoredPath);
+         var filesDs = DatastoreByName(filesDsName ?? (host.Datastore != null && host.Datastore.Length > 0 ? ((Datastore)Get(host.Datastore[0])).Name : ""), dc);
          var vmFolder = name;
-         for (int i = 1; _datastoreFiles.Values.Any(files => files.Keys.Any(k => k.StartsWith(vmFolder + "/") || k.Contains("/" + vmFolder + "/"))); i++) vmFolder = name + "_" + i;
+         for (int i = 1; filesDs != null && _datastoreFiles[filesDs.MoRef].Keys.Any(k => k.StartsWith(vmFolder + "/") || k.Contains("/" + vmFolder + "/")); i++) vmFolder = name + "_" + i;
          _newVmFolder = vmFolder;
          try { ApplyConfigSpec(vm, config, dc); } finally { _newVmFolder = null; }
          var vmx = (string)Val(vm.Config, "files.vmPathName");
