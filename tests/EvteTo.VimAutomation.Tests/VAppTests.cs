@@ -97,6 +97,10 @@ namespace EvteTo.VimAutomation.Tests
                      "$local = $s.NewCustomizationSpec($n, $null, $false, $false, 'local', $null, $null, 'example.com', $n, $n, $n, $null, 'Rho', $n, $null, $n, 'Linux', $n, $n, $n, $null, $null, 'NonPersistent', $null); " +
                      "$null = $s.SetCustomizationSpec($local.Id, $n, $null, $n, $null, $null, $null, 'edited', $null, $null, $n, $n, $n, $n, $null, $n, $null, $n, $null, $n, $n, $n, $n, $null, $null, (Get-OSCustomizationSpec L1).Client)");
             Assert.Equal(new[] { "Persistent Persistent ", "NonPersistent NonPersistent edited" }, host.Run("Get-OSCustomizationSpec Rho | ForEach-Object { \"$($_.Type) $((Get-OSCustomizationSpec -Id $_.Id).Type) $($_.Description)\" }; $s.RemoveCustomizationSpec($local) | Out-Null").Select(o => o.ToString()).ToArray());
+            // A clone given a spec of a fixed host name has that name in its guest once the tools run.
+            host.Run("$dc = New-Datacenter DC -Location (Get-Folder -NoRecursion); Add-VMHost hc1 -Location $dc -User root -Password x -Force | Out-Null; New-VM -Name src1 -VMHost hc1 | Out-Null; " +
+                     "$item.Info.Name = 'F1'; $item.Spec.Identity.HostName = New-Object EvteTo.Vim.CustomizationFixedName -Property @{ Name = 'webhost' }; $m.CreateCustomizationSpec($item)");
+            Assert.Equal("webhost webhost", host.Run("New-VM -Name c3 -VM src1 -VMHost hc1 -OSCustomizationSpec F1 | Start-VM | Mount-Tools; \"$((Get-VM c3).ExtensionData.Guest.HostName) $((Get-VMGuest c3).HostName)\"").Single().ToString());
         }
     }
 }

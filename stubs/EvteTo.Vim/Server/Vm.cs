@@ -529,6 +529,9 @@ namespace EvteTo.Vim.Server
       /// <summary>VMs whose guest has the tools (installed from the mounted installer).</summary>
       private readonly HashSet<ManagedObjectReference> _toolsInstalled = new HashSet<ManagedObjectReference>();
 
+      /// <summary>The host names customization gave VMs' guests, which their tools keep.</summary>
+      private readonly Dictionary<ManagedObjectReference, object> _customizedHostNames = new Dictionary<ManagedObjectReference, object>();
+
       /// <summary>The tools run while a VM that has them is powered on.</summary>
       private void GuestToolsState(VirtualMachine vm)
       {
@@ -537,7 +540,8 @@ namespace EvteTo.Vim.Server
          Set(vm.Guest, "toolsStatus", !installed ? VirtualMachineToolsStatus.toolsNotInstalled : running ? VirtualMachineToolsStatus.toolsOk : VirtualMachineToolsStatus.toolsNotRunning);
          Set(vm.Guest, "toolsRunningStatus", running ? "guestToolsRunning" : "guestToolsNotRunning");
          Set(vm.Guest, "toolsVersionStatus", installed ? "guestToolsCurrent" : "guestToolsNotInstalled");
-         Set(vm.Guest, "hostName", running ? vm.Name : null);
+         object customized;
+         Set(vm.Guest, "hostName", running ? (_customizedHostNames.TryGetValue(vm.MoRef, out customized) ? customized : vm.Name) : null);
          GuestReport(vm, running);
       }
 
@@ -572,7 +576,7 @@ namespace EvteTo.Vim.Server
          if (vm.Runtime.PowerState != VirtualMachinePowerState.poweredOff) throw PowerFault(vm, VirtualMachinePowerState.poweredOff);
          VirtualMachine_CheckCustomizationSpec(vm, spec);
          var hostName = Val(spec, "identity.hostName.name") ?? Val(spec, "identity.userData.computerName.name");
-         if (hostName != null) Set(vm.Guest, "hostName", hostName);
+         if (hostName != null) Set(vm.Guest, "hostName", _customizedHostNames[vm.MoRef] = hostName);
       }
 
       // ---- clone and relocate ----
@@ -606,6 +610,7 @@ namespace EvteTo.Vim.Server
          var clone = NewVm(folder, config, pool, hostRef);
          ApplyCloneTransform(clone, spec);
          ApplyConfigSpec(clone, (VirtualMachineConfigSpec)Val(spec, "config"), DatacenterOf(clone));
+         if (Val(spec, "customization") != null) VirtualMachine_CustomizeVM(clone, (CustomizationSpec)Val(spec, "customization"));
          if (Equals(Val(spec, "template"), true)) VirtualMachine_MarkAsTemplate(clone);
          else if (Equals(Val(spec, "powerOn"), true)) VirtualMachine_PowerOnVM(clone, null);
          RefreshVm(clone);
