@@ -118,6 +118,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("$p | Remove-VIPermission -Confirm:$false; Remove-VIRole -Role Ops,Ops3 -Confirm:$false");
             Assert.Equal(new[] { "Administrators" }, host.Run("(Get-View -Id AuthorizationManager-AuthorizationManager).RetrieveAllPermissions() | ForEach-Object Principal").Select(o => o.ToString()).ToArray());
             Assert.DoesNotContain("Ops", host.Run("(Get-View -Id AuthorizationManager-AuthorizationManager).RoleList | ForEach-Object Name").Select(o => o.ToString()));
+            // A permission on a template leads back to the template.
+            Assert.Equal("t1", host.Run("$t = New-Template -VM (New-VM -Name v1 -VMHost h1) -Name t1 -Location $dc; (New-VIPermission -Entity $t -Principal alice -Role ReadOnly).Entity.Name").Single().ToString());
             host.Run("New-VIRole -Name Admin", out var duplicate);
             Assert.Contains("A role named 'Admin' already exists", duplicate.First().ToString());
             host.Run("Disconnect-VIServer * -Confirm:$false; Connect-VIServer esx-mgmt-4 -User root -Password p | Out-Null; New-VMHostAccount -Id bob -Password 'Pw1!' | Out-Null");

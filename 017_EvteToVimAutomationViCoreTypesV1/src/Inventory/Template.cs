@@ -5,10 +5,8 @@ namespace EvteTo.VimAutomation.ViCore.Types.V1.Inventory
     /// <summary>
     /// A virtual machine marked as a template.
     /// </summary>
-    public interface Template : InventoryItem, VIObject, ExtensionData
+    public interface Template : InventoryItem, VIObject, ExtensionData, DatastoreManagement.DatastoreUser
     {
         string FolderId { get; }
-
-        string[] DatastoreIdList { get; }
     }
 }
