@@ -40,6 +40,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "60", "120", "300" }, host.Run("Get-StatInterval -Server $old | ForEach-Object SamplingPeriodSecs | Select-Object -First 3").Select(o => o.ToString()).ToArray());
             host.Run("Get-StatInterval 'Past hour','Past day' -Server $old | Remove-StatInterval -Confirm:$false");
             Assert.Equal(new[] { "120", "1800", "7200", "86400" }, host.Run("Get-StatInterval -Server $old | ForEach-Object SamplingPeriodSecs").Select(o => o.ToString()).ToArray());
+            // There an interval is changed by its name, its sampling period too.
+            Assert.Equal("240", host.Run("(Set-StatInterval -Interval 'Past 2h' -SamplingPeriodSecs 240 -Server $old -Confirm:$false).SamplingPeriodSecs").Single().ToString());
             host.Run("Disconnect-VIServer $old -Confirm:$false");
         }
 

@@ -373,9 +373,9 @@ namespace EvteTo.Vim.Server
 
       internal void PerformanceManager_UpdatePerfInterval(PerformanceManager pm, PerfInterval interval)
       {
-         // An interval is found by its key; one without key (API 2.0) by its sampling period.
-         var i = Array.FindIndex(pm.HistoricalInterval, x => interval.Key != 0 ? x.Key == interval.Key : x.SamplingPeriod == interval.SamplingPeriod);
-         if (i < 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "interval"), interval.Key != 0 ? "No interval with key " + interval.Key + "." : "No interval with sampling period " + interval.SamplingPeriod + ".");
+         // An interval is found by its key; one without key (API 2.0) by its name, so its sampling period can change.
+         var i = Array.FindIndex(pm.HistoricalInterval, x => interval.Key != 0 ? x.Key == interval.Key : x.Name == interval.Name);
+         if (i < 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "interval"), interval.Key != 0 ? "No interval with key " + interval.Key + "." : "No interval named " + interval.Name + ".");
          pm.HistoricalInterval[i] = interval;
       }
 
