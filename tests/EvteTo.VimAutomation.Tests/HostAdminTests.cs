@@ -158,6 +158,9 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(new[] { "P1", "P2" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name")));
                 host.Run("Get-VMHostProfile nosuch", out var notFound);
                 Assert.Contains("VMHostProfile with Name 'nosuch' was not found", notFound.First().ToString());
+                // An id not on the server is reported once, as not found.
+                host.Run("Get-VMHostProfile -Id HostProfile-hostprofile-999", out var noId);
+                Assert.Contains("VMHostProfile with Id 'HostProfile-hostprofile-999' was not found", noId.Single().ToString());
 
                 // h2 differs from the profile of h1 in one option; applying it needs the host-specific input.
                 host.Run("Set-VMHostAdvancedConfiguration -VMHost h2 -Name Mem.ShareScanTime -Value 30 -Confirm:$false -WarningAction SilentlyContinue | Out-Null");

@@ -461,7 +461,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var retrieveByFullIds = MoServiceImpl.CanRetriveByFullIds(id) && Sdk.Util10.CommonUtil.IsEmpty(entityList);
          if (retrieveByFullIds)
          {
-            profileMoRefList.AddRange(InteropHelper.ConvertToMoRef(new List<string>(id).ToArray()));
+            profileMoRefList.AddRange(InteropHelper.ConvertToMoRef(new List<string>(id).Where(i => _client.MoService.IsMoExisting(i, out _)).ToArray()));
          }
          else if (entityList != null)
          {
