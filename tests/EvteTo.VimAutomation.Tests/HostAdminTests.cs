@@ -191,6 +191,12 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("Connect-VIServer esx-hadm-4 -User root -Password p | Out-Null; Import-VMHostProfile -FilePath '" + file + "' -Name P4 -ReferenceHost h2", out var otherServer);
                 Assert.Contains("is on a different server", otherServer.First().ToString());
                 Assert.Equal(new[] { "P1", "P3", "P4" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name | Sort-Object")));
+
+                // Two vCenters whose hosts have the same ids: the import goes to the reference host's server alone.
+                using var two = new ModuleHost();
+                two.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; foreach ($s in 'vc-hadm-4c','vc-hadm-4d') { Connect-VIServer $s -User u -Password p | Out-Null; Add-VMHost \"h-$s\" -Location (New-Datacenter DC1 -Location (Get-Folder -NoRecursion -Server $s)) -User root -Password x -Force | Out-Null }");
+                two.Run("Import-VMHostProfile -FilePath '" + file + "' -Name P5 -ReferenceHost h-vc-hadm-4d", out var _);
+                Assert.Equal(new[] { "P5:vc-hadm-4d" }, Strings(two.Run("Get-VMHostProfile | ForEach-Object { $_.Name + ':' + $_.Server.Name }")));
             }
             finally
             {

@@ -436,7 +436,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // Check whether ReferenceHost VcClient is the same as the original one.
             if (referenceHost != null && !referenceHost.Client.Equals(_client))
             {
-                CoreServiceFactory.CoreService.ErrorService.ProcessError(
+                throw (
                                     ExceptionHelper.CreateClientSideException(
                                     "Client20_SystemManagementServiceImpl_ImportVMHostProfile_InvalidReferenceHostClient",
                                     ErrorHandling.VimException.ErrorCategory.ClientOtherIssue,
