@@ -113,6 +113,8 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Set-VMHostSysLogServer -VMHost host1,host2 -SysLogServer syslog.example -SysLogServerPort 514 | Out-Null; Set-VMHostSysLogServer -VMHost host2 -SysLogServer $null | Out-Null");
             Assert.Equal(new[] { "syslog.example:514" }, Strings(host.Run("Get-VMHostSysLogServer -VMHost host1,host2 | Where-Object { $_ } | ForEach-Object { $_.Host + ':' + $_.Port }")));
+            // A log host given as a URL reads back whole.
+            Assert.Equal("udp://syslog.example:1514", host.Run("Set-VMHostSysLogServer -VMHost host2 -SysLogServer 'udp://syslog.example:1514' | Out-Null; \"$(Get-VMHostSysLogServer -VMHost host2)\"").Single().ToString());
 
             // SNMP: the host of each direct host connection.
             host.Run("Connect-VIServer esx-host-4a -User root -Password p | Out-Null; Connect-VIServer esx-host-4b -User root -Password p | Out-Null");

@@ -315,9 +315,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                var keyValue = (string)((Dictionary<string, object>)returnValue)["RemoteHost"];
                if (!string.IsNullOrEmpty(keyValue) && keyValue != "<none>")
                {
-                  // A value such as "loghost:514" splits into host and port; with no colon the
-                  // port is null. A non-numeric port makes int.Parse throw.
-                  var sysLogServerColon = keyValue.Split(new[] { ':' });
+                  // A value such as "loghost:514" or "udp://loghost:514" splits at its last colon
+                  // followed by digits into host and port; without one the port is null.
+                  var sysLogServerColon = System.Text.RegularExpressions.Regex.Split(keyValue, ":(?=[0-9]+$)");
                   sysLogEndPoint = new NamedIPEndPoint(sysLogServerColon[0],
                      sysLogServerColon.Length > 1 ? (int?)int.Parse(sysLogServerColon[1]) : null);
                }
