@@ -33,6 +33,8 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(new[] { "90:Int32", "90:Int32" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.* -WarningAction SilentlyContinue | ForEach-Object { '' + $_['Mem.ShareScanTime'] + ':' + $_['Mem.ShareScanTime'].GetType().Name }")));
                 host.Run("Get-VMHostAdvancedConfiguration -VMHost h1 -Name No.Such -WarningAction SilentlyContinue", out var notFound);
                 Assert.Contains("Option 'No.Such' was not found", notFound.First().ToString());
+                host.Run("Set-VMHostAdvancedConfiguration -VMHost h1 -Name No.Such -Value 1 -Confirm:$false -WarningAction SilentlyContinue", out var noSet);
+                Assert.Contains("No option named No.Such", noSet.Single().ToString());
 
                 // Kernel module options.
                 host.Run("Get-VMHostModule -VMHost h1,h2 -Name vmfs3 | Set-VMHostModule -Options 'maxLun=64' -Confirm:$false | Out-Null");

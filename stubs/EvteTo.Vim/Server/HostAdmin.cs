@@ -30,7 +30,7 @@ namespace EvteTo.Vim.Server
             "Misc.HostName", hostName.Split('.')[0],
             "Mem.ShareScanTime", 60, "Mem.ShareScanGHz", 4, "Mem.MemZipEnable", 1, "Disk.MaxLUN", 256, "Disk.SPCmdsToSwitch", 50,
             "Disk.SPBlksToSwitch", 2048, "Net.TcpipHeapSize", 0, "Net.TcpipHeapMax", 64, "Misc.BlueScreenTimeout", 0,
-            "Config.HostAgent.log.level", "info", "UserVars.SuppressShellWarning", 0L
+            "Config.HostAgent.log.level", "info", "UserVars.SuppressShellWarning", 0L, "Syslog.global.logHost", string.Empty
          };
          var result = new OptionValue[values.Length / 2];
          for (int i = 0; i < result.Length; i++) result[i] = new OptionValue { Key = (string)values[2 * i], Value = values[2 * i + 1] };

@@ -259,7 +259,7 @@ namespace EvteTo.Vim.Server
          foreach (var o in changedValue ?? new OptionValue[0])
          {
             var i = list.FindIndex(x => x.Key == o.Key);
-            if (i >= 0) list[i] = o; else list.Add(o);
+            if (i >= 0) list[i] = o; else if (om.MoRef.Value.StartsWith("advancedOption-")) throw Faults.Raise(Make<InvalidName>("name", o.Key), "No option named " + o.Key + "."); else list.Add(o);
          }
          om.Setting = list.ToArray();
          if (om.MoRef.Value.StartsWith("advancedOption-")) SyncHostManagers(HostOf(om));

@@ -12,6 +12,7 @@
 //   A host leaves a cluster (into another cluster or a folder) only in maintenance mode. It enters maintenance or standby
 //   only without powered-on VMs, but in a fully automated DRS cluster they move to another usable host of the cluster.
 //   esxcli system.syslog.config keeps the remote log host in the host's advanced option Syslog.global.logHost.
+//   A host has a fixed set of advanced options: setting one it lacks is an InvalidName fault.
 // - Login: the user name must not be empty. A user the server does not know yet becomes known with the password it logs
 //   in with (or the one given when a host account of that name is created); a known user must give that same password.
 //   Anything else is an InvalidLogin fault. Each login makes a new session; its key comes back as the session cookie.
