@@ -48,7 +48,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHost nosuch", out var notFound);
             Assert.Contains("VMHost with Name 'nosuch' was not found", notFound.First().ToString());
             host.Run("Add-VMHost host2 -Location DC1 -User root -Password x -Force", out var duplicate);
-            Assert.Contains("'host2' is already managed", duplicate.First().ToString());
+            Assert.Contains("'host2' is already managed by this server", duplicate.First().ToString());
             host.Run("Connect-VIServer esx-host-1 -User root -Password p | Out-Null; Add-VMHost host3 -Location (Get-Datacenter -Server esx-host-1) -User root -Password x -Force", out var direct);
             Assert.Contains("cannot manage other hosts", direct.First().ToString());
             host.Run("Get-VMHost -Server esx-host-1 | Remove-VMHost -Confirm:$false", out var self);
