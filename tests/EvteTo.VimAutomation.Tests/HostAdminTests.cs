@@ -33,6 +33,8 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(new[] { "90:Int32", "90:Int32" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.* -WarningAction SilentlyContinue | ForEach-Object { '' + $_['Mem.ShareScanTime'] + ':' + $_['Mem.ShareScanTime'].GetType().Name }")));
                 host.Run("Get-VMHostAdvancedConfiguration -VMHost h1 -Name No.Such -WarningAction SilentlyContinue", out var notFound);
                 Assert.Contains("Option 'No.Such' was not found", notFound.First().ToString());
+                host.Run("Set-VMHostAdvancedConfiguration -VMHost h1 -Name No.Such -Value 1 -Confirm:$false -WarningAction SilentlyContinue", out var noSet);
+                Assert.Contains("No option named No.Such", noSet.Single().ToString());
 
                 // Kernel module options.
                 host.Run("Get-VMHostModule -VMHost h1,h2 -Name vmfs3 | Set-VMHostModule -Options 'maxLun=64' -Confirm:$false | Out-Null");
@@ -158,6 +160,9 @@ namespace EvteTo.VimAutomation.Tests
                 Assert.Equal(new[] { "P1", "P2" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name")));
                 host.Run("Get-VMHostProfile nosuch", out var notFound);
                 Assert.Contains("VMHostProfile with Name 'nosuch' was not found", notFound.First().ToString());
+                // An id not on the server is reported once, as not found.
+                host.Run("Get-VMHostProfile -Id HostProfile-hostprofile-999", out var noId);
+                Assert.Contains("VMHostProfile with Id 'HostProfile-hostprofile-999' was not found", noId.Single().ToString());
 
                 // h2 differs from the profile of h1 in one option; applying it needs the host-specific input.
                 host.Run("Set-VMHostAdvancedConfiguration -VMHost h2 -Name Mem.ShareScanTime -Value 30 -Confirm:$false -WarningAction SilentlyContinue | Out-Null");
@@ -188,6 +193,12 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("Connect-VIServer esx-hadm-4 -User root -Password p | Out-Null; Import-VMHostProfile -FilePath '" + file + "' -Name P4 -ReferenceHost h2", out var otherServer);
                 Assert.Contains("is on a different server", otherServer.First().ToString());
                 Assert.Equal(new[] { "P1", "P3", "P4" }, Strings(host.Run("Get-VMHostProfile | ForEach-Object Name | Sort-Object")));
+
+                // Two vCenters whose hosts have the same ids: the import goes to the reference host's server alone.
+                using var two = new ModuleHost();
+                two.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; foreach ($s in 'vc-hadm-4c','vc-hadm-4d') { Connect-VIServer $s -User u -Password p | Out-Null; Add-VMHost \"h-$s\" -Location (New-Datacenter DC1 -Location (Get-Folder -NoRecursion -Server $s)) -User root -Password x -Force | Out-Null }");
+                two.Run("Import-VMHostProfile -FilePath '" + file + "' -Name P5 -ReferenceHost h-vc-hadm-4d", out var _);
+                Assert.Equal(new[] { "P5:vc-hadm-4d" }, Strings(two.Run("Get-VMHostProfile | ForEach-Object { $_.Name + ':' + $_.Server.Name }")));
             }
             finally
             {

@@ -48,7 +48,7 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHost nosuch", out var notFound);
             Assert.Contains("VMHost with Name 'nosuch' was not found", notFound.First().ToString());
             host.Run("Add-VMHost host2 -Location DC1 -User root -Password x -Force", out var duplicate);
-            Assert.Contains("'host2' is already managed", duplicate.First().ToString());
+            Assert.Contains("'host2' is already managed by this server", duplicate.First().ToString());
             host.Run("Connect-VIServer esx-host-1 -User root -Password p | Out-Null; Add-VMHost host3 -Location (Get-Datacenter -Server esx-host-1) -User root -Password x -Force", out var direct);
             Assert.Contains("cannot manage other hosts", direct.First().ToString());
             host.Run("Get-VMHost -Server esx-host-1 | Remove-VMHost -Confirm:$false", out var self);
@@ -113,6 +113,8 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("Set-VMHostSysLogServer -VMHost host1,host2 -SysLogServer syslog.example -SysLogServerPort 514 | Out-Null; Set-VMHostSysLogServer -VMHost host2 -SysLogServer $null | Out-Null");
             Assert.Equal(new[] { "syslog.example:514" }, Strings(host.Run("Get-VMHostSysLogServer -VMHost host1,host2 | Where-Object { $_ } | ForEach-Object { $_.Host + ':' + $_.Port }")));
+            // A log host given as a URL reads back whole.
+            Assert.Equal("udp://syslog.example:1514", host.Run("Set-VMHostSysLogServer -VMHost host2 -SysLogServer 'udp://syslog.example:1514' | Out-Null; \"$(Get-VMHostSysLogServer -VMHost host2)\"").Single().ToString());
 
             // SNMP: the host of each direct host connection.
             host.Run("Connect-VIServer esx-host-4a -User root -Password p | Out-Null; Connect-VIServer esx-host-4b -User root -Password p | Out-Null");
