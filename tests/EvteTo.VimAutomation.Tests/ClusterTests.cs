@@ -20,6 +20,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("True 2 PowerOff InHostDatastore False", host.Run("$c = Get-Cluster CL1; \"$($c.HAEnabled) $($c.HAFailoverLevel) $($c.HAIsolationResponse) $($c.VMSwapfilePolicy) $($c.DrsEnabled)\"").Single().ToString());
             Assert.Equal("True Manual F1", host.Run("$c = Get-Cluster CL3; \"$($c.DrsEnabled) $($c.DrsAutomationLevel) $($c.ParentFolder.Name)\"").Single().ToString());
             Assert.Equal(new[] { "esx1", "esx2" }, host.Run("Get-HAPrimaryVMHost -Cluster CL1 | ForEach-Object Name").Select(o => o.ToString()).OrderBy(n => n).ToArray());
+            // Two hosts of one cluster give it once.
+            Assert.Equal(new[] { "CL1" }, host.Run("Get-Cluster -VMHost esx1,esx2 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             // A host in maintenance mode gives the cluster no capacity, no HA slots and is no primary.
             host.Run("Set-VMHost esx2 -State Maintenance | Out-Null");
             Assert.Equal("esx1 300 9600", host.Run("$c = Get-Cluster CL1; \"$((Get-HAPrimaryVMHost -Cluster CL1).Name) $($c.HATotalSlots) $($c.ExtensionData.Summary.EffectiveCpu)\"").Single().ToString());

@@ -186,7 +186,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                      hostRef,
                      "HostSystem",
                      new[] { "parent" });
-                  if (containingCluster != null)
+                  if (containingCluster != null && !hashedClusterList.Exists(c => c.Value == ((ManagedObjectReference)containingCluster[0].PropSet[0].Val).Value))
                   {
                      hashedClusterList.Add((ManagedObjectReference)containingCluster[0].PropSet[0].Val);
                   }
