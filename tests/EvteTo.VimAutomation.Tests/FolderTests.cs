@@ -60,6 +60,8 @@ namespace EvteTo.VimAutomation.Tests
             // A folder is not removed while a VM in it is powered on.
             host.Run("$h = Add-VMHost h1 -Location DC1 -User root -Password p -Force; $g = New-Folder G1 -Location (Get-Folder vm); New-VM -Name v1 -VMHost $h -Location $g | Start-VM | Out-Null; Remove-Folder $g -Confirm:$false", out var poweredOn);
             Assert.True(poweredOn.Length == 1 && host.Run("(Get-VM v1).Folder.Name").Single().ToString() == "G1", string.Join("|", poweredOn.Select(e => e.ToString())));
+            // Removed with -DeletePermanently, its VMs' files go too.
+            Assert.Equal("False", host.Run("Stop-VM v1 -Confirm:$false | Out-Null; Remove-Folder $g -DeletePermanently -Confirm:$false; Test-Path ((Get-Datastore -VMHost $h).DatastoreBrowserPath + '\\v1')").Single().ToString());
             // A host reached directly makes no folders.
             host.Run("Connect-VIServer esx-folders-1 -User root -Password p | Out-Null; New-Folder F5 -Location (Get-Folder vm -Server esx-folders-1) -Server esx-folders-1", out var direct);
             Assert.Contains("no folders or clusters", direct.Single().ToString());

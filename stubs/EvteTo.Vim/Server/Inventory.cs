@@ -424,6 +424,8 @@ namespace EvteTo.Vim.Server
                throw Faults.Raise(Make<InvalidPowerState>("existingState", child.Runtime.PowerState, "requestedState", VirtualMachinePowerState.poweredOff), "The virtual machine " + child.Name + " is powered on.");
             }
          }
+         // A VM folder destroyed destroys its VMs with their files (UnregisterAndDestroy only unregisters them).
+         if (entity is Folder && ((Folder)entity).ChildType.Contains("VirtualMachine")) foreach (var child in Descendants(entity).OfType<VirtualMachine>().ToList()) VirtualMachine_Destroy(child);
          // A datastore cluster's datastores go back to the cluster's folder.
          if (entity is StoragePod) foreach (var ds in ChildEntities((Folder)entity).ToList()) Attach(ds, Get(entity.Parent));
          DestroyTree(entity);
