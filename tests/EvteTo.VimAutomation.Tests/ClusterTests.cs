@@ -44,6 +44,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Move-Cluster (Get-Cluster CL1 -Server vc-cl-1) -Destination F1 | Out-Null; Move-Cluster (Get-Cluster CL1 -Server vc-cl-1) -Destination (Get-Datacenter DC1 -Server $other)", out var otherDatacenter);
             Assert.Contains("different datacenters", otherDatacenter.Single().ToString());
             Assert.Equal("F1", host.Run("(Get-Cluster CL1 -Server vc-cl-1).ParentFolder.Name").Single().ToString());
+            // -Server alone gives the servers worked on: the other server has no HA primary hosts.
+            Assert.Empty(host.Run("Get-HAPrimaryVMHost -Server $other"));
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       /// <summary>
       /// The input objects to split by connection and the name of their parameter. With
       /// isServerParameterObnOnly the -Server parameter only serves to find objects by name and
-      /// does not limit the connections worked on.
+      /// does not limit the connections of the objects (with no objects it still gives the connections).
       /// </summary>
       protected virtual void GetMoListFromCmdletParameter(out IList<VIObjectCoreInterop> moList, out string parameterName,
          out bool isServerParameterObnOnly)
@@ -179,7 +179,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          bool isServerParameterObnOnly;
          GetMoListFromCmdletParameter(out moList, out parameterName, out isServerParameterObnOnly);
 
-         List<VIConnection> connectionList = isServerParameterObnOnly ? null : ConnectionListFromParameter;
+         List<VIConnection> connectionList = isServerParameterObnOnly && moList != null && moList.Count > 0 ? null : ConnectionListFromParameter;
          List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work =
             _uidDispatchHelper.Dispatch(moList, connectionList, TryGetDefaultConnectionList);
 
