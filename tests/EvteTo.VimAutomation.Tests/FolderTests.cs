@@ -30,6 +30,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("host reached directly has one datacenter", direct.Single().ToString());
             host.Run("Get-Datacenter -Server esx-dc-1 | Remove-Datacenter -Confirm:$false", out var removed);
             Assert.True(removed.Length == 1 && host.Run("Get-VMHost -Server esx-dc-1").Count == 1, string.Join("|", removed.Select(e => e.ToString())));
+            // A Uid given as id is looked for on its own server only (two servers' datacenters have the same id).
+            host.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; 'vc-dc-2', 'vc-dc-3' | % { Connect-VIServer $_ -User u -Password p | Out-Null; New-Datacenter DCU -Location (Get-Folder -NoRecursion -Server $_) -Server $_ | Out-Null }");
+            Assert.Equal(new[] { "True" }, host.Run("Get-Datacenter -Id (Get-Datacenter DCU -Server vc-dc-3).Uid | % { $_.Uid -like '*@vc-dc-3:*' }").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]

@@ -180,6 +180,11 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          GetMoListFromCmdletParameter(out moList, out parameterName, out isServerParameterObnOnly);
 
          List<VIConnection> connectionList = isServerParameterObnOnly && moList != null && moList.Count > 0 ? null : ConnectionListFromParameter;
+         // Uids given as ids are looked for on their own servers only.
+         if (connectionList == null && _idConnectionIds != null && (moList == null || moList.Count == 0))
+         {
+            connectionList = _idConnectionIds.Select(CoreServiceFactory.CoreService.ConnectionService.GetConnection).Where(c => c != null).ToList();
+         }
          List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work =
             _uidDispatchHelper.Dispatch(moList, connectionList, TryGetDefaultConnectionList);
 
@@ -362,6 +367,9 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          }
       }
 
+      /// <summary>The servers of the Uids given as ids (null when not all ids are Uids).</summary>
+      private List<string> _idConnectionIds;
+
       /// <summary>
       /// The values of a string[] Id parameter, as the dispatch helper simplifies them (restored
       /// after the record with the other parameters).
@@ -374,6 +382,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          {
             string[] ids = (string[])idProperty.GetValue(this, null);
             string[] simplified = _uidDispatchHelper.SimplifyIdList(ids);
+            _idConnectionIds = !ReferenceEquals(ids, simplified) && ids.All(DistinguishedName.IsDistinguishedName) ? ids.Select(id => id.GetConnectionDn()).Distinct().ToList() : null;
             if (!ReferenceEquals(ids, simplified))
             {
                idProperty.SetValue(this, simplified, null);
