@@ -30,6 +30,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("host reached directly has one datacenter", direct.Single().ToString());
             host.Run("Get-Datacenter -Server esx-dc-1 | Remove-Datacenter -Confirm:$false", out var removed);
             Assert.True(removed.Length == 1 && host.Run("Get-VMHost -Server esx-dc-1").Count == 1, string.Join("|", removed.Select(e => e.ToString())));
+            // A Uid given as id is looked for on its own server only (two servers' datacenters have the same id).
+            host.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; 'vc-dc-2', 'vc-dc-3' | % { Connect-VIServer $_ -User u -Password p | Out-Null; New-Datacenter DCU -Location (Get-Folder -NoRecursion -Server $_) -Server $_ | Out-Null }");
+            Assert.Equal(new[] { "True" }, host.Run("Get-Datacenter -Id (Get-Datacenter DCU -Server vc-dc-3).Uid | % { $_.Uid -like '*@vc-dc-3:*' }").Select(o => o.ToString()).ToArray());
         }
 
         [Fact]
@@ -60,6 +63,8 @@ namespace EvteTo.VimAutomation.Tests
             // A folder is not removed while a VM in it is powered on.
             host.Run("$h = Add-VMHost h1 -Location DC1 -User root -Password p -Force; $g = New-Folder G1 -Location (Get-Folder vm); New-VM -Name v1 -VMHost $h -Location $g | Start-VM | Out-Null; Remove-Folder $g -Confirm:$false", out var poweredOn);
             Assert.True(poweredOn.Length == 1 && host.Run("(Get-VM v1).Folder.Name").Single().ToString() == "G1", string.Join("|", poweredOn.Select(e => e.ToString())));
+            // Removed with -DeletePermanently, its VMs' files go too.
+            Assert.Equal("False", host.Run("Stop-VM v1 -Confirm:$false | Out-Null; Remove-Folder $g -DeletePermanently -Confirm:$false; Test-Path ((Get-Datastore -VMHost $h).DatastoreBrowserPath + '\\v1')").Single().ToString());
             // A host reached directly makes no folders.
             host.Run("Connect-VIServer esx-folders-1 -User root -Password p | Out-Null; New-Folder F5 -Location (Get-Folder vm -Server esx-folders-1) -Server esx-folders-1", out var direct);
             Assert.Contains("no folders or clusters", direct.Single().ToString());
