@@ -149,6 +149,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "in.txt", "out.txt" }, System.IO.Directory.GetFileSystemEntries(local).Select(System.IO.Path.GetFileName).OrderBy(n => n).ToArray());
             host.Run("Copy-VMGuestFile -Source /nosuch.txt -Destination '" + local + "/' -VM lx1 -GuestToLocal -GuestUser root -GuestPassword pw", out var errors);
             Assert.Contains("File '/nosuch.txt' does not exist", errors.Single().ToString());
+            // A script in a VM whose tools do not run is refused as such once the tools wait is over.
+            host.Run("Invoke-VMScript -VM vm3 -ScriptText 'echo x' -GuestUser root -GuestPassword pw -ToolsWaitSecs 0", out var noTools);
+            Assert.Contains("tools of the guest were not ready", noTools.Single().ToString());
             System.IO.Directory.Delete(local, true);
         }
         [Fact]
