@@ -186,6 +186,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "lx1 192.168.1.10", "lx2 10.1.1.5" }, Lines(host.Run("Get-VMGuest lx1,lx2 | ForEach-Object { $_.VM.Name + ' ' + $_.IPAddress } | Sort-Object")));
 
             host.Run("New-VMGuestRoute -VM lx1 -Destination 10.0.0.0 -Netmask 255.0.0.0 -Gateway 192.168.1.254 @c | Out-Null; New-VMGuestRoute -VM lx2 -Destination 172.16.0.0 -Netmask 255.240.0.0 -Gateway 10.1.1.254 -Interface eth0 @c | Out-Null");
+            // The same route again is refused by the guest, as a second route add is.
+            host.Run("New-VMGuestRoute -VM lx1 -Destination 10.0.0.0 -Netmask 255.0.0.0 -Gateway 192.168.1.254 @c", out var twice);
+            Assert.Contains("The route to 10.0.0.0 through 192.168.1.254 already exists", twice.Single().ToString());
             Assert.Equal(new[] { "lx1=10.0.0.0/255.0.0.0>192.168.1.254", "lx2=172.16.0.0/255.240.0.0>10.1.1.254" }, Lines(host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | ForEach-Object { $_.VM.Name + '=' + $_.Destination + '/' + $_.Netmask + '>' + $_.Gateway } | Sort-Object")));
             host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | Remove-VMGuestRoute @c -Confirm:$false");
             Assert.Equal(new[] { "4:0" }, Lines(host.Run("$r = @(Get-VMGuestRoute -VM lx1,lx2 @c); '' + $r.Count + ':' + @($r | Where-Object Persistent).Count")));
