@@ -494,6 +494,7 @@ namespace EvteTo.Vim.Server
          }
          var ds = DatastoreByName(dsName, DatacenterOf(folder));
          VirtualMachineConfigInfo stored;
+         if (All<VirtualMachine>().Any(v => string.Equals((string)Val(v.Config, "files.vmPathName"), path, StringComparison.OrdinalIgnoreCase))) throw Faults.Raise(Make<AlreadyExists>("name", path), "The VM " + path + " is already registered.");
          if (ds == null || !_datastoreFiles[ds.MoRef].ContainsKey(file.Trim()) || !_vmxFiles.TryGetValue(path, out stored))
          {
             throw Faults.Raise(Make<FileNotFound>("file", path), "The file " + path + " was not found.");
