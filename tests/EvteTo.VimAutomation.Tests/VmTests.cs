@@ -187,6 +187,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -IPPolicy Static -Ip 10.1.1.5 -Netmask 255.255.0.0 -Gateway 10.1.1.1 @c | Out-Null");
             Assert.Equal(new[] { "lx1=eth0:Static:192.168.1.10:Network adapter 1", "lx2=eth0:Static:10.1.1.5:Network adapter 1" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx1,lx2 @c | ForEach-Object { $_.VM.Name + '=' + $_.Name + ':' + $_.IPPolicy + ':' + $_.Ip + ':' + $_.NetworkAdapter.Name } | Sort-Object")));
             Assert.Equal(new[] { "lx1 192.168.1.10", "lx2 10.1.1.5" }, Lines(host.Run("Get-VMGuest lx1,lx2 | ForEach-Object { $_.VM.Name + ' ' + $_.IPAddress } | Sort-Object")));
+            // A guest shut down reports no address.
+            Assert.Equal(new[] { "lx2 0" }, Lines(host.Run("Shutdown-VMGuest lx2 -Confirm:$false | ForEach-Object { $_.VM.Name + ' ' + $_.IPAddress.Count }; Start-VM lx2 | Out-Null")));
 
             host.Run("New-VMGuestRoute -VM lx1 -Destination 10.0.0.0 -Netmask 255.0.0.0 -Gateway 192.168.1.254 @c | Out-Null; New-VMGuestRoute -VM lx2 -Destination 172.16.0.0 -Netmask 255.240.0.0 -Gateway 10.1.1.254 -Interface eth0 @c | Out-Null");
             // The same route again is refused by the guest, as a second route add is.
