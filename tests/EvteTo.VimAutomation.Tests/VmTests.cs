@@ -56,6 +56,8 @@ namespace EvteTo.VimAutomation.Tests
             // The .vmx file of a VM in the inventory is refused as registered already.
             host.Run("New-VM -VMFilePath (Get-VM vm1).ExtensionData.Config.Files.VmPathName -VMHost host2", out var registered);
             Assert.Contains("vm1.vmx is already registered", registered.Single().ToString());
+            host.Run("Move-VM vm1 -DiskStorageFormat Thin", out var nowhere);
+            Assert.Contains("Specify a destination or a datastore", nowhere.Single().ToString());
             // A clone into a datastore cluster goes on a datastore of it.
             Assert.Equal(new[] { "[nfs1] vm6/vm6.vmdk" }, Lines(host.Run("New-Datastore -VMHost host1 -Name nfs1 -Nfs -NfsHost n1 -Path /e | Out-Null; New-DatastoreCluster -Name DSC1 -Location DC1 | Set-DatastoreCluster -SdrsAutomationLevel Manual | Out-Null; Get-Datastore nfs1 | Move-Datastore -Destination DSC1 | Out-Null; New-VM -Name vm6 -VM vm1 -VMHost host1 -Datastore DSC1 | Get-HardDisk | ForEach-Object Filename")));
             host.Run("Remove-VM vm6 -DeletePermanently -Confirm:$false");
