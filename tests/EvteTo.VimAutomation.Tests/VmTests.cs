@@ -178,6 +178,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1=None", "vm3=None" }, Lines(host.Run("Move-VM vm1 -Destination host2 | Out-Null; Remove-VM vm2 -Confirm:$false; Get-VMStartPolicy -VMHost host1,host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction } | Sort-Object")));
             // So does one made a template.
             Assert.Equal(new[] { "vm3=None" }, Lines(host.Run("Get-VMStartPolicy -VM vm1 | Set-VMStartPolicy -StartAction PowerOn | Out-Null; Set-VM vm1 -ToTemplate -Confirm:$false | Out-Null; Get-VMStartPolicy -VMHost host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction }")));
+            host.Run("Get-VMStartPolicy -VM vm3 | Set-VMStartPolicy -StartDelay 5 -InheritStartDelayFromHost", out var both);
+            Assert.Contains("StartDelay and InheritStartDelayFromHost cannot be used together", both.Single().ToString());
         }
         [Fact]
         public void GuestInterfacesAndRoutesAreReadAndSetByTheGuestScripts()
