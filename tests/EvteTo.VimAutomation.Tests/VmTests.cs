@@ -157,6 +157,8 @@ namespace EvteTo.VimAutomation.Tests
             // A script in a VM whose tools do not run is refused as such once the tools wait is over.
             host.Run("Invoke-VMScript -VM vm3 -ScriptText 'echo x' -GuestUser root -GuestPassword pw -ToolsWaitSecs 0", out var noTools);
             Assert.Contains("tools of the guest were not ready", noTools.Single().ToString());
+            // A Windows guest has the drives of its disks: a folder is made on C: without -Force.
+            Assert.Equal(new[] { "9" }, Lines(host.Run("Start-VM vm1 | Out-Null; Mount-Tools vm1; Copy-VMGuestFile -Source '" + local + "/in.txt' -Destination 'C:\\temp\\' -VM vm1 -LocalToGuest -GuestUser root -GuestPassword pw; $d = (Get-VMGuest vm1).Disks[0]; $d.Capacity - $d.FreeSpace")));
             System.IO.Directory.Delete(local, true);
         }
         [Fact]

@@ -235,7 +235,7 @@ namespace EvteTo.Vim.Server
          Set(vm.Guest, "ipAddress", nics.SelectMany(n => n.IpAddress).FirstOrDefault());
       }
 
-      /// <summary>While the tools run, the guest reports its family, its NICs (one per ethernet card) and its disks; otherwise none of these, nor an address.</summary>
+      /// <summary>While the tools run, the guest reports its family, its NICs (one per ethernet card) and its disks (whose paths, e.g. a Windows drive, are there); otherwise none of these, nor an address.</summary>
       private void GuestReport(VirtualMachine vm, bool running)
       {
          var devices = (Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0];
@@ -244,6 +244,7 @@ namespace EvteTo.Vim.Server
          Set(vm.Guest, "disk", running ? devices.OfType<VirtualDisk>().Select((d, i) => Make<GuestDiskInfo>("diskPath", GuestFamily((string)Val(vm.Config, "guestId")) == "windowsGuest" ? (char)('C' + i) + ":\\" : i == 0 ? "/" : "/disk" + i, "capacity", Convert.ToInt64(Val(d, "capacityInKB") ?? 0L) * 1024, "freeSpace", Convert.ToInt64(Val(d, "capacityInKB") ?? 0L) * 1024)).ToArray() : new GuestDiskInfo[0]);
          Set(vm.Guest, "guestOperationsReady", running);
          if (!running) Set(vm.Guest, "ipAddress", null);
+         foreach (var d in (GuestDiskInfo[])Val(vm.Guest, "disk")) Directory.CreateDirectory(GuestPath(vm, d.DiskPath));
          // A Linux guest shows its NICs as sys/class/net/eth<n>/address, in the order of the cards.
          if (!running || GuestFamily((string)Val(vm.Config, "guestId")) != "linuxGuest") return;
          var cards = devices.OfType<VirtualEthernetCard>().ToList();
