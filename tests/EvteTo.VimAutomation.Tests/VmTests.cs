@@ -159,6 +159,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("tools of the guest were not ready", noTools.Single().ToString());
             // A Windows guest has the drives of its disks: a folder is made on C: without -Force.
             Assert.Equal(new[] { "9" }, Lines(host.Run("Start-VM vm1 | Out-Null; Mount-Tools vm1; Copy-VMGuestFile -Source '" + local + "/in.txt' -Destination 'C:\\temp\\' -VM vm1 -LocalToGuest -GuestUser root -GuestPassword pw; $d = (Get-VMGuest vm1).Disks[0]; $d.Capacity - $d.FreeSpace")));
+            // Back from the Windows guest, a file named alone is copied.
+            host.Run("Copy-VMGuestFile -Source 'C:\\temp\\in.txt' -Destination '" + local + "/win/' -VM vm1 -GuestToLocal -Force -GuestUser root -GuestPassword pw");
+            Assert.Equal("from host", System.IO.File.ReadAllText(System.IO.Path.Combine(local, "win", "in.txt")));
             System.IO.Directory.Delete(local, true);
         }
         [Fact]

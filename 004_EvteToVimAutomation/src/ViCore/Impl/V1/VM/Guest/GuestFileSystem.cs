@@ -256,7 +256,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VM.Guest
       {
          // Define which slash to search for based on the type of the Guest OS
          char slashToSearchFor = !osType.HasValue ? Path.AltDirectorySeparatorChar : 
-                      osType.Value == OSType.Windows ? Path.DirectorySeparatorChar : 
+                      osType.Value == OSType.Windows ? '\\' : 
                       osType.Value == OSType.Linux ? Path.AltDirectorySeparatorChar : Path.AltDirectorySeparatorChar;
 
          // Keeps the trailing separator: "/tmp/a/b/" gives "/tmp/a/b/". With no separator,
@@ -326,7 +326,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VM.Guest
       {
          // Define which slash to search for based on the type of the Guest OS
          char slashToSearchFor = !osType.HasValue ? Path.AltDirectorySeparatorChar : 
-                      osType.Value == OSType.Windows ? Path.DirectorySeparatorChar : 
+                      osType.Value == OSType.Windows ? '\\' : 
                       osType.Value == OSType.Linux ? Path.AltDirectorySeparatorChar : Path.AltDirectorySeparatorChar;
          
          // Without a separator, -1 + 1 is 0, so the whole path is returned as the file name.
