@@ -172,6 +172,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMResourceConfiguration vm1,vm2 | Set-VMResourceConfiguration -CpuReservationMhz 500 -MemLimitMB 200 -CpuSharesLevel High | Out-Null");
             host.Run("Get-VMResourceConfiguration vm2 | Set-VMResourceConfiguration -Disk (Get-HardDisk -VM vm2) -DiskSharesLevel Low | Out-Null");
             Assert.Equal(new[] { "vm1=500:200:2000:Normal", "vm2=500:200:2000:Low" }, Lines(host.Run("Get-VMResourceConfiguration vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.CpuReservationMhz + ':' + $_.MemLimitMB + ':' + $_.NumCpuShares + ':' + $_.DiskResourceConfiguration[0].DiskSharesLevel }")));
+            host.Run("Get-VMResourceConfiguration vm1 | Set-VMResourceConfiguration -MemReservationMB -5", out var negative);
+            Assert.Contains("The memory reservation cannot be negative", negative.Single().ToString());
 
             host.Run("Get-VMStartPolicy -VM vm1 | Set-VMStartPolicy -StartAction PowerOn", out var errors);
             Assert.Contains("auto-start manager of host", errors.Single().ToString());

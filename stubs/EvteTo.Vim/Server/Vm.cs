@@ -379,6 +379,7 @@ namespace EvteTo.Vim.Server
       internal void VirtualMachine_ReconfigVM(VirtualMachine vm, VirtualMachineConfigSpec spec)
       {
          if (spec != null && spec.Name != null && vm.Parent != null) CheckNewName((Folder)Get(vm.Parent), spec.Name, vm.MoRef);
+         foreach (var kind in new[] { "cpu", "memory" }) if (Convert.ToInt64(Val(spec, kind + "Allocation.reservation") ?? 0L) < 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", kind + "Allocation.reservation"), "The " + (kind == "cpu" ? "CPU" : kind) + " reservation cannot be negative.");
          ApplyConfigSpec(vm, spec, DatacenterOf(vm));
          Set(vm.Config, "changeVersion", DateTime.UtcNow.ToString("o"));
          RefreshVm(vm);
