@@ -107,6 +107,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Start-VM vm1,vm2,vm3 | Out-Null; Mount-Tools vm1,vm2");
 
             Assert.Equal(new[] { "vm1=windowsGuest:1:1", "vm2=windowsGuest:1:1" }, Lines(host.Run("Get-VMGuest vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.GuestFamily + ':' + $_.Nics.Count + ':' + $_.Disks.Count }")));
+            // A guest NIC of a disconnected adapter is not connected.
+            Assert.Equal(new[] { "False" }, Lines(host.Run("Get-NetworkAdapter -VM vm2 | Set-NetworkAdapter -Connected:$false -Confirm:$false | Out-Null; '' + (Get-VMGuest vm2).Nics[0].Connected")));
             host.Run("$boot = (Get-VM vm1).ExtensionData.Runtime.BootTime; Restart-VMGuest vm1 -Confirm:$false | Out-Null; $rebooted = '' + ((Get-VM vm1).ExtensionData.Runtime.BootTime -gt $boot)");
             host.Run("Suspend-VMGuest vm2 -Confirm:$false | Out-Null; Shutdown-VMGuest vm1 -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "True" }, Lines(host.Run("$rebooted")));

@@ -214,7 +214,7 @@ namespace EvteTo.Vim.Server
          return new[] { "linux", "rhel", "centos", "ubuntu", "debian", "sles", "suse", "oracle", "fedora", "mandrake", "mandriva", "redhat", "turbo", "asianux", "otherlinux", "other24x", "other26x" }.Any(id.StartsWith) ? "linuxGuest" : "otherGuest";
       }
 
-      /// <summary>The running tools of a Linux guest report the static address in its ifcfg-eth&lt;n&gt; file as the IP of card n; of each guest disk, its capacity less the files on it as free (a file is on the disk of the longest path it begins with).</summary>
+      /// <summary>The running tools of a Linux guest report the static address in its ifcfg-eth&lt;n&gt; file as the IP of card n; a NIC is connected as its card is; of each guest disk, its capacity less the files on it as free (a file is on the disk of the longest path it begins with).</summary>
       private void GuestAddresses(VirtualMachine vm)
       {
          var disks = (Val(vm.Guest, "disk") as GuestDiskInfo[]) ?? new GuestDiskInfo[0];
@@ -225,6 +225,8 @@ namespace EvteTo.Vim.Server
             d.FreeSpace = Math.Max(0, (d.Capacity ?? 0) - (Directory.Exists(root) ? new DirectoryInfo(root).EnumerateFiles("*", SearchOption.AllDirectories).Where(f => !inner.Any(f.FullName.StartsWith)).Sum(f => f.Length) : 0));
          }
          var nics = Val(vm.Guest, "net") as GuestNicInfo[];
+         var cards = ((Val(vm.Config, "hardware.device") as VirtualDevice[]) ?? new VirtualDevice[0]).OfType<VirtualEthernetCard>().ToList();
+         foreach (var n in nics ?? new GuestNicInfo[0]) n.Connected = cards.Where(c => c.Key == n.DeviceConfigId).Select(c => c.Connectable == null || c.Connectable.Connected).DefaultIfEmpty(true).First();
          if (nics == null || nics.Length == 0 || GuestFamily((string)Val(vm.Config, "guestId")) != "linuxGuest") return;
          for (int i = 0; i < nics.Length; i++)
          {
