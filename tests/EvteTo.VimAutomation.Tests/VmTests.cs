@@ -109,6 +109,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1=windowsGuest:1:1", "vm2=windowsGuest:1:1" }, Lines(host.Run("Get-VMGuest vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.GuestFamily + ':' + $_.Nics.Count + ':' + $_.Disks.Count }")));
             // A guest NIC of a disconnected adapter is not connected.
             Assert.Equal(new[] { "False" }, Lines(host.Run("Get-NetworkAdapter -VM vm2 | Set-NetworkAdapter -Connected:$false -Confirm:$false | Out-Null; '' + (Get-VMGuest vm2).Nics[0].Connected")));
+            // A disk added to the running VM is a disk of its guest.
+            Assert.Equal(new[] { "2" }, Lines(host.Run("New-HardDisk -VM vm1 -CapacityKB 1024 | Out-Null; '' + (Get-VMGuest vm1).Disks.Count")));
             host.Run("$boot = (Get-VM vm1).ExtensionData.Runtime.BootTime; Restart-VMGuest vm1 -Confirm:$false | Out-Null; $rebooted = '' + ((Get-VM vm1).ExtensionData.Runtime.BootTime -gt $boot)");
             host.Run("Suspend-VMGuest vm2 -Confirm:$false | Out-Null; Shutdown-VMGuest vm1 -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "True" }, Lines(host.Run("$rebooted")));

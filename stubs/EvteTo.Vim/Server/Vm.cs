@@ -382,6 +382,8 @@ namespace EvteTo.Vim.Server
          foreach (var kind in new[] { "cpu", "memory" }) if (Convert.ToInt64(Val(spec, kind + "Allocation.reservation") ?? 0L) < 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", kind + "Allocation.reservation"), "The " + (kind == "cpu" ? "CPU" : kind) + " reservation cannot be negative.");
          ApplyConfigSpec(vm, spec, DatacenterOf(vm));
          Set(vm.Config, "changeVersion", DateTime.UtcNow.ToString("o"));
+         // Running tools report the devices as they are now (a disk or NIC added or removed).
+         GuestReport(vm, _toolsInstalled.Contains(vm.MoRef) && vm.Runtime.PowerState == VirtualMachinePowerState.poweredOn);
          RefreshVm(vm);
       }
 
