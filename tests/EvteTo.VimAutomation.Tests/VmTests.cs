@@ -53,6 +53,11 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1=1024:hello", "vm2=1024:hello" }, Lines(host.Run("Get-VM | Sort-Object Name | ForEach-Object { $_.Name + '=' + $_.MemoryMB + ':' + $_.Notes }")));
             host.Run("Set-VM vm2 -Name vm1 -Confirm:$false", out var errors);
             Assert.Contains("The name 'vm1' already exists", errors.Single().ToString());
+            // The .vmx file of a VM in the inventory is refused as registered already.
+            host.Run("New-VM -VMFilePath (Get-VM vm1).ExtensionData.Config.Files.VmPathName -VMHost host2", out var registered);
+            Assert.Contains("vm1.vmx is already registered", registered.Single().ToString());
+            host.Run("Move-VM vm1 -DiskStorageFormat Thin", out var nowhere);
+            Assert.Contains("Specify a destination or a datastore", nowhere.Single().ToString());
             // A clone into a datastore cluster goes on a datastore of it.
             Assert.Equal(new[] { "[nfs1] vm6/vm6.vmdk" }, Lines(host.Run("New-Datastore -VMHost host1 -Name nfs1 -Nfs -NfsHost n1 -Path /e | Out-Null; New-DatastoreCluster -Name DSC1 -Location DC1 | Set-DatastoreCluster -SdrsAutomationLevel Manual | Out-Null; Get-Datastore nfs1 | Move-Datastore -Destination DSC1 | Out-Null; New-VM -Name vm6 -VM vm1 -VMHost host1 -Datastore DSC1 | Get-HardDisk | ForEach-Object Filename")));
             host.Run("Remove-VM vm6 -DeletePermanently -Confirm:$false");
@@ -102,6 +107,10 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Start-VM vm1,vm2,vm3 | Out-Null; Mount-Tools vm1,vm2");
 
             Assert.Equal(new[] { "vm1=windowsGuest:1:1", "vm2=windowsGuest:1:1" }, Lines(host.Run("Get-VMGuest vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.GuestFamily + ':' + $_.Nics.Count + ':' + $_.Disks.Count }")));
+            // A guest NIC of a disconnected adapter is not connected.
+            Assert.Equal(new[] { "False" }, Lines(host.Run("Get-NetworkAdapter -VM vm2 | Set-NetworkAdapter -Connected:$false -Confirm:$false | Out-Null; '' + (Get-VMGuest vm2).Nics[0].Connected")));
+            // A disk added to the running VM is a disk of its guest.
+            Assert.Equal(new[] { "2" }, Lines(host.Run("New-HardDisk -VM vm1 -CapacityKB 1024 | Out-Null; '' + (Get-VMGuest vm1).Disks.Count")));
             host.Run("$boot = (Get-VM vm1).ExtensionData.Runtime.BootTime; Restart-VMGuest vm1 -Confirm:$false | Out-Null; $rebooted = '' + ((Get-VM vm1).ExtensionData.Runtime.BootTime -gt $boot)");
             host.Run("Suspend-VMGuest vm2 -Confirm:$false | Out-Null; Shutdown-VMGuest vm1 -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "True" }, Lines(host.Run("$rebooted")));
@@ -149,6 +158,14 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "in.txt", "out.txt" }, System.IO.Directory.GetFileSystemEntries(local).Select(System.IO.Path.GetFileName).OrderBy(n => n).ToArray());
             host.Run("Copy-VMGuestFile -Source /nosuch.txt -Destination '" + local + "/' -VM lx1 -GuestToLocal -GuestUser root -GuestPassword pw", out var errors);
             Assert.Contains("File '/nosuch.txt' does not exist", errors.Single().ToString());
+            // A script in a VM whose tools do not run is refused as such once the tools wait is over.
+            host.Run("Invoke-VMScript -VM vm3 -ScriptText 'echo x' -GuestUser root -GuestPassword pw -ToolsWaitSecs 0", out var noTools);
+            Assert.Contains("tools of the guest were not ready", noTools.Single().ToString());
+            // A Windows guest has the drives of its disks: a folder is made on C: without -Force.
+            Assert.Equal(new[] { "9" }, Lines(host.Run("Start-VM vm1 | Out-Null; Mount-Tools vm1; Copy-VMGuestFile -Source '" + local + "/in.txt' -Destination 'C:\\temp\\' -VM vm1 -LocalToGuest -GuestUser root -GuestPassword pw; $d = (Get-VMGuest vm1).Disks[0]; $d.Capacity - $d.FreeSpace")));
+            // Back from the Windows guest, a file named alone is copied.
+            host.Run("Copy-VMGuestFile -Source 'C:\\temp\\in.txt' -Destination '" + local + "/win/' -VM vm1 -GuestToLocal -Force -GuestUser root -GuestPassword pw");
+            Assert.Equal("from host", System.IO.File.ReadAllText(System.IO.Path.Combine(local, "win", "in.txt")));
             System.IO.Directory.Delete(local, true);
         }
         [Fact]
@@ -159,6 +176,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMResourceConfiguration vm1,vm2 | Set-VMResourceConfiguration -CpuReservationMhz 500 -MemLimitMB 200 -CpuSharesLevel High | Out-Null");
             host.Run("Get-VMResourceConfiguration vm2 | Set-VMResourceConfiguration -Disk (Get-HardDisk -VM vm2) -DiskSharesLevel Low | Out-Null");
             Assert.Equal(new[] { "vm1=500:200:2000:Normal", "vm2=500:200:2000:Low" }, Lines(host.Run("Get-VMResourceConfiguration vm1,vm2 | ForEach-Object { $_.VM.Name + '=' + $_.CpuReservationMhz + ':' + $_.MemLimitMB + ':' + $_.NumCpuShares + ':' + $_.DiskResourceConfiguration[0].DiskSharesLevel }")));
+            host.Run("Get-VMResourceConfiguration vm1 | Set-VMResourceConfiguration -MemReservationMB -5", out var negative);
+            Assert.Contains("The memory reservation cannot be negative", negative.Single().ToString());
 
             host.Run("Get-VMStartPolicy -VM vm1 | Set-VMStartPolicy -StartAction PowerOn", out var errors);
             Assert.Contains("auto-start manager of host", errors.Single().ToString());
@@ -170,6 +189,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1=None", "vm3=None" }, Lines(host.Run("Move-VM vm1 -Destination host2 | Out-Null; Remove-VM vm2 -Confirm:$false; Get-VMStartPolicy -VMHost host1,host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction } | Sort-Object")));
             // So does one made a template.
             Assert.Equal(new[] { "vm3=None" }, Lines(host.Run("Get-VMStartPolicy -VM vm1 | Set-VMStartPolicy -StartAction PowerOn | Out-Null; Set-VM vm1 -ToTemplate -Confirm:$false | Out-Null; Get-VMStartPolicy -VMHost host2 | ForEach-Object { $_.VM.Name + '=' + $_.StartAction }")));
+            host.Run("Get-VMStartPolicy -VM vm3 | Set-VMStartPolicy -StartDelay 5 -InheritStartDelayFromHost", out var both);
+            Assert.Contains("StartDelay and InheritStartDelayFromHost cannot be used together", both.Single().ToString());
         }
         [Fact]
         public void GuestInterfacesAndRoutesAreReadAndSetByTheGuestScripts()
@@ -181,8 +202,13 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -IPPolicy Static -Ip 10.1.1.5 -Netmask 255.255.0.0 -Gateway 10.1.1.1 @c | Out-Null");
             Assert.Equal(new[] { "lx1=eth0:Static:192.168.1.10:Network adapter 1", "lx2=eth0:Static:10.1.1.5:Network adapter 1" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx1,lx2 @c | ForEach-Object { $_.VM.Name + '=' + $_.Name + ':' + $_.IPPolicy + ':' + $_.Ip + ':' + $_.NetworkAdapter.Name } | Sort-Object")));
             Assert.Equal(new[] { "lx1 192.168.1.10", "lx2 10.1.1.5" }, Lines(host.Run("Get-VMGuest lx1,lx2 | ForEach-Object { $_.VM.Name + ' ' + $_.IPAddress } | Sort-Object")));
+            // A guest shut down reports no address.
+            Assert.Equal(new[] { "lx2 0" }, Lines(host.Run("Shutdown-VMGuest lx2 -Confirm:$false | ForEach-Object { $_.VM.Name + ' ' + $_.IPAddress.Count }; Start-VM lx2 | Out-Null")));
 
             host.Run("New-VMGuestRoute -VM lx1 -Destination 10.0.0.0 -Netmask 255.0.0.0 -Gateway 192.168.1.254 @c | Out-Null; New-VMGuestRoute -VM lx2 -Destination 172.16.0.0 -Netmask 255.240.0.0 -Gateway 10.1.1.254 -Interface eth0 @c | Out-Null");
+            // The same route again is refused by the guest, as a second route add is.
+            host.Run("New-VMGuestRoute -VM lx1 -Destination 10.0.0.0 -Netmask 255.0.0.0 -Gateway 192.168.1.254 @c", out var twice);
+            Assert.Contains("The route to 10.0.0.0 through 192.168.1.254 already exists", twice.Single().ToString());
             Assert.Equal(new[] { "lx1=10.0.0.0/255.0.0.0>192.168.1.254", "lx2=172.16.0.0/255.240.0.0>10.1.1.254" }, Lines(host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | ForEach-Object { $_.VM.Name + '=' + $_.Destination + '/' + $_.Netmask + '>' + $_.Gateway } | Sort-Object")));
             host.Run("Get-VMGuestRoute -VM lx1,lx2 @c | Where-Object Persistent | Remove-VMGuestRoute @c -Confirm:$false");
             Assert.Equal(new[] { "4:0" }, Lines(host.Run("$r = @(Get-VMGuestRoute -VM lx1,lx2 @c); '' + $r.Count + ':' + @($r | Where-Object Persistent).Count")));
@@ -190,6 +216,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("No network interface of the guest reaches the gateway 9.9.9.9", errors.Single().ToString());
             host.Run("New-VMGuestRoute -VM lx2 -Destination 172.17.0.0 -Netmask 255.255.0.0 -Gateway 10.1.1.254 -Interface eth9 @c", out var noInterface);
             Assert.Contains("The guest has no network interface eth9", noInterface.Single().ToString());
+            // An empty gateway clears the interface's gateway.
+            Assert.Equal(new[] { "lx2=10.1.1.5:" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -Gateway '' @c | ForEach-Object { $_.VM.Name + '=' + $_.Ip + ':' + $_.DefaultGateway }")));
             // A VM of the same .vmx path on a second server has a guest of its own.
             host.Run("$s1 = $global:DefaultVIServer; Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; $s2 = Connect-VIServer vc-vm-8b -User u -Password p; $d2 = New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion -Server $s2) -Server $s2; New-VM -Name lx1 -VMHost (Add-VMHost -Name host1 -Location $d2 -User root -Password pw -Force -Server $s2) -GuestId rhel6_64Guest -Server $s2 | Out-Null");
             Assert.Equal(new[] { "lx1 192.168.1.10" }, Lines(host.Run("Get-VMGuest -VM (Get-VM lx1 -Server $s1) | ForEach-Object { $_.VM.Name + ' ' + $_.IPAddress }")));

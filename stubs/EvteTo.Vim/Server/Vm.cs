@@ -379,8 +379,11 @@ namespace EvteTo.Vim.Server
       internal void VirtualMachine_ReconfigVM(VirtualMachine vm, VirtualMachineConfigSpec spec)
       {
          if (spec != null && spec.Name != null && vm.Parent != null) CheckNewName((Folder)Get(vm.Parent), spec.Name, vm.MoRef);
+         foreach (var kind in new[] { "cpu", "memory" }) if (Convert.ToInt64(Val(spec, kind + "Allocation.reservation") ?? 0L) < 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", kind + "Allocation.reservation"), "The " + (kind == "cpu" ? "CPU" : kind) + " reservation cannot be negative.");
          ApplyConfigSpec(vm, spec, DatacenterOf(vm));
          Set(vm.Config, "changeVersion", DateTime.UtcNow.ToString("o"));
+         // Running tools report the devices as they are now (a disk or NIC added or removed).
+         GuestReport(vm, _toolsInstalled.Contains(vm.MoRef) && vm.Runtime.PowerState == VirtualMachinePowerState.poweredOn);
          RefreshVm(vm);
       }
 
@@ -494,6 +497,7 @@ namespace EvteTo.Vim.Server
          }
          var ds = DatastoreByName(dsName, DatacenterOf(folder));
          VirtualMachineConfigInfo stored;
+         if (All<VirtualMachine>().Any(v => string.Equals((string)Val(v.Config, "files.vmPathName"), path, StringComparison.OrdinalIgnoreCase))) throw Faults.Raise(Make<AlreadyExists>("name", path), "The VM " + path + " is already registered.");
          if (ds == null || !_datastoreFiles[ds.MoRef].ContainsKey(file.Trim()) || !_vmxFiles.TryGetValue(path, out stored))
          {
             throw Faults.Raise(Make<FileNotFound>("file", path), "The file " + path + " was not found.");
