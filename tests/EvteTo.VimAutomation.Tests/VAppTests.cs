@@ -24,6 +24,8 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run($"Copy-DatastoreItem '{disk}' vmstore:\\DC\\nfs1\\v1\\v1.vmdk");
 
                 Assert.Equal("A3", host.Run("Set-VApp -VApp A2 -Name A3 | ForEach-Object Name").Single().ToString());
+                // A vApp moved into a folder leaves its old folder and keeps its resource pool.
+                Assert.Equal("Resources A3", host.Run("New-Folder F1 -Location (Get-Folder vm) | Out-Null; Move-VApp A1 -Destination F1 | Out-Null; \"$((Get-VApp A1).Parent.Name) $(Get-VApp -Location (Get-Folder vm) -NoRecursion)\"").Single().ToString());
                 host.Run("Move-VApp A3 -Destination A1 | Out-Null");
                 host.Run("Add-VMHost esx-vapp-b -Location $dc -User root -Password x -Force | Out-Null; Move-VApp A1 -Destination esx-vapp-b", out var otherHost);
                 Assert.Contains("only within its own cluster or host", otherHost.Single().ToString());

@@ -403,6 +403,8 @@ namespace EvteTo.Vim.Server
                ResourcePool_MoveIntoResourcePool((ResourcePool)Get(cr.ResourcePool), (host.Vm ?? new ManagedObjectReference[0]).Where(v => Exists(v) && ((VirtualMachine)Get(v)).ResourcePool != null).ToArray());
                continue;
             }
+            // A vApp changes its folder only (its VMs kept in that folder go with it); its parent stays the resource pool that runs it.
+            if (entity is VirtualApp app) { foreach (var v in (app.Vm ?? new ManagedObjectReference[0]).Where(Exists).Select(Get).OfType<VirtualMachine>().Where(v => v.Parent != null && v.Parent.Equals(app.ParentFolder)).ToList()) Attach(v, folder); if (app.ParentFolder != null && Exists(app.ParentFolder)) { var old = (Folder)Get(app.ParentFolder); old.ChildEntity = Without(old.ChildEntity, app.MoRef); } app.ParentFolder = folder.MoRef; folder.ChildEntity = With(folder.ChildEntity, app.MoRef); continue; }
             Attach(entity, folder);
          }
       }
