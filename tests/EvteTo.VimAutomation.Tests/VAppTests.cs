@@ -88,6 +88,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 1 | Set-OSCustomizationNicMapping -IpMode UseStaticIP -IpAddress 10.0.0.4 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1 | Out-Null");
             host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 2 | Remove-OSCustomizationNicMapping -Confirm:$false");
             Assert.Equal("1 UseStaticIP 10.0.0.4", host.Run("Get-OSCustomizationNicMapping -Spec L1 | ForEach-Object { \"$($_.Position) $($_.IPMode) $($_.IPAddress)\" }").Single().ToString());
+            // A static mapping's address and gateway change without its mode given again.
+            Assert.Equal("10.0.0.6 10.0.0.254", host.Run("Get-OSCustomizationNicMapping -Spec L1 | Set-OSCustomizationNicMapping -IpAddress 10.0.0.6 -DefaultGateway 10.0.0.254 | ForEach-Object { \"$($_.IPAddress) $($_.DefaultGateway)\" }").Single().ToString());
             host.Run("New-OSCustomizationNicMapping -Spec L1 -IpMode UseDhcp -Dns 10.0.0.2", out var linuxDns);
             Assert.Contains("DNS and WINS settings do not apply to Linux specs", linuxDns.Single().ToString());
             host.Run("Remove-OSCustomizationSpec L2 -Confirm:$false");

@@ -147,7 +147,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Framework
          }
          // DHCP comes either from this call or from the old mode when no new mode was bound;
          // either way, static addressing values conflict with it.
-         if (IpMode == OSCustomizationIPMode.UseDhcp || (!_ipModeSpecified && oldMode == OSCustomizationIPMode.UseDhcp))
+         if ((_ipModeSpecified || oldMode == null) && IpMode == OSCustomizationIPMode.UseDhcp || (!_ipModeSpecified && oldMode == OSCustomizationIPMode.UseDhcp))
          {
             if (!string.IsNullOrEmpty(_defaultGateway) ||
                 !string.IsNullOrEmpty(_ipAddress) ||

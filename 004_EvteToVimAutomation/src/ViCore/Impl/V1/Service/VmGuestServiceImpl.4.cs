@@ -675,6 +675,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                 retMapping.Adapter.Ip = IPModeToApiType((OSCustomizationIPMode) ipConfiguration, vcApplicationArgument, ipAddress);
             }
+            else if (!String.IsNullOrEmpty(ipAddress) && retMapping.Adapter.Ip is CustomizationFixedIp)
+            {
+                // With the mode kept, a static mapping takes the new address.
+                ((CustomizationFixedIp)retMapping.Adapter.Ip).IpAddress = ipAddress;
+            }
 
             // An empty subnet mask or gateway keeps the old value, except in DHCP mode, where it
             // is cleared. A static mapping therefore never loses its mask or gateway through an
