@@ -92,6 +92,10 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("10.0.0.6 10.0.0.254", host.Run("Get-OSCustomizationNicMapping -Spec L1 | Set-OSCustomizationNicMapping -IpAddress 10.0.0.6 -DefaultGateway 10.0.0.254 | ForEach-Object { \"$($_.IPAddress) $($_.DefaultGateway)\" }").Single().ToString());
             host.Run("New-OSCustomizationNicMapping -Spec L1 -IpMode UseDhcp -Dns 10.0.0.2", out var linuxDns);
             Assert.Contains("DNS and WINS settings do not apply to Linux specs", linuxDns.Single().ToString());
+            // A Windows spec's static IP needs a DNS server too, and the error says so.
+            host.Run("$w = New-Object EvteTo.Vim.CustomizationSpecItem -Property @{ Info = (New-Object EvteTo.Vim.CustomizationSpecInfo -Property @{ Name = 'W1'; Type = 'Windows' }); Spec = (New-Object EvteTo.Vim.CustomizationSpec -Property @{ Options = (New-Object EvteTo.Vim.CustomizationWinOptions); GlobalIPSettings = (New-Object EvteTo.Vim.CustomizationGlobalIPSettings) }) }; $m.CreateCustomizationSpec($w); " +
+                     "New-OSCustomizationNicMapping -Spec W1 -IpMode UseStaticIP -IpAddress 10.0.0.5 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1; Remove-OSCustomizationSpec W1 -Confirm:$false", out var windowsDns);
+            Assert.Contains("a DNS server for a Windows spec", windowsDns.Single().ToString());
             host.Run("Remove-OSCustomizationSpec L2 -Confirm:$false");
             Assert.Equal("L1", host.Run("Get-OSCustomizationSpec | ForEach-Object Name").Single().ToString());
             host.Run("Get-OSCustomizationSpec nosuch", out var notFound);
