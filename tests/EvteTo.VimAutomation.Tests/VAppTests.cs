@@ -24,6 +24,8 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run($"Copy-DatastoreItem '{disk}' vmstore:\\DC\\nfs1\\v1\\v1.vmdk");
 
                 Assert.Equal("A3", host.Run("Set-VApp -VApp A2 -Name A3 | ForEach-Object Name").Single().ToString());
+                // A vApp moved into a folder leaves its old folder and keeps its resource pool.
+                Assert.Equal("Resources A3", host.Run("New-Folder F1 -Location (Get-Folder vm) | Out-Null; Move-VApp A1 -Destination F1 | Out-Null; \"$((Get-VApp A1).Parent.Name) $(Get-VApp -Location (Get-Folder vm) -NoRecursion)\"").Single().ToString());
                 host.Run("Move-VApp A3 -Destination A1 | Out-Null");
                 host.Run("Add-VMHost esx-vapp-b -Location $dc -User root -Password x -Force | Out-Null; Move-VApp A1 -Destination esx-vapp-b", out var otherHost);
                 Assert.Contains("only within its own cluster or host", otherHost.Single().ToString());
@@ -86,8 +88,14 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 1 | Set-OSCustomizationNicMapping -IpMode UseStaticIP -IpAddress 10.0.0.4 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1 | Out-Null");
             host.Run("Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 2 | Remove-OSCustomizationNicMapping -Confirm:$false");
             Assert.Equal("1 UseStaticIP 10.0.0.4", host.Run("Get-OSCustomizationNicMapping -Spec L1 | ForEach-Object { \"$($_.Position) $($_.IPMode) $($_.IPAddress)\" }").Single().ToString());
+            // A static mapping's address and gateway change without its mode given again.
+            Assert.Equal("10.0.0.6 10.0.0.254", host.Run("Get-OSCustomizationNicMapping -Spec L1 | Set-OSCustomizationNicMapping -IpAddress 10.0.0.6 -DefaultGateway 10.0.0.254 | ForEach-Object { \"$($_.IPAddress) $($_.DefaultGateway)\" }").Single().ToString());
             host.Run("New-OSCustomizationNicMapping -Spec L1 -IpMode UseDhcp -Dns 10.0.0.2", out var linuxDns);
             Assert.Contains("DNS and WINS settings do not apply to Linux specs", linuxDns.Single().ToString());
+            // A Windows spec's static IP needs a DNS server too, and the error says so.
+            host.Run("$w = New-Object EvteTo.Vim.CustomizationSpecItem -Property @{ Info = (New-Object EvteTo.Vim.CustomizationSpecInfo -Property @{ Name = 'W1'; Type = 'Windows' }); Spec = (New-Object EvteTo.Vim.CustomizationSpec -Property @{ Options = (New-Object EvteTo.Vim.CustomizationWinOptions); GlobalIPSettings = (New-Object EvteTo.Vim.CustomizationGlobalIPSettings) }) }; $m.CreateCustomizationSpec($w); " +
+                     "New-OSCustomizationNicMapping -Spec W1 -IpMode UseStaticIP -IpAddress 10.0.0.5 -SubnetMask 255.255.255.0 -DefaultGateway 10.0.0.1; Remove-OSCustomizationSpec W1 -Confirm:$false", out var windowsDns);
+            Assert.Contains("a DNS server for a Windows spec", windowsDns.Single().ToString());
             host.Run("Remove-OSCustomizationSpec L2 -Confirm:$false");
             Assert.Equal("L1", host.Run("Get-OSCustomizationSpec | ForEach-Object Name").Single().ToString());
             host.Run("Get-OSCustomizationSpec nosuch", out var notFound);
