@@ -25,6 +25,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VirtualSwitch -Name vSwitch1 | Set-VirtualSwitch -Mtu 9000 -Confirm:$false | Out-Null");
             Assert.Equal(new[] { "9000", "9000" }, Strings(host, "Get-VirtualSwitch -Name vSwitch1 | ForEach-Object Mtu"));
             Assert.Equal(new[] { "vmnic1" }, Strings(host, "(Get-VirtualSwitch -VMHost $a -Name vSwitch1).Nic"));
+            // A switch change refused for an unknown NIC changes nothing.
+            Assert.Equal(new[] { "vmnic1" }, host.Run("Get-VirtualSwitch -VMHost $a -Name vSwitch1 | Set-VirtualSwitch -Nic vmnic9 -Confirm:$false; (Get-VirtualSwitch -VMHost $a -Name vSwitch1 | Get-NicTeamingPolicy).ActiveNic", out var badNic).Select(o => o.ToString()).ToArray());
+            Assert.Contains("vmnic9 was not found", badNic.Single().ToString());
 
             host.Run("Get-VirtualSwitch -Name vSwitch1 | ForEach-Object { New-VirtualPortGroup -VirtualSwitch $_ -Name PG1 -VLanId 10 } | Out-Null");
             host.Run("Get-VirtualPortGroup -VMHost $a -Name PG1 | Set-VirtualPortGroup -Name PG2 -VLanId 20 | Out-Null");

@@ -55,11 +55,11 @@ namespace EvteTo.Vim.Server
       internal void HostNetworkSystem_UpdateVirtualSwitch(HostNetworkSystem ns, string vswitchName, HostVirtualSwitchSpec spec)
       {
          var net = Net(ns);
-         var sw = Switch(net, vswitchName);
+         var sw = Switch(net, vswitchName); var pnic = BridgeNics(net, spec);
          sw.Spec = spec;
          if (spec.NumPorts > 0) { sw.NumPorts = spec.NumPorts; sw.NumPortsAvailable = spec.NumPorts - 8; }
          if (spec.Mtu != null) sw.Mtu = spec.Mtu;
-         Set(sw, "pnic", BridgeNics(net, spec));
+         Set(sw, "pnic", pnic);
          NetworkChanged(ns);
       }
 
