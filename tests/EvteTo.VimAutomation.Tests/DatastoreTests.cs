@@ -82,6 +82,9 @@ namespace EvteTo.VimAutomation.Tests
                 "cd vmstore:; cd DC1; cd nfs1; $pwd.Path; (dir | % Name) -join ','; cd ..; $pwd.Path; cd vmstores:; cd vc-q3-1@443/DC1; $pwd.Path; (dir | ? Name -like nfs* | % Name) -join ','; cd vis:; cd vc-q3-1@443/DC1; $pwd.Path; cd ..; $pwd.Path"));
             host.Run("Get-ChildItem vmstore:\\nosuch\\", out var missing);
             Assert.Contains("Cannot find path", missing.Single().ToString());
+            // A datastore is no datastore item: renaming it is refused like removing it.
+            host.Run("Rename-Item vmstore:\\DC1\\nfs1 nfs9", out var notItem);
+            Assert.Contains("Path '\\LastConnectedVCenterServer\\DC1\\nfs1' is not a datastore item", notItem.Single().ToString());
         }
 
         [Fact]

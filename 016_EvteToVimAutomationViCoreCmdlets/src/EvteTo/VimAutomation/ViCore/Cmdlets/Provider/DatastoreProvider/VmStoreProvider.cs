@@ -528,7 +528,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
             path = NormalizePath(path);
             // The cast assumes that the path names a datastore file or folder. A server or
             // datastore root would fail the cast.
-            DatastoreItem itemToRename = (DatastoreItem)_providerCache.GetItem(path);
+            DatastoreItem itemToRename = _providerCache.GetItem(path) as DatastoreItem;
             // The new name stays in the same parent folder. For example, "\\srv\\ds\\a\\old.vmx"
             // with newName "new.vmx" becomes "\\srv\\ds\\a\\new.vmx".
             string newItemPath = MakePath(GetDirectoryName(path), newName);
