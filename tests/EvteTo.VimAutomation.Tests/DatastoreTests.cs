@@ -118,6 +118,10 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("cd vmstore:\\DC1\\nfs2; Copy-DatastoreItem b.bin (Join-Path $d b.bin); Copy-DatastoreItem vmstore:\\DC1\\nfs1\\sub\\c.bin $d; cd /");
                 Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "b.bin")));
                 Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "c.bin")));
+                // A whole datastore is copied as a folder; moving it is refused.
+                host.Run("Copy-DatastoreItem vmstore:\\DC1\\nfs2 (Join-Path $d all) -Recurse; Move-Item vmstore:\\DC1\\nfs2 vmstore:\\DC1\\nfs1\\", out var moved);
+                Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "all", "b.bin")));
+                Assert.Contains("is not a datastore item", moved.Single().ToString());
 
                 host.Run("Copy-DatastoreItem (Join-Path $d a.bin) vmstore:\\DC1\\nfs1\\nosuch\\a.bin", out var missing);
                 Assert.Contains("nosuch' does not exist", missing.Single().ToString());

@@ -670,14 +670,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
 
             // The source item is read before the destination is examined. Its Name is needed when
             // the destination is an existing container.
-            DatastoreItem item = (DatastoreItem)_providerCache.GetItem(path);
+            DatastoreItem item = _providerCache.GetItem(path) as DatastoreItem;
             string newItemPath = destination;
 
             // Check if destination path is container and construct the new item
             // path in special case for new item container.
             if (IsItemContainer(newItemPath))
             {
-               newItemPath = MakePath(newItemPath, item.Name);
+               newItemPath = MakePath(newItemPath, item != null ? item.Name : GetChildName(path));
             }
 
             // Get the operation name and message.
@@ -1089,14 +1089,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
       /// <param name="recurse">True if copy should be recursive</param>
       private void CopyFolder(string path, string destinationPath, bool recurse)
       {
-         DatastoreItem item = (DatastoreItem)_providerCache.GetItem(path);
+         DatastoreItem item = _providerCache.GetItem(path) as DatastoreItem;
          // An existing folder destination receives the source folder inside it. An existing file
          // destination is rejected, because a folder cannot replace a file.
          if (ItemExists(destinationPath))
          {
             if (IsItemContainer(destinationPath))
             {
-               destinationPath = MakePath(destinationPath, item.Name);
+               destinationPath = MakePath(destinationPath, item != null ? item.Name : GetChildName(path));
             }
             else
             {
@@ -1466,7 +1466,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
            bool recurse)
         {
             DatastoreItem vmStoreItem = 
-               (DatastoreItem)_providerCache.GetItem(path);
+               _providerCache.GetItem(path) as DatastoreItem;
             var destinationFilePath = destinationInfo.FullName;
 
             // A destination that does not exist yet is used as the new folder path itself. An
@@ -1476,7 +1476,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                 if (destinationInfo is DirectoryInfo)
                 {
                     destinationFilePath = 
-                       MakePath(destinationFilePath, vmStoreItem.Name);
+                       MakePath(destinationFilePath, vmStoreItem != null ? vmStoreItem.Name : GetChildName(path));
                 }
                 else
                 {
