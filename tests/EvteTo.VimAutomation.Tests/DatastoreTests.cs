@@ -85,6 +85,9 @@ namespace EvteTo.VimAutomation.Tests
             // A datastore is no datastore item: renaming it is refused like removing it.
             host.Run("Rename-Item vmstore:\\DC1\\nfs1 nfs9", out var notItem);
             Assert.Contains("Path '\\LastConnectedVCenterServer\\DC1\\nfs1' is not a datastore item", notItem.Single().ToString());
+            host.Run("Remove-Item vmstore:\\DC1 -Recurse -Confirm:$false", out var dcNotItem);
+            Assert.Contains("Path '\\LastConnectedVCenterServer\\DC1' is not a datastore item", dcNotItem.Single().ToString());
+            Assert.Equal(new[] { "sub" }, Lines(host, "Get-ChildItem vmstore:\\DC1\\nfs1 | % Name"));
         }
 
         [Fact]

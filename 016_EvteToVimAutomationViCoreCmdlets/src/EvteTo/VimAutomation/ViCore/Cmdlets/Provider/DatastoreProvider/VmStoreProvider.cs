@@ -947,7 +947,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                 {
                     foreach (KeyValuePair<string, VIObjectCoreInterop> childItem in childItems)
                     {
-                        if (!Stopping)
+                        if (!Stopping && childItem.Value is DatastoreItem)
                         {
                             // The cast assumes that every child of a datastore folder is a
                             // DatastoreItem.
