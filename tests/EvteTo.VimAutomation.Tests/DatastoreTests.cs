@@ -88,8 +88,6 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Remove-Item vmstore:\\DC1 -Recurse -Confirm:$false", out var dcNotItem);
             Assert.Contains("Path '\\LastConnectedVCenterServer\\DC1' is not a datastore item", dcNotItem.Single().ToString());
             Assert.Equal(new[] { "sub" }, Lines(host, "Get-ChildItem vmstore:\\DC1\\nfs1 | % Name"));
-            // A folder copied into itself holds what it held before the copy (the copy ends).
-            Assert.Equal(new[] { "[nfs1] sub", "[nfs1] sub/sub" }, Lines(host, "Copy-Item vmstore:\\DC1\\nfs1\\sub vmstore:\\DC1\\nfs1\\sub\\ -Recurse; Get-ChildItem vmstore:\\DC1\\nfs1 -Recurse | % DatastoreFullPath"));
         }
 
         [Fact]

@@ -1140,14 +1140,13 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
          {
             // The destination folder is created before any children are copied, and it is created
             // even when recurse is false.
-            List<KeyValuePair<string, VIObjectCoreInterop>> sourceChildItems = recurse ? _providerCache.GetChildItems(path, false, false) : null;
             CreateFolder(destinationPath);
 
             if (recurse)
             {
-               // Get the list of the source folder child items (read before the destination is made, which may be inside it)
+               // Get the list of the source folder child items
                List<KeyValuePair<string, VIObjectCoreInterop>> childItems =
-                   sourceChildItems;
+                   _providerCache.GetChildItems(path, false, false);
 
                if (childItems != null)
                {
