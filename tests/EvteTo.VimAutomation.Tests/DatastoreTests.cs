@@ -88,6 +88,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Remove-Item vmstore:\\DC1 -Recurse -Confirm:$false", out var dcNotItem);
             Assert.Contains("Path '\\LastConnectedVCenterServer\\DC1' is not a datastore item", dcNotItem.Single().ToString());
             Assert.Equal(new[] { "sub" }, Lines(host, "Get-ChildItem vmstore:\\DC1\\nfs1 | % Name"));
+            // A folder is not copied into itself.
+            host.Run("Copy-Item vmstore:\\DC1\\nfs1\\sub vmstore:\\DC1\\nfs1\\sub\\x -Recurse", out var intoItself);
+            Assert.Contains("The destination is not valid", intoItself.Single().ToString());
         }
 
         [Fact]

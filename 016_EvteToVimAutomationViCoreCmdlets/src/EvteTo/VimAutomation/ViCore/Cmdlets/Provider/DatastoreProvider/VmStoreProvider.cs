@@ -435,6 +435,13 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
 
                return;
             }
+            // A folder copied into itself would copy its own new copy again and again.
+            if (copyPath.StartsWith(path.TrimEnd('\\') + "\\", StringComparison.OrdinalIgnoreCase))
+            {
+               WriteError(PsExceptionHelper.VimExceptionToErrorRecord(ExceptionHelper.CreateClientSideException("Core_DatastoreProvider_CopyItem_InvalidDestination",
+                  ErrorCategory.InvalidOperation, null, null, typeof(PathException), ResourceHelper.ResourceService, null)));
+               return;
+            }
 
             // Get the path of the new item parent and check it.
             // If the parent path not exist and -force parameter is specified 
