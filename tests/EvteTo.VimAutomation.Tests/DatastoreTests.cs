@@ -127,6 +127,9 @@ namespace EvteTo.VimAutomation.Tests
                 // A whole datastore is copied as a folder; moving it is refused.
                 host.Run("Copy-DatastoreItem vmstore:\\DC1\\nfs2 (Join-Path $d all) -Recurse; Move-Item vmstore:\\DC1\\nfs2 vmstore:\\DC1\\nfs1\\", out var moved);
                 Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "all", "b.bin")));
+                // A datacenter is copied as a folder of its datastores.
+                host.Run("Copy-DatastoreItem vmstore:\\DC1 (Join-Path $d dc) -Recurse");
+                Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "dc", "nfs2", "b.bin")));
                 Assert.Contains("is not a datastore item", moved.Single().ToString());
 
                 host.Run("Copy-DatastoreItem (Join-Path $d a.bin) vmstore:\\DC1\\nfs1\\nosuch\\a.bin", out var missing);

@@ -1161,18 +1161,18 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                   {
                      if (!Stopping)
                      {
-                        var item = (DatastoreItem)childItem.Value;
+                        var item = childItem.Value as DatastoreItem;
                         // Child paths are rebuilt from item names rather than taken from the
                         // dictionary key, so source and destination stay aligned under the same
                         // name.
-                        string currentPath = MakePath(path, item.Name);
-                        string currentDestPath = MakePath(destinationPath, item.Name);
+                        string currentPath = MakePath(path, item != null ? item.Name : GetChildName(childItem.Key));
+                        string currentDestPath = MakePath(destinationPath, item != null ? item.Name : GetChildName(childItem.Key));
                         // Recursion
                         if (item is DatastoreFile)
                         {
                            CopyFile(currentPath, currentDestPath);
                         }
-                        else if (item is DatastoreFolder)
+                        else if (item is DatastoreFolder || item == null)
                         {
                            CopyFolderCore(currentPath, currentDestPath, recurse);
                         }
@@ -1539,9 +1539,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                         {
                             if (!Stopping)
                             {
-                                var item = (DatastoreItem)childItem.Value;
-                                string currentPath = MakePath(path, item.Name);
-                                string currPath = MakePath(destinationPath, item.Name);
+                                var item = childItem.Value as DatastoreItem;
+                                string currentPath = MakePath(path, item != null ? item.Name : GetChildName(childItem.Key));
+                                string currPath = MakePath(destinationPath, item != null ? item.Name : GetChildName(childItem.Key));
                                 // Recursion
                                 if (item is DatastoreFile)
                                 {                                  
@@ -1550,7 +1550,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                                   // the file is written under that exact name.
                                   DownloadFile(currentPath, GetFileSystemItem(currPath));
                                 }
-                                else if (item is DatastoreFolder)
+                                else if (item is DatastoreFolder || item == null)
                                 {
                                     DownloadFolderCore(currentPath, currPath, recurse);
                                 }
