@@ -52,6 +52,8 @@ namespace EvteTo.VimAutomation.Tests
 
             host.Run("New-VirtualSwitch -VMHost $a -Name vSwitch1", out var exists);
             Assert.Contains("vSwitch1 already exists", exists.Single().ToString());
+            host.Run("New-VirtualPortGroup -VirtualSwitch (Get-VirtualSwitch -VMHost $a -Name vSwitch1) -Name PG9 -VLanId 5000", out var badVlan);
+            Assert.Contains("The VLAN ID 5000 is not valid", badVlan.Single().ToString());
             host.Run("Get-VirtualPortGroup -Name nosuch", out var notFound);
             Assert.Contains("VirtualPortGroup with Name 'nosuch' was not found", notFound.Single().ToString());
             host.Run("Get-VirtualPortGroup -VMHost $a -Name PG2 | Set-VirtualPortGroup -Name 'VM Network'", out var taken);

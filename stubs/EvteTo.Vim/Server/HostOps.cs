@@ -80,6 +80,7 @@ namespace EvteTo.Vim.Server
       {
          var net = Net(ns);
          if ((net.Portgroup ?? new HostPortGroup[0]).Any(p => p.Spec.Name == portgrp.Name)) throw ExistsFault(portgrp.Name);
+         if (portgrp.VlanId < 0 || portgrp.VlanId > 4095) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "portgrp.vlanId"), "The VLAN ID " + portgrp.VlanId + " is not valid (0-4095).");
          var sw = Switch(net, portgrp.VswitchName);
          var pg = NewPortGroup(portgrp.Name, portgrp.VswitchName, portgrp.VlanId);
          pg.Spec = portgrp;
