@@ -82,6 +82,15 @@ namespace EvteTo.VimAutomation.Tests
                 "cd vmstore:; cd DC1; cd nfs1; $pwd.Path; (dir | % Name) -join ','; cd ..; $pwd.Path; cd vmstores:; cd vc-q3-1@443/DC1; $pwd.Path; (dir | ? Name -like nfs* | % Name) -join ','; cd vis:; cd vc-q3-1@443/DC1; $pwd.Path; cd ..; $pwd.Path"));
             host.Run("Get-ChildItem vmstore:\\nosuch\\", out var missing);
             Assert.Contains("Cannot find path", missing.Single().ToString());
+            // A datastore is no datastore item: renaming it is refused like removing it.
+            host.Run("Rename-Item vmstore:\\DC1\\nfs1 nfs9", out var notItem);
+            Assert.Contains("Path '\\LastConnectedVCenterServer\\DC1\\nfs1' is not a datastore item", notItem.Single().ToString());
+            host.Run("Remove-Item vmstore:\\DC1 -Recurse -Confirm:$false", out var dcNotItem);
+            Assert.Contains("Path '\\LastConnectedVCenterServer\\DC1' is not a datastore item", dcNotItem.Single().ToString());
+            Assert.Equal(new[] { "sub" }, Lines(host, "Get-ChildItem vmstore:\\DC1\\nfs1 | % Name"));
+            // A folder is not copied into itself.
+            host.Run("Copy-Item vmstore:\\DC1\\nfs1\\sub vmstore:\\DC1\\nfs1\\sub\\x -Recurse", out var intoItself);
+            Assert.Contains("The destination is not valid", intoItself.Single().ToString());
         }
 
         [Fact]
@@ -115,6 +124,13 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("cd vmstore:\\DC1\\nfs2; Copy-DatastoreItem b.bin (Join-Path $d b.bin); Copy-DatastoreItem vmstore:\\DC1\\nfs1\\sub\\c.bin $d; cd /");
                 Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "b.bin")));
                 Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "c.bin")));
+                // A whole datastore is copied as a folder; moving it is refused.
+                host.Run("Copy-DatastoreItem vmstore:\\DC1\\nfs2 (Join-Path $d all) -Recurse; Move-Item vmstore:\\DC1\\nfs2 vmstore:\\DC1\\nfs1\\", out var moved);
+                Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "all", "b.bin")));
+                // A datacenter is copied as a folder of its datastores.
+                host.Run("Copy-DatastoreItem vmstore:\\DC1 (Join-Path $d dc) -Recurse");
+                Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(dir, "dc", "nfs2", "b.bin")));
+                Assert.Contains("is not a datastore item", moved.Single().ToString());
 
                 host.Run("Copy-DatastoreItem (Join-Path $d a.bin) vmstore:\\DC1\\nfs1\\nosuch\\a.bin", out var missing);
                 Assert.Contains("nosuch' does not exist", missing.Single().ToString());

@@ -55,11 +55,11 @@ namespace EvteTo.Vim.Server
       internal void HostNetworkSystem_UpdateVirtualSwitch(HostNetworkSystem ns, string vswitchName, HostVirtualSwitchSpec spec)
       {
          var net = Net(ns);
-         var sw = Switch(net, vswitchName);
+         var sw = Switch(net, vswitchName); var pnic = BridgeNics(net, spec);
          sw.Spec = spec;
          if (spec.NumPorts > 0) { sw.NumPorts = spec.NumPorts; sw.NumPortsAvailable = spec.NumPorts - 8; }
          if (spec.Mtu != null) sw.Mtu = spec.Mtu;
-         Set(sw, "pnic", BridgeNics(net, spec));
+         Set(sw, "pnic", pnic);
          NetworkChanged(ns);
       }
 
@@ -80,6 +80,7 @@ namespace EvteTo.Vim.Server
       {
          var net = Net(ns);
          if ((net.Portgroup ?? new HostPortGroup[0]).Any(p => p.Spec.Name == portgrp.Name)) throw ExistsFault(portgrp.Name);
+         if (portgrp.VlanId < 0 || portgrp.VlanId > 4095) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "portgrp.vlanId"), "The VLAN ID " + portgrp.VlanId + " is not valid (0-4095).");
          var sw = Switch(net, portgrp.VswitchName);
          var pg = NewPortGroup(portgrp.Name, portgrp.VswitchName, portgrp.VlanId);
          pg.Spec = portgrp;

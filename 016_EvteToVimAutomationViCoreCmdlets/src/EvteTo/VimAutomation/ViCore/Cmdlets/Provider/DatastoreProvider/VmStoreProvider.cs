@@ -435,6 +435,13 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
 
                return;
             }
+            // A folder copied into itself would copy its own new copy again and again.
+            if (copyPath.StartsWith(path.TrimEnd('\\') + "\\", StringComparison.OrdinalIgnoreCase))
+            {
+               WriteError(PsExceptionHelper.VimExceptionToErrorRecord(ExceptionHelper.CreateClientSideException("Core_DatastoreProvider_CopyItem_InvalidDestination",
+                  ErrorCategory.InvalidOperation, null, null, typeof(PathException), ResourceHelper.ResourceService, null)));
+               return;
+            }
 
             // Get the path of the new item parent and check it.
             // If the parent path not exist and -force parameter is specified 
@@ -528,7 +535,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
             path = NormalizePath(path);
             // The cast assumes that the path names a datastore file or folder. A server or
             // datastore root would fail the cast.
-            DatastoreItem itemToRename = (DatastoreItem)_providerCache.GetItem(path);
+            DatastoreItem itemToRename = _providerCache.GetItem(path) as DatastoreItem;
             // The new name stays in the same parent folder. For example, "\\srv\\ds\\a\\old.vmx"
             // with newName "new.vmx" becomes "\\srv\\ds\\a\\new.vmx".
             string newItemPath = MakePath(GetDirectoryName(path), newName);
@@ -670,14 +677,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
 
             // The source item is read before the destination is examined. Its Name is needed when
             // the destination is an existing container.
-            DatastoreItem item = (DatastoreItem)_providerCache.GetItem(path);
+            DatastoreItem item = _providerCache.GetItem(path) as DatastoreItem;
             string newItemPath = destination;
 
             // Check if destination path is container and construct the new item
             // path in special case for new item container.
             if (IsItemContainer(newItemPath))
             {
-               newItemPath = MakePath(newItemPath, item.Name);
+               newItemPath = MakePath(newItemPath, item != null ? item.Name : GetChildName(path));
             }
 
             // Get the operation name and message.
@@ -947,7 +954,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                 {
                     foreach (KeyValuePair<string, VIObjectCoreInterop> childItem in childItems)
                     {
-                        if (!Stopping)
+                        if (!Stopping && childItem.Value is DatastoreItem)
                         {
                             // The cast assumes that every child of a datastore folder is a
                             // DatastoreItem.
@@ -1089,14 +1096,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
       /// <param name="recurse">True if copy should be recursive</param>
       private void CopyFolder(string path, string destinationPath, bool recurse)
       {
-         DatastoreItem item = (DatastoreItem)_providerCache.GetItem(path);
+         DatastoreItem item = _providerCache.GetItem(path) as DatastoreItem;
          // An existing folder destination receives the source folder inside it. An existing file
          // destination is rejected, because a folder cannot replace a file.
          if (ItemExists(destinationPath))
          {
             if (IsItemContainer(destinationPath))
             {
-               destinationPath = MakePath(destinationPath, item.Name);
+               destinationPath = MakePath(destinationPath, item != null ? item.Name : GetChildName(path));
             }
             else
             {
@@ -1154,18 +1161,18 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                   {
                      if (!Stopping)
                      {
-                        var item = (DatastoreItem)childItem.Value;
+                        var item = childItem.Value as DatastoreItem;
                         // Child paths are rebuilt from item names rather than taken from the
                         // dictionary key, so source and destination stay aligned under the same
                         // name.
-                        string currentPath = MakePath(path, item.Name);
-                        string currentDestPath = MakePath(destinationPath, item.Name);
+                        string currentPath = MakePath(path, item != null ? item.Name : GetChildName(childItem.Key));
+                        string currentDestPath = MakePath(destinationPath, item != null ? item.Name : GetChildName(childItem.Key));
                         // Recursion
                         if (item is DatastoreFile)
                         {
                            CopyFile(currentPath, currentDestPath);
                         }
-                        else if (item is DatastoreFolder)
+                        else if (item is DatastoreFolder || item == null)
                         {
                            CopyFolderCore(currentPath, currentDestPath, recurse);
                         }
@@ -1466,7 +1473,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
            bool recurse)
         {
             DatastoreItem vmStoreItem = 
-               (DatastoreItem)_providerCache.GetItem(path);
+               _providerCache.GetItem(path) as DatastoreItem;
             var destinationFilePath = destinationInfo.FullName;
 
             // A destination that does not exist yet is used as the new folder path itself. An
@@ -1476,7 +1483,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                 if (destinationInfo is DirectoryInfo)
                 {
                     destinationFilePath = 
-                       MakePath(destinationFilePath, vmStoreItem.Name);
+                       MakePath(destinationFilePath, vmStoreItem != null ? vmStoreItem.Name : GetChildName(path));
                 }
                 else
                 {
@@ -1532,9 +1539,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                         {
                             if (!Stopping)
                             {
-                                var item = (DatastoreItem)childItem.Value;
-                                string currentPath = MakePath(path, item.Name);
-                                string currPath = MakePath(destinationPath, item.Name);
+                                var item = childItem.Value as DatastoreItem;
+                                string currentPath = MakePath(path, item != null ? item.Name : GetChildName(childItem.Key));
+                                string currPath = MakePath(destinationPath, item != null ? item.Name : GetChildName(childItem.Key));
                                 // Recursion
                                 if (item is DatastoreFile)
                                 {                                  
@@ -1543,7 +1550,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                                   // the file is written under that exact name.
                                   DownloadFile(currentPath, GetFileSystemItem(currPath));
                                 }
-                                else if (item is DatastoreFolder)
+                                else if (item is DatastoreFolder || item == null)
                                 {
                                     DownloadFolderCore(currentPath, currPath, recurse);
                                 }
