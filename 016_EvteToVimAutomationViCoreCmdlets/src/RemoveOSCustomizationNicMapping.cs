@@ -86,6 +86,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                try
                {
                   ViCoreServiceFactory.ViCoreService.RemoveOSCustomizationNicMapping(mn);
+                  // The lower positions left in this sorted batch did not move: they take the removal's version.
+                  foreach (var rest in moList.OfType<Types.V1.Versionable>().Where(m => m.Id == ((Types.V1.Versionable)mn).Id)) rest.Version = ((Types.V1.Versionable)mn).Version;
                }
                catch (EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException ex)
                {

@@ -90,6 +90,10 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("1 UseStaticIP 10.0.0.4", host.Run("Get-OSCustomizationNicMapping -Spec L1 | ForEach-Object { \"$($_.Position) $($_.IPMode) $($_.IPAddress)\" }").Single().ToString());
             // A static mapping's address and gateway change without its mode given again.
             Assert.Equal("10.0.0.6 10.0.0.254", host.Run("Get-OSCustomizationNicMapping -Spec L1 | Set-OSCustomizationNicMapping -IpAddress 10.0.0.6 -DefaultGateway 10.0.0.254 | ForEach-Object { \"$($_.IPAddress) $($_.DefaultGateway)\" }").Single().ToString());
+            // Piped mappings: once the first is gone the later ones have moved up, so they are refused as out of date (not the mapping now at their old position removed).
+            host.Run("New-OSCustomizationNicMapping -Spec L1 -Position 2,3 | Out-Null; Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -lt 3 | Remove-OSCustomizationNicMapping -Confirm:$false", out var stale);
+            Assert.Contains("out of date", stale.Single().ToString());
+            Assert.Equal(2, host.Run("Get-OSCustomizationNicMapping -Spec L1").Count);
             host.Run("New-OSCustomizationNicMapping -Spec L1 -IpMode UseDhcp -Dns 10.0.0.2", out var linuxDns);
             Assert.Contains("DNS and WINS settings do not apply to Linux specs", linuxDns.Single().ToString());
             // A Windows spec's static IP needs a DNS server too, and the error says so.
