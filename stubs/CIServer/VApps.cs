@@ -598,6 +598,7 @@ namespace CIServer
                     throw new ApiError(400, "BAD_REQUEST", "The vApp " + vm.Parent.Name + " has no network named " + nic.network + ".");
                 if (string.IsNullOrEmpty(nic.MACAddress)) nic.MACAddress = Mac();
                 // A NIC on a pool takes the first free address of its network's static pool (again when it comes to the pool or to another network); one on DHCP or none holds no fixed address.
+                if (nic.network == "none") nic.IpAddressAllocationMode = "NONE";
                 string mode = nic.IpAddressAllocationMode?.ToUpperInvariant();
                 var was = before.FirstOrDefault(o => o.NetworkConnectionIndex == nic.NetworkConnectionIndex);
                 if (mode == "POOL" && (string.IsNullOrEmpty(nic.IpAddress) || was == null || was.network != nic.network || was.IpAddressAllocationMode?.ToUpperInvariant() != "POOL") && vm.Parent.Kind == "vapp")

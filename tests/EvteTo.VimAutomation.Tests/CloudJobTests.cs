@@ -245,6 +245,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "0:10.7.0.11", "1:10.7.0.12" }, Names("$s = (Get-CIVM -VApp j57app -Name vm2 | Get-CIView).GetNetworkConnectionSection(); $n = New-Object EvteTo.VimAutomation.Cloud.Views.NetworkConnection; $n.Network = 'j57r'; $n.NetworkConnectionIndex = 1; $n.IsConnected = $true; $n.IpAddressAllocationMode = 'POOL'; $s.NetworkConnection += $n; $s.UpdateServerData(); " +
                 "Get-CIVM -VApp j57app -Name vm2 | Get-CINetworkAdapter | ForEach-Object { \"$($_.Index):$($_.IPAddress)\" }"));
             Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
+            Assert.Equal(new[] { ":None:" }, Names("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork $null -Confirm:$false | ForEach-Object { \"$($_.VAppNetwork.Name):$($_.IPAddressAllocationMode):$($_.IPAddress)\" }"));
         }
         [Fact]
         public void Job53UsersRolesAndAccessControlRules()
