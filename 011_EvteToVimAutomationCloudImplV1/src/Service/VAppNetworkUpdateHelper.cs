@@ -314,7 +314,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                     throw new FeatureUnavailableExceptionImpl(
                         "Cloud_VAppNetworkServiceImpl_UpdateVAppNetworkUplinkSettings_FencedUnavailableWhenRouted",
                         string.Format(Strings.Cloud_VAppNetworkServiceImpl_UpdateVAppNetworkUplinkSettings_FencedUnavailableWhenRouted,
-                            network.Name),
+                            "Fenced"),
                         network,
                         _client.ConnectionId
                         );
