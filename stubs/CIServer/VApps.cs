@@ -373,6 +373,10 @@ namespace CIServer
                     foreach (Item n in Children(source, "vappnet")) Add("vappnet", n.Name, vapp, Clone((VAppNetworkConfigurationType)n.Body));
             }
             if (ncs != null) SyncNetworks(vapp, ncs);
+            // A copied pool address that a VM of another vApp holds on the same network (one bridged to it) gives way to a free one.
+            foreach (Item vm in Vms(vapp)) foreach (var nic in Section<NetworkConnectionSectionType>((VmType)vm.Body)?.NetworkConnection ?? new NetworkConnectionType[0])
+                if (nic.IpAddressAllocationMode?.ToUpperInvariant() == "POOL" && Children(vapp, "vappnet").FirstOrDefault(n => n.Name == nic.network) is Item net && Holders(Chain(net).Last()).Any(h => h.Vm != vm && h.Nic.IpAddress == nic.IpAddress))
+                    nic.IpAddress = FreeAddress(vm, nic.network, Section<NetworkConnectionSectionType>((VmType)vm.Body).NetworkConnection.Select(o => o.IpAddress));
             var lease = p.InstantiationParams?.Items?.OfType<LeaseSettingsSectionType>().FirstOrDefault();
             if (lease != null) SetSection(vapp.Body, lease);
             if (p.deploy) { vapp.Deployed = true; foreach (Item vm in Vms(vapp)) vm.Deployed = true; }

@@ -186,6 +186,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j55a:admin", "j55b:admin" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Owner)\" }"));
             Assert.Equal(new[] { "chg", "chg" }, Names("Get-CIVApp j55a, j55b | Set-CIVApp -Description chg | ForEach-Object Description"));
             Assert.Equal(new[] { "j55a" }, Names("New-OrgNetwork -Name j55n -Org j55 -Direct -ExternalNetwork ext1 | Out-Null; Get-CIVApp j55a | New-CIVAppNetwork -Direct -ParentOrgNetwork j55n | Out-Null; Get-CIVApp -OrgNetwork j55n | ForEach-Object Name"));
+            Assert.Equal(new[] { "4" }, Names("Get-CIVM -VApp j55a | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j55n -IPAddressAllocationMode Pool -Confirm:$false | Out-Null; New-CIVApp -Name j55d -VApp j55a -OrgVdc j55vdc | Out-Null; (Get-CIVApp j55a, j55d | Get-CIVM | Get-CINetworkAdapter | Sort-Object IPAddress -Unique).Count"));
             Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "Suspended" }, Names("Get-CIVApp j55a | Suspend-CIVApp -Confirm:$false | ForEach-Object Status"));
@@ -197,7 +198,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
             Assert.Equal(new[] { "vm1:PoweredOn", "vm2:PoweredOff" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | Where-Object VMName -eq vm2 | Set-CIVAppStartRule -StartAction None | Out-Null; Get-CIVApp j55a | Start-CIVApp -Confirm:$false | Get-CIVM | ForEach-Object { $_.Name + ':' + $_.Status }; Get-CIVApp j55a | Stop-CIVApp -Confirm:$false | Out-Null"));
             Assert.Equal(new[] { "j55w" }, Names("New-CIVApp -Name j55w -VAppTemplate j55t -OrgVdc j55vdc -RunAsync | Wait-Task | ForEach-Object Name"));
-            _host.Run("Get-CIVApp j55a, j55b, j55w | Remove-CIVApp -Confirm:$false");
+            _host.Run("Get-CIVApp j55a, j55b, j55d, j55w | Remove-CIVApp -Confirm:$false");
             Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
             Assert.Equal(new[] { "j55c", "vm1:2", "vm2:2" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j55 -User j55u -Password pw; New-CIVApp -Name j55c -VAppTemplate j55t -OrgVdc j55vdc -Server $s | Out-Null; Get-CIVApp -Owner j55u -Server $s | ForEach-Object Name; " +
                 "Get-CIVApp j55c -Server $s | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 2 | ForEach-Object { $_.VMName + ':' + $_.Group }; Disconnect-CIServer $s -Confirm:$false"));
