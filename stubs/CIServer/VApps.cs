@@ -608,11 +608,21 @@ namespace CIServer
                 if (mode == "POOL" && (string.IsNullOrEmpty(nic.IpAddress) || was == null || was.network != nic.network || was.IpAddressAllocationMode?.ToUpperInvariant() != "POOL") && vm.Parent.Kind == "vapp")
                     nic.IpAddress = FreeAddress(vm, nic.network, nics.Where(n => n != nic).Select(n => n.IpAddress));
                 else if (mode == "DHCP" || mode == "NONE") nic.IpAddress = null;
+                // A manual address must lie in the subnet of the NIC's network.
+                else if (mode == "MANUAL" && vm.Parent.Kind == "vapp" && Children(vm.Parent, "vappnet").FirstOrDefault(n => n.Name == nic.network)?.Body is VAppNetworkConfigurationType mc && !InSubnet(Scoped(mc.Configuration).IpScope, nic.IpAddress))
+                    throw new ApiError(400, "BAD_REQUEST", "The IP address " + nic.IpAddress + " is not in the subnet of network " + nic.network + ".");
             }
             if (nics.Select(n => n.NetworkConnectionIndex).Distinct().Count() != nics.Length)
                 throw new ApiError(400, "BAD_REQUEST", "Two NICs have the same index.");
             section.href = null; section.type = null; section.Link = null;
             SetSection((VmType)vm.Body, section);
+        }
+
+        static bool InSubnet(IpScopeType s, string ip)
+        {
+            static long N(string a) => System.Net.IPAddress.TryParse(a, out var x) ? x.GetAddressBytes().Aggregate(0L, (n, b) => n * 256 + b) : -1;
+            long mask = N(s?.Netmask);
+            return mask < 0 || ip == null || (N(ip) & mask) == (N(s.Gateway) & mask);
         }
 
         static string FreeAddress(Item vm, string network, IEnumerable<string> ownOthers)
