@@ -139,7 +139,15 @@ namespace Spring.Http.Client
          {
             call();
          }
-         return new WebClientHttpResponse(send.GetAwaiter().GetResult());
+         try
+         {
+            return new WebClientHttpResponse(send.GetAwaiter().GetResult());
+         }
+         catch (HttpRequestException ex) when (ex.HttpRequestError == HttpRequestError.SecureConnectionError)
+         {
+            // As HttpWebRequest did, a refused server certificate fails the request with a WebException of status TrustFailure.
+            throw new WebException(ex.Message, ex, WebExceptionStatus.TrustFailure, null);
+         }
       }
 
       private static HttpClient CreateClient(HttpWebRequest settings)

@@ -30,8 +30,13 @@ namespace EvteTo.VimAutomation.Tests
             host.Run($"Connect-CIServer 127.0.0.1 -Port {port} -User admin -Password wrong", out var refused);
             Assert.Contains("Invalid user name or password", refused.Single().ToString());
 
-            // With InvalidCertificateAction Warn the certificate errors are written once, with no empty warning beside them.
             using var second = new StandIn("CIServer", "--port 0 --user admin --password secret");
+            // With InvalidCertificateAction Fail the refused certificate is written as a warning, not again as an error.
+            host.Run("Set-PowerCLIConfiguration -InvalidCertificateAction Fail -Scope Session -Confirm:$false | Out-Null; " +
+                $"Connect-CIServer 127.0.0.1 -Port {new Uri(second.Url).Port} -User admin -Password secret -WarningVariable w; Set-PowerCLIConfiguration -InvalidCertificateAction Prompt -Scope Session -Confirm:$false | Out-Null", out var failed);
+            Assert.Empty(failed);
+            Assert.Equal(0, (int)host.Run("@($global:DefaultCIServers).Count")[0].BaseObject);
+            // With InvalidCertificateAction Warn the certificate errors are written once, with no empty warning beside them.
             string[] warnings = host.Run("Set-PowerCLIConfiguration -InvalidCertificateAction Warn -Scope Session -Confirm:$false | Out-Null; " +
                 $"Connect-CIServer 127.0.0.1 -Port {new Uri(second.Url).Port} -User admin -Password secret -WarningVariable w | Out-Null; Disconnect-CIServer * -Confirm:$false; " +
                 "Set-PowerCLIConfiguration -InvalidCertificateAction Prompt -Scope Session -Confirm:$false | Out-Null; $w | ForEach-Object { \"$($_.Message)\".Trim() }").Select(o => o.ToString()).ToArray();
