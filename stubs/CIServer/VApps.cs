@@ -373,6 +373,10 @@ namespace CIServer
                     foreach (Item n in Children(source, "vappnet")) Add("vappnet", n.Name, vapp, Clone((VAppNetworkConfigurationType)n.Body));
             }
             if (ncs != null) SyncNetworks(vapp, ncs);
+            // A copied pool address that a VM of another vApp holds on the same network (one bridged to it) gives way to a free one.
+            foreach (Item vm in Vms(vapp)) foreach (var nic in Section<NetworkConnectionSectionType>((VmType)vm.Body)?.NetworkConnection ?? new NetworkConnectionType[0])
+                if (nic.IpAddressAllocationMode?.ToUpperInvariant() == "POOL" && Children(vapp, "vappnet").FirstOrDefault(n => n.Name == nic.network) is Item net && Holders(Chain(net).Last()).Any(h => h.Vm != vm && h.Nic.IpAddress == nic.IpAddress))
+                    nic.IpAddress = FreeAddress(vm, nic.network, Section<NetworkConnectionSectionType>((VmType)vm.Body).NetworkConnection.Select(o => o.IpAddress));
             var lease = p.InstantiationParams?.Items?.OfType<LeaseSettingsSectionType>().FirstOrDefault();
             if (lease != null) SetSection(vapp.Body, lease);
             if (p.deploy) { vapp.Deployed = true; foreach (Item vm in Vms(vapp)) vm.Deployed = true; }
@@ -598,16 +602,27 @@ namespace CIServer
                     throw new ApiError(400, "BAD_REQUEST", "The vApp " + vm.Parent.Name + " has no network named " + nic.network + ".");
                 if (string.IsNullOrEmpty(nic.MACAddress)) nic.MACAddress = Mac();
                 // A NIC on a pool takes the first free address of its network's static pool (again when it comes to the pool or to another network); one on DHCP or none holds no fixed address.
+                if (nic.network == "none") nic.IpAddressAllocationMode = "NONE";
                 string mode = nic.IpAddressAllocationMode?.ToUpperInvariant();
                 var was = before.FirstOrDefault(o => o.NetworkConnectionIndex == nic.NetworkConnectionIndex);
                 if (mode == "POOL" && (string.IsNullOrEmpty(nic.IpAddress) || was == null || was.network != nic.network || was.IpAddressAllocationMode?.ToUpperInvariant() != "POOL") && vm.Parent.Kind == "vapp")
                     nic.IpAddress = FreeAddress(vm, nic.network, nics.Where(n => n != nic).Select(n => n.IpAddress));
                 else if (mode == "DHCP" || mode == "NONE") nic.IpAddress = null;
+                // A manual address must lie in the subnet of the NIC's network.
+                else if (mode == "MANUAL" && vm.Parent.Kind == "vapp" && Children(vm.Parent, "vappnet").FirstOrDefault(n => n.Name == nic.network)?.Body is VAppNetworkConfigurationType mc && !InSubnet(Scoped(mc.Configuration).IpScope, nic.IpAddress))
+                    throw new ApiError(400, "BAD_REQUEST", "The IP address " + nic.IpAddress + " is not in the subnet of network " + nic.network + ".");
             }
             if (nics.Select(n => n.NetworkConnectionIndex).Distinct().Count() != nics.Length)
                 throw new ApiError(400, "BAD_REQUEST", "Two NICs have the same index.");
             section.href = null; section.type = null; section.Link = null;
             SetSection((VmType)vm.Body, section);
+        }
+
+        static bool InSubnet(IpScopeType s, string ip)
+        {
+            static long N(string a) => System.Net.IPAddress.TryParse(a, out var x) ? x.GetAddressBytes().Aggregate(0L, (n, b) => n * 256 + b) : -1;
+            long mask = N(s?.Netmask);
+            return mask < 0 || ip == null || (N(ip) & mask) == (N(s.Gateway) & mask);
         }
 
         static string FreeAddress(Item vm, string network, IEnumerable<string> ownOthers)

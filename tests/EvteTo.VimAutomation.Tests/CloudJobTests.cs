@@ -186,6 +186,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j55a:admin", "j55b:admin" }, Names("Get-CIVApp j55* | ForEach-Object { \"$($_.Name):$($_.Owner)\" }"));
             Assert.Equal(new[] { "chg", "chg" }, Names("Get-CIVApp j55a, j55b | Set-CIVApp -Description chg | ForEach-Object Description"));
             Assert.Equal(new[] { "j55a" }, Names("New-OrgNetwork -Name j55n -Org j55 -Direct -ExternalNetwork ext1 | Out-Null; Get-CIVApp j55a | New-CIVAppNetwork -Direct -ParentOrgNetwork j55n | Out-Null; Get-CIVApp -OrgNetwork j55n | ForEach-Object Name"));
+            Assert.Equal(new[] { "4" }, Names("Get-CIVM -VApp j55a | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork j55n -IPAddressAllocationMode Pool -Confirm:$false | Out-Null; New-CIVApp -Name j55d -VApp j55a -OrgVdc j55vdc | Out-Null; (Get-CIVApp j55a, j55d | Get-CIVM | Get-CINetworkAdapter | Sort-Object IPAddress -Unique).Count"));
             Assert.Equal(new[] { "PoweredOn", "PoweredOn" }, Names("Get-CIVApp j55a, j55b | Start-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "PoweredOn" }, Names("Get-CIVApp j55a | Restart-CIVAppGuest -Confirm:$false | Restart-CIVApp -Confirm:$false | ForEach-Object Status"));
             Assert.Equal(new[] { "Suspended" }, Names("Get-CIVApp j55a | Suspend-CIVApp -Confirm:$false | ForEach-Object Status"));
@@ -197,7 +198,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
             Assert.Equal(new[] { "vm1:PoweredOn", "vm2:PoweredOff" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | Where-Object VMName -eq vm2 | Set-CIVAppStartRule -StartAction None | Out-Null; Get-CIVApp j55a | Start-CIVApp -Confirm:$false | Get-CIVM | ForEach-Object { $_.Name + ':' + $_.Status }; Get-CIVApp j55a | Stop-CIVApp -Confirm:$false | Out-Null"));
             Assert.Equal(new[] { "j55w" }, Names("New-CIVApp -Name j55w -VAppTemplate j55t -OrgVdc j55vdc -RunAsync | Wait-Task | ForEach-Object Name"));
-            _host.Run("Get-CIVApp j55a, j55b, j55w | Remove-CIVApp -Confirm:$false");
+            _host.Run("Get-CIVApp j55a, j55b, j55d, j55w | Remove-CIVApp -Confirm:$false");
             Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
             Assert.Equal(new[] { "j55c", "vm1:2", "vm2:2" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j55 -User j55u -Password pw; New-CIVApp -Name j55c -VAppTemplate j55t -OrgVdc j55vdc -Server $s | Out-Null; Get-CIVApp -Owner j55u -Server $s | ForEach-Object Name; " +
                 "Get-CIVApp j55c -Server $s | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 2 | ForEach-Object { $_.VMName + ':' + $_.Group }; Disconnect-CIServer $s -Confirm:$false"));
@@ -215,6 +216,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "j56d:Direct:172.16.2.1", "j56org:Direct:10.1.0.1", "j56r:Routed:192.168.5.1", "net0:Isolated:" },
                 Names("Get-CIVAppNetwork -VApp j56app | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.ConnectionType):$($_.Gateway)\" }"));
             Assert.Equal(new[] { "j56r:chg:8.8.8.8" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -Description chg -PrimaryDns 8.8.8.8 | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
+            Assert.Contains("‘Fenced’ must be disabled when the vApp network is routed", Error("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -Fenced $true"));
             Assert.Equal(new[] { "False:False" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -NatEnabled $false -FirewallEnabled $false | ForEach-Object { \"$($_.NatEnabled):$($_.FirewallEnabled)\" }"));
             Assert.Equal(new[] { "j56org", "j56r" }, Names("Get-OrgNetwork j56org | Get-CIVAppNetwork | Sort-Object Name | ForEach-Object Name"));
             Assert.Contains("already exists", Error("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -Gateway 10.9.0.1 -Netmask 255.255.0.0"));
@@ -244,7 +246,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "Pool:10.7.0.10" }, Names("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -IPAddressAllocationMode Manual -IPAddress 10.7.0.50 -Confirm:$false | Set-CINetworkAdapter -IPAddressAllocationMode Pool -Confirm:$false | ForEach-Object { \"$($_.IPAddressAllocationMode):$($_.IPAddress)\" }"));
             Assert.Equal(new[] { "0:10.7.0.11", "1:10.7.0.12" }, Names("$s = (Get-CIVM -VApp j57app -Name vm2 | Get-CIView).GetNetworkConnectionSection(); $n = New-Object EvteTo.VimAutomation.Cloud.Views.NetworkConnection; $n.Network = 'j57r'; $n.NetworkConnectionIndex = 1; $n.IsConnected = $true; $n.IpAddressAllocationMode = 'POOL'; $s.NetworkConnection += $n; $s.UpdateServerData(); " +
                 "Get-CIVM -VApp j57app -Name vm2 | Get-CINetworkAdapter | ForEach-Object { \"$($_.Index):$($_.IPAddress)\" }"));
+            Assert.Contains("not in the subnet of network j57r", Error("Get-CIVM -VApp j57app -Name vm2 | Get-CINetworkAdapter | Where-Object Index -eq 0 | Set-CINetworkAdapter -IPAddressAllocationMode Manual -IPAddress 9.9.9.9 -Confirm:$false"));
             Assert.Contains("Could not find CIVAppNetwork with name 'nosuch'", Error("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork nosuch -Confirm:$false"));
+            Assert.Equal(new[] { ":None:" }, Names("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork $null -Confirm:$false | ForEach-Object { \"$($_.VAppNetwork.Name):$($_.IPAddressAllocationMode):$($_.IPAddress)\" }"));
         }
         [Fact]
         public void Job53UsersRolesAndAccessControlRules()
