@@ -60,6 +60,9 @@ namespace EvteTo.VimAutomation.Tests
 
                 // Direct host servers piped: each takes its own host's modules.
                 Assert.Equal(new[] { "esx-hadm-5", "esx-hadm-6" }, Strings(host.Run("Connect-VIServer esx-hadm-5,esx-hadm-6 -User root -Password p | Get-VMHostModule -Name vmfs3 | ForEach-Object { $_.VMHost.Name }")));
+                // An API 2.0 server has no kernel module system: all modules are refused as with -Name.
+                host.Run("$old = Connect-VIServer vc20-hadm-1 -User u -Password p; Add-VMHost h3 -Location (New-Datacenter DC1 -Location (Get-Folder -NoRecursion -Server $old)) -User root -Password x -Force | Out-Null; Get-VMHostModule -VMHost h3 -Server $old", out var oldApi);
+                Assert.Contains("The host kernel module system was not found", oldApi.Single().ToString());
             }
             finally
             {

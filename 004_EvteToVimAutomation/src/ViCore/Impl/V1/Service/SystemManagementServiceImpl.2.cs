@@ -871,6 +871,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
             catch (Exception e)
             {
+               VimException ex = _client.ErrorService.ConvertRawServerException(
+                  "Client20_SystemManagementServiceImpl_GetVmHostModule_ViError", e);
+               if (ex is Types.V1.ErrorHandling.ManagedObjectNotFound)
+               {
+                  throw ExceptionHelper.CreateServerWrapperException(
+                     "Client20_SystemManagementServiceImpl_GetHostKernelModuleSystem_HostKernelModuleSystemNotFound",
+                     ErrorCategory.OperationFailed, null, ex, typeof(Types.V1.ErrorHandling.ManagedObjectNotFound),
+                     ResourceHelper.ResourceService, _client.ConnectionId);
+               }
                throw _client.ErrorService.ConvertRawServerException(
                   "Client20_SystemManagementServiceImpl_GetVmHostModule_ViError", e);
             }
