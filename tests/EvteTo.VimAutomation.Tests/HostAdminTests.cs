@@ -76,6 +76,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id alice,bob | Set-VMHostAccount -Description changed -Password 'Pw2!' | Out-Null; Get-VMHostAccount -Server esx-hadm-1 -Id bob | Remove-VMHostAccount -Confirm:$false");
             host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id root | Set-VMHostAccount -Description admin | Out-Null");
             Assert.Equal(new[] { "alice:changed:False", "root:admin:True" }, Strings(host.Run("Get-VMHostAccount -Server esx-hadm-1 | Sort-Object Id | ForEach-Object { $_.Id + ':' + $_.Description + ':' + $_.ShellAccessEnabled }")));
+            // A central server among the servers is reported without losing the direct host's accounts.
+            Assert.Equal(new[] { "alice" }, Strings(host.Run("$a = Get-VMHostAccount -Server vc-hadm-2,esx-hadm-1 -Id alice; $a | ForEach-Object { $_.Id }", out var mixed)));
+            Assert.Contains("only when connected directly to a host", mixed.Single().ToString());
             // The new password is the one alice logs in with.
             Assert.Equal("alice", host.Run("(Connect-VIServer esx-hadm-1 -User alice -Password 'Pw2!').User").Single().ToString());
             host.Run("Get-VMHostAccount -Server esx-hadm-1 -Id bob", out var notFound);

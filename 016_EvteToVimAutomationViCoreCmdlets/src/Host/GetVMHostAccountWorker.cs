@@ -29,14 +29,21 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 
       protected override List<TaskInterop> DoWork(List<VIObjectCoreInterop> moList)
       {
-         if (_group)
+         try
          {
-            this.WriteOutput(Client.SystemManagementService.GetVmHostGroupAccount(_id), true);
-         }
+            if (_group)
+            {
+               this.WriteOutput(Client.SystemManagementService.GetVmHostGroupAccount(_id), true);
+            }
 
-         if (_user)
+            if (_user)
+            {
+               this.WriteOutput(Client.SystemManagementService.GetVmHostUserAccount(_id), true);
+            }
+         }
+         catch (VimException e)
          {
-            this.WriteOutput(Client.SystemManagementService.GetVmHostUserAccount(_id), true);
+            Sdk.Interop.V1.CoreServiceFactory.CoreService.ErrorService.ProcessError(e);
          }
          return null;
       }
