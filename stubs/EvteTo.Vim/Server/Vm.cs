@@ -81,7 +81,8 @@ namespace EvteTo.Vim.Server
          // The files of a new VM go in a folder of its name, or name_1, name_2 ... while other files on the datastore that takes them hold that one.
          string filesDsName, ignoredPath;
          SplitDsPath((string)Val(config, "files.vmPathName"), out filesDsName, out ignoredPath);
-         var filesDs = DatastoreByName(filesDsName ?? (host.Datastore != null && host.Datastore.Length > 0 ? ((Datastore)Get(host.Datastore[0])).Name : ""), dc);
+         var hostDsName = host.Datastore != null && host.Datastore.Length > 0 ? ((Datastore)Get(host.Datastore[0])).Name : "";
+         var filesDs = DatastoreByName(filesDsName ?? hostDsName, dc);
          var vmFolder = name;
          for (int i = 1; filesDs != null && _datastoreFiles[filesDs.MoRef].Keys.Any(k => k.StartsWith(vmFolder + "/") || k.Contains("/" + vmFolder + "/")); i++) vmFolder = name + "_" + i;
          _newVmFolder = vmFolder;
@@ -90,7 +91,7 @@ namespace EvteTo.Vim.Server
          string dsName, path;
          if (!SplitDsPath(vmx, out dsName, out path) || string.IsNullOrEmpty(path) || path.EndsWith("/"))
          {
-            var dsDefault = dsName ?? (host.Datastore != null && host.Datastore.Length > 0 ? ((Datastore)Get(host.Datastore[0])).Name : "");
+            var dsDefault = dsName ?? hostDsName;
             Set(vm.Config, "files.vmPathName", "[" + dsDefault + "] " + (string.IsNullOrEmpty(path) ? "" : path.TrimEnd('/') + "/") + vmFolder + "/" + name + ".vmx");
          }
          AddVmFiles(vm, dc);
