@@ -56,6 +56,10 @@ namespace EvteTo.VimAutomation.Tests
             // The .vmx file of a VM in the inventory is refused as registered already.
             host.Run("New-VM -VMFilePath (Get-VM vm1).ExtensionData.Config.Files.VmPathName -VMHost host2", out var registered);
             Assert.Contains("vm1.vmx is already registered", registered.Single().ToString());
+            // The same path in another datacenter names another datastore's file: it is registered there, with what that file holds.
+            host.Run("$dcb = New-Datacenter DCB -Location (Get-Folder -NoRecursion); Add-VMHost hb -Location $dcb -User root -Password pw -Force | Out-Null; New-Datastore -Nfs -VMHost host2 -Name nfsq -NfsHost qa -Path /qa | Out-Null; New-Datastore -Nfs -VMHost hb -Name nfsq -NfsHost qb -Path /qb | Out-Null; " +
+                     "New-VM -Name q -VMHost host2 -Datastore (Get-Datastore nfsq -VMHost host2) | Out-Null; New-VM -Name q -VMHost hb -Datastore (Get-Datastore nfsq -VMHost hb) -MemoryMB 512 | Remove-VM -Confirm:$false");
+            Assert.Equal(new[] { "hb:512" }, Lines(host.Run("New-VM -VMFilePath '[nfsq] q/q.vmx' -VMHost hb | ForEach-Object { $_.VMHost.Name + ':' + $_.MemoryMB }; Get-VM q | Remove-VM -DeletePermanently -Confirm:$false")));
             host.Run("Move-VM vm1 -DiskStorageFormat Thin", out var nowhere);
             Assert.Contains("Specify a destination or a datastore", nowhere.Single().ToString());
             // A clone into a datastore cluster goes on a datastore of it.

@@ -441,7 +441,7 @@ namespace EvteTo.Vim.Server
       internal void UnregisterVm(VirtualMachine vm)
       {
          var vmx = Val(vm.Config, "files.vmPathName") as string;
-         if (vmx != null) _vmxFiles[vmx] = vm.Config;
+         if (vmx != null) _vmxFiles[DatacenterOf(vm).MoRef.Value + " " + vmx] = vm.Config;
          Detach(vm);
          if (vm.ResourcePool != null && Exists(vm.ResourcePool)) { var pool = (ResourcePool)Get(vm.ResourcePool); pool.Vm = Without(pool.Vm, vm.MoRef); }
          if (vm.Runtime != null && vm.Runtime.Host != null && Exists(vm.Runtime.Host)) { var host = (HostSystem)Get(vm.Runtime.Host); host.Vm = Without(host.Vm, vm.MoRef); LeaveAutoStart(host, vm); }
@@ -496,10 +496,12 @@ namespace EvteTo.Vim.Server
             var h = Get<HostSystem>(host);
             rp = (ResourcePool)Get(((ComputeResource)Get(h.Parent)).ResourcePool);
          }
-         var ds = DatastoreByName(dsName, DatacenterOf(folder));
+         var dc = DatacenterOf(folder);
+         var ds = DatastoreByName(dsName, dc);
          VirtualMachineConfigInfo stored;
-         if (All<VirtualMachine>().Any(v => string.Equals((string)Val(v.Config, "files.vmPathName"), path, StringComparison.OrdinalIgnoreCase))) throw Faults.Raise(Make<AlreadyExists>("name", path), "The VM " + path + " is already registered.");
-         if (ds == null || !_datastoreFiles[ds.MoRef].ContainsKey(file.Trim()) || !_vmxFiles.TryGetValue(path, out stored))
+         // A .vmx path names a file of a datastore in the datacenter; another datacenter's same path is another file.
+         if (All<VirtualMachine>().Any(v => DatacenterOf(v) == dc && string.Equals((string)Val(v.Config, "files.vmPathName"), path, StringComparison.OrdinalIgnoreCase))) throw Faults.Raise(Make<AlreadyExists>("name", path), "The VM " + path + " is already registered.");
+         if (ds == null || !_datastoreFiles[ds.MoRef].ContainsKey(file.Trim()) || !_vmxFiles.TryGetValue(dc.MoRef.Value + " " + path, out stored))
          {
             throw Faults.Raise(Make<FileNotFound>("file", path), "The file " + path + " was not found.");
          }
@@ -519,7 +521,7 @@ namespace EvteTo.Vim.Server
             var store = SplitDsPath((string)Val(disk, "backing.fileName"), out d2, out p2) ? DatastoreByName(d2, DatacenterOf(vm)) : null;
             if (store != null) { vm.Datastore = With(vm.Datastore, store.MoRef); store.Vm = With(store.Vm, vm.MoRef); }
          }
-         _vmxFiles.Remove(path);
+         _vmxFiles.Remove(dc.MoRef.Value + " " + path);
          RefreshVm(vm);
          if (asTemplate) VirtualMachine_MarkAsTemplate(vm);
          return vm.MoRef;
