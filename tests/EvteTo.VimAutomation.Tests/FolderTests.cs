@@ -33,6 +33,11 @@ namespace EvteTo.VimAutomation.Tests
             // A Uid given as id is looked for on its own server only (two servers' datacenters have the same id).
             host.Run("Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; 'vc-dc-2', 'vc-dc-3' | % { Connect-VIServer $_ -User u -Password p | Out-Null; New-Datacenter DCU -Location (Get-Folder -NoRecursion -Server $_) -Server $_ | Out-Null }");
             Assert.Equal(new[] { "True" }, host.Run("Get-Datacenter -Id (Get-Datacenter DCU -Server vc-dc-3).Uid | % { $_.Uid -like '*@vc-dc-3:*' }").Select(o => o.ToString()).ToArray());
+            // Uids of two servers give each its own server's object; one of a server not worked on (or not connected) is not found.
+            host.Run("New-Datacenter DCV -Location (Get-Folder -NoRecursion -Server vc-dc-2) -Server vc-dc-2 | Out-Null; New-Datacenter DCV -Location (Get-Folder -NoRecursion -Server vc-dc-3) -Server vc-dc-3 | Out-Null");
+            Assert.Equal(new[] { "DCU@vc-dc-3", "DCV@vc-dc-2" }, host.Run("Get-Datacenter -Id (Get-Datacenter DCU -Server vc-dc-3).Uid, (Get-Datacenter DCV -Server vc-dc-2).Uid | % { $_.Name + '@' + ($_.Uid -replace '.*@|:.*') } | Sort-Object").Select(o => o.ToString()).ToArray());
+            host.Run("Get-Datacenter -Id (Get-Datacenter DCU -Server vc-dc-3).Uid -Server vc-dc-2; Get-Datacenter -Id ((Get-Datacenter DCU -Server vc-dc-3).Uid -replace '@vc-dc-3:', '@nosuch:')", out var elsewhere);
+            Assert.True(elsewhere.Length == 2 && elsewhere.All(e => e.ToString().Contains("was not found")), string.Join("|", elsewhere.Select(e => e.ToString())));
         }
 
         [Fact]

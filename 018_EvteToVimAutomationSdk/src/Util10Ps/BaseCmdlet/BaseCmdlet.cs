@@ -184,9 +184,13 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          if (connectionList == null && _idConnectionIds != null && (moList == null || moList.Count == 0))
          {
             connectionList = _idConnectionIds.Select(CoreServiceFactory.CoreService.ConnectionService.GetConnection).Where(c => c != null).ToList();
+            connectionList = connectionList.Count > 0 ? connectionList : null;
          }
          List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work =
             _uidDispatchHelper.Dispatch(moList, connectionList, TryGetDefaultConnectionList);
+         // A connection that has no id of its own to look for is not asked.
+         var dispatched = work.ToList();
+         work.RemoveAll(item => (IdsFor(item.Key, dispatched) ?? new string[1]).Length == 0);
 
          ErrorService errorService = CoreServiceFactory.CoreService.ErrorService;
          bool frontEndThrow;
@@ -209,6 +213,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
                throw distributed;
             }
             BeforeDoWork(item.Key, item.Value);
+            SetIdsFor(item.Key, work);
             HandleTasks(DoWork(item.Key, item.Value));
          }
       }
@@ -229,6 +234,7 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          foreach (KeyValuePair<VIConnection, List<VIObjectCoreInterop>> item in work)
          {
             BeforeDoWork(item.Key, item.Value);
+            SetIdsFor(item.Key, work);
             WorkerRun run = new WorkerRun(executor.CreateWorker(outputSink, item.Key != null ? item.Key.Id : null, item.Value));
             runs.Add(run);
             run.Start(callbacks, new WorkerMessageSink(outputSink));
@@ -370,6 +376,33 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
       /// <summary>The servers of the Uids given as ids (null when not all ids are Uids).</summary>
       private List<string> _idConnectionIds;
 
+      /// <summary>The Id parameter and its values as given, when Uids among them were simplified (else null).</summary>
+      private PropertyInfo _idProperty;
+      private string[] _givenIds;
+
+      /// <summary>
+      /// The ids a connection looks for: the plain ids, its own Uids reduced to their ids, and the Uids
+      /// of servers not worked on as given (so they are reported not found); null when no Uid was simplified.
+      /// </summary>
+      private string[] IdsFor(VIConnection connection, List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work)
+      {
+         if (_givenIds == null || connection == null)
+         {
+            return null;
+         }
+         return _givenIds.Where(id => !DistinguishedName.IsDistinguishedName(id) || id.GetConnectionDn() == connection.Id || !work.Any(item => item.Key != null && item.Key.Id == id.GetConnectionDn()))
+            .Select(id => DistinguishedName.IsDistinguishedName(id) && id.GetConnectionDn() == connection.Id ? DistinguishedName.GetRdnValue(id) : id).ToArray();
+      }
+
+      private void SetIdsFor(VIConnection connection, List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work)
+      {
+         string[] ids = IdsFor(connection, work);
+         if (ids != null)
+         {
+            _idProperty.SetValue(this, ids, null);
+         }
+      }
+
       /// <summary>
       /// The values of a string[] Id parameter, as the dispatch helper simplifies them (restored
       /// after the record with the other parameters).
@@ -383,6 +416,8 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
             string[] ids = (string[])idProperty.GetValue(this, null);
             string[] simplified = _uidDispatchHelper.SimplifyIdList(ids);
             _idConnectionIds = !ReferenceEquals(ids, simplified) && ids.All(DistinguishedName.IsDistinguishedName) ? ids.Select(id => id.GetConnectionDn()).Distinct().ToList() : null;
+            _idProperty = idProperty;
+            _givenIds = !ReferenceEquals(ids, simplified) && ids.Any(DistinguishedName.IsDistinguishedName) ? ids : null;
             if (!ReferenceEquals(ids, simplified))
             {
                idProperty.SetValue(this, simplified, null);
