@@ -85,9 +85,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             {
                try
                {
+                  var given = ((Types.V1.Versionable)mn).Version;
                   ViCoreServiceFactory.ViCoreService.RemoveOSCustomizationNicMapping(mn);
-                  // The lower positions left in this sorted batch did not move: they take the removal's version.
-                  foreach (var rest in moList.OfType<Types.V1.Versionable>().Where(m => m.Id == ((Types.V1.Versionable)mn).Id)) rest.Version = ((Types.V1.Versionable)mn).Version;
+                  // The lower positions left in this sorted batch did not move: they take the removal's version; the removed mapping keeps its own, now out of date.
+                  foreach (var rest in moList.OfType<Types.V1.Versionable>().Where(m => m != mn && m.Id == ((Types.V1.Versionable)mn).Id)) rest.Version = ((Types.V1.Versionable)mn).Version;
+                  ((Types.V1.Versionable)mn).Version = given;
                }
                catch (EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException ex)
                {

@@ -94,6 +94,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-OSCustomizationNicMapping -Spec L1 -Position 2,3 | Out-Null; Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -lt 3 | Remove-OSCustomizationNicMapping -Confirm:$false", out var stale);
             Assert.Contains("out of date", stale.Single().ToString());
             Assert.Equal(2, host.Run("Get-OSCustomizationNicMapping -Spec L1").Count);
+            // A removed mapping given again is out of date too: the one that moved into its position stays.
+            host.Run("$first = Get-OSCustomizationNicMapping -Spec L1 | Where-Object Position -eq 1; Remove-OSCustomizationNicMapping $first -Confirm:$false; Remove-OSCustomizationNicMapping $first -Confirm:$false", out var removedAgain);
+            Assert.True(removedAgain.Single().ToString().Contains("out of date") && host.Run("Get-OSCustomizationNicMapping -Spec L1").Count == 1, string.Join("|", removedAgain.Select(e => e.ToString())));
             host.Run("New-OSCustomizationNicMapping -Spec L1 -IpMode UseDhcp -Dns 10.0.0.2", out var linuxDns);
             Assert.Contains("DNS and WINS settings do not apply to Linux specs", linuxDns.Single().ToString());
             // A Windows spec's static IP needs a DNS server too, and the error says so.

@@ -175,7 +175,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             var csSpec = (OSCustomizationSpecImpl)ClientSideOSCustomizationSpecRegistry.OSCustomizationSpecList[((OSCustomizationNicMappingImpl)mapping).SpecName];
             csSpec.NicMapping = nicMappingList;
          }
-         // The later mappings moved up a position, so copies read before are out of date (the one given takes the new version).
+         // The later mappings moved up a position, so copies read before are out of date (the one given carries the new version back to the caller).
          if (mapping.Position <= nicMappingList.Length) ObjectVersionService.IncrementVersion((Versionable)mapping);
       }
 
