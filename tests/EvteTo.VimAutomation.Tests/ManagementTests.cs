@@ -42,6 +42,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "120", "1800", "7200", "86400" }, host.Run("Get-StatInterval -Server $old | ForEach-Object SamplingPeriodSecs").Select(o => o.ToString()).ToArray());
             // There an interval is changed by its name, its sampling period too.
             Assert.Equal("240", host.Run("(Set-StatInterval -Interval 'Past 2h' -SamplingPeriodSecs 240 -Server $old -Confirm:$false).SamplingPeriodSecs").Single().ToString());
+            // Not to a period another interval has.
+            host.Run("Set-StatInterval -Interval 'Past 2h' -SamplingPeriodSecs 1800 -Server $old -Confirm:$false", out var taken);
+            Assert.True(taken.Single().ToString().Contains("1800 already exists") && host.Run("Get-StatInterval -SamplingPeriodSecs 1800 -Server $old").Count == 1, taken.Single().ToString());
             host.Run("Disconnect-VIServer $old -Confirm:$false");
         }
 

@@ -376,6 +376,7 @@ namespace EvteTo.Vim.Server
          // An interval is found by its key; one without key (API 2.0) by its name, so its sampling period can change.
          var i = Array.FindIndex(pm.HistoricalInterval, x => interval.Key != 0 ? x.Key == interval.Key : x.Name == interval.Name);
          if (i < 0) throw Faults.Raise(Faults.With(new InvalidArgument(), "invalidProperty", "interval"), interval.Key != 0 ? "No interval with key " + interval.Key + "." : "No interval named " + interval.Name + ".");
+         if (pm.HistoricalInterval.Where((x, j) => j != i).Any(x => x.SamplingPeriod == interval.SamplingPeriod)) throw Faults.Raise(Make<AlreadyExists>("name", interval.Name), "An interval with sampling period " + interval.SamplingPeriod + " already exists.");
          pm.HistoricalInterval[i] = interval;
       }
 
