@@ -181,9 +181,9 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
 
          List<VIConnection> connectionList = isServerParameterObnOnly && moList != null && moList.Count > 0 ? null : ConnectionListFromParameter;
          // Uids given as ids are looked for on their own servers only.
-         if (connectionList == null && _idConnectionIds != null && (moList == null || moList.Count == 0))
+         if (connectionList == null && _givenIds != null && _givenIds.All(DistinguishedName.IsDistinguishedName) && (moList == null || moList.Count == 0))
          {
-            connectionList = _idConnectionIds.Select(CoreServiceFactory.CoreService.ConnectionService.GetConnection).Where(c => c != null).ToList();
+            connectionList = _givenIds.Select(id => id.GetConnectionDn()).Distinct().Select(CoreServiceFactory.CoreService.ConnectionService.GetConnection).Where(c => c != null).ToList();
             connectionList = connectionList.Count > 0 ? connectionList : null;
          }
          List<KeyValuePair<VIConnection, List<VIObjectCoreInterop>>> work =
@@ -373,9 +373,6 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          }
       }
 
-      /// <summary>The servers of the Uids given as ids (null when not all ids are Uids).</summary>
-      private List<string> _idConnectionIds;
-
       /// <summary>The Id parameter and its values as given, when Uids among them were simplified (else null).</summary>
       private PropertyInfo _idProperty;
       private string[] _givenIds;
@@ -415,7 +412,6 @@ namespace EvteTo.VimAutomation.Sdk.Util10Ps.BaseCmdlet
          {
             string[] ids = (string[])idProperty.GetValue(this, null);
             string[] simplified = _uidDispatchHelper.SimplifyIdList(ids);
-            _idConnectionIds = !ReferenceEquals(ids, simplified) && ids.All(DistinguishedName.IsDistinguishedName) ? ids.Select(id => id.GetConnectionDn()).Distinct().ToList() : null;
             _idProperty = idProperty;
             _givenIds = !ReferenceEquals(ids, simplified) && ids.Any(DistinguishedName.IsDistinguishedName) ? ids : null;
             if (!ReferenceEquals(ids, simplified))
