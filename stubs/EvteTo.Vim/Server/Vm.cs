@@ -437,11 +437,17 @@ namespace EvteTo.Vim.Server
          SyncHostManagers(host);
       }
 
+      /// <summary>The key of a kept .vmx configuration: a datastore path names a file in its datacenter.</summary>
+      private static string VmxKey(Datacenter dc, string path)
+      {
+         return dc.MoRef.Value + " " + path;
+      }
+
       /// <summary>Takes a VM out of the inventory; its files stay on the datastores.</summary>
       internal void UnregisterVm(VirtualMachine vm)
       {
          var vmx = Val(vm.Config, "files.vmPathName") as string;
-         if (vmx != null) _vmxFiles[DatacenterOf(vm).MoRef.Value + " " + vmx] = vm.Config;
+         if (vmx != null) _vmxFiles[VmxKey(DatacenterOf(vm), vmx)] = vm.Config;
          Detach(vm);
          if (vm.ResourcePool != null && Exists(vm.ResourcePool)) { var pool = (ResourcePool)Get(vm.ResourcePool); pool.Vm = Without(pool.Vm, vm.MoRef); }
          if (vm.Runtime != null && vm.Runtime.Host != null && Exists(vm.Runtime.Host)) { var host = (HostSystem)Get(vm.Runtime.Host); host.Vm = Without(host.Vm, vm.MoRef); LeaveAutoStart(host, vm); }
@@ -501,7 +507,7 @@ namespace EvteTo.Vim.Server
          VirtualMachineConfigInfo stored;
          // A .vmx path names a file of a datastore in the datacenter; another datacenter's same path is another file.
          if (All<VirtualMachine>().Any(v => DatacenterOf(v) == dc && string.Equals((string)Val(v.Config, "files.vmPathName"), path, StringComparison.OrdinalIgnoreCase))) throw Faults.Raise(Make<AlreadyExists>("name", path), "The VM " + path + " is already registered.");
-         if (ds == null || !_datastoreFiles[ds.MoRef].ContainsKey(file.Trim()) || !_vmxFiles.TryGetValue(dc.MoRef.Value + " " + path, out stored))
+         if (ds == null || !_datastoreFiles[ds.MoRef].ContainsKey(file.Trim()) || !_vmxFiles.TryGetValue(VmxKey(dc, path), out stored))
          {
             throw Faults.Raise(Make<FileNotFound>("file", path), "The file " + path + " was not found.");
          }
@@ -521,7 +527,7 @@ namespace EvteTo.Vim.Server
             var store = SplitDsPath((string)Val(disk, "backing.fileName"), out d2, out p2) ? DatastoreByName(d2, DatacenterOf(vm)) : null;
             if (store != null) { vm.Datastore = With(vm.Datastore, store.MoRef); store.Vm = With(store.Vm, vm.MoRef); }
          }
-         _vmxFiles.Remove(dc.MoRef.Value + " " + path);
+         _vmxFiles.Remove(VmxKey(dc, path));
          RefreshVm(vm);
          if (asTemplate) VirtualMachine_MarkAsTemplate(vm);
          return vm.MoRef;
