@@ -213,11 +213,12 @@ namespace EvteTo.VimAutomation.Logging.SoapInterceptor {
       /// </summary>
       private static void TryFilterAndReformatXml(ref String textContent) {
          try {
+            lock (TempDocument) {
             // Setting the resolver to null stops external DTDs or entities from being fetched
             // while the message text is parsed.
             TempDocument.XmlResolver = null;
-            // TempDocument is one static instance, so every interceptor reuses it without any
-            // lock.
+            // TempDocument is one static instance shared by every interceptor, so its use is
+            // serialized by a lock.
             TempDocument.InnerXml = textContent;
 
             foreach (String sensitiveElement in SensitiveSoapElements) {
@@ -240,6 +241,7 @@ namespace EvteTo.VimAutomation.Logging.SoapInterceptor {
                TempDocument.WriteTo(writer);
             }
             textContent = stringBuilder.ToString();
+            }
          }
          catch (Exception) {
             // The text was not xml so we do not mess around with it
