@@ -13,7 +13,7 @@ namespace CryptoSupport
         /// Reads the last OS error code at construction, so create this right after the failing
         /// call, before any other Windows call can replace that code.
         /// </summary>
-        public CryptException(string msg) : this(msg, Module.GetLastError())
+        public CryptException(string msg) : this(msg, unchecked((uint)Marshal.GetLastWin32Error()))
         {;}
 
         /// <summary>
