@@ -81,7 +81,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
                                                       obj =>
                                                       InteropHelper.ConvertToStringId(obj.Obj) == viObject.Id);
             Vim.ObjectContent directParent = GetDirectParentOfObject(content, parentList);
-            var extensionData = ExtensionDataHelper.GetExtensionDataByObjectContent(client, new[] { content });
             if (directParent != null)
             {
                 // A standalone ComputeResource is skipped, and its own parent is returned instead.
@@ -90,9 +89,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
                     directParent = GetDirectParentOfObject(directParent, parentList);
                 }
                 var type = MoServiceImpl.GetTypeByObjectContent(directParent);
-                // The extension data is keyed by the child's id, not the parent's, and is passed
+                var extensionData = ExtensionDataHelper.GetExtensionDataByObjectContent(client, new[] { directParent });
+                // The extension data is keyed by the parent's id, and is passed
                 // through to build the parent object.
-                returnObj = GetViObjectByContentAndType(directParent, type, client, extensionData[InteropHelper.ConvertToStringId(content.Obj)]);
+                returnObj = GetViObjectByContentAndType(directParent, type, client, extensionData[InteropHelper.ConvertToStringId(directParent.Obj)]);
             }
             return returnObj;
         }
