@@ -445,11 +445,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.DatastoreManagement
          Vim25Api.Datastore extensionData,
          string datacenterId)
       {
-         // With no datacenter given, the datastore's Parent reference is used as the datacenter
-         // id.
+         // With no datacenter given, the containing datacenter is looked up on the server.
          if (datacenterId == null)
          {
-            datacenterId = InteropHelper.ConvertToStringId(datastore.Parent);
+            datacenterId = client.DatastoreService.GetDatacenter(InteropHelper.ConvertToStringId(datastore.MoRef)).Id;
          }
 
          var name = MoServiceImpl.DecodeViName(datastore.Summary.Name);
