@@ -422,7 +422,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.EsxTop
                (ServiceManagerServiceInfo[]) objContent[0].propSet[0].val;
             esxTopMoRef = services[0].service;
          }
-         catch (NullReferenceException )
+         catch (Exception ex) when (ex is NullReferenceException || ex is IndexOutOfRangeException)
          {
             throw ExceptionHelper.CreateClientSideException("Client20_EsxTopImpl_GetEsxTopMoRef_EsxTopMissing", ErrorCategory.InvalidOperation,
                                                             null, null, typeof(VimException), ResourceHelper.ResourceService, _client.ConnectionId, _client.ServerUri);
