@@ -103,8 +103,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Host.Storage
          // since the last renewal, since the lease is then assumed lost.
          while (_state == State.Ready && DateTime.Now - _lastRenewTime < TimeSpan.FromSeconds(_leaseTimeout))
          {
-            RenewNfcLease();
-            _lastRenewTime = DateTime.Now;
+            try
+            {
+               RenewNfcLease();
+               _lastRenewTime = DateTime.Now;
+            }
+            catch (Exception)
+            {
+               // A failed renewal is retried on the next pass until the timeout check ends the loop.
+            }
             // Sleeps for 80% of the timeout, rounded down to whole seconds. With a 300 s timeout,
             // 240 s pass between renewals.
             Thread.Sleep((int)(_leaseTimeout * 0.8) * 1000);
