@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Security;
+using System.Text;
 using EvteTo.VimAutomation.ViCore.Util10;
 using EvteTo.VimAutomation.Sdk.Util10;
 namespace EvteTo.VimAutomation.ViCore.Impl.V1
@@ -41,9 +42,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
         public string UploadFile(Uri destinationUrl, string source, string username, SecureString password)
         {
             var request = (HttpWebRequest) WebRequest.Create(destinationUrl);
+            string plainPassword = password == null ? null : CommonUtil.ConvertSecureStringToString(password);
             request.Credentials = new NetworkCredential(
                 username, 
-                password == null ? null : CommonUtil.ConvertSecureStringToString(password));
+                plainPassword);
+            // The first request carries the credentials itself, since an unbuffered body cannot be resent.
+            request.Headers.Add(HttpRequestHeader.Authorization,
+                "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(username + ":" + plainPassword)));
             UploadFile(source, request);
 
             return GetResponse(request);
@@ -53,8 +58,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
         {
             request.Method = "PUT";
             request.AllowWriteStreamBuffering = false;  // to avoid OutOfMemory exception because of writing the whole file in the memory
-            // PreAuthenticate sends credentials with the first request so that an unbuffered body
-            // need not be sent twice.
+            // PreAuthenticate sends credentials with later requests once the server has accepted them,
+            // so that an unbuffered body need not be sent twice.
             request.PreAuthenticate = true;
             // An infinite timeout while streaming, so large files are not cut off; GetResponse
             // sets a finite one afterward.
