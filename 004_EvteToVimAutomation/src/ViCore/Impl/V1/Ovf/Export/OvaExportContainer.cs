@@ -204,11 +204,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Export
          long realDescriptorLength = Encoding.UTF8.GetByteCount(realDescriptor);
 
          // If the final descriptor has outgrown the reserved space, a fallback drops ovf:size
-         // attributes from the padded draft to shrink it. This loses size information, but only in
+         // attributes from the final descriptor to shrink it. This loses size information, but only in
          // that case.
          if (_firstEntry.Size < realDescriptorLength)
          {
-            realDescriptor = RemoveFileSizes(_dummyDescriptor);
+            realDescriptor = RemoveFileSizes(realDescriptor);
             realDescriptorLength = Encoding.UTF8.GetByteCount(realDescriptor);
          }
 
