@@ -119,9 +119,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Import
          if (_lastStream != null)
          {
              _lastStream.Close();
+             _tarReader.MoveNextEntry();
          }
-
-         _tarReader.MoveNextEntry();
 
          if(_tarReader.Current == null ||
             _tarReader.Current.Name != path)
@@ -457,27 +456,30 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Import
             response = ex.Response as HttpWebResponse;
          }
 
-         if (response.StatusCode != HttpStatusCode.Created)
+         using (response)
          {
-            throw ExceptionHelper.CreateClientSideException("ViCore_VappServiceImpl_ImportVApp_DiskUploadError",
-                                                            ErrorCategory.InvalidOperation,
-                                                            null,
-                                                            null,
-                                                            typeof(ViError),
-                                                            ResourceHelper.ResourceService,
-                                                            null,
-                                                            response.StatusCode + ": " + response.StatusDescription);
-         }
+            if (response.StatusCode != HttpStatusCode.Created)
+            {
+               throw ExceptionHelper.CreateClientSideException("ViCore_VappServiceImpl_ImportVApp_DiskUploadError",
+                                                               ErrorCategory.InvalidOperation,
+                                                               null,
+                                                               null,
+                                                               typeof(ViError),
+                                                               ResourceHelper.ResourceService,
+                                                               null,
+                                                               response.StatusCode + ": " + response.StatusDescription);
+            }
 
-         if (response.Headers["x-content-sha1"] != hash)
-         {
-            throw ExceptionHelper.CreateClientSideException("ViCore_VappServiceImpl_ImportVApp_DiskUploadErrorHash",
-                                                            ErrorCategory.InvalidOperation,
-                                                            null,
-                                                            null,
-                                                            typeof(ViError),
-                                                            ResourceHelper.ResourceService,
-                                                            null);
+            if (response.Headers["x-content-sha1"] != hash)
+            {
+               throw ExceptionHelper.CreateClientSideException("ViCore_VappServiceImpl_ImportVApp_DiskUploadErrorHash",
+                                                               ErrorCategory.InvalidOperation,
+                                                               null,
+                                                               null,
+                                                               typeof(ViError),
+                                                               ResourceHelper.ResourceService,
+                                                               null);
+            }
          }
       }
 
@@ -642,12 +644,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Import
       protected void TryReadManifestPart()
       {
          
-         if(!_tarReader.MoveNextEntry())
+         var currentEntry = _tarReader.Current;
+         if((currentEntry == null ||
+             !currentEntry.Name.Equals(string.Format("{0}{1}", this._descriptorName, ".mf"), StringComparison.OrdinalIgnoreCase)) &&
+            !_tarReader.MoveNextEntry())
          {
             return;
          }
 
-         var currentEntry = _tarReader.Current;        
+         currentEntry = _tarReader.Current;        
          
          if (currentEntry.Name.Equals(string.Format("{0}{1}", this._descriptorName, ".mf"), StringComparison.OrdinalIgnoreCase))
          {
