@@ -87,8 +87,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.PermissionManagement
          // The domain is prefixed with a backslash only when it is non-empty, e.g. "CORP\jdoe";
          // otherwise the name is just the id.
          _name = String.IsNullOrEmpty(_domain) ? _id : string.Format(@"{0}\{1}", _domain, _id);
-         // The uid ignores the domain, so one id in two domains gives the same uid.
-         _uid = client.ConnectionId.AppendRdn("VIUserAccount", _id);
+         // The uid is built from the domain-qualified name, so one id in two domains gives distinct uids.
+         _uid = client.ConnectionId.AppendRdn("VIUserAccount", _name);
          _extensionData = extensionData;
       }
 
