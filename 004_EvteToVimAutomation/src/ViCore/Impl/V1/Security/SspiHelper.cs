@@ -34,6 +34,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Security
       private static extern int AcquireCredentialsHandle(string pszPrincipal, string pszPackage, int fCredentialUse, IntPtr PAuthenticationID, 
          IntPtr pAuthData, int pGetKeyFn, IntPtr pvGetKeyArgument, ref SSPI_HANDLE phCredential, ref SSPI_INTEGER ptsExpiry);
 
+      [DllImport("secur32")]
+      private static extern int FreeCredentialsHandle(ref SSPI_HANDLE phCredential);
+
       [DllImport("secur32", CharSet = CharSet.Auto, SetLastError = true)]
       private static extern int InitializeSecurityContext(ref SSPI_HANDLE phCredential, ref SSPI_HANDLE phContext, string pszTargetName, 
          int fContextReq, int Reserved1, int TargetDataRep, ref SecBufferDesc SecBufferDesc, int Reserved2, out SSPI_HANDLE phNewContext, 
@@ -163,6 +166,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Security
             // The output buffer is disposed on both success and failure, after its bytes have been
             // copied to clientToken.
             recvBuffer.Dispose();
+            FreeCredentialsHandle(ref credentialsHandle);
          }
 
          // A server token is still expected whenever the call returned SEC_I_CONTINUE_NEEDED; only
