@@ -39,6 +39,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
       private static Dictionary<string, bool> sslIgnoreErrorsHistory = new Dictionary<string, bool>();
 
       /// <summary>
+      /// The certificate thumbprint the SSL policy errors history refers to
+      /// </summary>
+      private static Dictionary<string, string> sslThumbprintHistory = new Dictionary<string, string>();
+
+      /// <summary>
       /// The mediator parameter (if anyone should want to use it)
       /// </summary>
       private IInvalidCertificateMediator _mediator;
@@ -199,7 +204,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
 
          if (!TrustedCertificateStore.HasCertificateException(this.Host, this.CertificateThumbprint))
          {
-            if (sslErrorsHistory.ContainsKey(requestKey))
+            string lastThumbprint;
+            if (sslErrorsHistory.ContainsKey(requestKey) &&
+                sslThumbprintHistory.TryGetValue(requestKey, out lastThumbprint) &&
+                lastThumbprint == this.CertificateThumbprint)
             {
                lastSslErrors = sslErrorsHistory[requestKey];
             }
@@ -237,9 +245,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
             }
 
             sslErrorsHistory[requestKey] = sslPolicyErrors;
+            sslThumbprintHistory[requestKey] = this.CertificateThumbprint;
 
             bool areValidatedInThePast;
-            if (sslIgnoreErrorsHistory.TryGetValue(requestKey, out areValidatedInThePast))
+            if (sslPolicyErrors != SslPolicyErrors.None &&
+                sslIgnoreErrorsHistory.TryGetValue(requestKey, out areValidatedInThePast))
             {
                areCertificatesValid = areValidatedInThePast;
             }
@@ -299,10 +309,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
          {
             var requestKey = GetRequestKey(new Uri(client.ServiceUrl));
             sslErrorsHistory.Remove(requestKey);
+            sslIgnoreErrorsHistory.Remove(requestKey);
          }
          else
          {
             sslErrorsHistory.Clear();
+            sslIgnoreErrorsHistory.Clear();
          }
       }
 
