@@ -42,8 +42,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       {
          // The client is looked up by connection id and its connectivity service disconnects that
          // session.
-         ViCoreServiceFactory.ViCoreService.ClientManager.TryGetClientByConnectionId(connectionId)
-            .ConnectivityService.Disconnect();
+         var client = ViCoreServiceFactory.ViCoreService.ClientManager.TryGetClientByConnectionId(connectionId);
+         if (client != null)
+            client.ConnectivityService.Disconnect();
       }
 
       public VIConnection DuplicateViServerConnection(
