@@ -547,7 +547,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
             // a URL escape is needed here to handle datastore name/path with non ASCII characters.
             string url = string.Format("{0}/folder{1}?dcPath={2}&dsName={3}",
-                serviceUrl, HttpUtility.UrlEncode(relativePath),
+                serviceUrl, Uri.EscapeDataString(relativePath).Replace("%2F", "/"),
                 HttpUtility.UrlEncode(inventoryPath),
                 HttpUtility.UrlEncode(dsName));
 
