@@ -17,15 +17,16 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service {
          // Adding the handler again on each call makes it run once more per report, so this should
          // be called once per subscription.
          DiagnosticManager.ErrorReportStarting += OnDiagnosticManager_ErrorReportStarting;
+         DiagnosticManager.ErrorReportStopping += OnDiagnosticManager_ErrorReportStopping;
       }
 
       /// <summary>
       /// Unregister the soap capture logic from the error report progress.
       /// </summary>
       public void UnregisterSoapCaptureForErrorReport() {
-         // This does not detach capture directly. It subscribes to the stop event, whose handler
-         // unsubscribes from SOAP messages when a report ends.
-         DiagnosticManager.ErrorReportStopping += OnDiagnosticManager_ErrorReportStopping;
+         // This detaches the start and stop handlers, so later reports no longer enable capture.
+         DiagnosticManager.ErrorReportStarting -= OnDiagnosticManager_ErrorReportStarting;
+         DiagnosticManager.ErrorReportStopping -= OnDiagnosticManager_ErrorReportStopping;
       }
 
       /// <summary>
