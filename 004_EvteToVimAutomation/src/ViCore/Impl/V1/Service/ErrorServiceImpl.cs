@@ -117,10 +117,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                MethodFault faultServer;
 
                string localName = errorDetail.LocalName;
-               // Faults are always deserialized against the internal service types and namespace,
-               // whatever the namespace of the detail element.
+               // Faults are always deserialized against the internal service types, using the
+               // namespace of the detail element.
                faultServer = GetMethodFault(errorDetail, typeof(InternalVimApi_50.InternalvimService),
-                  "urn:internalvim25", localName);
+                  errorDetail.NamespaceURI, localName);
 
                exception = ConvertMethodFault(faultServer, errorId, errorCategory,
                   GetErrorMessage(soapException), null, null, soapException);
