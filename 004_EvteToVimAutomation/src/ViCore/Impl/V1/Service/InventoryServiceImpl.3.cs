@@ -447,7 +447,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // from ReadPreviousEvents.
             collector.UpdateViewData("latestPage");
 
-            var page = collector.LatestPage;
+            var page = collector.LatestPage ?? new Event[] { };
             // Resetting puts the collector's position just after the latest page, so each
             // ReadPreviousEvents call below returns older events without repeating the ones
             // already read from LatestPage.
@@ -488,9 +488,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
          catch (SoapException soapEx)
          {
-            // Only ManagedObjectNotFound is rethrown, as an invalid-argument error. Any other
-            // SoapException leaves this block without a throw, and the events collected so far are
-            // returned.
+            // ManagedObjectNotFound is rethrown as an invalid-argument error. Any other
+            // SoapException is rethrown as converted by the error service.
             var srvConvertedEx = _client.ErrorService.ConvertRawServerException(null, soapEx);
             if (srvConvertedEx is EvteTo.VimAutomation.ViCore.Types.V1.ErrorHandling.ManagedObjectNotFound)
             {
@@ -499,6 +498,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   typeof(Sdk.Types.V1.ErrorHandling.VimException.VimException), ResourceHelper.ResourceService,
                   _client.ConnectionId, new object[0]);
             }
+
+            throw srvConvertedEx;
          }
          catch (Vim.VimException vimEx)
          {
