@@ -483,7 +483,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 defs = cfm.Field;
                 // A non-null but empty array leaves nothing after filtering, because no definition
                 // can match an empty type list.
-                if (targetType != null)
+                if (targetType != null && defs != null)
                 {
                     string[] tt = (from x in targetType select ToolkitToApiTypeName(x.ToString())).ToArray();
                     Predicate<Vim.CustomFieldDef> typeFilter = delegate(Vim.CustomFieldDef def) { return Array.Find(tt, element => (def.ManagedObjectType == element)) != null; };
@@ -491,7 +491,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 }
                 // Global keeps only definitions with no bound type, after any type filtering
                 // above.
-                if (global)
+                if (global && defs != null)
                 {
                     Predicate<Vim.CustomFieldDef> typeFilter = delegate(Vim.CustomFieldDef def) 
                     {
