@@ -48,15 +48,20 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
       public VIObjectInterop GetFromCache(string id)
       {
           VIObjectInterop objInCache;
-          // This read is not locked. It relies on no concurrent write to the dictionary happening
-          // at the same time.
-          _moCache.TryGetValue(InteropHelper.ConvertToMoRef(id), out objInCache);
+          // This read takes the same lock as the writes to the dictionary.
+          lock (_moCache)
+          {
+              _moCache.TryGetValue(InteropHelper.ConvertToMoRef(id), out objInCache);
+          }
           return objInCache;
       }
       public VIObjectInterop GetFromCache(ManagedObjectReference moRef)
       {
          VIObjectInterop objInCache;
-         _moCache.TryGetValue(moRef, out objInCache);
+         lock (_moCache)
+         {
+            _moCache.TryGetValue(moRef, out objInCache);
+         }
          return objInCache;
       }
       /// <summary>
