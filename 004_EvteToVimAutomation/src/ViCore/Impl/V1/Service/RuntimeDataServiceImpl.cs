@@ -353,9 +353,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
         private static int GetBestSamplingRate(IDictionary<int, SampleInterop[]> allSamples, IEnumerable<PerfInterval> availablePerformanceIntervalList, DateTime? start, DateTime? finish)
         {
             int bestIntervalId = int.MaxValue;
-            // dateNow is UTC while sample timestamps are local time, so earliestStartDate and
-            // earliestIntervalDate may be in different kinds when they are compared.
-            var dateNow = DateTime.UtcNow;
+            // dateNow is local time, like the sample timestamps, so earliestStartDate and
+            // earliestIntervalDate are in the same kind when they are compared.
+            var dateNow = DateTime.Now;
             if (!finish.HasValue)
             {
                 finish = dateNow;
@@ -524,10 +524,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             foreach (var currentSeria in input)
             {
                 var longList = new List<long>();
-                // Every run of digits in the series value becomes one sample value, and signs and
-                // separators are dropped. The count of matches has to equal the number of
-                // sampleInfo entries, or GenerateSample indexes out of range.
-                foreach (Match match in Regex.Matches(currentSeria.Value, @"\d+", RegexOptions.Compiled))
+                // Every run of digits in the series value, with its leading minus sign if any,
+                // becomes one sample value, and separators are dropped. The count of matches has
+                // to equal the number of sampleInfo entries, or GenerateSample indexes out of range.
+                foreach (Match match in Regex.Matches(currentSeria.Value, @"-?\d+", RegexOptions.Compiled))
                 {
                     if (match.Groups[0].Success)
                     {
