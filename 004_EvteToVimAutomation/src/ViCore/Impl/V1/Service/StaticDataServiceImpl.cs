@@ -76,7 +76,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       private void PopulateTaskDescriptionDictionary()
       {
-         _taskDescriptionList = new Dictionary<string, ElementDescription>();
+         Dictionary<string, ElementDescription> taskDescriptionList = new Dictionary<string, ElementDescription>();
          EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
 
          // retrieving task information
@@ -99,14 +99,16 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             foreach (ElementDescription elementDescription in taskManager.Description.MethodInfo)
             {
                // Add throws on a repeated or null key, so the server's keys must be unique.
-               _taskDescriptionList.Add(elementDescription.Key, elementDescription);
+               taskDescriptionList.Add(elementDescription.Key, elementDescription);
             }
          }
+
+         _taskDescriptionList = taskDescriptionList;
       }
 
       private void PopulateOptionDefinitionDictionary()
       {
-         _optionDefinitionList = new Dictionary<string, OptionDef>();
+         Dictionary<string, OptionDef> optionDefinitionList = new Dictionary<string, OptionDef>();
          EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
 
          // retrieving option information
@@ -126,9 +128,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                // Add throws on a repeated or null key, so the supported option keys must be
                // unique.
-               _optionDefinitionList.Add(optionDef.Key, optionDef);
+               optionDefinitionList.Add(optionDef.Key, optionDef);
             }
          }
+
+         _optionDefinitionList = optionDefinitionList;
       }
 
 
