@@ -276,7 +276,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          
          // Validate the properties
          TryValidateAuthenticationProperties(chapType ?? ConvertChapAuthenticationType(authProps.ChapAuthenticationType),
-            chapName ?? authProps.ChapName, chapPassword);
+            chapName, chapPassword);
 
          authProps.ChapInherited = inheritChap ?? authProps.ChapInherited;
 
@@ -340,11 +340,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             return;
          }
          // With no CHAP type given and none stored, or when CHAP is prohibited, a name or secret
-         // is rejected, because neither would ever be used. The exception built here is not
-         // thrown, so execution continues either way.
+         // is rejected, because neither would ever be used. The exception built here is thrown,
+         // so execution stops at this point.
          if (!string.IsNullOrEmpty(chapName) || !string.IsNullOrEmpty(chapPassword))
          {
-            ExceptionHelper.CreateClientSideException(
+            throw ExceptionHelper.CreateClientSideException(
                "Client20_StorageServiceImpl_TryValidateAuthenticationProperties_ChapDisabled",
                VimException.ErrorCategory.InvalidArgument, null, null, typeof(VimException.VimException),
                ResourceHelper.ResourceService, _client.ConnectionId);
