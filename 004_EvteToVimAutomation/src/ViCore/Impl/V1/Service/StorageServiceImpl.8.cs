@@ -179,7 +179,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 foreach (EvteTo.Vim.ObjectContent objectContent in objectContents)
                 {
                     String idTemp = InteropHelper.ConvertToStringId(objectContent.Obj);
-                    if (uniqueDatastoreList.ContainsKey(idTemp))
+                    if (objectContent.Obj.Type != DatastoreImpl.ClassInfo.TypeName || uniqueDatastoreList.ContainsKey(idTemp))
                     {
                         continue;
                     }
@@ -240,15 +240,19 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 {
                     idList.Add((VIObjectInterop)vic);
                 }
+            }
 
-                // This sits inside the containerFilter check and is not null-guarded: a null
-                // vmFilter or templateFilter throws here when containers are given. VM and
-                // template filters alone, without containers, are ignored.
+            // VM and template filters are added whether or not containers are given.
+            if (vmFilter != null)
+            {
                 foreach (VI.Inventory.VirtualMachine vm in vmFilter)
                 {
                     idList.Add((VIObjectInterop)vm);
                 }
+            }
 
+            if (templateFilter != null)
+            {
                 foreach (VI.Inventory.Template t in templateFilter)
                 {
                     idList.Add((VIObjectInterop)t);
