@@ -369,9 +369,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                var param = new Dictionary<string, object>();
                if (sysLogServer != null)
                {
-                  // The host and port are sent as one "host:port" value; a null port produces a
-                  // trailing colon.
-                  param.Add("loghost", $"{sysLogServer.Host}:{sysLogServer.Port}");
+                  // The host and port are sent as one "host:port" value; a null port sends the
+                  // host alone.
+                  param.Add("loghost", sysLogServer.Port != null ? $"{sysLogServer.Host}:{sysLogServer.Port}" : sysLogServer.Host);
                }
                else
                {
