@@ -128,16 +128,33 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             vim.ComplianceResult[] testComplianceResult = ExecuteHostProfileCheckCompliance(entityMoRef, hostProfileMoRef, useCache);
 
             // Cached status is used first. Entities reported as Unknown, or missing from the
-            // cache, get a live check. Only that live result is returned, so entities with a known
-            // cached status are then left out.
+            // cache, get a live check. Their live results are returned together with the cached
+            // results of the other entities.
             if (useCache)
             {
                 List<vim.ManagedObjectReference> queryEntity = GetHostProfileComplianceUnknownStatusEntityList(testComplianceResult, entityMoRef);
 
                 if (queryEntity.Count > 0)
                 {
+                    List<string> queryEntityKeys = queryEntity.ConvertAll(e => e.ToString());
+                    List<vim.ComplianceResult> mergedResult = new List<vim.ComplianceResult>();
+                    if (testComplianceResult != null)
+                    {
+                        foreach (vim.ComplianceResult cachedResult in testComplianceResult)
+                        {
+                            if (!queryEntityKeys.Contains(cachedResult.Entity.ToString()))
+                            {
+                                mergedResult.Add(cachedResult);
+                            }
+                        }
+                    }
                     // The live check is always uncached, so this runs at most one extra round.
-                    testComplianceResult = ExecuteHostProfileCheckCompliance(queryEntity, hostProfileMoRef, false);
+                    vim.ComplianceResult[] liveResult = ExecuteHostProfileCheckCompliance(queryEntity, hostProfileMoRef, false);
+                    if (liveResult != null)
+                    {
+                        mergedResult.AddRange(liveResult);
+                    }
+                    testComplianceResult = mergedResult.ToArray();
                 }
             }
 
@@ -739,9 +756,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
  
                 foreach (vim.ComplianceResult perTestComplianceResult in testComplianceResult)
                 {
-                    // This is keyed by the reference's string form. Dictionary.Add throws if the
-                    // server returns two results for the same entity.
-                    cachedComplianceResultEntityMap.Add(perTestComplianceResult.Entity.ToString(), perTestComplianceResult.Entity);
+                    // This is keyed by the reference's string form. Several results for the same
+                    // entity share one entry.
+                    cachedComplianceResultEntityMap[perTestComplianceResult.Entity.ToString()] = perTestComplianceResult.Entity;
 
                     types.Host.Profile.VMHostProfileComplianceStatus complianceStatus =
                         CommonUtil.ConvertEnumNameBased<types.Host.Profile.VMHostProfileComplianceStatus>(perTestComplianceResult.ComplianceStatus);
