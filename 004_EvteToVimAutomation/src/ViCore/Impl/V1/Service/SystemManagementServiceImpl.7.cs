@@ -62,12 +62,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
                   try
                   {
-                     // Throws VimException for a location that is not acceptable. The catch below
-                     // records it, and the location is skipped.
-                     TryValidateUpdateLocation25(currentPatchLocation, true);
+                     // A location that does not match the repository/update-id pattern is validated,
+                     // which throws VimException. The catch below records it, and the location is skipped.
+                     if (!ParseRemotePatchLocation(currentPatchLocation, out location, out updateId))
+                     {
+                        TryValidateUpdateLocation25(currentPatchLocation, false);
+                     }
 
-                     // A location that passes validation but does not match the
-                     // repository/update-id pattern is dropped without any error.
+                     // Only locations matching the repository/update-id pattern are grouped.
                      if(ParseRemotePatchLocation(currentPatchLocation, out location, out updateId))
                      {
                         // Groups update ids by repository so each repository is visited once. The
