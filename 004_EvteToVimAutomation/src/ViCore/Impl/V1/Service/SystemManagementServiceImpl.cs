@@ -372,7 +372,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                 foreach(var group in groupList)
                 {
-                    bool found = (Array.Find(allGroups, obj => obj.Principal == group) != null);
+                    bool found = allGroups != null && (Array.Find(allGroups, obj => obj.Principal == group) != null);
                     // Also removes duplicates from groupList, so each group is assigned once.
                     if(!groupsToAssign.Contains(group) && !found)
                     {
