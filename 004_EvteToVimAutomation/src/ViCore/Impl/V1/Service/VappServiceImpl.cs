@@ -120,9 +120,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                // built from the sanitized name. For path "C:\out" and name "web", the file becomes
                // "C:\out\web.ova". A path that already has any extension is used as the file name
                // unchanged.
-               if (System.IO.Path.GetExtension(path) == "")
+               if (String.IsNullOrEmpty(System.IO.Path.GetExtension(path)))
                {
-                  path = System.IO.Path.Combine(path, name + ".ova");
+                  path = System.IO.Path.Combine(path ?? ".", name + ".ova");
                }
                var destinationTarFile = new System.IO.FileInfo(path);
                // An existing archive is only overwritten when force is set. ExportVAppToOva checks
