@@ -78,6 +78,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
             // Get the rest of the objects.
             var exceptionList = new List<VimException>();
+            Exception workerException = null;
             var threadDoneEventList = new List<WaitHandle>();
             // One thread is started per connection that resolves to a client. An id with no client
             // is skipped silently, and if no id resolves, nothing is waited on and only the
@@ -127,11 +128,21 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                             catch (VimException extException)
                             {
                                 // A VimException that escapes the callback scope is kept the same
-                                // way as a collected one. Any other exception type is not caught
-                                // here and ends the thread.
+                                // way as a collected one. The first exception of any other type is
+                                // kept and thrown again on the calling thread.
                                 lock (exceptionList)
                                 {
                                     exceptionList.Add(extException);
+                                }
+                            }
+                            catch (Exception otherException)
+                            {
+                                lock (exceptionList)
+                                {
+                                    if (workerException == null)
+                                    {
+                                        workerException = otherException;
+                                    }
                                 }
                             }
                             finally
@@ -172,6 +183,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                 {
                     CoreServiceFactory.CoreService.ErrorService.ProcessError(vimEx);
                 }
+            }
+
+            if (workerException != null)
+            {
+                throw workerException;
             }
 
             // Partial objects are replaced here by their full server objects before the list is
