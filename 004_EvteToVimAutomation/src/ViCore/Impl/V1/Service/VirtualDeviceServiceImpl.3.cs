@@ -302,11 +302,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          if (adapterType == VirtualNetworkAdapterType.Unknown)
          {
-            retVal = TryGetNetworkAdapterType(guestOsInfo);
+            retVal = guestOsInfo != null ? TryGetNetworkAdapterType(guestOsInfo) : adapterType;
          }
          else
          {
-            if (guestOsInfo.SupportedEthernetCard != null)
+            if (guestOsInfo != null && guestOsInfo.SupportedEthernetCard != null)
             {
                var networkAdapterSupported = false;
                var supportedEthernetCards = new List<string>();
