@@ -335,18 +335,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          _client.DatastoreService.CreateParentFolder(hardDiskDatacenterId, destinationDatastoreObj.Id, destinationPath);
 
-         DatastoreItem destinationFile;
-         // With force, an existing destination disk is deleted first. The copy call itself also
-         // receives force.
-         if (force)
-         {
-            destinationFile = _client.DatastoreService.GetDatastoreItem(destinationDatastoreObj.Id, destinationPath);
-            if (destinationFile != null)
-            {
-               virtualDiskManager.DeleteVirtualDisk(destinationPath, InteropHelper.ConvertToMoRef(hardDiskDatacenterId));
-            }
-         }
-
          VirtualDiskSpec virtualDiskSpec;
          // Outside a direct ESX host session, no disk spec is sent and an explicit destination
          // format is rejected. Only a host session gets an adapter type and disk type in the spec.
@@ -369,6 +357,18 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          else
          {
             virtualDiskSpec = GetCopyHardDiskSpec(hardDisk, destinationDiskFormat, hardDiskFileInfo);
+         }
+
+         DatastoreItem destinationFile;
+         // With force, an existing destination disk is deleted first. The copy call itself also
+         // receives force.
+         if (force)
+         {
+            destinationFile = _client.DatastoreService.GetDatastoreItem(destinationDatastoreObj.Id, destinationPath);
+            if (destinationFile != null)
+            {
+               virtualDiskManager.DeleteVirtualDisk(destinationPath, InteropHelper.ConvertToMoRef(hardDiskDatacenterId));
+            }
          }
 
          ManagedObjectReference taskMor = null;
@@ -401,7 +401,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          return ClientSideTaskImpl.Run(null, taskInterop, null,
             (task, taskResult) =>
             {
-               string sourceDeviceFileName = (string)taskResult;
+               string sourceDeviceFileName = destinationPath;
                return CreateHardDiskFromFile(destinationDatastoreObj.Id, sourceDeviceFileName);
             });
       }
