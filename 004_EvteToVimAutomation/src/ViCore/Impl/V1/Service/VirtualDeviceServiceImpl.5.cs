@@ -270,8 +270,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   }
                   else
                   {
-                     // Device list will be retrieved when the harddisk was modified and re-attached.
-                     vmForScript.UpdateViewData("Guest");
+                     // Device list is retrieved again because the reconfigure may have moved the harddisk.
+                     vmForScript.UpdateViewData("Guest", "Config.Hardware");
                   }
                }
                catch (Exception e)
