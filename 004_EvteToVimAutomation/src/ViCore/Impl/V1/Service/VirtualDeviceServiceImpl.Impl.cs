@@ -115,7 +115,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             InteropHelper.ConvertToStringId(vm.Runtime.Host));
          
          // A disk whose controller is neither SCSI nor IDE matches no disk option, leaving
-         // virtualDiskOption null for the loop at 143.
+         // virtualDiskOption null so that no backing option is found for it.
          bool scsiCtrlFound = scsiControllerIds.Contains(virtualDisk.ControllerKey);
          bool ideCtrlFound = ideControllerIds.Contains(virtualDisk.ControllerKey);
          VirtualDiskOption virtualDiskOption = null;
@@ -150,15 +150,18 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
 
          // If several options of one backing kind exist, the last one wins.
-         foreach (var option in virtualDiskOption.BackingOption)
+         if (virtualDiskOption != null)
          {
-            if (option is VirtualDiskFlatVer2BackingOption)
+            foreach (var option in virtualDiskOption.BackingOption)
             {
-               flatBackingOption = (VirtualDiskFlatVer2BackingOption) option;
-            }
-            if (option is VirtualDiskSparseVer2BackingOption)
-            {
-               sparseBackingOption = (VirtualDiskSparseVer2BackingOption) option;
+               if (option is VirtualDiskFlatVer2BackingOption)
+               {
+                  flatBackingOption = (VirtualDiskFlatVer2BackingOption) option;
+               }
+               if (option is VirtualDiskSparseVer2BackingOption)
+               {
+                  sparseBackingOption = (VirtualDiskSparseVer2BackingOption) option;
+               }
             }
          }
 
