@@ -14,7 +14,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
    {
 
       /// <summary>
-      /// Yields at most one switch: the first whose port group name ends with some adapter's
+      /// Yields each switch at most once: every switch whose port group name ends with some adapter's
       /// non-empty network name. Because this is an iterator, nothing runs until the result is
       /// enumerated.
       /// </summary>
@@ -57,12 +57,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                      }
                   }
 
-                  // Both breaks stop the search after the first match, so enumeration ends after
-                  // one item.
+                  // This break stops the search of the current switch after its first match, so
+                  // each switch is returned at most once.
                   if (match) break;
                }
 
-               if (match) break;
+               if (match) continue;
             }
          }
       }
