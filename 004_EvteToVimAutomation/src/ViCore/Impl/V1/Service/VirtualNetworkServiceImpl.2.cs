@@ -547,9 +547,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         virtualSwitchStream = virtualSwitchStream != null ? CommonUtil.ConcatenateIterators(virtualSwitchStream, stream) : stream;
                     }
 
-                    // With neither kind requested the stream stays null; this call then enumerates
-                    // null and throws.
-                    foreach (var virtualSwitchStream3 in ProcessVirtualSwitchStream(container, virtualSwitchStream))
+                    // With neither kind requested the stream stays null; an empty stream is then
+                    // processed instead.
+                    foreach (var virtualSwitchStream3 in ProcessVirtualSwitchStream(container, virtualSwitchStream ?? Enumerable.Empty<VirtualSwitchBaseInterop>()))
                     {
                         yield return virtualSwitchStream3;
                     }
