@@ -129,9 +129,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                         vSwitchSpec.Policy.NicTeaming.NicOrder = null;
                     }
                 }
-                // Mtu is always overwritten, so a null mtu clears the current value instead of
-                // keeping it.
-                vSwitchSpec.Mtu = mtu;
+                // Mtu is only overwritten when given, so a null mtu keeps the current value.
+                if (mtu != null)
+                {
+                    vSwitchSpec.Mtu = mtu;
+                }
 
                 var vViNetworkSystem = new HostNetworkSystem(_client.ConnectivityService.ViNetClient,
                                                              networkSystemRef);
@@ -427,13 +429,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
                 if (retrievePhysical)
                 {
-                    nicResultList.AddRange(CommonUtil.UpcastList<PhysicalNicInterop, HostNicInterop>(GetHostPhysicalNicList(hostMoRef, hostNetworkSystemMoRef, hostNetworkInfo)));
+                    var hostPhysicalNics = new List<HostNicInterop>(CommonUtil.UpcastList<PhysicalNicInterop, HostNicInterop>(GetHostPhysicalNicList(hostMoRef, hostNetworkSystemMoRef, hostNetworkInfo)));
                     var hostProxySwith = TryGetHostProxySwitch(distributedSwitch.Key, hostNetworkInfo);
-                    // Narrows the whole accumulated list, not only this host's NICs, to the proxy
-                    // switch's physical NICs, so NICs added for earlier hosts or other kinds drop
-                    // out unless their Id is in that Pnic list. Throws when this host has no proxy
-                    // switch for the distributed switch.
-                    nicResultList = new List<HostNicInterop>(EvteTo.VimAutomation.ViCore.Util10Ps.CommonUtil.FilterStream(nicResultList, "Id", hostProxySwith.Pnic));
+                    // Narrows only this host's physical NICs to the proxy switch's physical NICs,
+                    // so a NIC is added only when its Id is in that Pnic list. Throws when this
+                    // host has no proxy switch for the distributed switch.
+                    nicResultList.AddRange(new List<HostNicInterop>(EvteTo.VimAutomation.ViCore.Util10Ps.CommonUtil.FilterStream(hostPhysicalNics, "Id", hostProxySwith.Pnic)));
                 }
 
                 // Only virtual NICs bound to a port on this distributed switch, matched by switch
