@@ -360,9 +360,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
       private void UpdateIpRouteConfig(string vmHostId, EvteTo.Vim.ManagedObjectReference networkSystemRef, string vmKernelGateway, string vmKernelGatewayDevice, string vmKernelV6Gateway, string vmKernelV6GatewayDevice)
       {
-         // Only a gateway argument starts this update. A device argument supplied without any
-         // gateway is not applied by this method.
-         if ((vmKernelGateway != null) || (vmKernelV6Gateway != null))
+         // A gateway or a gateway device argument starts this update.
+         if ((vmKernelGateway != null) || (vmKernelGatewayDevice != null) || (vmKernelV6Gateway != null) || (vmKernelV6GatewayDevice != null))
          {
             EvteTo.Vim.VimClient vimClient = _client.ConnectivityService.ViNetClient;
             EvteTo.Vim.HostSystem hostView = new EvteTo.Vim.HostSystem(vimClient, InteropHelper.ConvertToMoRef(vmHostId));
