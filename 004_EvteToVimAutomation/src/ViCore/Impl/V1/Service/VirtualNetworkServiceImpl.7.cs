@@ -277,7 +277,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          
             // Failback is the inverse of RollingOrder, matching how ApplyNewSettings writes it.
             return new HiNetwork.NicTeamingVirtualSwitchPolicyImpl(_client, virtualSwitch.Key, virtualSwitch.Uid, beaconInterval, loadBalancingPolicy, failoverDetectionPolicy, 
-               policy.NotifySwitches ?? false, !policy.RollingOrder.Value, policy.NicOrder.ActiveNic, policy.NicOrder.StandbyNic, unused, policy.FailureCriteria.CheckBeacon ?? false, virtualSwitch.VMHostId, policy);
+               policy.NotifySwitches ?? false, !(policy.RollingOrder ?? false), policy.NicOrder.ActiveNic, policy.NicOrder.StandbyNic, unused, policy.FailureCriteria.CheckBeacon ?? false, virtualSwitch.VMHostId, policy);
 
          
          } catch (EvteTo.VimAutomation.Sdk.Types.V1.ErrorHandling.VimException.VimException) {
