@@ -77,10 +77,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     // The id is compared with VirtualMachineInterop.Id, so it must be built in the
                     // same string form.
                     string id = InteropHelper.ConvertToStringId(update.Obj);
-                    // Completion needs both flags true within the same change; a
-                    // toolsRunningStatus change alone leaves isFailed null and falls into the else
-                    // branch below.
-                    if (isFailed.HasValue && isFailed.Value)
+                    // Completion needs isDone true and isFailed not false; a toolsRunningStatus
+                    // change alone leaves isFailed null and completes on its own.
+                    if (isFailed != false)
                     {
                         if (isDone.HasValue && isDone.Value)
                         {
@@ -99,8 +98,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     }
                     else
                     {
-                        // Reached whenever isFailed is null or false, including changes to other
-                        // properties; a machine is removed and reported only if it is still in
+                        // Reached only when isFailed is false; changes to other properties skip
+                        // it. A machine is removed and reported only if it is still in
                         // remainingVmList, so each machine is reported at most once.
                         VirtualMachineInterop vm = null;
                         for (int i = 0; i < remainingVmList.Count; i++)
