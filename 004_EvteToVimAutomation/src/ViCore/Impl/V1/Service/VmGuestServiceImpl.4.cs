@@ -294,7 +294,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                 sysprep.Identification.DomainAdmin = domainAdminUsername;
             }
-            if (domainAdminPassword != null)
+            if (domainAdminPassword != null || clearPasswords)
             {
                 domainPassword = CreatePassword(domainAdminPassword, publicKey, clearPasswords, encryptPasswords);
                 sysprep.Identification.DomainAdminPassword = domainPassword;
@@ -365,7 +365,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                     sysprep.GuiUnattended.TimeZone = (int)timeZone;
                 }
 
-                if (adminPassword != null)
+                if (adminPassword != null || clearPasswords)
                 {
                     guiPassword = CreatePassword(adminPassword, publicKey, clearPasswords, encryptPasswords);
                     sysprep.GuiUnattended.Password = guiPassword;
