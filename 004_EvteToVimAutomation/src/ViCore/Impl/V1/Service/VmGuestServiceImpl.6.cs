@@ -552,9 +552,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          var webClient = new WebClientEx();
          // With retryNumber starting at 1, a failed upload throws only once the counter has
-         // reached 0. The counter drops only when the probe PUT below fails with a WebException.
-         // If the probe succeeds, the upload is tried again with the same counter, and this can
-         // repeat without limit.
+         // reached 0. The counter drops after each probe PUT below, whether the probe succeeds or
+         // fails with a WebException, so the upload is tried at most twice.
          var retryNumber = 1;
          var success = false;
 
@@ -579,6 +578,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                {
                   // doing a benign operation to check if host is able to enter PUT handler...
                   webClient.UploadString(url, "PUT", "xyz");
+                  retryNumber--;
                }
                catch (WebException)
                {
