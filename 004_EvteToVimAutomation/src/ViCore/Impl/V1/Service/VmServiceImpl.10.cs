@@ -306,7 +306,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          object parentClusterIdPropertyPropVal = null;
          var parentClusterIdPropertyPropName = "parentClusterId";
 
-         if (propertyList.TryGetValue(dasConfigPropName, out dasConfigPropVal))
+         if (propertyList.TryGetValue(dasConfigPropName, out dasConfigPropVal) && dasConfigPropVal != null)
          {
             var dasVmConfig = (ClusterDasVmConfigInfo)dasConfigPropVal;
             // Newer servers hold HA settings in DasSettings; otherwise the older RestartPriority
