@@ -82,6 +82,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          spec.Location = new VirtualMachineRelocateSpec();
          spec.Location.Host = InteropHelper.ConvertToMoRef(host.Id);
 
+         ConfigTarget hostConfigTarget = _client.ComputeResourceService.TryGetViNetHostConfigTarget(host.Id);
+
          // Create VM Cloning Disk Placement Spec
          if (diskStorageFormat.HasValue)
          {
@@ -92,10 +94,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                //common code needed for PushDist and SharedVDisk. We retrieve the template's HDDs                  
                List<VirtualDisk> virtualDisks = GetVirtualDisks(template);
 
-               // The datastore is dereferenced here without a null check, so a disk format given
-               // together with a null datastore on API 5 or later fails at this point.
+               // Without an explicit datastore the disks go to the default accessible datastore.
+               DatastoreSummary defaultSummary = datastore == null ? GetAccessibleDatastoreFromConfigTarget(hostConfigTarget) : null;
                VirtualDeviceServiceImpl.CreateRelocateSpecWithBackingInfo(
-                  InteropHelper.ConvertToMoRef(datastore.Id),
+                  datastore != null ? InteropHelper.ConvertToMoRef(datastore.Id) : (defaultSummary != null ? defaultSummary.Datastore : null),
                   diskStorageFormat,
                   spec.Location,
                   virtualDisks);
@@ -122,7 +124,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
 
          // Create Datastore Placement Spec
-         ConfigTarget hostConfigTarget = _client.ComputeResourceService.TryGetViNetHostConfigTarget(host.Id);
 
          
          // With no datastore given, the first datastore the host config target reports as
@@ -179,7 +180,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             string taskId = DistinguishedName.AppendRdn(_client.ConnectionId, "Task", InteropHelper.ConvertToStringId(task));
             var taskResultProvider = new CmdletTaskInfoProvider(delegate
                {
-                  return new CmdletTaskInfoImpl(CmdletTaskNameListViCore.NEW_TEMPLATE, false);
+                  return new CmdletTaskInfoImpl(CmdletTaskNameListViCore.NEW_TEMPLATE, runAsync);
                });
             result = _client.TaskService.GetTaskById(taskId, taskResultProvider);
          }
