@@ -59,7 +59,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Util
          new KeyValuePair<int, string>(155, "E. Africa"),
          new KeyValuePair<int, string>(160, "Iran"),
          new KeyValuePair<int, string>(165, "Arabian"),
-         new KeyValuePair<int, string>(170, "Caucasus Pacific (U.S. and Canada)"),
+         new KeyValuePair<int, string>(170, "Caucasus"),
          new KeyValuePair<int, string>(175, "Afghanistan"),
          new KeyValuePair<int, string>(180, "Russia Yekaterinburg"),
          new KeyValuePair<int, string>(185, "W. Asia"),
