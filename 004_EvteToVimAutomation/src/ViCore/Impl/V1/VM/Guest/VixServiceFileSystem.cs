@@ -97,9 +97,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VM.Guest
                   _vm.Name);
             }            
          }
-         // Overwrite is always requested here, whatever force was, because force has already been
-         // spent on the folder check.
-         UploadFileToGuest(source, destination, true);
+         // Overwrite is requested only when force is set, so an existing guest file is kept otherwise.
+         UploadFileToGuest(source, destination, force);
       }
 
       protected override bool DirectoryExistsInGuest(string absolutePath)
