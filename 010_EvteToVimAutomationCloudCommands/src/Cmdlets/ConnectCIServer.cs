@@ -183,8 +183,16 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                 _server = new string[] { selectedServer };
             }
 
+            string boundOrganization = _organization;
+            string boundUser = _user;
+            string boundPassword = _password;
+
             foreach (string inputServer in _server)
             {
+                // Each server starts from the bound parameters, not from values cached for another server.
+                _organization = boundOrganization;
+                _user = boundUser;
+                _password = boundPassword;
                 try
                 {
                     /////////////////////////////
