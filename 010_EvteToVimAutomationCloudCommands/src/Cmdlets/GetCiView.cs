@@ -210,15 +210,17 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
             bool result;
             string objId;
 
-            // Entity exposes Id directly; other types are read by reflection, which fails if the
-            // type has no Id property or it is null.
+            // Entity exposes Id directly; other types are read by reflection, and a missing or
+            // null Id falls back to the href.
             if (obj is Entity)
             {                
                 objId = ((Entity)obj).Id;
             }
             else
             {
-                objId = (obj.GetType()).GetProperty("Id").GetValue(obj, null).ToString();
+                var idProperty = (obj.GetType()).GetProperty("Id");
+                var idValue = idProperty != null ? idProperty.GetValue(obj, null) : null;
+                objId = idValue != null ? idValue.ToString() : null;
             }
             if (objId != null)
             {
