@@ -292,7 +292,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Util
 
             if (serverNodes != null)
             {
-                foreach (XmlNode serverNode in serverNodes)
+                foreach (XmlNode serverNode in serverNodes.Cast<XmlNode>().ToList())
                 {
                     // Only Server elements are removed and rebuilt. The CurrentMonth element is
                     // left in place, so the month set above is saved.
