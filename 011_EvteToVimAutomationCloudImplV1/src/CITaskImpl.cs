@@ -131,9 +131,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1 {
                return 100f;
             }
             Initialize();
-            // Capped at 99 so a running task never reports 100; only Aborted and Error report 100,
-            // and a task the server lists at 100 still shows 99.
-            return Math.Min(_percentComplete, 99f);
+            // Capped at 99 so a running task never reports 100; a finished task reports the server value.
+            return _finishTime.HasValue ? _percentComplete : Math.Min(_percentComplete, 99f);
          }
       }
 
