@@ -119,7 +119,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1 {
       }
 
       public bool IsConvertableTo(Type type) {
-         return type is CIVAppStartRuleInterop;
+         return type.IsInstanceOfType(this);
       }
 
       #endregion
