@@ -57,7 +57,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
       /// </summary>
       public override string Description
       {
-         get { return ((Vm)ExtensionData).Description; }
+         get { Vm vm = (Vm)ExtensionData; return vm == null ? null : vm.Description; }
       }
 
       /// <summary>
@@ -262,6 +262,10 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
       public IEnumerable<VirtualMachine> ToVirtualMachine()
       {
          InitializeExtensionData();
+         if (_extensionData == null)
+         {
+            yield break;
+         }
          IList<VmVimInfo> vimInfos = VCloudExtensionUtil.GetVmVimInfo(_extensionData.VCloudExtension,
          CIClient.ConnectivityService.ViewClient);
 
