@@ -155,6 +155,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
          _organization = value._organization;
          _externalNetwork = value._externalNetwork;
          _networkPool = value._networkPool;
+         _networkType = value._networkType;
          _extensionData = value._extensionData;
          _staticIPPool = value._staticIPPool;
       }
