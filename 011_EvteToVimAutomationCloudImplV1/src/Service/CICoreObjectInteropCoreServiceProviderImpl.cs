@@ -25,7 +25,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
           ObjectInteropCoreServiceProvider2
     {
 		private ObnCache _obnCache;
-        private int _noRightsExceptionsThrown;
+        [ThreadStatic]
+        private static int _noRightsExceptionsThrown;
 
         #region ObjectInteropCoreServiceProvider second version methods
 
@@ -101,6 +102,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             resultObjectList.AddRange(GetCloudServersByName(objectNameList, ref objectInterfaceTypeList));
             
             var exceptionList = new List<VimException>();
+            Exception unexpectedException = null;
             var waitHandleList = new List<WaitHandle>();
 
             foreach (string connectionId in connectionIdList)
@@ -151,6 +153,16 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                                     exceptionList.Add(e);
                                 }
                             }
+                            catch (Exception e)
+                            {
+                                lock (exceptionList)
+                                {
+                                    if (unexpectedException == null)
+                                    {
+                                        unexpectedException = e;
+                                    }
+                                }
+                            }
                         }
                         finally
                         {
@@ -187,6 +199,10 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                     // done; the merged results are still returned.
                     CoreServiceFactory.CoreService.ErrorService.ProcessError(e);
                 }
+            }
+            if (unexpectedException != null)
+            {
+                throw unexpectedException;
             }
             return resultObjectList;
         }
@@ -268,10 +284,9 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             string[] nameFilter = nameList == null
                 ? null
                 : (new List<string>(nameList)).ToArray();
-            // This counter is an instance field shared by every worker thread started in GetObn,
-            // so each client search resets it and concurrent searches can change each other's
-            // count. The check below compares it with the number of interface types requested for
-            // this client.
+            // This counter is kept per thread, so each worker thread started in GetObn resets and
+            // counts only its own client search. The check below compares it with the number of
+            // interface types requested for this client.
             _noRightsExceptionsThrown = 0;
             List<NamedObjectInterop> resultObjects;
             foreach (var interfaceType in interfaceTypeList)
