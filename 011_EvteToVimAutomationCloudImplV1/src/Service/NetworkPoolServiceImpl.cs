@@ -228,9 +228,9 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
          int count = 0;
          foreach (NumericRange range in numericRange)
          {
-            // Each range adds End minus Start. For example, ranges 100-109 and 200-200 give 9 + 0
-            // = 9.
-            count += range.End - range.Start;
+            // Each range adds End minus Start plus one, as both ends are inclusive. For example,
+            // ranges 100-109 and 200-200 give 10 + 1 = 11.
+            count += range.End - range.Start + 1;
          }
          return count;
 
