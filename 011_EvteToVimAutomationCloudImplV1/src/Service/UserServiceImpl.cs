@@ -166,10 +166,10 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service {
             try {
                string roleHref = null;
                CreateUser(userRecord, out result, out roleHref);
-               // The role href is reduced to an id before comparing. Here roleHref comes from
-               // userView.Role without a null check, so an exception from this lookup is caught
-               // and reported like any other per-user error.
-               if (!SdkCommonUtil.IsEmpty(roleList) && !Array.Exists(roleList, interop => interop.Id.Equals(IdUtil.GetIdFromUrl(roleHref, CIRoleImpl.ApiTypeInfo.IdTypeName)))) {
+               // The role href is reduced to an id before comparing. A user without a role does
+               // not match a role filter, and an exception from this lookup is caught and reported
+               // like any other per-user error.
+               if (!SdkCommonUtil.IsEmpty(roleList) && (roleHref == null || !Array.Exists(roleList, interop => interop.Id.Equals(IdUtil.GetIdFromUrl(roleHref, CIRoleImpl.ApiTypeInfo.IdTypeName))))) {
                   continue;
                }
             } catch (Exception e) {
@@ -226,9 +226,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service {
             userView.StoredVmQuota.HasValue ? userView.StoredVmQuota:0,
             userRecord.IsLdapUser.HasValue ?  (bool)userRecord.IsLdapUser : false,
             userView.EmailAddress, userView.Telephone, userView.IM, userView.IsLocked.HasValue ? (bool)userView.IsLocked : false, userView.NameInSource , userView.IsExternal.HasValue ? (bool)userView.IsExternal : false, userView.IsGroupRole.HasValue ? (bool) userView.IsGroupRole : false, Client.OrganizationService.GetLazyOrganization(userRecord.Org), userView);
-        // This overload dereferences userView.Role without a null check. The org-user overload
-        // below allows a null role.
-        roleHref = userView.Role.Href;
+        // Like the org-user overload below, this overload allows a null role.
+        roleHref = userView.Role != null ? userView.Role.Href : null;
       }
 
 
