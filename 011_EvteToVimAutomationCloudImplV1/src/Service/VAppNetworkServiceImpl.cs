@@ -155,6 +155,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                                                          nameFilter: nameFilter,
                                                          connectionType: connectionType,
                                                          parentNetwork: null);
+                        vappNetworkList = CommonUtil.CollectStreamToArray(vappNetworkList);
                     }
                     catch (System.Exception ex)
                     {
@@ -273,6 +274,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                                                          nameFilter: nameFilter,
                                                          connectionType: connectionType,
                                                          parentNetwork: orgNetwork.Id);
+                        vappNetworkList = CommonUtil.CollectStreamToArray(vappNetworkList);
                     }
                     catch (System.Exception ex)
                     {
