@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace EvteTo.VimAutomation.Cloud.Util10
@@ -165,9 +166,8 @@ namespace EvteTo.VimAutomation.Cloud.Util10
             var numString = numGroup.Value;
             decimal number;
 
-            // Parsing uses the current culture, so a culture with a comma decimal separator can
-            // reject "1.5".
-            if (decimal.TryParse(numString, out number))
+            // Parsing uses the invariant culture, so the period is always the decimal separator.
+            if (decimal.TryParse(numString, NumberStyles.Number, CultureInfo.InvariantCulture, out number))
             {
                 var operatorString = opGroup.Value;
 
