@@ -212,9 +212,11 @@ namespace EvteTo.VimAutomation.Cloud.Views
                 throw ExceptionUtil.ConvertException(ex, this);
             }
 
-            // This overload never sets IsConnected, so Disconnect does nothing for a connection
-            // made with a session key.
+            // A successful session fetch marks the client as connected, so Disconnect ends the
+            // server session for a connection made with a session key too.
             _session = result;
+
+            _isConnected = true;
 
             return result;
         }
