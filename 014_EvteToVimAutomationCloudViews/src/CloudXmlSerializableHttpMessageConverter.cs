@@ -18,8 +18,7 @@ namespace EvteTo.VimAutomation.Cloud.Views {
    public class CloudXmlSerializableHttpMessageConverter : AbstractXmlHttpMessageConverter {
 
       /// <summary>
-      /// Shared across instances and not locked. Concurrent first reads of the same key can race on
-      /// the dictionary.
+      /// Shared across instances. Every access locks the dictionary itself.
       /// </summary>
       private static readonly Dictionary<string, XmlSerializer> xmlSerializerCache =
          new Dictionary<string, XmlSerializer>();
@@ -115,13 +114,15 @@ namespace EvteTo.VimAutomation.Cloud.Views {
           // The key joins type, namespace and element name, because one type can be read under
           // different roots. Example: "A.B:ns X".
           string cacheKey = string.Format(CultureInfo.InvariantCulture, "{0}:{1} {2}", type.FullName, root.Namespace, root.ElementName);
-          if (xmlSerializerCache.ContainsKey(cacheKey)) {
-             serializer= xmlSerializerCache[cacheKey];
-          } else {
-             // A serializer built with a root override is created fresh each time and is not
-             // reused internally, hence the cache.
-             serializer = new XmlSerializer(type, root);
-             xmlSerializerCache[cacheKey] = serializer;
+          lock (xmlSerializerCache) {
+             if (xmlSerializerCache.ContainsKey(cacheKey)) {
+                serializer= xmlSerializerCache[cacheKey];
+             } else {
+                // A serializer built with a root override is created fresh each time and is not
+                // reused internally, hence the cache.
+                serializer = new XmlSerializer(type, root);
+                xmlSerializerCache[cacheKey] = serializer;
+             }
           }
           return serializer;
       }
