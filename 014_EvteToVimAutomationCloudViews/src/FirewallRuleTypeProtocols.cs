@@ -92,8 +92,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
         }
 
         /// <summary>
-        /// A protocol is written whenever its flag is non-null. It is always written as true, so a
-        /// flag set to false still adds that protocol to the output.
+        /// A protocol is written whenever its flag is non-null. It is written with the flag's value,
+        /// so a flag set to false adds that protocol to the output as false.
         /// </summary>
         internal override object GetSchemaObject()
         {
@@ -118,7 +118,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
             for (int i = 0; i < itemElements.Count; i++)
             {
                 firewallRuleTypeProtocols.ItemsElementName[i] = itemElements[i];
-                firewallRuleTypeProtocols.Items[i] = true;
+                firewallRuleTypeProtocols.Items[i] = (itemElements[i] == ItemsChoiceType.Any ? Any : itemElements[i] == ItemsChoiceType.Icmp ? Icmp : itemElements[i] == ItemsChoiceType.Tcp ? Tcp : Udp).Value;
             }
             return firewallRuleTypeProtocols;
         }
