@@ -558,9 +558,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
             TaskType task;
             try
             {
-                // Sent with PUT to Href only, not to GetHref, so the original-href fallback does
-                // not apply here.
-                task = Client.RestClient.Execute<TaskType>(this.Href, Spring.Http.HttpMethod.PUT, requestCallback, responseExtractor);
+                // Sent with PUT to GetHref, so the original href is used when Href is null.
+                task = Client.RestClient.Execute<TaskType>(this.GetHref(), Spring.Http.HttpMethod.PUT, requestCallback, responseExtractor);
             }
             catch (Exception ex)
             {
