@@ -56,8 +56,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
             base.PopulateFromSchemaObject(schemaObjectData, client);
 
             SchemaExtensions.MetadataType schemaObject = (SchemaExtensions.MetadataType) schemaObjectData;
-            // When the document has no entries, _metadataEntry keeps whatever it held before, so a
-            // refresh does not clear entries the server left out.
+            // When the document has no entries, _metadataEntry is cleared, so a refresh drops
+            // entries the server left out.
             if (schemaObject.MetadataEntry != null)
             {
                 _metadataEntry = new MetadataEntry[schemaObject.MetadataEntry.Length];
@@ -65,6 +65,10 @@ namespace EvteTo.VimAutomation.Cloud.Views
                 {
                     _metadataEntry[i] = ConvertFromSchemaObject<MetadataEntry>(schemaObject.MetadataEntry[i], client);
                 }
+            }
+            else
+            {
+                _metadataEntry = null;
             }
             AfterUpdateFromServer();
         }
