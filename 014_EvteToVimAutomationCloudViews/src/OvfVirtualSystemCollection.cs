@@ -66,7 +66,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
             }
 
             // Both Section and Content write to the same Items array. Content is handled second,
-            // so when both are set it replaces the sections that were written here.
+            // so when both are set it is placed after the sections that were written here.
             if (this.Section != null)
             {
                 virtualSystemCollectionType.Items = new EvteTo.VimAutomation.Cloud.Schema.Section_Type[this.Section.Length];
@@ -76,15 +76,18 @@ namespace EvteTo.VimAutomation.Cloud.Views
                 }
             }
 
-            // With Content null, Items holds the sections; with Content set, Items holds only the
-            // content.
+            // With Content null, Items holds the sections; with Content set, Items holds the
+            // sections followed by the content.
             if (this.Content != null)
             {
-                virtualSystemCollectionType.Items = new EvteTo.VimAutomation.Cloud.Schema.Content_Type[this.Content.Length];
+                var items = virtualSystemCollectionType.Items;
+                int offset = items != null ? items.Length : 0;
+                System.Array.Resize(ref items, offset + this.Content.Length);
                 for (int i = 0; i < this.Content.Length; i += 1)
                 {
-                    virtualSystemCollectionType.Items[i] = (EvteTo.VimAutomation.Cloud.Schema.Content_Type)this.Content[i].GetSchemaObject(); ;
+                    items[offset + i] = (EvteTo.VimAutomation.Cloud.Schema.Content_Type)this.Content[i].GetSchemaObject(); ;
                 }
+                virtualSystemCollectionType.Items = items;
             }
             return virtualSystemCollectionType;
         }
