@@ -22,8 +22,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
 		{
 			base.PopulateFromSchemaObject(schemaObjectData, client);
 			ReferencesType schemaObject1 = (ReferencesType) schemaObjectData;
-			// A null Reference array from the server keeps any earlier list, so a refresh that
-			// returns no references does not empty the view.
+			// A null Reference array from the server clears any earlier list, so a refresh that
+			// returns no references empties the view.
 			if (schemaObject1.Reference != null)
 			{
 				_reference = new Reference[schemaObject1.Reference.Length];
@@ -31,6 +31,10 @@ namespace EvteTo.VimAutomation.Cloud.Views
 				{
 					_reference[i] = SchemaConvertable.ConvertFromSchemaObject<Reference>(schemaObject1.Reference[i], client);
 				}
+			}
+			else
+			{
+				_reference = null;
 			}
 			AfterUpdateFromServer();
 		}
