@@ -9,8 +9,8 @@ using EvteTo.VimAutomation.Cloud.Views.Exceptions;
 namespace EvteTo.VimAutomation.Cloud.Views {
   
    /// <summary>
-   /// Client view of a server task. Wait polls the server until the status leaves "queued" or
-   /// "running", and Cancel posts a cancel action for this task.
+   /// Client view of a server task. Wait polls the server until the status leaves "queued",
+   /// "preRunning" or "running", and Cancel posts a cancel action for this task.
    /// </summary>
    public class Task : Entity {  
       
@@ -36,13 +36,13 @@ namespace EvteTo.VimAutomation.Cloud.Views {
 
       /// <summary>
       /// Blocks the calling thread, refreshing from the server about every 100 ms. A task whose
-      /// status is already anything other than "queued" or "running" returns at once without a
+      /// status is already anything other than "queued", "preRunning" or "running" returns at once without a
       /// request. A null or other unknown status also returns at once.
       /// </summary>
       public void Wait(TaskProgressCallback progressCallback) {
          // Status is reread on every pass because UpdateViewData repopulates all fields from the
          // server response.
-         while (this.Status == "queued" || this.Status == "running") {
+         while (this.Status == "queued" || this.Status == "preRunning" || this.Status == "running") {
             try {
                this.UpdateViewData();
                if (progressCallback != null) {
