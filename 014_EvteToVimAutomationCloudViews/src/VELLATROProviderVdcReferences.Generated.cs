@@ -37,7 +37,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
 			
 			base.PopulateFromSchemaObject(schemaObjectData, client);
 
-			// A null list keeps the previous array. An empty list gives an empty array.
+			// A null list clears the array. An empty list gives an empty array.
+			this._providerVdcReference = null;
 			if (schemaObject.ProviderVdcReference != null)
 			{
 				this._providerVdcReference = new Reference[schemaObject.ProviderVdcReference.Length];
