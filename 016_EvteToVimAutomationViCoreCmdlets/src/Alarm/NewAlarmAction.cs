@@ -38,7 +38,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Alarm
          return (AlarmDefinitionInterop)coreInterop;
       };
 
-      private readonly Regex _emailRegex = new Regex(@"^[A-Z0-9._%+-]+@[A-Z0-9.-]+\.[A-Z]{2,4}$", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+      private readonly Regex _emailRegex = new Regex(@"^[A-Z0-9._%+-]+@[A-Z0-9.-]+\.[A-Z]{2,}$", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
       [ViParameter(Mandatory = true)]
       [Parameter(Mandatory = true, Position = 0, ValueFromPipeline = true, ParameterSetName = EmailParamSet)]
