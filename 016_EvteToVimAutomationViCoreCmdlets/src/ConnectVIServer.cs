@@ -303,6 +303,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             throw new ParameterBindingException(Strings.Core_ConnectViServer_ProcessRecord_ServerNotSpecified);
          }
 
+         // UUIDs of linked servers already appended to _server, kept across passes.
+         List<string> queuedServersUuids = new List<string>();
          // _server.Length is re-read on every pass because the worker appends linked servers to
          // _server, so those servers are connected by later passes of this same loop.
          for (int i = 0; i < _server.Length; i++)
@@ -358,8 +360,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                               if (s == item[1])
                                  return true;
                               return false;
-                           }))
+                           }) && !queuedServersUuids.Contains(item[1]))
                            {
+                              queuedServersUuids.Add(item[1]);
                               //Add the linked servers to the _server list, so that the loop connects to them as well
                               List<string> newServerList = new List<string>(_server);
                               newServerList.Add(item[0]);
