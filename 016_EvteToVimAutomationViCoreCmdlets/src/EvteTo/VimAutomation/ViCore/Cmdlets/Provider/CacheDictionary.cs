@@ -22,6 +22,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
             // a 30000 ms interval.
             _cleanTimer = new Timer(_timeout * 1000);
             _cleanTimer.Elapsed += new ElapsedEventHandler(_cleanTimer_Elapsed);
+            _cleanTimer.Start();
         }
 
         public CacheDictionary()
@@ -211,8 +212,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
                     }
                 }
 
-                // Clear the existing data and assign to the new dictionary (should be smaller)
-                _data.Clear();
+                // Assign the new dictionary (should be smaller); the old one is not cleared, as the
+                // other members read it without this lock.
                 _data = newData;
             }
         }
