@@ -521,14 +521,17 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
         }
 
         /// <summary>
-        /// The child-list key needs a trailing backslash, but this removal uses the key without
-        /// one, so a cached child list of the path may remain.
+        /// The child-list key needs a trailing backslash, so this removal appends one, and the
+        /// cached child list of the parent folder is removed as well.
         /// </summary>
         private void ClearCachedItem(string path)
         {
             string key = path.TrimEnd('\\');
             _providerItemCache.Remove(key);
-            _providerChildItemCache.Remove(key);
+            _providerChildItemCache.Remove(key + @"\");
+            int sep = key.LastIndexOf('\\');
+            if (sep >= 0)
+                _providerChildItemCache.Remove(key.Substring(0, sep + 1));
             DatastoreViewService.ClearItemsCache();
         }
     }
