@@ -63,6 +63,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
 
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
+            try
+            {
             // A drive that is already an InventoryDriveInfo is kept as is, and dynamic parameters
             // are not applied to it.
             if (requestedDrive is InventoryDriveInfo)
@@ -99,9 +101,12 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider
                // instead of returning null.
                DriveRegistry.InventoryDrives.RegisterDrive(newDrive);
             }
-
+            }
+            finally
+            {
             // Reset the dynamic parameters, in case another call to NewDrive takes place in the same cmdlet runtime
             _newPsDriveDynamicParameters = new NewPsDriveDynamicParameters();
+            }
          }
 
          return newDrive;
