@@ -33,8 +33,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
         private VirtualMachine[] _vm;
 
         /// <summary>
-        /// Accepts VMs from the pipeline; with no Location and no Server they become filter objects
-        /// for the worker.
+        /// Accepts VMs from the pipeline; with no Location they become filter objects for the
+        /// worker.
         /// </summary>
         [Parameter(ValueFromPipeline = true, ParameterSetName = "Default")]
         [ObnArgumentTransformation(new[] { typeof(VirtualMachine) }, Critical = true)]
@@ -90,9 +90,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             }
             else
             {
-                // With no Location and no Server, the VM and VMHost arguments become the object
-                // list that picks which connections the worker runs on and what it filters by.
-                if (this.Server == null || this.Server.Length == 0)
+                // With no Location, and with no Server or with VM or VMHost given, the VM and VMHost
+                // arguments become the object list that picks which connections the worker runs on
+                // and what it filters by.
+                if (this.Server == null || this.Server.Length == 0 ||
+                    (this._vm != null && this._vm.Length > 0) || (this._vmHost != null && this._vmHost.Length > 0))
                 {
                     parameterName = "";
 
@@ -132,8 +134,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                 }
                 else
                 {
-                    // When Server is given without Location, no object list is returned, so VM and
-                    // VMHost are not passed on through this path.
+                    // When Server is given without Location, VM or VMHost, no object list is
+                    // returned.
                     parameterName = "";
                     isServerParameterObnOnly = false;
                     moList = null;
