@@ -141,13 +141,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
 
             Collection<PSObject> scriptResults = null;
             bool scriptFinished = false;
+            ManualResetEvent scriptDoneEvent = new ManualResetEvent(false);
             try
             {
                // Insure that the script doesn't run for more than a certain time
                ParameterizedThreadStart timeoutHandler = delegate(object o)
                   {
                      Thread scriptExecutionThread = (Thread) o;
-                     Thread.Sleep(_scriptTimeout);
+                     scriptDoneEvent.WaitOne(_scriptTimeout, false);
                      if(!scriptFinished)
                      {
                         // .NET cannot abort a thread: the reason is logged and the interrupt ends the script at its next wait.
@@ -161,6 +162,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                // The stack size is set at 1 MB.
                Thread timeoutHandlerThread = new Thread(timeoutHandler, stackSize);
                timeoutHandlerThread.Name = "Error report script timeout handler";
+               timeoutHandlerThread.IsBackground = true;
                timeoutHandlerThread.Start(Thread.CurrentThread);
 
                // The script block is run as text, so it runs in the current session scope and its
@@ -176,6 +178,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                // Setting the flag first keeps the watchdog from aborting the thread while the rest
                // of the report is being gathered, once the script has returned or failed.
                scriptFinished = true;
+               scriptDoneEvent.Set();
                ReportProgress(30, "Capturing Powershell environment");
                DiagnosticManager.WriteLogGeneral(" PS environment after script invocation", GetPsEnvironment());
 
@@ -284,6 +287,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
          catch (Exception ex)
          {
             DiagnosticManager.WriteLogGeneral(" Error while generating error report", DiagnosticManager.ToStringForLog(ex));
+            WriteError(new ErrorRecord(ex, "GetErrorReportFailed", System.Management.Automation.ErrorCategory.NotSpecified, null));
          }
          finally
          {
