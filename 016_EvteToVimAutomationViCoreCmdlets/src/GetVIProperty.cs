@@ -114,7 +114,20 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
           if (_objectType != null && _objectTypeList != null)
               foreach (Type type in _objectTypeList)
               {
-                  if (WildcardPattern.ContainsWildcardCharacters(type.Name))
+                  bool fromPattern = false;
+                  foreach (string typeName in _objectType)
+                  {
+                      if (typeName != null && WildcardPattern.ContainsWildcardCharacters(typeName))
+                      {
+                          WildcardPattern pattern = new WildcardPattern(typeName, WildcardOptions.IgnoreCase);
+                          if (pattern.IsMatch(type.Name) || (type.FullName != null && pattern.IsMatch(type.FullName)))
+                          {
+                              fromPattern = true;
+                              break;
+                          }
+                      }
+                  }
+                  if (fromPattern)
                       continue;
 
                   bool found = false;
