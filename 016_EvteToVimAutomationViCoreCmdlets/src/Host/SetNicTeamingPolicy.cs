@@ -49,6 +49,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       private bool? _inheritFailback;
       private bool? _inheritFailoverOrder;
       private int? _beaconInterval;
+      private bool _givenNicsSaved;
+      private PhysicalNic[] _givenNicToMakeActive;
+      private PhysicalNic[] _givenNicToMakeStandby;
+      private PhysicalNic[] _givenNicToMakeUnused;
 
       public SetNicTeamingPolicy()
       {
@@ -385,8 +389,19 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
       {
          var physicalNics = GetPhysicalNics(policy);
 
-         // Each MakeNic* array is rewritten in place, so name patterns given as text become
-         // concrete adapters of this host; later calls and DoWork then pass the resolved arrays.
+         // Each MakeNic* array is first restored to the entries as given and then replaced, so
+         // name patterns given as text become concrete adapters of this host; DoWork then passes
+         // the resolved arrays.
+         if (!_givenNicsSaved)
+         {
+            _givenNicToMakeActive = _nicToMakeActive;
+            _givenNicToMakeStandby = _nicToMakeStandby;
+            _givenNicToMakeUnused = _nicToMakeUnused;
+            _givenNicsSaved = true;
+         }
+         _nicToMakeActive = _givenNicToMakeActive;
+         _nicToMakeStandby = _givenNicToMakeStandby;
+         _nicToMakeUnused = _givenNicToMakeUnused;
          UpdateNicArray(ref _nicToMakeActive, physicalNics);
          UpdateNicArray(ref _nicToMakeStandby, physicalNics);
          UpdateNicArray(ref _nicToMakeUnused, physicalNics);
@@ -438,8 +453,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
                }
             }
 
-            // Replacing the array means that after the first policy, text entries are already
-            // resolved objects, and later policies keep the adapters chosen for the first one.
+            // Replacing the array leaves the entries as given untouched, so each policy resolves
+            // text entries against its own host.
             nicsToUpdate = helper.ToArray();
          }
       }
