@@ -346,13 +346,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.Host
 
          if (Directory.Exists(_sourcePath))
          {
-            VIAutomation aut = vmHost.Client;
-            // When connected straight to a host, the host name is used; through a management
-            // server, the server address. E.g. a directory C:\Backup and host esx1 gives
-            // C:\Backup\configBundle-esx1.tgz.
-            string vmomiServer = aut.ConnectivityService.GetApiInfo().ApiType == ApiType.HostAgent
-                                             ? vmHost.Name
-                                             : aut.ConnectivityService.ServerAddress;
+            // The host name is used, as in the bundle the backup writes, whether connected straight
+            // to the host or through a management server. E.g. a directory C:\Backup and host esx1
+            // gives C:\Backup\configBundle-esx1.tgz.
+            string vmomiServer = vmHost.Name;
 
             path = Path.Combine(_sourcePath, string.Format("configBundle-{0}.tgz", vmomiServer));
          }
