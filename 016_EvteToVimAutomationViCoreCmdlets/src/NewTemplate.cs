@@ -355,9 +355,9 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             var interopLocation = _location.ConvertToVersion<VIContainerInterop>();
             // Datastore is optional here, and a null value is passed on to the service as null.
             var interopDatastore = _datastore.ConvertToVersion<StorageResourceInterop>();
-            // Only the location is checked against the client. The VM came from moList, which was
+            // The location and datastore are checked against the client. The VM came from moList, which was
             // already resolved on this connection.
-            AssertParametersClientMatch(client, interopLocation);
+            AssertParametersClientMatch(client, interopLocation, interopDatastore);
 
             var actionMessage = ResourceHelper.ResourceService.GetString("Core_NewTemplate_DoWork_ActionMessage");
             var actionCaption = ResourceHelper.ResourceService.GetString("Core_NewTemplate_DoWork_ActionCaption");
