@@ -323,10 +323,10 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                {
                   try
                   {
-                     // The powered-on check runs only for a standalone host being put into
-                     // maintenance without -Evacuate or -RunAsync. In every other case the request
-                     // goes to UpdateVmHost unchecked.
-                     if (_stateSpecified && vmHost.IsStandalone && _state == VMHostState.Maintenance && !_evacuate && !RunAsync)
+                     // The powered-on check runs only for a host being put into maintenance
+                     // without -Evacuate or -RunAsync. In every other case the request goes to
+                     // UpdateVmHost unchecked.
+                     if (_stateSpecified && _state == VMHostState.Maintenance && !_evacuate && !RunAsync)
                      {
                         CheckForPoweredOnVm(client, vmHost);
                      }
