@@ -205,7 +205,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.VirtualDevice
                }
                catch (Exception ex)
                {
-                  client.ErrorService.ConvertRawServerException("Core_MoveHardDisk_DoWork_Error", ex);
+                  CoreServiceFactory.CoreService.ErrorService.ProcessError(client.ErrorService.ConvertRawServerException("Core_MoveHardDisk_DoWork_Error", ex));
                }
             }
          }
