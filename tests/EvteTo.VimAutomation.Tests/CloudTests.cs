@@ -27,6 +27,12 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Disconnect-CIServer * -Confirm:$false");
             Assert.Equal(0, (int)host.Run("@($global:DefaultCIServers).Count")[0].BaseObject);
 
+            // Disconnecting a connection made with a session id ends that session on the server.
+            host.Run($"$s = (Invoke-WebRequest -SkipCertificateCheck -Method Post https://127.0.0.1:{port}/api/sessions -Headers @{{ Authorization = 'Basic ' + [Convert]::ToBase64String([Text.Encoding]::UTF8.GetBytes('admin@System:secret')) }}).Headers['x-vcloud-authorization'][0]; " +
+                $"Connect-CIServer 127.0.0.1 -Port {port} -SessionId $s | Disconnect-CIServer -Confirm:$false");
+            host.Run($"Connect-CIServer 127.0.0.1 -Port {port} -SessionId $s", out var ended);
+            Assert.NotEmpty(ended);
+
             host.Run($"Connect-CIServer 127.0.0.1 -Port {port} -User admin -Password wrong", out var refused);
             Assert.Contains("Invalid user name or password", refused.Single().ToString());
 
