@@ -172,7 +172,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
       }
 
       /// <summary>
-      /// Sends the current view as a PUT to Href and returns the server's task without waiting for
+      /// Sends the current view as a PUT to GetHref and returns the server's task without waiting for
       /// it to finish.
       /// </summary>
       public Task UpdateServerData_Task()
@@ -187,9 +187,9 @@ namespace EvteTo.VimAutomation.Cloud.Views
           EvteTo.VimAutomation.Cloud.Schema.TaskType taskSchemaObject;
           try
           {
-              // Uses Href directly, unlike UpdateViewData, so the PUT target has no fallback to
-              // the original href.
-              taskSchemaObject = Client.RestClient.Execute<EvteTo.VimAutomation.Cloud.Schema.TaskType>(Href, Spring.Http.HttpMethod.PUT, reqCallBack, respExtractor);
+              // Uses GetHref, like UpdateViewData, so the PUT target falls back to the original
+              // href when Href is null.
+              taskSchemaObject = Client.RestClient.Execute<EvteTo.VimAutomation.Cloud.Schema.TaskType>(GetHref(), Spring.Http.HttpMethod.PUT, reqCallBack, respExtractor);
           }
           catch (Exception ex)
           {
