@@ -224,9 +224,9 @@ namespace EvteTo.VimAutomation.Cloud.Views
          TaskType responseObject;
          try
          {
-            // Unlike reads, the PUT uses Href directly, so the original-address fallback does not
-            // apply to saving.
-            responseObject = this.Client.RestClient.Execute<TaskType>(this.Href, Spring.Http.HttpMethod.PUT, requestCallback, responseExtractor);
+            // Like reads, the PUT uses GetHref, so the original-address fallback also applies to
+            // saving.
+            responseObject = this.Client.RestClient.Execute<TaskType>(this.GetHref(), Spring.Http.HttpMethod.PUT, requestCallback, responseExtractor);
 
          }
          catch (Exception e)
