@@ -154,7 +154,7 @@ namespace EvteTo.VimAutomation.Cloud.Views {
         }
 
         /// <summary>
-        /// Sends the current state with a PUT to Href and returns a Task wrapper. It does not wait
+        /// Sends the current state with a PUT to GetHref() and returns a Task wrapper. It does not wait
         /// for the server to finish the work.
         /// </summary>
         public Task UpdateServerData_Task() {
@@ -168,7 +168,7 @@ namespace EvteTo.VimAutomation.Cloud.Views {
             MessageConverterResponseExtractor<TaskType> responseExtractor = new MessageConverterResponseExtractor<TaskType>(this.Client.RestClient.MessageConverters);
             TaskType task;
             try {
-                task = this.Client.RestClient.Execute<TaskType>(this.Href, HttpMethod.PUT, requestCallback, responseExtractor);
+                task = this.Client.RestClient.Execute<TaskType>(this.GetHref(), HttpMethod.PUT, requestCallback, responseExtractor);
             } catch (Exception ex) {
                 throw ExceptionUtil.ConvertException(ex, this.Client);
             }
