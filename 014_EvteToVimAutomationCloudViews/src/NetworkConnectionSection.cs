@@ -249,10 +249,9 @@ namespace EvteTo.VimAutomation.Cloud.Views
          EvteTo.VimAutomation.Cloud.Schema.TaskType resultObject;
          try
          {
-            // The PUT goes to Href, not GetHref(), so a null Href is not replaced by the original
-            // href here.
+            // The PUT goes to GetHref(), so a null Href is replaced by the original href here.
             resultObject = Client.RestClient.Execute<EvteTo.VimAutomation.Cloud.Schema.TaskType>(
-               Href, //relative (or absolute) URL
+               GetHref(), //relative (or absolute) URL
                Spring.Http.HttpMethod.PUT, //HTTP method
                requestCallback, //our request callback
                responseExtractor //our response extractor
