@@ -855,8 +855,9 @@ namespace EvteTo.VimAutomation.Cloud.Views  {
 		internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client) {
 			base.PopulateFromSchemaObject(schemaObjectData, client);
 			CatalogItemsType schemaObject = (CatalogItemsType)schemaObjectData;    
-			  // A null list from the server keeps the previous _catalogItem; an empty list yields
+			  // A null list from the server clears the previous _catalogItem; an empty list yields
 			  // an empty array.
+			  _catalogItem = null;
 			  if (schemaObject.CatalogItem != null) {
 			    _catalogItem = new Reference[schemaObject.CatalogItem.Length];
 				for (int i=0; i< schemaObject.CatalogItem.Length; i++){
@@ -923,8 +924,9 @@ namespace EvteTo.VimAutomation.Cloud.Views  {
 		internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client) {
 			base.PopulateFromSchemaObject(schemaObjectData, client);
 			CatalogsListType schemaObject = (CatalogsListType)schemaObjectData;    
-			  // The same null-versus-empty rule as CatalogItems applies: absent keeps the old
+			  // The same null-versus-empty rule as CatalogItems applies: absent clears the old
 			  // array, empty gives an empty one.
+			  _catalogReference = null;
 			  if (schemaObject.CatalogReference != null) {
 			    _catalogReference = new Reference[schemaObject.CatalogReference.Length];
 				for (int i=0; i< schemaObject.CatalogReference.Length; i++){
