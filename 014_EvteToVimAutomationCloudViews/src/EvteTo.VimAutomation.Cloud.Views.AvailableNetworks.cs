@@ -15,6 +15,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
         {
             base.PopulateFromSchemaObject(schemaObjectData, client);
             EvteTo.VimAutomation.Cloud.Schema.AvailableNetworksType dataObject = ((EvteTo.VimAutomation.Cloud.Schema.AvailableNetworksType)(schemaObjectData));
+            this._network = null;
             if ((dataObject.Network != null))
             {
                 this._network = new EvteTo.VimAutomation.Cloud.Views.Reference[dataObject.Network.Length];
