@@ -13,7 +13,8 @@ namespace EvteTo.VimAutomation.Cloud.Views {
       internal override void PopulateFromSchemaObject(object schemaObjectData, CloudClient client) {
          base.PopulateFromSchemaObject(schemaObjectData, client);
          EvteTo.VimAutomation.Cloud.Schema.GroupsListType data = (EvteTo.VimAutomation.Cloud.Schema.GroupsListType)schemaObjectData;
-         // A missing list leaves the field unchanged; an empty one becomes a zero-length array.
+         // A missing list clears the field; an empty one becomes a zero-length array.
+         this._groupReference = null;
          if (data.GroupReference != null) {
             this._groupReference = new Reference[data.GroupReference.Length];
             for (int i = 0; i < data.GroupReference.Length; i++) {
