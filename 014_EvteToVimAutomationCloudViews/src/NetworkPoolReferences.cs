@@ -22,7 +22,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
          EvteTo.VimAutomation.Cloud.Schema.NetworkPoolReferencesType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.NetworkPoolReferencesType)schemaObjectData;
          #region Convert Properties
          {
-            // A null schema list leaves the field as it was; an empty list gives an empty array.
+            // A null schema list clears the field; an empty list gives an empty array.
+            this._networkPoolReference = null;
             if (schemaObject.NetworkPoolReference != null)
             {
                this._networkPoolReference = new Reference[schemaObject.NetworkPoolReference.Length];
