@@ -22,7 +22,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
          EvteTo.VimAutomation.Cloud.Schema.NetworksType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.NetworksType)schemaObjectData;
          #region Convert Properties
          {
-            // A null schema list leaves the field unchanged; an empty list gives an empty array.
+            // A null schema list clears the field; an empty list gives an empty array.
+            this._network = null;
             if (schemaObject.Network != null)
             {
                this._network = new Reference[schemaObject.Network.Length];
