@@ -23,8 +23,9 @@ namespace EvteTo.VimAutomation.Cloud.Views
          base.PopulateFromSchemaObject(schemaObjectData, client);
 
          EvteTo.VimAutomation.Cloud.Schema.OrgListType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.OrgListType)schemaObjectData;
-         				// A null Org array on the wire leaves the previous list in place, so an
-         				// empty result does not clear it. An empty array gives an empty list.
+         				// A null Org array on the wire clears the previous list, so an
+         				// empty result leaves no stale list. An empty array gives an empty list.
+         				this._org = null;
          				if (schemaObject.Org != null) { 						this._org = new EvteTo.VimAutomation.Cloud.Views.Reference[schemaObject.Org.Length]; 						for (int i = 0; (i  < schemaObject.Org.Length); i = (i + 1)) { 							this._org[i] = SchemaConvertable.ConvertFromSchemaObject<EvteTo.VimAutomation.Cloud.Views.Reference>(schemaObject.Org[i], client);  						} 					}
 AfterUpdateFromServer();
       }
