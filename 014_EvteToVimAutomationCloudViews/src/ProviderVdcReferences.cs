@@ -29,7 +29,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
  
             Schema.ProviderVdcReferencesType schemaObject = ( Schema.ProviderVdcReferencesType)(schemaObjectData);
 
-            // Each reference is converted separately; a null source leaves the field untouched.
+            // Each reference is converted separately; a null source clears the field.
+            this._providerVdcReference = null;
             if (schemaObject.ProviderVdcReference!=null)
             {
                 this._providerVdcReference = new Reference[schemaObject.ProviderVdcReference.Length];
