@@ -21,7 +21,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
 		{
 			base.PopulateFromSchemaObject(schemaObjectData, client);
 			ResourceEntitiesType schemaObject1 = (ResourceEntitiesType) schemaObjectData;
-			// A null ResourceEntity array on the server leaves the current list as it was.
+			// A null ResourceEntity array on the server clears the current list.
+			_resourceEntity = null;
 			if (schemaObject1.ResourceEntity != null)
 			{
 				_resourceEntity = new ResourceReference[schemaObject1.ResourceEntity.Length];
