@@ -17,12 +17,13 @@ namespace EvteTo.VimAutomation.Cloud.Views {
       }
 
       /// <summary>
-      /// When the schema array is null, the existing _rightReference is kept rather than cleared,
-      /// so a refresh leaves a stale list in place.
+      /// When the schema array is null, the existing _rightReference is cleared, so a refresh
+      /// leaves no stale list in place.
       /// </summary>
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client) {
          base.PopulateFromSchemaObject(schemaObjectData, client);
          var schemaObject = (RightReferencesType)schemaObjectData;
+         _rightReference = null;
          if (schemaObject.RightReference != null) {
             _rightReference = new Reference[schemaObject.RightReference.Length];
             for (int i = 0; i < schemaObject.RightReference.Length; ++i) {
