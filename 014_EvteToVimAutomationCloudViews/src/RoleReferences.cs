@@ -17,11 +17,12 @@ namespace EvteTo.VimAutomation.Cloud.Views {
       }
 
       /// <summary>
-      /// A null schema array leaves the previous _roleReference untouched instead of clearing it.
+      /// A null schema array clears the previous _roleReference.
       /// </summary>
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client) {
          base.PopulateFromSchemaObject(schemaObjectData, client);
          var schemaObject = (RoleReferencesType)schemaObjectData;
+         _roleReference = null;
          if (schemaObject.RoleReference != null) {
             _roleReference = new Reference[schemaObject.RoleReference.Length];
             for (int i = 0; i < schemaObject.RoleReference.Length; ++i) {
