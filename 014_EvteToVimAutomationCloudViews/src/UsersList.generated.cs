@@ -39,8 +39,8 @@ namespace EvteTo.VimAutomation.Cloud.Views {
       EvteTo.VimAutomation.Cloud.Schema.UsersListType schemaObject = 
         (EvteTo.VimAutomation.Cloud.Schema.UsersListType)schemaObjectData;
         
-      // A missing UserReference element leaves the field unchanged, null on a fresh instance,
-      // rather than an empty array.
+      // A missing UserReference element sets the field to null rather than an empty array.
+      _userReference = null;
       if (schemaObject.UserReference != null) {
         _userReference = new Reference[schemaObject.UserReference.Length];
         for (int i = 0; i < schemaObject.UserReference.Length; i++) {
