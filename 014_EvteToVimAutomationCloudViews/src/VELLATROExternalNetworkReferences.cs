@@ -19,6 +19,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
          EvteTo.VimAutomation.Cloud.Schema.VELLATROExternalNetworkReferencesType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.VELLATROExternalNetworkReferencesType)schemaObjectData;
+         _externalNetworkReference = null;
          if (schemaObject.ExternalNetworkReference != null)
          {
             _externalNetworkReference = new Reference[schemaObject.ExternalNetworkReference.Length];
