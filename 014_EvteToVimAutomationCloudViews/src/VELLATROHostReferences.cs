@@ -19,6 +19,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
          EvteTo.VimAutomation.Cloud.Schema.VELLATROHostReferencesType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.VELLATROHostReferencesType)schemaObjectData;
+         _hostReference = null;
          if (schemaObject.HostReference != null)
          {
             _hostReference = new Reference[schemaObject.HostReference.Length];
