@@ -19,6 +19,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
          EvteTo.VimAutomation.Cloud.Schema.VELLATRONetworkPoolReferencesType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.VELLATRONetworkPoolReferencesType)schemaObjectData;
+         _networkPoolReference = null;
          if (schemaObject.NetworkPoolReference != null)
          {
             _networkPoolReference = new Reference[schemaObject.NetworkPoolReference.Length];
