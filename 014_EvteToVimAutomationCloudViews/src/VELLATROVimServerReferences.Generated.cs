@@ -36,7 +36,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
 			
 			base.PopulateFromSchemaObject(schemaObjectData, client);
 
-			// A null list keeps the previous array, and an empty list gives an empty array.
+			// A null list clears the array, and an empty list gives an empty array.
+			this._vimServerReference = null;
 			if (schemaObject.VimServerReference != null)
 			{
 				this._vimServerReference = new Reference[schemaObject.VimServerReference.Length];
