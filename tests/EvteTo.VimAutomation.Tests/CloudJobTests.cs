@@ -213,6 +213,7 @@ namespace EvteTo.VimAutomation.Tests
             _host.Run("New-OrgNetwork -Name j56d -Org j56 -Direct -ExternalNetwork ext2 | Out-Null; New-CIVAppNetwork -VApp j56app -Direct -ParentOrgNetwork j56d | Out-Null");
             Assert.Equal(new[] { "j56d:x:172.16.2.1" }, Names("Get-CIVAppNetwork j56d | Set-CIVAppNetwork -Description x | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
             _host.Run("New-CIVAppNetwork -VApp j56app -Routed -Name j56r -ParentOrgNetwork j56org -Gateway 192.168.5.1 -Netmask 255.255.255.0 -StaticIPPool '192.168.5.10-192.168.5.20' | Out-Null");
+            Assert.Equal(new[] { "Routed" }, Names("(Get-CIVAppNetwork j56r).ParentOrgNetwork.NetworkType"));
             Assert.Equal(new[] { "j56d:Direct:172.16.2.1", "j56org:Direct:10.1.0.1", "j56r:Routed:192.168.5.1", "net0:Isolated:" },
                 Names("Get-CIVAppNetwork -VApp j56app | Sort-Object Name | ForEach-Object { \"$($_.Name):$($_.ConnectionType):$($_.Gateway)\" }"));
             Assert.Equal(new[] { "j56r:chg:8.8.8.8" }, Names("Get-CIVAppNetwork j56r | Set-CIVAppNetwork -Description chg -PrimaryDns 8.8.8.8 | ForEach-Object { \"$($_.Name):$($_.Description):$($_.PrimaryDns)\" }"));
