@@ -198,6 +198,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "vm1:3:GuestShutdown", "vm2:3:GuestShutdown" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | ForEach-Object { \"$($_.VMName):$($_.Group):$($_.StopAction)\" }"));
             Assert.Equal(new[] { "vm1:PoweredOn", "vm2:PoweredOff" }, Names("Get-CIVApp j55a | Get-CIVAppStartRule | Where-Object VMName -eq vm2 | Set-CIVAppStartRule -StartAction None | Out-Null; Get-CIVApp j55a | Start-CIVApp -Confirm:$false | Get-CIVM | ForEach-Object { $_.Name + ':' + $_.Status }; Get-CIVApp j55a | Stop-CIVApp -Confirm:$false | Out-Null"));
             Assert.Equal(new[] { "j55w" }, Names("New-CIVApp -Name j55w -VAppTemplate j55t -OrgVdc j55vdc -RunAsync | Wait-Task | ForEach-Object Name"));
+            Assert.Equal(new[] { "100" }, Names("Get-Task | Where-Object State -eq Success | Select-Object -First 1 | ForEach-Object PercentComplete"));
             _host.Run("Get-CIVApp j55a, j55b, j55d, j55w | Remove-CIVApp -Confirm:$false");
             Assert.Contains("'j55a' was not found", Error("Get-CIVApp j55a"));
             Assert.Equal(new[] { "j55c", "vm1:2", "vm2:2" }, Names("$s = Connect-CIServer 127.0.0.1 -Port $global:DefaultCIServers[0].Port -Org j55 -User j55u -Password pw; New-CIVApp -Name j55c -VAppTemplate j55t -OrgVdc j55vdc -Server $s | Out-Null; Get-CIVApp -Owner j55u -Server $s | ForEach-Object Name; " +
