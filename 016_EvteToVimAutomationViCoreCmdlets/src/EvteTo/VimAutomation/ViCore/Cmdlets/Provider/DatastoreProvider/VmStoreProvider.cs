@@ -57,6 +57,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
 
          using (new ErrorCallbackScope(_bottomErrorCallback))
          {
+            try
+            {
             if (requestedDrive is DatastoreDriveInfo)
             {
                // A drive that is already a DatastoreDriveInfo, such as the defaults from
@@ -87,12 +89,15 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Provider.DatastoreProvider
                // paths back to it. RemoveDrive unregisters it by name.
                DriveRegistry.DatastoreDrives.RegisterDrive(driveInfo);
             }
-
+            }
+            finally
+            {
             // The dynamic parameter object is static and shared. NewDriveDynamicParameters hands
             // out this same instance for PowerShell to fill in. It is replaced after every drive
-            // creation so that a Datastore value does not carry over into the next New-PSDrive
-            // call.
+            // creation, failed or not, so that a Datastore value does not carry over into the next
+            // New-PSDrive call.
             _newPsDriveDynamicParams = new DatastoreDynamicParams();
+            }
          }
 
          return driveInfo;
