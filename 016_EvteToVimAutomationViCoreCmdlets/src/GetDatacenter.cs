@@ -41,7 +41,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
         public VirtualMachine[] VM
         {
             // The VM value given here is one of the filter objects that select datacenters when no
-            // Location and no Server is given.
+            // Location is given.
             get { return this._vm; }
             set { this._vm = value; }
         }
@@ -103,9 +103,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             }
             else
             {
-                // With neither Location nor Server, VM, Cluster and VMHost are merged into one
-                // object list, with any object given more than once kept only once.
-                if (this.Server == null || this.Server.Length == 0)
+                // With no Location, and with no Server or with VM, Cluster or VMHost given, VM,
+                // Cluster and VMHost are merged into one object list, with any object given more
+                // than once kept only once.
+                if (this.Server == null || this.Server.Length == 0 ||
+                    (this._vm != null && this._vm.Length > 0) || (this._cluster != null && this._cluster.Length > 0) || (this._vmHost != null && this._vmHost.Length > 0))
                 {
                     parameterName = "";
 
@@ -155,8 +157,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
                 }
                 else
                 {
-                    // When Server is given without Location, the VM, Cluster and VMHost arguments
-                    // are not returned as objects through this path.
+                    // When Server is given without Location, VM, Cluster or VMHost, no object list
+                    // is returned.
                     isServerParameterObnOnly = false;
                     parameterName = "";
                     moList = null;
