@@ -94,6 +94,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "Yellow>Red", "Green>Yellow" }, host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | ForEach-Object { '{0}>{1}' -f $_.StartStatus, $_.EndStatus }").Select(o => o.ToString()).ToArray());
             host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | Select-Object -First 1 | Remove-AlarmActionTrigger -Confirm:$false");
             Assert.Equal(new[] { "Green>Yellow" }, host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | ForEach-Object { '{0}>{1}' -f $_.StartStatus, $_.EndStatus }").Select(o => o.ToString()).ToArray());
+            // A top-level domain longer than four letters is a valid address.
+            Assert.Equal("SendEmail", host.Run("New-AlarmAction -AlarmDefinition $a[1] -Email -To ops@example.museum -Subject hi | ForEach-Object ActionType").Single().ToString());
             host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | Remove-AlarmActionTrigger -Confirm:$false", out var last);
             Assert.Contains("the last trigger cannot be removed", last.Single().ToString());
             host.Run("Get-AlarmAction -AlarmDefinition $a | Remove-AlarmAction -Confirm:$false");
