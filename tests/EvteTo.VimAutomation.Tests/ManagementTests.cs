@@ -195,6 +195,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Get-VIProperty -Name HwVersion | Remove-VIProperty");
             Assert.Equal(new[] { "NumVMs" }, host.Run("Get-VIProperty | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             Assert.Equal("NumVMs", host.Run("Get-VIProperty -ObjectType VMHost | ForEach-Object Name").Single().ToString());
+            // A type pattern reports no error for the matching types that have no property.
+            Assert.Equal("NumVMs", host.Run("Get-VIProperty -ObjectType 'VM*' | ForEach-Object Name").Single().ToString());
             host.Run("Get-View -Id VirtualMachine-vm-999", out var notFound);
             Assert.Contains("View of object 'VirtualMachine-vm-999' was not found", notFound.First().ToString());
             host.Run("Remove-VIProperty -Name NumVMs -ObjectType VMHost");
