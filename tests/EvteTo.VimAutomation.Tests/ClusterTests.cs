@@ -22,6 +22,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "esx1", "esx2" }, host.Run("Get-HAPrimaryVMHost -Cluster CL1 | ForEach-Object Name").Select(o => o.ToString()).OrderBy(n => n).ToArray());
             // Two hosts of one cluster give it once.
             Assert.Equal(new[] { "CL1" }, host.Run("Get-Cluster -VMHost esx1,esx2 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
+            // With -Server too, the hosts still pick the cluster.
+            Assert.Equal(new[] { "CL1" }, host.Run("Get-Cluster -VMHost esx1 -Server vc-cl-1 | ForEach-Object Name").Select(o => o.ToString()).ToArray());
             // A host in maintenance mode gives the cluster no capacity, no HA slots and is no primary.
             host.Run("Set-VMHost esx2 -State Maintenance | Out-Null");
             Assert.Equal("esx1 300 9600", host.Run("$c = Get-Cluster CL1; \"$((Get-HAPrimaryVMHost -Cluster CL1).Name) $($c.HATotalSlots) $($c.ExtensionData.Summary.EffectiveCpu)\"").Single().ToString());
