@@ -57,6 +57,9 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("Set-VMHost h1,h2 -State Maintenance -WarningAction SilentlyContinue | Out-Null");
                 host.Run("Set-VMHostFirmware -VMHost h1 -Restore -SourcePath '" + Path.Combine(dir, "configBundle-h1.tgz") + "' -HostUser root -HostPassword x -Confirm:$false | Out-Null; Set-VMHostFirmware -VMHost h2 -ResetToDefaults -Confirm:$false | Out-Null");
                 Assert.Equal(new[] { "90", "60" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -WarningAction SilentlyContinue | ForEach-Object { $_['Mem.ShareScanTime'] }")));
+                // A directory as source gives each host its own bundle, also through a management server.
+                host.Run("Set-VMHostFirmware -VMHost h2 -Restore -SourcePath '" + dir + "' -HostUser root -HostPassword x -Confirm:$false | Out-Null");
+                Assert.Equal(new[] { "90", "90" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -WarningAction SilentlyContinue | ForEach-Object { $_['Mem.ShareScanTime'] }")));
 
                 // Direct host servers piped: each takes its own host's modules.
                 Assert.Equal(new[] { "esx-hadm-5", "esx-hadm-6" }, Strings(host.Run("Connect-VIServer esx-hadm-5,esx-hadm-6 -User root -Password p | Get-VMHostModule -Name vmfs3 | ForEach-Object { $_.VMHost.Name }")));
