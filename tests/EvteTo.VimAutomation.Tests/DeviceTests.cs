@@ -149,6 +149,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("New-Folder -Name TF -Location (Get-Folder vm) | Out-Null");
 
             host.Run("New-Template -VM vm1 -Name t1 -Location (Get-Datacenter DC1) | Out-Null; New-Template -Template t1 -Name t2 -Location (Get-Datacenter DC1) -VMHost host1 -Datastore $ds -DiskStorageFormat Thin | Out-Null");
+            // Without -Datastore the disks in the given format go to a datastore of the host.
+            Assert.Equal(new[] { "t2b" }, Lines(host.Run("$t = New-Template -Template t1 -Name t2b -Location (Get-Datacenter DC1) -VMHost host1 -DiskStorageFormat Thin; $t.Name; Remove-Template $t -DeletePermanently -Confirm:$false")));
             host.Run("Set-Template -Template t2 -Name t3 | Out-Null; Move-Template -Template t1,t3 -Destination TF | Out-Null");
             Assert.Equal(new[] { "t1 TF", "t3 TF" }, Lines(host.Run("Get-Template -Location TF | Sort-Object Name | ForEach-Object { $_.Name + ' ' + (Get-View $_.ExtensionData.Parent).Name }")));
             // Piped templates move to a destination given by name.
