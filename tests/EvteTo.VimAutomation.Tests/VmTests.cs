@@ -162,6 +162,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "in.txt", "out.txt" }, System.IO.Directory.GetFileSystemEntries(local).Select(System.IO.Path.GetFileName).OrderBy(n => n).ToArray());
             host.Run("Copy-VMGuestFile -Source /nosuch.txt -Destination '" + local + "/' -VM lx1 -GuestToLocal -GuestUser root -GuestPassword pw", out var errors);
             Assert.Contains("File '/nosuch.txt' does not exist", errors.Single().ToString());
+            // A file already in the guest is not overwritten without -Force.
+            host.Run("Copy-VMGuestFile -Source '" + local + "/in.txt' -Destination /home/ -VM lx1 -LocalToGuest -GuestUser root -GuestPassword pw", out var exists);
+            Assert.Contains("already exists", exists.Single().ToString());
             // A script in a VM whose tools do not run is refused as such once the tools wait is over.
             host.Run("Invoke-VMScript -VM vm3 -ScriptText 'echo x' -GuestUser root -GuestPassword pw -ToolsWaitSecs 0", out var noTools);
             Assert.Contains("tools of the guest were not ready", noTools.Single().ToString());
