@@ -42,6 +42,9 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { "SCSI controller 0" }, Lines(host.Run("Get-ScsiController -VM vm2 | ForEach-Object Name")));
             // A VM's first controller, replaced by one of another type, is written back.
             Assert.Equal(new[] { "VirtualLsiLogic" }, Lines(host.Run("Get-ScsiController -VM vm2 | Set-ScsiController -Type VirtualLsiLogic | ForEach-Object Type")));
+            // A storage format refused on a management server leaves an existing copy in place, even with -Force.
+            host.Run("Get-HardDisk -VM vm1 -Name 'Hard disk 2' | Copy-HardDisk -DestinationPath \"[$($ds.Name)] copies/\" -DestinationStorageFormat Thin -Force", out var noFormat);
+            Assert.Contains("The storage format is not supported for a copy", noFormat.Single().ToString());
             Assert.Equal(new[] { "vm1_1.vmdk:3145728", "vm2_1.vmdk:2097152" }, Lines(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] copies\" | Sort-Object Filename | ForEach-Object { (Split-Path $_.Filename -Leaf) + ':' + $_.CapacityKB }")));
             Assert.Empty(host.Run("Get-HardDisk -Datastore $ds -DatastorePath \"[$($ds.Name)] vm2\""));
             Assert.Equal(new[] { "3145728" }, Lines(host.Run("Get-HardDisk -Path \"vmstore:\\DC1\\$($ds.Name)\\copies\\vm1_1.vmdk\" | ForEach-Object CapacityKB")));
