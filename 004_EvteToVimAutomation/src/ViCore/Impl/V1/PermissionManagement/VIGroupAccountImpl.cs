@@ -86,9 +86,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.PermissionManagement
          // Name is written as domain\id when a domain is given, e.g. "CORP\admins"; with a null or
          // empty domain it is just the id.
          _name = String.IsNullOrEmpty(_domain) ? _id : string.Format(@"{0}\{1}", _domain, _id);
-         // The uid uses only the id and not the domain, so the same id in two domains gives the
-         // same uid.
-         _uid = client.ConnectionId.AppendRdn("VIGroupAccount", _id);
+         // The uid is built from the domain-qualified name, so the same id in two domains gives
+         // distinct uids.
+         _uid = client.ConnectionId.AppendRdn("VIGroupAccount", _name);
          _extensionData = extensionData;
       }
 
