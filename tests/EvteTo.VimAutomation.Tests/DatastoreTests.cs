@@ -134,6 +134,9 @@ namespace EvteTo.VimAutomation.Tests
 
                 host.Run("Copy-DatastoreItem (Join-Path $d a.bin) vmstore:\\DC1\\nfs1\\nosuch\\a.bin", out var missing);
                 Assert.Contains("nosuch' does not exist", missing.Single().ToString());
+                // A file name with a space keeps its space on the datastore.
+                host.Run("Copy-DatastoreItem (Join-Path $d a.bin) 'vmstore:\\DC1\\nfs2\\x y.bin'");
+                Assert.Equal(new[] { "x y.bin:5000" }, Lines(host, "Get-ChildItem vmstore:\\DC1\\nfs2 | Where-Object Name -like 'x*' | % { $_.Name + ':' + $_.Length }"));
             }
             finally
             {
