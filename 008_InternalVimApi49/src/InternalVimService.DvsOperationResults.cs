@@ -1,4 +1,4 @@
-// Completion of the generated proxy: the callback fields, events and completion arguments of the operations in InternalVimService.4.cs, written as its generated neighbours are.
+// Completion of the generated proxy: the callback fields, events and completion arguments of the operations in InternalVimService.DvsOperations.cs, written as its generated neighbours are.
 namespace InternalVimApi_49 {
     using System.Diagnostics;
     using System.Xml.Serialization;
