@@ -1,4 +1,4 @@
-// Stand-in for the VixCOM guest-operations library, written from its callers in 004 (VixHelper, RunScriptInGuestHelper, VixComGuestFileSystem, WaitToolsTaskImpl).
+// Stand-in for the VixCOM guest-operations library, written from its callers in EvteTo.VimAutomation.ViCore.Impl (VixHelper, RunScriptInGuestHelper, VixComGuestFileSystem, WaitToolsTaskImpl).
 // The guest of a VM is the folder <temp>/vixcom-guests/<host connected to:VM path given to OpenVM, each char other than letter, digit, '-', '.', '_' made '_'>.
 // Guest paths map into that folder: '\' counts as '/', a drive "C:" becomes the folder "C", ".." stops at the folder; a relative
 // path is relative to it. Programs run on this machine (path as given, or a name on PATH) through /bin/sh -c, with that folder as

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Framework rules (018/020) the Get-* cmdlets rest on: not-found reports.</summary>
+    /// <summary>Framework rules (EvteTo.VimAutomation.Sdk and ViCore.Util10) the Get-* cmdlets rest on: not-found reports.</summary>
     public class FrameworkGapTests
     {
         [Fact]

@@ -11,7 +11,7 @@ namespace EvteTo.VimAutomation.Cloud.Commands
    {
       public void OnImport()
       {
-         // The cloud services (011) provide "CICoreService"; naming one of their types loads that
+         // The cloud services (EvteTo.VimAutomation.Cloud.Impl) provide "CICoreService"; naming one of their types loads that
          // assembly and makes it a reference of this one, so that OnAddSnapin loads its component.
          Type cloudService = typeof(EvteTo.VimAutomation.Cloud.Impl.V1.Service.CICoreServiceImpl);
          // Reading Cmdlets runs CISnapIn.OnInitialize once (OnAddSnapin, name wrappers).
