@@ -345,8 +345,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.EsxTop
          Dictionary<string, object> topology = new Dictionary<string, object>();
 
 
-         string foo = topologyString[startIndex].Trim(new char[] { '|' });
-         string[] counterInfo = foo.Split(new char[] {'|'});
+         string trimmedRow = topologyString[startIndex].Trim(new char[] { '|' });
+         string[] counterInfo = trimmedRow.Split(new char[] {'|'});
          // Advancing before the loop makes the nested check look at the row that follows this one.
          startIndex = startIndex + 1;
 
@@ -378,8 +378,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.EsxTop
 
       private static string GetElementName(string element)
       {
-         string foo = element.Trim(new char[] { '|' });
-         string[] counterInfo = foo.Split(new char[] { '|' });
+         string trimmedElement = element.Trim(new char[] { '|' });
+         string[] counterInfo = trimmedElement.Split(new char[] { '|' });
          return counterInfo[0];
       }
 
