@@ -52,11 +52,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             var serviceList = GetVMHostService(host, false);
             foreach (var ruleset in filteredRulesets)
             {
-               var p = new StringBuilder();
-               var pp = new StringBuilder();
-               var prot = new StringBuilder();
+               var inboundPorts = new StringBuilder();
+               var outboundPorts = new StringBuilder();
+               var protocols = new StringBuilder();
                var portStoreDictionary = new Dictionary<int, bool>();
-               var endPortStoreDictionary = new Dictionary<int, bool>();
+               var outboundPortStoreDictionary = new Dictionary<int, bool>();
                var protocolStoreDictionary = new Dictionary<string, bool>();
                foreach (var r in ruleset.Rule)
                {
@@ -67,24 +67,24 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                      if (!portStoreDictionary.ContainsKey(r.Port))
                      {
                         portStoreDictionary.Add(r.Port, true);
-                        p.Append($", {r.Port}");
+                        inboundPorts.Append($", {r.Port}");
                         // EndPort is shown only when set and non-zero, so a rule with port 1000
                         // and end port 1010 reads "1000-1010" and one with end port 0 reads
                         // "1000"; the null test inside the parentheses never adds a case.
                         if (r.EndPort != null && (r.EndPort != 0 || r.EndPort == null))
-                           p.Append($"-{r.EndPort.Value}");
+                           inboundPorts.Append($"-{r.EndPort.Value}");
                      }
                   }
                   else
                   {
                      // Every rule that is not inbound is treated as outbound here; its ports are
                      // tracked separately so the same port can appear in both lists.
-                     if (!endPortStoreDictionary.ContainsKey(r.Port))
+                     if (!outboundPortStoreDictionary.ContainsKey(r.Port))
                      {
-                        endPortStoreDictionary.Add(r.Port, true);
-                        pp.Append($", {r.Port}");
+                        outboundPortStoreDictionary.Add(r.Port, true);
+                        outboundPorts.Append($", {r.Port}");
                         if (r.EndPort != null && (r.EndPort != 0 || r.EndPort == null))
-                           pp.Append($"-{r.EndPort.Value}");
+                           outboundPorts.Append($"-{r.EndPort.Value}");
                      }
                   }
                   // Protocols are upper-cased before deduping, so "tcp" and "TCP" collapse into
@@ -93,15 +93,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   if (!protocolStoreDictionary.ContainsKey(protocolData))
                   {
                      protocolStoreDictionary.Add(protocolData, true);
-                     prot.Append($", {protocolData}");
+                     protocols.Append($", {protocolData}");
                   }
                }
                // Remove the leading commas that are being inserted
-               var inPortValue = p.ToString().TrimStart(',', ' ');
+               var inPortValue = inboundPorts.ToString().TrimStart(',', ' ');
                // Each builder prefixes every item with ", ", so trimming the leading comma and
                // space leaves "80, 443" style lists; an empty builder yields an empty string.
-               var outPortValue = pp.ToString().TrimStart(',', ' ');
-               var protocol = prot.ToString().TrimStart(',', ' ');
+               var outPortValue = outboundPorts.ToString().TrimStart(',', ' ');
+               var protocol = protocols.ToString().TrimStart(',', ' ');
                // Check Running Value
                bool? running = null;
                // The loop does not stop at the first match, so if several services share the key,
