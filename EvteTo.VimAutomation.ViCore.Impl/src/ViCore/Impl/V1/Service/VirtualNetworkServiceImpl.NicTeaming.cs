@@ -425,14 +425,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             }
 
             // Active nics
-            Dictionary<string, bool> tmp = new Dictionary<string, bool>();
+            Dictionary<string, bool> activeNicNames = new Dictionary<string, bool>();
             if (makeNicActive != null)
             {
                foreach (var virtualPhysicalNicInterop in makeNicActive)
                {
-                  if (!tmp.ContainsKey(virtualPhysicalNicInterop.DeviceName))
+                  if (!activeNicNames.ContainsKey(virtualPhysicalNicInterop.DeviceName))
                   {
-                     tmp.Add(virtualPhysicalNicInterop.DeviceName, true);
+                     activeNicNames.Add(virtualPhysicalNicInterop.DeviceName, true);
                   }
                }
             }
@@ -440,9 +440,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                foreach (var deviceName in spec.Policy.NicTeaming.NicOrder.ActiveNic)
                {
-                  if (!tmp.ContainsKey(deviceName))
+                  if (!activeNicNames.ContainsKey(deviceName))
                   {
-                     tmp.Add(deviceName, true);
+                     activeNicNames.Add(deviceName, true);
                   }
                }
             }
@@ -451,9 +451,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                foreach (var virtualPhysicalNicInterop in makeNicStandby)
                {
-                  if (tmp.ContainsKey(virtualPhysicalNicInterop.DeviceName))
+                  if (activeNicNames.ContainsKey(virtualPhysicalNicInterop.DeviceName))
                   {
-                     tmp.Remove(virtualPhysicalNicInterop.DeviceName);
+                     activeNicNames.Remove(virtualPhysicalNicInterop.DeviceName);
                   }
                }
             }
@@ -462,26 +462,26 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                foreach (var virtualPhysicalNicInterop in makeNicUnused)
                {
-                  if (tmp.ContainsKey(virtualPhysicalNicInterop.DeviceName))
+                  if (activeNicNames.ContainsKey(virtualPhysicalNicInterop.DeviceName))
                   {
-                     tmp.Remove(virtualPhysicalNicInterop.DeviceName);
+                     activeNicNames.Remove(virtualPhysicalNicInterop.DeviceName);
                   }
                }
             }
             // apply
-            spec.Policy.NicTeaming.NicOrder.ActiveNic = tmp.Keys.Count > 0 
-               ? new List<string>(tmp.Keys).ToArray()
+            spec.Policy.NicTeaming.NicOrder.ActiveNic = activeNicNames.Keys.Count > 0 
+               ? new List<string>(activeNicNames.Keys).ToArray()
                : null;
 
             // StandBy nics!
-            tmp = new Dictionary<string, bool>();
+            Dictionary<string, bool> standbyNicNames = new Dictionary<string, bool>();
             if (makeNicStandby != null)
             {
                foreach (var virtualPhysicalNicInterop in makeNicStandby)
                {
-                  if (!tmp.ContainsKey(virtualPhysicalNicInterop.DeviceName))
+                  if (!standbyNicNames.ContainsKey(virtualPhysicalNicInterop.DeviceName))
                   {
-                     tmp.Add(virtualPhysicalNicInterop.DeviceName, true);
+                     standbyNicNames.Add(virtualPhysicalNicInterop.DeviceName, true);
                   }
                }
             }
@@ -489,9 +489,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                foreach (var deviceName in spec.Policy.NicTeaming.NicOrder.StandbyNic)
                {
-                  if (!tmp.ContainsKey(deviceName))
+                  if (!standbyNicNames.ContainsKey(deviceName))
                   {
-                     tmp.Add(deviceName, true);
+                     standbyNicNames.Add(deviceName, true);
                   }
                }
             }
@@ -500,9 +500,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                foreach (var virtualPhysicalNicInterop in makeNicActive)
                {
-                  if (tmp.ContainsKey(virtualPhysicalNicInterop.DeviceName))
+                  if (standbyNicNames.ContainsKey(virtualPhysicalNicInterop.DeviceName))
                   {
-                     tmp.Remove(virtualPhysicalNicInterop.DeviceName);
+                     standbyNicNames.Remove(virtualPhysicalNicInterop.DeviceName);
                   }
                }
             }
@@ -511,15 +511,15 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             {
                foreach (var virtualPhysicalNicInterop in makeNicUnused)
                {
-                  if (tmp.ContainsKey(virtualPhysicalNicInterop.DeviceName))
+                  if (standbyNicNames.ContainsKey(virtualPhysicalNicInterop.DeviceName))
                   {
-                     tmp.Remove(virtualPhysicalNicInterop.DeviceName);
+                     standbyNicNames.Remove(virtualPhysicalNicInterop.DeviceName);
                   }
                }
             }
             // apply
-            spec.Policy.NicTeaming.NicOrder.StandbyNic = tmp.Keys.Count > 0 
-               ? new List<string>(tmp.Keys).ToArray() 
+            spec.Policy.NicTeaming.NicOrder.StandbyNic = standbyNicNames.Keys.Count > 0 
+               ? new List<string>(standbyNicNames.Keys).ToArray() 
                : null;
          }
       }
