@@ -76,8 +76,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
 
          // Only the VMkernel adapter list is read here, so console adapters are never found by
          // port group. The first adapter on that port group is returned, or null if none is.
-         var v = (EvteTo.Vim.HostVirtualNic[])(_client.MoService.GetMoSingleProperty(networkSystemRef, "networkInfo.vnic"));
-         foreach (EvteTo.Vim.HostVirtualNic currentVirtualNic in v)
+         var vmKernelNics = (EvteTo.Vim.HostVirtualNic[])(_client.MoService.GetMoSingleProperty(networkSystemRef, "networkInfo.vnic"));
+         foreach (EvteTo.Vim.HostVirtualNic currentVirtualNic in vmKernelNics)
          {
             if (currentVirtualNic.Portgroup == portGroupName)
             {
