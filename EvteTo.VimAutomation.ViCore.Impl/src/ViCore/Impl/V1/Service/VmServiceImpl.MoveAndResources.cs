@@ -138,14 +138,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          // no datastore without host or cluster, etc.)
          new VmRelocationHelper(_client).CheckMoveVmParameters(uiDestination, destinationDatastore, vmToMove);
 
-         EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop f = null;
+         EvteTo.VimAutomation.ViCore.Interop.V1.Task.TaskInterop moveTask = null;
          // The VM is fetched again so that a VM deleted since it was passed in fails here with
          // ManagedObjectNotFound and not partway through the move.
          vmToMove = RegetVM(vmToMove);
          // With no container, only storage is relocated and the host and pool stay as they are.
          if (uiDestination == null)
          {
-            f = new VmRelocationHelper(_client).RelocateVm(
+            moveTask = new VmRelocationHelper(_client).RelocateVm(
                                  vmToMove,
                                  null,
                                  destinationDatastore,
@@ -158,7 +158,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
          else if (uiDestination is DatacenterInterop || uiDestination is FolderInterop)
          {
-            f = new VmRelocationHelper(_client).MoveVmInDatacenterOrFolder(
+            moveTask = new VmRelocationHelper(_client).MoveVmInDatacenterOrFolder(
                                  vmToMove,
                                  uiDestination,
                                  destinationDatastore,
@@ -170,7 +170,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
          else if (uiDestination is VMHostInterop)
          {
-            f = new VmRelocationHelper(_client).MoveVmInHost(
+            moveTask = new VmRelocationHelper(_client).MoveVmInHost(
                                   vmToMove,
                                   uiDestination,
                                   destinationDatastore,
@@ -182,7 +182,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
          else if (uiDestination is ResourcePoolInterop || uiDestination is VAppInterop)
          {
-            f = new VmRelocationHelper(_client).MoveVmInResourcePool(
+            moveTask = new VmRelocationHelper(_client).MoveVmInResourcePool(
                                   vmToMove,
                                   uiDestination,
                                   destinationDatastore,
@@ -194,7 +194,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          }
          else if (uiDestination is ViCore.Types.V1.Inventory.Cluster)
          {
-            f = new VmRelocationHelper(_client).MoveVmInCluster(
+            moveTask = new VmRelocationHelper(_client).MoveVmInCluster(
                                   vmToMove,
                                   (ClusterInterop)uiDestination,
                                   destinationDatastore,
@@ -204,7 +204,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                                   advancedOption.ConvertToList()
                                   );
          }
-         return f;
+         return moveTask;
       }
 
       /// <summary>
