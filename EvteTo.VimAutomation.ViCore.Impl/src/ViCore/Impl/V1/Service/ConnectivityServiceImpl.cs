@@ -630,8 +630,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
             // satisfies it.
             foreach (string apiVersion in SupportedApiVersions)
             {
-               bool f = IsApiVersionSupportedCore(majorVersion, minorVersion, revision, apiVersion, exactVersion);
-               if (f)
+               bool isSupported = IsApiVersionSupportedCore(majorVersion, minorVersion, revision, apiVersion, exactVersion);
+               if (isSupported)
                {
                   isApiVersionSupported = true;
                   break;
