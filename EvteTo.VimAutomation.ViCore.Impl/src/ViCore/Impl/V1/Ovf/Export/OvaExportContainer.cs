@@ -139,10 +139,10 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Ovf.Export
       private void ExportFileItem(string url, FileItemInfo fileItem, NfcLease lease, ClientSideTask task)
       {
          long size;
-         WebRequest w = WebRequest.Create(url);
-         using (WebResponse response = w.GetResponse())
-         using (Stream wStream = response.GetResponseStream())
-         using (SimpleValidatingStream stream = new SimpleValidatingStream(wStream, fileItem.Name))
+         WebRequest request = WebRequest.Create(url);
+         using (WebResponse response = request.GetResponse())
+         using (Stream responseStream = response.GetResponseStream())
+         using (SimpleValidatingStream stream = new SimpleValidatingStream(responseStream, fileItem.Name))
          {
             // The entry is opened without a size because the stream length is unknown until the
             // copy finishes; PatchLastEntrySize fills it in afterwards.
