@@ -262,14 +262,14 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Alarm
          {
             // Fetches a fully built copy by id and takes over its state; the cast fails if the
             // service returns another type.
-            AlarmDefinitionImpl tmp = (AlarmDefinitionImpl)this.VimClient.MoService.GetMoById(this.Id);
-            this._description = tmp._description;
-            this._enabled = tmp._enabled;
-            this._actionRepeatMinutes = tmp._actionRepeatMinutes;
-            this._extensionData = tmp._extensionData;
-            this._extensionDataUpdated = (tmp._extensionData != null);
-            this._entity = tmp._entity;
-            this._name = tmp._name;
+            AlarmDefinitionImpl fetched = (AlarmDefinitionImpl)this.VimClient.MoService.GetMoById(this.Id);
+            this._description = fetched._description;
+            this._enabled = fetched._enabled;
+            this._actionRepeatMinutes = fetched._actionRepeatMinutes;
+            this._extensionData = fetched._extensionData;
+            this._extensionDataUpdated = (fetched._extensionData != null);
+            this._entity = fetched._entity;
+            this._name = fetched._name;
             // Without locking, two threads can both fetch, but both write the same values.
             this._isInitialized = true;
          }
