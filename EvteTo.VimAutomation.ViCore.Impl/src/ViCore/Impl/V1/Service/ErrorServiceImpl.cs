@@ -272,9 +272,9 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                ConstructorInfo constructorInfo = typeList.GetConstructor(new Type[] { typeInputArray });
 
                // The constructor will expect an array in the specified type.
-               object tmp = resultingArray.ToArray(targetInternalType);
+               object typedArray = resultingArray.ToArray(targetInternalType);
 
-               retVal = constructorInfo.Invoke(new object[] { tmp });
+               retVal = constructorInfo.Invoke(new object[] { typedArray });
             }
             else if (faultPropertyType == typeof(ManagedObjectReference))
             {
