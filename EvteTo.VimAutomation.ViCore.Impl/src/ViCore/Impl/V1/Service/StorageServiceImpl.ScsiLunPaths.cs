@@ -658,12 +658,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var hostStorageDeviceInfo = GetHostStorageDeviceInfo(hostStorageRef);
 
          // Throws when the LUN or path is no longer on the host, since Array.Find returns null.
-         HostMultipathInfoLogicalUnit result = Array.Find(hostStorageDeviceInfo.MultipathInfo.Lun, obj => obj.Lun == ((ScsiLunPathImpl)lunPath).ScsiKey);
-         HostMultipathInfoPath result1 = Array.Find(result.Path, obj => obj.Name == lunPath.Name);
+         HostMultipathInfoLogicalUnit logicalUnit = Array.Find(hostStorageDeviceInfo.MultipathInfo.Lun, obj => obj.Lun == ((ScsiLunPathImpl)lunPath).ScsiKey);
+         HostMultipathInfoPath path = Array.Find(logicalUnit.Path, obj => obj.Name == lunPath.Name);
 
          return InitLunPath(
-               result,
-               result1,
+               logicalUnit,
+               path,
                lunPath.ScsiLunId,
                DistinguishedName.GetParentDn(lunPath.Uid, "ScsiLun"),
                ((ScsiLunPathImpl)lunPath).HostStorageSystemId,
