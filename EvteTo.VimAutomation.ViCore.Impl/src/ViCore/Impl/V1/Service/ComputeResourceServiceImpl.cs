@@ -165,23 +165,23 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var datacenterMo = new EvteTo.Vim.Datacenter(viNetClient, InteropHelper.ConvertToMoRef(((VIObject)datacenter).Id));
 
          // The API defaults to 902 if this param is not specified as per UI.
-         int port2;
+         int connectionPort;
          if (port.HasValue)
          {
-            port2 = port.Value;
+            connectionPort = port.Value;
          }
          else
          {
             // With no port given, 902 is used only on API 2.0 connections and -1 otherwise; this
             // value is only passed to connection validation, while the spec below leaves Port
             // unset so the server picks its default.
-            port2 = _client.ConnectivityService.IsApiVersion(2, 0) ? 902 : -1;
+            connectionPort = _client.ConnectivityService.IsApiVersion(2, 0) ? 902 : -1;
          }
 
          // Validation runs before the spec is built because it yields the SSL thumbprint the
          // connect spec needs; with force set it may accept a host that would otherwise be
          // rejected.
-         var sslThumbprint = TryValidateVMHostConnectionInfo(hostName, userName, password, force, datacenterMo, port2);
+         var sslThumbprint = TryValidateVMHostConnectionInfo(hostName, userName, password, force, datacenterMo, connectionPort);
 
          var connectSpec = new HostConnectSpec();
          // Force is always true in the spec regardless of the force argument; the argument only
@@ -393,13 +393,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          var taskInfoProvider2 = new CmdletTaskInfoProvider(a =>
             new CmdletTaskInfoImpl(CmdletTaskNameListViCore.MOVE_VM_HOST_STANDALONE, isRequestedAsync));
          var folderMo = new EvteTo.Vim.Folder(_client.ConnectivityService.ViNetClient, InteropHelper.ConvertToMoRef(((VIObject)destination).Id));
-         ManagedObjectReference moref2;
+         ManagedObjectReference moveTaskRef;
          TaskInterop moveTask;
          try
          {
-            moref2 = folderMo.MoveIntoFolder_Task(new[] { moHostToMove });
+            moveTaskRef = folderMo.MoveIntoFolder_Task(new[] { moHostToMove });
             moveTask = _client.TaskService.GetTaskById(
-                _client.MoService.MoRefToUid(moref2, "Task"), taskInfoProvider2);
+                _client.MoService.MoRefToUid(moveTaskRef, "Task"), taskInfoProvider2);
          }
          catch (Exception ex)
          {
