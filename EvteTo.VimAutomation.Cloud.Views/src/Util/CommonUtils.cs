@@ -121,19 +121,19 @@ namespace EvteTo.VimAutomation.Cloud.Views.Util
                 // The objectHref segment found where the operation has "{id}" becomes the id. If
                 // none is found, "{id}" is replaced with an empty string.
                 string id = "";
-                string[] o1 = objectHref.Split(URL_DELIMITER);
-                string o = operationHref.TrimStart(URL_DELIMITER);
-                string[] o2 = o.Split(URL_DELIMITER);
-                int r2 = 0;
-                for (int r1 = 0; r1 < o1.Length; r1++)
+                string[] objectSegments = objectHref.Split(URL_DELIMITER);
+                string trimmedOperationHref = operationHref.TrimStart(URL_DELIMITER);
+                string[] operationSegments = trimmedOperationHref.Split(URL_DELIMITER);
+                int operationIndex = 0;
+                for (int objectIndex = 0; objectIndex < objectSegments.Length; objectIndex++)
                 {
-                    // Indexing o2[r2] has no bounds check, so objectHref must not match past the
-                    // end of the operation segments.
-                    if (o1[r1] == o2[r2])
-                        r2++;
-                    else if (o2[r2] == "{id}")
+                    // Indexing operationSegments[operationIndex] has no bounds check, so objectHref must
+                    // not match past the end of the operation segments.
+                    if (objectSegments[objectIndex] == operationSegments[operationIndex])
+                        operationIndex++;
+                    else if (operationSegments[operationIndex] == "{id}")
                     {
-                        id = o1[r1];
+                        id = objectSegments[objectIndex];
                         break;
                     }
                 }
