@@ -75,7 +75,7 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.DotNetInterop
       private const string SESSION_COOKIE_NAME = "evteto_soap_session";
       protected override void GetMoListFromCmdletParameter(out IList<Sdk.Interop.V1.VIObjectCoreInterop> moList, out string parameterName, out bool isServerParameterObnOnly)
       {
-         var l = new List<VIObjectCoreInterop>();
+         var objectList = new List<VIObjectCoreInterop>();
          parameterName = "";
          if (VIView!=null)
          {
@@ -95,14 +95,14 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands.DotNetInterop
                   // the connection's distinguished name.
                   string objId = v.MoRef.Type + "-" + v.MoRef.Value;
                   string obn = DistinguishedName.AppendRdn(targetClient.ConnectionId, MiscConstants.NamingAttributes.OID, objId);
-                  l.Add(new ViCore.Util10.DispatchableUidWrapper(obn));
+                  objectList.Add(new ViCore.Util10.DispatchableUidWrapper(obn));
                }
             }
          }
          
-         if (l.Count!=0)
+         if (objectList.Count!=0)
          { 
-            moList = l.ToArray();
+            moList = objectList.ToArray();
          }
          else
          { 
