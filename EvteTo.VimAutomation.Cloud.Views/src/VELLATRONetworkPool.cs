@@ -29,7 +29,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
                 // and an empty one stays empty.
                 if (converted.AnyAttr != null && converted.AnyAttr.Length > 0)
                 {
-                    List<XmlAttribute> a = new List<XmlAttribute> { };
+                    List<XmlAttribute> keptAttributes = new List<XmlAttribute> { };
                     foreach (var item in converted.AnyAttr)
                     {
                         // Drops attributes in the XML Schema instance namespace (such as xsi:type)
@@ -37,13 +37,13 @@ namespace EvteTo.VimAutomation.Cloud.Views
                         // the server as plain extra attributes.
                         if (item.NamespaceURI != "http://www.w3.org/2001/XMLSchema-instance")
                         {
-                            a.Add(item);
+                            keptAttributes.Add(item);
                         }
                     }
 
                     // Replaces the array on the schema object only; the AnyAttr array held by this
                     // view is not modified.
-                    converted.AnyAttr = a.ToArray();
+                    converted.AnyAttr = keptAttributes.ToArray();
                 }
             }
         }
