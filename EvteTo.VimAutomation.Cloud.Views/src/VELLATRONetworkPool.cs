@@ -173,8 +173,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
         /// </summary>
         public void Delete()
         {
-            Task result0 = this.Delete_Task();
-            result0.Wait();
+            Task deleteTask = this.Delete_Task();
+            deleteTask.Wait();
         }
 
         /// <summary>
