@@ -182,8 +182,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
             {
                 throw ExceptionUtil.ConvertException(ex, this.Client);
             }
-            Task result2 = new Task(result, this.Client);
-            return result2;
+            Task task = new Task(result, this.Client);
+            return task;
         }
 
         public void CreateMetadata(Metadata metadata)
@@ -210,8 +210,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
             {
                 throw ExceptionUtil.ConvertException(ex, this.Client);
             }
-            Task result2 = new Task(result, this.Client);
-            return result2;
+            Task task = new Task(result, this.Client);
+            return task;
         }
 
         public void Delete()

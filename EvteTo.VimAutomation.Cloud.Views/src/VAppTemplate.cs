@@ -260,8 +260,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
             {
                 throw ExceptionUtil.ConvertException(ex, this.Client);
             }
-            Task result2 = new Task(result, this.Client);
-            return result2;
+            Task task = new Task(result, this.Client);
+            return task;
         }
 
         public void CreateMetadata(Metadata metadata)
@@ -288,8 +288,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
             {
                 throw ExceptionUtil.ConvertException(ex, this.Client);
             }
-            Task result2 = new Task(result, this.Client);
-            return result2;
+            Task task = new Task(result, this.Client);
+            return task;
         }
 
         public void Delete()
@@ -622,8 +622,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
             {
                 throw ExceptionUtil.ConvertException(ex, this.Client);
             }
-            Task result2 = new Task(result, this.Client);
-            return result2;
+            Task task = new Task(result, this.Client);
+            return task;
         }
         #endregion
         #endregion
