@@ -170,13 +170,13 @@ namespace EvteTo.VimAutomation.Cloud.Views
 
         public virtual Task CreateMetadata_Task(Metadata metadata)
         {
-            MetadataType metadata2 = CommonUtils.ConvertSingleObjectToSchemaObject<MetadataType>(metadata);
+            MetadataType metadataSchema = CommonUtils.ConvertSingleObjectToSchemaObject<MetadataType>(metadata);
             TaskType result;
             // The address comes from the media Href and the "/media/{id}/metadata" pattern.
             string href = CommonUtils.ComposeOperationHref(Client.RestClient.BaseAddress.AbsoluteUri, Href, "/media/{id}/metadata");
             try
             {
-                result = Client.RestClient.PostForObject<TaskType>(href, metadata2);
+                result = Client.RestClient.PostForObject<TaskType>(href, metadataSchema);
             }
             catch (Exception ex)
             {

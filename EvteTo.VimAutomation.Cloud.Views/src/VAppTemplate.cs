@@ -247,14 +247,14 @@ namespace EvteTo.VimAutomation.Cloud.Views
         /// </summary>
         public virtual Task CreateMetadata_Task(Metadata metadata)
         {
-            MetadataType metadata2 = CommonUtils.ConvertSingleObjectToSchemaObject<MetadataType>(metadata);
+            MetadataType metadataSchema = CommonUtils.ConvertSingleObjectToSchemaObject<MetadataType>(metadata);
             TaskType result;
             // The address is built from the template Href against the "/vAppTemplate/{id}/..."
             // pattern; it does not use a link taken from the Link list.
             string href = CommonUtils.ComposeOperationHref(Client.RestClient.BaseAddress.AbsoluteUri, Href, "/vAppTemplate/{id}/metadata");
             try
             {
-                result = Client.RestClient.PostForObject<TaskType>(href, metadata2);
+                result = Client.RestClient.PostForObject<TaskType>(href, metadataSchema);
             }
             catch (Exception ex)
             {
