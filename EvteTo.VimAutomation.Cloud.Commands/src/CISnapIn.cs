@@ -124,9 +124,9 @@ namespace EvteTo.VimAutomation.Cloud.Commands
          // Types named StringWrapper* in the same namespace as StringWrapperImpl are wrappers;
          // StringWrapperImpl itself is skipped.
          Type stringWrapperType = typeof(StringWrapperImpl);            
-         Assembly s = Assembly.GetAssembly(stringWrapperType);
+         Assembly wrapperAssembly = Assembly.GetAssembly(stringWrapperType);
          // Reflect over the assembly and find wrapper implementations
-         foreach (Type t in s.GetTypes())
+         foreach (Type t in wrapperAssembly.GetTypes())
          {
             if (t.Namespace != stringWrapperType.Namespace ||
                 !t.Name.StartsWith("StringWrapper") ||
