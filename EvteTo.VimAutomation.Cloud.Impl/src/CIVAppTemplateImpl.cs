@@ -168,8 +168,8 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1
                   {
                      if (lSectionTemp.StorageLeaseInSeconds != null)
                      {
-                        int s = lSectionTemp.StorageLeaseInSeconds.Value;
-                        storageLease = (s != 0 ? new TimeSpan(0, 0, 0, s) : (TimeSpan?)null);
+                        int storageLeaseSeconds = lSectionTemp.StorageLeaseInSeconds.Value;
+                        storageLease = (storageLeaseSeconds != 0 ? new TimeSpan(0, 0, 0, storageLeaseSeconds) : (TimeSpan?)null);
                         break;
                      }
                   }
