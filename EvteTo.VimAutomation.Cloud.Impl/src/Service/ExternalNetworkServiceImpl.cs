@@ -74,14 +74,14 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                 && externalNetwork.Configuration.IpScope.IpRanges != null && externalNetwork.Configuration.IpScope.IpRanges.IpRange != null)
             {
                 IpRange[] ipRanges = externalNetwork.Configuration.IpScope.IpRanges.IpRange;
-                List<IPRange> result1 = new List<IPRange>();
+                List<IPRange> ranges = new List<IPRange>();
                 foreach (IpRange ipRange in ipRanges)
                 {
                     // Ranges keep the order of the view; an unparsable start or end address
                     // becomes a null endpoint rather than skipping the range.
-                    result1.Add(CreateIPRange(ipRange));
+                    ranges.Add(CreateIPRange(ipRange));
                 }
-                result = new IPRangeList(result1);
+                result = new IPRangeList(ranges);
             }
             return result;
         }
