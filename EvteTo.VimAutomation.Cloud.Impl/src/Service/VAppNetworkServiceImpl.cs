@@ -786,23 +786,23 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
             // connection ids are equal.
             if (obj1.Client.ConnectionId != obj2.Client.ConnectionId)
             {
-                var vi1 = new List<string>();
+                var parameterNames = new List<string>();
                 // Null parameter names are left out, so the exception can list fewer than two
                 // names.
                 if (parameterName1 != null)
                 {
-                    vi1.Add(parameterName1);
+                    parameterNames.Add(parameterName1);
                 }
                 if (parameterName2 != null)
                 {
-                    vi1.Add(parameterName2);
+                    parameterNames.Add(parameterName2);
                 }
                 // Both connection ids are passed in argument order, so the exception shows which
                 // connection each object uses.
                 string[] connectionIds = { obj1.Client.ConnectionId, obj2.Client.ConnectionId };
 
                 throw new ConnectionMismatchExceptionImpl(
-                    vi1.ToArray(),
+                    parameterNames.ToArray(),
                     connectionIds);
             }
         }
