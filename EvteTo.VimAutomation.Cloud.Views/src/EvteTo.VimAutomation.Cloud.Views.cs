@@ -46,9 +46,9 @@ namespace EvteTo.VimAutomation.Cloud.Views
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
          // This throws InvalidCastException if the caller passes any other schema type.
-         EvteTo.VimAutomation.Cloud.Schema.cimBoolean d = (EvteTo.VimAutomation.Cloud.Schema.cimBoolean)schemaObjectData;
-         _anyAttr = d.AnyAttr;
-         Value = d.Value;
+         EvteTo.VimAutomation.Cloud.Schema.cimBoolean schemaObject = (EvteTo.VimAutomation.Cloud.Schema.cimBoolean)schemaObjectData;
+         _anyAttr = schemaObject.AnyAttr;
+         Value = schemaObject.Value;
          AfterUpdateFromServer();
       }
 
@@ -100,8 +100,8 @@ namespace EvteTo.VimAutomation.Cloud.Views
          // The base populate runs first, so any field both levels set ends up with the value
          // assigned here.
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.cimChar16 d = (EvteTo.VimAutomation.Cloud.Schema.cimChar16)schemaObjectData;
-         Value = d.Value;
+         EvteTo.VimAutomation.Cloud.Schema.cimChar16 schemaObject = (EvteTo.VimAutomation.Cloud.Schema.cimChar16)schemaObjectData;
+         Value = schemaObject.Value;
          AfterUpdateFromServer();
       }
 
@@ -157,11 +157,11 @@ namespace EvteTo.VimAutomation.Cloud.Views
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client)
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.cimReference d = (EvteTo.VimAutomation.Cloud.Schema.cimReference)schemaObjectData;
-         _anyAttr = d.AnyAttr;
+         EvteTo.VimAutomation.Cloud.Schema.cimReference schemaObject = (EvteTo.VimAutomation.Cloud.Schema.cimReference)schemaObjectData;
+         _anyAttr = schemaObject.AnyAttr;
          // Elements from other namespaces are passed through by reference so they survive a
          // read/write round trip.
-         _any = d.Any;
+         _any = schemaObject.Any;
          AfterUpdateFromServer();
       }
 
@@ -215,9 +215,9 @@ namespace EvteTo.VimAutomation.Cloud.Views
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client)
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.cimUnsignedInt d = (EvteTo.VimAutomation.Cloud.Schema.cimUnsignedInt)schemaObjectData;
-         _anyAttr = d.AnyAttr;
-         Value = d.Value;
+         EvteTo.VimAutomation.Cloud.Schema.cimUnsignedInt schemaObject = (EvteTo.VimAutomation.Cloud.Schema.cimUnsignedInt)schemaObjectData;
+         _anyAttr = schemaObject.AnyAttr;
+         Value = schemaObject.Value;
          AfterUpdateFromServer();
       }
 
@@ -275,9 +275,9 @@ namespace EvteTo.VimAutomation.Cloud.Views
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client)
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.cimUnsignedLong d = (EvteTo.VimAutomation.Cloud.Schema.cimUnsignedLong)schemaObjectData;
-         _anyAttr = d.AnyAttr;
-         Value = d.Value;
+         EvteTo.VimAutomation.Cloud.Schema.cimUnsignedLong schemaObject = (EvteTo.VimAutomation.Cloud.Schema.cimUnsignedLong)schemaObjectData;
+         _anyAttr = schemaObject.AnyAttr;
+         Value = schemaObject.Value;
          AfterUpdateFromServer();
       }
 
@@ -336,13 +336,13 @@ namespace EvteTo.VimAutomation.Cloud.Views
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client)
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.CloneMediaParamsType d = (EvteTo.VimAutomation.Cloud.Schema.CloneMediaParamsType)schemaObjectData;
-         _source = Views.Reference.ConvertFromSchemaObject<Reference>(d.Source, client);
+         EvteTo.VimAutomation.Cloud.Schema.CloneMediaParamsType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.CloneMediaParamsType)schemaObjectData;
+         _source = Views.Reference.ConvertFromSchemaObject<Reference>(schemaObject.Source, client);
          // When the flag is absent, the field is left untouched, not reset to null. Repopulating
          // an existing object keeps the old value.
-         if (d.IsSourceDeleteSpecified)
+         if (schemaObject.IsSourceDeleteSpecified)
          {
-            _isSourceDelete = d.IsSourceDelete;
+            _isSourceDelete = schemaObject.IsSourceDelete;
          }
          AfterUpdateFromServer();
       }
@@ -445,19 +445,19 @@ namespace EvteTo.VimAutomation.Cloud.Views
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client)
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.VAppCreationParamsType d = (EvteTo.VimAutomation.Cloud.Schema.VAppCreationParamsType)schemaObjectData;
+         EvteTo.VimAutomation.Cloud.Schema.VAppCreationParamsType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.VAppCreationParamsType)schemaObjectData;
          // An absent value keeps the previous _deploy rather than clearing it. The same rule
          // applies to powerOn below.
-         if (d.deploySpecified)
+         if (schemaObject.deploySpecified)
          {
-            _deploy = d.deploy;
+            _deploy = schemaObject.deploy;
          }
-         if (d.powerOnSpecified)
+         if (schemaObject.powerOnSpecified)
          {
-            _powerOn = d.powerOn;
+            _powerOn = schemaObject.powerOn;
          }
-         _vAppParent = Views.Reference.ConvertFromSchemaObject<Reference>(d.VAppParent, client);
-         _instantiationParams = Views.InstantiationParams.ConvertFromSchemaObject<InstantiationParams>(d.InstantiationParams, client);
+         _vAppParent = Views.Reference.ConvertFromSchemaObject<Reference>(schemaObject.VAppParent, client);
+         _instantiationParams = Views.InstantiationParams.ConvertFromSchemaObject<InstantiationParams>(schemaObject.InstantiationParams, client);
          AfterUpdateFromServer();
       }
 
@@ -559,16 +559,16 @@ namespace EvteTo.VimAutomation.Cloud.Views
          // The base populate fills deploy, powerOn, VAppParent and InstantiationParams and calls
          // AfterUpdateFromServer. That hook therefore fires once per class level.
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.InstantiateVAppParamsType d = (EvteTo.VimAutomation.Cloud.Schema.InstantiateVAppParamsType)schemaObjectData;
+         EvteTo.VimAutomation.Cloud.Schema.InstantiateVAppParamsType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.InstantiateVAppParamsType)schemaObjectData;
          // An absent linkedClone keeps any earlier value.
-         if (d.linkedCloneSpecified)
+         if (schemaObject.linkedCloneSpecified)
          {
-            _linkedClone = d.linkedClone;
+            _linkedClone = schemaObject.linkedClone;
          }
-         _source = Views.Reference.ConvertFromSchemaObject<Reference>(d.Source, client);
-         if (d.IsSourceDeleteSpecified)
+         _source = Views.Reference.ConvertFromSchemaObject<Reference>(schemaObject.Source, client);
+         if (schemaObject.IsSourceDeleteSpecified)
          {
-            _isSourceDelete = d.IsSourceDelete;
+            _isSourceDelete = schemaObject.IsSourceDelete;
          }
          AfterUpdateFromServer();
       }
@@ -666,7 +666,7 @@ namespace EvteTo.VimAutomation.Cloud.Views
          base.PopulateFromSchemaObject(schemaObjectData, client);
          // This adds no fields. The cast only enforces that the data is a CloneVAppParamsType and
          // throws InvalidCastException otherwise.
-         EvteTo.VimAutomation.Cloud.Schema.CloneVAppParamsType d = (EvteTo.VimAutomation.Cloud.Schema.CloneVAppParamsType)schemaObjectData;
+         EvteTo.VimAutomation.Cloud.Schema.CloneVAppParamsType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.CloneVAppParamsType)schemaObjectData;
          AfterUpdateFromServer();
       }
 
@@ -775,11 +775,11 @@ namespace EvteTo.VimAutomation.Cloud.Views
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client)
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.CloneVAppTemplateParamsType d = (EvteTo.VimAutomation.Cloud.Schema.CloneVAppTemplateParamsType)schemaObjectData;
-         _source = Views.Reference.ConvertFromSchemaObject<Reference>(d.Source, client);
-         if (d.IsSourceDeleteSpecified)
+         EvteTo.VimAutomation.Cloud.Schema.CloneVAppTemplateParamsType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.CloneVAppTemplateParamsType)schemaObjectData;
+         _source = Views.Reference.ConvertFromSchemaObject<Reference>(schemaObject.Source, client);
+         if (schemaObject.IsSourceDeleteSpecified)
          {
-            _isSourceDelete = d.IsSourceDelete;
+            _isSourceDelete = schemaObject.IsSourceDelete;
          }
          AfterUpdateFromServer();
       }
@@ -867,25 +867,25 @@ namespace EvteTo.VimAutomation.Cloud.Views
       internal override void PopulateFromSchemaObject(Object schemaObjectData, CloudClient client)
       {
          base.PopulateFromSchemaObject(schemaObjectData, client);
-         EvteTo.VimAutomation.Cloud.Schema.ComposeVAppParamsType d = (EvteTo.VimAutomation.Cloud.Schema.ComposeVAppParamsType)schemaObjectData;
-         if (d.linkedCloneSpecified)
+         EvteTo.VimAutomation.Cloud.Schema.ComposeVAppParamsType schemaObject = (EvteTo.VimAutomation.Cloud.Schema.ComposeVAppParamsType)schemaObjectData;
+         if (schemaObject.linkedCloneSpecified)
          {
-            _linkedClone = d.linkedClone;
+            _linkedClone = schemaObject.linkedClone;
          }
          // A missing SourcedItem array keeps the previous _sourcedItem. It is not cleared to null.
-         if (d.SourcedItem != null)
+         if (schemaObject.SourcedItem != null)
          {
-            _sourcedItem = new SourcedCompositionItemParam[d.SourcedItem.Length];
+            _sourcedItem = new SourcedCompositionItemParam[schemaObject.SourcedItem.Length];
             // Each element is converted separately, so the result array has the same length and
             // order as the schema array.
-            for (int i=0; i<d.SourcedItem.Length; ++i)
+            for (int i=0; i<schemaObject.SourcedItem.Length; ++i)
             {
-               _sourcedItem[i] = Views.SourcedCompositionItemParam.ConvertFromSchemaObject<SourcedCompositionItemParam>(d.SourcedItem[i], client);
+               _sourcedItem[i] = Views.SourcedCompositionItemParam.ConvertFromSchemaObject<SourcedCompositionItemParam>(schemaObject.SourcedItem[i], client);
             }
          }
-         if (d.AllEULAsAcceptedSpecified)
+         if (schemaObject.AllEULAsAcceptedSpecified)
          {
-            _allEULAsAccepted = d.AllEULAsAccepted;
+            _allEULAsAccepted = schemaObject.AllEULAsAccepted;
          }
          AfterUpdateFromServer();
       }
