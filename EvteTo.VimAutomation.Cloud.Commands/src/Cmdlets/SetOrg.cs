@@ -124,12 +124,8 @@ namespace EvteTo.VimAutomation.Cloud.Commands.Cmdlets
                {
                   // Properties that are null, and Enabled when it was not given, are passed as
                   // null, so only the supplied properties are sent to the server.
-                  OrgInterop org1 = org;
-                  string name = Name;
-                  string fullName = FullName;
-                  string description = Description;
                   bool? enabled = _enabledSpecified ? (bool?) _enabled : null;
-                  setOrg = client.OrganizationService.SetOrg(org1, name, fullName, description, enabled);
+                  setOrg = client.OrganizationService.SetOrg(org, Name, FullName, Description, enabled);
                }
                catch (VimException ex)
                {
