@@ -287,10 +287,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                 string id = vellatroProviderVdc.Id;
                 string name = vellatroProviderVdc.Name;
                 string description = vellatroProviderVdc.Description;
-                string href1 = href;
                 string type = vellatroProviderVdc.Type;
-                // Cloud client
-                CIClientImpl cloudClient = client;
                 // cpu allocation
                 double? cpuAllocation = vellatroProviderVdc.ComputeCapacity.Cpu.Allocation / 1000d;
                 // cpu total
@@ -327,9 +324,9 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Service
                     id,
                     name,
                     description,
-                    href1,
+                    href,
                     type,
-                    cloudClient,
+                    client,
                     cpuAllocation,
                     cpuTotalAllocation,
                     cpuOverhead,
