@@ -132,11 +132,11 @@ namespace EvteTo.VimAutomation.Cloud.Util10
             // Replace the special filter characters with a cloud wild character.
             // The special characters are:
             // ( ) ; , = !
-            string r1 = Regex.Replace(cloudWildcard, QueryServiceCharsRegex, "*");
+            string withoutSpecialChars = Regex.Replace(cloudWildcard, QueryServiceCharsRegex, "*");
 
             // Escaping happens after the special characters become '*', so the star itself is
             // escaped. For example, "a(b" becomes "a*b" and then "a%2Ab".
-            return Uri.EscapeDataString(r1);
+            return Uri.EscapeDataString(withoutSpecialChars);
         }
     }
 }
