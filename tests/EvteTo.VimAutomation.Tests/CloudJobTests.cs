@@ -50,7 +50,7 @@ namespace EvteTo.VimAutomation.Tests
         }
     }
 
-    /// <summary>Cloud jobs 49-57 against the CI server stand-in; each test makes objects of its own names.</summary>
+    /// <summary>Cloud search, orgs, VDCs, networks, catalogs, vApps, their VMs, users and access rules against the CI server stand-in; each test makes objects of its own names.</summary>
     public class CloudJobTests : IClassFixture<CloudJobFixture>
     {
         private readonly ModuleHost _host;
@@ -78,7 +78,7 @@ namespace EvteTo.VimAutomation.Tests
         }
 
         [Fact]
-        public void Job49SearchCloudAndGetCIView()
+        public void SearchCloudAndGetCIView()
         {
             Assert.Equal(new[] { "vApp Author", "vApp User" }, Names("Search-Cloud Role -Name 'vApp*' | ForEach-Object Name"));
             Assert.Equal(new[] { "pvdc1", "pvdc2" }, Names("Search-Cloud ProviderVdc -Filter 'isEnabled==true' | ForEach-Object Name"));
@@ -96,7 +96,7 @@ namespace EvteTo.VimAutomation.Tests
             }
         }
         [Fact]
-        public void Job50Orgs()
+        public void Orgs()
         {
             _host.Run("New-Org -Name j50a -FullName 'J50 A' -Description first; New-Org -Name j50b -FullName 'J50 B'");
             Assert.Equal(new[] { "J50 A", "J50 B" }, Names("Get-Org j50* | ForEach-Object FullName"));
@@ -108,7 +108,7 @@ namespace EvteTo.VimAutomation.Tests
         }
 
         [Fact]
-        public void Job51OrgVdcsProviderVdcsAndDatastores()
+        public void OrgVdcsProviderVdcsAndDatastores()
         {
             _host.Run("New-Org -Name j51 -FullName J51 | Out-Null");
             _host.Run("New-OrgVdc -Name j51a -Org j51 -ProviderVdc pvdc1 -AllocationModelPayAsYouGo -VMCpuCoreMHz 1000 -NetworkPool pool1 | Out-Null");
@@ -127,7 +127,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("0", Names("(Get-ProviderVdc pvdc2).CpuAllocatedGHz")[0]);
         }
         [Fact]
-        public void Job52ExternalNetworksPoolsAndOrgNetworks()
+        public void ExternalNetworksPoolsAndOrgNetworks()
         {
             Assert.Equal(new[] { "ext1", "ext2" }, Names("Get-ExternalNetwork | ForEach-Object Name"));
             Assert.Equal(new[] { "pool1", "pool2" }, Names("Get-NetworkPool | ForEach-Object Name"));
@@ -155,7 +155,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Empty(_host.Run("Get-OrgNetwork -Org j52"));
         }
         [Fact]
-        public void Job54CatalogsTemplatesAndMedia()
+        public void CatalogsTemplatesAndMedia()
         {
             OrgWithVdcAndCatalog("j54");
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j54vdc -Name j54t1 -Catalog j54cat | Out-Null");
@@ -176,7 +176,7 @@ namespace EvteTo.VimAutomation.Tests
         }
 
         [Fact]
-        public void Job55VApps()
+        public void VApps()
         {
             OrgWithVdcAndCatalog("j55");
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j55vdc -Name j55t | Out-Null");
@@ -205,7 +205,7 @@ namespace EvteTo.VimAutomation.Tests
                 "Get-CIVApp j55c -Server $s | Get-CIVAppStartRule | Set-CIVAppStartRule -Group 2 | ForEach-Object { $_.VMName + ':' + $_.Group }; Disconnect-CIServer $s -Confirm:$false"));
         }
         [Fact]
-        public void Job56VAppNetworks()
+        public void VAppNetworks()
         {
             OrgWithVdcAndCatalog("j56");
             _host.Run("New-OrgNetwork -Name j56org -Org j56 -Routed -ExternalNetwork ext2 -NetworkPool pool2 -Gateway 10.1.0.1 -Netmask 255.255.0.0 | Out-Null");
@@ -230,7 +230,7 @@ namespace EvteTo.VimAutomation.Tests
         }
 
         [Fact]
-        public void Job57VMsAndNetworkAdapters()
+        public void VMsAndNetworkAdapters()
         {
             OrgWithVdcAndCatalog("j57");
             _host.Run($"Import-CIVAppTemplate -SourcePath '{_ovf}' -OrgVdc j57vdc -Name j57t | Out-Null; New-CIVApp -Name j57app -VAppTemplate j57t -OrgVdc j57vdc | Out-Null");
@@ -253,7 +253,7 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal(new[] { ":None:" }, Names("Get-CIVM -VApp j57app -Name vm1 | Get-CINetworkAdapter | Set-CINetworkAdapter -VAppNetwork $null -Confirm:$false | ForEach-Object { \"$($_.VAppNetwork.Name):$($_.IPAddressAllocationMode):$($_.IPAddress)\" }"));
         }
         [Fact]
-        public void Job53UsersRolesAndAccessControlRules()
+        public void UsersRolesAndAccessControlRules()
         {
             OrgWithVdcAndCatalog("j53");
             // No command makes users: they are made through the org's view.
