@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 7-9: clusters, DRS rules and recommendations, resource pools against the in-process Vim stand-in.</summary>
+    /// <summary>Clusters, DRS rules and recommendations, resource pools against the in-process Vim stand-in.</summary>
     public class ClusterTests
     {
         [Fact]
