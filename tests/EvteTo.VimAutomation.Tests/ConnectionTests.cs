@@ -6,7 +6,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 1-2 (connections, stored credentials, settings, version, error report); each test uses server names of its own.</summary>
+    /// <summary>Connections, stored credentials, settings, version and error report; each test uses server names of its own.</summary>
     public class ConnectionTests
     {
         /// <summary>The user config folder (XDG_CONFIG_HOME) of the test run: settings, recent servers and stored
