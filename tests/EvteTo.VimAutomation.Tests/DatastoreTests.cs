@@ -5,7 +5,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 23-25: datastores, datastore clusters and datastore files against the in-process Vim stand-in.</summary>
+    /// <summary>Datastores, datastore clusters and datastore files against the in-process Vim stand-in.</summary>
     public class DatastoreTests
     {
         private static ModuleHost Connect(string server)
