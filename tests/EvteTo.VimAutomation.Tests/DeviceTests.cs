@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 34-38: VM devices, snapshots and templates against the in-process Vim stand-in.</summary>
+    /// <summary>VM devices, snapshots and templates against the in-process Vim stand-in.</summary>
     public class DeviceTests
     {
         /// <summary>A datacenter with one host and two VMs (vm1 with a 1 GB disk, vm2 with a 2 GB disk).</summary>
