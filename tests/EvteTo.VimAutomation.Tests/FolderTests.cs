@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 5-6: datacenters and folders against the in-process Vim stand-in.</summary>
+    /// <summary>Datacenters and folders against the in-process Vim stand-in.</summary>
     public class FolderTests
     {
         [Fact]
