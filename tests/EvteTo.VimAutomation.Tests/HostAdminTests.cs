@@ -4,7 +4,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 14-17: host advanced configuration, kernel modules, firmware, diagnostic partitions, accounts, authentication, patches and host profiles against the in-process Vim stand-in.</summary>
+    /// <summary>Host advanced configuration, kernel modules, firmware, diagnostic partitions, accounts, authentication, patches and host profiles against the in-process Vim stand-in.</summary>
     public class HostAdminTests
     {
         private static ModuleHost TwoHosts(string server)
