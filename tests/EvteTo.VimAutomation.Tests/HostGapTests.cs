@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 13/22 and 33: esxcli and the syslog server on hosts reached directly, and unique VM start orders, against the in-process Vim stand-in.</summary>
+    /// <summary>Esxcli and the syslog server on hosts reached directly, and unique VM start orders, against the in-process Vim stand-in.</summary>
     public class HostGapTests
     {
         private static string[] Strings(System.Collections.ObjectModel.Collection<System.Management.Automation.PSObject> output)
