@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 18-21: host networking and storage against the in-process Vim stand-in.</summary>
+    /// <summary>Host networking and storage against the in-process Vim stand-in.</summary>
     public class HostNetworkStorageTests
     {
         private static ModuleHost TwoHosts(string server)
