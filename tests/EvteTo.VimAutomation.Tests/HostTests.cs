@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 10-13: hosts, their power, services, firewall, time, syslog and SNMP against the in-process Vim stand-in.</summary>
+    /// <summary>Hosts, their power, services, firewall, time, syslog and SNMP against the in-process Vim stand-in.</summary>
     public class HostTests
     {
         private static ModuleHost TwoHosts(string server)
