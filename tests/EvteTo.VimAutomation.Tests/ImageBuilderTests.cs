@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Job 59: the image builder's software channels.</summary>
+    /// <summary>The image builder's software channels.</summary>
     public class ImageBuilderTests
     {
         [Fact]
