@@ -7,7 +7,7 @@ namespace EvteTo.VimAutomation.Tests
     [CollectionDefinition("LicenseAndHostApi", DisableParallelization = true)]
     public class LicenseAndHostApiCollection { }
 
-    /// <summary>Licence data (job 58) and low-level host access (job 22) through the stand-in's internal API endpoint.</summary>
+    /// <summary>Licence data and low-level host access through the stand-in's internal API endpoint.</summary>
     [Collection("LicenseAndHostApi")]
     public class LicenseAndHostApiTests
     {
