@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 41-47: statistics, events and logs, alarms, permissions, custom attributes, advanced settings, views.</summary>
+    /// <summary>Statistics, events and logs, alarms, permissions, custom attributes, advanced settings, views.</summary>
     public class ManagementTests
     {
         private static ModuleHost Inventory(string server)
