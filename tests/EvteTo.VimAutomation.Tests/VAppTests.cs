@@ -4,7 +4,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 39-40: vApps with OVF export and import, and OS customization specs with their NIC mappings.</summary>
+    /// <summary>VApps with OVF export and import, and OS customization specs with their NIC mappings.</summary>
     public class VAppTests
     {
         [Fact]
