@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Jobs 26-33: virtual machines, their power, questions, guests and resources against the in-process Vim stand-in.</summary>
+    /// <summary>Virtual machines, their power, questions, guests and resources against the in-process Vim stand-in.</summary>
     public class VmTests
     {
         /// <summary>A datacenter with two hosts, vm1 and vm2 on host1, vm3 on host2.</summary>
