@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Task and generic inventory jobs (3, 4) against the in-process Vim stand-in.</summary>
+    /// <summary>Tasks and generic inventory items against the in-process Vim stand-in.</summary>
     public class InventoryTests
     {
         [Fact]
