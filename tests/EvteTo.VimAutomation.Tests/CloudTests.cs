@@ -4,7 +4,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Cloud jobs against the CI server stand-in.</summary>
+    /// <summary>Connecting to the CI server stand-in and listing its orgs.</summary>
     public class CloudTests
     {
         [Fact]
