@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>Vim jobs against the in-process Vim stand-in; each test connects to a server name of its own.</summary>
+    /// <summary>VMs on an added host against the in-process Vim stand-in; each test connects to a server name of its own.</summary>
     public class VimTests
     {
         [Fact]
