@@ -5,7 +5,7 @@ using Xunit;
 
 namespace EvteTo.VimAutomation.Tests
 {
-    /// <summary>One CI server stand-in (with two provider VDCs, external networks and network pools) and one connected session for the cloud jobs.</summary>
+    /// <summary>One CI server stand-in (with two provider VDCs, external networks and network pools) and one connected session for the cloud tests.</summary>
     public sealed class CloudJobFixture : IDisposable
     {
         public StandIn Server { get; }
