@@ -426,8 +426,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Task
          }
          catch (Exception e)
          {
-            // Bug 536670
-            //
             // The Task ConvertResult method might theoretically throw an exception, which is of a type different from VimException.VimException.
             // It that case, we wrap it here to ensure that all other layers that consume the Task Result will be able to handle the wrapper.
             var vimException = e as VimException.VimException;
