@@ -292,7 +292,6 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VM
              // 2. FileNotFoundException if the snapshot file specified is not found on the specified datastore (so, 'Invalid datastore path' basically).
              // In both cases we fall back to the code below - we are warning the user that he does not have permissions
              // and retuning -1 which will later be converted to Null.Snapshot
-             // More info at BUG 745990
              try
              {
                 sizeMB = VimClient.VmService.GetSnapshotSize(InteropHelper.ConvertToStringId(MoRef), _parentSnapshotId,
