@@ -230,7 +230,7 @@ namespace EvteTo.VimAutomation.Cloud.Impl.V1.Tasks
          {
             //Provider user
             //Use a query without OrganizationName and CreatedByName
-            //since that view does not support/provide it (BUG #990188)
+            //since that view does not support/provide it
             RetrievalStrategy<QueryResultAdminTaskRecord, Task> retrievalStrategy;
             // A null or empty id list fetches every task record visible to the user.
             if (EvteTo.VimAutomation.Sdk.Util10.CommonUtil.IsEmpty(ids))
