@@ -57,6 +57,8 @@ namespace EvteTo.VimAutomation.Tests
                 host.Run("Set-VMHost h1,h2 -State Maintenance -WarningAction SilentlyContinue | Out-Null");
                 host.Run("Set-VMHostFirmware -VMHost h1 -Restore -SourcePath '" + Path.Combine(dir, "configBundle-h1.tgz") + "' -HostUser root -HostPassword x -Confirm:$false | Out-Null; Set-VMHostFirmware -VMHost h2 -ResetToDefaults -Confirm:$false | Out-Null");
                 Assert.Equal(new[] { "90", "60" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -WarningAction SilentlyContinue | ForEach-Object { $_['Mem.ShareScanTime'] }")));
+                // The upload's leave to take any certificate stays with its own requests.
+                Assert.NotEqual("AllowAllCertificateValidationCallback", host.Run("\"$([System.Net.ServicePointManager]::ServerCertificateValidationCallback.Method.Name)\"").Single().ToString());
                 // A directory as source gives each host its own bundle, also through a management server.
                 host.Run("Set-VMHostFirmware -VMHost h2 -Restore -SourcePath '" + dir + "' -HostUser root -HostPassword x -Confirm:$false | Out-Null");
                 Assert.Equal(new[] { "90", "90" }, Strings(host.Run("Get-VMHostAdvancedConfiguration -VMHost h1,h2 -Name Mem.ShareScanTime -WarningAction SilentlyContinue | ForEach-Object { $_['Mem.ShareScanTime'] }")));

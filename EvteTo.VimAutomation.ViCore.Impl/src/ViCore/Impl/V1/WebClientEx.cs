@@ -16,6 +16,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
    internal class WebClientEx : WebClient
    {
       /// <summary>
+      ///    Certificate check of this client's requests; null leaves them to the process-wide one.
+      /// </summary>
+      internal System.Net.Security.RemoteCertificateValidationCallback ServerCertificateValidationCallback { get; set; }
+
+      /// <summary>
       ///    Override GetWebRequest for HttpWebRequest and set additional client
       ///    settings.
       /// </summary>
@@ -35,6 +40,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1
          // write, and it is read again on every request.
          request.ReadWriteTimeout = webClientTimeoutMillisec;
          request.Timeout = webClientTimeoutMillisec;
+         request.ServerCertificateValidationCallback = ServerCertificateValidationCallback;
          return request;
       }
 

@@ -785,13 +785,12 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                ? CommonUtil.ConvertSecureStringToString(hostPassword)
                : null;
 
-         // Allow transfer from servers with self- and un-signed certificates.
-         System.Net.ServicePointManager.ServerCertificateValidationCallback =
-            ServerCertificateValidationManager.AllowAllCertificateValidationCallback;
-
          string uploadUrl = new Regex("^http:", RegexOptions.IgnoreCase).Replace(hostFirmware.UploadUrl, "https:");
 
          WebClientEx webClient = new WebClientEx();
+         // Allow transfer from servers with self- and un-signed certificates, for this client's requests alone.
+         webClient.ServerCertificateValidationCallback =
+            ServerCertificateValidationManager.AllowAllCertificateValidationCallback;
          webClient.Credentials = new System.Net.NetworkCredential(hostUser, password);
 
          // Issue a test request to see if the upload stream reachable at first request.
