@@ -140,8 +140,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service {
          // and managed types second, so when both share a name the managed type wins. Enum types
          // are never indexed.
          if (!_dtmTypeInfoByTypeNameCache.ContainsKey(dtmId)) {
-            _dtmTypeInfoByTypeNameCache[dtmId] = new Dictionary<string, InternalVimApi_50.DynamicData>();
             var allInfo = GetDtmAllTypeInfo(dtmId, null);
+            _dtmTypeInfoByTypeNameCache[dtmId] = new Dictionary<string, InternalVimApi_50.DynamicData>();
             if (allInfo.dataTypeInfo != null) {
                foreach (var dynamicTypeMgrDataTypeInfo in allInfo.dataTypeInfo) {
                   _dtmTypeInfoByTypeNameCache[dtmId][dynamicTypeMgrDataTypeInfo.name] = dynamicTypeMgrDataTypeInfo;
@@ -273,8 +273,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service {
          // rules apply: managed types override data types of the same name, and enum types are
          // left out.
          if (!_esxCliTypeInfoByTypeNameCache.ContainsKey(esxCliId)) {
-            _esxCliTypeInfoByTypeNameCache[esxCliId] = new Dictionary<string, InternalVimApi_50.DynamicData>();
             var allInfo = GetEsxCliAllTypeInfo(esxCliId);
+            _esxCliTypeInfoByTypeNameCache[esxCliId] = new Dictionary<string, InternalVimApi_50.DynamicData>();
             if (allInfo.dataTypeInfo != null) {
                foreach (var dynamicTypeMgrDataTypeInfo in allInfo.dataTypeInfo) {
                   _esxCliTypeInfoByTypeNameCache[esxCliId][dynamicTypeMgrDataTypeInfo.name] = dynamicTypeMgrDataTypeInfo;
