@@ -25,6 +25,8 @@ namespace EvteTo.VimAutomation.Tests
             // Help of any element; optional parameters may be left out.
             Assert.Equal(new[] { "get", "loghost reset" }, Strings(host.Run("$c = Get-EsxCli -VMHost (Get-VMHost -Server esx-q1-2); $c.system.hostname.help().Method -join ' '; ($c.system.syslog.config.help('set').Param | ForEach-Object Name) -join ' '")));
             Assert.Equal("udp://loghost:514", host.Run("$c.system.syslog.config.set('udp://loghost:514', $null) | Out-Null; $c.system.syslog.config.get().RemoteHost").Single().ToString());
+            // The type manager keeps the types whose name holds the filter, ignoring case.
+            Assert.Equal(new[] { "vim.EsxCLI.system.syslog.config" }, Strings(host.Run("$c.TypeManager.QueryTypeInfo('SYSLOG')['managedTypeInfo'] | ForEach-Object name")));
             host.Run("$c.system.syslog.config.set($null, 'x')", out var badReset);
             Assert.Equal("The syslog setting x cannot be reset.", badReset.Single().Exception.Message);
         }

@@ -203,7 +203,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service {
 
             if (allTypeInfoRes.managedTypeInfo != null) {
                foreach (var info in allTypeInfoRes.managedTypeInfo) {
-                  if (info.name.Equals(typeSubstring, StringComparison.OrdinalIgnoreCase)) {
+                  if (info.name.IndexOf(typeSubstring, StringComparison.OrdinalIgnoreCase) >= 0) {
                      managedTypes.Add(info);
                   }
                }
@@ -211,7 +211,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service {
 
             if (allTypeInfoRes.dataTypeInfo != null) {
                foreach (var info in allTypeInfoRes.dataTypeInfo) {
-                  if (info.name.Equals(typeSubstring, StringComparison.OrdinalIgnoreCase)) {
+                  if (info.name.IndexOf(typeSubstring, StringComparison.OrdinalIgnoreCase) >= 0) {
                      dataTypes.Add(info);
                   }
                }
@@ -219,7 +219,7 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service {
 
             if (allTypeInfoRes.enumTypeInfo != null) {
                foreach (var info in allTypeInfoRes.enumTypeInfo) {
-                  if (info.name.Equals(typeSubstring, StringComparison.OrdinalIgnoreCase)) {
+                  if (info.name.IndexOf(typeSubstring, StringComparison.OrdinalIgnoreCase) >= 0) {
                      enumTypes.Add(info);
                   }
                }
