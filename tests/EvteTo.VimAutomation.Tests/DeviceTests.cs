@@ -190,6 +190,9 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Add-PassthroughDevice -VM vm1,vm2 -PassthroughDevice (Get-PassthroughDevice -VMHost host1 -Type Scsi) | Out-Null; Add-PassthroughDevice -VM vm1 -PassthroughDevice (Get-PassthroughDevice -VMHost host1 -Type Pci) | Out-Null");
             host.Run("Get-PassthroughDevice -VM vm1 -Type Scsi | Remove-PassthroughDevice -Confirm:$false");
             Assert.Equal(new[] { "vm1 Stand-in SCSI adapter", "vm2 /vmfs/devices/disks/mpx.vmhba1:C0:T1:L0" }, Lines(host.Run("Get-PassthroughDevice -VM vm1,vm2 | ForEach-Object { \"$($_.VM.Name) $($_.Name)\" }")));
+            // On a VM whose one paravirtual controller is full, the device comes on a new one and keeps its own key.
+            host.Run("Get-ScsiController -VM vm1 | Set-ScsiController -Type ParaVirtual -Confirm:$false | Out-Null; 1..14 | ForEach-Object { New-HardDisk -VM vm1 -CapacityKB 1024 | Out-Null }");
+            Assert.Equal(new[] { "2 True" }, Lines(host.Run("$d = Add-PassthroughDevice -VM vm1 -PassthroughDevice (Get-PassthroughDevice -VMHost host1 -Type Scsi); \"$(@(Get-ScsiController -VM vm1).Count) $($d.Key -eq (Get-PassthroughDevice -VM vm1 -Type Scsi).Key)\"")));
             host.Run("Get-PassthroughDevice -VM vm2 -Name nosuch", out var unknown);
             Assert.Contains("PassthroughDevice with Name 'nosuch' was not found", unknown.Single().ToString());
         }

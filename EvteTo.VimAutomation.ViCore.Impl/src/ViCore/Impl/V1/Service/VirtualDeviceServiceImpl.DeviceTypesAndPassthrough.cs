@@ -475,10 +475,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                      break;
                   }
                }
-               // LSI Logic controllers are skipped because GetNewHardDiskControllerKey may have
-               // added one in the same reconfigure; without this check its key could be reported
-               // as the pass-through device's key. The first remaining new key wins.
-               if (!during && !(currentDevice is VirtualLsiLogicController))
+               // SCSI controllers are skipped because GetNewHardDiskControllerKey may have added
+               // one (of the type of the VM's first) in the same reconfigure; without this check
+               // its key could be reported as the pass-through device's key. The first remaining
+               // new key wins.
+               if (!during && !(currentDevice is VirtualSCSIController))
                {
                   newPassThroughDevice.Key = currentDevice.Key;
                   break;
