@@ -307,16 +307,13 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands
             {
                if (moList != null)
                {
-                  foreach (VIObjectInterop mo in moList)
-                  {
-                     // Each container is queried on its own, so output is grouped by container; a
-                     // cluster found under two containers may be written twice.
-                     var result = Client.StorageService.GetDatastoreClusterStream(new[] { mo }, _name);
+                  // The containers go in one query, so a cluster found under two of them is
+                  // written once.
+                  var result = Client.StorageService.GetDatastoreClusterStream(moList.DowncastList<VIObjectCoreInterop, VIObjectInterop>().ToArray(), _name);
 
-                     foreach (var item in result)
-                     {
-                        WriteOutput(item);
-                     }
+                  foreach (var item in result)
+                  {
+                     WriteOutput(item);
                   }
                }
                else

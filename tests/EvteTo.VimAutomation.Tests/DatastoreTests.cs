@@ -57,6 +57,8 @@ namespace EvteTo.VimAutomation.Tests
             host.Run("Move-Datastore nfs1 -Destination DSC1 | Out-Null; Move-Datastore nfs2 -Destination DSC2 | Out-Null");
             Assert.Equal(new[] { "nfs1" }, Lines(host, "Get-Datastore -Location DSC1 | % Name"));
             Assert.Equal(new[] { "DSC2" }, Lines(host, "Get-DatastoreCluster -Datastore nfs2 | % Name"));
+            // A cluster under two of the locations given comes once.
+            Assert.Equal(new[] { "DSC1", "DSC2" }, Lines(host, "Get-DatastoreCluster -Location $dc, (Get-Folder datastore) | % Name | Sort-Object"));
 
             Assert.Equal(new[] { "DSC1:FullyAutomated:True:20:70", "DSC2:FullyAutomated:True:20:70" }, Lines(host,
                 "Set-DatastoreCluster -DatastoreCluster DSC1,DSC2 -SdrsAutomationLevel FullyAutomated -IOLoadBalanceEnabled $true -IOLatencyThresholdMillisecond 20 -SpaceUtilizationThresholdPercent 70 | Sort-Object Name | % { '{0}:{1}:{2}:{3}:{4}' -f $_.Name, $_.SdrsAutomationLevel, $_.IOLoadBalanceEnabled, $_.IOLatencyThresholdMillisecond, $_.SpaceUtilizationThresholdPercent }"));
