@@ -238,8 +238,8 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands {
                );
          }
          // Explicit DNS or WINS servers imply a static configuration, so the matching policy
-         // becomes Static. Each entry must then parse as an IP address; null entries are
-         // skipped.
+         // becomes Static. Each entry must then parse as an IP address; null and empty entries
+         // are skipped.
          if (_dns != null) {
             DnsPolicy = DhcpPolicy.Static;
             ValidateIpAddress(_dns, "Dns");
@@ -283,11 +283,11 @@ namespace EvteTo.VimAutomation.ViCore.Cmdlets.Commands {
       }
 
       /// <summary>
-      /// A null entry passes. Any parse failure becomes a terminating error that names the
-      /// parameter, wrapping the original exception.
+      /// A null or empty entry passes (an empty one clears the list). Any parse failure becomes a
+      /// terminating error that names the parameter, wrapping the original exception.
       /// </summary>
       private void ValidateIpAddress(string ip, string parameterName) {
-         if (ip != null) {
+         if (!string.IsNullOrEmpty(ip)) {
             try {
                IPAddress.Parse(ip);
             }

@@ -225,6 +225,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Contains("The guest has no network interface eth9", noInterface.Single().ToString());
             // An empty gateway clears the interface's gateway.
             Assert.Equal(new[] { "lx2=10.1.1.5:" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -Gateway '' @c | ForEach-Object { $_.VM.Name + '=' + $_.Ip + ':' + $_.DefaultGateway }")));
+            // An empty DNS server clears the list.
+            Assert.Equal(new[] { "8.8.8.8", "" }, Lines(host.Run("Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -Dns 8.8.8.8 @c | ForEach-Object { $_.Dns -join ',' }; Get-VMGuestNetworkInterface -VM lx2 @c | Set-VMGuestNetworkInterface -Dns '' @c | ForEach-Object { $_.Dns -join ',' }")));
             // A VM of the same .vmx path on a second server has a guest of its own.
             host.Run("$s1 = $global:DefaultVIServer; Set-PowerCLIConfiguration -DefaultVIServerMode Multiple -Scope Session -Confirm:$false | Out-Null; $s2 = Connect-VIServer vc-vm-8b -User u -Password p; $d2 = New-Datacenter -Name DC1 -Location (Get-Folder -NoRecursion -Server $s2) -Server $s2; New-VM -Name lx1 -VMHost (Add-VMHost -Name host1 -Location $d2 -User root -Password pw -Force -Server $s2) -GuestId rhel6_64Guest -Server $s2 | Out-Null");
             Assert.Equal(new[] { "lx1 192.168.1.10" }, Lines(host.Run("Get-VMGuest -VM (Get-VM lx1 -Server $s1) | ForEach-Object { $_.VM.Name + ' ' + $_.IPAddress }")));
