@@ -98,6 +98,8 @@ namespace EvteTo.VimAutomation.Tests
             Assert.Equal("SendEmail", host.Run("New-AlarmAction -AlarmDefinition $a[1] -Email -To ops@example.museum -Subject hi | ForEach-Object ActionType").Single().ToString());
             host.Run("Get-AlarmAction -AlarmDefinition $a[0] | Get-AlarmActionTrigger | Remove-AlarmActionTrigger -Confirm:$false", out var last);
             Assert.Contains("the last trigger cannot be removed", last.Single().ToString());
+            // An action set alone (not in a group) by another client is removed too.
+            host.Run("$i = $a[1].ExtensionData.Info; $t = New-Object EvteTo.Vim.AlarmTriggeringAction; $t.Action = New-Object EvteTo.Vim.SendEmailAction; $t.Action.ToList = 'x@example.com'; $t.Action.CcList = ''; $t.Action.Subject = 's'; $t.Action.Body = ''; $s = New-Object EvteTo.Vim.AlarmTriggeringActionTransitionSpec; $s.StartState = 'yellow'; $s.FinalState = 'red'; $t.TransitionSpecs = @($s); $i.Action = $t; $a[1].ExtensionData.ReconfigureAlarm($i)");
             host.Run("Get-AlarmAction -AlarmDefinition $a | Remove-AlarmAction -Confirm:$false");
             Assert.Empty(host.Run("Get-AlarmAction -AlarmDefinition $a"));
             host.Run("New-Datacenter DC1 -Location (Get-Folder -NoRecursion) | Out-Null");

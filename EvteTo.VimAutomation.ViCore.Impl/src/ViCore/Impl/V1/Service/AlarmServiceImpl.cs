@@ -546,6 +546,11 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
                   (alarmSpec.Action as GroupAlarmAction).Action = actions.ToArray();
                }
             }
+            else
+            {
+               // A single triggering action is the one found, so the alarm is left with none.
+               alarmSpec.Action = null;
+            }
 
             // Nothing reaches the server until this call, so a failure earlier leaves the alarm
             // unchanged.
