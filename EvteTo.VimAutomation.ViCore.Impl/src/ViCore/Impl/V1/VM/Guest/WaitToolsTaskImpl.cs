@@ -116,14 +116,13 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.VM.Guest
         }
 
         /// <summary>
-        /// Call the overridden Run and set IsRunning true.
+        /// Set IsRunning true and call the overridden Run.
         /// </summary>
         public new void Run()
         {
-            base.Run();
-            // The flag is set only after base.Run returns. If the callback reads IsRunning before
-            // this line, it sees false, skips the loop and does not wait.
+            // The flag is set before base.Run starts the callback, which reads it at once.
             _isRunning = true;
+            base.Run();
         }
         #endregion
 
