@@ -379,6 +379,8 @@ namespace EvteTo.VimAutomation.ViCore.Impl.V1.Service
          if (refresh)
          {
             RefreshServices(hostSystem.ConfigManager.ServiceSystem);
+            // The service info is read again, so the refreshed values are returned.
+            hostSystem.UpdateViewData("config.service");
          }
 
          if (hostSystem.Config.Service != null
